@@ -554,6 +554,131 @@ namespace VallaNex
             }
         }
 
+        // scansione file post 3.0: programmi in sequenza, ognuno chiuso dalla direttiva di
+        // chiusura (o, prima della 3.0, dal solo crc finale) e da crc e codice
+        private bool ScansioneFilePost30(
+            string NomeFile,
+            ref ProgDescr[] Programmi, uint MaxNumProgrammi,
+            ref uint NumProgrammi,
+            ref bool TuttoCaricabile, ref bool NonCaricabile,
+            ref ScanErr Errore)
+        {
+            m_pFile = new FileWin();
+            if (!m_pFile.ApriInLettura(NomeFile))
+            {
+                Errore = ScanErr.AperturaFile;
+                return false;
+            }
+
+            uint LungFile = m_pFile.Lunghezza();
+            uint PosAttuale = 0;
+            bool CercaInizio = true;
+            ModuleSubType SottoTipo = ModuleSubType.Generic;
+            ProgDescr Programma = null;
+            NumProgrammi = 0;
+            Errore = ScanErr.Nessuno;
+
+            // lettura dei blocchi fino alla fine del file o della tabella
+            while (PosAttuale < LungFile && NumProgrammi < MaxNumProgrammi)
+            {
+                if (CercaInizio)
+                {
+                    Programma = new ProgDescr(new uint[(int)IndirSlave.Numero], false, false, 0);
+                    SottoTipo = ModuleSubType.Generic;
+                }
+
+                uint NumPrecedente = NumProgrammi;
+                bool Esito;
+                // un programma pre 3.0 non ha la direttiva di chiusura: dopo i suoi dati restano
+                // solo crc e codice
+                if (!CercaInizio && PosAttuale + SCrcId.Length == LungFile)
+                {
+                    Esito = LeggiProgrammaPre30(ref Programma, ref NumProgrammi, ref PosAttuale, ref Errore);
+                    CercaInizio = true;
+                }
+                else
+                    Esito = LeggiBloccoProgramma(ref Programma, ref NumProgrammi, ref PosAttuale, LungFile, ref CercaInizio, ref SottoTipo, ref Errore);
+
+                if (!Esito)
+                {
+                    m_pFile.Chiudi();
+                    return false;
+                }
+                if (NumProgrammi != NumPrecedente)
+                    Programmi[NumPrecedente] = Programma;
+            }
+            m_pFile.Chiudi();
+
+            // un programma iniziato e non chiuso vuol dire file troncato
+            if (!CercaInizio)
+            {
+                Errore = ScanErr.Malformato;
+                return false;
+            }
+
+            // completamento dei descrittori: quanto manca alla descrizione estesa viene dalla
+            // tabella programmi, poi verifica del crc di ciascun programma
+            bool ErroreCrc = false;
+            TuttoCaricabile = NumProgrammi > 0;
+            NonCaricabile = true;
+            for (uint i = 0; i < NumProgrammi; i++)
+            {
+                uint NumElem;
+                for (NumElem = 0; NumElem < g_TabProgrammi.Length; NumElem++)
+                    if (g_TabProgrammi[NumElem].Codice == Programmi[i].Codice)
+                        break;
+
+                if (!IsDescrizioneEstesa(Programmi[i]) && NumElem == g_TabProgrammi.Length)
+                {
+                    // senza descrizione estesa e fuori tabella non si sa come caricarlo
+                    Programmi[i].Valido = ValPr.FormatoSconosciuto;
+                }
+                else
+                {
+                    if (!IsDescrizioneEstesa(Programmi[i]))
+                        Programmi[i].NumElemTabProgrammi = NumElem;
+                    Programmi[i].TipoProgramma = GetTipoModulo(Programmi[i]);
+                    Programmi[i].Tipo = GetTipoLoad(Programmi[i]);
+                    Programmi[i].Micro = GetTipoMicro(Programmi[i]);
+                    GetTabBaudCaricamento(Programmi[i]).CopyTo(Programmi[i].BaudCaricamento, 0);
+                    Programmi[i].Escluso = IsEscluso(Programmi[i]);
+                    uint[] Predefiniti = GetIndirizziCanPredefiniti(Programmi[i]);
+                    if (Predefiniti != null)
+                    {
+                        Programmi[i].IndirizziSlave[(int)IndirSlave.PredefinitoPrimario] = Predefiniti[0];
+                        Programmi[i].IndirizziSlave[(int)IndirSlave.PredefinitoSecondario] = Predefiniti[1];
+                    }
+
+                    if (m_VerificaCrc && !VerificaCrcProgramma(NomeFile, Programmi[i].Inizio, Programmi[i].Fine))
+                    {
+                        Programmi[i].Valido = ValPr.ErrCrc;
+                        ErroreCrc = true;
+                    }
+                    else if (Programmi[i].Tipo == TipoLoad.M68331)
+                    {
+                        // per il 68331 si carica solo il primo blocco dati
+                        CorreggiInizioFinePer68331(NomeFile, ref Programmi[i]);
+                    }
+                    else
+                    {
+                        Programmi[i].Valido = ValPr.VaBene;
+                    }
+                }
+
+                if (Programmi[i].Valido == ValPr.VaBene)
+                    NonCaricabile = false;
+                else
+                    TuttoCaricabile = false;
+            }
+
+            if (ErroreCrc)
+            {
+                Errore = ScanErr.FileCrc;
+                return false;
+            }
+            return true;
+        }
+
         // --------------------------------------
 
         private void CorreggiInizioFinePer68331(string NomeFile, ref ProgDescr Programma)

@@ -2,6 +2,10 @@ namespace VallaNex {
     /// <summary>Definisce gli errori possibili durante il ciclo vendita GVTextLib</summary>
     public enum Error {
         None = 0,
+        /// <summary>Nessun errore, stesso valore di None</summary>
+        NoError = None,
+        /// <summary>Operazione riuscita, stesso valore di None</summary>
+        Ok = None,
         /// <summary>Impossibile aprire il file</summary>
         FileOpen = 1,
         /// <summary>Il file contiene errori CRC</summary>
@@ -196,6 +200,10 @@ namespace VallaNex {
         MemoryTooSmall,
         UniversalCodeNoData,
         UnknownFlash,
+        /// <summary>Compressione dell'albero di cartelle fallita</summary>
+        Compress,
+        /// <summary>Decompressione dell'albero di cartelle fallita</summary>
+        Decompress,
         /// <summary>
         /// Unknown must stay last, after every real code.
         /// </summary>

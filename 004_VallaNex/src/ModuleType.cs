@@ -14,6 +14,29 @@ namespace VallaNex {
         Reserved = 8,
         Mmi = 9,
         Unknown = 10,
+
+        // Altri nomi usati dal programma di impacchettamento per gli stessi tipi: i moduli ad
+        // albero (TipoProg.Albero) sono i moduli MMI, il setup e' il modulo di StopUpdate.
+        MMIModule = Mmi,
+        MTypeMMI = Mmi,
+        GIGA3_SW = Mmi,
+        StopUpdate = Setup,
+        MTypeSetup = Setup,
+        GIGA_MASTER = Program,
+        MTypeCPU = Program,
+        GIGA_SLAVE = Expansion,
+        MTypeFlex = Expansion,
+        NATION = Reserved,
+        // Tipi senza corrispondenza nei moduli letti dai file .bin.
+        HXMASTER = 11,
+        HXSLAVE = 12,
+        MTypeApplication = 13,
+        MTypeProgram = 14,
+        MTypeStartupPictures = 15,
+        MTypeAnimationsArchive = 16,
+        MTypePicturesArchive = 17,
+        MTypeFontsArchive = 18,
+        MTypeDatabaseArchive = 19,
     }
     /// <summary>Enum per descrivere il sottotipo</summary>
     internal enum ModuleSubType {

@@ -25,6 +25,12 @@ namespace VallaNex
 		private const char		BAD_SLASH = '/';
 		private const string	GOOD_SLASH_STR = "\\";
 		private const string	BAD_SLASH_STR = "/";
+		/// <summary>
+		/// Inside the archive paths always use GOOD_SLASH; on disk they use the platform's
+		/// separator, so a tree packed on one system unpacks on the other.
+		/// </summary>
+		private static readonly char	DISK_SLASH = System.IO.Path.DirectorySeparatorChar;
+		private static readonly string	DISK_SLASH_STR = DISK_SLASH.ToString();
 
 		#region Compressione
 
@@ -37,6 +43,11 @@ namespace VallaNex
 			FileWin Archivio = new FileWin();
 			bool SingoloFile = false;
 			bool Esito;
+
+			CartellaOrg = PercorsoDisco(CartellaOrg);
+			FileArchivio = PercorsoDisco(FileArchivio);
+			if (UsaFileLista)
+				FileLista = PercorsoDisco(FileLista);
 
 			// verifica della sorgente
 			if (UsaFileLista)
@@ -160,7 +171,7 @@ namespace VallaNex
 			// The first missing path stops the loop and is returned in FileMancante.
 			while (Esito && EstraiRiga(Lista, out Riga, Unicode))
 			{
-				if (!FileWin.EsisteCartella(Riga) && !FileWin.Esiste(Riga))
+				if (!FileWin.EsisteCartella(PercorsoDisco(Riga)) && !FileWin.Esiste(PercorsoDisco(Riga)))
 				{
 					FileMancante = Riga;
 					Esito = false;
@@ -208,6 +219,7 @@ namespace VallaNex
 				}
 			}
 
+			NormalizzaSlash(ref NodoRadice);
 			if (Esito)
 			{
 				// Only the first NodoRadice.Length characters of the root are compared, so any
@@ -245,6 +257,7 @@ namespace VallaNex
 
 			while (Esito && EstraiRiga(Lista, out Riga, Unicode))
 			{
+				Riga = PercorsoDisco(Riga);
 				// Assumes each line starts with CartellaOrg plus one separator; a shorter line
 				// throws.
 				string Relativo = Riga.Substring(CartellaOrg.Length + 1);
@@ -397,7 +410,7 @@ namespace VallaNex
 		/// </summary>
 		private static bool InserisciFile(FileWin FileDest, string FileDaInserire, bool Verboso)
 		{
-			int PosSlash = FileDaInserire.LastIndexOf(GOOD_SLASH_STR);
+			int PosSlash = FileDaInserire.LastIndexOf(DISK_SLASH_STR);
 			string Cartella, NomeFile;
 
 			if (PosSlash == -1)
@@ -470,7 +483,7 @@ namespace VallaNex
 
 			if (SottoCartella != null)
 			{
-				Cartella += GOOD_SLASH_STR;
+				Cartella += DISK_SLASH_STR;
 				Cartella += SottoCartella;
 			}
 
@@ -490,14 +503,14 @@ namespace VallaNex
 
 				for (int Indice = 0; Indice < Cartelle.Length && Esito; Indice++)
 				{
-					int PosSlash = Cartelle[Indice].LastIndexOf(GOOD_SLASH_STR);
+					int PosSlash = Cartelle[Indice].LastIndexOf(DISK_SLASH_STR);
 					string Nome = Cartelle[Indice].Substring(PosSlash + 1);
 					Esito = ComprimiSottoAlbero(FileDest, NomeCartellaPrincipale, Cartella, Nome, Verboso);
 				}
 
 				for (int Indice = 0; Indice < Files.Length && Esito; Indice++)
 				{
-					int PosSlash = Files[Indice].LastIndexOf(GOOD_SLASH_STR);
+					int PosSlash = Files[Indice].LastIndexOf(DISK_SLASH_STR);
 					string Nome = Files[Indice].Substring(PosSlash + 1);
 					Esito = AggiungiFile(FileDest, NomeCartellaPrincipale, Cartella, Nome, Verboso);
 				}
@@ -514,7 +527,7 @@ namespace VallaNex
 		{
 			FileWin Sorgente = new FileWin();
 			string Percorso = NomeCartella;
-			Percorso += GOOD_SLASH_STR;
+			Percorso += DISK_SLASH_STR;
 			Percorso += NomeFile;
 
 			if (!Sorgente.ApriInLettura(Percorso))
@@ -522,6 +535,7 @@ namespace VallaNex
 
 			bool Esito;
 			string Relativo = Percorso.Substring(NomeCartellaPrincipale.Length + 1);
+			NormalizzaSlash(ref Relativo);
 			uint LungNome = (uint)Relativo.Length;
 			uint LungDati = (LungNome + 1) * 2;
 			byte[] Nome = new byte[LungDati];
@@ -564,6 +578,7 @@ namespace VallaNex
 				Relativo = NomeCartella.Substring(NomeCartellaPrincipale.Length + 1);
 			else
 				Relativo = "";
+			NormalizzaSlash(ref Relativo);
 
 			uint LungNome = (uint)Relativo.Length;
 			uint LungDati = (LungNome + 1) * 2;
@@ -651,8 +666,7 @@ namespace VallaNex
 			if (!TrovatoPrimoFile)
 			{
 				// archivio senza file: si crea solo la cartella
-				NormalizzaSlash(ref CartellaArchivio);
-				return CreaCartellaRadice(CartellaDest != null ? CartellaDest : CartellaArchivio, true);
+				return CreaCartellaRadice(PercorsoDisco(CartellaDest != null ? CartellaDest : CartellaArchivio), true);
 			}
 
 			bool FileFinito = false;
@@ -828,8 +842,8 @@ namespace VallaNex
 				if (PosSlash != Percorso.Length - 1)
 					Percorso += GOOD_SLASH_STR;
 			}
-			string Base = Percorso;
-			Percorso += NomeFile;
+			string Base = PercorsoDisco(Percorso);
+			Percorso = PercorsoDisco(Percorso + NomeFile);
 
 			// il file deve restare all'interno della cartella di destinazione
 			if (!PercorsoInterno(Base, Percorso))
@@ -873,12 +887,12 @@ namespace VallaNex
 			{
 				string BaseCompleta = System.IO.Path.GetFullPath(Base);
 				string PercorsoCompleto = System.IO.Path.GetFullPath(Percorso);
-				if (!BaseCompleta.EndsWith(GOOD_SLASH_STR))
-					BaseCompleta += GOOD_SLASH_STR;
+				if (!BaseCompleta.EndsWith(DISK_SLASH_STR))
+					BaseCompleta += DISK_SLASH_STR;
 				// The second test accepts a path equal to the base itself, as happens for an empty
 				// folder name.
 				return PercorsoCompleto.StartsWith(BaseCompleta, StringComparison.OrdinalIgnoreCase)
-					|| string.Equals(PercorsoCompleto + GOOD_SLASH_STR, BaseCompleta, StringComparison.OrdinalIgnoreCase);
+					|| string.Equals(PercorsoCompleto + DISK_SLASH_STR, BaseCompleta, StringComparison.OrdinalIgnoreCase);
 			}
 			catch
 			{
@@ -888,13 +902,13 @@ namespace VallaNex
 
 		private static bool CreaModuloSoloCartella(ref string NomeFileAssoluto)
 		{
-			NormalizzaSlash(ref NomeFileAssoluto);
+			NomeFileAssoluto = PercorsoDisco(NomeFileAssoluto);
 			return CreaCartellaRadice(NomeFileAssoluto, true);
 		}
 
 		/// <summary>
-		/// Creates every folder before each backslash; the last part is created only when
-		/// UltimoNonFile is true.
+		/// Creates every folder before each separator of the disk path; the last part is created
+		/// only when UltimoNonFile is true.
 		/// </summary>
 		private static bool CreaCartellaRadice(string NomeFileAssoluto, bool UltimoNonFile)
 		{
@@ -904,7 +918,7 @@ namespace VallaNex
 			// creazione di tutte le cartelle intermedie
 			do
 			{
-				int PosSlash = NomeFileAssoluto.IndexOf(GOOD_SLASH_STR, Posizione + 1);
+				int PosSlash = NomeFileAssoluto.IndexOf(DISK_SLASH_STR, Posizione + 1);
 				if (PosSlash != -1)
 				{
 					string Cartella = NomeFileAssoluto.Remove(PosSlash, NomeFileAssoluto.Length - PosSlash);
@@ -965,6 +979,17 @@ namespace VallaNex
 		private static void ChangeChar(ref string Stringa, char Orig, char Dest)
 		{
 			Stringa = Stringa.Replace(Orig, Dest);
+		}
+
+		/// <summary>
+		/// Path for the file system: normalised as in the archive, then with the platform's
+		/// separator.
+		/// </summary>
+		private static string PercorsoDisco(string Percorso)
+		{
+			NormalizzaSlash(ref Percorso);
+			ChangeChar(ref Percorso, GOOD_SLASH, DISK_SLASH);
+			return Percorso;
 		}
 
 		/// <summary>

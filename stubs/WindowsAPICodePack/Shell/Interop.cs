@@ -1,0 +1,10 @@
+// Stand-in for Microsoft.WindowsAPICodePack.Shell.Interop, written from the callers in 002_GigaTouch.
+// The program imports this namespace (ReviewPanel/frmReview.6.cs) but uses none of its types, so the
+// namespace only has to exist.
+
+namespace Microsoft.WindowsAPICodePack.Shell.Interop
+{
+    internal static class NamespaceDoc
+    {
+    }
+}
