@@ -107,7 +107,7 @@ namespace AUpdater
 
     public AUpdaterGlobal.RetCodes Open(bool CreateIfNotExists)
     {
-      AUpdaterGlobal.RetCodes lRetVal = AUpdaterGlobal.RetCodes.RET_OK;
+      AUpdaterGlobal.RetCodes lRetVal = AUpdaterGlobal.RetCodes.Ok;
 
       if (fullFileName == "")
       {
@@ -120,12 +120,12 @@ namespace AUpdater
         lRetVal = this.Save(true);
       }
 
-      if (lRetVal == AUpdaterGlobal.RetCodes.RET_OK)
+      if (lRetVal == AUpdaterGlobal.RetCodes.Ok)
       {
         lRetVal = this.Load();
       }
 
-      if (lRetVal == AUpdaterGlobal.RetCodes.RET_OK)
+      if (lRetVal == AUpdaterGlobal.RetCodes.Ok)
       {
         FlexibleVersion lAppVersion = AUpdaterGlobal.AUpdaterAppVersion;
         if (lAppVersion != config.GlobalConfigurationFileVersion)            // If there is a new version of the application 
@@ -135,7 +135,7 @@ namespace AUpdater
             lRetVal = VersionManager.UpgradeApp(config.GlobalConfigurationFileVersion);
           }
           
-          if (lRetVal == AUpdaterGlobal.RetCodes.RET_OK)
+          if (lRetVal == AUpdaterGlobal.RetCodes.Ok)
           {
             config.GlobalConfigurationFileVersion      = lAppVersion;
             config.FailedUpdatesCounter                = 0;
@@ -164,7 +164,7 @@ namespace AUpdater
       XmlWriter writer = null;
       System.Xml.XmlWriterSettings xmlSettings = new System.Xml.XmlWriterSettings();
 
-      AUpdaterGlobal.RetCodes lRetVal = AUpdaterGlobal.RetCodes.RET_OK;
+      AUpdaterGlobal.RetCodes lRetVal = AUpdaterGlobal.RetCodes.Ok;
 
       try
       {
@@ -181,11 +181,11 @@ namespace AUpdater
           }
           else
           {
-            lRetVal = AUpdaterGlobal.RetCodes.RET_FILE_ALREADY_EXISTS;
+            lRetVal = AUpdaterGlobal.RetCodes.FileExists;
           }
         }
 
-        if (lRetVal == AUpdaterGlobal.RetCodes.RET_OK)
+        if (lRetVal == AUpdaterGlobal.RetCodes.Ok)
         {
           xmlSettings.Indent = true;
           xmlSettings.NewLineOnAttributes = true;
@@ -219,7 +219,7 @@ namespace AUpdater
       System.Xml.XmlReader reader = null;
       System.Xml.XmlReaderSettings xmlSettings = new System.Xml.XmlReaderSettings();
 
-      AUpdaterGlobal.RetCodes lRetVal = AUpdaterGlobal.RetCodes.RET_OK;
+      AUpdaterGlobal.RetCodes lRetVal = AUpdaterGlobal.RetCodes.Ok;
 
       try
       {

@@ -17,7 +17,7 @@ namespace AUpdater
         private const int ATTACH_PARENT_PROCESS = -1;
 
         // Application status
-        public static AUpdaterGlobal.AppStatus AppStatus = AUpdaterGlobal.AppStatus.ReturnValue;
+        public static AUpdaterGlobal.AppStatus AppStatus = AUpdaterGlobal.AppStatus.None;
 
         // Configuration
         public static GlobalConfiguration GlobalConfig = null;
@@ -32,7 +32,7 @@ namespace AUpdater
         private static string pAppConfiDecryptionKey = "";
         private static bool CallingAppRequiresSynchronization = false;
 
-        private static AUpdaterGlobal.ChecksUpdatesAtStartup CallingAppChecksUpdateAtStartup = AUpdaterGlobal.ChecksUpdatesAtStartup.NONE;
+        private static AUpdaterGlobal.ChecksUpdatesAtStartup CallingAppChecksUpdateAtStartup = AUpdaterGlobal.ChecksUpdatesAtStartup.Unknown;
 
         // Communication manager
         private static Communication communication = null;
@@ -51,7 +51,7 @@ namespace AUpdater
 
             try
             {
-                AppStatus = AUpdaterGlobal.AppStatus.Starting;
+                AppStatus = AUpdaterGlobal.AppStatus.Start;
 
                 AUpdaterGlobal.AUpdaterAppName = Assembly.GetExecutingAssembly().GetName().Name;
                 AUpdaterGlobal.AUpdaterAppPath = SystemUtil.GetFolderPath(Application.ExecutablePath);
@@ -76,7 +76,7 @@ namespace AUpdater
                     // Get cmd line parameters
                     if (args == null || args.Length == 0)
                     {
-                        rc = AUpdaterGlobal.RetCodes.ErrorInvalidParameters;
+                        rc = AUpdaterGlobal.RetCodes.BadParams;
                     }
                     else
                     {
@@ -146,7 +146,7 @@ namespace AUpdater
                 {
                     switch (AUpdaterGlobal.AppConfig.Functionality)
                     {
-                        case AUpdaterGlobal.AUpdaterFunctionality.APP:
+                        case AUpdaterGlobal.AUpdaterFunctionality.AppDownload:
                             {
                                 // Check if exist a new version
                                 if (rc == AUpdaterGlobal.RetCodes.Ok)
@@ -157,7 +157,7 @@ namespace AUpdater
                                 break;
                             }
 
-                        case AUpdaterGlobal.AUpdaterFunctionality.DB:
+                        case AUpdaterGlobal.AUpdaterFunctionality.DbDownload:
                             {
                                 // Check if exist a new version
                                 if (rc == AUpdaterGlobal.RetCodes.Ok)
@@ -168,7 +168,7 @@ namespace AUpdater
                                 break;
                             }
 
-                        case AUpdaterGlobal.AUpdaterFunctionality.UPLOAD:
+                        case AUpdaterGlobal.AUpdaterFunctionality.DbUpload:
                             {
                                 // Upload a new version
                                 if (rc == AUpdaterGlobal.RetCodes.Ok)
@@ -184,7 +184,7 @@ namespace AUpdater
                 }
 
                 // Download upgrade package
-                if (AUpdaterGlobal.AppConfig != null && AUpdaterGlobal.AppConfig.Functionality != AUpdaterGlobal.AUpdaterFunctionality.UPLOAD && rc == AUpdaterGlobal.RetCodes.Ok)
+                if (AUpdaterGlobal.AppConfig != null && AUpdaterGlobal.AppConfig.Functionality != AUpdaterGlobal.AUpdaterFunctionality.DbUpload && rc == AUpdaterGlobal.RetCodes.Ok)
                 {
                     rc = DownloadUpgradePackage();
                 }
@@ -194,12 +194,12 @@ namespace AUpdater
                 {
                     switch (AUpdaterGlobal.AppConfig.Functionality)
                     {
-                        case AUpdaterGlobal.AUpdaterFunctionality.UPLOAD:
+                        case AUpdaterGlobal.AUpdaterFunctionality.DbUpload:
                             {
                                 break;
                             }
 
-                        case AUpdaterGlobal.AUpdaterFunctionality.APP:
+                        case AUpdaterGlobal.AUpdaterFunctionality.AppDownload:
                             {
                                 // Execute package (execute setup)
                                 if (rc == AUpdaterGlobal.RetCodes.Ok)
@@ -210,7 +210,7 @@ namespace AUpdater
                                 break;
                             }
 
-                        case AUpdaterGlobal.AUpdaterFunctionality.DB:
+                        case AUpdaterGlobal.AUpdaterFunctionality.DbDownload:
                             {
                                 // Execute package PostgreSQL Database Update
                                 if (rc == AUpdaterGlobal.RetCodes.Ok)
@@ -275,7 +275,7 @@ namespace AUpdater
 
             try
             {
-                AppStatus = AUpdaterGlobal.AppStatus.CheckingInitialization;
+                AppStatus = AUpdaterGlobal.AppStatus.Init;
 
                 //////////////////////////////////////////////////////////
                 //  Comprobamos el sistema de ficheros
@@ -288,7 +288,7 @@ namespace AUpdater
 
                     if (rc != AUpdaterGlobal.RetCodes.Ok)
                     {
-                        if (rc == AUpdaterGlobal.RetCodes.ErrorFolderAlreadyExists)
+                        if (rc == AUpdaterGlobal.RetCodes.FolderExists)
                         {
                             rc = AUpdaterGlobal.RetCodes.Ok;
                         }
@@ -325,7 +325,7 @@ namespace AUpdater
                     }
                     else
                     {
-                        rc = AUpdaterGlobal.RetCodes.ErrorInitializingLog;
+                        rc = AUpdaterGlobal.RetCodes.LogFileError;
                     }
                 }
 
@@ -337,7 +337,7 @@ namespace AUpdater
                     switch (rc)
                     {
                         case AUpdaterGlobal.RetCodes.Ok:
-                        case AUpdaterGlobal.RetCodes.ErrorDeletingFolder:
+                        case AUpdaterGlobal.RetCodes.CannotDeleteFolder:
                             rc = TemporaryFilesManager.LockTempFolder();
                             break;
 
@@ -362,7 +362,7 @@ namespace AUpdater
 
             try
             {
-                AppStatus = AUpdaterGlobal.AppStatus.ReadSettings;
+                AppStatus = AUpdaterGlobal.AppStatus.ReadingSettings;
 
                 AUpdaterGlobal.WriteLog("===== " + AUpdaterGlobal.AppStatusToString(AppStatus));
 
@@ -396,7 +396,7 @@ namespace AUpdater
 
             try
             {
-                AppStatus = AUpdaterGlobal.AppStatus.InitPipe;
+                AppStatus = AUpdaterGlobal.AppStatus.EstablishingPipe;
 
                 AUpdaterGlobal.WriteLog("===== " + AUpdaterGlobal.AppStatusToString(AppStatus));
 
@@ -440,7 +440,7 @@ namespace AUpdater
 
             try
             {
-                AppStatus = AUpdaterGlobal.AppStatus.CheckingInitialization;
+                AppStatus = AUpdaterGlobal.AppStatus.CreatingCommunicationModule;
 
                 AUpdaterGlobal.WriteLog("===== " + AUpdaterGlobal.AppStatusToString(AppStatus));
 
@@ -463,7 +463,7 @@ namespace AUpdater
 
             try
             {
-                AppStatus = AUpdaterGlobal.AppStatus.CheckingForUpdates;
+                AppStatus = AUpdaterGlobal.AppStatus.CheckingNewVersion;
 
                 AUpdaterGlobal.WriteLog("===== " + AUpdaterGlobal.AppStatusToString(AppStatus));
 
@@ -489,7 +489,7 @@ namespace AUpdater
 
             try
             {
-                AppStatus = AUpdaterGlobal.AppStatus.CheckingForUpdates;
+                AppStatus = AUpdaterGlobal.AppStatus.CheckingNewVersion;
 
                 AUpdaterGlobal.WriteLog("===== " + AUpdaterGlobal.AppStatusToString(AppStatus));
 
@@ -515,7 +515,7 @@ namespace AUpdater
 
             try
             {
-                AppStatus = AUpdaterGlobal.AppStatus.CheckingForUpdates;
+                AppStatus = AUpdaterGlobal.AppStatus.CheckingNewVersion;
 
                 AUpdaterGlobal.WriteLog("===== " + AUpdaterGlobal.AppStatusToString(AppStatus));
 
@@ -593,12 +593,13 @@ namespace AUpdater
                         if (AUpdaterGlobal.RemoteUpgradePackageFile != "")
                         {
                             // Download upgrade package
-                            AppStatus = AUpdaterGlobal.AppStatus.DownloadingPackage;
+                            AppStatus = AUpdaterGlobal.AppStatus.Downloading;
                             AUpdaterGlobal.WriteLog("===== " + AUpdaterGlobal.AppStatusToString(AppStatus));
 
                             Thread progressThread;
+                            fProgress = new frmProgress();
                             progressThread = new Thread(ShowDownloadProgress);
-                            progressThread.Start();
+                            progressThread.Start(fProgress);
 
                             if (rc == AUpdaterGlobal.RetCodes.Ok)
                             {
@@ -628,12 +629,12 @@ namespace AUpdater
 
                     if (CallingAppRequiresSynchronization == true)
                     {
-                        if (AUpdaterGlobal.AppConfig.Functionality == AUpdaterGlobal.AUpdaterFunctionality.DB)
+                        if (AUpdaterGlobal.AppConfig.Functionality == AUpdaterGlobal.AUpdaterFunctionality.DbDownload)
                         {
                             AUpdaterGlobal.SendMessageToCallingApp((rc).ToString());
                         }
 
-                        if (AUpdaterGlobal.AppConfig.Functionality == AUpdaterGlobal.AUpdaterFunctionality.DB)
+                        if (AUpdaterGlobal.AppConfig.Functionality == AUpdaterGlobal.AUpdaterFunctionality.DbDownload)
                         {
                             AUpdaterGlobal.SendMessageToCallingApp(AUpdaterGlobal.LocalUpgradePackageFile);
                         }
@@ -652,15 +653,16 @@ namespace AUpdater
             return rc;
         }
 
-        private static void ShowDownloadProgress()
+        // The window is created by the caller, which may close it (and drop fProgress) before it shows
+        private static void ShowDownloadProgress(object pProgress)
         {
             DialogResult dr = DialogResult.None;
+            frmProgress progress = (frmProgress)pProgress;
 
             Thread.Sleep(1500);
-            fProgress = new frmProgress();
-            if (fProgress.Init(AUpdaterGlobal.AppConfig.DownloadForm) == AUpdaterGlobal.RetCodes.Ok)
+            if (progress.Init(AUpdaterGlobal.AppConfig.DownloadForm) == AUpdaterGlobal.RetCodes.Ok)
             {
-                dr = fProgress.ShowDialog();
+                dr = progress.ShowDialog();
             }
 
             if (dr == DialogResult.Cancel)
@@ -731,7 +733,7 @@ namespace AUpdater
                 // Start upgrade process
                 if (rc == AUpdaterGlobal.RetCodes.Ok)
                 {
-                    AppStatus = AUpdaterGlobal.AppStatus.UpgradingAppVersion;
+                    AppStatus = AUpdaterGlobal.AppStatus.TerminatingCallingApp;
 
                     AUpdaterGlobal.WriteLog("===== " + AUpdaterGlobal.AppStatusToString(AppStatus));
 
@@ -742,7 +744,7 @@ namespace AUpdater
                 // Execute package (execute setup)
                 if (rc == AUpdaterGlobal.RetCodes.Ok)
                 {
-                    AppStatus = AUpdaterGlobal.AppStatus.ExecutingPackage;
+                    AppStatus = AUpdaterGlobal.AppStatus.ExecutingUpdateFile;
 
                     AUpdaterGlobal.WriteLog("===== " + AUpdaterGlobal.AppStatusToString(AppStatus));
 
@@ -794,7 +796,7 @@ namespace AUpdater
 
                 if (CallingAppRequiresSynchronization == true)
                 {
-                    if (AUpdaterGlobal.AppConfig.Functionality == AUpdaterGlobal.AUpdaterFunctionality.DB)
+                    if (AUpdaterGlobal.AppConfig.Functionality == AUpdaterGlobal.AUpdaterFunctionality.DbDownload)
                     {
                         // Send return value
                         AUpdaterGlobal.SendMessageToCallingApp((rc).ToString());
@@ -816,7 +818,7 @@ namespace AUpdater
 
             try
             {
-                AppStatus = AUpdaterGlobal.AppStatus.Closing;
+                AppStatus = AUpdaterGlobal.AppStatus.Terminating;
 
                 AUpdaterGlobal.WriteLog("===== " + AUpdaterGlobal.AppStatusToString(AppStatus));
 

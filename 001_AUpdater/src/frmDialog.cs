@@ -25,12 +25,12 @@ namespace AUpdater
 
     public AUpdaterGlobal.RetCodes Init(FormMessages pMessages)
     {
-      return Init(pMessages, AUpdaterGlobal.ChecksUpdatesAtStartup.Checks_Dont_Ask);
+      return Init(pMessages, AUpdaterGlobal.ChecksUpdatesAtStartup.Unknown);
     }
 
     public AUpdaterGlobal.RetCodes Init(FormMessages pMessages, AUpdaterGlobal.ChecksUpdatesAtStartup pChecks)
     {
-      AUpdaterGlobal.RetCodes  lRetVal = AUpdaterGlobal.RetCodes.RET_OK;
+      AUpdaterGlobal.RetCodes  lRetVal = AUpdaterGlobal.RetCodes.Ok;
       string lAppName = "";
       string lTitle = "";
       string lOption = "";
@@ -41,14 +41,14 @@ namespace AUpdater
 
         switch (AUpdaterGlobal.AppConfig.Functionality)
         {
-          case AUpdaterGlobal.AUpdaterFunctionality.OnlyCheckForUpdates:
+          case AUpdaterGlobal.AUpdaterFunctionality.AppDownload:
             {
               lAppName = AUpdaterGlobal.CallingAppName;
               lTitle = AUpdaterGlobal.NewVersionFound.ToString();
               lOption = "";
               break;
             }
-          case AUpdaterGlobal.AUpdaterFunctionality.JustUpdateCallingApp:
+          case AUpdaterGlobal.AUpdaterFunctionality.DbDownload:
             {
               AUpdaterGlobal.WriteLog(AUpdaterGlobal.AppConfig.AUpdaterFakeAppName.Replace("DbUpdater", ""));
               lAppName = AUpdaterGlobal.AppConfig.AUpdaterFakeAppName.Replace("DbUpdater", "");
@@ -58,7 +58,7 @@ namespace AUpdater
               lOption = AUpdaterGlobal.NewVersionReleaseDate.ToLongDateString();
               break;
             }
-          case AUpdaterGlobal.AUpdaterFunctionality.JustUpdateApplication:
+          case AUpdaterGlobal.AUpdaterFunctionality.DbUpload:
             {
               AUpdaterGlobal.WriteLog(AUpdaterGlobal.AppConfig.AUpdaterFakeAppName.Replace("DbUpdater", ""));
               lAppName = AUpdaterGlobal.AppConfig.AUpdaterFakeAppName.Replace("DbUpdater", "");
@@ -70,14 +70,14 @@ namespace AUpdater
             }
         }
 
-        if (checks != AUpdaterGlobal.ChecksUpdatesAtStartup.Checks_Dont_Ask)
+        if (checks != AUpdaterGlobal.ChecksUpdatesAtStartup.Unknown)
         {
           chkChecks.Visible = true;
           
           positiveOption = pMessages.Option_Positive.Replace("{0}", lAppName).Replace("{1}", lTitle).Replace("{2}", lOption).Replace(". ", Environment.NewLine);
           negativeOption = pMessages.Option_Negative.Replace("{0}", lAppName).Replace("{1}", lTitle).Replace("{2}", lOption).Replace(". ", Environment.NewLine);
 
-          chkChecks.Checked = checks == AUpdaterGlobal.ChecksUpdatesAtStartup.Checks_Yes;
+          chkChecks.Checked = checks == AUpdaterGlobal.ChecksUpdatesAtStartup.Yes;
           if (chkChecks.Checked)
           {
             chkChecks.Image = Properties.Resources.chkYes;
@@ -131,17 +131,17 @@ namespace AUpdater
 
     private void chkChecks_CheckedChanged(object sender, EventArgs e)
     {
-      if (checks != AUpdaterGlobal.ChecksUpdatesAtStartup.Checks_Dont_Ask)
+      if (checks != AUpdaterGlobal.ChecksUpdatesAtStartup.Unknown)
       {
         if (chkChecks.Checked)
         {
-          checks = AUpdaterGlobal.ChecksUpdatesAtStartup.Checks_Yes;
+          checks = AUpdaterGlobal.ChecksUpdatesAtStartup.Yes;
           chkChecks.Image = Properties.Resources.chkYes;
           chkChecks.Text = positiveOption;
         }
         else
         {
-          checks = AUpdaterGlobal.ChecksUpdatesAtStartup.Checks_No;
+          checks = AUpdaterGlobal.ChecksUpdatesAtStartup.No;
           chkChecks.Image = Properties.Resources.chkNo;
           chkChecks.Text = negativeOption;
         }

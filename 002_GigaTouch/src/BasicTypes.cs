@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using GigaTouch.Package;
 using GigaTouch.Localization;
-using GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using System.Drawing;
 
 namespace GigaTouch {

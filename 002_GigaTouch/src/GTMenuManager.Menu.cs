@@ -26,7 +26,7 @@ using Infragistics.Win.UltraWinListView;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinChart;
 
-using GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
 using Diag = System.Diagnostics;
 

@@ -29,7 +29,7 @@ using Infragistics.Win.UltraWinTree;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinListView;
 
-using GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
 using Diag = System.Diagnostics;
 

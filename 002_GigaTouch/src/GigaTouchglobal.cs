@@ -10,14 +10,11 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinTree;
 
 
-using GigaTouch.ErrorHandling;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 using System.Diagnostics;
 
-using GigaTouch.Controls;
 using GigaTouch.Localization;
-using GigaTouch.Encryption;
 using Renci.SshNet;
 using Renci.SshNet.Common;
 using Infragistics.Win.UltraWinToolbars;
@@ -27,13 +24,8 @@ using VallaNex;
 
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinMaskedEdit;
-using GigaTouch.WorkspaceGigaTouchModes;
-using GigaTouch.WorkspaceGigaTouchModes.PackageCreator.Database;
 using AUpdaterCommon;
-using GigaTouch.WorkspaceGigaTouchModes.PackageCreator;
-using GigaTouch.WorkspaceGigaTouchModes.PackageCreator.MMI;
-using GigaTouchGlobal;
-using GigaTouch.MessageBoxes;
+using static GigaTouch.GigaTouchGlobal;
 
 namespace GigaTouch
 {

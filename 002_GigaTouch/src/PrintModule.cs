@@ -6,11 +6,9 @@ using System.Windows.Forms;
 using System.Resources;
 using System.Drawing.Printing;
 using System.Drawing.Text;
-using GigaTouch.CommonDirectories;
 using GigaTouch.Editors;
 using GigaTouch.Editors.ScreenPreviewer;
 using GigaTouch.Package;
-using GigaTouch.NWGV;
 using GigaTouch.Localization;
 
 namespace GigaTouch

@@ -16,6 +16,8 @@ namespace GigaTouch
     /// </summary>
     class SystemUtil
     {
+        // Separator the program's paths are built with
+        public const char CharBackSlash = '\\';
 
         //****************************************************
         // funzione: CheckUniqueFileNameFS

@@ -20,7 +20,7 @@ namespace AUpdaterCommon
         /// A message is written only when its level is at or below the configured filter. Until
         /// Setup runs the filter is 0, so every Write returns Filtered.
         /// </summary>
-        public enum FilterLevels { Error = 1, Info, Log };
+        public enum FilterLevels { Error = 1, Info, Log, Debug };
         public enum ReturnCodes
         {
             Ok = 0, BadParameters, FileException, OpenFailed, Mutex, NotOpened, DeleteFile, UnableToChangeFile

@@ -302,7 +302,7 @@ namespace AUpdaterCommon
                         if (_UpgradeFileToUpload != "")
                         {
                             WebRequestGetExample _connection = new WebRequestGetExample();
-                            _connection.Main(_UpgradeFileToUpload, AUpdaterGlobal.LocalUpgradePackageFile);
+                            _RetCode = _connection.Main(_UpgradeFileToUpload, AUpdaterGlobal.LocalUpgradePackageFile);
                         }
                         else
                         {

@@ -1,4 +1,4 @@
-using GigaTouchGlobal = GigaTouch.GTGlobal.GigaTouchGlobal;
+using GigaTouchGlobal = GigaTouch.GigaTouchGlobal;
 
 using AUpdaterGlobal = AUpdaterCommon.AUpdaterGlobal;
 
@@ -108,7 +108,7 @@ namespace GigaTouch.AUpdater
                     new AUpdaterCommon.FormMessages(Localization.LocalizationManager.GetString("AUpdaterFormMessages_Download_Instructions"), Localization.LocalizationManager.GetString("AUpdaterFormMessages_Download_Positive"), Localization.LocalizationManager.GetString("AUpdaterFormMessages_Download_Negative")),
                     new AUpdaterCommon.FormMessages(Localization.LocalizationManager.GetString("AUpdaterFormMessages_AskInstall_Instructions"), Localization.LocalizationManager.GetString("AUpdaterFormMessages_AskInstall_Positive"), Localization.LocalizationManager.GetString("AUpdaterFormMessages_AskInstall_Negative")),
                     AppUpdaterFakeName,
-                    AUpdaterGlobal.AUpdaterFunctionality.Application);
+                    AUpdaterGlobal.AUpdaterFunctionality.AppDownload);
 
                 // The key used to save the file is the same value LookForAppDownloads puts on the
                 // updater's command line, so both must come from UpdaterConfigurationKey. Updater
@@ -151,7 +151,7 @@ namespace GigaTouch.AUpdater
                     new AUpdaterCommon.FormMessages(Localization.LocalizationManager.GetString("AUpdaterFormMessages_DownloadDb_Instructions"), Localization.LocalizationManager.GetString("AUpdaterFormMessages_DownloadDb_Positive"), Localization.LocalizationManager.GetString("AUpdaterFormMessages_DownloadDb_Negative")),
                     new AUpdaterCommon.FormMessages(Localization.LocalizationManager.GetString("AUpdaterFormMessages_AskInstallDb_Instructions"), Localization.LocalizationManager.GetString("AUpdaterFormMessages_AskInstallDb_Positive"), Localization.LocalizationManager.GetString("AUpdaterFormMessages_AskInstallDb_Negative")),
                     DbUpdaterFakeName,
-                    AUpdaterGlobal.AUpdaterFunctionality.DatabaseDownload);
+                    AUpdaterGlobal.AUpdaterFunctionality.DbDownload);
 
                 // Same file path and key as the other modes, so preparing one mode targets the
                 // file another mode would also use.
@@ -191,7 +191,7 @@ namespace GigaTouch.AUpdater
                     new AUpdaterCommon.FormMessages(Localization.LocalizationManager.GetString("AUpdaterFormMessages_UploadDb_Instructions"), Localization.LocalizationManager.GetString("AUpdaterFormMessages_UploadDb_Positive"), Localization.LocalizationManager.GetString("AUpdaterFormMessages_UploadDb_Negative")),
                     new AUpdaterCommon.FormMessages(pToUploadBackup, string.Empty, string.Empty),
                     DbUpdaterFakeName,
-                    AUpdaterGlobal.AUpdaterFunctionality.DatabaseUpload);
+                    AUpdaterGlobal.AUpdaterFunctionality.DbUpload);
 
                 // Saved with the same path and key as the download modes.
                 ret = ConvertRetCode(new AUpdaterCommon.AppConfiguration(UpdaterConfigurationFullFileName, UpdaterConfigurationKey) { Config = updaterConfig }.Save(true));
@@ -240,7 +240,7 @@ namespace GigaTouch.AUpdater
                 if (ret == GigaTouchGlobal.RetCodes.Ok)
                 {
                     // Is updater available?
-                    if (GTGlobal.SystemUtil.FileExists(UpdaterFullFileName))
+                    if (SystemUtil.FileExists(UpdaterFullFileName))
                     {
                         // Create and prepare process
                         process = new System.Diagnostics.Process();
@@ -392,7 +392,7 @@ namespace GigaTouch.AUpdater
                 if (ret == GigaTouchGlobal.RetCodes.Ok)
                 {
                     // Is updater available?
-                    if (GTGlobal.SystemUtil.FileExists(UpdaterFullFileName))
+                    if (SystemUtil.FileExists(UpdaterFullFileName))
                     {
                         // Create and prepare process
                         process = new System.Diagnostics.Process();
@@ -565,10 +565,10 @@ namespace GigaTouch.AUpdater
                                         pDownloadedBackup = GTGlobal.TemporaryFilesManager.TempFileNameWithPath;
                                         // The copy only happens when the path the updater reported
                                         // exists. The copy's outcome does not change ret.
-                                        if(GTGlobal.SystemUtil.FileExists(pipeMessage))
+                                        if(SystemUtil.FileExists(pipeMessage))
                                         {
                                             // Move to the new destination
-                                            GTGlobal.SystemUtil.CopyFile(GTGlobal.SystemUtil.GetFilePath(pDownloadedBackup), GTGlobal.SystemUtil.GetFilePath(pipeMessage), GTGlobal.SystemUtil.GetFileName_Ext(pDownloadedBackup), GTGlobal.SystemUtil.GetFileName_Ext(pipeMessage));
+                                            SystemUtil.CopyFile(SystemUtil.GetFilePath(pDownloadedBackup), SystemUtil.GetFilePath(pipeMessage), SystemUtil.GetFileName_Ext(pDownloadedBackup), SystemUtil.GetFileName_Ext(pipeMessage));
                                         }
                                     }
 
@@ -650,7 +650,7 @@ namespace GigaTouch.AUpdater
                 if (ret == GigaTouchGlobal.RetCodes.Ok)
                 {
                     // Is updater available?
-                    if (GTGlobal.SystemUtil.FileExists(UpdaterFullFileName))
+                    if (SystemUtil.FileExists(UpdaterFullFileName))
                     {
                         // Create and prepare process
                         process = new System.Diagnostics.Process();
@@ -1124,10 +1124,10 @@ namespace GigaTouch.AUpdater
         /// </summary>
         /// <param name="pString">String</param>
         /// <returns>RetCodes</returns>
-        public static GTGlobal.GigaTouchGlobal.RetCodes UpdaterStringRetCodeToRetCode(string pString)
+        public static GigaTouchGlobal.RetCodes UpdaterStringRetCodeToRetCode(string pString)
         {
             // Text not matched below, including an empty string, returns Ok.
-            GTGlobal.GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
+            GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
 
             // pString must not be null, because ToUpper is called on it. Upper-casing makes "ok"
             // and "Ok" match "OK".
@@ -1162,8 +1162,8 @@ namespace GigaTouch.AUpdater
         public static AUpdaterGlobal.ChecksUpdatesAtStartup UpdaterStringCheckAtStartupToBool(string pString)
         {
             // Despite the name, the result is a three-state value: text that is not recognised
-            // returns None rather than No.
-            AUpdaterGlobal.ChecksUpdatesAtStartup ret = AUpdaterGlobal.ChecksUpdatesAtStartup.None;
+            // returns Unknown rather than No.
+            AUpdaterGlobal.ChecksUpdatesAtStartup ret = AUpdaterGlobal.ChecksUpdatesAtStartup.Unknown;
 
             // pString must not be null. Upper-casing accepts any letter case, e.g. "true", "Yes"
             // or "check_no".

@@ -14,7 +14,7 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win;
 using GigaTouch.ConfigurationFile;
 using GigaTouch.GTGlobal;
-using GigaTouchGlobal = GigaTouch.GTGlobal.GTGlobal;
+using GigaTouchGlobal = GigaTouch.GigaTouchGlobal;
 using VallaNex;
 
 namespace GigaTouch.ConfigurationFile
@@ -182,7 +182,7 @@ namespace GigaTouch.ConfigurationFile
                 }
                 catch (Exception ex)
                 {
-                    ret = GigaTouch.GTGlobal.GTGlobal.WriteException(ex);
+                    ret = GigaTouch.GigaTouchGlobal.WriteException(ex);
                 } 
             }
             return ret;
@@ -442,7 +442,7 @@ namespace GigaTouch.ConfigurationFile
                         case columnName_Test:
                             // The Test cell becomes a clickable button that raises
                             // ClickCellButton.
-                            pRow.Cells[c].Style = ColumnStyle.Button;
+                            pRow.Cells[c].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Button;
                             FormatTestButton(pRow);
                             break;
                         case columnName_TestResult:

@@ -4,7 +4,7 @@ using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 using Microsoft.Win32;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch.GTGlobal;
 
 namespace GigaTouch.ConfigurationFile

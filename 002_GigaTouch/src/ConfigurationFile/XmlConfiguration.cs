@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 
 using GigaTouch.ConfigurationFile;
-using GigaTouch.StartupFile;
 
-using GigaTouchGlobal;
 
 
 

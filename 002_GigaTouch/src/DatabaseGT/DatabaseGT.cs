@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 using System.Drawing;
 
-using GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
 using GigaTouch;
 using GigaTouch.XmlConversion;

@@ -11,7 +11,7 @@ using GigaTouch.GTGlobal;
 using GigaTouch.XmlConversion;
 
 
-using GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
 
 namespace GigaTouch.DatabaseGT

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.IO.Compression;
 
-using NetworkConfigurationClassLibrary.NCE;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.Printing;
@@ -16,9 +15,7 @@ using System.Net.Sockets;
 
 // costanti, variabili e strutture globali applicazione
 using GigaTouch.GTGlobal;
-using GTGlobal;
 using Microsoft.Win32;
-using IWshRuntimeLibrary;
 
 namespace GigaTouch.Editors
 {

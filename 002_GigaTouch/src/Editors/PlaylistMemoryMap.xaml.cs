@@ -1,4 +1,3 @@
-using GigaTouch.Extensions;
 using System;
 using System.Windows;
 

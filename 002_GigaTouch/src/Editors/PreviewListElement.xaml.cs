@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using System.Windows.Media.Animation;
 
 using GigaTouch.Package;
-using GigaTouch.GTControls;
 using GigaTouch.Localization;
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.XmlConversion;

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 using Infragistics.Win.Misc;
 using GigaTouch.XmlConversion;
-using GigaTouch.Editors.ScreenPreviewer.ScreenElement;
+using static GigaTouch.Editors.ScreenPreviewer.ScreenElement;
 using GigaTouch.Package;
 using GigaTouch.Localization;
 using System.Drawing;

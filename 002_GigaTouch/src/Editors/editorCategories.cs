@@ -15,7 +15,6 @@ using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.Localization;
 using GigaTouch.XmlConversion;
 using GigaTouch.XmlConversion.Categories;
-using GigaTouch.XmlConversion.Packages;
 
 namespace GigaTouch.Editors
 {
@@ -847,8 +846,8 @@ namespace GigaTouch.Editors
 
                 #endregion
 
-                this.grdCategories.DisplayLayout.Bands[0].Columns[columnName_CreationDateTime].Style = ColumnStyle.DateTime;
-                this.grdCategories.DisplayLayout.Bands[0].Columns[columnName_LastEditDateTime].Style = ColumnStyle.DateTime;
+                this.grdCategories.DisplayLayout.Bands[0].Columns[columnName_CreationDateTime].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DateTime;
+                this.grdCategories.DisplayLayout.Bands[0].Columns[columnName_LastEditDateTime].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DateTime;
 
                 ultraToolTipContextHelperForGrid = new UltraToolTipContextHelperForGrid(this.grdCategories, this.ultraToolTipManager1);
             }

@@ -11,86 +11,14 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinListView;
 using Infragistics.Win.UltraWinTree;
 using GigaTouch.GigaTouchEventArgs;
-using static GigaTouchGlobal;
-using GigaTouch.UserControls;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch.XmlConversion;
-using GigaTouch.WPF;
 
 namespace GigaTouch.Editors {
     /// <summary>
     /// Editor for multimedia editing
     /// </summary>
-    public class editorMultimedia : editorGeneric {
-
-        #region Constants
-
-        /// <summary>
-        /// These names index the cells of the bound DataSet, so they must match its column names
-        /// exactly.
-        /// </summary>
-        private const String columnName_Id = "Id";
-        private const String columnName_Name = "Name";
-        private const String columnName_Path = "Path";
-        private const String columnName_Image = "Image";
-        private const String columnName_SourceType = "SourceType";
-        private const String columnName_ReadOnly = "ReadOnly";
-        private const String columnName_TemporaryFile = "TempFile";
-        private const String columnName_LanguageId = "LanguageId";
-        private const String columnName_DesignWidth = "DesignWidth";
-        private const String columnName_DesignHeight = "DesignHeight";
-
-        #endregion
-
-        #region Variables
-
-        /// <summary>
-        /// Tipo di media attuale
-        /// </summary>
-        private MediaType actualMediaType;
-
-        /// <summary>
-        /// Per eventuali items modificati
-        /// </summary>
-        private List<EditedMediaFile> changedItems; 
- 
-        /// <summary>
-        /// Animazione attualmente selezionata
-        /// </summary>
-        private string actualAnimation = null;
-
-        /// <summary>
-        /// Eventuale GIF temporanea per visualizzare le gif animate
-        /// </summary>
-        private string tmpGifFile = null;
-
-        /// <summary>
-        /// Immagine attualmente selezionata
-        /// </summary>
-        private string actualPicture = null;
-
-        /// <summary>
-        /// Grouped state
-        /// </summary>
-        private bool grouped = false;
-
-        /// <summary>
-        /// Filtered state
-        /// </summary>
-        private bool filtered = false;
-
-        /// <summary>
-        /// Griglia riferimenti multimediali
-        /// </summary>
-        private UltraGrid grdMedia;
-
-        /// <summary>
-        /// Design size of the selected picture, copied from the matching row just before
-        /// DrawPicture is called.
-        /// </summary>
-        private int actualPictureDesignWidth;
-        private int actualPictureDesignHeight;
-
-        #endregion
+    public partial class editorMultimedia : editorGeneric {
 
         #region Functions
 
@@ -536,7 +464,7 @@ namespace GigaTouch.Editors {
 
                 // Any media type other than Picture is loaded as animations.
                 if (actualMediaType == MediaType.Picture) {
-                    retCode = base.PicturesToDataTable(CurrentPackage.MMI.Pictures, out ds);
+                    retCode = this.PicturesToDataTable(CurrentPackage.MMI.Pictures, out ds);
 
                     if (retCode == RetCodes.Ok) {
                         // Rebinding replaces the previous DataSet, so cell edits made by the
@@ -553,7 +481,7 @@ namespace GigaTouch.Editors {
                     }
                 }
                 else {
-                    retCode = base.AnimationsToDataTable(CurrentPackage.MMI.Animations, out ds);
+                    retCode = this.AnimationsToDataTable(CurrentPackage.MMI.Animations, out ds);
 
                     if (retCode == RetCodes.Ok) {
                         grdMedia.DataSource = ds;

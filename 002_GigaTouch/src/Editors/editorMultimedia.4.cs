@@ -19,7 +19,6 @@ using Infragistics.Win.UltraWinListView;
 using System.Windows.Forms.Integration;
 using GigaTouch.XmlConversion;
 using GigaTouch.Localization;
-using GigaTouch.GTControls;
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.Editors;
 using GigaTouch.GTGlobal;

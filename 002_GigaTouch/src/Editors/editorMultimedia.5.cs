@@ -4,9 +4,6 @@ using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTree;
-using GigaTouch.Binding;
-using VallaNex.SQL;
-using GigaTouch.Forms;
 using VallaNex;
 
 namespace GigaTouch.Editors

@@ -8,7 +8,6 @@ using Infragistics.Win.UltraWinToolbars;
 using System.IO;
 using System.Windows.Forms;
 using GigaTouch.Localization;
-using GigaTouch.Models;
 
 
 namespace GigaTouch.Editors

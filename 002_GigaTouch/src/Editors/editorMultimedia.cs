@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.ComponentModel;
 using System.Collections.Generic;
-using GigaTouch.Diagnostic;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTree;

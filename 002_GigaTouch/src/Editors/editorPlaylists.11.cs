@@ -7,10 +7,8 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinTree;
 using Infragistics.Win.UltraWinGrid;
 
-using GigaTouch.Extensions;
 using GigaTouch.Localization;
 using GigaTouch.ReviewPanel;
-using GigaTouch.Printing;
 
 namespace GigaTouch.Editors
 {

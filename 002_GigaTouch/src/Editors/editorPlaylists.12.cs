@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTree;
-using MSCore.InfoServices;
 using GigaTouch.Package;
 using System.Drawing.Design;
 using Infragistics.Win.Misc;

@@ -20,7 +20,11 @@ namespace GigaTouch.Editors {
             Playing_Single,
             Playing_Playlist,
             Pause_Single,
-            Pause_Playlist
+            Pause_Playlist,
+            // Whether the step's content file is present; the checks read a missing file as FileNotFound.
+            Ok,
+            Missing,
+            FileNotFound = Missing
         }
         public enum ContentConnectionMode {
             Direct,

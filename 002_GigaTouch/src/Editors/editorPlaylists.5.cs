@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTree;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
 namespace GigaTouch.Editors
 {

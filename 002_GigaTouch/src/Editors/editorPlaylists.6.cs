@@ -1,5 +1,4 @@
 #region Using
-using GigaTouch.AnyUpdate;
 using AUpdaterCommon;
 
 using Infragistics.Shared;
@@ -589,73 +588,73 @@ namespace GigaTouch.Editors
                 pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentPreviewStatus].CellActivation = Activation.ActivateOnly;
 
                 // Setting fields as cell buttons
-                pGrid.DisplayLayout.Bands[0].Columns[columnName_StepEdited].CellClickAction = CellClickAction.RowSelect;
-                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentEdited].CellClickAction = CellClickAction.RowSelect;
-                pGrid.DisplayLayout.Bands[0].Columns[columnName_PlaylistType].CellClickAction = CellClickAction.RowSelect;
-                pGrid.DisplayLayout.Bands[0].Columns[columnName_StepId].CellClickAction = CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[0].Columns[columnName_StepEdited].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentEdited].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[0].Columns[columnName_PlaylistType].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[0].Columns[columnName_StepId].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
                 // Click actions mirror the activation settings above. AllowEdit columns get
                 // CellClickAction.Edit and the rest get RowSelect. Keep the two lists in step when
                 // adding a column.
                 if (pType != PlaylistType.Direct)
                 {
-                    pGrid.DisplayLayout.Bands[0].Columns[columnName_DurationType].CellClickAction = CellClickAction.Edit;
-                    pGrid.DisplayLayout.Bands[0].Columns[columnName_DurationTypeText].CellClickAction = CellClickAction.RowSelect;
-                    pGrid.DisplayLayout.Bands[0].Columns[columnName_DurationValue].CellClickAction = CellClickAction.Edit;
-                    pGrid.DisplayLayout.Bands[0].Columns[columnName_DurationUm].CellClickAction = CellClickAction.RowSelect;
-                    pGrid.DisplayLayout.Bands[0].Columns[columnName_DurationLocked].CellClickAction = CellClickAction.RowSelect;
+                    pGrid.DisplayLayout.Bands[0].Columns[columnName_DurationType].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.Edit;
+                    pGrid.DisplayLayout.Bands[0].Columns[columnName_DurationTypeText].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                    pGrid.DisplayLayout.Bands[0].Columns[columnName_DurationValue].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.Edit;
+                    pGrid.DisplayLayout.Bands[0].Columns[columnName_DurationUm].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                    pGrid.DisplayLayout.Bands[0].Columns[columnName_DurationLocked].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
                 }
                 else
                 {
-                    pGrid.DisplayLayout.Bands[0].Columns[columnName_SelectionName].CellClickAction = CellClickAction.RowSelect;
-                    pGrid.DisplayLayout.Bands[0].Columns[columnName_ButtonId].CellClickAction = CellClickAction.RowSelect;
-                    pGrid.DisplayLayout.Bands[0].Columns[columnName_DispensingRotation].CellClickAction = CellClickAction.Edit;
-                    pGrid.DisplayLayout.Bands[0].Columns[columnName_DispensingDirect].CellClickAction = CellClickAction.Edit;
+                    pGrid.DisplayLayout.Bands[0].Columns[columnName_SelectionName].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                    pGrid.DisplayLayout.Bands[0].Columns[columnName_ButtonId].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                    pGrid.DisplayLayout.Bands[0].Columns[columnName_DispensingRotation].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.Edit;
+                    pGrid.DisplayLayout.Bands[0].Columns[columnName_DispensingDirect].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.Edit;
                 }
                 
-                pGrid.DisplayLayout.Bands[0].Columns[columnName_Sound].CellClickAction = CellClickAction.Edit;
+                pGrid.DisplayLayout.Bands[0].Columns[columnName_Sound].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.Edit;
                 if (pType != PlaylistType.Direct)
                 {
-                    pGrid.DisplayLayout.Bands[0].Columns[columnName_SoundLocked].CellClickAction = CellClickAction.RowSelect;
+                    pGrid.DisplayLayout.Bands[0].Columns[columnName_SoundLocked].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
                 }
 
-                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentId].CellClickAction = CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentId].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
                 if (pType != PlaylistType.Direct)
                 {
-                    pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentIdLocked].CellClickAction = CellClickAction.RowSelect;
+                    pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentIdLocked].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
                 }
 
-                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentType].CellClickAction = CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentType].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
                 if (pType != PlaylistType.Direct)
                 {
-                    pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentTypeLocked].CellClickAction = CellClickAction.RowSelect;
+                    pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentTypeLocked].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
                 }
 
-                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentName].CellClickAction = CellClickAction.RowSelect;
-                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentBytes].CellClickAction = CellClickAction.RowSelect;
-                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentSize].CellClickAction = CellClickAction.RowSelect;
-                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentSizeUm].CellClickAction = CellClickAction.RowSelect;
-                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentPlay].CellClickAction = CellClickAction.Edit;
-                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentStop].CellClickAction = CellClickAction.Edit;
-                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentPreviewStatus].CellClickAction = CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentName].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentBytes].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentSize].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentSizeUm].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentPlay].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.Edit;
+                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentStop].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.Edit;
+                pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentPreviewStatus].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
 
-                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentEdited].CellClickAction = CellClickAction.RowSelect;
-                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguagePlaylistType].CellClickAction = CellClickAction.RowSelect;
-                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageStepId].CellClickAction = CellClickAction.RowSelect;
-                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageLanguageId].CellClickAction = CellClickAction.RowSelect;
-                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentId].CellClickAction = CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentEdited].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguagePlaylistType].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageStepId].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageLanguageId].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentId].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
                 if (pType != PlaylistType.Direct)
                 {
-                    pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentIdLocked].CellClickAction = CellClickAction.RowSelect;
+                    pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentIdLocked].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
                 }
 
-                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentType].CellClickAction = CellClickAction.RowSelect;
-                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentName].CellClickAction = CellClickAction.RowSelect;
-                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentBytes].CellClickAction = CellClickAction.RowSelect;
-                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentSize].CellClickAction = CellClickAction.RowSelect;
-                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentSizeUm].CellClickAction = CellClickAction.RowSelect;
-                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentPlay].CellClickAction = CellClickAction.Edit;
-                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentStop].CellClickAction = CellClickAction.Edit;
-                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentPreviewStatus].CellClickAction = CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentType].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentName].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentBytes].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentSize].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentSizeUm].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
+                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentPlay].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.Edit;
+                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentStop].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.Edit;
+                pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentPreviewStatus].CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
 
                 // Setting fields as cells / cell links
                 if (pType == PlaylistType.Direct)
@@ -664,14 +663,14 @@ namespace GigaTouch.Editors
                     // ButtonDisplayStyle.Always draws them in every row, not only in the active
                     // cell.
                     pGrid.DisplayLayout.Bands[0].Columns[columnName_DispensingRotation].Style =
-                        ColumnStyle.CheckBox;
+                        Infragistics.Win.UltraWinGrid.ColumnStyle.CheckBox;
                     pGrid.DisplayLayout.Bands[0].Columns[columnName_DispensingRotation].EditorComponent =
                         this.PrepareRotationCheckEditor();
                     pGrid.DisplayLayout.Bands[0].Columns[columnName_DispensingRotation].ButtonDisplayStyle =
                         Infragistics.Win.UltraWinGrid.ButtonDisplayStyle.Always;
 
                     pGrid.DisplayLayout.Bands[0].Columns[columnName_DispensingDirect].Style =
-                        ColumnStyle.CheckBox;
+                        Infragistics.Win.UltraWinGrid.ColumnStyle.CheckBox;
                     pGrid.DisplayLayout.Bands[0].Columns[columnName_DispensingDirect].EditorComponent =
                         this.PrepareDirectCheckEditor();
                     pGrid.DisplayLayout.Bands[0].Columns[columnName_DispensingDirect].ButtonDisplayStyle =
@@ -679,7 +678,7 @@ namespace GigaTouch.Editors
                 }
 
                 pGrid.DisplayLayout.Bands[0].Columns[columnName_Sound].Style =
-                    ColumnStyle.CheckBox;
+                    Infragistics.Win.UltraWinGrid.ColumnStyle.CheckBox;
                 pGrid.DisplayLayout.Bands[0].Columns[columnName_Sound].EditorComponent =
                     this.PrepareSoundCheckEditor();
                 pGrid.DisplayLayout.Bands[0].Columns[columnName_Sound].ButtonDisplayStyle =
@@ -692,7 +691,7 @@ namespace GigaTouch.Editors
                     pType == PlaylistType.Disabled)
                 {
                     pGrid.DisplayLayout.Bands[0].Columns[columnName_DurationType].Style =
-                        ColumnStyle.CheckBox;
+                        Infragistics.Win.UltraWinGrid.ColumnStyle.CheckBox;
                     pGrid.DisplayLayout.Bands[0].Columns[columnName_DurationType].EditorComponent =
                         this.PrepareDurationCheckEditor(this.PlaylistUsesLimitedDurationVideos(pType));
                     pGrid.DisplayLayout.Bands[0].Columns[columnName_DurationType].ButtonDisplayStyle =
@@ -702,7 +701,7 @@ namespace GigaTouch.Editors
                 // Play and Stop are drawn as always-visible image buttons in both bands, using the
                 // same images, so each step row and each language row has its own pair.
                 pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentPlay].Style = 
-                    ColumnStyle.Button;
+                    Infragistics.Win.UltraWinGrid.ColumnStyle.Button;
 
                 pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentPlay].ButtonDisplayStyle =
                     Infragistics.Win.UltraWinGrid.ButtonDisplayStyle.Always;
@@ -717,7 +716,7 @@ namespace GigaTouch.Editors
                     = VAlign.Middle;
 
                 pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentStop].Style =
-                    ColumnStyle.Button;
+                    Infragistics.Win.UltraWinGrid.ColumnStyle.Button;
 
                 pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentStop].CellButtonAppearance.Image
                     = GigaTouch.Properties.Resources.cmdStop_Small;
@@ -735,7 +734,7 @@ namespace GigaTouch.Editors
                 // The language column is a drop-down list, so a value can only be picked from what
                 // PrepareLanguageListEditor offers, not typed in.
                 pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageLanguageId].Style =
-                    ColumnStyle.DropDownList;
+                    Infragistics.Win.UltraWinGrid.ColumnStyle.DropDownList;
 
                 pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageLanguageId].EditorComponent =
                     this.PrepareLanguageListEditor();
@@ -743,7 +742,7 @@ namespace GigaTouch.Editors
                     Infragistics.Win.UltraWinGrid.ButtonDisplayStyle.Always;
 
                 pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentPlay].Style = 
-                    ColumnStyle.Button;
+                    Infragistics.Win.UltraWinGrid.ColumnStyle.Button;
                 pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentPlay].ButtonDisplayStyle =
                     Infragistics.Win.UltraWinGrid.ButtonDisplayStyle.Always;
                 pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentPlay].CellButtonAppearance.Image =
@@ -754,7 +753,7 @@ namespace GigaTouch.Editors
                     VAlign.Middle;
 
                 pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentStop].Style = 
-                    ColumnStyle.Button;
+                    Infragistics.Win.UltraWinGrid.ColumnStyle.Button;
                 pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentStop].CellButtonAppearance.Image =
                     GigaTouch.Properties.Resources.cmdStop_Small;
                 pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentStop].ButtonDisplayStyle =
@@ -768,14 +767,14 @@ namespace GigaTouch.Editors
                 // zero or more. Both columns are ActivateOnly above, so the styles affect display
                 // rather than user input.
                 pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentSize].Style =
-                    ColumnStyle.DoublePositive;
+                    Infragistics.Win.UltraWinGrid.ColumnStyle.DoublePositive;
                 pGrid.DisplayLayout.Bands[0].Columns[columnName_ContentBytes].Style =
-                    ColumnStyle.IntegerNonNegativeWithSpin;
+                    Infragistics.Win.UltraWinGrid.ColumnStyle.IntegerNonNegativeWithSpin;
 
                 pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentSize].Style =
-                    ColumnStyle.DoublePositive;
+                    Infragistics.Win.UltraWinGrid.ColumnStyle.DoublePositive;
                 pGrid.DisplayLayout.Bands[1].Columns[columnName_LanguageContentBytes].Style =
-                    ColumnStyle.IntegerNonNegativeWithSpin;
+                    Infragistics.Win.UltraWinGrid.ColumnStyle.IntegerNonNegativeWithSpin;
 
                 // Ids, type and name are centred. Size is right-aligned so it sits against its
                 // unit, which is left-aligned.

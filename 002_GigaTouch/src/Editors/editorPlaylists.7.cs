@@ -5,7 +5,6 @@ using System.Net.NetworkInformation;
 using System.Windows.Forms;
 
 using VallaNex;
-using GigaTouch.ControlFactory;
 using GigaTouch.GigaTouchEventArgs;
 
 using Infragistics.Win.UltraWinGrid;

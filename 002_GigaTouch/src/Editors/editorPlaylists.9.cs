@@ -3,7 +3,6 @@ using System.Data;
 using System.Windows.Forms;
 
 using GigaTouch.GigaTouchEventArgs;
-using GigaTouch.Controls.Panels;
 
 using TaskMenu = Microsoft.WindowsAPICodePack.Taskbar.TaskbarManager;
 
@@ -686,7 +685,7 @@ namespace GigaTouch.Editors
 
                             lRow.Cells[columnName_Sound].Value = true;
 
-                            if (GigaTouchGlobal.CurrentPackage.MMI.PlaylistManagementMode == GigaTouchGlobal.PlaylistManagementModes.Simple)
+                            if (GigaTouchGlobal.CurrentPackage.MMI.PlaylistManagementMode == GigaTouchGlobal.PlaylistManagementMode.Simple)
                             {
                                 lRow.Cells[columnName_ContentId].Value = -1;
                             }

@@ -10,7 +10,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Resources;
 
-using GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using Infragistics.Win;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinToolbars;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using GigaTouch.CopyEngine;
 using GigaTouch.Properties;
 using GigaTouch.XmlConversion;
 using Infragistics.Shared;
@@ -15,8 +14,6 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolTip;
 using Microsoft.WindowsAPICodePack.Shell;
 using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
-using NDPackage;
-using NTCInterface;
 
 namespace GigaTouch.Editors
 {

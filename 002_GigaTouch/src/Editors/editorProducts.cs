@@ -1085,18 +1085,18 @@ namespace GigaTouch.Editors
                 {
                     // Prices are decimal columns, and this style keeps entered values from going
                     // below zero. Price lines are int columns and get no style.
-                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price1].Style = ColumnStyle.DoubleNonNegative;
-                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price2].Style = ColumnStyle.DoubleNonNegative;
-                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price3].Style = ColumnStyle.DoubleNonNegative;
-                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price4].Style = ColumnStyle.DoubleNonNegative;
-                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price5].Style = ColumnStyle.DoubleNonNegative;
-                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price6].Style = ColumnStyle.DoubleNonNegative;
-                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price7].Style = ColumnStyle.DoubleNonNegative;
-                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price8].Style = ColumnStyle.DoubleNonNegative;
-                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price9].Style = ColumnStyle.DoubleNonNegative;
-                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price10].Style = ColumnStyle.DoubleNonNegative;
-                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price11].Style = ColumnStyle.DoubleNonNegative;
-                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price12].Style = ColumnStyle.DoubleNonNegative;
+                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price1].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DoubleNonNegative;
+                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price2].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DoubleNonNegative;
+                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price3].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DoubleNonNegative;
+                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price4].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DoubleNonNegative;
+                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price5].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DoubleNonNegative;
+                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price6].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DoubleNonNegative;
+                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price7].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DoubleNonNegative;
+                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price8].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DoubleNonNegative;
+                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price9].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DoubleNonNegative;
+                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price10].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DoubleNonNegative;
+                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price11].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DoubleNonNegative;
+                    this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_Price12].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DoubleNonNegative;
                 }
 
 
@@ -1164,8 +1164,8 @@ namespace GigaTouch.Editors
                     }
                 }
 
-                this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_CreationDateTime].Style                 = ColumnStyle.DateTime;
-                this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_LastEditDateTime].Style = ColumnStyle.DateTime;
+                this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_CreationDateTime].Style                 = Infragistics.Win.UltraWinGrid.ColumnStyle.DateTime;
+                this.grdProducts.DisplayLayout.Bands[0].Columns[columnName_LastEditDateTime].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DateTime;
 
                 ultraToolTipContextHelperForGrid = new UltraToolTipContextHelperForGrid(grdProducts, ultraToolTipManager1);
             }

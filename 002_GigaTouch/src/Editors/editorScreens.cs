@@ -1343,7 +1343,7 @@ namespace GigaTouch.Editors
 
 				cmbZoom.DisplayStyle = EmbeddableElementDisplayStyle.Office2010;
 				cmbZoom.DropDownStyle = UltraComboStyle.DropDown;
-				cmbZoom.DisplayLayout.Override.CellClickAction = CellClickAction.RowSelect;
+				cmbZoom.DisplayLayout.Override.CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.RowSelect;
 				cmbZoom.DisplayLayout.Override.RowAppearance.ForeColor = Color.MidnightBlue;
 				cmbZoom.DisplayLayout.Override.RowAppearance.BackColor = Color.Lavender;
 				cmbZoom.DisplayLayout.Override.RowAppearance.BackGradientStyle = GradientStyle.GlassBottom37;

@@ -21,10 +21,6 @@ using GigaTouch.Localization;
 using GigaTouch.Editors;
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.Package;
-using GigaTouchPacker;
-using GigaTouch.RemoteDeviceComm;
-using GigaTouchGui;
-using GigaTouchActivatorGui;
 
 using Renci.SshNet;
 using System.Security.Cryptography;
@@ -448,7 +444,7 @@ namespace GigaTouch.Editors
                             {
                                 // The drop-down style applies whenever a name id exists, even if
                                 // the cell is made read-only below.
-                                row.Cells[iCounter].Style = ColumnStyle.DropDown;
+                                row.Cells[iCounter].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DropDown;
                             }
                             // With super permissions on a Dalteno package, the per-row
                             // ReadOnly_SelName flag is ignored and names stay editable, unless the

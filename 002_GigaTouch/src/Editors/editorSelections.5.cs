@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using static GigaTouch.GigaTouchGlobal;
-using GigaTouch.MMIConfigurator;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using GigaTouch.Package;
@@ -22,66 +21,8 @@ namespace GigaTouch.Editors
     /// each with its selection, pictures and read-only flags. Swaps exchange selections between two
     /// keys on every keyboard where both base keys appear.
     /// </summary>
-    public class editorSelections : editorGeneric
+    public partial class editorSelections : editorGeneric
     {
-        #region Costanti
-        private const string columnName_LayoutId = "LayoutId";
-        private const string columnName_Description = "Description";
-        private const string columnName_DisabledMaskFullName = "MaskDisabledFullName";
-        private const string columnName_DisabledMaskId = "MaskDisabledId";
-        private const string columnName_DispensingMaskFullName = "MaskDispensingFullName";
-        private const string columnName_DispensingMaskId = "MaskDispensingId";
-        private const string columnName_KeyId = "KeyId";                        // Child band
-        private const string columnName_BaseKeyId = "BaseKeyId";                // Child band
-        private const string columnName_SelectionId = "SelectionId";            // Child band
-        private const string columnName_BaseSelectionId = "BaseSelectionId";    // Child band  
-        private const string columnName_NameId = "NameId";
-        private const string columnName_Name = "Name";
-        private const string columnName_TriadId = "TriadId";                    // Child band
-        private const string columnName_BaseTriadId = "BaseTriadId";            // Child band 
-        private const string columnName_PicPreview = "PicPreview";
-        private const string columnName_PicEnabledName = "PicEnabledName";
-        private const string columnName_PicEnabledPath = "PicEnabledPath";
-        private const string columnName_PicDisabledName = "PicDisabledName";
-        private const string columnName_PicDisabledPath = "PicDisabledPath";
-        private const string columnName_PicDispensingName = "PicDispensingName";
-        private const string columnName_PicDispensingPath = "PicDispensingPath";
-        private const string columnName_PicBrandPreview = "PicBrandPreview";    // Child band
-        private const string columnName_PicBrandId = "PicBrandId";              // Child band
-        private const string columnName_KeyEdited = "KeyEdited";                // Child band
-        private const string columnName_SelectionEdited = "SelectionEdited";    // Child band  
-        private const string columnName_KeySelectionInfo = "KeySelectionInfo";  // Child band
-        /// <summary>
-        /// This string must match the grid column key exactly as written.
-        /// </summary>
-        private const string columnName_ReadOnly_KeySel = "ReaOnly_KeySel";     // Child band
-        private const string columnName_ReadOnly_Brand = "ReadOnly_Brand";      // Child band
-        #endregion
-
-        #region Variabili globali
-        private Infragistics.Win.UltraWinGrid.UltraGrid grdSelections;
-        private GigaTouchGlobal.EditorOperation editorOperation;
-        private Infragistics.Win.UltraWinGrid.UltraGridRow lastSelectedRow;
-        /// <summary>
-        /// This is the row active when change mode was armed. It is the destination of the next
-        /// swap and is cleared when change mode ends.
-        /// </summary>
-        private Infragistics.Win.UltraWinGrid.UltraGridRow operationRow;
-        /// <summary>
-        /// While true, Name and Description updates skip the confirmation prompts.
-        /// </summary>
-        private bool initializing;
-        private StateMachineObjectDefinition oldSelectedObject;
-        private GTGlobal.SortComparer idsComparer;
-        /// <summary>
-        /// Set once a swap has changed any key or selection edit flag.
-        /// </summary>
-        private bool settingsEdited;
-        private SelectionPictureEditor enabledPictureEditor;
-        private SelectionPictureEditor disabledPictureEditor;
-        private SelectionPictureEditor dispensingPictureEditor;
-        #endregion
-
         #region Functions
         /// <summary>
         /// Swaps the selections on two keys after the user confirms. Read-only keys are refused

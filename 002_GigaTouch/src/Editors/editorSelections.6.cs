@@ -15,8 +15,6 @@ using Infragistics.Win.UltraWinToolbars;
 using System.Drawing;
 using GigaTouch.Messages;
 using GigaTouch.XmlConversion;
-using GigaTouch.Controls;
-using GigaTouch.GigaTouchEventParameters;
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.Package;
 using System.Windows.Forms;

@@ -9,14 +9,10 @@ using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinGrid;
 using GigaTouch.GTGlobal;
 using GigaTouch.Localization;
-using GigaTouch.UI;
 using GigaTouch.Package;
 using GigaTouch.ReviewPanel;
 using GigaTouch.Properties;
 using GigaTouch.XmlConversion;
-using GigaTouch.Transfer;
-using GigaTouch.StateMachine;
-using GigaTouch.Readout;
 
 namespace GigaTouch.Editors
 {

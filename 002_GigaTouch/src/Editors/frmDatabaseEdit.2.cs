@@ -11,18 +11,6 @@ namespace GigaTouch.Editors
     /// </summary>    
     public partial class frmDatabaseEdit : frmGenericEdit
     {
-        /// <summary>
-        /// è il commands caricato dal database dell'utente
-        /// </summary>
-        private Commands commands;
-
-        /// <summary>
-        /// True drops the promotions tab and the product Prices column, and shows
-        /// cmdName_DatabaseGTSave in place of save, save-as and export. It is read in several
-        /// separate places below, so all of them must agree.
-        /// </summary>
-        private Boolean isDatabaseGT;
-
         #region private methods
         #region inizializzazione
         /// <summary>

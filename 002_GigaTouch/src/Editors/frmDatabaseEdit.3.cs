@@ -53,7 +53,7 @@ namespace GigaTouch.Editors
                 }
                 // The tools are synced from the commands table after this call, so any command
                 // state it changes reaches the ribbon in the loop below.
-                base.SetSpecialCommandsEnabled(pEditorType);
+                this.SetSpecialCommandsEnabled(pEditorType);
                 // Only tools inside visible tabs and visible groups are synced. Tools in hidden
                 // groups keep whatever state they had last.
                 foreach (RibbonTab tab in base.ultraToolbarsManager1.Ribbon.Tabs)

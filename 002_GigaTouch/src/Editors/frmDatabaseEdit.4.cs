@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using GigaTouch.Localization;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch.Package;
 using System.Data;
 

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using GigaTouchGlobal = BelreRo.GigaBasic.globalMethods;
+using GigaTouchGlobal = GigaTouch.GigaTouchGlobal;
 using GigaTouch.GTGlobal;
 using GigaTouch.XmlConversion;
-using GigaTouch.DBPreviewPackage;
 using GigaTouch.Localization;
-using GigaTouch.UserControls;
 using GigaTouch.Package;
 
 

@@ -1,9 +1,6 @@
 using System;
 
 using GigaTouch.GTGlobal;
-using GigaTouch.GTController;
-using GigaTouch.GTModel;
-using GigaTouch.UI;
 using GigaTouch.Localization;
 
 using Infragistics.Win;
@@ -19,8 +16,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.Text;
 
-using GigaTouch.GTView;
-using GigaTouch.GTWorker;
 
 namespace GigaTouch.Editors
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using GigaTouch.Main;
 using GigaTouch.ReviewPanel;
 using GigaTouch.Localization;
 using GigaTouch.GTGlobal;

@@ -13,7 +13,7 @@ using GigaTouch.GTGlobal;
 using GigaTouch.Localization;
 
 using GigaTouch.GigaTouchEventArgs;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
 namespace GigaTouch.Editors
 {

@@ -17,15 +17,8 @@ using Infragistics.Win;
 
 using GigaTouch.Package;
 using GigaTouch.GTGlobal;
-using GigaTouch.DialogResults;
-using GigaTouch.Compilation;
-using GigaTouch.GTConnect;
-using GigaTouch.Diagnostics;
-using GigaTouch.FTP;
-using GigaTouch.Forms;
-using GigaTouch.Compilation.CompilationCheck;
 
-using GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
 namespace GigaTouch.Editors
 {

@@ -1,5 +1,4 @@
 using System;
-using GigaTouchGlobal.REST.ExtendedProperties;
 using System.Data;
 using VallaNex;
 using System.Text;
@@ -7,10 +6,7 @@ using System.Windows.Forms;
 using System.Data.SqlTypes;
 using System.Data.SqlClient;
 using System.Data.Sql;
-using GigaTouch.Common;
 using GigaTouch.Localization;
-using GigaTouchGlobal;
-using GigaTouchGlobal.REST;
 using GigaTouch.GTGlobal;
 
 namespace GigaTouch.Editors

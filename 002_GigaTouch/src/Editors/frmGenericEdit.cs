@@ -21,15 +21,12 @@ using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinEditors;
 using GigaTouch.GTGlobal;
 using GigaTouch.ReviewPanel;
-using GigaTouch.MMIWrapper;
-using CSF = CommonSourceFile;
 using GigaTouch.Package;
 using GigaTouch.Localization;
-using XmlFunctions = GigaTouch.Common.FuncoesXML;
 using System.Data;
 using GigaTouch.GigaTouchEventArgs;
 using Microsoft.WindowsAPICodePack.Taskbar;
-using SplashScreen;
+using SplashScreenSpace;
 
 namespace GigaTouch.Editors
 {

@@ -6,12 +6,8 @@ using System.Windows.Forms;
 
 #region GigaTouch packages
 using GigaTouch;
-using GigaTouch.Permissions;
 using GigaTouch.GTGlobal;
 using GigaTouch.Localization;
-using GigaTouch.MMI;
-using GigaTouch.TreeView;
-using GigaTouch.Deploy;
 using VallaNex;
 #endregion
 
@@ -34,31 +30,6 @@ namespace GigaTouch.Editors
 
     public partial class frmMMIEdit : frmGenericEdit
     {
-
-        #region Editors
-
-        /// <summary>
-        /// May be null. GroupBatteryPromos then does nothing and returns Ok.
-        /// </summary>
-        private editorBatteryPromos bprEditor;
-        private editorMultimedia picEditor;
-
-        #endregion
-
-        #region Context menu variables
-
-        /// <summary>
-        /// Target of every context-menu command. It must be set before those commands run, because
-        /// the handlers read ScreenId from it without a null check.
-        /// </summary>
-        private StateMachineObjectDefinition lastContextedObject;
-        /// <summary>
-        /// Target of toolbar and double-click commands. The same null rule applies as for
-        /// lastContextedObject.
-        /// </summary>
-        private StateMachineObjectDefinition lastSelectedObject;
-
-        #endregion
 
         #region PICTURES
 

@@ -9,21 +9,12 @@ using Microsoft.WindowsAPICodePack.Dialogs;
 
 using VallaNex;
 
-using GigaTouch.GTErrorLog;
 using GigaTouch.GTGlobal;
 
-using GigaTouch.Network;
 
 using GigaTouch.Editors;
-using GigaTouch.Constraining;
-using GigaTouch.ProductManagement;
-using GigaTouch.MessageManager;
-using GigaTouch.PropertyManagement;
 using GigaTouch.Localization;
-using GigaTouch.GTGenerator;
 using System.Drawing;
-using GigaTouch.WindowManager;
-using GigaTouch.GTDesigner;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
 using Infragistics.Shared;
@@ -32,8 +23,6 @@ using Infragistics.Win.UltraWinChart;
 using Infragistics.Documents.Excel;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.Misc;
-using GigaTouch.Profiles;
-using GigaTouch.ProjectManagement;
 
 namespace GigaTouch.Editors
 {

@@ -17,7 +17,6 @@ using GigaTouch;
 using GigaTouch.Localization;
 using GigaTouch.GTGlobal;
 using GigaTouch.GigaTouchEventArgs;
-using GigaTouch.ParametrizationObjects;
 
 namespace GigaTouch.Editors
 {

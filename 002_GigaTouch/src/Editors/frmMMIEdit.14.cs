@@ -6,11 +6,10 @@ using System.IO;
 using System.Linq;
 
 using GigaTouch.XmlConversion;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using System.Windows.Forms;
 using GigaTouch.GTGlobal;
 using eFormType = System.Windows.Forms.Form;
-using GTUtils;
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.ReviewPanel;
 
@@ -18,18 +17,6 @@ namespace GigaTouch.Editors
 {
     public partial class frmMMIEdit : frmGenericEdit
     {
-        /// <summary>
-        /// A reference is null when the related editor is not open. The refresh steps skip any
-        /// editor whose reference is null.
-        /// </summary>
-        private editorSelections selEditor;                 //reference to the Selections editor opened by frmScreenEditor
-        private editorBatteryPromos bprEditor;              //reference to the Battery Promo editor opened by frmScreenEditor
-        private editorMultimedia picEditor;                 //reference to the Picture editor opened by frmImagesEdit
-        private editorMultimedia aniEditor;                 //reference to the Animation editor opened by frmAnimationsEdit
-        private editorScreens scrEditor;                    //reference to the Screens editor opened by frmScreenEditor
-        private PreviewListElement scrList;                 //reference to the Screens list opened by frmScreenEditor
-
-
         #region Change, Add and Remove Pictures
 
         /// <summary>

@@ -1,10 +1,5 @@
-using GigaTouch.Classes.ScreenUtilities.Animation;
-using GigaTouch.Controls;
-using GigaTouch.Editors.HeaderEditors;
-using GigaTouch.Files;
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.GTGlobal;
-using GigaTouch.GTUtilities;
 using GigaTouch.Localization;
 using GigaTouch.ReviewPanel;
 using GigaTouch.XmlConversion;
@@ -23,17 +18,6 @@ namespace GigaTouch.Editors
 {
 	public partial class frmMMIEdit : frmGenericEdit
 	{
-		#region Attributes
-
-		private editorMessages msgEditor;
-		private editorSelections selEditor;
-		private editorBatteryPromos bprEditor;
-		private editorMultimedia picEditor;
-		private editorScreens scrEditor;
-		private StateMachineObjectDefinition lastSelectedObject;
-		private PreviewListElement scrList;
-		#endregion
-
 		#region Methods
 
 

@@ -2,18 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
-using GigaTouch.Activity;
-using GigaTouch.ModuleRs232Com;
-using GigaTouch.Cache;
-using GigaTouch.Brand;
 using GigaTouch.ReviewPanel;
-using GigaTouch.ReviewPanel.ReviewManager;
+using static GigaTouch.ReviewPanel.ReviewManager;
 using GigaTouch.Localization;
 using GigaTouch.XmlConversion;
-using GigaTouch.DefaultConfig;
 using GigaTouch.GTGlobal;
-using GigaTouch.MMI;
-using MacchinettaGiove;
 
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
@@ -36,27 +29,27 @@ namespace GigaTouch.Editors
 				{
 					case ("cmdName_SliderSendFront"):
 						{
-							iRetCode = base.SendPicture_Object(lastSelectedObject, "BackImageId");
+							iRetCode = this.SendPicture_Object(lastSelectedObject, "BackImageId");
 							break;
 						}
 					case ("cmdName_SliderSendCursor"):
 						{
-							iRetCode = base.SendPicture_Object(lastSelectedObject, "CursorImageId");
+							iRetCode = this.SendPicture_Object(lastSelectedObject, "CursorImageId");
 							break;
 						}
 					case ("cmdName_SliderSendBack"):
 						{
-							iRetCode = base.SendPicture_Object(lastSelectedObject, "FrontImageId");
+							iRetCode = this.SendPicture_Object(lastSelectedObject, "FrontImageId");
 							break;
 						}
 					case ("cmdName_ProgressbarSendFront"):
 						{
-							iRetCode = base.SendPicture_Object(lastSelectedObject, "FrontPictureId");
+							iRetCode = this.SendPicture_Object(lastSelectedObject, "FrontPictureId");
 							break;
 						}
 					case ("cmdName_ProgressbarSendBack"):
 						{
-							iRetCode = base.SendPicture_Object(lastSelectedObject, "BackPictureId");
+							iRetCode = this.SendPicture_Object(lastSelectedObject, "BackPictureId");
 							break;
 						}
 					case ("cmdName_SelectionSendAllPictures"):
@@ -66,22 +59,22 @@ namespace GigaTouch.Editors
 						}
 					case ("cmdName_SelectionSendPicture"):
 						{
-							iRetCode = base.SendSelectionPicture_EditorToolbar();
+							iRetCode = this.SendSelectionPicture_EditorToolbar();
 							break;
 						}
 					case ("cmdName_SelectionSendDisabledPicture"):
 						{
-							iRetCode = base.SendDisabledSelectionPicture_Object(lastSelectedObject);
+							iRetCode = this.SendDisabledSelectionPicture_Object(lastSelectedObject);
 							break;
 						}
 					case ("cmdName_SelectionSendDispensingPicture"):
 						{
-							iRetCode = base.SendDispensingSelectionPicture_Object(lastSelectedObject);
+							iRetCode = this.SendDispensingSelectionPicture_Object(lastSelectedObject);
 							break;
 						}
 					case ("cmdName_SelectionSendEnabledPicture"):
 						{
-							iRetCode = base.SendEnabledSelectionPicture_Object(lastSelectedObject);
+							iRetCode = this.SendEnabledSelectionPicture_Object(lastSelectedObject);
 							break;
 						}
 					case ("cmdName_SelectionSendSelectionSettings"):
@@ -92,33 +85,33 @@ namespace GigaTouch.Editors
 						}
 					case ("cmdName_SelectionSendTriad"):
 						{
-							iRetCode = base.SendTriad_EditorToolbar();
+							iRetCode = this.SendTriad_EditorToolbar();
 							break;
 						}
 					case ("cmdName_SelectionButtonSendTriad"):
 						{
-							iRetCode = base.SendTriad_Object(lastSelectedObject);
+							iRetCode = this.SendTriad_Object(lastSelectedObject);
 							break;
 						}
 					case ("cmdName_SelectionSendBrand"):
 						{
-							iRetCode = base.SendSelectionBrand_EditorToolbar();
+							iRetCode = this.SendSelectionBrand_EditorToolbar();
 							break;
 						}
 					case ("cmdName_BatteryPromoSendBatteryPromo"):
 						{
-							iRetCode = base.SendBatteryPromo_EditorToolbar();
+							iRetCode = this.SendBatteryPromo_EditorToolbar();
 							break;
 						}
 					case ("cmdName_ImageSend"):
 					case ("cmdName_ImageSendThis"):
 						{
-							base.SendPicture_Object(lastSelectedObject, "PictureId");
+							this.SendPicture_Object(lastSelectedObject, "PictureId");
 							break;
 						}
 					case ("cmdName_PictureBoxSend"):
 						{
-							base.SendPicture_EditorToolbar();
+							this.SendPicture_EditorToolbar();
 							break;
 						}
 					case ("cmdName_PictureBoxSendBrand"):
@@ -144,12 +137,12 @@ namespace GigaTouch.Editors
 					case ("cmdName_AnimationSend"):
 					case ("cmdName_AnimationSendThis"):
 						{
-							base.SendAnimation_Object(lastSelectedObject);
+							this.SendAnimation_Object(lastSelectedObject);
 							break;
 						}
 					case ("cmdName_AnimationBoxSend"):
 						{
-							base.SendAnimation_EditorToolbar();
+							this.SendAnimation_EditorToolbar();
 							break;
 						}
 					case ("cmdName_SendAllAnimations"):
@@ -164,12 +157,12 @@ namespace GigaTouch.Editors
 						}
 					case ("cmdName_ButtonSendPressed"):
 						{
-							base.SendPicture_Object(lastSelectedObject, "PressedPictureId");
+							this.SendPicture_Object(lastSelectedObject, "PressedPictureId");
 							break;
 						}
 					case ("cmdName_ButtonSendReleased"):
 						{
-							base.SendPicture_Object(lastSelectedObject, "PictureId");
+							this.SendPicture_Object(lastSelectedObject, "PictureId");
 							break;
 						}
 					case ("cmdName_ButtonSendBrand"):
@@ -189,7 +182,7 @@ namespace GigaTouch.Editors
 						}
 					case ("cmdName_BackgroundSend"):
 						{
-							base.SendPicture_Object(lastSelectedObject, "BackgroundPictureId");
+							this.SendPicture_Object(lastSelectedObject, "BackgroundPictureId");
 							break;
 						}
 					case ("cmdName_SendRssFeedSettings"):
@@ -385,7 +378,7 @@ namespace GigaTouch.Editors
 			{
 				if (iRetCode == GigaTouchGlobal.RetCodes.Ok)
 				{
-					iRetCode = base.SaveSelections();
+					iRetCode = this.SaveSelections();
 				}
 				if (iRetCode == GigaTouchGlobal.RetCodes.Ok)
 				{
@@ -568,7 +561,7 @@ namespace GigaTouch.Editors
 		}
 
 		/// <summary>
-		/// A null argument is ignored. Insert mode looks the id up among selection pictures
+		/// A null argument is ignored. Triad mode looks the id up among selection pictures
 		/// together with its state; every other mode looks it up among plain pictures without a
 		/// state.
 		/// </summary>
@@ -583,7 +576,7 @@ namespace GigaTouch.Editors
 				{
 					switch (e.Mode)
 					{
-						case (GigaTouchGlobal.InsertionModes.Insert):
+						case (GigaTouchGlobal.SelectionMode.Triad):
 							{
 								if (GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFileIndex(GigaTouch.ReviewPanel.ReviewManager.ReviewGroupType.SelectionPictures, e.TriadOrPictureId, e.State, out iGroupIndex, out iFileIndex) == GigaTouchGlobal.RetCodes.Ok)
 								{
@@ -719,7 +712,7 @@ namespace GigaTouch.Editors
 
 			try
 			{
-				iRetCode = base.SendSelectionPicture_EditorToolbar();
+				iRetCode = this.SendSelectionPicture_EditorToolbar();
 			}
 			catch (Exception ex)
 			{
@@ -749,7 +742,7 @@ namespace GigaTouch.Editors
 
 			try
 			{
-				iRetCode = base.SendSelectionPicture_EditorToolbar();
+				iRetCode = this.SendSelectionPicture_EditorToolbar();
 			}
 			catch (Exception ex)
 			{
@@ -779,7 +772,7 @@ namespace GigaTouch.Editors
 
 			try
 			{
-				iRetCode = base.SendSelectionPicture_EditorToolbar();
+				iRetCode = this.SendSelectionPicture_EditorToolbar();
 			}
 			catch (Exception ex)
 			{
@@ -809,7 +802,7 @@ namespace GigaTouch.Editors
 
 			try
 			{
-				iRetCode = base.SendSelectionPicture_EditorToolbar();
+				iRetCode = this.SendSelectionPicture_EditorToolbar();
 			}
 			catch (Exception ex)
 			{
@@ -846,7 +839,7 @@ namespace GigaTouch.Editors
 				// null, iRetCode stays Ok and nothing is sent or shown.
 				if (lastContextedObject != null)
 				{
-					iRetCode = base.SendEnabledSelectionPicture_Object(lastContextedObject);
+					iRetCode = this.SendEnabledSelectionPicture_Object(lastContextedObject);
 				}
 				else if (lastContextedElement != null)
 				{
@@ -892,7 +885,7 @@ namespace GigaTouch.Editors
 			{
 				if (lastContextedObject != null)
 				{
-					iRetCode = base.SendDispensingSelectionPicture_Object(lastContextedObject);
+					iRetCode = this.SendDispensingSelectionPicture_Object(lastContextedObject);
 				}
 				else if (lastContextedElement != null)
 				{
@@ -936,7 +929,7 @@ namespace GigaTouch.Editors
 			{
 				if (lastContextedObject != null)
 				{
-					iRetCode = base.SendDisabledSelectionPicture_Object(lastContextedObject);
+					iRetCode = this.SendDisabledSelectionPicture_Object(lastContextedObject);
 				}
 				else if (lastContextedElement != null)
 				{
@@ -981,7 +974,7 @@ namespace GigaTouch.Editors
 				// popup is shown.
 				if (lastContextedElement != null)
 				{
-					iRetCode = base.SendBrand_Element(lastContextedElement);
+					iRetCode = this.SendBrand_Element(lastContextedElement);
 				}
 				switch (iRetCode)
 				{
@@ -1018,7 +1011,7 @@ namespace GigaTouch.Editors
 
 			try
 			{
-				base.SendEnabledSelectionPicture_Object(lastSelectedObject);
+				this.SendEnabledSelectionPicture_Object(lastSelectedObject);
 			}
 			catch (Exception ex)
 			{
@@ -1036,7 +1029,7 @@ namespace GigaTouch.Editors
 
 			try
 			{
-				base.SendDispensingSelectionPicture_Object(lastSelectedObject);
+				this.SendDispensingSelectionPicture_Object(lastSelectedObject);
 			}
 			catch (Exception ex)
 			{

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Resources;
 using System.Text;
 using System.Windows.Forms;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using Infragistics.Win.UltraWinTree;
 
 namespace GigaTouch.Editors

@@ -14,7 +14,6 @@ using Infragistics.Win.Misc;
 using GigaTouch.Editors;
 using GigaTouch.GTGlobal;
 using GigaTouch;
-using GigaTouch.UCArea;
 using GigaTouch.Localization;
 
 namespace GigaTouch.Editors

@@ -8,11 +8,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.Integration;
 using GigaTouch;
 using GigaTouch.GTGlobal;
-using GigaTouch.Translations;
-using GigaTouch.Previews;
-using GigaTouch.MessageEditor;
 using VallaNex;
-using GigaTouch.ProcGen;
 
 namespace GigaTouch.Editors
 {

@@ -4,9 +4,6 @@ using System.Drawing;
 using System.Windows.Controls;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinListView;
-using PreviewComponents;
-using PreviewComponents.Element;
-using GigaTouch.Entity;
 
 namespace GigaTouch.Editors
 {

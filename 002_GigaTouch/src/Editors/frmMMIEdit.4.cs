@@ -7,9 +7,7 @@ using System.Drawing;
 using GigaTouch.Editors.ScreenPreviewer;
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.Localization;
-using GigaTouch.VisualControls;
-using static GigaTouchGlobal;
-using GigaTouch.GTCustomization;
+using static GigaTouch.GigaTouchGlobal;
 
 namespace GigaTouch.Editors
 {

@@ -9,21 +9,14 @@ using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Shared;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinDock;
-using GTControls;
 using System.Collections.Generic;
-using GigaTouch.TreeViewNodes;
-using GigaTouch.Editors.CellEditorValueSelectors;
 using System.Data;
-using GigaTouch.Editors.Properties;
 using System.Reflection;
 using System.Xml.Schema;
 using System.Runtime;
 using GigaTouch.Localization;
-using GigaTouch.Elements;
 using Infragistics.Win.UltraWinEditors;
 using GigaTouch.Package;
-using GigaTouch.Setting;
-using GigaTouch.Editors.Help;
 
 namespace GigaTouch.Editors
 {

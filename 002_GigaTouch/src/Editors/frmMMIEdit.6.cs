@@ -16,7 +16,6 @@ namespace GigaTouch.Editors
     using GigaTouch.GTGlobal;
     using GigaTouch.Package;
     using GigaTouch.XmlConversion;
-    using GigaTouch.Forms;
     using static GigaTouchGlobal;
 
     using GigaTouch.Localization;

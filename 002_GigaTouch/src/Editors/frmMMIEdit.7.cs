@@ -6,20 +6,6 @@ namespace GigaTouch.Editors
 {
 	public partial class frmMMIEdit : frmGenericEdit
 	{
-		#region fields
-		/// <summary>
-		/// This may be null; each message worker checks it first and returns Ok without doing
-		/// anything when it is missing.
-		/// </summary>
-		private editorMessages msgEditor;
-		/// <summary>
-		/// Images and animations use separate instances of the same editor type; image commands
-		/// always go to picEditor and animation commands to aniEditor.
-		/// </summary>
-		private editorMultimedia picEditor;
-		private editorMultimedia aniEditor;
-		#endregion
-
 		#region methods
 		
 		#region MESSAGES

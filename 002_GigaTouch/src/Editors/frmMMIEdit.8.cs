@@ -19,21 +19,9 @@ using Infragistics.Win.UltraWinDock;
 using static GigaTouch.GigaTouchGlobal;
 using GigaTouch;
 using GigaTouch.GTGlobal;
-using GigaTouch.GTGlobal.Preview;
-using GigaTouch.GTGlobal.Rotation;
-using GigaTouch.GTGlobal.ExcelControler;
-using GigaTouch.GTGlobal.SystemMiscLayer;
-using GigaTouch.GTGlobal.TreeHandlers;
 using GigaTouch.Localization;
 using GigaTouch.XmlConversion;
-using GigaTouch.Communication;
-using GigaTouch.Communication.Ssh;
-using GigaTouch.Communication.Ssh.Model;
 using GigaTouch.GigaTouchEventArgs;
-using GigaTouch.Rotation;
-using GigaTouch.DBKeys;
-using GigaTouch.DBConnection;
-using GigaTouch.Configurations;
 
 using VallaNex;
 
@@ -45,17 +33,8 @@ namespace GigaTouch.Editors
 	/// are silent. Any other code shows errorMessages in a popup and then clears it, so the failing
 	/// step must have filled the list.
 	/// </summary>
-	public class frmMMIEdit : frmGenericEdit 
+	public partial class frmMMIEdit : frmGenericEdit 
 	{
-        #region class variables
-        private editorSelections selEditor;
-        private editorMultimedia picEditor;
-        private editorScreens scrEditor;
-        private StateMachineObjectDefinition lastContextedObject;
-        private StateMachineObjectDefinition lastSelectedObject;
-        private PreviewListElement scrList;
-        #endregion
-
         /// <summary>
         /// Toolbar commands act on the last selected object. Context menu commands act on
         /// lastContextedObject instead.

@@ -21,9 +21,6 @@ using Infragistics.Documents.Excel;
 using GigaTouch.Package;
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.Editors;
-using GigaTouch.Emulator;
-using GigaTouch.ButtonsSwapper;
-using GigaTouch.Navigation;
 using GigaTouch.PopupScreen;
 using GigaTouch.GTGlobal;
 

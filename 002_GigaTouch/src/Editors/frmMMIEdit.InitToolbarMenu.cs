@@ -10,9 +10,7 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinListView;
-using WinFormsControls;
 
-using GigaTouch.Global;
 using GigaTouch.Editors;
 using GigaTouch.GTGlobal;
 

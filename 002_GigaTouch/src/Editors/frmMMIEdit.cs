@@ -11,12 +11,9 @@ using Microsoft.WindowsAPICodePack.Shell;
 using GigaTouch.Editors;
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.GTGlobal;
-using GigaTouch.Messages;
 using GigaTouch.Package;
-using GigaTouch.Sender;
-using GigaTouch.Serializable;
 
-using GigaTouchGlobal = GigaTouch.Global.Global;
+using GigaTouchGlobal = GigaTouch.GigaTouchGlobal;
 
 namespace GigaTouch.Editors
 {

@@ -10,10 +10,8 @@ using System.Text;
 using GigaTouch;
 using GigaTouch.GTGlobal;
 using GigaTouch.Localization;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
-using GigaTouch.Samples;
-using GigaTouch.GTPackage;
 
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win;

@@ -12,7 +12,6 @@ using GigaTouch.GTGlobal;
 using GigaTouch.ReviewPanel;
 using GigaTouch.Localization;
 using GigaTouch.GigaTouchEventArgs;
-using GigaTouch.Updates;
 using Infragistics.Win.UltraWinToolbars;
 using GigaTouch.XmlConversion;
 

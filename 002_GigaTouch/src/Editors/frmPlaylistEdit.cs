@@ -22,18 +22,13 @@ using Infragistics.Win.UltraWinGrid.ExcelExport;
 using Infragistics.Documents.Excel;
 
 using GigaTouch;
-using GigaTouch.Animations;
-using GigaTouch.Grid;
 using GigaTouch.ReviewPanel;
 
 using GigaTouch.Localization;
 using GigaTouch.GTGlobal;
 using GigaTouch.Package;
-using GigaTouch.ClassExtensions;
 using GigaTouch.GigaTouchEventArgs;
 
-using GigaTouch.Grid.EditGrid.Columns;
-using GigaTouch.GUI;
 
 using GigaTouch.XmlConversion;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using static GigaTouch.GTGlobal.GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch.Package;
 using GigaTouch.XmlConversion;
 using GigaTouch.Localization;

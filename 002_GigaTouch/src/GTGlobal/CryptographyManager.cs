@@ -1,6 +1,5 @@
-using GigaTouch.Editors.editorPackage;
 using GigaTouch.XmlConversion;
-using GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using System;
 using System.IO;
 using System.Linq;

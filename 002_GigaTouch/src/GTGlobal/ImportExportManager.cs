@@ -28,16 +28,10 @@ using Infragistics.Win.UltraWinChart;
 using Infragistics.Win.UltraWinDock;
 using Infragistics.Documents.Excel;
 
-using Pisa.GlobalDef;
-using PisaConfig;
-using ToolTalk;
 
-using MotorsCommands;
-using GTMessages;
 
 using Global = GigaTouch.Localization.LocalizationManager;
 
-using QuickFlipAlgorithm = MotorsCommands.QuickFlipAlgorithm;
 
 namespace GigaTouch.GTGlobal
 {

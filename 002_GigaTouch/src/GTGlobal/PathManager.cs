@@ -5,7 +5,6 @@ using System.Security.Principal;
 using GigaTouch.Package;
 
 using VallaNexEnums;
-using SystemLicense;
 
 namespace GigaTouch.GTGlobal
 {
@@ -16,6 +15,10 @@ namespace GigaTouch.GTGlobal
     /// </summary>
     public class PathManager
     {
+        // The program builds its paths with backslashes (Mono maps them with MONO_IOMAP=all)
+        public const char DIRECTORY_SEPARATOR_CHAR = '\\';
+        public const string DIRECTORY_SEPARATOR_STRING = "\\";
+
         //Path folders
         public const string DefaultFolder_Modules = "Modules";
         /// <summary>

@@ -1,6 +1,6 @@
-using GigaTouch.Editors.editorPlaylists;
+using static GigaTouch.Editors.editorPlaylists;
 using GigaTouch.GigaTouchEventArgs;
-using GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using System;
 using System.Linq;
 using System.Threading;

@@ -1,8 +1,7 @@
-using GigaTouch.Editors.editorPackage;
-using GigaTouch.Editors.editorPlaylists;
+using static GigaTouch.Editors.editorPlaylists;
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.XmlConversion;
-using GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

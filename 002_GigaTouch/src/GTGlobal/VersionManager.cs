@@ -1,8 +1,6 @@
 using GigaTouch.ConfigurationFile;
-using GigaTouch.InternalTest;
 using GigaTouch.Localization;
 using GigaTouch.Package;
-using GigaTouch.Schedule;
 using System;
 using System.Collections.Generic;
 

@@ -5,10 +5,9 @@ using System.Windows.Controls;
 using GigaTouch.GTGlobal;
 using GigaTouch.ReviewPanel ;
 using System.Data ;
-using GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
 
-using GigaTouchPackage;
 
 namespace GigaTouch.GigaTouchEventArgs {
     #region PreviewObjectValueChanged

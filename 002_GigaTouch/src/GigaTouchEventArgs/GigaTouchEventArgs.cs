@@ -4,7 +4,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using GigaTouch.DatabaseGT;
-using GigaTouch.Editors.editorPlaylists;
+using static GigaTouch.Editors.editorPlaylists;
 using GigaTouch.Package;
 using GigaTouch.ReviewPanel;
 

@@ -26,6 +26,14 @@ namespace GigaTouch.Localization
         public const int LanguageId_ES = 3;
         public const int LanguageId_PT = 4;
         public const int LanguageId_DE = 5;
+
+        /// <summary>
+        /// The language ids under the names RegistrationModule casts to int.
+        /// </summary>
+        public enum Languages
+        {
+            LG_ENG = LanguageId_EN
+        }
         
         // inizializzo l'array delle lingue supportate nell'ordine in cui verranno mostrate nella GUI
         private static GigaTouchLanguageReference[] GigaTouchLanguages = new GigaTouchLanguageReference[]{new GigaTouchLanguageReference(LocalizationManager.LanguageId_EN),

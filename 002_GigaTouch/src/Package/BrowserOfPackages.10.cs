@@ -9,11 +9,9 @@ using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
 
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
 using GigaTouch.GTGlobal;
-using GigaTouch.PC;
-using GigaTouch.Wait;
 
 namespace GigaTouch.Package
 {

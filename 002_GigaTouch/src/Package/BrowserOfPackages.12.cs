@@ -8,9 +8,8 @@ using System.Windows.Forms;
 using GigaTouch.Localization;
 using GigaTouch.GTGlobal;
 using GigaTouch;
-using GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using static GigaTouch.GTGlobal.ImportExportManager;
-using static GigaTouch.GTGlobal.PreferencesManager;
 using System.IO.Compression;
 
 namespace GigaTouch.Package

@@ -1,9 +1,5 @@
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
-using nsBetaTesterProperties;
-using nsGigaTouchProperties;
-using nsSuperProperties;
-using nsSuperUserProperties;
 using VallaNex;
 using System;
 using System.Collections.Generic;

@@ -16,45 +16,6 @@ namespace GigaTouch.Package
 {
     internal partial class BrowserOfPackages : System.Windows.Forms.UserControl
     {
-        #region Private variables
-
-        /// <summary>
-        /// These column keys must stay const because the MouseEnterElement switch uses them as case
-        /// labels.
-        /// </summary>
-        public const string columnName_MMISubNode = "MMISubNode";
-        public const string columnName_PlaylistSubNode = "PlaylistSubNode";
-        public const string columnName_SetupSubNode = "SetupSubNode";
-        public const string columnName_DatabaseSubNode = "DatabaseSubNode";
-        public const string columnName_PlanogramSubNode = "PlanogramSubNode";
-
-        public const string columnName_MMISubNodeTitle = "MMISubNodeTitle";
-        public const string columnName_PlaylistSubNodeTitle = "PlaylistSubNodeTitle";
-        public const string columnName_SetupSubNodeTitle = "SetupSubNodeTitle";
-        public const string columnName_DatabaseSubNodeTitle = "DatabaseSubNodeTitle";
-        public const string columnName_PlanogramSubNodeTitle = "PlanogramSubNodeTitle";
-
-        List<string> errorMessages;
-        List<TestResult> testResults;
-        Form ownerForMessages;
-        #endregion
-
-        /// <summary>
-        /// Returns null for an empty grid or a null row collection, so callers must accept a null
-        /// row.
-        /// </summary>
-        public UltraGridRow FirstRow
-        {
-            get
-            {
-                if (grdPackages.Rows == null || grdPackages.Rows.Count <= 0)
-                {
-                    return null;
-                }
-                return grdPackages.Rows[0];
-            }
-        }
-
         /// <summary>
         /// Shows the sync-options popup and stores the chosen product and category flags in the
         /// user config. The config is saved with overwrite whenever the popup returns Ok, even if
@@ -586,16 +547,6 @@ namespace GigaTouch.Package
         }
 
         #region Initialize Component
-
-        #region Private variables
-
-        private Infragistics.Win.UltraWinToolTip.UltraToolTipManager ultraToolTipManager1;
-        private System.ComponentModel.IContainer components;
-
-
-        private Infragistics.Win.UltraWinGrid.UltraGrid grdPackages;
-
-        #endregion
 
 
         /// <summary>

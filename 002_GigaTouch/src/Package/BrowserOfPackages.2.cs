@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Infragistics.Win.UltraWinTree;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinToolbars;
-using SyratoDatabase;
 using GigaTouch.Localization;
 using Infragistics.Win.UltraWinListView;
 

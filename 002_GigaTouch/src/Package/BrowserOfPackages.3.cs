@@ -5,7 +5,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
-using GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using VallaNex;
 
 using Infragistics.Win;
@@ -327,7 +327,7 @@ namespace GigaTouch.Package
                 this.grdPackages.DisplayLayout.RowConnectorColor = GigaTouchGlobal.colorFore_Standard_Available;
 
                 this.grdPackages.DisplayLayout.RowConnectorStyle = RowConnectorStyle.Solid;
-                this.grdPackages.DisplayLayout.ScrollBounds = ScrollBounds.ScrollToLastItem;
+                this.grdPackages.DisplayLayout.ScrollBounds = Infragistics.Win.UltraWinGrid.ScrollBounds.ScrollToLastItem;
                 this.grdPackages.DisplayLayout.ScrollStyle = Infragistics.Win.UltraWinGrid.ScrollStyle.Immediate;
 
                 // Override settings

@@ -7,7 +7,6 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinEditors;
 using GigaTouch;
 using GigaTouch.GTGlobal;
-using AUpdaterLibrary;
 using System.Resources;
 using System.IO;
 

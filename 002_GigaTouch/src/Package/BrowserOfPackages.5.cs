@@ -2,9 +2,6 @@ using System;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
-using GigaTouch.Editing;
-using GigaTouch.Exception;
-using GigaTouch.Control.GigaTouchExplorerBar;
 using Infragistics.Shared;
 
 namespace GigaTouch.Package
@@ -36,7 +33,7 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["ParentKey"].Hidden = true;
 				ugb.Columns["DefaultIcon"].Hidden = true;
 				ugb.Columns["Icon"].Hidden = false;
-				ugb.Columns["Icon"].Style = ColumnStyle.Image;
+				ugb.Columns["Icon"].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Image;
 				ugb.Columns["Icon"].CellAppearance.ImageHAlign = HAlign.Center;
 				ugb.Columns["Icon"].CellAppearance.ImageVAlign = VAlign.Middle;
 				ugb.Columns["Icon"].RowLayoutColumnInfo.OriginX = num;
@@ -88,7 +85,7 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["Oversize"].Hidden = true;
 				ugb.Columns["Status"].Hidden = true;
 				ugb.Columns["MMISubNode"].Hidden = true;
-				ugb.Columns["MMISubNode"].Style = ColumnStyle.Image;
+				ugb.Columns["MMISubNode"].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Image;
 				ugb.Columns["MMISubNode"].CellAppearance.ImageHAlign = HAlign.Center;
 				ugb.Columns["MMISubNode"].CellAppearance.ImageVAlign = VAlign.Bottom;
 				// Only the MMI column gets a fixed cell image here; the other sub-node columns get
@@ -114,7 +111,7 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["MMISubNodeTitle"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(68, 20);
 				num++;
 				ugb.Columns["PlaylistSubNode"].Hidden = true;
-				ugb.Columns["PlaylistSubNode"].Style = ColumnStyle.Image;
+				ugb.Columns["PlaylistSubNode"].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Image;
 				ugb.Columns["PlaylistSubNode"].CellAppearance.ImageHAlign = HAlign.Center;
 				ugb.Columns["PlaylistSubNode"].CellAppearance.ImageVAlign = VAlign.Bottom;
 				ugb.Columns["PlaylistSubNode"].RowLayoutColumnInfo.OriginX = num;
@@ -137,7 +134,7 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["PlaylistSubNodeTitle"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(68, 20);
 				num++;
 				ugb.Columns["SetupSubNode"].Hidden = true;
-				ugb.Columns["SetupSubNode"].Style = ColumnStyle.Image;
+				ugb.Columns["SetupSubNode"].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Image;
 				ugb.Columns["SetupSubNode"].CellAppearance.ImageHAlign = HAlign.Center;
 				ugb.Columns["SetupSubNode"].CellAppearance.ImageVAlign = VAlign.Bottom;
 				ugb.Columns["SetupSubNode"].RowLayoutColumnInfo.OriginX = num;
@@ -160,7 +157,7 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["SetupSubNodeTitle"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(68, 20);
 				num++;
 				ugb.Columns["DatabaseSubNode"].Hidden = true;
-				ugb.Columns["DatabaseSubNode"].Style = ColumnStyle.Image;
+				ugb.Columns["DatabaseSubNode"].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Image;
 				ugb.Columns["DatabaseSubNode"].CellAppearance.ImageHAlign = HAlign.Center;
 				ugb.Columns["DatabaseSubNode"].CellAppearance.ImageVAlign = VAlign.Bottom;
 				ugb.Columns["DatabaseSubNode"].RowLayoutColumnInfo.OriginX = num;
@@ -183,7 +180,7 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["DatabaseSubNodeTitle"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(68, 20);
 				num++;
 				ugb.Columns["PlanogramSubNode"].Hidden = true;
-				ugb.Columns["PlanogramSubNode"].Style = ColumnStyle.Image;
+				ugb.Columns["PlanogramSubNode"].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Image;
 				ugb.Columns["PlanogramSubNode"].CellAppearance.ImageHAlign = HAlign.Center;
 				ugb.Columns["PlanogramSubNode"].CellAppearance.ImageVAlign = VAlign.Bottom;
 				ugb.Columns["PlanogramSubNode"].RowLayoutColumnInfo.OriginX = num;

@@ -10,7 +10,7 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Documents.Excel;
 using Infragistics.Win.UltraWinGrid.ExcelExport;
 
-using GigaTouchGlobal = VallaNex.GigaTouchGlobal;
+using GigaTouchGlobal = GigaTouch.GigaTouchGlobal;
 using Localization    = GigaTouch.Localization;
 
 namespace GigaTouch.Package

@@ -20,17 +20,12 @@ using AUpdaterCommon;
 
 using Microsoft.WindowsAPICodePack.Dialogs;
 
-using SplashScreen;
+using SplashScreenSpace;
 
 using GigaTouch;
 using GigaTouch.ConfigurationFile;
 using GigaTouch.Localization;
-using GigaTouch.Xml;
-using GigaTouch.Xml.Toolchain;
 using GigaTouch.ReviewPanel;
-using GigaTouch.Ssh;
-using GigaTouch.CommittingPanel;
-using GigaTouch.TeamsFramework;
 
 
 namespace GigaTouch.Package
@@ -762,7 +757,7 @@ namespace GigaTouch.Package
                     //Allow editing of ShownName cell (not the real name cell)
                     pRow.Cells[columnName_ShownName].Column.CellDisplayStyle = CellDisplayStyle.FullEditorDisplay;
                     pRow.Cells[columnName_ShownName].Activation = Activation.AllowEdit;
-                    pRow.Cells[columnName_ShownName].Column.CellClickAction = CellClickAction.EditAndSelectText;
+                    pRow.Cells[columnName_ShownName].Column.CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction.EditAndSelectText;
 
                     //Enter rename edit mode
                     grdPackages.ActiveCell = pRow.Cells[columnName_ShownName];

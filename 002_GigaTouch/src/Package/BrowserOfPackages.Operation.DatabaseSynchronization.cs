@@ -8,12 +8,9 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinTree;
 using Infragistics.Win.UltraWinGrid;
 
-using GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
-using VallaNex.Station;
-using VallaNex.SubSystems;
 
-using GigaTouchPresentationGlobal;
 
 using GigaTouch.DatabaseGT;
 using GigaTouch.Package;

@@ -11,11 +11,10 @@ using Infragistics.Win.UltraWinListView;
 using Infragistics.Win.Misc;
 using Infragistics.Documents.Excel;
 using Renci.SshNet;
-using GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch.Localization;
 using GigaTouch.GTGlobal;
-using GigaTouch.Client.Common;
-using SplashScreen;
+using SplashScreenSpace;
 using System.IO.Ports;
 using Infragistics.Win;
 
@@ -23,14 +22,6 @@ namespace GigaTouch.Package
 {
 	internal partial class BrowserOfPackages : UserControl
 	{
-		public FormOperation FormOperation
-		{
-			get
-			{
-				return formOperation;
-			}
-		}
-		
 		/// <summary>
 		/// Imports a folder or archive package into the repository and returns its status. In
 		/// silent mode, nothing is asked or shown. pTargetName returns the final node name whenever

@@ -4,8 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using ElencoSimUni;
-using GigaTouchglobalGigaTouchSln;
 using Infragistics.Win.UltraWinGrid;
 using VallaNex;
 using GigaTouch;
@@ -19,7 +17,6 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid.ExcelExport;
 using Infragistics.Shared;
 using Infragistics.Win.UltraWinToolTip;
-using ResourcesManaging;
 
 
 namespace GigaTouch.Package

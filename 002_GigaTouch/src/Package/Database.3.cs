@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using GigaTouch.GTGlobal;
 using GigaTouch.Localization;
 using GigaTouch.XmlConversion.Planogram;
-using GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
 namespace GigaTouch.Package
 {

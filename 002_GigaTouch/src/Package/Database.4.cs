@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch.GTGlobal;
 using GigaTouch.Localization;
 using GigaTouch.XmlConversion;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch.XmlConversion;
 using GigaTouch.XmlConversion.Products;
 using GigaTouch.XmlConversion.Categories;

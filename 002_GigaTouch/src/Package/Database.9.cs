@@ -12,7 +12,6 @@ using GigaTouch.XmlConversion.Planogram;
 using GigaTouch.XmlConversion.Promotions;
 using GigaTouch.Localization;
 using GigaTouch.GTGlobal;
-using GigaTouch.Package.Remote;
 
 namespace GigaTouch.Package
 {

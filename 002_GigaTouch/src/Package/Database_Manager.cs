@@ -3,7 +3,7 @@ using GigaTouch.XmlConversion;
 using GigaTouch.XmlConversion.Categories;
 using GigaTouch.XmlConversion.Promotions;
 using GigaTouch.XmlConversion.Products;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using System;
 using System.Collections.Generic;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using GigaTouchGlobal=GigaTouch.General.Global;
+using GigaTouchGlobal=GigaTouch.GigaTouchGlobal;
 
 namespace GigaTouch.Package
 {

@@ -1,6 +1,5 @@
 using System;
-using GigaTouchGlobal;
-using XmlDataLayer;
+using static GigaTouch.GigaTouchGlobal;
 
 namespace GigaTouch.Package
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GigaTouchGlobal;
 
 namespace GigaTouch.Package
 {

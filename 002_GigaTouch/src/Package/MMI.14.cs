@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using System.Drawing;
-using Gt=GigaTouchGlobal;
-using Gtu=GigaTouchUtils;
+using Gt=GigaTouch.GigaTouchGlobal;
 using Xgt=GigaTouch.XmlConversion;
 using Cf=System.Configuration;
 using Infra=Infragistics.Win.UltraWinExplorerBar;
 using Tools=Infragistics.Win.UltraWinToolbars;
 using System.IO;
-using Ice=GigaTouch.Designer.ImageControlEditors;
 
 namespace GigaTouch.Package
 {
@@ -642,7 +640,7 @@ namespace GigaTouch.Package
 			// on the screen itself. Container types other than Button and SelectionButton leave
 			// the result null.
 			if (!(targetQRCodeBox.ContainerId==-1 || targetQRCodeBox.ContainerType==Gt.PreviewableScreenObject.Unknown)
-				|| !(targetQRCodeBox.KeyboardLayout==-1 || targetQRCodeBox.KeyboardType==Gt.PreviewableScreenObject.Unknown))
+				|| !(targetQRCodeBox.KeyboardLayout==-1 || targetQRCodeBox.KeyboardType==Gt.KeyboardType.None))
 			{
 				Xgt.XmlStateMachine_Button MyButton=null;
 				switch (targetQRCodeBox.ContainerType)

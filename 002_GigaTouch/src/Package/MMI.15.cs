@@ -4,10 +4,8 @@ namespace GigaTouch.Package
     using System.Collections.Generic;
     using System.Drawing;
     using GigaTouch;
-    using GigaTouch.Editors.editorPlaylists;
+    using static GigaTouch.Editors.editorPlaylists;
     using GigaTouch.Localization;
-    using GigaTouch.Localization.Reflection;
-    using GigaTouch.PackageCommon;
     using GigaTouch.XmlConversion;
 
     public partial class MMI

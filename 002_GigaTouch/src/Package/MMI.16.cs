@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GigaTouchGlobal = GigaTouch.GTGlobal.GigaTouchGlobal;
+using GigaTouchGlobal = GigaTouch.GigaTouchGlobal;
 using XmlConversion = GigaTouch.XmlConversion;
 using GigaTouch;
 using GigaTouch.GTGlobal;
@@ -24,7 +24,7 @@ namespace GigaTouch.Package
             // && binds tighter than ||, so this branch is taken when either the container id/type
             // pair or the keyboard layout/type pair is set. The switch below then looks only at
             // KeyboardType. Otherwise the button is looked up on the screen named by ScreenId.
-            if (pDefinition.ContainerId != -1 && pDefinition.ContainerType != GigaTouchGlobal.ContainerType.None || pDefinition.KeyboardLayout != -1 && pDefinition.KeyboardType != GigaTouchGlobal.KeyboardType.None)
+            if (pDefinition.ContainerId != -1 && pDefinition.ContainerType != GigaTouchGlobal.PreviewableScreenObject.None || pDefinition.KeyboardLayout != -1 && pDefinition.KeyboardType != GigaTouchGlobal.KeyboardType.None)
             {
                 switch (pDefinition.KeyboardType)
                 {

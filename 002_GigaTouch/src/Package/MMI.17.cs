@@ -607,7 +607,7 @@ namespace GigaTouch.Package
         {
             XmlStateMachine_Label _result = null;
 
-            if ((pDefinition.ContainerId != -1 && pDefinition.ContainerType != GigaTouchGlobal.PreviewableScreenObject.Unknown) || (pDefinition.KeyboardLayout != - 1 && pDefinition.KeyboardType != GigaTouchGlobal.PreviewableScreenObject.Unknown))
+            if ((pDefinition.ContainerId != -1 && pDefinition.ContainerType != GigaTouchGlobal.PreviewableScreenObject.Unknown) || (pDefinition.KeyboardLayout != - 1 && pDefinition.KeyboardType != GigaTouchGlobal.KeyboardType.None))
             {
                 XmlStateMachine_Button _targetButton = null;
 
@@ -675,7 +675,7 @@ namespace GigaTouch.Package
         {
             XmlStateMachine_Label _result = null;
 
-            if ((targetLabel.ContainerId != -1 && targetLabel.ContainerType != GigaTouchGlobal.PreviewableScreenObject.Unknown) || (targetLabel.KeyboardLayout != -1 && targetLabel.KeyboardType != GigaTouchGlobal.PreviewableScreenObject.Unknown))
+            if ((targetLabel.ContainerId != -1 && targetLabel.ContainerType != GigaTouchGlobal.PreviewableScreenObject.Unknown) || (targetLabel.KeyboardLayout != -1 && targetLabel.KeyboardType != GigaTouchGlobal.KeyboardType.None))
             {
                 XmlStateMachine_Button _targetButton = null;
 

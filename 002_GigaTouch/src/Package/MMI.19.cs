@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Text;
 using System.Linq;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch.XmlConversion;
 
 namespace GigaTouch.Package

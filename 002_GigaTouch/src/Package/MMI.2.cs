@@ -9,10 +9,7 @@ using System.Security.Cryptography;
 
 using Infragistics.Win.UltraWinGrid.ExcelExport; // UltraGridExcelExporter
 
-using ComBloc;
 
-using GigaTouch.Access;
-using GigaTouch.DIGS;
 using GTGlobal = GigaTouch.GTGlobal;
 
 namespace GigaTouch.Package

@@ -7,7 +7,6 @@ using Infragistics.Win.Misc;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinDataSource;
 using Infragistics.Win.UltraWinListView;
-using GigaTouch.PreviewableScreenBricks;
 using System.Xml.XPath;
 using System.IO.Compression;
 using System;

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel; //ObservableCollection
 using System.ComponentModel; //INotifyPropertyChanged
 using System.Windows;
 
-using TaskDialogInterop;
 
 
 

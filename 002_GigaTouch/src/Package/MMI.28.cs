@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
-using static GigaTouchGlobal;
-using AGSettings;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch.XmlConversion;
 using GigaTouch.Localization;
-using GigaTouch.IcorabExport;
 
 namespace GigaTouch.Package
 {

@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.SqlClient;
 using System.Windows;
-using VBExtensions;
 using GigaTouch.GTGlobal;
-using GigaTouch.Editors.editorPlaylists;
+using static GigaTouch.Editors.editorPlaylists;
 using System.Windows.Forms;
 using GigaTouch.XmlConversion;
 

@@ -12,7 +12,6 @@ using Microsoft.Win32;
 using GigaTouch;
 using GigaTouch.XmlConversion;
 
-using GigaTouch.Dialogs;
 using System.Linq.Expressions;
 using Infragistics.Win.UltraWinMaskedEdit;
 using Infragistics.Win;
@@ -20,14 +19,10 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
 using System.IO.Compression;
 using Infragistics.Win.UltraWinTree.Serialization;
-using SyratoSOAP;
-using GigaTouch.Dialogs.FileInfo;
 using System.Windows.Markup;
 using System.Windows;
-using GigaTouch.Communications.SourceFiles;
 using System.Xml.Serialization.Configuration;
 using Infragistics.Win.UltraWinTree;
-using GigaTouch.Utilities.XmlBasedConfiguration;
 
 namespace GigaTouch.Package
 {

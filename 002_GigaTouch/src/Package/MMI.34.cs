@@ -18,7 +18,7 @@ namespace GigaTouch.Package
         /// appended to, never cleared, so entries from earlier calls remain. Duplicate names are
         /// kept, one per use.
         /// </summary>
-        public static GigaTouchGlobal.RetCodes GetAllUsedSelectionPictureName(Package.MMI pMMI,
+        public static GigaTouchGlobal.RetCodes GetAllUsedSelectionPictureName(MMI pMMI,
                                                                               GigaTouch.XmlConversion.XmlStateMachine stateMachine,
                                                                               GigaTouch.XmlConversion.XmlStateMachine_SubScreenCase stateMachineCase,
                                                                               int switchId,
@@ -161,7 +161,7 @@ namespace GigaTouch.Package
         /// of one button are built from identical arguments, so the users list does not record
         /// which mask a name belongs to. Fail, Ok and list rules are as in the picture-name method.
         /// </summary>
-        public static GigaTouchGlobal.RetCodes GetAllUsedSelectionMaskName(Package.MMI pMMI,
+        public static GigaTouchGlobal.RetCodes GetAllUsedSelectionMaskName(MMI pMMI,
                                                                            GigaTouch.XmlConversion.XmlStateMachine stateMachine,
                                                                            GigaTouch.XmlConversion.XmlStateMachine_SubScreenCase stateMachineCase,
                                                                            int switchId,
@@ -257,7 +257,7 @@ namespace GigaTouch.Package
         /// Fail without touching the lists when stateMachineCase or either list is null. The lists
         /// are never cleared, so ids from earlier calls remain and duplicates are kept.
         /// </summary>
-        public static GigaTouchGlobal.RetCodes GetAllUsedPictureId(Package.MMI pMMI,
+        public static GigaTouchGlobal.RetCodes GetAllUsedPictureId(MMI pMMI,
                                                                    GigaTouch.XmlConversion.XmlStateMachine_SubScreenCase stateMachineCase,
                                                                    int switchId,
                                                                    int screenId,

@@ -20,26 +20,12 @@ namespace GigaTouch.Package
   using VallaNex;
 
   using GigaTouch.XmlConversion;
-  using GT_MMIBuilders;
-  using MMI_Composer.Customer_Section;
   using AUpdaterCommon;
-  using GigaTouch.Custom_Section;
   using GigaTouchSuperUserActivator;
   using System.Windows.Media;
   using GigaTouch.Package;
-  using GigaTouch.LogWindow;
-  using GigaTouch.MessageBox;
   using Microsoft.WindowsAPICodePack.Dialogs;
-  using GigaTouch.MMI_Editor.VersionControl;
-  using GigaTouch.MMI_Editor;
-  using GigaTouch.Package.BackUp;
-  using GigaTouch.Package.Wallpapers;
   using System.IO.Compression;
-  using GigaTouch.XmlConversion.xmlConversionDataTable.Global.Editing;
-  using GigaTouch.UndoRedo;
-  using GigaTouch.UI.Wpf.Carpet;
-  using GigaTouch.MMI_Editor.Components;
-  using GigaTouch.UI.Wpf.AnimationBox_Editor;
   using Brushes = System.Windows.Media.Brushes;
   using Button = System.Windows.Controls.Button;
   using CheckBox = System.Windows.Controls.CheckBox;
@@ -49,17 +35,9 @@ namespace GigaTouch.Package
   using ListBox = System.Windows.Controls.ListBox;
   using Panel = System.Windows.Controls.Panel;
   using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
-  using GigaTouch.MMI_Editor.SplashArt;
-  using GigaTouch.UI.Wpf;
-  using GigaTouch.UI.Wpf.Drag_and_Drop;
-  using GigaTouch.UI.Wpf.Templates;
-  using GigaTouch.UI.Wpf.Common;
-  using GigaTouch.UI.Wpf.MachineSupport;
-  using GigaTouch.MMI_Editor.VersionControlNew;
   using System.Security;
   using System.Net.NetworkInformation;
   using MessageBox = System.Windows.MessageBox;
-  using MMI_Editor.Classes;
 
   public partial class MMI
   {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GigaTouch.Pages.WorkArea;
 using GigaTouch.XmlConversion;
-using VallaNex.XmlMetaData;
 
 namespace GigaTouch.Package
 {

@@ -1,5 +1,4 @@
-using GigaTouchSettings;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -1,8 +1,7 @@
 #region Using directives
-using GigaTouch.Editors.editorPlaylists;
+using static GigaTouch.Editors.editorPlaylists;
 using GigaTouch.GTGlobal;
 using GigaTouch.XmlConversion;
-using GigaTouch.XmlManagement;
 using Infragistics.Shared;
 using Infragistics.Win;
 using Infragistics.Win.Misc;
@@ -13,7 +12,6 @@ using System.Data;
 using System.Drawing.Text;
 using System.IO;
 using System.Xml.Serialization;
-using GigaTouch.Forms;
 using GigaTouch.Localization;
 #endregion
 
@@ -666,7 +664,7 @@ namespace GigaTouch.Package
             try
             {
                 retCode = RationalizeFonts();
-                if (retCode == GigaTouchGlobal.RetCodes.Ok && this.PlaylistManagementMode == PlaylistManagementModes.Standard)
+                if (retCode == GigaTouchGlobal.RetCodes.Ok && this.PlaylistManagementMode == GigaTouchGlobal.PlaylistManagementMode.Standard)
                 {
                     retCode = SavePlaylistsGlobalValues();
                 }
@@ -1004,7 +1002,7 @@ namespace GigaTouch.Package
 
             try
             {
-                if (this.PlaylistManagementMode == PlaylistManagementModes.Standard)
+                if (this.PlaylistManagementMode == GigaTouchGlobal.PlaylistManagementMode.Standard)
                 {
                     if (HasPlaylist_Standby == true)
                     {

@@ -12,10 +12,8 @@ using Infragistics.Win.UltraWinListView;
 
 using System.IO.Compression;
 
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch.Package;
-using GigaTouch.Logfile;
-using GigaTouch.CommunicationEvents;
 using GigaTouch.XmlConversion;
 
 namespace GigaTouch.Package

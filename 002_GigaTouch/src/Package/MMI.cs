@@ -19,11 +19,8 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinEditors; 
  
 using GigaTouch.GTGlobal;
-using GigaTouch.UC;
 using GigaTouch.XmlConversion;
-using GigaTouch.Editors.ScreenEditors;
 using GigaTouch.Editors.ScreenPreviewer;
-using GigaTouchCommon.Compression; 
 
 using Renci.SshNet;
 

@@ -5,14 +5,10 @@ using System.Windows.Forms;
 
 using Microsoft.Win32;
 
-using GigaTouch.Dispensing;
-using GigaTouch.Editors.editorPlaylists;
-using GigaTouch.Editors.editorPlaylists.Classi_di_Utility;
-using GigaTouch.Editors.editorStateMachines;
-using GigaTouch.Editors.editorStateMachines.Classi_di_Utility;
+using static GigaTouch.Editors.editorPlaylists;
 using GigaTouch.Localization;
 using GigaTouch.XmlConversion;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
 namespace GigaTouch.Package
 {

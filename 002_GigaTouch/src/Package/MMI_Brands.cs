@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 
 
 using GigaTouch.XmlConversion;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
 namespace GigaTouch.Package
 {

@@ -2,9 +2,9 @@ using System;
 
 using System.Collections.Generic;
 
-using RetCodes = GigaTouchGlobal.RetCodes;
+using RetCodes = GigaTouch.GigaTouchGlobal.RetCodes;
 using GigaTouch.XmlConversion;
-using GigaTouch.Editors.editorPlaylists;
+using static GigaTouch.Editors.editorPlaylists;
 
 // ------------------------------------------------------------ //
 namespace GigaTouch.Package

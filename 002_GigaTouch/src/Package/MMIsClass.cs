@@ -4,7 +4,7 @@ using Control = System.Windows.Forms.Control;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
-using GigaTouchGlobal = GigaTouch.GigaTouch;
+using GigaTouchGlobal = GigaTouch.GigaTouchGlobal;
 
 namespace GigaTouch.Package
 {

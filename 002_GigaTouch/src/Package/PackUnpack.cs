@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
-using Update;
 using GigaTouch.XmlConversion;
 using GigaTouch.GTGlobal;
 using GigaTouch.Localization;

@@ -9,13 +9,6 @@ namespace GigaTouch.Package
 		#endregion
 
 		#region "Private variables"
-		private GigaTouch.ReviewPanel.ReviewPackage packageReview = null;
-		private MMI mmi = null;
-		private Database database = null;
-		private GigaTouchGlobal.PackageStatus status = GigaTouchGlobal.PackageStatus.None;
-		private System.Collections.Generic.List<string> filesToDeleteOnSave = null;
-		private PackageStructure structure = null;
-		private string name = "";
 		#endregion
 
 		#region "Public variables"
@@ -27,118 +20,6 @@ namespace GigaTouch.Package
 		#region "Events"
 		#endregion
 		#region "Properties"
-		/// <summary>
-		///   Package Repository Path
-		/// </summary>
-		/// <returns></returns>
-		/// <remarks></remarks>
-		public string FullRepositoryPath {
-			// Path.Combine drops the left part when the right one is rooted, so an absolute
-			// PackageRepository setting ignores the working directory. With name "Demo" the result
-			// is <working directory>\<repository>\Demo.
-			get { return System.IO.Path.Combine(GigaTouch.GTGlobal.FileManager.AppWorkingDirectory, System.IO.Path.Combine(GigaTouch.Settings.PackageRepository, name)); }
-		}
-
-		/// <summary>
-		///   Package Unpacked Path
-		/// </summary>
-		/// <returns></returns>
-		/// <remarks></remarks>
-		public string FullUnpackedPath {
-			// Unpacked content always lives in a fixed subfolder of the package repository folder.
-			get { return System.IO.Path.Combine(FullRepositoryPath, GigaTouchGlobal.PackageUnpackedFolderName); }
-		}
-
-		/// <summary>
-		///   MMI
-		/// </summary>
-		/// <remarks></remarks>
-		[System.Diagnostics.DebuggerNonUserCode]
-		public GigaTouch.Package.MMI MMI {
-			get { return mmi; }
-			set { mmi = value; }
-		}
-		/// <summary>
-		///   Default Language
-		/// </summary>
-		/// <remarks></remarks>
-		public int DefaultLanguageId {
-			// Setting is ignored while mmi is null. Reading this and the other mmi-backed
-			// properties below requires mmi to be set.
-			set {
-				if (mmi != null) {
-					mmi.DefaultLanguageId = value;
-				}
-			}
-			get { return mmi.DefaultLanguageId; }
-		}
-		/// <summary>
-		///   Current Language
-		/// </summary>
-		/// <remarks></remarks>
-		public int CurrentLanguageId {
-			set {
-				if (mmi != null) {
-					mmi.CurrentLanguageId = value;
-				}
-			}
-			get { return mmi.CurrentLanguageId; }
-		}
-
-		/// <summary>
-		///   Languages
-		/// </summary>
-		/// <returns></returns>
-		/// <remarks></remarks>
-		public GigaTouch.XmlConversion.XmlCommon_Languages Languages {
-			get { return mmi.Languages; }
-		}
-
-		/// <summary>
-		///   LanguagesAreIntoMMI
-		/// </summary>
-		/// <returns></returns>
-		/// <remarks></remarks>
-		public bool LanguagesAreIntoMMI {
-			// Test this before reading Languages, whose getter reads mmi without a null check.
-			get { return (mmi != null && mmi.Languages != null); }
-		}
-		/// <summary>
-		///   Database
-		/// </summary>
-		/// <remarks></remarks>
-		[System.Diagnostics.DebuggerNonUserCode]
-		public Database Database {
-			get { return database; }
-			set { database = value; }
-		}
-		/// <summary>
-		/// Storage paths and sizes come straight from mmi and need it to be set.
-		/// </summary>
-		public string SDCardPath {
-			get { return mmi.SDCardPath; }
-		}
-		public string FlashPath {
-			get { return mmi.FlashPath; }
-		}
-		public string UsbPath {
-			get { return mmi.UsbPath; }
-		}
-		public string HddPath {
-			get { return mmi.HddPath; }
-		}
-		public long SDCardSize {
-			get { return mmi.SDCardSize; }
-		}
-		public long FlashSize {
-			get { return mmi.FlashSize; }
-		}
-		public long UsbSize {
-			get { return mmi.UsbSize; }
-		}
-		public long HddSize {
-			get { return mmi.HddSize; }
-		}
 		#endregion
 
 		#region "Public functions"

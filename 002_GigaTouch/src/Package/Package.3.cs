@@ -12,7 +12,6 @@ using GigaTouch.XmlConversion;
 
 
 using GigaTouch.Editors;
-using GigaTouch.Messages;
 
 using GigaTouch.ReviewPanel;
 
@@ -26,54 +25,8 @@ namespace GigaTouch.Package
     /// Where one value is needed for the whole package, mmi wins over database and database wins
     /// over languages.
     /// </summary>
-    public class Package
+    public partial class Package
     {
-        private ReviewPackage packageReview = null;
-        private MMI mmi = null;
-        private Database database = null;
-        private LanguagesInfo languages = null;
-        private string name;
-
-        public string Name { get { return name; } set { name = value; } }
-        /// <summary>
-        /// When no part is loaded, this is an empty string rather than null. Every path built from
-        /// it then starts with a backslash.
-        /// </summary>
-        public string FullRepositoryPath { get { return mmi == null ? (database == null ? (languages == null ? "" : languages.RepositoryPath) : database.RepositoryPath) : mmi.RepositoryPath; } }
-        public string FullUnpackedPath { get { return mmi == null ? (database == null ? (languages == null ? "" : languages.UnpackedPath) : database.UnpackedPath) : mmi.UnpackedPath; } }
-
-        public GigaTouch.XmlConversion.XmlCommon_Languages Languages { get { return languages == null ? null : languages.Structure; } }
-        public ReviewPackage ReviewPackage { get { return packageReview; } set { packageReview = value; } }
-        /// <summary>
-        /// The drive paths come only from mmi, so a database-only or languages-only package gives
-        /// empty strings here.
-        /// </summary>
-        public string SDCardPath { get { return mmi == null ? "" : mmi.SDCardPath; } }
-        public string FlashPath { get { return mmi == null ? "" : mmi.FlashPath; } }
-        public string UsbPath { get { return mmi == null ? "" : mmi.UsbPath; } }
-        public string HddPath { get { return mmi == null ? "" : mmi.HddPath; } }
-
-        /// <summary>
-        /// This uses the same precedence as the paths, and it is null when no part is loaded.
-        /// </summary>
-        public PackageStructure Structure
-        {
-            get
-            {
-                PackageStructure Ret = null;
-
-                if (mmi != null)
-                    Ret = mmi.Structure;
-                else if (database != null)
-                    Ret = database.Structure;
-                else if (languages != null)
-                    Ret = languages.Structure;
-
-                return Ret;
-            }
-        }
-
-
         // Loads the package review, with all details about the contents of the package.
         // The package review is not specialized by type, as it can contain contents from all available package types (MMI, Database)
         public RetCodes LoadPackageReview(bool pMMI, bool pPlaylist, bool pDatabase, bool pPlanogram)   

@@ -12,7 +12,7 @@ namespace GigaTouch.Package
     /// Builds the review view of a package: named groups of files, each file carrying its local,
     /// unpacked and device path plus the flash, SD, HDD and USB roots.
     /// </summary>
-    public class Package
+    public partial class Package
     {
         // Load package for review
         public static GigaTouchGlobal.RetCodes LoadPackageReview(
@@ -115,7 +115,7 @@ namespace GigaTouch.Package
                 // group is added only when it has files, so a skipped group's number is reused by
                 // the next one. Ids of the groups actually added therefore always run 1, 2, 3 ...
                 // in the order of this method. Reordering these blocks changes every later id.
-                rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, new List<MMIModuleSubtype> { MMIModuleSubtype.Font, MMIModuleSubtype.ExtendedFont }, pMMI);
+                rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, new List<MMIModuleSubtype> { MMIModuleSubtype.UserInterfaceStructure, MMIModuleSubtype.FontsArchive }, pMMI, new ReviewPanel.ReviewFiles());
 
                 rSourceFile = rSourcePath_Local_1;
                 rSourcePath = rSourcePath_Unpacked_1;
@@ -162,7 +162,7 @@ namespace GigaTouch.Package
 
                 // Messages
                 rType = ReviewPanel.ReviewManager.ReviewGroupType.Messages;
-                rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.Music, pMMI);
+                rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.MessagesArchive, pMMI, new ReviewPanel.ReviewFiles());
 
                 rSourceFile = rSourcePath_Local_1;
                 rSourcePath = rSourcePath_Unpacked_1;
@@ -187,7 +187,7 @@ namespace GigaTouch.Package
                 {
                     // Pictures
                     rType = ReviewPanel.ReviewManager.ReviewGroupType.Pictures;
-                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.Picture, pMMI);
+                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.PicturesArchive, pMMI, new ReviewPanel.ReviewFiles());
                     rReviewGroup.AddPictures(pGlobalPictures);
                     if (rReviewGroup.Files.Count > 0)
                     {
@@ -202,7 +202,7 @@ namespace GigaTouch.Package
                 {
                     // Animations
                     rType = ReviewPanel.ReviewManager.ReviewGroupType.Animations;
-                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.Animation, pMMI);
+                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.AnimationsArchive, pMMI, new ReviewPanel.ReviewFiles());
                     rReviewGroup.AddAnimations(pGlobalAnimations);
                     if (rReviewGroup.Files.Count > 0)
                     {
@@ -217,7 +217,7 @@ namespace GigaTouch.Package
                 {
                     // Selections
                     rType = ReviewPanel.ReviewManager.ReviewGroupType.SelectionPictures;
-                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.Selection, pMMI);
+                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.SelectionsArchive, pMMI, new ReviewPanel.ReviewFiles());
 
                     rSourceFile = pRepositoryPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.SelectionPictures;
                     rSourcePath = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.SelectionPictures;
@@ -247,7 +247,7 @@ namespace GigaTouch.Package
                 {
                     // Selection settings
                     rType = ReviewPanel.ReviewManager.ReviewGroupType.SelectionSettings;
-                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.Key, pMMI);
+                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.LayoutUIInfo, pMMI, new ReviewPanel.ReviewFiles());
 
                     rSourceFile = rSourcePath_Local_1;
                     rSourcePath = rSourcePath_Unpacked_1;
@@ -271,7 +271,7 @@ namespace GigaTouch.Package
                 if (pUseRssSettings)
                 {
                     rType = ReviewPanel.ReviewManager.ReviewGroupType.Rss;
-                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.Font, pMMI);
+                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.UserInterfaceStructure, pMMI, new ReviewPanel.ReviewFiles());
 
                     rSourceFile = rSourcePath_Local_1;
                     rSourcePath = rSourcePath_Unpacked_1;
@@ -295,17 +295,17 @@ namespace GigaTouch.Package
                         rType = ReviewPanel.ReviewManager.ReviewGroupType.PlaylistStandby;
 
                         // Each playlist kind builds its group from a list of two subtypes and a
-                        // list of two ints. Legacy mode starts the subtype list with Font, and
-                        // other modes start it with JukeBox. The int pairs are {1,1} or {0,0} for
+                        // list of two ints. Legacy mode starts the subtype list with UserInterfaceStructure, and
+                        // other modes start it with PlaylistSettings. The int pairs are {1,1} or {0,0} for
                         // standby depending on mode, {0,1} for disabled, {0,2} for rotation and
                         // {0,3} for direct. Both lists have two entries in every case.
                         if (pPlaylistManagementMode == GigaTouchGlobal.PlaylistManagementMode.Legacy)
                         {
-                            rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, new List<MMIModuleSubtype> { MMIModuleSubtype.Font, MMIModuleSubtype.YahooStockServerSettings }, new List<int> { 1, 1 }, pPlaylist);
+                            rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, new List<MMIModuleSubtype> { MMIModuleSubtype.UserInterfaceStructure, MMIModuleSubtype.PlaylistArchive }, new List<int> { 1, 1 }, pPlaylist, new ReviewPanel.ReviewFiles());
                         }
                         else
                         {
-                            rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, new List<MMIModuleSubtype> { MMIModuleSubtype.JukeBox, MMIModuleSubtype.YahooStockServerSettings }, new List<int> { 0, 0 }, pPlaylist);
+                            rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, new List<MMIModuleSubtype> { MMIModuleSubtype.PlaylistSettings, MMIModuleSubtype.PlaylistArchive }, new List<int> { 0, 0 }, pPlaylist, new ReviewPanel.ReviewFiles());
                         }
 
                         rSourceFile = rSourcePath_Local_1;
@@ -351,11 +351,11 @@ namespace GigaTouch.Package
 
                         if (pPlaylistManagementMode == GigaTouchGlobal.PlaylistManagementMode.Legacy)
                         {
-                            rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, new List<MMIModuleSubtype> { MMIModuleSubtype.Font, MMIModuleSubtype.YahooStockServerSettings }, new List<int> { 0, 1 }, pPlaylist);
+                            rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, new List<MMIModuleSubtype> { MMIModuleSubtype.UserInterfaceStructure, MMIModuleSubtype.PlaylistArchive }, new List<int> { 0, 1 }, pPlaylist, new ReviewPanel.ReviewFiles());
                         }
                         else
                         {
-                            rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, new List<MMIModuleSubtype> { MMIModuleSubtype.JukeBox, MMIModuleSubtype.YahooStockServerSettings }, new List<int> { 0, 1 }, pPlaylist);
+                            rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, new List<MMIModuleSubtype> { MMIModuleSubtype.PlaylistSettings, MMIModuleSubtype.PlaylistArchive }, new List<int> { 0, 1 }, pPlaylist, new ReviewPanel.ReviewFiles());
                         }
 
                         rSourceFile = rSourcePath_Local_1;
@@ -390,11 +390,11 @@ namespace GigaTouch.Package
 
                         if (pPlaylistManagementMode == GigaTouchGlobal.PlaylistManagementMode.Legacy)
                         {
-                            rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, new List<MMIModuleSubtype> { MMIModuleSubtype.Font, MMIModuleSubtype.YahooStockServerSettings }, new List<int> { 0, 2 }, pPlaylist);
+                            rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, new List<MMIModuleSubtype> { MMIModuleSubtype.UserInterfaceStructure, MMIModuleSubtype.PlaylistArchive }, new List<int> { 0, 2 }, pPlaylist, new ReviewPanel.ReviewFiles());
                         }
                         else
                         {
-                            rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, new List<MMIModuleSubtype> { MMIModuleSubtype.JukeBox, MMIModuleSubtype.YahooStockServerSettings }, new List<int> { 0, 2 }, pPlaylist);
+                            rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, new List<MMIModuleSubtype> { MMIModuleSubtype.PlaylistSettings, MMIModuleSubtype.PlaylistArchive }, new List<int> { 0, 2 }, pPlaylist, new ReviewPanel.ReviewFiles());
                         }
 
                         rSourceFile = rSourcePath_Local_1;
@@ -429,11 +429,11 @@ namespace GigaTouch.Package
 
                         if (pPlaylistManagementMode == GigaTouchGlobal.PlaylistManagementMode.Legacy)
                         {
-                            rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, new List<MMIModuleSubtype> { MMIModuleSubtype.Font, MMIModuleSubtype.YahooStockServerSettings }, new List<int> { 0, 3 }, pPlaylist);
+                            rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, new List<MMIModuleSubtype> { MMIModuleSubtype.UserInterfaceStructure, MMIModuleSubtype.PlaylistArchive }, new List<int> { 0, 3 }, pPlaylist, new ReviewPanel.ReviewFiles());
                         }
                         else
                         {
-                            rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, new List<MMIModuleSubtype> { MMIModuleSubtype.JukeBox, MMIModuleSubtype.YahooStockServerSettings }, new List<int> { 0, 3 }, pPlaylist);
+                            rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, new List<MMIModuleSubtype> { MMIModuleSubtype.PlaylistSettings, MMIModuleSubtype.PlaylistArchive }, new List<int> { 0, 3 }, pPlaylist, new ReviewPanel.ReviewFiles());
                         }
 
                         rSourceFile = rSourcePath_Local_1;
@@ -476,7 +476,7 @@ namespace GigaTouch.Package
 
                 // StartupPictures
                 rType = ReviewPanel.ReviewManager.ReviewGroupType.StartupPictures;
-                rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.SimpleFont, pMMI);
+                rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.StartupPictures, pMMI, new ReviewPanel.ReviewFiles());
 
                 // Startup screens are the two fixed names "Splash" and "SplashApplication",
                 // without extension, under the App folder of the unpacked package.
@@ -494,7 +494,7 @@ namespace GigaTouch.Package
 
                 // MMIInfo
                 rType = ReviewPanel.ReviewManager.ReviewGroupType.MMIInfo;
-                rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.Font, pMMI);
+                rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.UserInterfaceStructure, pMMI, new ReviewPanel.ReviewFiles());
 
                 rSourceFile = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.App;
                 rSourcePath = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.App;
@@ -531,7 +531,7 @@ namespace GigaTouch.Package
                 if (pSMTPSettings != null && pSMTPSettings.Count > 0)
                 {
                     rType = ReviewPanel.ReviewManager.ReviewGroupType.SMTPSettings;
-                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.SilenceDetectorSettings, pMMI);
+                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.SMTPSettings, pMMI, new ReviewPanel.ReviewFiles());
 
                     // These values equal the shared settings paths, since both are built from
                     // pUnpackedPath and the Settings folder. The loop below passes the shared
@@ -559,7 +559,7 @@ namespace GigaTouch.Package
                 {
                     rType = ReviewPanel.ReviewManager.ReviewGroupType.BrandCategoriesBatteryPromo;
 
-                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.Font, pMMI);
+                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.UserInterfaceStructure, pMMI, new ReviewPanel.ReviewFiles());
 
                     rSourceFile = rSourcePath_Local_1;
                     rSourcePath = rSourcePath_Unpacked_1;
@@ -575,7 +575,7 @@ namespace GigaTouch.Package
                 // LanguageButtonSettings
                 rType = ReviewPanel.ReviewManager.ReviewGroupType.LanguageButtonSettings;
 
-                rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.Font, pMMI);
+                rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.UserInterfaceStructure, pMMI, new ReviewPanel.ReviewFiles());
 
                 rSourceFile = rSourcePath_Local_1;
                 rSourcePath = rSourcePath_Unpacked_1;
@@ -591,7 +591,7 @@ namespace GigaTouch.Package
 
                 // LanguagesInfo
                 rType = ReviewPanel.ReviewManager.ReviewGroupType.LanguagesInfo;
-                rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.LanguageSettings, pMMI);
+                rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.LanguagesStructure, pMMI, new ReviewPanel.ReviewFiles());
 
                 rSourceFile = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.Settings;
                 rSourcePath = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.Settings;
@@ -614,7 +614,7 @@ namespace GigaTouch.Package
 
                 // LanguagesArchive
                 rType = ReviewPanel.ReviewManager.ReviewGroupType.LanguagesArchive;
-                rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.LanguageSettingsEmbedded, pMMI);
+                rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.LanguagesArchive, pMMI, new ReviewPanel.ReviewFiles());
 
                 rSourceFile = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.Settings;
                 rSourcePath = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.Settings;
@@ -641,7 +641,7 @@ namespace GigaTouch.Package
                 // pPlanogram instead of pMMI. They are active when either flag is set. Both
                 // operands are plain bools, so the non-short-circuit OR gives the same result as
                 // ||.
-                rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.DatabaseInfo, pDatabase | pPlanogram);
+                rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.DatabaseStructure, pDatabase | pPlanogram, new ReviewPanel.ReviewFiles());
 
                 rSourceFile = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.Settings;
                 rSourcePath = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.Settings;
@@ -669,7 +669,7 @@ namespace GigaTouch.Package
                 {
                     // ProductSettings
                     rType = ReviewPanel.ReviewManager.ReviewGroupType.ProductSettings;
-                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.FontEmbedded, pDatabase | pPlanogram);
+                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.ProductsSettings, pDatabase | pPlanogram, new ReviewPanel.ReviewFiles());
 
                     rSourceFile = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.Products;
                     rSourcePath = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.Products;
@@ -686,7 +686,7 @@ namespace GigaTouch.Package
 
                     // ProductInfoPictures
                     rType = ReviewPanel.ReviewManager.ReviewGroupType.ProductInfoPictures;
-                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.ProductInfoPicture, pDatabase | pPlanogram);
+                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.ProductsInfoArchive, pDatabase | pPlanogram, new ReviewPanel.ReviewFiles());
 
                     rSourceFile = pRepositoryPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.ProductInfoPictures;
                     rSourcePath = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.ProductInfoPictures;
@@ -704,7 +704,7 @@ namespace GigaTouch.Package
 
                     // ProductSelectionPictures
                     rType = ReviewPanel.ReviewManager.ReviewGroupType.ProductSelectionPictures;
-                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.ExtendedFontEmbedded, pDatabase | pPlanogram);
+                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.ProductsSelectionArchive, pDatabase | pPlanogram, new ReviewPanel.ReviewFiles());
 
                     rSourceFile = pRepositoryPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.ProductSelectionPictures;
                     rSourcePath = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.ProductSelectionPictures;
@@ -725,7 +725,7 @@ namespace GigaTouch.Package
                 {
                     // CategorySettings
                     rType = ReviewPanel.ReviewManager.ReviewGroupType.CategorySettings;
-                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.FontEmbeddedWithTryLocal, pDatabase | pPlanogram);
+                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.CategoriesSettings, pDatabase | pPlanogram, new ReviewPanel.ReviewFiles());
 
                     rSourceFile = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.Categories;
                     rSourcePath = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.Categories;
@@ -740,7 +740,7 @@ namespace GigaTouch.Package
 
                     // CategoryPictures
                     rType = ReviewPanel.ReviewManager.ReviewGroupType.CategoryPictures;
-                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.ExtendedFontEmbeddedWithTryLocal, pDatabase | pPlanogram);
+                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.CategoriesArchive, pDatabase | pPlanogram, new ReviewPanel.ReviewFiles());
 
                     rSourceFile = pRepositoryPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.CategoryPictures;
                     rSourcePath = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.CategoryPictures;
@@ -761,7 +761,7 @@ namespace GigaTouch.Package
                 {
                     // PromotionSettings
                     rType = ReviewPanel.ReviewManager.ReviewGroupType.PromotionSettings;
-                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.TextScrollerEmbedded, pDatabase | pPlanogram);
+                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.PromotionsSettings, pDatabase | pPlanogram, new ReviewPanel.ReviewFiles());
 
                     rSourceFile = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.Promotions;
                     rSourcePath = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.Promotions;
@@ -779,7 +779,7 @@ namespace GigaTouch.Package
 
                     // PromotionPictures
                     rType = ReviewPanel.ReviewManager.ReviewGroupType.PromotionPictures;
-                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.TextScrollerEmbeddedWithTryLocal, pDatabase | pPlanogram);
+                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.PromotionsArchive, pDatabase | pPlanogram, new ReviewPanel.ReviewFiles());
 
                     rSourceFile = pRepositoryPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.PromotionPictures;
                     rSourcePath = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.PromotionPictures;
@@ -798,7 +798,7 @@ namespace GigaTouch.Package
                 {
                     // Planograms
                     rType = ReviewPanel.ReviewManager.ReviewGroupType.Planograms;
-                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.PlanogramEditor, pDatabase | pPlanogram);
+                    rReviewGroup = new ReviewPanel.ReviewGroup(pReviewPackage.Groups.Count + 1, rType, MMIModuleSubtype.PlanogramsArchive, pDatabase | pPlanogram, new ReviewPanel.ReviewFiles());
 
                     rSourceFile = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.Planograms;
                     rSourcePath = pUnpackedPath.TrimEnd('\\') + '\\' + GigaTouch.GTGlobal.PathManager.Planograms;

@@ -10,18 +10,8 @@ namespace GigaTouch.Package
     /// Describes a package by name, relative path and its MMI and Database parts. The static
     /// members check package files and merge global settings into a machine file.
     /// </summary>
-    public class Package
+    public partial class Package
     {
-        // Proprietà
-
-        public string Name { get; set; }
-
-        public string RelativePath { get; set; }
-
-        public MMI MMI { get; set; }
-
-        public Database Database { get; set; }
-
         // Funzioni Statiche
 
         public static GigaTouchGlobal.RetCodes FullCheck(

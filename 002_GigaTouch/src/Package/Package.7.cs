@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 
-using GigaTouchGlobal;
-using Database = GigaTouch.XmlConversion.XmlCommon_DataDesc;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch.XmlConversion;
 using GigaTouch.ReviewPanel;
 using System.IO;

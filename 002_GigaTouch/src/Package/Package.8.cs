@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Drawing;
 
-using GigaTouchGlobal;
-using XmlDataLayer;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch;
 using GigaTouch.XmlConversion;
-using GigaTouch.Utility;
 using GigaTouch.ReviewPanel;
-using GigaTouchProgressBar;
 using GigaTouch.Localization;
 
 namespace GigaTouch.Package

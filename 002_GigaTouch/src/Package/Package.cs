@@ -6,7 +6,7 @@ using System.Data;
 using GigaTouch.XmlConversion;
 using GigaTouch.ReviewPanel;
 using GigaTouch.Localization;
-using GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch.GTGlobal;
 
 namespace GigaTouch.Package

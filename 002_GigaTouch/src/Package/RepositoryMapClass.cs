@@ -5,7 +5,7 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
-using GigaTouchGlobal = GigaTouch.GigaTouch;
+using GigaTouchGlobal = GigaTouch.GigaTouchGlobal;
 
 namespace GigaTouch.Package
 {

@@ -1045,7 +1045,7 @@ namespace GigaTouch.Package
                 if (!this.initializing)
                 {
                     // Rifiuto eventuali modifiche a sessioni aperte
-                    if (this.grdMMIs.FormOperation != GigaTouchGlobal.FormOperations.None)
+                    if (this.grdMMIs.FormOperation != GigaTouchGlobal.FormOperation.None)
                         this.grdMMIs.AcceptSuspendedChanges();
 
 
@@ -1356,7 +1356,7 @@ namespace GigaTouch.Package
                 if (!this.initializing)
                 {
                     // Rifiuto eventuali modifiche a sessioni aperte
-                    if (this.grdMMIs.FormOperation != GigaTouchGlobal.FormOperations.None)
+                    if (this.grdMMIs.FormOperation != GigaTouchGlobal.FormOperation.None)
                         this.grdMMIs.AcceptSuspendedChanges();
 
 

@@ -14,7 +14,6 @@ using GigaTouch.Localization;
 using GigaTouch.GTGlobal;
 using GigaTouch.XmlConversion;
 using GigaTouch;
-using GigaTouch.Exceptions;
 
 
 namespace GigaTouch.PopupScreen

@@ -4,7 +4,7 @@ using System.Drawing;
 using Infragistics.Win;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinGrid;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch.Localization;
 using GigaTouch.Properties;
 

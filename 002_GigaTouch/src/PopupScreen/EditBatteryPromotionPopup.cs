@@ -833,7 +833,7 @@ namespace GigaTouch.PopupScreen
                     //inserisco/propago le info nel package
                     GigaTouchGlobal.CurrentPackage.MMI.UpdateBatteryPromoOffsets(this.batteryPromoIndex, this.currentPictureOffset, this.currentTextOffset, this.currentEnabled, false);
                     //salvo globlas
-                    GigaTouchGlobal.CurrentPackage.MMI.SaveGlobalsOnFile();
+                    GigaTouchGlobal.CurrentPackage.MMI.SaveGlobalsOnFile(false);
                     //segno globals da approvare/trasferire
                     GigaTouchGlobal.CurrentPackage.ReviewPackage.SetSaved(false, GigaTouch.ReviewPanel.ReviewManager.ReviewGroupType.BrandCategoriesBatteryPromo);
                     GigaTouchGlobal.CurrentPackage.ReviewPackage.SetSent(false, GigaTouch.ReviewPanel.ReviewManager.ReviewGroupType.BrandCategoriesBatteryPromo);

@@ -10,7 +10,7 @@ using Infragistics.Win.UltraWinEditors;
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.XmlConversion;
 using GigaTouch.Localization;
-using GigaTouchGlobal = VallaNex.GigaTouchGlobal;
+using GigaTouchGlobal = GigaTouch.GigaTouchGlobal;
 
 namespace GigaTouch.PopupScreen
 {
@@ -52,14 +52,14 @@ namespace GigaTouch.PopupScreen
                 {
                     if (retcod == GigaTouchGlobal.RetCodes.Ok)
                     {
-                        retcod = VallaNex.GigaTouchGlobal.LocalDatabase.Database.SavePicture(originalPicture);
+                        retcod = GigaTouch.GigaTouchGlobal.LocalDatabase.Database.SavePicture(originalPicture);
                     }
                 }
                 else
                 {
                     if (retcod == GigaTouchGlobal.RetCodes.Ok)
                     {
-                        retcod = VallaNex.GigaTouchGlobal.CurrentPackage.Database.SavePicture(originalPicture);
+                        retcod = GigaTouch.GigaTouchGlobal.CurrentPackage.Database.SavePicture(originalPicture);
                     }
                 }
             }
@@ -194,13 +194,13 @@ namespace GigaTouch.PopupScreen
                             name                    = message;
                             if (isDatabaseGT)
                             {
-                                this.cmdName.Text   = VallaNex.GigaTouchGlobal.LocalDatabase.GetText(name, out defaultLanguage);
-                                this.picNameFlag.Image  = VallaNex.GigaTouchGlobal.LocalDatabase.GetLanguageFlag(defaultLanguage);
+                                this.cmdName.Text   = GigaTouch.GigaTouchGlobal.LocalDatabase.GetText(name, out defaultLanguage);
+                                this.picNameFlag.Image  = GigaTouch.GigaTouchGlobal.LocalDatabase.GetLanguageFlag(defaultLanguage);
                             }
                             else
                             {
-                                this.cmdName.Text   = VallaNex.GigaTouchGlobal.CurrentPackage.GetText(name, out defaultLanguage);
-                                this.picNameFlag.Image  = VallaNex.GigaTouchGlobal.CurrentPackage.GetLanguageFlag(defaultLanguage);
+                                this.cmdName.Text   = GigaTouch.GigaTouchGlobal.CurrentPackage.GetText(name, out defaultLanguage);
+                                this.picNameFlag.Image  = GigaTouch.GigaTouchGlobal.CurrentPackage.GetLanguageFlag(defaultLanguage);
                             }
                             break;
                     }
@@ -290,10 +290,10 @@ namespace GigaTouch.PopupScreen
                     // -----------------------------------------------------
                     inputFileName               = Program.UserConfig.LastPictureImportPath;
                     // The dialog opens on the last imported picture's folder and name.
-                    inputCleanFileName          = VallaNex.SystemUtil.GetFileName_noExt(inputFileName);
-                    activeDir                   = VallaNex.SystemUtil.GetFolderPath(inputFileName);
+                    inputCleanFileName          = SystemUtil.GetFileName_noExt(inputFileName);
+                    activeDir                   = SystemUtil.GetFolderPath(inputFileName);
                     type                        = GigaTouchGlobal.MediaType.Picture;
-                    retcod                      = GTGlobal.PopupManager.ShowExplorerPopup(this.ParentForm, LocalizationManager.GetString("ChoosePicture"), activeDir, inputCleanFileName, VallaNex.GigaTouchGlobal.AllowedDatabasePictureFormat(), true, out res, out inputFileName, ref type);
+                    retcod                      = GTGlobal.PopupManager.ShowExplorerPopup(this.ParentForm, LocalizationManager.GetString("ChoosePicture"), activeDir, inputCleanFileName, GigaTouch.GigaTouchGlobal.AllowedDatabasePictureFormat(), true, out res, out inputFileName, ref type);
 
                     // A cancelled dialog replaces whatever code the explorer popup returned, so
                     // none of the later steps run.
@@ -304,18 +304,18 @@ namespace GigaTouch.PopupScreen
 
                     if (retcod == GigaTouchGlobal.RetCodes.Ok)
                     {
-                        inputCleanFileName      = VallaNex.SystemUtil.GetFileName_noExt(inputFileName);
-                        activeDir               = VallaNex.SystemUtil.GetFolderPath(inputFileName);
+                        inputCleanFileName      = SystemUtil.GetFileName_noExt(inputFileName);
+                        activeDir               = SystemUtil.GetFolderPath(inputFileName);
                         // The leading dot is trimmed and added back, so the extension ends up with
                         // exactly one dot whether or not the helper returns it. Example: "png" and
                         // ".png" both become ".png".
-                        generatedExt            = "." + VallaNex.SystemUtil.GetFileExtension(inputFileName).TrimStart('.');
+                        generatedExt            = "." + SystemUtil.GetFileExtension(inputFileName).TrimStart('.');
                     }
                     if (retcod == GigaTouchGlobal.RetCodes.Ok)
                     {
                         inputFullName           = inputCleanFileName + generatedExt;
 
-                        VallaNex.SystemUtil.LoadFileSize(inputFileName, out success, out inputSize, out inputSize2, out inputSize2Unit);
+                        SystemUtil.LoadFileSize(inputFileName, out success, out inputSize, out inputSize2, out inputSize2Unit);
                         if (!success)
                         {
                             retcod              = GigaTouchGlobal.RetCodes.PictureNotFound;
@@ -330,8 +330,8 @@ namespace GigaTouch.PopupScreen
                         {
                             // FreeSize and FileSize
                             // -----------------------------------------------------
-                            if ((picLocation == VallaNex.GigaTouchGlobal.MMIDataLocation.SDCard     && VallaNex.GigaTouchGlobal.CurrentPackage.SDCardSize > 0)     ||
-                                (picLocation == VallaNex.GigaTouchGlobal.MMIDataLocation.FlashMemory && VallaNex.GigaTouchGlobal.CurrentPackage.FlashSize > 0))
+                            if ((picLocation == GigaTouch.GigaTouchGlobal.MMIDataLocation.SDCard     && GigaTouch.GigaTouchGlobal.CurrentPackage.SDCardSize > 0)     ||
+                                (picLocation == GigaTouch.GigaTouchGlobal.MMIDataLocation.FlashMemory && GigaTouch.GigaTouchGlobal.CurrentPackage.FlashSize > 0))
                             {
                                 // The free-memory test runs only when the new file is larger than
                                 // the picture it replaces, because a file of equal or smaller size
@@ -343,25 +343,25 @@ namespace GigaTouch.PopupScreen
                                     // bytes would stay free. Example: 5000 free, old picture 2000,
                                     // new 6950 gives 5000 + 2000 - 6950 = 50, which is under 100,
                                     // so it is too large.
-                                    if ((picLocation == VallaNex.GigaTouchGlobal.MMIDataLocation.SDCard &&
-                                                        VallaNex.GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFreeSizeSD(VallaNex.GigaTouchGlobal.CurrentPackage.SDCardSize) + picSize - inputSize < 100) ||
-                                        (picLocation == VallaNex.GigaTouchGlobal.MMIDataLocation.FlashMemory &&
-                                                        VallaNex.GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFreeSizeFlash(VallaNex.GigaTouchGlobal.CurrentPackage.FlashSize) + picSize - inputSize < 100))
+                                    if ((picLocation == GigaTouch.GigaTouchGlobal.MMIDataLocation.SDCard &&
+                                                        GigaTouch.GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFreeSizeSD(GigaTouch.GigaTouchGlobal.CurrentPackage.SDCardSize) + picSize - inputSize < 100) ||
+                                        (picLocation == GigaTouch.GigaTouchGlobal.MMIDataLocation.FlashMemory &&
+                                                        GigaTouch.GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFreeSizeFlash(GigaTouch.GigaTouchGlobal.CurrentPackage.FlashSize) + picSize - inputSize < 100))
                                     {
                                         retcod = GigaTouchGlobal.RetCodes.FileTooLarge;
 
                                         msg = new System.Collections.Generic.List<string>();
-                                        msg.Add(GigaTouchGlobal.DefaultString_Problem + ": " + VallaNex.GigaTouchGlobal.RetCodesToString(retcod));
-                                        msg.Add(GigaTouchGlobal.DefaultString_Solution + ": " + VallaNex.GigaTouchGlobal.RetCodesToSolution(retcod) + Environment.NewLine);
-                                        if (picLocation == VallaNex.GigaTouchGlobal.MMIDataLocation.SDCard)
+                                        msg.Add(GigaTouchGlobal.DefaultString_Problem + ": " + GigaTouch.GigaTouchGlobal.RetCodesToString(retcod));
+                                        msg.Add(GigaTouchGlobal.DefaultString_Solution + ": " + GigaTouch.GigaTouchGlobal.RetCodesToSolution(retcod) + Environment.NewLine);
+                                        if (picLocation == GigaTouch.GigaTouchGlobal.MMIDataLocation.SDCard)
                                         {
                                             msg.Add(LocalizationManager.GetString("NewContentSize") + " " + inputSize + " Bytes > " +
-                                                    LocalizationManager.GetString("FreeMemorySize") + " " + (VallaNex.GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFreeSizeSD(VallaNex.GigaTouchGlobal.CurrentPackage.SDCardSize) + picSize).ToString() + " Bytes");
+                                                    LocalizationManager.GetString("FreeMemorySize") + " " + (GigaTouch.GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFreeSizeSD(GigaTouch.GigaTouchGlobal.CurrentPackage.SDCardSize) + picSize).ToString() + " Bytes");
                                         }
-                                        if (picLocation == VallaNex.GigaTouchGlobal.MMIDataLocation.FlashMemory)
+                                        if (picLocation == GigaTouch.GigaTouchGlobal.MMIDataLocation.FlashMemory)
                                         {
                                             msg.Add(LocalizationManager.GetString("NewContentSize") + " " + inputSize + " Bytes > " +
-                                                    LocalizationManager.GetString("FreeMemorySize") + " " + (VallaNex.GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFreeSizeFlash(VallaNex.GigaTouchGlobal.CurrentPackage.FlashSize) + picSize).ToString() + " Bytes");
+                                                    LocalizationManager.GetString("FreeMemorySize") + " " + (GigaTouch.GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFreeSizeFlash(GigaTouch.GigaTouchGlobal.CurrentPackage.FlashSize) + picSize).ToString() + " Bytes");
                                         }
                                         GTGlobal.PopupManager.ShowMessagePopup(this.ParentForm, "", msg, true);
 
@@ -391,7 +391,7 @@ namespace GigaTouch.PopupScreen
                             // The dimension check runs only for machine types that use the
                             // design-size filter. The local database uses its default machine
                             // type, and a package uses its category machine type.
-                            if (GTGlobal.VersionManager.MachineTypeUsesDesignSizesFilter(VallaNex.GigaTouchGlobal.LocalDatabase.Database.DefaultMachineType))
+                            if (GTGlobal.VersionManager.MachineTypeUsesDesignSizesFilter(GigaTouch.GigaTouchGlobal.LocalDatabase.Database.DefaultMachineType))
                             {
                                 // The tolerance passed here is 0.2. The message below shows it as
                                 // 0.2 * 100, which reads "±20%" to the user.
@@ -400,8 +400,8 @@ namespace GigaTouch.PopupScreen
                                 if (retcod != GigaTouchGlobal.RetCodes.Ok)
                                 {
                                     msg = new System.Collections.Generic.List<string>();
-                                    msg.Add(GigaTouchGlobal.DefaultString_Problem + ": " + VallaNex.GigaTouchGlobal.RetCodesToString(retcod));
-                                    msg.Add(GigaTouchGlobal.DefaultString_Solution + ": " + VallaNex.GigaTouchGlobal.RetCodesToSolution(retcod) + Environment.NewLine);
+                                    msg.Add(GigaTouchGlobal.DefaultString_Problem + ": " + GigaTouch.GigaTouchGlobal.RetCodesToString(retcod));
+                                    msg.Add(GigaTouchGlobal.DefaultString_Solution + ": " + GigaTouch.GigaTouchGlobal.RetCodesToSolution(retcod) + Environment.NewLine);
                                     msg.Add(LocalizationManager.GetString("NewContentDimension") + " " +
                                             editedPicture.Width.ToString() + "x" + editedPicture.Height.ToString() + " Pixels / " +
                                             LocalizationManager.GetString("AvailableDimension") + " " +
@@ -409,21 +409,21 @@ namespace GigaTouch.PopupScreen
                                             LocalizationManager.GetString("Tolerance") + " ±" + (0.2f * 100).ToString() + "%");
                                     GTGlobal.PopupManager.ShowMessagePopup(this.ParentForm, "", msg, true);
 
-                                    retcod      = VallaNex.GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
+                                    retcod      = GigaTouch.GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
                                 }
                             }
                         }
                         else
                         {
-                            if (GTGlobal.VersionManager.MachineTypeUsesDesignSizesFilter(VallaNex.GigaTouchGlobal.CurrentPackage.Database.CategoryMachineType))
+                            if (GTGlobal.VersionManager.MachineTypeUsesDesignSizesFilter(GigaTouch.GigaTouchGlobal.CurrentPackage.Database.CategoryMachineType))
                             {
                                 retcod          = GigaTouchGlobal.CheckSizes(pBoxWidth, pBoxHeight, 0.2f, this.editedPicture.Width, this.editedPicture.Height);
 
                                 if (retcod != GigaTouchGlobal.RetCodes.Ok)
                                 {
                                     msg = new System.Collections.Generic.List<string>();
-                                    msg.Add(GigaTouchGlobal.DefaultString_Problem  + ": " + VallaNex.GigaTouchGlobal.RetCodesToString(retcod));
-                                    msg.Add(GigaTouchGlobal.DefaultString_Solution + ": " + VallaNex.GigaTouchGlobal.RetCodesToSolution(retcod) + Environment.NewLine);
+                                    msg.Add(GigaTouchGlobal.DefaultString_Problem  + ": " + GigaTouch.GigaTouchGlobal.RetCodesToString(retcod));
+                                    msg.Add(GigaTouchGlobal.DefaultString_Solution + ": " + GigaTouch.GigaTouchGlobal.RetCodesToSolution(retcod) + Environment.NewLine);
                                     msg.Add(LocalizationManager.GetString("NewContentDimension") + " " +
                                             editedPicture.Width.ToString()  + "x" + editedPicture.Height.ToString()  + " Pixels / " +
                                             LocalizationManager.GetString("AvailableDimension") + " " +
@@ -431,7 +431,7 @@ namespace GigaTouch.PopupScreen
                                             LocalizationManager.GetString("Tolerance") + " ±" + (0.2f * 100).ToString() + "%");
                                     GTGlobal.PopupManager.ShowMessagePopup(this.ParentForm, "", msg, true);
 
-                                    retcod      = VallaNex.GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
+                                    retcod      = GigaTouch.GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
                                 }
                             }
                         }
@@ -454,9 +454,9 @@ namespace GigaTouch.PopupScreen
                         {
                             // Default Language
                             // -----------------------------------------------------
-                            newFileName                     = VallaNex.SystemUtil.GetUniqueFileName(editedPicture.Path_Unpacked, inputFullName);
+                            newFileName                     = SystemUtil.GetUniqueFileName(editedPicture.Path_Unpacked, inputFullName);
                             editedPicture.FileLocation      = GigaTouchGlobal.MediaLocation.Unpacked;
-                            VallaNex.SystemUtil.CopyFile(editedPicture.Path_Unpacked, activeDir, newFileName, inputFullName, true);
+                            SystemUtil.CopyFile(editedPicture.Path_Unpacked, activeDir, newFileName, inputFullName, true);
                             editedPicture.Name_ext          = inputFullName;
                             editedPicture.Edited            = true;
                             editedPicture.LoadSizes();
@@ -469,9 +469,9 @@ namespace GigaTouch.PopupScreen
                         {
                             // Picture in a new language
                             // -----------------------------------------------------
-                            newFileName                     = VallaNex.SystemUtil.GetUniqueFileName(editedPicture.LanguagePictures[languageIndex].Path_Unpacked, inputFullName);
+                            newFileName                     = SystemUtil.GetUniqueFileName(editedPicture.LanguagePictures[languageIndex].Path_Unpacked, inputFullName);
                             editedPicture.LanguagePictures[languageIndex].FileLocation = GigaTouchGlobal.MediaLocation.Unpacked;
-                            VallaNex.SystemUtil.CopyFile(editedPicture.LanguagePictures[languageIndex].Path_Unpacked, activeDir, newFileName, inputFullName, true);
+                            SystemUtil.CopyFile(editedPicture.LanguagePictures[languageIndex].Path_Unpacked, activeDir, newFileName, inputFullName, true);
                             editedPicture.LanguagePictures[languageIndex].Name_ext      = inputFullName;
                             editedPicture.LanguagePictures[languageIndex].Edited        = true;
                             editedPicture.LanguagePictures[languageIndex].LoadSizes();
@@ -512,7 +512,7 @@ namespace GigaTouch.PopupScreen
                 }
                 catch (Exception ee)
                 {
-                    retcod                      = VallaNex.GigaTouchGlobal.WriteException(ee);
+                    retcod                      = GigaTouch.GigaTouchGlobal.WriteException(ee);
                 }
                 // Cancel and FailButMessageAlreadyShown are left out here, so a cancelled dialog
                 // stays silent and a failure already explained is not reported twice.
@@ -520,20 +520,20 @@ namespace GigaTouch.PopupScreen
                 {
                     msg                         = new System.Collections.Generic.List<string>();
                     msg.Add(LocalizationManager.GetString("DatabaseSaveProblems") + "." + Environment.NewLine);
-                    msg.Add(GigaTouchGlobal.DefaultString_Problem + ": " + VallaNex.GigaTouchGlobal.RetCodesToString(retcod));
-                    msg.Add(GigaTouchGlobal.DefaultString_Solution + ": " + VallaNex.GigaTouchGlobal.RetCodesToSolution(retcod) + Environment.NewLine);
+                    msg.Add(GigaTouchGlobal.DefaultString_Problem + ": " + GigaTouch.GigaTouchGlobal.RetCodesToString(retcod));
+                    msg.Add(GigaTouchGlobal.DefaultString_Solution + ": " + GigaTouch.GigaTouchGlobal.RetCodesToSolution(retcod) + Environment.NewLine);
 
                     if (retcod == GigaTouchGlobal.RetCodes.FileTooLarge)
                     {
-                        if (picLocation == VallaNex.GigaTouchGlobal.MMIDataLocation.SDCard)
+                        if (picLocation == GigaTouch.GigaTouchGlobal.MMIDataLocation.SDCard)
                         {
                             msg.Add(LocalizationManager.GetString("NewContentSize") + " " + inputSize + " Bytes > " +
-                                    LocalizationManager.GetString("FreeMemorySize") + " " + (VallaNex.GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFreeSizeSD(VallaNex.GigaTouchGlobal.CurrentPackage.SDCardSize) + picSize).ToString() + " Bytes");
+                                    LocalizationManager.GetString("FreeMemorySize") + " " + (GigaTouch.GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFreeSizeSD(GigaTouch.GigaTouchGlobal.CurrentPackage.SDCardSize) + picSize).ToString() + " Bytes");
                         }
-                        if (picLocation == VallaNex.GigaTouchGlobal.MMIDataLocation.FlashMemory)
+                        if (picLocation == GigaTouch.GigaTouchGlobal.MMIDataLocation.FlashMemory)
                         {
                             msg.Add(LocalizationManager.GetString("NewContentSize") + " " + inputSize + " Bytes > " +
-                                    LocalizationManager.GetString("FreeMemorySize") + " " + (VallaNex.GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFreeSizeFlash(VallaNex.GigaTouchGlobal.CurrentPackage.FlashSize) + picSize).ToString() + " Bytes");
+                                    LocalizationManager.GetString("FreeMemorySize") + " " + (GigaTouch.GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFreeSizeFlash(GigaTouch.GigaTouchGlobal.CurrentPackage.FlashSize) + picSize).ToString() + " Bytes");
                         }
                     }
 
@@ -614,7 +614,7 @@ namespace GigaTouch.PopupScreen
                                     // picture's folder with forward slashes, followed by the file
                                     // name of the current language picture.
                                     currentPicture.LanguagePictures[i].FileLocation             = GigaTouchGlobal.MediaLocation.Unpacked;
-                                    currentPicture.LanguagePictures[i].RelativeFileName         = VallaNex.SystemUtil.GetFilePath(editedPicture.LanguagePictures[i].RelativeFileName).Replace('\\', '/') +
+                                    currentPicture.LanguagePictures[i].RelativeFileName         = SystemUtil.GetFilePath(editedPicture.LanguagePictures[i].RelativeFileName).Replace('\\', '/') +
                                                                                                   "/" + currentPicture.LanguagePictures[i].Name_ext;
                                     currentPicture.LanguagePictures[i].LoadSizes();
                                     currentPicture.LanguagePictures[i].LoadThumb(true);
@@ -630,11 +630,11 @@ namespace GigaTouch.PopupScreen
                     }
                     if (isDatabaseGT)
                     {
-                        defaultLanguage = VallaNex.GigaTouchGlobal.LocalDatabase.CurrentLanguageId;
+                        defaultLanguage = GigaTouch.GigaTouchGlobal.LocalDatabase.CurrentLanguageId;
                     }
                     else
                     {
-                        defaultLanguage = VallaNex.GigaTouchGlobal.CurrentPackage.CurrentLanguageId;
+                        defaultLanguage = GigaTouch.GigaTouchGlobal.CurrentPackage.CurrentLanguageId;
                     }
                     if (currentPicture.LanguagePictures != null)
                     {
@@ -655,11 +655,11 @@ namespace GigaTouch.PopupScreen
                     }
                     if (isDatabaseGT)
                     {
-                        this.picPicFlag.Image               = VallaNex.GigaTouchGlobal.LocalDatabase.GetLanguageFlag(defaultLanguage);
+                        this.picPicFlag.Image               = GigaTouch.GigaTouchGlobal.LocalDatabase.GetLanguageFlag(defaultLanguage);
                     }
                     else
                     {
-                        this.picPicFlag.Image               = VallaNex.GigaTouchGlobal.CurrentPackage.GetLanguageFlag(defaultLanguage);
+                        this.picPicFlag.Image               = GigaTouch.GigaTouchGlobal.CurrentPackage.GetLanguageFlag(defaultLanguage);
                     }
 
                     // The edited copy is dropped after it has been taken over, so the next time
@@ -715,29 +715,29 @@ namespace GigaTouch.PopupScreen
                         // The box size and selected language are read before the editor opens.
                         // ChangePicture uses them for its dimension check and to decide which
                         // language picture to replace.
-                        pBoxWidth               = VallaNex.GigaTouchGlobal.LocalDatabase.Database.DefaultMachine.CategoryPictureBoxWidth;
-                        pBoxHeight              = VallaNex.GigaTouchGlobal.LocalDatabase.Database.DefaultMachine.CategoryPictureBoxHeight;
-                        selectedLanguage        = VallaNex.GigaTouchGlobal.LocalDatabase.CurrentLanguageId;
+                        pBoxWidth               = GigaTouch.GigaTouchGlobal.LocalDatabase.Database.DefaultMachine.CategoryPictureBoxWidth;
+                        pBoxHeight              = GigaTouch.GigaTouchGlobal.LocalDatabase.Database.DefaultMachine.CategoryPictureBoxHeight;
+                        selectedLanguage        = GigaTouch.GigaTouchGlobal.LocalDatabase.CurrentLanguageId;
                     }
                     else
                     {
-                        pBoxWidth               = VallaNex.GigaTouchGlobal.CurrentPackage.Database.Categories.PictureBoxWidth;
-                        pBoxHeight              = VallaNex.GigaTouchGlobal.CurrentPackage.Database.Categories.PictureBoxHeight;
-                        selectedLanguage        = VallaNex.GigaTouchGlobal.CurrentPackage.Database.CurrentLanguageId;
+                        pBoxWidth               = GigaTouch.GigaTouchGlobal.CurrentPackage.Database.Categories.PictureBoxWidth;
+                        pBoxHeight              = GigaTouch.GigaTouchGlobal.CurrentPackage.Database.Categories.PictureBoxHeight;
+                        selectedLanguage        = GigaTouch.GigaTouchGlobal.CurrentPackage.Database.CurrentLanguageId;
                     }
                     
                     if (isDatabaseGT)
                     {
-                        filtered                = VallaNex.GigaTouchGlobal.LocalDatabase.LanguageTable;
+                        filtered                = GigaTouch.GigaTouchGlobal.LocalDatabase.LanguageTable;
                     }
                     else
                     {
                         // A package offers a language choice only when its category structure
                         // version supports language pictures. Otherwise the single picture is
                         // edited through the branch below.
-                        if (GTGlobal.VersionManager.CategoryVersionManagesLanguagePictures(VallaNex.GigaTouchGlobal.CurrentPackage.Database.CategoryStructureVersion))
+                        if (GTGlobal.VersionManager.CategoryVersionManagesLanguagePictures(GigaTouch.GigaTouchGlobal.CurrentPackage.Database.CategoryStructureVersion))
                         {
-                            filtered            = VallaNex.GigaTouchGlobal.CurrentPackage.LanguageTable;
+                            filtered            = GigaTouch.GigaTouchGlobal.CurrentPackage.LanguageTable;
                         }
                     }
                     if (filtered != null)

@@ -8,18 +8,13 @@ using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolTip;
-using GigaTouchGlobal = VallaNex.GigaTouchGlobal;
+using GigaTouchGlobal = GigaTouch.GigaTouchGlobal;
 
-using GigaTouch.GigaEventArgs;
 using GigaTouch.GigaTouchEventArgs;
-using GigaTouch.ApplicationSupport;
 using GigaTouch.Editors;
-using GigaTouch.TextBoxCustomizations;
 using GigaTouch.Localization;
 using GigaTouch.XmlConversion;
-using GigaTouch.GigaDataBase;
 using GigaTouch.GTGlobal;
-using GigaTouch.MessageBoxCustomizations;
 
 namespace GigaTouch.PopupScreen
 {

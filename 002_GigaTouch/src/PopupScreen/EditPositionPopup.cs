@@ -7,14 +7,11 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Resources;
 
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch.XmlConversion;
 using GigaTouch.XmlConversion.Planogram;
 using GigaTouch.Editors;
 using GigaTouch.Localization;
-using GigaTouch.HelperClasses;
-using GigaTouch.DatabaseHandler;
-using GigaTouch.HelperScreen;
 
 namespace GigaTouch.PopupScreen
 {

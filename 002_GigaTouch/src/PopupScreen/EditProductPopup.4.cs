@@ -8,14 +8,10 @@ using Infragistics.Shared;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.Misc;
-using GigaBaseGlobal;
-using SyratoGigaBase;
 
 using GigaTouch;
 using GigaTouch.ReviewPanel;
 using GigaTouch.XmlConversion;
-using GigaTouchCommon;
-using GigaTouchCommon.Logging;
 
 namespace GigaTouch.PopupScreen
 {

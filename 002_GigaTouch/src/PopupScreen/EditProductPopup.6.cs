@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using GigaTouch.Localization;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.XmlConversion;
 using Infragistics.Win;

@@ -11,7 +11,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using static GigaTouch.Localization.LocalizationManager;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
 namespace GigaTouch.PopupScreen
 {
@@ -312,15 +312,6 @@ namespace GigaTouch.PopupScreen
                     }
                 }
             }
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
     }

@@ -19,11 +19,10 @@ using UnhandledExceptionEventArgs = System.UnhandledExceptionEventArgs;
 using Cursors = System.Windows.Forms.Cursors;
 using System.Drawing;
 
-using SplashScreen;
+using SplashScreenSpace;
 
 using AUpdaterCommon;
 using Infragistics.Win.UltraWinListView;
-using Newtonsoft.Json;
 using Image = System.Drawing.Image;
 using DialogResult = System.Windows.Forms.DialogResult;
 using System.Xml.XPath;
@@ -31,18 +30,12 @@ using Microsoft.WindowsAPICodePack.Dialogs;
 using System.Drawing.Drawing2D;
 using WinFormsIntegration = System.Windows.Forms.Integration;
 
-using GigaTouch.Controls;
 
 using ViewControl = System.Windows.Window;
 using Point = System.Drawing.Point;
 using ContentAlignment = System.Drawing.ContentAlignment;
-using GigaTouch.ViewModel;
-using GigaTouch.View;
-using GigaBasic;
-using Syrato;
 using HorizontalAlignment = System.Windows.Forms.HorizontalAlignment;
 using Color = System.Drawing.Color;
-using GigaTouch.View.Media;
 
 namespace GigaTouch.PopupScreen
 {

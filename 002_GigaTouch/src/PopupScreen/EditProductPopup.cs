@@ -21,7 +21,6 @@ using Infragistics.Documents.Excel;
 
 using GigaTouch.XmlConversion;
 using GigaTouch.GTGlobal;
-using GigaTouch.Packaging;
 using System.Xaml;
 
 namespace GigaTouch.PopupScreen
@@ -174,94 +173,6 @@ namespace GigaTouch.PopupScreen
         /// True if Links are being edited
         /// </summary>
         public bool LinksEdited;
-
-        // Controls
-        private System.ComponentModel.IContainer components;
-        private UltraLabel lblInstructions;
-        private UltraPanel grpBack;
-        private UltraPanel grpObsolete;
-        private UltraCheckEditor chkObsolete;
-        private UltraPanel grpBarcode;
-        private UltraTextEditor txtBarcode;
-        private UltraLabel lblBarcode;
-        private UltraPanel grpDescription2;
-        private UltraButton cmdDescription2;
-        private UltraLabel lblDescription2;
-        private UltraPanel grpDescription1;
-        private UltraButton cmdDescription1;
-        private UltraLabel lblDescription1;
-        private UltraPanel grpName;
-        private UltraButton cmdName;
-        private UltraLabel lblName;
-        private UltraPanel grpCode;
-        private UltraTextEditor txtCode;
-        private UltraLabel lblCode;
-        private UltraPanel grpId;
-        private UltraTextEditor txtId;
-        private UltraLabel lblId;
-        private UltraPanel grpCreatedOnVM;
-        private UltraCheckEditor chkCreatedOnVM;
-        private UltraPanel grpMessageEdit;
-        private UltraButton cmdCancel;
-        private UltraButton cmdConfirm;
-        private UltraGrid grdMessages;
-        private UltraLabel lblMessageEditTitle;
-        private UltraButton cmdGenerateName;
-        private UltraToolTipManager ultraToolTipManager1;
-        private UltraPictureBox picCode;
-        private UltraPanel grpPriceLines;
-        private UltraButton cmdPriceLines;
-        private UltraLabel lblPriceLines;
-        private UltraPanel grpPrices;
-        private UltraButton cmdPrices;
-        private UltraLabel lblPrices;
-        private UltraPanel grpPriceEdit;
-        private UltraGrid grdPrice;
-        private UltraLabel lblPriceEditTitle;
-        private UltraButton cmdConfirmPrice;
-        private UltraButton cmdCancelPrice;
-        private UltraPanel grpLink;
-        private UltraCombo cmbLink;
-        private UltraLabel lblLink;
-        private UltraPictureBox picLink;
-        private UltraPictureBox picDescription1;
-        private UltraPanel grpManagementDateTimes;
-        private UltraLabel lblLastEditTitle;
-        private UltraLabel lblLastEditValue;
-        private UltraLabel lblCreationValue;
-        private UltraLabel lblCreationTitle;
-        private UltraPanel grpPictureEdit;
-        private UltraLabel lblPictureEditInstructions;
-        private UltraPanel grpPictureSizes;
-        private UltraPanel grpPicturePreview;
-        private UltraPictureBox picPicturePreview;
-        private UltraLabel lblPictureEditTitle;
-        private UltraButton cmdConfirmPictureEdit;
-        private UltraButton cmdCancelPictureEdit;
-        private UltraPanel grpInfoPicture;
-        private UltraButton cmdInfoPicture;
-        private UltraLabel lblInfoPicture;
-        private UltraPanel grpSelectionPicture;
-        private UltraButton cmdSelectionPicture;
-        private UltraLabel lblSelectionPicture;
-        private UltraButton cmdPicturePreview;
-        private UltraPictureBox picDescription2Flag;
-        private UltraPictureBox picDescription1Flag;
-        private UltraPictureBox picNameFlag;
-        private UltraPanel grpPictureSize;
-        private UltraLabel lblPictureSizeValue;
-        private UltraLabel lblPictureSizeTitle;
-        private UltraPictureBox picPictureSize;
-        private UltraPanel grpPictureBoxSize;
-        private UltraLabel lblPictureBoxSizeValue;
-        private UltraLabel lblPictureBoxSizeTitle;
-        private UltraPictureBox picPictureBoxSize;
-        private UltraPanel grpPictureLanguage;
-        private UltraLabel lblLanguage;
-        private UltraButton cmdLanguageAction;
-        private UltraCombo cmbPictureLanguage;
-        private UltraPictureBox picInfoFlag;
-        private UltraPictureBox picSelectionFlag;
 
         public EditProductPopup()
         {

@@ -15,7 +15,6 @@ using Infragistics.Win.UltraWinGrid.ExcelExport;
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.XmlConversion;
 using GigaTouch.XmlConversion.Promotions;
-using GigaTouch.PresentationLayer;
 using GigaTouch.ReviewPanel;
 
 namespace GigaTouch.PopupScreen

@@ -16,11 +16,8 @@ using Infragistics.Documents.Excel;
 
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.Localization;
-using GigaTouch.Localization.TranslationHelper;
-using GigaTouch.Controls.GridDropDowns;
 using GigaTouch.XmlConversion;
 using GigaTouch.XmlConversion.Promotions;
-using GigaTouch.XmlConversion.MMIDialogue;
 
 namespace GigaTouch.PopupScreen
 {

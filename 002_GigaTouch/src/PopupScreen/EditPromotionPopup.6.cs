@@ -4,8 +4,6 @@ using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
 
-using NWGVXMLC        = GigaTouch.XmlConversion.XmlCommon;
-using NWGVXMLCRC      = GigaTouch.XmlConversion.XmlCommon.RetCodes;
 using GigaTouch.Localization;
 
 namespace GigaTouch.PopupScreen
@@ -264,19 +262,6 @@ namespace GigaTouch.PopupScreen
             }
 
             LoadPicturePreview(picFullName, picWidth, picHeight, picSize, picLocation);
-        }
-
-        #endregion
-
-        #region disposed
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         #endregion

@@ -1,6 +1,5 @@
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinListView;
-using NugenUtility;
 using System;
 using System.Windows.Forms;
 

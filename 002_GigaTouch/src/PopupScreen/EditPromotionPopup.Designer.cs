@@ -357,7 +357,7 @@ namespace GigaTouch.PopupScreen
             this.lblPicture.Name = "lblPicture";
             this.lblPicture.Size = new System.Drawing.Size(120, 75);
             this.lblPicture.TabIndex = 0;
-            this.lblPicture.Text = this.columnName_Picture;
+            this.lblPicture.Text = columnName_Picture;
             this.lblPicture.UseOsThemes = Infragistics.Win.DefaultableBoolean.False;
             // 
             // grpManagementDateTimes
@@ -1098,7 +1098,7 @@ namespace GigaTouch.PopupScreen
             this.lblName.Name = "lblName";
             this.lblName.Size = new System.Drawing.Size(120, 30);
             this.lblName.TabIndex = 0;
-            this.lblName.Text = this.columnName_Name;
+            this.lblName.Text = columnName_Name;
             this.lblName.UseOsThemes = Infragistics.Win.DefaultableBoolean.False;
             // 
             // grpId

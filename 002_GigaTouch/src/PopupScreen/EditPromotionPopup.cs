@@ -14,19 +14,12 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolTip;
 using Infragistics.Win.UltraWinTree;
 
-using GigaTouch.Brands;
-using GigaTouch.Products;
-using GigaTouch.Categories;
-using GigaTouch.ManagementPanel;
 using GigaTouch.Editors;
 using GigaTouch.GTGlobal;
-using GigaTouch.Language;
 using GigaTouch.Localization;
 using GigaTouch.XmlConversion;
 using GigaTouch.XmlConversion.Promotions;
-using static GigaTouchGlobal;
-using GigaTouchNavigation;
-using GigaTouch.Forms;
+using static GigaTouch.GigaTouchGlobal;
 
 #endregion
 
@@ -56,8 +49,8 @@ namespace GigaTouch.PopupScreen
 		#region Control flags
 
 		private bool initializing = false;		// Flags si un form est en cours d'initialisation.
-		private PromotionMessageInfo currentMessageInfo = null;
-		private ProductPriceInfo currentPriceInfo = null;
+		private PromotionMessageInfo currentMessageInfo = PromotionMessageInfo.None;
+		private ProductPriceInfo currentPriceInfo = ProductPriceInfo.None;
 
 		#endregion
 
@@ -89,7 +82,6 @@ namespace GigaTouch.PopupScreen
 
 		#region Controls
 
-		private IContainer components;
 		private UltraLabel lblInstructions;
 		private UltraPanel grpBack;
 		private UltraPanel grpName;
@@ -535,7 +527,7 @@ namespace GigaTouch.PopupScreen
 
 									if (promotion.ElementsLength > 0)
 									{
-										if (promotion.Elements[0].ElementType == ElementType.Product)
+										if (promotion.Elements[0].ElementType == GigaTouchGlobal.PromotionElementType.P)
 										{
 											optElement1.CheckedIndex = 0;
 										}
@@ -561,7 +553,7 @@ namespace GigaTouch.PopupScreen
 
 									if (promotion.ElementsLength > 1)
 									{
-										if (promotion.Elements[1].ElementType == ElementType.Product)
+										if (promotion.Elements[1].ElementType == GigaTouchGlobal.PromotionElementType.P)
 										{
 											optElement2.CheckedIndex = 0;
 										}
@@ -586,7 +578,7 @@ namespace GigaTouch.PopupScreen
 
 									if (promotion.ElementsLength > 2)
 									{
-										if (promotion.Elements[2].ElementType == ElementType.Product)
+										if (promotion.Elements[2].ElementType == GigaTouchGlobal.PromotionElementType.P)
 										{
 											optElement3.CheckedIndex = 0;
 										}

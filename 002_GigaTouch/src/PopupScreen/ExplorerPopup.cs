@@ -1403,7 +1403,7 @@ namespace GigaTouch.PopupScreen
                 // raise events that call Navigate again. SelectedLocationChanged and BeforeSelect
                 // are switched off for the duration and always switched back on in the finally
                 // block.
-                navigationBarFolders.EventManager.Disable(UltraWinNavigationBar.
+                navigationBarFolders.EventManager.Disable(Infragistics.Win.Misc.UltraWinNavigationBar.
                     UltraNavigationBarEventIds.SelectedLocationChanged);
 
                 treeFolders.EventManager.SetEnabled(Infragistics.Win.UltraWinTree.
@@ -1443,7 +1443,7 @@ namespace GigaTouch.PopupScreen
                 }
                 finally
                 {
-                    navigationBarFolders.EventManager.Enable(UltraWinNavigationBar.
+                    navigationBarFolders.EventManager.Enable(Infragistics.Win.Misc.UltraWinNavigationBar.
                     UltraNavigationBarEventIds.SelectedLocationChanged);
 
                     treeFolders.EventManager.SetEnabled(Infragistics.Win.UltraWinTree.

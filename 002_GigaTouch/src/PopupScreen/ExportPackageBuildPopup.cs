@@ -10,8 +10,6 @@ using Infragistics.Win.UltraWinGrid;
 
 using GigaTouch.Properties;
 using GigaTouch.Localization;
-using GigaTouch.Environment.XmlEditor;
-using GigaTouch.Project.GTDB;
 using System;
 using GigaTouch.GigaTouchEventArgs;
 using static GigaTouch.GigaTouchGlobal;

@@ -259,7 +259,7 @@ namespace GigaTouch.PopupScreen
         {
             try
             {
-                if (e.Type == LanguageCheckedChangedEventArgs.CheckChangedEventArgsType.Active)
+                if (e.Type == LanguageCheckedChangedEventArgs.CheckedValueType.Option)
                 {
                     if (e.LanguageId == -1)
                     {

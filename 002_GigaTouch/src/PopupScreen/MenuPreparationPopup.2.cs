@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.Layout;
 using Infragistics.Win.UltraWinGrid;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch;
 using GigaTouch.ConfigurationFile;
 using GigaTouch.XmlConversion;

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 
-using GigaTouchGlobal = GigaTouch.Global;
+using GigaTouchGlobal = GigaTouch.GigaTouchGlobal;
 using GigaTouch.ConfigurationFile;
 using GigaTouch.GigaTouchEventArgs;
 

@@ -8,7 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 
 using GigaTouch.Editors;
-using GigaTouch.Editors.editorPlaylists;
+using static GigaTouch.Editors.editorPlaylists;
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.Localization;
 using GigaTouch.PopupScreen;

@@ -7,9 +7,8 @@ using System.Text;
 using System.Windows.Forms;
 using System.Resources;
 using Infragistics.Win.UltraWinEditors;
-using GigaTouch.Controls;
 using GigaTouch.Localization;
-using GigaTouch.Resources;
+using GigaTouch.Properties;
 
 namespace GigaTouch.PopupScreen
 {

@@ -14,12 +14,6 @@ namespace GigaTouch.PopupScreen
 {
     public partial class frmPopup : Form
     {
-        /// <summary>
-        /// Sizing mode kept in autosizeForm. Every entry point sets it before building content:
-        /// questions and language lists use adaptToContent, text and triad requests use custom, and
-        /// registration uses standardSize.
-        /// </summary>
-        private enum FormSizeMode { standardSize, adaptToContent, custom };
 
 
         /// <summary>

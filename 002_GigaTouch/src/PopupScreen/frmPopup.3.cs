@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 using GigaTouch.Editors;
-using GigaTouch.Editors.editorPlaylists;
 using GigaTouch.Localization;
 using GigaTouch.GigaTouchEventArgs;
 

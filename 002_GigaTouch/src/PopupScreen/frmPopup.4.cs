@@ -7,7 +7,7 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinToolTip;
 
 using GigaTouch.GigaTouchEventArgs;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
 using GigaTouch.Package;
 using GigaTouch.XmlConversion;

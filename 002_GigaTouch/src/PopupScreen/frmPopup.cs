@@ -30,20 +30,9 @@ namespace GigaTouch.PopupScreen {
 
 	// GigaTouch usings
 	using static GigaTouchGlobal;
-	using GiGigaTouchMenuManager;
-	using GiGigaTouchXmlConversionBasic;
-	using GiGigaTouchLocalizationBasic;
-	using GigaTouch.BasicElements;
 	using GigaTouch.Localization;
 	using GigaTouch.XmlConversion;
 	using GigaTouch.PopupScreen;
-	using GigaTouch.XmlWizard;
-	using CategoryManager;
-	using ProductManager;
-	using PromotionManager;
-	using PlanogramManager;
-	using PositionManager;
-	using BatteryPromotionManager;
 	using GigaTouch.Package;
 
 	#endregion

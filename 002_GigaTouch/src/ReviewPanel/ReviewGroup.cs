@@ -1,7 +1,7 @@
 using GigaTouch.XmlConversion;
 using GigaTouch.Localization;
 using GigaTouch.Properties;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using VallaNexEnums;
 using System;
 using System.Collections.Generic;

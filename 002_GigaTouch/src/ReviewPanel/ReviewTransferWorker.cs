@@ -1353,7 +1353,7 @@ namespace GigaTouch.ReviewPanel
                     {
                         if (compatibilityErrors == null)
                             compatibilityErrors = new List<string>();
-                        compatibilityErrors.Add((RetCodesToString(retcode)));
+                        compatibilityErrors.Add((GigaTouchGlobal.RetCodesToString(retcode)));
                     }
                     else
                     {
@@ -1387,7 +1387,7 @@ namespace GigaTouch.ReviewPanel
                     {
                         if (compatibilityErrors == null)
                             compatibilityErrors = new List<string>();
-                        compatibilityErrors.Add((RetCodesToString(retcode)));
+                        compatibilityErrors.Add((GigaTouchGlobal.RetCodesToString(retcode)));
                     }
                     else
                     {

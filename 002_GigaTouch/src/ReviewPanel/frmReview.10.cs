@@ -2,26 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using TestSet;
-using EcgGeneralClasses;
-using GeneralClasses;
-using GigaTouch.ApplicationPanel;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTree;
 using Infragistics.Win.UltraWinListView;
-using EcgReview;
 using Infragistics.Win;
-using SYRATO_logAnalyzer_DLL;
 using Infragistics.Win.Misc;
-using GigaTouch.TestPanel;
 using System.IO.Ports;
-using GigaTouch.BatteryMonitor;
 using System.Windows.Threading;
-using GigaTouch.ThermalChambers;
 using GigaTouch.ReviewPanel;
-using SyraToFileReader;
-using SyratoLib;
 
 namespace GigaTouch.ReviewPanel
 {
@@ -72,7 +61,13 @@ namespace GigaTouch.ReviewPanel
         public enum ReviewFormMode
         {
             Review,
-            Transfer
+            Transfer,
+            // Other names the form's parts use for Review, the mode in which rows are selected
+            // and OK starts the transfer.
+            Selection = Review,
+            Primary = Review,
+            Action = Review,
+            EditingMode = Review
         }
         #endregion
     }

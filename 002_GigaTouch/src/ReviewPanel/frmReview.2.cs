@@ -11,7 +11,7 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinListView;
 using Infragistics.Documents.Excel;
 using Infragistics.Win.UltraWinExplorerBar;
-using ReviewManager;
+using static GigaTouch.ReviewPanel.ReviewManager;
 using GigaTouch.GTGlobal;
 
 namespace GigaTouch.ReviewPanel

@@ -6,7 +6,7 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Documents.Excel;
-using GigaTouchGlobal = VallaNex.GigaTouchGlobal;
+using GigaTouchGlobal = GigaTouch.GigaTouchGlobal;
 
 namespace GigaTouch.ReviewPanel
 {

@@ -4,18 +4,12 @@ using System.Data;
 using System.Text;
 using System.Windows.Forms;
 using GigaTouch;
-using GigaTouch.Data;
 using GigaTouch.Localization;
-using GigaTouch.Localization.Static;
-using GigaTouch.NetworkManagment;
 using Infragistics.Win;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinGrid;
 using Renci.SshNet.Sftp;
-using LORVITIABasicLibrary;
-using GigaTouch.Import;
 using GigaTouch.ReviewPanel;
-using GigaTouch.TestReport;
 using GigaTouch.GigaTouchEventArgs;
 using Infragistics.Win.UltraWinGrid.ExcelExport;
 

@@ -131,7 +131,7 @@ namespace GigaTouch.ReviewPanel
 
         ReviewManager.ReviewOperation operation = ReviewManager.ReviewOperation.Nothing;
 
-        ReviewManager.TransferStatus transferStatus = ReviewManager.TransferStatus.Nothing;
+        ReviewManager.TransferStatus transferStatus = ReviewManager.TransferStatus.NotYetProcessed;
 
         ReviewFormMode formMode = ReviewFormMode.EditingMode;
 

@@ -7,9 +7,6 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinEditors;
 
-using GigaTouch.ConnectionsPanel;
-using GigaTouch.Managers;
-using GigaTouch.VisualComponents;
 
 namespace GigaTouch.ReviewPanel
 {

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Security.Policy;
-using GigaTouchGlobalActivator;
 
 namespace GigaTouch.WaitBar
 {

@@ -37,7 +37,7 @@ namespace GigaTouch.WaitBar
             }
             catch (System.Exception ex)
             {
-                GigaTouchGlobal.GigaTouchGlobal.WriteException(ex);
+                GigaTouchGlobal.WriteException(ex);
             }
         }
 
@@ -54,13 +54,13 @@ namespace GigaTouch.WaitBar
                 //iniziale testo mostrato
                 message = pMessage;
                 waitBar1.Visibility = Visibility.Visible;
-                GigaTouchGlobal.GigaTouchGlobal.StandardizeButton(ref cmdCancelOperation, GigaTouchGlobal.GigaTouchGlobal.StandardButtonType.ImageOnly);
+                GigaTouchGlobal.StandardizeButton(ref cmdCancelOperation, GigaTouchGlobal.StandardButtonType.ImageOnly);
 
                 timer1.Enabled = true;
             }
             catch (System.Exception ex)
             {
-                GigaTouchGlobal.GigaTouchGlobal.WriteException(ex);
+                GigaTouchGlobal.WriteException(ex);
             }
         }
 
@@ -84,7 +84,7 @@ namespace GigaTouch.WaitBar
                 }
                 catch (System.Exception ex)
                 {
-                    GigaTouchGlobal.GigaTouchGlobal.WriteException(ex);
+                    GigaTouchGlobal.WriteException(ex);
                 }
             }
         }
@@ -110,7 +110,7 @@ namespace GigaTouch.WaitBar
                 }
                 catch (System.Exception ex)
                 {
-                    GigaTouchGlobal.GigaTouchGlobal.WriteException(ex);
+                    GigaTouchGlobal.WriteException(ex);
                 }
             }
         }
@@ -135,7 +135,7 @@ namespace GigaTouch.WaitBar
                 }
                 catch (System.Exception ex)
                 {
-                    GigaTouchGlobal.GigaTouchGlobal.WriteException(ex);
+                    GigaTouchGlobal.WriteException(ex);
                 }
             }
         }
@@ -154,7 +154,7 @@ namespace GigaTouch.WaitBar
                 }
                 catch (System.Exception ex)
                 {
-                    GigaTouchGlobal.GigaTouchGlobal.WriteException(ex);
+                    GigaTouchGlobal.WriteException(ex);
                 }
             }
             else
@@ -165,7 +165,7 @@ namespace GigaTouch.WaitBar
                 }
                 catch (System.Exception ex)
                 {
-                    GigaTouchGlobal.GigaTouchGlobal.WriteException(ex);
+                    GigaTouchGlobal.WriteException(ex);
                 }
             }
         }
@@ -184,7 +184,7 @@ namespace GigaTouch.WaitBar
                 }
                 catch (System.Exception ex)
                 {
-                    GigaTouchGlobal.GigaTouchGlobal.WriteException(ex);
+                    GigaTouchGlobal.WriteException(ex);
                 }
             }
             else
@@ -197,7 +197,7 @@ namespace GigaTouch.WaitBar
                 }
                 catch (System.Exception ex)
                 {
-                    GigaTouchGlobal.GigaTouchGlobal.WriteException(ex);
+                    GigaTouchGlobal.WriteException(ex);
                 }
             }
         }
@@ -217,7 +217,7 @@ namespace GigaTouch.WaitBar
             }
             catch (System.Exception ex)
             {
-                GigaTouchGlobal.GigaTouchGlobal.WriteException(ex);
+                GigaTouchGlobal.WriteException(ex);
             }
         }
 
@@ -234,7 +234,7 @@ namespace GigaTouch.WaitBar
             }
             catch (System.Exception ex)
             {
-                GigaTouchGlobal.GigaTouchGlobal.WriteException(ex);
+                GigaTouchGlobal.WriteException(ex);
             }
         }
 
@@ -258,7 +258,7 @@ namespace GigaTouch.WaitBar
             }
             catch (System.Exception ex)
             {
-                GigaTouchGlobal.GigaTouchGlobal.WriteException(ex);
+                GigaTouchGlobal.WriteException(ex);
             }
         }
 
@@ -277,7 +277,7 @@ namespace GigaTouch.WaitBar
             }
             catch (System.Exception ex)
             {
-                GigaTouchGlobal.GigaTouchGlobal.WriteException(ex);
+                GigaTouchGlobal.WriteException(ex);
             }
         }
 
@@ -292,7 +292,7 @@ namespace GigaTouch.WaitBar
             }
             catch (System.Exception ex)
             {
-                GigaTouchGlobal.GigaTouchGlobal.WriteException(ex);
+                GigaTouchGlobal.WriteException(ex);
             }
         }
 

@@ -7,9 +7,7 @@ using System.Windows.Forms;
 using GigaTouch.GTGlobal;
 using System.Xml.Serialization;
 using System.Xml;
-using SyratoUtility;
 using GigaTouch.Editors;
-using GigaTouch.Database;
 #endregion
 
 namespace GigaTouch.XmlConversion

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 using GigaTouch;
 using GigaTouch.Editors;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch.GTGlobal;
 
 

@@ -4,11 +4,9 @@ using GigaTouch.Package;
 using GigaTouch.DatabaseGT;
 using System;
 using System.Xml.Serialization;
-using DatabaseNW;
-using DatabaseVM;
 using System.ComponentModel;
 using System.Collections.Generic;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch.GTGlobal;
 
 namespace GigaTouch.XmlConversion

@@ -5,7 +5,7 @@ using System.Drawing;
 using GigaTouch.GTGlobal;
 using GigaTouch.Properties;
 using System.IO;
-using GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
 namespace GigaTouch.XmlConversion
 {
@@ -42,10 +42,10 @@ namespace GigaTouch.XmlConversion
         [XmlAttribute("RelativeFileName")]
         public string EscapedRelativeFileName
         {
-            get { return GigaTouch.GTGlobal.GigaTouchGlobal.EscapeXmlChars(relativeFileName); }
+            get { return GigaTouch.GigaTouchGlobal.EscapeXmlChars(relativeFileName); }
             // The XML attribute holds the escaped form, while the field always keeps the unescaped
             // name. Setting it here does not reload the file size, unlike RelativeFileName.
-            set { relativeFileName = GigaTouch.GTGlobal.GigaTouchGlobal.UnescapeXmlChars(value); }
+            set { relativeFileName = GigaTouch.GigaTouchGlobal.UnescapeXmlChars(value); }
         }
 
         [XmlIgnore]
@@ -441,9 +441,9 @@ namespace GigaTouch.XmlConversion
                 // type is not set.
                 switch (pType)
                 {
-                    case MediaType.Picture: formatOk = GTGlobal.GigaTouchGlobal.IsSupportedPictureFormat(SystemUtil.GetFileExtension(pRelativeFileName)); break;
-                    case MediaType.SelectionPicture: formatOk = GTGlobal.GigaTouchGlobal.IsSupportedPictureFormat(SystemUtil.GetFileExtension(pRelativeFileName)); break;
-                    case MediaType.Animation: formatOk = GTGlobal.GigaTouchGlobal.IsSupportedAnimationFormat(SystemUtil.GetFileExtension(pRelativeFileName)); break;
+                    case MediaType.Picture: formatOk = GigaTouchGlobal.IsSupportedPictureFormat(SystemUtil.GetFileExtension(pRelativeFileName)); break;
+                    case MediaType.SelectionPicture: formatOk = GigaTouchGlobal.IsSupportedPictureFormat(SystemUtil.GetFileExtension(pRelativeFileName)); break;
+                    case MediaType.Animation: formatOk = GigaTouchGlobal.IsSupportedAnimationFormat(SystemUtil.GetFileExtension(pRelativeFileName)); break;
                 }
 
                 if (formatOk)

@@ -5,7 +5,7 @@ using System.Windows;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch.GTGlobal;
 using GigaTouch.Properties;
 

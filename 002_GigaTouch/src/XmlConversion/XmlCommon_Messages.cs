@@ -6,7 +6,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.ComponentModel;
 
-using ZalraraGlobalStructures;
 using GigaTouch.GTGlobal;
 
 

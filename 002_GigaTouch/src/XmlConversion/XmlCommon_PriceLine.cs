@@ -3,7 +3,6 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 
-using ZalraraGlobalStructures;
 using GigaTouch.GTGlobal;
 
 

@@ -5,9 +5,7 @@ using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using DatabaseNW;
-using DatabaseVM;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using System.ComponentModel;
 
 namespace GigaTouch.XmlConversion

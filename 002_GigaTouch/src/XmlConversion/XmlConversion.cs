@@ -802,7 +802,7 @@ namespace GigaTouch.XmlConversion
                         for (int i = 0; i < buttons.Count; i++)
                         {
                             //Se il container stesso è il Button
-                            if (pObject.ContainerType == GigaTouchGlobal.ContainerType.Button)
+                            if (pObject.ContainerType == GigaTouchGlobal.PreviewableScreenObject.Button)
                             {
                                 if (buttons[i].Id == pObject.Id)
                                 {

@@ -6,12 +6,9 @@ using System.IO;
 using System.Text;
 using VallaNex;
 using System.Windows.Forms;
-using SyratoUtility;
 using GigaTouch.Editors;
 using System.Xml;
 using System.Xml.Serialization;
-using GigaTouch.Database;
-using GigaTouch.Firmware;
 #endregion
 
 namespace GigaTouch.XmlConversion

@@ -121,7 +121,7 @@ namespace GigaTouch.XmlConversion
 					{
 						for (int i = 0; i < buttons.Count; i++)
 						{
-							if (pObject.ContainerType == GigaTouchGlobal.ContainerType.SelectionKeyboard)
+							if (pObject.ContainerType == GigaTouchGlobal.PreviewableScreenObject.SelectionKeyboard)
 							{
 								if (buttons[i].Id == pObject.Id)
 								{
@@ -337,7 +337,7 @@ namespace GigaTouch.XmlConversion
 					{
 						for (int i = 0; i < buttons.Count; i++)
 						{
-							if (pObject.ContainerType == GigaTouchGlobal.ContainerType.SelectionKeyboard)
+							if (pObject.ContainerType == GigaTouchGlobal.PreviewableScreenObject.SelectionKeyboard)
 							{
 								if (buttons[i].Id == pObject.Id)
 								{

@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using System.Windows;
 using GigaTouch.Localization;
 using GigaTouch.Package;
-using GigaTouch.DataAccess;
 
 namespace GigaTouch.XmlConversion
 {

@@ -1,6 +1,5 @@
 using GigaTouch.Editors;
 using GigaTouch.GTGlobal;
-using InspectorCS;
 using System;
 using System.Collections.Generic;
 using System.Linq;

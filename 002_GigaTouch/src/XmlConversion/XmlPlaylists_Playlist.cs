@@ -7,9 +7,9 @@ using System.Xml;
 
 using GigaTouch.GTGlobal;
 
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
-using GigaTouch.Editors.editorPlaylists;
+using static GigaTouch.Editors.editorPlaylists;
 
 
 namespace GigaTouch.XmlConversion

@@ -3,6 +3,11 @@
 
 namespace Infragistics.Win.UltraWinTree
 {
+    public enum CellClickAction
+    {
+        SelectNodeOnly
+    }
+
     public enum NodeConnectorStyle
     {
         Dotted

@@ -29,6 +29,7 @@ namespace Infragistics.Win.UltraWinTree
         internal AppearanceBase ExpandedNodeAppearanceIfSet { get { return expandedNodeAppearance.HasAppearance ? expandedNodeAppearance.Value : null; } }
 
         public SelectType SelectionType { get; set; }
+        public CellClickAction CellClickAction { get; set; }
         public UIElementBorderStyle BorderStyleNode { get; set; }
         public DefaultableBoolean LabelEdit { get; set; }
         public DefaultableBoolean HotTracking { get; set; }

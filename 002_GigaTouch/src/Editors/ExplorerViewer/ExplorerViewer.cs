@@ -14,8 +14,6 @@ using Microsoft.WindowsAPICodePack.Shell;
 
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.Localization;
-using GigaTouch.GigaTouchForm;
-using Syrato.SyratoSerialization;
 
 namespace GigaTouch.Editors.ExplorerViewer
 {

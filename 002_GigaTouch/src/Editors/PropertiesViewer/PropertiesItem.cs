@@ -5,9 +5,7 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using GigaTouch.GroupboardClass;
 using GigaTouch.GTGlobal;
-using GigaTouch.GTPersonalizable;
 using GigaTouch.Localization;
 using GigaTouch.GigaTouchEventArgs;
 

@@ -3,7 +3,7 @@ using Infragistics.Shared;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
 namespace GigaTouch.Editors.PropertiesViewer
 {

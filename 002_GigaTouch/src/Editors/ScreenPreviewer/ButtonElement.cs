@@ -11,7 +11,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using static GigaTouch.GigaTouchGlobal;
-using GigaTouchCommon.VallaNexControl;
 using GigaTouch.GigaTouchEventArgs;
 
 namespace GigaTouch.Editors.ScreenPreviewer

@@ -5,7 +5,6 @@ using System.Windows.Media;
 using System.Windows;
 
 using GigaTouch;
-using GigaTouch.EditElements;
 using GigaTouch.GTGlobal;
 
 namespace GigaTouch.Editors.ScreenPreviewer

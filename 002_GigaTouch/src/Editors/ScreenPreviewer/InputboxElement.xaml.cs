@@ -6,7 +6,7 @@ using System.Windows.Data;
 using System.Windows.Media;
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.Localization;
-using GigaTouchGlobal = VallaNex.GigaTouchGlobal;
+using GigaTouchGlobal = GigaTouch.GigaTouchGlobal;
 using System.Windows.Input;
 
 namespace GigaTouch.Editors.ScreenPreviewer

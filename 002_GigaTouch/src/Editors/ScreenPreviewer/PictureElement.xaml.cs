@@ -1,5 +1,4 @@
 using GigaTouch;
-using GigaTouch.EditElements;
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.GTGlobal;
 using System;

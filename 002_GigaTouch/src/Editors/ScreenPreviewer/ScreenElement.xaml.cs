@@ -1857,7 +1857,7 @@ namespace GigaTouch.Editors.ScreenPreviewer {
 		#endregion
 		#region Editor Handling Functions
 
-		public GigaTouchGlobal.RetCodes EditorObjectValueEdited(object newValue, object oldValue, GigaTouchGlobal.GenericStateMachineObjectAttributes editedProperty, StateMachineObjectDefinition targetObjectInScreen, List<object> pAdditionalInfo) {
+		public GigaTouchGlobal.RetCodes EditorObjectValueEdited(object newValue, object oldValue, GigaTouchGlobal.GenericStateMachineObjectAttributes editedProperty, StateMachineObjectDefinition targetObjectInScreen, List<object> pAdditionalInfo = null) {
 			GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Ok;
 
 			try {

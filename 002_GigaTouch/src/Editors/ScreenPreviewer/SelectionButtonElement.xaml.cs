@@ -11,7 +11,6 @@ namespace GigaTouch.Editors.ScreenPreviewer
     using System.Windows.Media.Imaging;
     using GigaTouch;
     using GigaTouch.GigaTouchEventArgs;
-    using SystemUtil;
 
     /// <summary>
     /// Interaction logic for SelectionButtonElement.xaml

@@ -3,7 +3,6 @@ using GigaTouch.GTGlobal;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using FairUtilities;
 
 namespace GigaTouch.XmlConversion.Categories
 {

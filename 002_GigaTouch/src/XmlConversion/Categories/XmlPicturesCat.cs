@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using GigaTouch.Editors;
 using GigaTouch.GTGlobal;
 
-using FairUtilities;
 using System.Xml.Schema;
 using System.Xml.XPath;
 

@@ -5,7 +5,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Main;
 using GigaTouch;
 using GigaTouch.GTGlobal;
 using GigaTouch.Editors;

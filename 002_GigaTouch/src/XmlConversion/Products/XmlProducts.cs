@@ -3,7 +3,6 @@ using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Collections.Generic;
-using GigaTouchGlobal;
 using GigaTouch;
 using GigaTouch.GTGlobal;
 using GigaTouch.Editors;

@@ -6,7 +6,7 @@ using System.Text;
 using System.Xml.Serialization;
 using System.Xml;
 
-using static GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 using GigaTouch.Editors;
 using GigaTouch.GTGlobal;
 using GigaTouch.XmlConversion.Promotions;

@@ -10,8 +10,7 @@ using System.Xml.Schema;
 
 using GigaTouch;
 using GigaTouch.GTGlobal;
-using GigaTouch.Printing;
-using GigaTouch.Resources;
+using GigaTouch.Properties;
 #endregion --- NAMESPACES ---
 
 namespace GigaTouch.XmlConversion.Promotions

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 
 using GigaTouch.GTGlobal;
-using GigaTouch.PriceLines;
 using GigaTouch.Editors;
 
 using System.Xml;

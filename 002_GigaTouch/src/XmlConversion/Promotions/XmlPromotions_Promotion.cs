@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Serialization;
-using GigaTouchGlobal;
+using static GigaTouch.GigaTouchGlobal;
 
 using GigaTouch;
 
