@@ -40,6 +40,9 @@ namespace GigaTouch
 
         public Image menuIcon;
 
+        // Offset in pixels of an item's first line (icon and text) from the item's top left
+        public int menuItemHeight_FirstLine = 4;
+
         public CustomContextMenu()
         {
             InitializeComponent();

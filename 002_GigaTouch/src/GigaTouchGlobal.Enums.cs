@@ -107,13 +107,6 @@ namespace GigaTouch
             SuperDalteno = 4
         }
 
-        public enum ContainerType
-        {
-            None = 0,
-            Button = 1,
-            SelectionKeyboard = 2
-        }
-
         public enum DatabaseElementOrder
         {
             None = 0,
@@ -840,6 +833,7 @@ namespace GigaTouch
             PromotionLimitReached = 126,
             TouchRebooting = 127,
             TouchUpdating = 128,
+            CannotEditObjectNoFontId = 129,
             OK = Ok,
             Success = Ok
         }

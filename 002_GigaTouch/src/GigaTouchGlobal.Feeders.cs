@@ -48,6 +48,44 @@ namespace GigaTouch
                 settings = new RssFeedSettings(pSettings);
             }
 
+            /// <summary>
+            /// A feeder read on request (the settings' test buttons): Init, GetFeed, then
+            /// FirstNewsString and NextNewsString, and Close.
+            /// </summary>
+            public RssFeeder()
+            {
+                settings = new RssFeedSettings();
+            }
+
+            public RetCodes Init(RssFeedSettings pSettings)
+            {
+                settings = new RssFeedSettings(pSettings);
+                return RetCodes.Ok;
+            }
+
+            public RetCodes GetFeed()
+            {
+                return ReFeed();
+            }
+
+            public string FirstNewsString
+            {
+                get { lock (sync) { newsIndex = (news.Count > 0) ? 0 : -1; } return CurrentNews; }
+            }
+
+            /// <summary>
+            /// Moves to the next news, back to the first after the last one.
+            /// </summary>
+            public string NextNewsString
+            {
+                get { NextItem(); return CurrentNews; }
+            }
+
+            public void Close()
+            {
+                Stop();
+            }
+
             public RetCodes Start()
             {
                 RetCodes ret = RetCodes.Ok;

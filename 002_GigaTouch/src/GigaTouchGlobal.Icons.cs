@@ -64,6 +64,7 @@ namespace GigaTouch
         public static Image Icon_chkMessagesUngrouped { get { return PlaceholderIcon("chkMessagesUngrouped"); } }
         public static Image Icon_chkPlanogramsGrouped { get { return PlaceholderIcon("chkPlanogramsGrouped"); } }
         public static Image Icon_chkPlanogramsUngrouped { get { return PlaceholderIcon("chkPlanogramsUngrouped"); } }
+        public static Image Icon_chkPlaylist_Pause { get { return PlaceholderIcon("chkPlaylist_Pause"); } }
         public static Image Icon_chkProductsGrouped { get { return PlaceholderIcon("chkProductsGrouped"); } }
         public static Image Icon_chkProductsUngrouped { get { return PlaceholderIcon("chkProductsUngrouped"); } }
         public static Image Icon_chkPromotionsGrouped { get { return PlaceholderIcon("chkPromotionsGrouped"); } }
@@ -172,6 +173,22 @@ namespace GigaTouch
         public static Image Icon_cmdOptions { get { return PlaceholderIcon("cmdOptions"); } }
         public static Image Icon_cmdPack { get { return PlaceholderIcon("cmdPack"); } }
         public static Image Icon_cmdPaste { get { return PlaceholderIcon("cmdPaste"); } }
+        public static Image Icon_cmdPlaylist_AddLanguageStep { get { return PlaceholderIcon("cmdPlaylist_AddLanguageStep"); } }
+        public static Image Icon_cmdPlaylist_AddStep { get { return PlaceholderIcon("cmdPlaylist_AddStep"); } }
+        public static Image Icon_cmdPlaylist_Clear { get { return PlaceholderIcon("cmdPlaylist_Clear"); } }
+        public static Image Icon_cmdPlaylist_Play { get { return PlaceholderIcon("cmdPlaylist_Play"); } }
+        public static Image Icon_cmdPlaylist_SendAll { get { return PlaceholderIcon("cmdPlaylist_SendAll"); } }
+        public static Image Icon_cmdPlaylist_SendDirect { get { return PlaceholderIcon("cmdPlaylist_SendDirect"); } }
+        public static Image Icon_cmdPlaylist_SendDisabled { get { return PlaceholderIcon("cmdPlaylist_SendDisabled"); } }
+        public static Image Icon_cmdPlaylist_SendEdited { get { return PlaceholderIcon("cmdPlaylist_SendEdited"); } }
+        public static Image Icon_cmdPlaylist_SendRotation { get { return PlaceholderIcon("cmdPlaylist_SendRotation"); } }
+        public static Image Icon_cmdPlaylist_SendStandby { get { return PlaceholderIcon("cmdPlaylist_SendStandby"); } }
+        public static Image Icon_cmdPlaylist_SetLanguage { get { return PlaceholderIcon("cmdPlaylist_SetLanguage"); } }
+        public static Image Icon_cmdPlaylist_Stop { get { return PlaceholderIcon("cmdPlaylist_Stop"); } }
+        public static Image Icon_cmdPlaylistStep_Change { get { return PlaceholderIcon("cmdPlaylistStep_Change"); } }
+        public static Image Icon_cmdPlaylistStep_MoveDown { get { return PlaceholderIcon("cmdPlaylistStep_MoveDown"); } }
+        public static Image Icon_cmdPlaylistStep_MoveUp { get { return PlaceholderIcon("cmdPlaylistStep_MoveUp"); } }
+        public static Image Icon_cmdPlaylistStep_Remove { get { return PlaceholderIcon("cmdPlaylistStep_Remove"); } }
         public static Image Icon_cmdPrintScreen { get { return PlaceholderIcon("cmdPrintScreen"); } }
         public static Image Icon_cmdReSort { get { return PlaceholderIcon("cmdReSort"); } }
         public static Image Icon_cmdRefreshScreen { get { return PlaceholderIcon("cmdRefreshScreen"); } }

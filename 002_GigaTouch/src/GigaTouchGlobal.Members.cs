@@ -49,11 +49,11 @@ namespace GigaTouch
 
         /// <summary>
         /// Frames of the wait bar's hourglass are Hourglass_Start.png, Hourglass_45.png, ... in
-        /// the resource files folder.
+        /// the HourglassPictures folder of the resource files folder, where Program extracts them.
         /// </summary>
         private static string HourglassFullFileName(string pFrame)
         {
-            return PathManager.ResourceFilesPath + "\\" + "Hourglass_" + pFrame + ".png";
+            return PathManager.ResourceFilesPath + "\\" + "HourglassPictures\\Hourglass_" + pFrame + ".png";
         }
         #endregion
 
@@ -227,7 +227,7 @@ namespace GigaTouch
         /// Localized description of a result code. The resource key is "RetCodes_" plus the
         /// member name; a code with no text gives its name.
         /// </summary>
-        public static string RetCodesToString(this RetCodes pRetCode)
+        public static string RetCodesToString(RetCodes pRetCode)
         {
             return LocalizedOrName("RetCodes_" + pRetCode.ToString(), pRetCode.ToString());
         }
@@ -236,7 +236,7 @@ namespace GigaTouch
         /// Localized hint on what to do after a result code ("RetCodesSolution_" plus the member
         /// name); a code with no hint gives DefaultString_None.
         /// </summary>
-        public static string RetCodesToSolution(this RetCodes pRetCode)
+        public static string RetCodesToSolution(RetCodes pRetCode)
         {
             return LocalizedOrName("RetCodesSolution_" + pRetCode.ToString(), DefaultString_None);
         }
@@ -300,6 +300,14 @@ namespace GigaTouch
         {
             Program.CancelOperationRequested = false;
             return waitBarManager.BeginWaiting(pTitle, pMessage, pAbortableOperation, out pWasOpen);
+        }
+
+        /// <summary>
+        /// Wait bar that shows only a message: no title, and the operation cannot be aborted.
+        /// </summary>
+        public static RetCodes BeginWaiting(string pMessage)
+        {
+            return BeginWaiting("", pMessage, false);
         }
 
         public static RetCodes ContinueWaiting(string pMessage)
@@ -710,6 +718,145 @@ namespace GigaTouch
                 if (running.Length > 0)
                 {
                     ret = RetCodes.Fail;
+                }
+            }
+            catch (Exception ex)
+            {
+                ret = WriteException(ex);
+            }
+            return ret;
+        }
+        #endregion
+
+        #region "Toolbars"
+        /// <summary>
+        /// Gives the shared ribbon the general settings the main window's designer gives it, so
+        /// every editor that takes it over finds it in the same state.
+        /// </summary>
+        public static RetCodes InitToolbarGeneralSettings(Infragistics.Win.UltraWinToolbars.UltraToolbarsManager pManager)
+        {
+            RetCodes ret = RetCodes.Ok;
+            try
+            {
+                pManager.MenuAnimationStyle = Infragistics.Win.UltraWinToolbars.MenuAnimationStyle.Custom;
+                pManager.Ribbon.Visible = true;
+                pManager.RuntimeCustomizationOptions = Infragistics.Win.UltraWinToolbars.RuntimeCustomizationOptions.None;
+                pManager.ShowFullMenusDelay = 500;
+                pManager.ShowMenuShadows = Infragistics.Win.DefaultableBoolean.True;
+                pManager.ShowQuickCustomizeButton = false;
+                pManager.Style = Infragistics.Win.UltraWinToolbars.ToolbarStyle.Office2010;
+                pManager.ToolbarSettings.AllowCustomize = Infragistics.Win.DefaultableBoolean.False;
+                pManager.ToolbarSettings.AllowDockBottom = Infragistics.Win.DefaultableBoolean.False;
+                pManager.ToolbarSettings.AllowDockLeft = Infragistics.Win.DefaultableBoolean.False;
+                pManager.ToolbarSettings.AllowDockRight = Infragistics.Win.DefaultableBoolean.False;
+                pManager.ToolbarSettings.AllowDockTop = Infragistics.Win.DefaultableBoolean.True;
+                pManager.ToolbarSettings.AllowFloating = Infragistics.Win.DefaultableBoolean.False;
+                pManager.ToolbarSettings.AllowHiding = Infragistics.Win.DefaultableBoolean.False;
+                pManager.ToolbarSettings.ShowToolTips = Infragistics.Win.DefaultableBoolean.True;
+                pManager.ToolbarSettings.ToolDisplayStyle = Infragistics.Win.UltraWinToolbars.ToolDisplayStyle.ImageAndText;
+                pManager.ToolbarSettings.UseLargeImages = Infragistics.Win.DefaultableBoolean.True;
+                pManager.UseAppStyling = false;
+                pManager.UseFlatMode = Infragistics.Win.DefaultableBoolean.False;
+                pManager.UseOsThemes = Infragistics.Win.DefaultableBoolean.False;
+            }
+            catch (Exception ex)
+            {
+                ret = WriteException(ex);
+            }
+            return ret;
+        }
+        #endregion
+
+        #region "Screen object attributes"
+        /// <summary>
+        /// The values the properties viewer offers for an attribute of a screen object: the words
+        /// the XML files hold and ConversionManager reads. Null for an attribute whose values are
+        /// not known here (KeyType, SpecialKey, ReceiverType, the value type of a slider): the
+        /// combo then stays empty.
+        /// </summary>
+        public static List<string> GetAttributePossibleValues(string pAttributeName, PreviewableScreenObject pObjectType)
+        {
+            List<string> values = null;
+            try
+            {
+                switch (pAttributeName)
+                {
+                    case "AutoSendValue":
+                    case "Buzzer":
+                    case "Enabled":
+                    case "GTEnabled":
+                    case "GTPreview":
+                    case "GTVisible":
+                    case "GTVisibleDebug":
+                    case "IsSelectionButton":
+                    case "Selected":
+                    case "SetNullAtStart":
+                    case "Visible":
+                        values = new List<string>() { Boolean.TrueString, Boolean.FalseString };
+                        break;
+                    case "HorizontalAlign":
+                        values = new List<string>() { "Left", "Center", "Right" };
+                        break;
+                    case "VerticalAlign":
+                        values = new List<string>() { "Top", "Center", "Bottom" };
+                        break;
+                    case "DisplayMode":
+                    case "DefaultDisplayMode":
+                    case "SelectedDisplayMode":
+                        values = new List<string>() { "Normal", "Stretch", "Zoom" };
+                        break;
+                    case "PlayStatus":
+                        values = new List<string>() { "Start", "Stop", "Pause", "Manual" };
+                        break;
+                    case "PlayMode":
+                        values = new List<string>() { "Once", "AutoRepeat" };
+                        break;
+                    case "Status":
+                        values = new List<string>() { "Enabled", "Disabled", "Dispensing" };
+                        break;
+                    case "Style":
+                        values = new List<string>() { "Continuous", "Cyclic" };
+                        break;
+                    case "ProgressBarType":
+                        values = new List<string>() { "Simple", "Enhanced" };
+                        break;
+                    case "SliderType":
+                        values = new List<string>() { "Simple", "Enhanced", "Unbalanced" };
+                        break;
+                    case "Type":
+                        switch (pObjectType)
+                        {
+                            case PreviewableScreenObject.ProgressBar:
+                                values = new List<string>() { "Simple", "Enhanced" };
+                                break;
+                            case PreviewableScreenObject.InputBox:
+                                values = new List<string>() { "Long", "Word", "Byte", "Boolean", "String" };
+                                break;
+                        }
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                WriteException(ex);
+            }
+            return values;
+        }
+        #endregion
+
+        #region "Projects"
+        /// <summary>
+        /// The configured project whose root folder is pRootPath (see ProjectsXml.GetProject).
+        /// </summary>
+        public static RetCodes GetDAProject(string pRootPath, out GigaTouch.ConfigurationFile.ProjectConfigurationXml pProject)
+        {
+            RetCodes ret = RetCodes.UnknownProject;
+            pProject = null;
+            try
+            {
+                if (Program.ProjectsConfig != null && Program.ProjectsConfig.Projects != null)
+                {
+                    ret = Program.ProjectsConfig.Projects.GetProject(pRootPath, out pProject);
                 }
             }
             catch (Exception ex)

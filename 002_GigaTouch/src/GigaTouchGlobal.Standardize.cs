@@ -92,15 +92,23 @@ namespace GigaTouch
             return ret;
         }
 
-        public static RetCodes StandardizeCheckBox(ref UltraCheckEditor pCheck, ContentAlignment pCheckAlign)
+        /// <summary>
+        /// pButtonStyle: the check box is drawn as a toggle button and keeps the background its
+        /// designer gave it. pSuperUserInfo: an option only the super user sees, written in the
+        /// warning colour so it stands out.
+        /// </summary>
+        public static RetCodes StandardizeCheckBox(ref UltraCheckEditor pCheck, ContentAlignment pCheckAlign, bool pButtonStyle = false, bool pSuperUserInfo = false)
         {
             RetCodes ret = RetCodes.Ok;
             try
             {
                 pCheck.UseOsThemes = DefaultableBoolean.False;
                 pCheck.CheckAlign = pCheckAlign;
-                pCheck.Appearance.ForeColor = colorFore_Standard_Available;
-                pCheck.Appearance.BackColor = Color.Transparent;
+                pCheck.Appearance.ForeColor = pSuperUserInfo ? colorFore_Warning_Available : colorFore_Standard_Available;
+                if (!pButtonStyle)
+                {
+                    pCheck.Appearance.BackColor = Color.Transparent;
+                }
             }
             catch (Exception ex)
             {
@@ -228,9 +236,10 @@ namespace GigaTouch
         /// <summary>
         /// Grid look: window rows on light headers, the selected row in the standard selection
         /// colours. pRowSelection selects whole rows on click; pAutoFitColumns fits the columns
-        /// to the grid width. Call it after DataBind: it works on the bound layout.
+        /// to the grid width. Call it after DataBind: it works on the bound layout. pDefaultRowHeight,
+        /// when given, is the height of every row (grids showing pictures).
         /// </summary>
-        public static RetCodes StandardizeGrid(ref UltraGrid pGrid, bool pRowSelection = true, bool pAutoFitColumns = false)
+        public static RetCodes StandardizeGrid(ref UltraGrid pGrid, bool pRowSelection = true, bool pAutoFitColumns = false, int pDefaultRowHeight = -1)
         {
             RetCodes ret = RetCodes.Ok;
             try
@@ -256,6 +265,10 @@ namespace GigaTouch
                 if (pAutoFitColumns)
                 {
                     pGrid.DisplayLayout.AutoFitStyle = AutoFitStyle.ResizeAllColumns;
+                }
+                if (pDefaultRowHeight > 0)
+                {
+                    o.DefaultRowHeight = pDefaultRowHeight;
                 }
             }
             catch (Exception ex)

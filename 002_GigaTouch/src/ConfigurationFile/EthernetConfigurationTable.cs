@@ -585,7 +585,7 @@ namespace GigaTouch.ConfigurationFile
             // The initial value "FF" marks that no machine type has been read from a package. The
             // compatibility branch below relies on it.
             string currentMachineType = "FF";
-            string currentMMIModel = "";
+            GigaTouchGlobal.MMIModel currentMMIModel = GigaTouchGlobal.MMIModel.Unknown;
 
             try
             {

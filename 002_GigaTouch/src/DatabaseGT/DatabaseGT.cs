@@ -211,8 +211,8 @@ namespace GigaTouch.DatabaseGT
                         // the step's own detail messages.
                         if (pErrorMessages.Count > 0)
                             pErrorMessages.Add(Environment.NewLine);
-                        pErrorMessages.Add(GTGlobal.DefaultString_Problem + ": " + GTGlobal.RetCodesToString(result));
-                        pErrorMessages.Add(GTGlobal.DefaultString_Solution + ": " + GTGlobal.RetCodesToSolution(result) + Environment.NewLine);
+                        pErrorMessages.Add(GigaTouchGlobal.DefaultString_Problem + ": " + GigaTouchGlobal.RetCodesToString(result));
+                        pErrorMessages.Add(GigaTouchGlobal.DefaultString_Solution + ": " + GigaTouchGlobal.RetCodesToSolution(result) + Environment.NewLine);
 
                         pErrorMessages.AddRange(errorMessages);
                         // Cleared so that a later block does not append the same details again.
@@ -231,8 +231,8 @@ namespace GigaTouch.DatabaseGT
                     {
                         if (pErrorMessages.Count > 0)
                             pErrorMessages.Add(Environment.NewLine);
-                        pErrorMessages.Add(GTGlobal.DefaultString_Problem + ": " + GTGlobal.RetCodesToString(result));
-                        pErrorMessages.Add(GTGlobal.DefaultString_Solution + ": " + GTGlobal.RetCodesToSolution(result));
+                        pErrorMessages.Add(GigaTouchGlobal.DefaultString_Problem + ": " + GigaTouchGlobal.RetCodesToString(result));
+                        pErrorMessages.Add(GigaTouchGlobal.DefaultString_Solution + ": " + GigaTouchGlobal.RetCodesToSolution(result));
                         pErrorMessages.AddRange(errorMessages);
                         errorMessages = new List<string>();
                     }
@@ -249,8 +249,8 @@ namespace GigaTouch.DatabaseGT
                     {
                         if (pErrorMessages.Count > 0)
                             pErrorMessages.Add(Environment.NewLine);
-                        pErrorMessages.Add(GTGlobal.DefaultString_Problem + ": " + GTGlobal.RetCodesToString(result));
-                        pErrorMessages.Add(GTGlobal.DefaultString_Solution + ": " + GTGlobal.RetCodesToSolution(result));
+                        pErrorMessages.Add(GigaTouchGlobal.DefaultString_Problem + ": " + GigaTouchGlobal.RetCodesToString(result));
+                        pErrorMessages.Add(GigaTouchGlobal.DefaultString_Solution + ": " + GigaTouchGlobal.RetCodesToSolution(result));
                         pErrorMessages.AddRange(errorMessages);
                         errorMessages = new List<string>();
                     }
@@ -268,8 +268,8 @@ namespace GigaTouch.DatabaseGT
                     {
                         if (pErrorMessages.Count > 0)
                             pErrorMessages.Add(Environment.NewLine);
-                        pErrorMessages.Add(GTGlobal.DefaultString_Problem + ": " + GTGlobal.RetCodesToString(result));
-                        pErrorMessages.Add(GTGlobal.DefaultString_Solution + ": " + GTGlobal.RetCodesToSolution(result) + Environment.NewLine);
+                        pErrorMessages.Add(GigaTouchGlobal.DefaultString_Problem + ": " + GigaTouchGlobal.RetCodesToString(result));
+                        pErrorMessages.Add(GigaTouchGlobal.DefaultString_Solution + ": " + GigaTouchGlobal.RetCodesToSolution(result) + Environment.NewLine);
                         pErrorMessages.AddRange(errorMessages);
                         errorMessages = new List<string>();
                     }
@@ -312,8 +312,8 @@ namespace GigaTouch.DatabaseGT
                     {
                         if (pErrorMessages.Count > 0)
                             pErrorMessages.Add(Environment.NewLine);
-                        pErrorMessages.Add(GTGlobal.DefaultString_Problem + ": " + GTGlobal.RetCodesToString(result));
-                        pErrorMessages.Add(GTGlobal.DefaultString_Solution + ": " + GTGlobal.RetCodesToSolution(result));
+                        pErrorMessages.Add(GigaTouchGlobal.DefaultString_Problem + ": " + GigaTouchGlobal.RetCodesToString(result));
+                        pErrorMessages.Add(GigaTouchGlobal.DefaultString_Solution + ": " + GigaTouchGlobal.RetCodesToSolution(result));
                         pErrorMessages.AddRange(errorMessages);
                         errorMessages = new List<string>();
                     }
@@ -338,7 +338,7 @@ namespace GigaTouch.DatabaseGT
             {
                 // Any exception, including one from the language loop, becomes the return value
                 // and leaves status at Opening.
-                result = GTGlobal.WriteException(exp);
+                result = GigaTouchGlobal.WriteException(exp);
             }
 
             return result;
@@ -417,8 +417,8 @@ namespace GigaTouch.DatabaseGT
                 {
                     if (pErrorMessages.Count > 0)
                         pErrorMessages.Add(Environment.NewLine);
-                    pErrorMessages.Add(GTGlobal.DefaultString_Problem + ": " + GTGlobal.RetCodesToString(result));
-                    pErrorMessages.Add(GTGlobal.DefaultString_Solution + ": " + GTGlobal.RetCodesToSolution(result) + Environment.NewLine);
+                    pErrorMessages.Add(GigaTouchGlobal.DefaultString_Problem + ": " + GigaTouchGlobal.RetCodesToString(result));
+                    pErrorMessages.Add(GigaTouchGlobal.DefaultString_Solution + ": " + GigaTouchGlobal.RetCodesToSolution(result) + Environment.NewLine);
                     pErrorMessages.AddRange(errorMessages);
                 }
 
@@ -427,7 +427,7 @@ namespace GigaTouch.DatabaseGT
             }
             catch (Exception exp)
             {
-                result = GTGlobal.WriteException(exp);
+                result = GigaTouchGlobal.WriteException(exp);
             }
 
             return result;
@@ -459,7 +459,7 @@ namespace GigaTouch.DatabaseGT
             }
             catch (Exception exp)
             {
-                result = GTGlobal.WriteException(exp);
+                result = GigaTouchGlobal.WriteException(exp);
             }
 
             return result;
@@ -480,7 +480,7 @@ namespace GigaTouch.DatabaseGT
             }
             catch (Exception exp)
             {
-                result = GTGlobal.WriteException(exp);
+                result = GigaTouchGlobal.WriteException(exp);
             }
 
             return result;
@@ -723,7 +723,7 @@ namespace GigaTouch.DatabaseGT
             }
             catch (Exception exp)
             {
-                result = GTGlobal.WriteException(exp);
+                result = GigaTouchGlobal.WriteException(exp);
             }
             // An empty result comes back as null even when the result is Ok, for example when
             // pMinId is greater than pMaxId.
@@ -762,7 +762,7 @@ namespace GigaTouch.DatabaseGT
             }
             catch (Exception exp)
             {
-                result = GTGlobal.WriteException(exp);
+                result = GigaTouchGlobal.WriteException(exp);
             }
 
             // A null id list, an empty list and a failing first id all come back as null.
@@ -802,7 +802,7 @@ namespace GigaTouch.DatabaseGT
             }
             catch (Exception exp)
             {
-                result = GTGlobal.WriteException(exp);
+                result = GigaTouchGlobal.WriteException(exp);
             }
             return result;
         }
@@ -840,7 +840,7 @@ namespace GigaTouch.DatabaseGT
             }
             catch (Exception exp)
             {
-                result = GTGlobal.WriteException(exp);
+                result = GigaTouchGlobal.WriteException(exp);
             }
 
             return result;
@@ -1108,7 +1108,7 @@ namespace GigaTouch.DatabaseGT
             }
             catch (Exception exp)
             {
-                result = GTGlobal.WriteException(exp);
+                result = GigaTouchGlobal.WriteException(exp);
             }
 
             return result;
@@ -1132,7 +1132,7 @@ namespace GigaTouch.DatabaseGT
             }
             catch (Exception exp)
             {
-                result = GTGlobal.WriteException(exp);
+                result = GigaTouchGlobal.WriteException(exp);
             }
             return result;
         }
@@ -1292,7 +1292,7 @@ namespace GigaTouch.DatabaseGT
             }
             catch (Exception exp)
             {
-                GTGlobal.WriteException(exp);
+                GigaTouchGlobal.WriteException(exp);
             }
 
             return result;
@@ -1332,7 +1332,7 @@ namespace GigaTouch.DatabaseGT
             }
             catch (Exception exp)
             {
-                GTGlobal.WriteException(exp);
+                GigaTouchGlobal.WriteException(exp);
             }
 
             return result;
@@ -1357,7 +1357,7 @@ namespace GigaTouch.DatabaseGT
             }
             catch (Exception exp)
             {
-                result = GTGlobal.WriteException(exp);
+                result = GigaTouchGlobal.WriteException(exp);
             }
 
             return result;
@@ -1388,7 +1388,7 @@ namespace GigaTouch.DatabaseGT
             }
             catch (Exception exp)
             {
-                result = GTGlobal.WriteException(exp);
+                result = GigaTouchGlobal.WriteException(exp);
             }
 
             return result;
@@ -1411,7 +1411,7 @@ namespace GigaTouch.DatabaseGT
             }
             catch (Exception exp)
             {
-                result = GTGlobal.WriteException(exp);
+                result = GigaTouchGlobal.WriteException(exp);
             }
 
             return result;
@@ -1439,7 +1439,7 @@ namespace GigaTouch.DatabaseGT
             }
             catch (Exception exp)
             {
-                result = GTGlobal.WriteException(exp);
+                result = GigaTouchGlobal.WriteException(exp);
             }
 
             return result;

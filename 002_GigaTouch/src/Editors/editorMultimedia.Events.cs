@@ -66,7 +66,7 @@ namespace GigaTouch.Editors
                                 case GigaTouchGlobal.MediaType.Animation:
                                     if (grdMedia.ActiveRow.Cells[columnName_Name].Value != DBNull.Value)
                                     {
-                                        GigaTouchGlobal.BeginWaiting(LocalizationManager.GetString("Preview"), LocalizationManager.GetString("Loading") + " " + grdMedia.ActiveRow.Cells[columnName_Name].Value + "..");
+                                        GigaTouchGlobal.BeginWaiting(LocalizationManager.GetString("Preview"), LocalizationManager.GetString("Loading") + " " + grdMedia.ActiveRow.Cells[columnName_Name].Value + "..", false);
                                         // Any running animation is stopped before the previewer is
                                         // resized and the new file is loaded. The stop does
                                         // nothing if no element is ready.

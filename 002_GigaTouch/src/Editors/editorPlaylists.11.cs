@@ -775,7 +775,7 @@ namespace GigaTouch.Editors
                     // Only top-level steps of non-Direct playlists are removed from the package
                     // playlist. The index comes from the selected step id, which is 1-based, so
                     // step 1 is index 0.
-                    if (lRetCode == GigaTouchGlobal.RetCodes.Ok && pPlaylistType != PlaylistType.Direct && ((GridItemBase)lRow).Band.Index == 0)
+                    if (lRetCode == GigaTouchGlobal.RetCodes.Ok && pPlaylistType != PlaylistType.Direct && lRow.Band.Index == 0)
                     {
                         GigaTouchGlobal.CurrentPackage.MMI.GetPlaylist(((editorPlaylists.PlaylistType)(pPlaylistType))).RemoveStep(lSelectedStepId - 1);
                     }

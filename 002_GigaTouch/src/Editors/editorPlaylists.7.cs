@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 using VallaNex;
 using GigaTouch.GigaTouchEventArgs;
+using static GigaTouch.GigaTouchGlobal;
 
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinGrid.ExcelExport;

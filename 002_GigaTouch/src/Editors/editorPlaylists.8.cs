@@ -907,7 +907,7 @@ namespace GigaTouch.Editors
 		{
 			if (pSettingsEdited)
 			{
-				if (GigaTouchGlobal.CurrentPackage.MMI.PlaylistManagementMode == enPlaylistManagementMode.Standard)
+				if (GigaTouchGlobal.CurrentPackage.MMI.PlaylistManagementMode == GigaTouchGlobal.PlaylistManagementMode.Standard)
 				{
 					GigaTouchGlobal.CurrentPackage.SetEdited(GigaTouchGlobal.PackageContentType.GlobalVariable_Playlist, pPlaylistType, pStateToSet);
 				}

@@ -376,7 +376,7 @@ namespace GigaTouch.Editors
                                         languageStep.ContentId = contentId - GetPlaylistMinId(type);
                                         // modificho id di 'x' per il playlist di riferimento 
 
-                                        if (GigaTouchGlobal.CurrentPackage.MMI.PlaylistManagementMode == RepositoryView.Public)
+                                        if (GigaTouchGlobal.CurrentPackage.MMI.PlaylistManagementMode == PlaylistManagementMode.GlobalVariable)
                                             ret = GigaTouchGlobal.CurrentPackage.MMI.AddOrUpdatePlaylistMedia(
                                                 type,
                                                 contentId,
@@ -596,9 +596,9 @@ namespace GigaTouch.Editors
                         {
                             if (edited == true)
                             {
-                                // In Public view the playlist is marked as a global variable.
+                                // In GlobalVariable mode the playlist is marked as a global variable.
                                 // Otherwise it is marked as a playlist setting.
-                                if (GigaTouchGlobal.CurrentPackage.MMI.PlaylistManagementMode == RepositoryView.Public)
+                                if (GigaTouchGlobal.CurrentPackage.MMI.PlaylistManagementMode == PlaylistManagementMode.GlobalVariable)
                                     GigaTouchGlobal.CurrentPackage.SetEdited(GigaTouchGlobal.PackageContentType.GlobalVariable_Playlist, GigaTouch.Editors.editorPlaylists.PlaylistType.Direct);
                                 else
                                     GigaTouchGlobal.CurrentPackage.SetEdited(GigaTouchGlobal.PackageContentType.PlaylistSetting, PlaylistType.Direct);

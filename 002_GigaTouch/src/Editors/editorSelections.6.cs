@@ -13,7 +13,6 @@ using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinToolbars;
 using System.Drawing;
-using GigaTouch.Messages;
 using GigaTouch.XmlConversion;
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.Package;
@@ -38,7 +37,7 @@ namespace GigaTouch.Editors
             List<System.Drawing.Image> flagImages = null;
             List<BannerMessage> TextList = null;
             List<DoubleStringAndBool> options = null;
-            MessageLanguages pOperatingLanguages = null;
+            XmlCommon_Languages pOperatingLanguages = null;
             XmlCommon_MessageText pSingleMessageText = null;
 
             string szDefaultLanguageMessageText = "";

@@ -725,7 +725,7 @@ namespace GigaTouch.Editors
         /// </summary>
         private void cmdRssUrlTest_Click(object sender, EventArgs e)
         {
-            GigaTouch.GTGlobal.RssFeeder tmpFeeder = null;
+            GigaTouchGlobal.RssFeeder tmpFeeder = null;
             GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Ok;
 
             try
@@ -736,7 +736,7 @@ namespace GigaTouch.Editors
 
                     if (tmpRssSettings.Mode != GigaTouchGlobal.RssFeedMode.Disabled)
                     {
-                        tmpFeeder = new GigaTouch.GTGlobal.RssFeeder();
+                        tmpFeeder = new GigaTouchGlobal.RssFeeder();
 
                         retCode = tmpFeeder.Init(tmpRssSettings);
 

@@ -13,6 +13,7 @@ using System.Data;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
+using static GigaTouch.GigaTouchGlobal;
 
 namespace GigaTouch.Editors
 {

@@ -256,7 +256,7 @@ namespace GigaTouch.Editors
                             case GigaTouchGlobal.GenericStateMachineObjectAttributes.Picture:
                                 res = this.scrList.ReloadPreviews();
                                 if (res != RetCodes.Ok || this.scrEditor == null) break;
-                                this.scrEditor.UpdatePicture((int?)e.EditedId, (string)e.NewValue, (string)e.OldValue);
+                                this.scrEditor.UpdatePicture((int)e.EditedId, (string)e.NewValue, (string)e.OldValue);
                                 break;
                             case GigaTouchGlobal.GenericStateMachineObjectAttributes.SelectionDescription:
                                 // Null and DBNull both count as an empty description, so the model
@@ -296,7 +296,7 @@ namespace GigaTouch.Editors
                                 if (res != RetCodes.Ok || this.scrEditor == null) break;
                                 // The new and old values are both KeySelectionInfoStep, which the
                                 // preview swaps between the two buttons.
-                                this.scrEditor.SwapSelectionButtons((KeySelectionInfoStep)e.NewValue, (KeySelectionInfoStep)e.OldValue);
+                                this.scrEditor.SwapSelectionButtons((Package.KeySelectionInfoStep)e.NewValue, (Package.KeySelectionInfoStep)e.OldValue);
                                 break;
 
                             case GigaTouchGlobal.GenericStateMachineObjectAttributes.SelectionPicture:
@@ -314,7 +314,7 @@ namespace GigaTouch.Editors
                             case GigaTouchGlobal.GenericStateMachineObjectAttributes.Animation:
                                 res = this.scrList.ReloadPreviews(PreviewableScreenObject.AnimationBox);
                                 if (res != RetCodes.Ok || this.scrEditor == null) break;
-                                this.scrEditor.UpdateAnimation((int?)e.EditedId, (string)e.NewValue, (string)e.OldValue);
+                                this.scrEditor.UpdateAnimation((int)e.EditedId, (string)e.NewValue, (string)e.OldValue);
                                 break;
 
                             case GigaTouchGlobal.GenericStateMachineObjectAttributes.Font:
@@ -402,7 +402,7 @@ namespace GigaTouch.Editors
             catch (Exception ex)
             {
                 // The exception is logged, and the partly applied edit is left as it was.
-                res = ex.WriteException();
+                res = WriteException(ex);
             }
         }
 
@@ -455,7 +455,7 @@ namespace GigaTouch.Editors
             }
             catch (Exception ex)
             {
-                res = ex.WriteException();
+                res = WriteException(ex);
             }
         }
 
@@ -522,7 +522,7 @@ namespace GigaTouch.Editors
                 }
                 catch (Exception ex)
                 {
-                    res = ex.WriteException();
+                    res = WriteException(ex);
                 }
 
                 // A cancel, or a failure whose message has already been shown, stays silent. Any
@@ -537,8 +537,8 @@ namespace GigaTouch.Editors
                         if (this.errorMessages == null)
                             this.errorMessages = new List<string>();
 
-                        this.errorMessages.Add(DefaultString_Problem + ": " + res.RetCodesToString());
-                        this.errorMessages.Add(DefaultString_Solution + ": " + res.RetCodesToSolution() + Environment.NewLine);
+                        this.errorMessages.Add(DefaultString_Problem + ": " + RetCodesToString(res));
+                        this.errorMessages.Add(DefaultString_Solution + ": " + RetCodesToSolution(res) + Environment.NewLine);
 
                         res = GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString(commandName), this.errorMessages, true);
                         // The popup result is overwritten, so callers see this failure as already
@@ -580,7 +580,7 @@ namespace GigaTouch.Editors
             }
             catch (Exception ex)
             {
-                res = ex.WriteException();
+                res = WriteException(ex);
             }                 
         }
 
@@ -662,7 +662,7 @@ namespace GigaTouch.Editors
             }
             catch (Exception ex)
             {
-                res = ex.WriteException();
+                res = WriteException(ex);
             }
         }
 
@@ -707,7 +707,7 @@ namespace GigaTouch.Editors
             }
             catch (Exception ex)
             {
-                ex.WriteException();
+                WriteException(ex);
             }
         }
         #endregion Editor Events and Reload methods
@@ -740,7 +740,7 @@ namespace GigaTouch.Editors
             }
             catch (Exception ex)
             {
-                res = ex.WriteException();
+                res = WriteException(ex);
             }
 
             return res;

@@ -562,9 +562,9 @@ namespace GigaTouch.Editors
 
 
                     // main menu
-                    this.ultraToolbarsManager1.Ribbon.ApplicationMenu.ToolAreaLeft.Tools.AddTool(GigaTouch.Global.GTStringRes.cmdName_About);
-                    this.ultraToolbarsManager1.Ribbon.ApplicationMenu.ToolAreaLeft.Tools.AddTool(GigaTouch.Global.GTStringRes.cmdName_ShowHelp);
-                    this.ultraToolbarsManager1.Ribbon.ApplicationMenu.ToolAreaLeft.Tools.AddTool(GigaTouch.Global.GTStringRes.cmdName_PackageClose);
+                    this.ultraToolbarsManager1.Ribbon.ApplicationMenu.ToolAreaLeft.Tools.AddTool(cmdName_About);
+                    this.ultraToolbarsManager1.Ribbon.ApplicationMenu.ToolAreaLeft.Tools.AddTool(cmdName_ShowHelp);
+                    this.ultraToolbarsManager1.Ribbon.ApplicationMenu.ToolAreaLeft.Tools.AddTool(cmdName_PackageClose);
 
                 }
 

@@ -1602,7 +1602,7 @@ namespace GigaTouch.GTGlobal
                                     List<string> logFile = null;
                                     string pathL = "";
                                     ProjectMenuInfo projectMenuInfo = null;
-                                    HelpDictionaryXml helpDictionary = null;
+                                    ConfigurationFile.HelpDictionaryXml helpDictionary = null;
                                     DefinedDefines definedDefines = null;
 
                                     // ProjectId, MenuType and one more argument (the /mmitype

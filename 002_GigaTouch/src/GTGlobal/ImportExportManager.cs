@@ -787,6 +787,35 @@ namespace GigaTouch.GTGlobal
       return ".bin";
     }
 
+    //============================================================================================================
+    /// <summary>
+    /// Picture files a playlist step takes: the extensions GetMediaTypeFromExtension reads as
+    /// pictures.
+    /// </summary>
+    static public List<ImportExportFormat> AllowedPlaylistPictureFormat()
+    {
+      return new List<ImportExportFormat>() { ImportExportFormat.png, ImportExportFormat.jpg, ImportExportFormat.jpeg, ImportExportFormat.bmp, ImportExportFormat.tif };
+    }
+
+    /// <summary>
+    /// Video files a playlist step takes: the extensions GetMediaTypeFromExtension reads as
+    /// animations (gif is not one of them).
+    /// </summary>
+    static public List<ImportExportFormat> AllowedPlaylistVideoFormat()
+    {
+      return new List<ImportExportFormat>() { ImportExportFormat.mp4, ImportExportFormat.mp2, ImportExportFormat.avi, ImportExportFormat.mpg, ImportExportFormat.mpeg };
+    }
+
+    /// <summary>
+    /// Pictures and videos together, for a step that may take either.
+    /// </summary>
+    static public List<ImportExportFormat> AllowedPlaylistMediaFormat()
+    {
+      List<ImportExportFormat> formats = AllowedPlaylistPictureFormat();
+      formats.AddRange(AllowedPlaylistVideoFormat());
+      return formats;
+    }
+
     /// <summary>
     /// Matches strSeparator in an upper-cased copy, so the separator must be upper case. The
     /// description keeps text up to and including the separator's leading space, and the version

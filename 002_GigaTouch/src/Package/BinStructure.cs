@@ -129,8 +129,9 @@ namespace GigaTouch.Package
                 set
                 {
                     // This is the XML form of Type: the getter writes the enum name, and the
-                    // setter matches the exact, case-sensitive name. For example "mmi" becomes
-                    // Unknown, as does any other text not listed below.
+                    // setter matches the exact, case-sensitive name, or another name of a listed
+                    // type (ToString may write "MTypeMMI" for Mmi). For example "mmi" becomes
+                    // Unknown, as does any other text.
                     switch (value.ToString())
                     {
                         case "Unknown":
@@ -190,7 +191,7 @@ namespace GigaTouch.Package
                             }
                         default:
                             {
-                                type = ModuleType.Unknown;
+                                type = Enum.IsDefined(typeof(ModuleType), value) && (ModuleType)Enum.Parse(typeof(ModuleType), value) <= ModuleType.Unknown ? (ModuleType)Enum.Parse(typeof(ModuleType), value) : ModuleType.Unknown;
                                 break;
                             }
                     }

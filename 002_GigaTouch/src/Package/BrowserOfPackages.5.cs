@@ -253,7 +253,7 @@ internal partial class BrowserOfPackages : UserControl
 		UltraGridRow row = null;
 		// The pending row is looked up by ActionActiveRowKey. If it cannot be found, its status,
 		// its layout and the clipboard are all left unchanged.
-		if (this.formOperation != GigaTouchGlobal.FormOperation.None && this.GetPackageRowFromStructure(this.ActionActiveRowKey, out row) == ReturnValue.Success)
+		if (this.formOperation != GigaTouchGlobal.FormOperation.None && this.GetPackageRowFromStructure(this.ActionActiveRowKey, out row) == GigaTouchGlobal.RetCodes.Ok)
 		{
 			this.SetRowStatus(row, GigaTouchGlobal.FormOperation.None);
 			this.SetRowLayout(row, false, false, GigaTouchGlobal.CurrentRepositoryMap.LastEdited);

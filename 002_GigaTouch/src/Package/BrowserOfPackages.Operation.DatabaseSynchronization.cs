@@ -107,7 +107,7 @@ using GigaTouch.GTGlobal;
                 }
                 if (lRetCode == RetCodes.Ok)
                 {
-                    lSelectedPackage = (RepositoryNode)(this.grdPackages.ActiveRow.Cells[this.columnName_RepositoryNode].Value);
+                    lSelectedPackage = (RepositoryNode)(this.grdPackages.ActiveRow.Cells[columnName_RepositoryNode].Value);
 
                     if (lSelectedPackage.Type != ArchiveObject.Package)
                     {
@@ -1206,9 +1206,9 @@ using GigaTouch.GTGlobal;
 
                             if (lRetCode == RetCodes.Ok)
                             {
-                                lNewSelectedNodeRef = (RepositoryNode)(this.FirstRow.Cells[this.columnName_RepositoryNode].Value);
+                                lNewSelectedNodeRef = (RepositoryNode)(this.FirstRow.Cells[columnName_RepositoryNode].Value);
                                 lNewSelectedNodeRef.DatabaseStatus = lDatabaseGT.Database.GetDatabaseStatus();
-                                this.FirstRow.Cells[this.columnName_RepositoryNode].Value = lNewSelectedNodeRef;
+                                this.FirstRow.Cells[columnName_RepositoryNode].Value = lNewSelectedNodeRef;
 
                                 GigaTouchGlobal.CurrentRepositoryMap.Nodes[0] = lNewSelectedNodeRef; //One row always, the 1st one
                                 SetRowLayout(this.FirstRow, false, false, GigaTouchGlobal.CurrentRepositoryMap.LastEdited);

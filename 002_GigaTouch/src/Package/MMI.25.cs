@@ -84,8 +84,8 @@ namespace GigaTouch.Package
                             // decimal rounds halves to even: 5 × 0.5 gives 2, while 7 × 0.5 gives
                             // 4.
                             retCode = screenElement.CreatePicture(
-                                Convert.ToInt32(item.PosX * scrZoom * GigaTouch.GTGlobal.ImageManager.DpiXFactor),
-                                Convert.ToInt32(item.PosY * scrZoom * GigaTouch.GTGlobal.ImageManager.DpiYFactor),
+                                Convert.ToInt32(item.PosX * scrZoom * (decimal)GigaTouch.GTGlobal.ImageManager.DpiXFactor),
+                                Convert.ToInt32(item.PosY * scrZoom * (decimal)GigaTouch.GTGlobal.ImageManager.DpiYFactor),
                                 item.SizeX,
                                 item.SizeY,
                                 GetPicturePath(item.PictureId, currentLanguageId),
@@ -125,8 +125,8 @@ namespace GigaTouch.Package
                                       new StateMachineItemDefinition(buttonToDraw.Id, areSelectionButtons ? GigaTouchGlobal.PreviewableScreenObject.SelectionButton : GigaTouchGlobal.PreviewableScreenObject.Button, buttonToDraw.ReadSwitch, buttonToDraw.ReadCase),
                                       new StateMachineKeyboardDefinition(buttonToDraw.ContainerKeyboardLayout, buttonToDraw.ContainerKeyboardType));
                             retCode = screenElement.CreateQRCodeBox(
-                                Convert.ToInt32(item.PosX * scrZoom * GigaTouch.GTGlobal.ImageManager.DpiXFactor),
-                                Convert.ToInt32(item.PosY * scrZoom * GigaTouch.GTGlobal.ImageManager.DpiYFactor),
+                                Convert.ToInt32(item.PosX * scrZoom * (decimal)GigaTouch.GTGlobal.ImageManager.DpiXFactor),
+                                Convert.ToInt32(item.PosY * scrZoom * (decimal)GigaTouch.GTGlobal.ImageManager.DpiYFactor),
                                 item.SizeX,
                                 item.SizeY,
                                 item.QRCodeURLTemplateId,
@@ -209,8 +209,8 @@ namespace GigaTouch.Package
                                 // then SelectionNameTextId, then TextId. The id passed next
                                 // follows the same order.
                                 retCode = screenElement.CreateLabel(
-                                    Convert.ToInt32(buttonToDraw.Labels[i].PosX * scrZoom * GigaTouch.GTGlobal.ImageManager.DpiXFactor),
-                                    Convert.ToInt32(buttonToDraw.Labels[i].PosY * scrZoom * GigaTouch.GTGlobal.ImageManager.DpiYFactor),
+                                    Convert.ToInt32(buttonToDraw.Labels[i].PosX * scrZoom * (decimal)GigaTouch.GTGlobal.ImageManager.DpiXFactor),
+                                    Convert.ToInt32(buttonToDraw.Labels[i].PosY * scrZoom * (decimal)GigaTouch.GTGlobal.ImageManager.DpiYFactor),
                                     Convert.ToInt32(buttonToDraw.Labels[i].SizeX * scrZoom),
                                     Convert.ToInt32(buttonToDraw.Labels[i].SizeY * scrZoom),
                                     multipleTexts != null ?

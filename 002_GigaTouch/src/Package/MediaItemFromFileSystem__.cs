@@ -482,7 +482,7 @@ namespace GigaTouch.Package
             {
                 foreach (char c in source)
                 {
-                    if (GigaTouchGlobal.IsNumeric(c))
+                    if (GigaTouchGlobal.IsNumeric(c.ToString()))
                     {
                         numPart = numPart + c.ToString();
                     }
@@ -515,7 +515,7 @@ namespace GigaTouch.Package
             {
                 for (int i = 0; i < source.Length; i++)
                 {
-                    if (!GigaTouchGlobal.IsNumeric(source[i]))
+                    if (!GigaTouchGlobal.IsNumeric(source[i].ToString()))
                     {
                         statePart = source.Substring(i);
                         break;

@@ -65,8 +65,9 @@ namespace GigaTouch.Package
             set
             {
                 ModuleType e_ModuleType = ModuleType.Unknown;
-                // Matching is case-sensitive and nothing is trimmed, unlike SubTypeString; any
-                // unlisted text becomes Unknown.
+                // Matching is case-sensitive and nothing is trimmed, unlike SubTypeString; another
+                // name of a listed type (ToString may write "MTypeMMI" for Mmi) gives that type, and
+                // any other text becomes Unknown.
                 switch (value.ToString())
                 {
                     case "Unknown":             e_ModuleType = ModuleType.Unknown;break;
@@ -80,7 +81,7 @@ namespace GigaTouch.Package
                     case "Reserved":            e_ModuleType = ModuleType.Reserved;break;
                     case "Setup":               e_ModuleType = ModuleType.Setup;break;
                     case "Statistics":          e_ModuleType = ModuleType.Statistics;break;
-                    default:                    e_ModuleType = ModuleType.Unknown;break;
+                    default:                    e_ModuleType = Enum.IsDefined(typeof(ModuleType), value) && (ModuleType)Enum.Parse(typeof(ModuleType), value) <= ModuleType.Unknown ? (ModuleType)Enum.Parse(typeof(ModuleType), value) : ModuleType.Unknown;break;
                 }
                 Type = e_ModuleType;
             }

@@ -257,14 +257,14 @@ namespace GigaTouch.PopupScreen
         }
         private void cmdUrlTest_Click(object sender, EventArgs e)
         {
-            RssFeeder rssFeeder = null;
+            GigaTouchGlobal.RssFeeder rssFeeder = null;
             GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
             try
             {
                 if (!initializing)
                 {
                     lstFeedExample.Items.Clear();
-                    rssFeeder = new RssFeeder();
+                    rssFeeder = new GigaTouchGlobal.RssFeeder();
                     // GetFeed runs only if Init succeeded. The list receives five lines:
                     // FirstNewsString followed by four NextNewsString values.
                     ret = rssFeeder.Init(settings);

@@ -173,7 +173,7 @@ namespace GigaTouch.ReviewPanel
 
 			return ret;
 		}
-		public GigaTouchGlobal.RetCodes ShowReviewPopup(System.Windows.Forms.Form pOwner, ReviewOperation pOperation, List<ReviewGroupType> pGroupTypes, List<ReviewFile> pFileList)
+		public GigaTouchGlobal.RetCodes ShowReviewPopup(System.Windows.Forms.Form pOwner, ReviewOperation pOperation, List<ReviewGroupType> pGroupTypes = null, List<ReviewFile> pFileList = null)
 		{
 			GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
 			List<ReviewFile> list = null;

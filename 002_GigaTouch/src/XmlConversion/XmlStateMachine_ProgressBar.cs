@@ -379,7 +379,7 @@ namespace GigaTouch.XmlConversion
         {
             get
             {
-                return IsVisible();
+                return IsVisible(null);
             }
             set
             {

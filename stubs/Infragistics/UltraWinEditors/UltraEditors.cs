@@ -3,6 +3,7 @@
 
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -161,6 +162,43 @@ namespace Infragistics.Win.UltraWinEditors
         }
 
         public EditorButtonBase Button { get; private set; }
+    }
+
+    /// <summary>A button with a caption on an edge of an editor.</summary>
+    public class EditorButton : EditorButtonBase
+    {
+        public EditorButton(string key) : base(key)
+        {
+        }
+
+        public string Text { get; set; }
+    }
+
+    /// <summary>The buttons on one edge of an editor; the editor shows them again when the list changes.</summary>
+    public class EditorButtonsCollection
+    {
+        private readonly List<EditorButtonBase> buttons = new List<EditorButtonBase>();
+        private readonly Action changed;
+
+        internal EditorButtonsCollection(Action changed)
+        {
+            this.changed = changed;
+        }
+
+        /// <summary>The buttons in the order they were added.</summary>
+        internal IList<EditorButtonBase> Items { get { return buttons; } }
+
+        public void Add(EditorButtonBase button)
+        {
+            buttons.Add(button);
+            changed();
+        }
+
+        public void Clear()
+        {
+            buttons.Clear();
+            changed();
+        }
     }
 
     public class UltraNumericEditor : NumericUpDown
@@ -336,6 +374,7 @@ namespace Infragistics.Win.UltraWinEditors
         private ScaleImage scaleImage = ScaleImage.OnlyWhenNeeded;
         private bool maintainAspectRatio = true;
         private UIElementBorderStyle borderStyle;
+        private object image;
 
         public UltraPictureBox()
         {
@@ -358,6 +397,18 @@ namespace Infragistics.Win.UltraWinEditors
                 borderStyle = value;
                 base.BorderStyle = value == UIElementBorderStyle.None || value == UIElementBorderStyle.Default
                     ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle;
+            }
+        }
+
+        /// <summary>The picture, given as an object as the designers do (a bitmap, an icon); a bitmap or icon is shown.</summary>
+        public new object Image
+        {
+            get { return image; }
+            set
+            {
+                image = value;
+                Icon icon = value as Icon;
+                base.Image = icon != null ? icon.ToBitmap() : value as System.Drawing.Image;
             }
         }
 
@@ -388,6 +439,8 @@ namespace Infragistics.Win.UltraWinEditors
         public AppearanceBase Appearance { get; set; }
         public int Frequency { get; set; }
         public int Extent { get; set; }
+        public int Thickness { get; set; }
+        public int TrackOffset { get; set; }
         public DefaultableBoolean Visible { get; set; }
     }
 

@@ -2,7 +2,8 @@
 // callers: UltraCombo on a WinForms ComboBox. It keeps the same band/row/cell model as the grid
 // (DisplayLayout, Rows); the combo lists the band-0 rows by their DisplayMember text, and the row
 // the user picks is the ActiveRow / SelectedRow the code reads. With a CheckStateMember set, picking
-// a row ticks or unticks it, and the ticked rows are the CheckedRows.
+// a row ticks or unticks it, and the ticked rows are the CheckedRows. The ButtonsLeft are WinForms
+// buttons on the left edge of the combo; a click on one raises EditorButtonClick with it.
 
 using System;
 using System.Collections;
@@ -10,6 +11,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Infragistics.Win.UltraWinEditors;
 
 namespace Infragistics.Win.UltraWinGrid
 {
@@ -18,6 +20,8 @@ namespace Infragistics.Win.UltraWinGrid
         private readonly UltraGridLayout layout;
         private readonly AppearanceHolder appearance;
         private readonly CheckedListSettings checkedListSettings = new CheckedListSettings();
+        private readonly EditorButtonsCollection buttonsLeft;
+        private readonly List<Button> shownButtonsLeft = new List<Button>();
         private object dataSource;
         private string displayMember;
         private string valueMember;
@@ -32,6 +36,7 @@ namespace Infragistics.Win.UltraWinGrid
         {
             layout = new UltraGridLayout(this);
             appearance = new AppearanceHolder(this);
+            buttonsLeft = new EditorButtonsCollection(ShowButtonsLeft);
             base.DropDownStyle = ComboBoxStyle.DropDown;
         }
 
@@ -39,6 +44,9 @@ namespace Infragistics.Win.UltraWinGrid
         public event EventHandler ValueChanged;
         public event CancelEventHandler BeforeDropDown;
         public event EventHandler AfterCloseUp;
+
+        /// <summary>Raised when one of the ButtonsLeft is clicked.</summary>
+        public event EventHandler<EditorButtonEventArgs> EditorButtonClick;
 
         public UltraGridLayout DisplayLayout { get { return layout; } }
 
@@ -113,6 +121,9 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         public CheckedListSettings CheckedListSettings { get { return checkedListSettings; } }
+
+        /// <summary>The buttons on the left edge of the combo.</summary>
+        public EditorButtonsCollection ButtonsLeft { get { return buttonsLeft; } }
 
         /// <summary>The rows whose CheckStateMember column is true (null when no CheckStateMember is set).</summary>
         public CheckedRowsCollection CheckedRows
@@ -304,6 +315,31 @@ namespace Infragistics.Win.UltraWinGrid
             finally
             {
                 filling = false;
+            }
+        }
+
+        /// <summary>Puts a WinForms button docked on the left edge for each of the ButtonsLeft, the first leftmost.</summary>
+        private void ShowButtonsLeft()
+        {
+            foreach (Button shown in shownButtonsLeft)
+            {
+                Controls.Remove(shown);
+                shown.Dispose();
+            }
+            shownButtonsLeft.Clear();
+            // The control added last is docked first, so the buttons are added from the last one.
+            for (int i = buttonsLeft.Items.Count - 1; i >= 0; i--)
+            {
+                EditorButtonBase editorButton = buttonsLeft.Items[i];
+                EditorButton captioned = editorButton as EditorButton;
+                Button button = new Button();
+                button.Text = captioned != null && captioned.Text != null ? captioned.Text : editorButton.Key;
+                button.Dock = DockStyle.Left;
+                button.Width = TextRenderer.MeasureText(button.Text ?? string.Empty, Font).Width + 12;
+                button.TabStop = false;
+                button.Click += (sender, e) => EditorButtonClick?.Invoke(this, new EditorButtonEventArgs(editorButton));
+                Controls.Add(button);
+                shownButtonsLeft.Add(button);
             }
         }
 

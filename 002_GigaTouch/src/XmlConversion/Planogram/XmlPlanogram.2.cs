@@ -49,7 +49,7 @@ namespace GigaTouch.XmlConversion.Planogram
         {
             get
             {
-                return GTGlobal.SystemUtil.GetFileName_Num(this.fileName);
+                return SystemUtil.GetFileName_Num(this.fileName);
             }
         }
 
@@ -185,7 +185,7 @@ namespace GigaTouch.XmlConversion.Planogram
             this.status = GigaTouchGlobal.XmlStatus.CheckingSyntax;
 
             errorMessages = new List<string>();
-            xmlChecker.XmlFile = GTGlobal.SystemUtil.GetFileName_noExt(this.fileName);
+            xmlChecker.XmlFile = SystemUtil.GetFileName_noExt(this.fileName);
             xmlChecker.XmlPath = filePath;
             tmpSyntaxResult = xmlChecker.CheckXmlSyntax(out errorMessages);
             switch (tmpSyntaxResult)
@@ -217,11 +217,11 @@ namespace GigaTouch.XmlConversion.Planogram
             this.status = GigaTouchGlobal.XmlStatus.CheckingSchema;
 
             errorMessages = new List<string>();
-            xsdChecker.XmlFile = GTGlobal.SystemUtil.GetFileName_noExt(this.fileName);
+            xsdChecker.XmlFile = SystemUtil.GetFileName_noExt(this.fileName);
             xsdChecker.XmlPath = filePath;
             // The checker gets the file's base name and the XsdSchemas folder under the resource
             // path to find the matching schema.
-            tmpSchemaResult = xsdChecker.CheckXmlOnSchema(GTGlobal.SystemUtil.GetFileName_noExt(this.fileName), GigaTouch.GTGlobal.PathManager.ResourceFilesPath + @"\XsdSchemas", out errorMessages);
+            tmpSchemaResult = xsdChecker.CheckXmlOnSchema(SystemUtil.GetFileName_noExt(this.fileName), GigaTouch.GTGlobal.PathManager.ResourceFilesPath + @"\XsdSchemas", out errorMessages);
             switch (tmpSchemaResult)
             {
                 case SchemaChecker.SchemaRetCodes.Ok:
@@ -381,7 +381,7 @@ namespace GigaTouch.XmlConversion.Planogram
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
                     {
-                        tmpResult = GigaTouch.GTGlobal.SystemUtil.DeleteFile(filePath + @"\" + this.fileName);
+                        tmpResult = GigaTouch.SystemUtil.DeleteFile(filePath + @"\" + this.fileName);
                     }
                     else
                     {

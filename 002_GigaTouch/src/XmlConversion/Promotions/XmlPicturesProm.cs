@@ -135,7 +135,7 @@ namespace GigaTouch.XmlConversion.Promotions
 		{
 
 			GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
-			GigaTouch.GTGlobal.SyntaxChecker.SyntaxRetCodes retParsXml = GigaTouch.GTGlobal.SyntaxChecker.SyntaxRetCodes.Ok;
+			GigaTouch.SyntaxChecker.SyntaxRetCodes retParsXml = GigaTouch.SyntaxChecker.SyntaxRetCodes.Ok;
 			this.status = GigaTouchGlobal.XmlStatus.CheckingSyntax;
 			errorMessages = new List<string>();
 
@@ -169,7 +169,7 @@ namespace GigaTouch.XmlConversion.Promotions
 		}
 		public GigaTouchGlobal.RetCodes IsValidSchema(string filePath, SchemaChecker xsdChecker, out List<string> errorMessages)
 		{
-			GigaTouch.GTGlobal.SchemaChecker.SchemaRetCodes retCheckSchema = GigaTouch.GTGlobal.SchemaChecker.SchemaRetCodes.Ok;
+			GigaTouch.SchemaChecker.SchemaRetCodes retCheckSchema = GigaTouch.SchemaChecker.SchemaRetCodes.Ok;
 			GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
 			this.status = GigaTouchGlobal.XmlStatus.CheckingSchema;
 			errorMessages = new List<string>();
@@ -271,7 +271,7 @@ namespace GigaTouch.XmlConversion.Promotions
 			{
 				// The full path is shown only to a super user. Problem and solution lines are
 				// added for every failure.
-				if (GigaTouch.Global.Program.SuperUser)
+				if (GigaTouch.Program.SuperUser)
 				{
 					errorMessages.Add(filePath + "\\" + this.fileName);
 				}
@@ -337,7 +337,7 @@ namespace GigaTouch.XmlConversion.Promotions
 				{
 					if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
 					{
-						ret = GigaTouch.GTGlobal.SystemUtil.DeleteFile(filePath + "\\" + this.fileName);
+						ret = GigaTouch.SystemUtil.DeleteFile(filePath + "\\" + this.fileName);
 					}
 					else
 					{

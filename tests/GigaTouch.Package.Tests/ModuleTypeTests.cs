@@ -1,0 +1,58 @@
+using System.IO;
+using System.Xml.Serialization;
+using GigaTouch.Package;
+using VallaNex;
+using Xunit;
+
+namespace GigaTouch.Package.Tests
+{
+    /// <summary>
+    /// A module's Type is written to the structure XML with ModuleType.ToString() and read back by
+    /// name. ModuleType has other names for five of its values, and ToString may print one of
+    /// them (on Mono Setup prints "StopUpdate"): the module must still read back as its type.
+    /// </summary>
+    public class ModuleTypeTests
+    {
+        private static T RoundTrip<T>(T pModule)
+        {
+            XmlSerializer serializer = new XmlSerializer(typeof(T));
+            StringWriter writer = new StringWriter();
+            serializer.Serialize(writer, pModule);
+            return (T)serializer.Deserialize(new StringReader(writer.ToString()));
+        }
+
+        [Theory]
+        [InlineData(ModuleType.Mmi)]
+        [InlineData(ModuleType.Setup)]
+        [InlineData(ModuleType.Program)]
+        [InlineData(ModuleType.Expansion)]
+        [InlineData(ModuleType.Reserved)]
+        [InlineData(ModuleType.Boot)]
+        public void TypeReadsBackAfterWriting(ModuleType pType)
+        {
+            BinStructure_Module binModule = new BinStructure_Module();
+            binModule.Type = pType;
+            PackageStructure_Module packageModule = new PackageStructure_Module();
+            packageModule.Type = pType;
+
+            Assert.Equal((int)pType, (int)RoundTrip(binModule).Type);
+            Assert.Equal((int)pType, (int)RoundTrip(packageModule).Type);
+        }
+
+        [Theory]
+        [InlineData("GIGA3_SW", ModuleType.Mmi)]
+        [InlineData("mmi", ModuleType.Unknown)]
+        [InlineData("9", ModuleType.Unknown)]
+        [InlineData("MTypeFontsArchive", ModuleType.Unknown)]
+        public void TypeTextIsReadByName(string pText, ModuleType pExpected)
+        {
+            BinStructure_Module binModule = new BinStructure_Module();
+            binModule.TypeString = pText;
+            PackageStructure_Module packageModule = new PackageStructure_Module();
+            packageModule.TypeString = pText;
+
+            Assert.Equal((int)pExpected, (int)binModule.Type);
+            Assert.Equal((int)pExpected, (int)packageModule.Type);
+        }
+    }
+}
