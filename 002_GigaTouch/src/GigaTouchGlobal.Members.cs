@@ -143,10 +143,12 @@ namespace GigaTouch
         public static Color PlayListStepStatusColor_Selected = Color.SteelBlue;
         public static Color PlayListStepStatusColor_Previewing = Color.Orange;
 
-        // Borders drawn around the objects of the screen previewer (WPF).
-        public static System.Windows.Media.Brush SelectedBrush = new System.Windows.Media.SolidColorBrush(ConversionManager.ToMediaColor(SelectedColor));
-        public static System.Windows.Media.Brush MouseOverBrush = new System.Windows.Media.SolidColorBrush(ConversionManager.ToMediaColor(MouseOverColor));
-        public static System.Windows.Media.Brush DragOverBrush = new System.Windows.Media.SolidColorBrush(ConversionManager.ToMediaColor(Color.LimeGreen));
+        // Borders drawn around the objects of the screen previewer (WPF). Properties, not fields:
+        // a static field of a WPF type would make this whole class fail to load where WPF is
+        // missing (Mono), while a property is only resolved when the previewer reads it.
+        public static System.Windows.Media.Brush SelectedBrush { get { return new System.Windows.Media.SolidColorBrush(ConversionManager.ToMediaColor(SelectedColor)); } }
+        public static System.Windows.Media.Brush MouseOverBrush { get { return new System.Windows.Media.SolidColorBrush(ConversionManager.ToMediaColor(MouseOverColor)); } }
+        public static System.Windows.Media.Brush DragOverBrush { get { return new System.Windows.Media.SolidColorBrush(ConversionManager.ToMediaColor(Color.LimeGreen)); } }
         #endregion
 
         #region "Program state"
@@ -865,6 +867,13 @@ namespace GigaTouch
             }
             return ret;
         }
+
+        // Text box of a selection button whose own one is 0: the values a new button gets
+        // (XmlStateMachine_Button constructors and DefaultValue attributes). No project holds others.
+        public static int GetSelectionTextPosX(string pProject) { return 0; }
+        public static int GetSelectionTextPosY(string pProject) { return 105; }
+        public static int GetSelectionTextSizeX(string pProject) { return 150; }
+        public static int GetSelectionTextSizeY(string pProject) { return 40; }
         #endregion
 
         #region "Machine (through the review panel manager)"

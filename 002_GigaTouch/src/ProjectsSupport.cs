@@ -8,6 +8,7 @@ using Infragistics.Documents.Excel;
 
 using GigaTouch.ConfigurationFile;
 using GigaTouch.GTGlobal;
+using GigaTouch.XmlConversion;
 
 namespace GigaTouch
 {
@@ -511,6 +512,210 @@ namespace GigaTouch
             return ret;
         }
 
+        /// <summary>
+        /// The machine's strings as messages of the MMI: every member of the enum file that holds
+        /// the menu's title tags is a message, its value the id, with the string at that position in
+        /// each language file of pStringsPath as the text of the language's id. They are written
+        /// with the program's own class as MessagesVM.xml (the messages of the machine side of the
+        /// MMI) in the pDestination folder.
+        /// </summary>
+        public static GigaTouchGlobal.RetCodes PrepareMessagesXml(ProjectMenuInfo pMenuInfo, string pStringsPath, string pDestination, DefinedDefines pDefinedDefines,
+            bool pUsesCompressedStrings, List<ProjectLanguageInfo> pLanguages, List<string> pIncludeFilesToIgnore, ref List<TestResult> pResults)
+        {
+            GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
+            TestResult result = new TestResult(GigaTouchGlobal.TestResultStatus.Passed, null, "Messages " + pDestination);
+            XmlMessagesVM messages = new XmlMessagesVM(PathManager.DefaultXml_MessagesVM);
+            List<List<string>> tables = new List<List<string>>();
+            Define tag = null;
+
+            if (pResults == null)
+            {
+                pResults = new List<TestResult>();
+            }
+            pResults.Add(result);
+
+            try
+            {
+                if (pMenuInfo == null || pMenuInfo.MenuRoot == null || (tag = pDefinedDefines.FindDefine(pMenuInfo.MenuRoot.MenuTitleTag)) == null)
+                {
+                    ret = GigaTouchGlobal.RetCodes.Fail;
+                }
+                else
+                {
+                    for (int l = 0; pLanguages != null && l < pLanguages.Count; l++)
+                    {
+                        tables.Add(ReadStringTable(Path.Combine(pStringsPath ?? "", pLanguages[l].FileName), result));
+                    }
+                    foreach (Define id in pDefinedDefines.Enums.FindAll(e => e.SourceFile == tag.SourceFile))
+                    {
+                        XmlCommon_Message message = new XmlCommon_Message((int)id.IValue);
+                        for (int l = 0; l < tables.Count; l++)
+                        {
+                            if (id.IValue >= 0 && id.IValue < tables[l].Count)
+                            {
+                                message.MessageTextList.Add(new XmlCommon_MessageText(pLanguages[l].Id, Regex.Unescape(tables[l][(int)id.IValue])));
+                            }
+                        }
+                        if (message.MessageTextList.Count > 0 && messages.GetMessage(message.Id) == null)
+                        {
+                            messages.Body.Messages.Messages.Add(message);
+                        }
+                    }
+                    ret = messages.Save(pDestination.TrimEnd('\\'), GigaTouchGlobal.SaveMode.Overwrite, true);
+                    result.AddDetail(pDestination.TrimEnd('\\') + "\\" + PathManager.DefaultXml_MessagesVM + ": " + messages.Body.Messages.Messages.Count + " messages");
+                }
+            }
+            catch (Exception ex)
+            {
+                ret = GigaTouchGlobal.WriteException(ex);
+            }
+
+            if (ret != GigaTouchGlobal.RetCodes.Ok)
+            {
+                result.Status = GigaTouchGlobal.TestResultStatus.Errors;
+            }
+
+            return ret;
+        }
+
+        /// <summary>
+        /// One string file per language in the pDestination folder, named after the language
+        /// (LanguageName.txt): a line "id&lt;TAB&gt;string" for every string of the language file
+        /// in pStringsPath, the id being its position (the value of its tag) and the string as
+        /// written in the C source. Nothing in the program shows the format of these files: this
+        /// is the plainest one.
+        /// </summary>
+        public static GigaTouchGlobal.RetCodes PrepareStringFiles(string pStringsPath, string pDestination, DefinedDefines pDefinedDefines, bool pUsesCompressedStrings,
+            List<ProjectLanguageInfo> pLanguages, List<string> pLanguageNames, ref List<TestResult> pResults)
+        {
+            GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
+            TestResult result = new TestResult(GigaTouchGlobal.TestResultStatus.Passed, null, "String files " + pDestination);
+
+            if (pResults == null)
+            {
+                pResults = new List<TestResult>();
+            }
+            pResults.Add(result);
+
+            try
+            {
+                for (int l = 0; ret == GigaTouchGlobal.RetCodes.Ok && pLanguages != null && l < pLanguages.Count; l++)
+                {
+                    List<string> table = ReadStringTable(Path.Combine(pStringsPath ?? "", pLanguages[l].FileName), result);
+                    string file = pDestination.TrimEnd('\\') + "\\" + pLanguages[l].LanguageName + ".txt";
+                    List<string> lines = new List<string>();
+                    for (int id = 0; id < table.Count; id++)
+                    {
+                        lines.Add(id + "\t" + table[id]);
+                    }
+                    ret = WriteLines(file, lines);
+                    result.AddDetail(file + ": " + lines.Count + " strings");
+                }
+            }
+            catch (Exception ex)
+            {
+                ret = GigaTouchGlobal.WriteException(ex);
+            }
+
+            if (ret != GigaTouchGlobal.RetCodes.Ok)
+            {
+                result.Status = GigaTouchGlobal.TestResultStatus.Errors;
+            }
+
+            return ret;
+        }
+
+        /// <summary>
+        /// The strings of one language as a text table, Strings_pLanguage.txt in the pDestination
+        /// folder. An MMI folder gives the messages of its settings (MessagesTS.xml first, then
+        /// MessagesVM.xml) in the language of id pLanguage; a strings folder gives its language file
+        /// str_*.c numbered pLanguage (from 1 in file order, as the preparation popups number them).
+        /// Texts keep one line each: line breaks are written as in C (\n), C strings as written.
+        /// The fixed format has one line per id, the line number being the id (an empty line where
+        /// an id has no string); the free format lists "id&lt;TAB&gt;text" for the ids that have one.
+        /// Nothing in the program shows these formats: they are the plainest ones.
+        /// </summary>
+        public static GigaTouchGlobal.RetCodes PrepareStrings(string pSourcePath, string pDestination, string pLanguage, bool pFixedFormat, out List<TestResult> pResults)
+        {
+            GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
+            string file = (pDestination ?? "").TrimEnd('\\') + "\\Strings_" + pLanguage + ".txt";
+            TestResult result = new TestResult(GigaTouchGlobal.TestResultStatus.Passed, null, "Strings " + file);
+            string settings = (pSourcePath ?? "").TrimEnd('\\') + "\\" + PathManager.Settings;
+            SortedDictionary<int, string> strings = new SortedDictionary<int, string>();
+            List<string> lines = new List<string>();
+            int language = -1;
+
+            pResults = new List<TestResult>();
+            pResults.Add(result);
+
+            try
+            {
+                int.TryParse(pLanguage, out language);
+                if (SystemUtil.FolderExists(settings))
+                {
+                    foreach (string name in new string[] { PathManager.DefaultXml_MessagesTS, PathManager.DefaultXml_MessagesVM })
+                    {
+                        XmlMessagesVM xml = new XmlMessagesVM(name);
+                        List<string> details = null;
+                        if (xml.Open(settings, name, out details) == GigaTouchGlobal.RetCodes.Ok && xml.Load(settings) == GigaTouchGlobal.RetCodes.Ok)
+                        {
+                            foreach (XmlCommon_Message message in xml.Body.Messages.Messages)
+                            {
+                                XmlCommon_MessageText text = message.MessageTextList.Find(t => t.LanguageId == language);
+                                if (text != null && !strings.ContainsKey(message.Id))
+                                {
+                                    strings.Add(message.Id, text.Text.Replace("\r", "\\r").Replace("\n", "\\n"));
+                                }
+                            }
+                        }
+                        else
+                        {
+                            AddWarning(result, "Messages not read: " + settings + "\\" + name);
+                        }
+                    }
+                }
+                else
+                {
+                    string[] files = SystemUtil.FolderExists(pSourcePath) ? Directory.GetFiles(pSourcePath, "str_*.c") : new string[0];
+                    List<string> table = (language >= 1 && language <= files.Length) ? ReadStringTable(files[language - 1], result) : new List<string>();
+                    for (int id = 0; id < table.Count; id++)
+                    {
+                        strings.Add(id, table[id]);
+                    }
+                }
+
+                if (strings.Count == 0)
+                {
+                    result.AddDetail("No strings of language " + pLanguage + " in " + pSourcePath);
+                    ret = GigaTouchGlobal.RetCodes.Fail;
+                }
+                else
+                {
+                    foreach (KeyValuePair<int, string> s in strings)
+                    {
+                        while (pFixedFormat && lines.Count < s.Key)
+                        {
+                            lines.Add("");
+                        }
+                        lines.Add(pFixedFormat ? s.Value : s.Key + "\t" + s.Value);
+                    }
+                    ret = WriteLines(file, lines);
+                    result.AddDetail(file + ": " + strings.Count + " strings");
+                }
+            }
+            catch (Exception ex)
+            {
+                ret = GigaTouchGlobal.WriteException(ex);
+            }
+
+            if (ret != GigaTouchGlobal.RetCodes.Ok)
+            {
+                result.Status = GigaTouchGlobal.TestResultStatus.Errors;
+            }
+
+            return ret;
+        }
+
         #endregion
 
         #region Reading the sources
@@ -889,21 +1094,7 @@ namespace GigaTouch
 
             for (int l = 0; pLanguages != null && l < pLanguages.Count; l++)
             {
-                string file = Path.Combine(pStringsPath ?? "", pLanguages[l].FileName);
-                List<string> table = new List<string>();
-                if (File.Exists(file))
-                {
-                    string text = Regex.Replace(File.ReadAllText(file, Encoding.Default), @"/\*.*?\*/|//[^\n]*", "", RegexOptions.Singleline);
-                    foreach (Match s in Regex.Matches(text, "\"((?:[^\"\\\\]|\\\\.)*)\""))
-                    {
-                        table.Add(Regex.Unescape(s.Groups[1].Value));
-                    }
-                }
-                else
-                {
-                    AddWarning(pResult, "Language file not found: " + file);
-                }
-                tables.Add(table);
+                tables.Add(ReadStringTable(Path.Combine(pStringsPath ?? "", pLanguages[l].FileName), pResult));
             }
 
             foreach (ProjectMenuItem node in pNodes)
@@ -919,9 +1110,32 @@ namespace GigaTouch
                 }
                 foreach (List<string> table in tables)
                 {
-                    node.MenuTitles.Add(node.MenuTitleId >= 0 && node.MenuTitleId < table.Count ? table[node.MenuTitleId] : node.MenuTitleTag);
+                    node.MenuTitles.Add(node.MenuTitleId >= 0 && node.MenuTitleId < table.Count ? Regex.Unescape(table[node.MenuTitleId]) : node.MenuTitleTag);
                 }
             }
+        }
+
+        /// <summary>
+        /// The strings of a language file: its C string literals in order, as written (escapes
+        /// kept). A file not found gives an empty table and a warning.
+        /// </summary>
+        private static List<string> ReadStringTable(string pFile, TestResult pResult)
+        {
+            List<string> table = new List<string>();
+
+            if (File.Exists(pFile))
+            {
+                string text = Regex.Replace(File.ReadAllText(pFile, Encoding.Default), @"/\*.*?\*/|//[^\n]*", "", RegexOptions.Singleline);
+                foreach (Match s in Regex.Matches(text, "\"((?:[^\"\\\\]|\\\\.)*)\""))
+                {
+                    table.Add(s.Groups[1].Value);
+                }
+            }
+            else
+            {
+                AddWarning(pResult, "Language file not found: " + pFile);
+            }
+            return table;
         }
 
         #endregion
