@@ -704,7 +704,7 @@ namespace GigaTouch
         /// </summary>
         public enum RetCodes
         {
-            Unknown = 0,
+            Unknown = 79,
             AllLanguagesUsed = 1,
             Allow = 2,
             BadArguments = 3,
@@ -783,7 +783,7 @@ namespace GigaTouch
             NoVersionAvailable = 76,
             NodeAlreadyExists = 77,
             NotImplemented = 78,
-            Ok = 79,
+            Ok = 0,
             OperationCancelled = 80,
             OperationTimeout = 81,
             PathDoesNotExist = 82,

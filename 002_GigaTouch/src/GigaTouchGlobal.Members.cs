@@ -295,12 +295,16 @@ namespace GigaTouch
         {
             // Every operation that opens the wait bar starts with no cancel request pending.
             Program.CancelOperationRequested = false;
+            // Mono has no WPF, which the wait bar's window hosts: outside Windows no wait bar is shown.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return RetCodes.Ok;
             return waitBarManager.BeginWaiting(pTitle, pMessage, pAbortableOperation);
         }
 
         public static RetCodes BeginWaiting(string pTitle, string pMessage, bool pAbortableOperation, out bool pWasOpen)
         {
             Program.CancelOperationRequested = false;
+            pWasOpen = false;
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return RetCodes.Ok;
             return waitBarManager.BeginWaiting(pTitle, pMessage, pAbortableOperation, out pWasOpen);
         }
 
@@ -314,21 +318,25 @@ namespace GigaTouch
 
         public static RetCodes ContinueWaiting(string pMessage)
         {
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return RetCodes.Ok;
             return waitBarManager.ContinueWaiting(pMessage);
         }
 
         public static RetCodes EndWaiting()
         {
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return RetCodes.Ok;
             return waitBarManager.EndWaiting(IntPtr.Zero);
         }
 
         public static RetCodes EndWaiting(IntPtr pHandle)
         {
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return RetCodes.Ok;
             return waitBarManager.EndWaiting(pHandle);
         }
 
         public static RetCodes EndWaiting(IntPtr pHandle, bool pClosingApplication)
         {
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return RetCodes.Ok;
             return waitBarManager.EndWaiting(pHandle, pClosingApplication);
         }
         #endregion

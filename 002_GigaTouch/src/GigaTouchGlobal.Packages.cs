@@ -131,7 +131,7 @@ namespace GigaTouch
                     ret = SystemUtil.CreateFolder(target, true);
                     if (ret == RetCodes.Ok)
                     {
-                        ret = PackUnpack.BinToFolder(pFullPackageName, target, ManagedModuleTypes.AllModules, null, ManagedDataTypes.Default, out errorString);
+                        ret = PackUnpack.BinToFolder(pFullPackageName, target, ManagedModuleTypes.AllModules, new SubPackages(true), ManagedDataTypes.Default, out errorString);
                     }
                     if (ret == RetCodes.Ok)
                     {

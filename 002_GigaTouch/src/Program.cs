@@ -145,8 +145,8 @@ namespace GigaTouch
                     Application.EnableVisualStyles();
                     Application.SetCompatibleTextRenderingDefault(false);
 
-                    //Σύνδεση με την κονσόλα της γονικής διεργασίας
-                    AttachConsole(ATTACH_PARENT_PROCESS);
+                    //Σύνδεση με την κονσόλα της γονικής διεργασίας (kernel32 υπάρχει μόνο στα Windows)
+                    if (Environment.OSVersion.Platform == PlatformID.Win32NT) AttachConsole(ATTACH_PARENT_PROCESS);
                     Console.WriteLine(System.Environment.NewLine);
                     Console.WriteLine(System.Environment.NewLine);
                     Console.WriteLine(GigaTouchGlobal.GTAppName + @" " + GigaTouch.GTGlobal.VersionManager.GTVersionString);
@@ -922,7 +922,9 @@ namespace GigaTouch
                         }
                         catch { }
 
-                        if (thisProc != null)
+                        // A child that ended but was never waited for (Mono) is still found:
+                        // only a running one is killed.
+                        if (thisProc != null && !thisProc.HasExited)
                         {
                             thisProc.Kill();
                         }

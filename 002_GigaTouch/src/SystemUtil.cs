@@ -489,6 +489,9 @@ namespace GigaTouch
                     RetVal = GigaTouchGlobal.RetCodes.FileDoesNotExist;
                 }
             }
+            // Files outside Windows (Mono) have no ACL to add Everyone to: they keep their own
+            // permissions and the call succeeds.
+            catch (System.PlatformNotSupportedException) { }
             catch (System.Exception LoException)
             {
                 // The return code is whatever WriteException returns.
@@ -579,6 +582,7 @@ namespace GigaTouch
                     RetVal = GigaTouchGlobal.RetCodes.FileDoesNotExist;
                 }
             }
+            catch (System.PlatformNotSupportedException) { }
             catch (System.Exception LoException)
             {
                 RetVal = GigaTouchGlobal.WriteException(LoException);

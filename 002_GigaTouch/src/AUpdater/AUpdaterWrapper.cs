@@ -58,9 +58,11 @@ namespace GigaTouch.AUpdater
         {
             get
             {
-                // Trimming any trailing backslash before adding one gives exactly one separator,
-                // so "C:\App\" and "C:\App" both yield "C:\App\AUpdater.exe".
-                return GigaTouch.GTGlobal.PathManager.ExecutionPath.TrimEnd('\\') + "\\" + UpdaterOriginalName;
+                // Trimming any trailing backslash before joining gives exactly one separator,
+                // so "C:\App\" and "C:\App" both yield "C:\App\AUpdater.exe". Path.Combine joins
+                // with the system's own separator: Mono starts the updater from its folder only
+                // when the name holds no backslash.
+                return System.IO.Path.Combine(GigaTouch.GTGlobal.PathManager.ExecutionPath.TrimEnd('\\'), UpdaterOriginalName);
             }
         }
         /// <summary>

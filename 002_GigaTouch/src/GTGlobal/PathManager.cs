@@ -564,11 +564,12 @@ namespace GigaTouch.GTGlobal
 
         /// <summary>
         /// Same folder name as UserPath, but under the machine-wide application data folder shared
-        /// by all users.
+        /// by all users. Outside Windows that folder (Mono: /usr/share) is not writable by users,
+        /// so the user's local data folder takes its place.
         /// </summary>
         public static string CommonPath
         {
-            get { return Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\" + SystemUtil.GetFileName_noExt(Assembly.GetExecutingAssembly().ManifestModule.Name); }
+            get { return Environment.GetFolderPath(Environment.OSVersion.Platform == PlatformID.Win32NT ? Environment.SpecialFolder.CommonApplicationData : Environment.SpecialFolder.LocalApplicationData) + "\\" + SystemUtil.GetFileName_noExt(Assembly.GetExecutingAssembly().ManifestModule.Name); }
         }
 
         /// <summary>

@@ -334,7 +334,9 @@ namespace GigaTouch.Package
             }
         }
 
-        public BitmapSource EmptyPreview
+        // Typed object, like its field: a WPF type in its signature would stop MMI_.Load, which
+        // reads it, from compiling where WPF is missing (Mono).
+        public object EmptyPreview
         {
             get
             {

@@ -63,8 +63,8 @@ namespace GigaTouch.Package
     private SchemaChecker schemaChecker = null;
     private SyntaxChecker syntaxChecker = null;
 
-    //Stato di preview dei vari schermi
-    private BitmapSource emptyPreview;
+    //Stato di preview dei vari schermi (held as object: a WPF-typed field keeps MMI from loading where WPF is missing, as on Mono)
+    private object emptyPreview;
 
     private MMIStructure structure = null;  
 

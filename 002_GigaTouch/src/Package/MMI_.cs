@@ -256,7 +256,8 @@ namespace GigaTouch.Package
 
                         foreach (var stateMachineXml in stateMachinesXml)
                         {
-                            tempRes = stateMachineXml.Load(XmlPath, EmptyPreview);
+                            // The empty preview is a WPF image: Mono has no WPF, so there the screens get none.
+                            tempRes = stateMachineXml.Load(XmlPath, Environment.OSVersion.Platform == PlatformID.Win32NT ? EmptyPreview : null);
 
                             if (opRes == RetCodes.Ok)
                             {

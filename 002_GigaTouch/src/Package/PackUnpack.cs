@@ -1985,7 +1985,8 @@ namespace GigaTouch.Package
                     else
                     {
                         retCode = GigaTouchGlobal.RetCodes.BinToFolder_ExtractModule;
-                        errorString = internalCode.ToString() + " " + LocalizationManager.GetString("Module") + " " + binModule.Index + ": " + binModule.Description;
+                        // No module has been read when the module list itself fails (e.g. its CRC): binModule is still null.
+                        errorString = internalCode.ToString() + " " + LocalizationManager.GetString("Module") + " " + binModule?.Index + ": " + binModule?.Description;
                     }
                 }
                 #endregion

@@ -204,7 +204,7 @@ namespace GigaTouch.Package
                     // modules, which keeps this order consistent with the latest save.
                     if (System.IO.Directory.Exists(this.FullRepositoryPath) && System.IO.File.Exists(this.FullRepositoryPath + "\\" + this.name + "_SettingsMMI.bin"))
                     {
-                        tmpReturnCode = PackUnpack.BinToFolder(this.FullRepositoryPath + "\\" + this.name + "_SettingsMMI.bin", this.PackageUnpackedPath, GigaTouchGlobal.ManagedModuleTypes.AllModules, pSubPackages, GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out tmpFullPathOfBinFile);
+                        tmpReturnCode = PackUnpack.BinToFolder(this.FullRepositoryPath + "\\" + this.name + "_SettingsMMI.bin", this.FullUnpackedPath, GigaTouchGlobal.ManagedModuleTypes.AllModules, pSubPackages, GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out tmpFullPathOfBinFile);
 
                         if (tmpReturnCode == GigaTouchGlobal.RetCodes.Ok)
                         {
@@ -269,7 +269,7 @@ namespace GigaTouch.Package
                     }
                     else if (System.IO.File.Exists(this.FullRepositoryPath + ".bin"))
                     {
-                        tmpReturnCode = PackUnpack.BinToFolder(this.FullRepositoryPath + "\\" + this.name + ".bin", this.PackageUnpackedPath, GigaTouchGlobal.ManagedModuleTypes.AllModules, pSubPackages, GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out tmpFullPathOfBinFile);
+                        tmpReturnCode = PackUnpack.BinToFolder(this.FullRepositoryPath + "\\" + this.name + ".bin", this.FullUnpackedPath, GigaTouchGlobal.ManagedModuleTypes.AllModules, pSubPackages, GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out tmpFullPathOfBinFile);
                     }
                     else if (SystemUtil.FolderExists(this.FullRepositoryPath + "\\" + GTGlobal.PathManager.Modules))
                     {

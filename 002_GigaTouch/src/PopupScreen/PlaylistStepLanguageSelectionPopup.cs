@@ -37,12 +37,14 @@ namespace GigaTouch.PopupScreen
 
         #region Initialization methods
         /// <summary>
-        /// Lists the languages of pLanguageTable (the ones still free for the playlist step) and
-        /// picks the first one.
+        /// Lists the languages of pLanguageTable (the ones still free for the playlist step, or the
+        /// ones a picture may be set or replaced for) and picks the one with id pInitialLanguageId,
+        /// or the first one when the table does not hold it (-1: no language to start from).
         /// </summary>
-        internal GigaTouchGlobal.RetCodes Init(DataTable pLanguageTable)
+        internal GigaTouchGlobal.RetCodes Init(DataTable pLanguageTable, int pInitialLanguageId = -1)
         {
             GigaTouchGlobal.RetCodes rc = GigaTouchGlobal.RetCodes.Ok;
+            UltraGridRow row = null;
             try
             {
                 this.initializing = true;
@@ -55,10 +57,21 @@ namespace GigaTouch.PopupScreen
                 this.cmbLanguage.DisplayMember = columnName_Name;
                 FormatCombo();
 
-                if (this.cmbLanguage.Rows.Count > 0)
+                for (int i = 0; i < this.cmbLanguage.Rows.Count && row == null; i++)
                 {
-                    this.cmbLanguage.ActiveRow = this.cmbLanguage.Rows[0];
-                    this.resultLanguageId = (int)this.cmbLanguage.Rows[0].Cells[columnName_Id].Value;
+                    if ((int)this.cmbLanguage.Rows[i].Cells[columnName_Id].Value == pInitialLanguageId)
+                    {
+                        row = this.cmbLanguage.Rows[i];
+                    }
+                }
+                if (row == null && this.cmbLanguage.Rows.Count > 0)
+                {
+                    row = this.cmbLanguage.Rows[0];
+                }
+                if (row != null)
+                {
+                    this.cmbLanguage.ActiveRow = row;
+                    this.resultLanguageId = (int)row.Cells[columnName_Id].Value;
                 }
             }
             catch (Exception exc)

@@ -1391,7 +1391,7 @@ namespace GigaTouch.ReviewPanel
                     }
                     else
                     {
-                        if (this.package == null || (this.package != null && this.package.MMI.Globals != null))
+                        if (this.package == null || (this.package != null && this.package.MMI?.Globals != null))
                         {
                             this.sendMethod = VersionManager.GetSendMethodForMMI(remoteSendMethodVersion, remoteMMIVersion); //default send method if remote Touch is OK
                             if (packageMMIVersion != null)

@@ -695,7 +695,7 @@ namespace GigaTouch.XmlConversion
         /// reading, indexing and preview reset all succeed, and SetReady and SetEdited need that
         /// state.
         /// </summary>
-        public GigaTouchGlobal.RetCodes Load(string filePath, BitmapSource pEmptyPreview)
+        public GigaTouchGlobal.RetCodes Load(string filePath, object pEmptyPreview)
         {
             GigaTouchGlobal.RetCodes returnValue = GigaTouchGlobal.RetCodes.Ok;
 
@@ -711,14 +711,23 @@ namespace GigaTouch.XmlConversion
                     for (int i = 0; i < body.Screens.Screens.Count; i++)
                     {
                         // Previews are not stored in the file. Every screen starts with the
-                        // placeholder image and is flagged as having no real preview.
-                        body.Screens.Screens[i].Preview = pEmptyPreview;
+                        // placeholder image (none without WPF) and is flagged as having no real preview.
+                        if (pEmptyPreview != null) SetPreview(body.Screens.Screens[i], pEmptyPreview);
                         body.Screens.Screens[i].PreviewIsNotAvailable = true;
                     }
             }
             if (returnValue == GigaTouchGlobal.RetCodes.Ok) statusLoaded = true;
 
             return returnValue;
+        }
+
+        /// <summary>
+        /// The WPF step of Load, apart so that Load holds no WPF type and compiles where WPF is
+        /// missing (Mono), which never calls this.
+        /// </summary>
+        private static void SetPreview(XmlStateMachine_Screen pScreen, object pPreview)
+        {
+            pScreen.Preview = (BitmapSource)pPreview;
         }
 
         /// <summary>

@@ -79,8 +79,9 @@ namespace GigaTouch.XmlConversion
         //Variabile che mantiene lo stato delle modifiche effettuate sul singolo screen
         private Boolean edited = false;
 
-        //Preview dello screen per l'editor
-        private BitmapSource preview = null;
+        //Preview dello screen per l'editor (held as object: a field's type loads with the class,
+        // and Mono has no WPF, so a BitmapSource field would stop every screen from loading)
+        private object preview = null;
         /// <summary>
         /// Editor-only state, like preview. Neither is serialised, and the copy constructor copies
         /// neither.
@@ -1193,7 +1194,7 @@ namespace GigaTouch.XmlConversion
         {
             get
             {
-                return preview;
+                return (BitmapSource)preview;
             }
             set { preview = value; }
         }

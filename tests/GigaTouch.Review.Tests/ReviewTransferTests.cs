@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using GigaTouch.GigaTouchEventArgs;
+using GigaTouch.GTGlobal;
+using GigaTouch.ReviewPanel;
+using Xunit;
+
+namespace GigaTouch.Review.Tests
+{
+    /// <summary>
+    /// Sending a package's files to a machine and fetching them back, through the transfer worker
+    /// as ReviewManager runs it (the review form's part: the worker runs on its own thread, its
+    /// status reaches the form, and the user's OK ends it), with SshComm talking to a real SSH
+    /// server whose address comes from the program's network configuration.
+    /// </summary>
+    [Collection("Program")]
+    public class ReviewTransferTests : IClassFixture<MachineFixture>, IDisposable
+    {
+        private const string GlobalXml = "<Body><Globals><Global Name=\"MMIStructureVersion\" Default=\"0.12.0\"/><Global Name=\"MachineType\" Default=\"1A\"/><Global Name=\"MachineVersion\" Default=\"2.1.0\"/></Globals></Body>";
+
+        private readonly ProgramFixture program;
+        private readonly MachineFixture machine;
+        private readonly string work = Path.Combine(Path.GetTempPath(), "review_" + Guid.NewGuid().ToString("N"));
+
+        public ReviewTransferTests(ProgramFixture pProgram, MachineFixture pMachine)
+        {
+            program = pProgram;
+            machine = pMachine;
+            program.SetMachine("127.0.0.1", machine.Port, MachineFixture.User, MachineFixture.Password);
+            machine.PutFile(PathManager.App_Linux + "/Settings/Global.xml", GlobalXml);
+            File.Delete(machine.Local(PathManager.App_Linux + "/" + ReviewTransferWorker.transferFile_XmlFilesNeedReload.Name_Original));
+        }
+
+        public void Dispose()
+        {
+            GigaTouchGlobal.CurrentPackage = null;
+            if (Directory.Exists(work))
+                Directory.Delete(work, true);
+        }
+
+        /// <summary>
+        /// The current package with pictures in its unpacked (edited) folder that go to the
+        /// machine's picture folder, listed as ReviewPackage.AddFile lists new pictures. Like the
+        /// package of the program's test file send (BrowserOfPackages.TestFileSend), it has no MMI.
+        /// </summary>
+        private List<ReviewFile> PackageWithPictures(Dictionary<string, byte[]> pPictures)
+        {
+            string repository = Path.Combine(work, "Repository", "P1");
+            string unpacked = Path.Combine(work, "Unpacked", "P1");
+            Directory.CreateDirectory(Path.Combine(unpacked, "Pictures"));
+            GigaTouchGlobal.CurrentPackage = new GigaTouch.Package.Package(unpacked, Path.Combine(work, "Repository"), Path.Combine(work, "Unpacked"));
+
+            List<ReviewFile> items = new List<ReviewFile>();
+            foreach (KeyValuePair<string, byte[]> picture in pPictures)
+            {
+                File.WriteAllBytes(Path.Combine(unpacked, "Pictures", picture.Key), picture.Value);
+                ReviewFile item = new ReviewFile(items.Count, true, false, Path.Combine(repository, "Pictures"), Path.Combine(unpacked, "Pictures"), PathManager.Pictures_Linux, picture.Key, picture.Key, ReviewManager.ReviewGroupType.Pictures, "", "", "", "");
+                item.Saved = false;
+                item.Sent = false;
+                items.Add(item);
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// Runs a worker job on its own thread as ReviewManager does, waits for its final status,
+        /// then presses OK in the summary so the worker ends. Returns the statuses in order and
+        /// the final result.
+        /// </summary>
+        private static GigaTouchGlobal.RetCodes Run(ReviewTransferWorker pWorker, ThreadStart pJob, List<ReviewManager.TransferStatus> pStatuses)
+        {
+            GigaTouchGlobal.RetCodes result = GigaTouchGlobal.RetCodes.Unknown;
+            ManualResetEventSlim finished = new ManualResetEventSlim();
+            ManualResetEventSlim terminated = new ManualResetEventSlim();
+            EventHandler<ReviewTransferStatusChangesEventArgs> status = (s, e) =>
+            {
+                pStatuses.Add(e.Status);
+                if (e.Status == ReviewManager.TransferStatus.ProcessedOk || e.Status == ReviewManager.TransferStatus.ProcessedError)
+                {
+                    result = e.Result;
+                    finished.Set();
+                }
+            };
+            EventHandler<EventArgs> end = (s, e) => terminated.Set();
+            pWorker.ReviewTransferStatusChange += status;
+            pWorker.ReviewTransferTerminated += end;
+
+            new Thread(pJob).Start();
+            Assert.True(finished.Wait(90000), "the transfer did not finish");
+            pWorker.CommandReceived(System.Windows.Forms.DialogResult.OK);
+            Assert.True(terminated.Wait(10000), "the worker did not end");
+
+            pWorker.ReviewTransferStatusChange -= status;
+            pWorker.ReviewTransferTerminated -= end;
+            return result;
+        }
+
+        private static ReviewTransferWorker Worker(List<ReviewFile> pItems)
+        {
+            // as ReviewManager.SendItems / ReceiveItems set it up
+            return new ReviewTransferWorker { DisconnectAfterTransfer = false, Package = GigaTouchGlobal.CurrentPackage, TransferItems = pItems, TransferEntireMergeFiles = false };
+        }
+
+        [Fact]
+        public void SendThenFetch_MovesThePackagesPicturesToTheMachineAndBack()
+        {
+            Random random = new Random(7);
+            Dictionary<string, byte[]> pictures = new Dictionary<string, byte[]> { { "Logo.png", new byte[5000] }, { "Intro.png", new byte[70000] } };
+            foreach (byte[] data in pictures.Values)
+                random.NextBytes(data);
+            List<ReviewFile> items = PackageWithPictures(pictures);
+            List<ReviewManager.TransferStatus> statuses = new List<ReviewManager.TransferStatus>();
+
+            ReviewTransferWorker sender = Worker(items);
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, Run(sender, sender.Send, statuses));
+            sender.Disconnect();
+
+            Assert.Equal(ReviewManager.TransferStatus.ProcessedOk, statuses[statuses.Count - 1]);
+            foreach (KeyValuePair<string, byte[]> picture in pictures)
+                Assert.Equal(picture.Value, File.ReadAllBytes(machine.Local(PathManager.Pictures_Linux + "/" + picture.Key)));
+            // the machine is told to reload its files, and is no longer marked as being updated
+            Assert.True(File.Exists(machine.Local(PathManager.App_Linux + "/XmlFilesNeedReload")));
+            Assert.False(File.Exists(machine.Local(PathManager.App_Linux + "/MMIUpdateInProgress")));
+
+            // the machine reloads, and the pictures are fetched back into the package
+            File.Delete(machine.Local(PathManager.App_Linux + "/XmlFilesNeedReload"));
+            foreach (ReviewFile item in items)
+                File.Delete(item.FullName_Win_Edited);
+            ReviewTransferWorker receiver = Worker(items);
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, Run(receiver, receiver.Receive, statuses));
+            receiver.Disconnect();
+
+            foreach (ReviewFile item in items)
+                Assert.Equal(pictures[item.Name_Original], File.ReadAllBytes(item.FullName_Win_Edited));
+            Assert.False(File.Exists(machine.Local(PathManager.App_Linux + "/MMIUpdateInProgress")));
+        }
+
+        [Fact]
+        public void Send_StopsBeforeSendingWhenTheMachineDoesNotTakeThePackage()
+        {
+            List<ReviewManager.TransferStatus> statuses = new List<ReviewManager.TransferStatus>();
+            Dictionary<string, byte[]> pictures = new Dictionary<string, byte[]> { { "Other.png", new byte[100] } };
+
+            // a machine whose settings can't be read
+            File.Delete(machine.Local(PathManager.App_Linux + "/Settings/Global.xml"));
+            ReviewTransferWorker sender = Worker(PackageWithPictures(pictures));
+            Assert.Equal(GigaTouchGlobal.RetCodes.MachineNotCompatible, Run(sender, sender.Send, statuses));
+            sender.Disconnect();
+            machine.PutFile(PathManager.App_Linux + "/Settings/Global.xml", GlobalXml);
+
+            // a machine still reloading the files of an earlier send
+            machine.PutFile(PathManager.App_Linux + "/XmlFilesNeedReload", "");
+            sender = Worker(PackageWithPictures(pictures));
+            Assert.Equal(GigaTouchGlobal.RetCodes.TouchRebooting, Run(sender, sender.Send, statuses));
+            sender.Disconnect();
+
+            Assert.False(File.Exists(machine.Local(PathManager.Pictures_Linux + "/Other.png")));
+            Assert.False(File.Exists(machine.Local(PathManager.App_Linux + "/MMIUpdateInProgress")));
+        }
+
+        [Fact]
+        public void Connect_WithWrongPasswordOrNoServer_GivesTheProgramsCode()
+        {
+            GigaTouch.SshComm.SshComm comm = new GigaTouch.SshComm.SshComm();
+
+            program.SetMachine("127.0.0.1", machine.Port, MachineFixture.User, "wrong-password");
+            Assert.Equal(GigaTouchGlobal.RetCodes.Exception, comm.Connect());
+            Assert.False(comm.IsConnected);
+
+            program.SetMachine("127.0.0.1", MachineFixture.FreePort(), MachineFixture.User, MachineFixture.Password);
+            Assert.Equal(GigaTouchGlobal.RetCodes.Exception, comm.Connect());
+            Assert.False(comm.IsConnected);
+        }
+    }
+}

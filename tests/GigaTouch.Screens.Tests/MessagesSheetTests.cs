@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using GigaTouch.Editors;
+using GigaTouch.GTGlobal;
+using GigaTouch.Package;
+using Infragistics.Win.UltraWinGrid;
+using Xunit;
+
+namespace GigaTouch.Screens.Tests
+{
+    /// <summary>
+    /// The messages editor of an MMI package exports its messages as an Excel sheet, and the
+    /// program's import reads that sheet back into the editor.
+    /// </summary>
+    [Collection("Program")]
+    public class MessagesSheetTests
+    {
+        /// <summary>
+        /// An MMI package in the repository, packed by the program from the smallest MMI folder
+        /// it takes (its default module folders and structure, GenerateBinModules) with two
+        /// languages and two messages. Returns the package's folder in the repository.
+        /// </summary>
+        private static string CreatePackage(string pWork)
+        {
+            string mmi = pWork + "\\MMI";
+            string settings = mmi + "\\" + PathManager.Settings;
+            PackageStructure binStructure = null;
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PackUnpack.GenerateBinModules(mmi, new FlexibleVersion("0.12.0"), null, "1A", "", false, null, null, null, null, ref binStructure));
+            foreach (PackageStructure_Module module in binStructure.Body.Modules.Modules)
+                Directory.CreateDirectory(mmi + "\\" + module.Destination_Win);
+            Directory.CreateDirectory(mmi + "\\" + PathManager.SimpleFonts + "\\Trolltech\\Qt-target-version\\lib\\fonts");
+            Directory.CreateDirectory(mmi + "\\" + PathManager.Pictures);
+            binStructure.FilePath = mmi;
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, binStructure.Save());
+
+            File.WriteAllText(settings + "\\Global.xml", "<Body><Globals><Global Name=\"MMIStructureVersion\" Default=\"0.12.0\"/><Global Name=\"MachineType\" Default=\"1A\"/></Globals>" +
+                "<Languages><Language Id=\"0\" Description=\"English\"/><Language Id=\"1\" Description=\"Italiano\"/></Languages></Body>");
+            File.WriteAllText(settings + "\\MessagesVM.xml", "<Body><Messages>" +
+                "<Message Id=\"1\" MessageGroup=\"Drinks\"><MessageText LanguageId=\"0\" Text=\"Coffee\"/><MessageText LanguageId=\"1\" Text=\"Caffè\"/></Message>" +
+                "<Message Id=\"2\" MessageGroup=\"Drinks\"><MessageText LanguageId=\"0\" Text=\"Tea\"/></Message></Messages></Body>");
+            foreach (string xml in new string[] { "MessagesTS.xml", "StateMachine.xml", "Selections.xml", "KeySelectionList.xml" })
+                File.WriteAllText(settings + "\\" + xml, "<Body/>");
+            foreach (string file in new string[] { "application", "StartApplication", "Splash", "SplashApplication" })
+                File.WriteAllText(mmi + "\\" + PathManager.App + "\\" + file, file);
+            File.WriteAllBytes(mmi + "\\" + PathManager.Pictures + "\\Logo.png", new byte[] { 0x89, 0x50, 0x4E, 0x47, 0, 1, 2, 3 });
+
+            string name = Path.GetFileName(pWork);
+            string package = PathManager.RepositoryPath + "\\" + name;
+            string erme;
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PackUnpack.FolderToBin(mmi, package + "\\" + name + "_SettingsMMI.bin", MMISubPackages(), GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme));
+            return package;
+        }
+
+        private static SubPackages MMISubPackages()
+        {
+            SubPackages subPackages = new SubPackages(false);
+            subPackages.MMI = true;
+            subPackages.Playlist = true;
+            return subPackages;
+        }
+
+        [Theory]
+        [InlineData(ImportExportManager.ImportExportFormat.xls, new byte[] { 0xD0, 0xCF, 0x11, 0xE0 })]
+        [InlineData(ImportExportManager.ImportExportFormat.xlsx, new byte[] { 0x50, 0x4B, 0x03, 0x04 })]
+        public void ExportedSheetIsReadBackByTheImport(ImportExportManager.ImportExportFormat pFormat, byte[] pSignature)
+        {
+            string work = Path.Combine(Path.GetTempPath(), "Messages_" + Guid.NewGuid().ToString("N"));
+            string mmi = CreatePackage(work);
+            Form form = new Form();
+            try
+            {
+                // Opened the way the repository browser opens a package for the MMI editor (its
+                // settings: the MMI sub-package).
+                GigaTouch.Package.Package package = new GigaTouch.Package.Package(mmi, PathManager.RepositoryPath, TemporaryFilesManager.TempPath.TrimEnd('\\'));
+                List<string> errors;
+                bool solved, globalsEdited, flash, sd, hdd, usb;
+                SubPackages mmiOnly = new SubPackages(false);
+                mmiOnly.MMI = true;
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, package.Open(mmiOnly, true, out errors, out solved, out globalsEdited, out flash, out sd, out hdd, out usb));
+                GigaTouchGlobal.CurrentPackage = package;
+
+                editorMessages editor = new editorMessages();
+                editor.Dock = DockStyle.Fill;
+                form.Controls.Add(editor);
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, editor.Init());
+                form.Show();
+                ProgramFixture.Pump();
+                UltraGrid grid = ProgramFixture.Find<UltraGrid>(editor);
+                Assert.Equal(2, grid.Rows.Count);
+                Assert.Equal("Coffee", grid.Rows[0].Cells["0"].Value);
+
+                // The languages the user ticks in the language chooser before the export.
+                foreach (GigaTouch.XmlConversion.XmlCommon_Language language in package.Languages.Languages)
+                    language.Visible = true;
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, editor.Export("texts", work, pFormat));
+                string file = work + "/texts." + ImportExportManager.GetFileFormatNameFromFormat(pFormat);
+                byte[] head = new byte[4];
+                using (FileStream stream = File.OpenRead(file))
+                    stream.Read(head, 0, 4);
+                Assert.Equal(pSignature, head);
+
+                // The user changes a text, then imports the sheet as the MMI editor does.
+                grid.Rows[1].Cells["0"].Value = "Milk";
+                List<List<string>> content;
+                List<string> warnings;
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, ImportExportManager.ImportFromXls(file, out content));
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, pFormat == ImportExportManager.ImportExportFormat.xls ? editor.ImportFromXls(content, out warnings) : editor.ImportFromXlsx(content, out warnings));
+                Assert.Equal("Tea", grid.Rows[1].Cells["0"].Value);
+                Assert.Equal(true, grid.Rows[1].Cells["Edited"].Value);
+                Assert.Equal("Caffè", grid.Rows[0].Cells["1"].Value);
+            }
+            finally
+            {
+                form.Dispose();
+                GigaTouchGlobal.CurrentPackage = null;
+                Directory.Delete(mmi.Replace('\\', '/'), true);
+                Directory.Delete(work, true);
+            }
+        }
+    }
+}
