@@ -1823,6 +1823,10 @@ namespace GigaTouch
                 // The base must be a case-insensitive prefix that is strictly shorter than the
                 // path. The result starts one separator after the base, with or without a trailing
                 // backslash on it. Example: C:\Base\a\b with C:\Base or C:\Base\ gives a\b.
+                // Off Windows, Mono's GetDirectoryName gives '/' where other paths are joined
+                // with '\': both are compared in the '\' form.
+                if (Environment.OSVersion.Platform != PlatformID.Win32NT && pDirectoryFullName != null && pBasePart != null)
+                { pDirectoryFullName = pDirectoryFullName.Replace('/', '\\'); pBasePart = pBasePart.Replace('/', '\\'); }
                 if (pDirectoryFullName != null && pBasePart != null && pDirectoryFullName != "" && pBasePart != "" && pDirectoryFullName.Length > pBasePart.Length && pDirectoryFullName.ToUpper().StartsWith(pBasePart.ToUpper()))
                 {
                     RetVal = pDirectoryFullName.Substring(pBasePart.TrimEnd('\\').Length + 1);

@@ -24,7 +24,8 @@ echo "http://127.0.0.1:$HTTP_PORT/UPDATE/WS_Update.asmx" > "$RUN_DIR/site/UPDATE
 
 # local FTP account owning the repository folder
 if ! id "$FTP_USER" >/dev/null 2>&1; then
-  useradd -M -d "$RUN_DIR/ftp" -s /bin/bash "$FTP_USER"
+  # a test run beside this one may make it meanwhile
+  useradd -M -d "$RUN_DIR/ftp" -s /bin/bash "$FTP_USER" || id "$FTP_USER" >/dev/null
 fi
 echo "$FTP_USER:$FTP_PASSWORD" | chpasswd
 chown -R "$FTP_USER" "$RUN_DIR/ftp"

@@ -146,7 +146,7 @@ namespace Infragistics.Win.Misc
         public VScrollProperties VerticalScrollProperties { get { return clientArea.VerticalScroll; } }
     }
 
-    public class UltraGroupBox : GroupBox
+    public class UltraGroupBox : GroupBox, ISupportInitialize
     {
         private readonly AppearanceHolder appearance;
         private readonly AppearanceHolder headerAppearance;
@@ -178,6 +178,14 @@ namespace Infragistics.Win.Misc
         public bool UseAppStyling { get; set; }
         public Color BackColorInternal { get { return BackColor; } set { BackColor = value; } }
         public ScrollBarLook ScrollBarLook { get; } = new ScrollBarLook();
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
     }
 
     public class ScrollBarLook
@@ -207,6 +215,8 @@ namespace Infragistics.Win.Misc
 
         public UltraSplitter()
         {
+            // The designers give the splitter a transparent back colour.
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             appearance = new AppearanceHolder(this);
             buttonAppearance = new AppearanceHolder(null);
         }

@@ -481,7 +481,7 @@ namespace Infragistics.Win.UltraWinEditors
     }
 
     /// <summary>A set of radio buttons made from Items; CheckedIndex is the one checked.</summary>
-    public class UltraOptionSet : Panel
+    public class UltraOptionSet : Panel, ISupportInitialize
     {
         private readonly AppearanceHolder appearance;
         private readonly AppearanceHolder itemAppearance;
@@ -530,6 +530,12 @@ namespace Infragistics.Win.UltraWinEditors
             get { return checkedIndex; }
             set
             {
+                // The designers set the index before they add the items: it is applied at EndInit.
+                if (initializing)
+                {
+                    checkedIndex = value;
+                    return;
+                }
                 if (value < -1 || value >= items.Count)
                     throw new ArgumentOutOfRangeException("value");
                 if (checkedIndex == value)
@@ -587,7 +593,7 @@ namespace Infragistics.Win.UltraWinEditors
                 button.CheckedChanged += Button_CheckedChanged;
                 Controls.Add(button);
             }
-            if (checkedIndex >= items.Count)
+            if (!initializing && checkedIndex >= items.Count)
                 checkedIndex = -1;
             LayoutButtons();
             ResumeLayout();
@@ -608,6 +614,22 @@ namespace Infragistics.Win.UltraWinEditors
             RadioButton button = (RadioButton)sender;
             if (button.Checked)
                 CheckedIndex = (int)button.Tag;
+        }
+
+        private bool initializing;
+
+        public void BeginInit()
+        {
+            initializing = true;
+        }
+
+        public void EndInit()
+        {
+            initializing = false;
+            int index = checkedIndex;
+            checkedIndex = -1;
+            if (index >= 0 && index < items.Count)
+                CheckedIndex = index;
         }
     }
 

@@ -622,11 +622,12 @@ namespace Infragistics.Win.UltraWinListView
             }
         }
 
-        protected override void OnItemActivate(EventArgs e)
+        /// <summary>An item is activated when the user selects it (a click or the arrow keys), not only on a double click.</summary>
+        protected override void OnItemSelectionChanged(ListViewItemSelectionChangedEventArgs e)
         {
-            base.OnItemActivate(e);
-            if (ActiveItem != null)
-                ItemActivated?.Invoke(this, new ItemActivatedEventArgs(ActiveItem));
+            base.OnItemSelectionChanged(e);
+            if (e.IsSelected && e.Item is UltraListViewItem item)
+                ItemActivated?.Invoke(this, new ItemActivatedEventArgs(item));
         }
 
         protected override void OnMouseDoubleClick(MouseEventArgs e)
