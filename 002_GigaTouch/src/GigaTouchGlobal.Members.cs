@@ -324,8 +324,7 @@ namespace GigaTouch
 
         public static RetCodes EndWaiting()
         {
-            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return RetCodes.Ok;
-            return waitBarManager.EndWaiting(IntPtr.Zero);
+            return EndWaiting(IntPtr.Zero);
         }
 
         public static RetCodes EndWaiting(IntPtr pHandle)
