@@ -884,7 +884,9 @@ namespace GigaTouch {
 
     private void frmMain_Resize(object sender, EventArgs e) {
       try {
-        if (fCollection != null) {
+        // Off Windows the maximized browser is not docked as well: Mono lays a docked maximized
+        // MDI child out to the MDI area and back without end (the editors: frmGenericEdit.Dock).
+        if (fCollection != null && Environment.OSVersion.Platform == PlatformID.Win32NT) {
           fCollection.Dock = DockStyle.Fill;
         }
 

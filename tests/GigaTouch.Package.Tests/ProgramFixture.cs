@@ -4,6 +4,9 @@ using System.Reflection;
 using GigaTouch.GTGlobal;
 using Xunit;
 
+// The tests share the program's static state (configuration, log, repository): they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace GigaTouch.Package.Tests
 {
     /// <summary>

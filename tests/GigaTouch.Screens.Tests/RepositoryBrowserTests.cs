@@ -29,7 +29,7 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>The ribbon button the user sees for a tool.</summary>
-        private static ToolStripItem RibbonButton(Form pForm, UltraToolbarsManager pManager, string pKey)
+        internal static ToolStripItem RibbonButton(Form pForm, UltraToolbarsManager pManager, string pKey)
         {
             string caption = pManager.Tools[pKey].SharedProps.Caption;
             string shown = "";

@@ -113,6 +113,16 @@ namespace GigaTouch.Editors
         {
             get { return pnlEditor.Controls[0]; }
         }
+
+        /// <summary>
+        /// Mono lays a docked MDI child out to the MDI area and then back to its maximized bounds,
+        /// without end; there the maximized editor fills the area without docking.
+        /// </summary>
+        public override DockStyle Dock
+        {
+            get { return base.Dock; }
+            set { base.Dock = (Environment.OSVersion.Platform == PlatformID.Win32NT || !IsMdiChild) ? value : DockStyle.None; }
+        }
         #endregion Properties
 
         public frmGenericEdit()
