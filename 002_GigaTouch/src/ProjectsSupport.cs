@@ -345,16 +345,10 @@ namespace GigaTouch
             List<string> pNotExistingFiles, WorkbookFormat pFormat, ref List<TestResult> pResults)
         {
             GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
-            TestResult result = new TestResult(GigaTouchGlobal.TestResultStatus.Passed, null, "Flowchart " + pDestination);
+            TestResult result = AddResult("Flowchart " + pDestination, ref pResults);
             List<int> languages = SelectedLanguages(pLanguages);
             string ext = "." + GigaTouchGlobal.GetExtensionFromFileFormat(pFormat);
             string file = "";
-
-            if (pResults == null)
-            {
-                pResults = new List<TestResult>();
-            }
-            pResults.Add(result);
 
             try
             {
@@ -401,15 +395,9 @@ namespace GigaTouch
             bool pWriteFunctionDictionary, ref List<TestResult> pResults)
         {
             GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
-            TestResult result = new TestResult(GigaTouchGlobal.TestResultStatus.Passed, null, "Menu directives " + pDestination);
+            TestResult result = AddResult("Menu directives " + pDestination, ref pResults);
             List<ProjectMenuItem> ordered = new List<ProjectMenuItem>();
             List<string> lines = new List<string>();
-
-            if (pResults == null)
-            {
-                pResults = new List<TestResult>();
-            }
-            pResults.Add(result);
 
             try
             {
@@ -459,16 +447,10 @@ namespace GigaTouch
             List<string> pIncludeFilesToIgnore, ref List<TestResult> pResults)
         {
             GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
-            TestResult result = new TestResult(GigaTouchGlobal.TestResultStatus.Passed, null, ConversionManager.MenuTypeToString(pMenuType) + " string table " + pDestination);
+            TestResult result = AddResult(ConversionManager.MenuTypeToString(pMenuType) + " string table " + pDestination, ref pResults);
             List<ProjectMenuItem> ordered = new List<ProjectMenuItem>();
             List<string> lines = new List<string>();
             StringBuilder row = null;
-
-            if (pResults == null)
-            {
-                pResults = new List<TestResult>();
-            }
-            pResults.Add(result);
 
             try
             {
@@ -523,16 +505,10 @@ namespace GigaTouch
             bool pUsesCompressedStrings, List<ProjectLanguageInfo> pLanguages, List<string> pIncludeFilesToIgnore, ref List<TestResult> pResults)
         {
             GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
-            TestResult result = new TestResult(GigaTouchGlobal.TestResultStatus.Passed, null, "Messages " + pDestination);
+            TestResult result = AddResult("Messages " + pDestination, ref pResults);
             XmlMessagesVM messages = new XmlMessagesVM(PathManager.DefaultXml_MessagesVM);
             List<List<string>> tables = new List<List<string>>();
             Define tag = null;
-
-            if (pResults == null)
-            {
-                pResults = new List<TestResult>();
-            }
-            pResults.Add(result);
 
             try
             {
@@ -589,13 +565,7 @@ namespace GigaTouch
             List<ProjectLanguageInfo> pLanguages, List<string> pLanguageNames, ref List<TestResult> pResults)
         {
             GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
-            TestResult result = new TestResult(GigaTouchGlobal.TestResultStatus.Passed, null, "String files " + pDestination);
-
-            if (pResults == null)
-            {
-                pResults = new List<TestResult>();
-            }
-            pResults.Add(result);
+            TestResult result = AddResult("String files " + pDestination, ref pResults);
 
             try
             {
@@ -1060,6 +1030,22 @@ namespace GigaTouch
                     NumberNodes(node.SubTouchMenuItem, pLevel + 1, pLevel > 0 ? node.MenuNumber_Calculated : "", pResult);
                 }
             }
+        }
+
+        /// <summary>
+        /// A passed result named pName, added to pResults (made when null): the Prepare* steps
+        /// report on it.
+        /// </summary>
+        private static TestResult AddResult(string pName, ref List<TestResult> pResults)
+        {
+            TestResult result = new TestResult(GigaTouchGlobal.TestResultStatus.Passed, null, pName);
+
+            if (pResults == null)
+            {
+                pResults = new List<TestResult>();
+            }
+            pResults.Add(result);
+            return result;
         }
 
         private static void InTreeOrder(ProjectMenuItem pNode, List<ProjectMenuItem> pOrdered)
