@@ -607,7 +607,7 @@ namespace AUpdater
                                 rc = communication.DownloadUpgradePackage();
                                 if (fProgress != null)
                                 {
-                                    if (rc == AUpdaterGlobal.RetCodes.ErrorDownloadingPackage)
+                                    if (rc == AUpdaterGlobal.RetCodes.OperationCancelled)
                                     {
                                         if (fProgress.DialogResult == DialogResult.Cancel)
                                         {

@@ -98,6 +98,10 @@ namespace AUpdaterCommon
             try
             {
                 _RetCode = GetRepositoryUrl();
+                if (_RetCode != AUpdaterGlobal.RetCodes.Ok)
+                {
+                    return _RetCode;
+                }
                 
                 string _Status = "";
                 if (AUpdaterGlobal.CallingAppSuperUser) _Status = "SuperUser";

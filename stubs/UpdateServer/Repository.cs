@@ -1,6 +1,6 @@
 // Stand-in for the maker's update server (not available): answers from the folder it is given.
 // The folder is the FTP root: packages/<Project>_<version>.<ext> are application packages,
-// databases/<name>_<version>.<ext> are databases; the newest version found is offered.
+// databases/<name>_<version>.<ext> are databases; the newest version of the name asked for is offered.
 using System;
 using System.Configuration;
 using System.IO;
@@ -38,7 +38,7 @@ namespace UpdateServer
 
         /// <summary>
         /// The highest version among files named prefix + version + extension in the sub folder,
-        /// or null when there is none. An empty prefix takes the text after the last '_'.
+        /// or null when there is none.
         /// </summary>
         public static RepositoryFile FindNewest(string pSubFolder, string pPrefix)
         {
@@ -49,7 +49,7 @@ namespace UpdateServer
             }
             return Directory.GetFiles(folder)
                             .Select(f => new { File = f, Name = Path.GetFileNameWithoutExtension(f) })
-                            .Where(f => pPrefix == "" ? f.Name.Contains("_") : f.Name.StartsWith(pPrefix + "_", StringComparison.OrdinalIgnoreCase))
+                            .Where(f => f.Name.StartsWith(pPrefix + "_", StringComparison.OrdinalIgnoreCase))
                             .Select(f => new RepositoryFile { FullName = f.File, Version = new FlexibleVersion(f.Name.Substring(f.Name.LastIndexOf('_') + 1)) })
                             .OrderByDescending(f => f.Version)
                             .FirstOrDefault();

@@ -57,14 +57,14 @@ namespace UpdateServer
         }
 
         /// <summary>
-        /// The newest database in the repository; Ok with its FTP path when it is newer than
+        /// The newest database named pName in the repository; Ok with its FTP path when it is newer than
         /// pVersion, else NoNewVersionAvailable.
         /// </summary>
         [WebMethod]
         public DatabaseUpgradeResult GetDatabaseUpgrade_A(string pBase, string pName, string pVersion, bool pSuperDalteno, bool pBetaTester, bool pSuperUser, string pUpdaterName, string pUpdaterVersion)
         {
             DatabaseUpgradeResult result = new DatabaseUpgradeResult { ReturnCode = RetNoNewVersionAvailable, Name = pName, Size = "0", Version = "", FtpPath = "", FileName = "", ReleaseDate = "" };
-            RepositoryFile newest = Repository.FindNewest(Repository.DatabasesFolder, "");
+            RepositoryFile newest = Repository.FindNewest(Repository.DatabasesFolder, pName);
             if (newest != null)
             {
                 result.Version = newest.Version.ToString();

@@ -27,11 +27,15 @@ if ! id "$FTP_USER" >/dev/null 2>&1; then
   # a test run beside this one may make it meanwhile
   useradd -M -d "$RUN_DIR/ftp" -s /bin/bash "$FTP_USER" || id "$FTP_USER" >/dev/null
 fi
+# vsftpd enters the home at login: an account left from an earlier run points at that run's folder.
+# usermod refuses while a run beside this one is logged in; the readiness check below tells then.
+usermod -d "$RUN_DIR/ftp" "$FTP_USER" || true
 echo "$FTP_USER:$FTP_PASSWORD" | chpasswd
 chown -R "$FTP_USER" "$RUN_DIR/ftp"
 touch "$RUN_DIR/reports.txt" "$RUN_DIR/logs.txt" "$RUN_DIR/requests.txt"
 
 mkdir -p /var/run/vsftpd/empty
+# transfers at 1 MB/s: a download lasts long enough for its progress window (shown after 1.5 s) to be cancelled
 cat > "$RUN_DIR/vsftpd.conf" <<CONF
 listen=YES
 listen_ipv6=NO
@@ -41,6 +45,7 @@ background=NO
 anonymous_enable=NO
 local_enable=YES
 write_enable=YES
+local_max_rate=1048576
 local_umask=022
 local_root=$RUN_DIR/ftp
 pam_service_name=vsftpd

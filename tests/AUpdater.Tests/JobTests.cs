@@ -54,7 +54,8 @@ namespace AUpdater.Tests
         public void DbDownload_DownloadsTheNewerDatabase()
         {
             byte[] database = PutFile("databases/TestDb_0.3.0.backup", 5000, 3);
-            Communication communication = Updater.Start(server, Updater.Config("2026-01-01", "0.2.0", "TestDbUpdater", AUpdaterGlobal.AUpdaterFunctionality.DbDownload));
+            PutFile("databases/OtherDb_0.9.0.backup", 100, 5);
+            Communication communication = Updater.Start(server, Updater.Config("TestDb", "0.2.0", "TestDbUpdater", AUpdaterGlobal.AUpdaterFunctionality.DbDownload));
 
             Assert.Equal(AUpdaterGlobal.RetCodes.Ok, communication.CheckDbVersion());
             Assert.Equal(AUpdaterGlobal.RetCodes.Ok, communication.DownloadUpgradePackage());
@@ -70,7 +71,7 @@ namespace AUpdater.Tests
             string backup = Path.Combine(server.RunDir, "local.backup");
             byte[] local = Enumerable.Range(0, 7000).Select(i => (byte)i).ToArray();
             File.WriteAllBytes(backup, local);
-            Communication communication = Updater.Start(server, Updater.Config("2026-01-01", "0.2.0", "TestDbUpdater", AUpdaterGlobal.AUpdaterFunctionality.DbUpload, backup));
+            Communication communication = Updater.Start(server, Updater.Config("TestDb", "0.2.0", "TestDbUpdater", AUpdaterGlobal.AUpdaterFunctionality.DbUpload, backup));
             AUpdaterGlobal.LocalUpgradePackageFile = AUpdaterGlobal.AppConfig.AskInstallForm.Instructions;
 
             Assert.Equal(AUpdaterGlobal.RetCodes.Ok, communication.UploadDbVersion());

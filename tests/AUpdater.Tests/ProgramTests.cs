@@ -1,8 +1,11 @@
 using System;
+using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using AUpdaterCommon;
 using Xunit;
 
@@ -10,7 +13,7 @@ namespace AUpdater.Tests
 {
     /// <summary>
     /// AUpdater.exe started as GigaTouch starts it, with its own global configuration pointing at
-    /// the update server stand-in.
+    /// the update server stand-in; its download step, which needs the user's clicks, run in this process.
     /// </summary>
     [Collection("UpdateServer")]
     public class ProgramTests
@@ -61,6 +64,48 @@ namespace AUpdater.Tests
 
             Assert.Equal((int)AUpdaterGlobal.RetCodes.NoNewVersionAvailable, exitCode);
             Assert.Equal(new[] { "Hello!", "NoNewVersionAvailable", "Exit" }, holder.Messages.GetConsumingEnumerable().ToArray());
+        }
+
+        [Fact]
+        public void AppDownload_CancelInTheProgressWindow_EndsAbortedByUser()
+        {
+            // 8 MB at the stand-in's 1 MB/s: the download still runs when its progress window shows
+            File.WriteAllBytes(Path.Combine(server.FtpRoot, "packages", "CancelApp_2.0.0.bin"), new byte[8 << 20]);
+            string fakeName = "CancelAppUpdater" + Guid.NewGuid().ToString("N");
+            Communication communication = Updater.Start(server, Updater.Config("CancelApp", "1.0.0", fakeName, AUpdaterGlobal.AUpdaterFunctionality.AppDownload));
+            new PipeHolder(fakeName);
+            Assert.Equal(AUpdaterGlobal.RetCodes.Ok, communication.CheckAppVersion());
+
+            // Program's download step after its version check: the user answers Yes, then Cancel
+            Type program = typeof(frmProgress).Assembly.GetType("AUpdater.Program");
+            program.GetField("communication", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, communication);
+            Thread user = new Thread(() => { Click(program, "fDialog", "cmdPositive"); Click(program, "fProgress", "cmdCancel"); }) { IsBackground = true };
+            user.Start();
+            AUpdaterGlobal.RetCodes rc = (AUpdaterGlobal.RetCodes)program.GetMethod("DownloadUpgradePackage", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+
+            // a cancel seen as a failed transfer is retried without TLS and not cancelled: the
+            // tests after this one share the transfer worker, so wait until its queue is empty
+            IList queue = (IList)typeof(Communication).Assembly.GetType("AUpdaterCommon.CommunicationManager").GetField("operations", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            for (int i = 0; i < 100 && queue.Count > 0; i++)
+            {
+                Thread.Sleep(100);
+            }
+            File.Delete(AUpdaterGlobal.LocalUpgradePackageFile);
+            Assert.Equal(AUpdaterGlobal.RetCodes.ErrorOperationAbortedByUser, rc);
+        }
+
+        private static void Click(Type pProgram, string pForm, string pButton)
+        {
+            for (int i = 0; i < 300; i++)
+            {
+                Form form = (Form)pProgram.GetField(pForm).GetValue(null);
+                if (form != null && form.Visible)
+                {
+                    form.Invoke(new Action(() => ((Button)form.Controls.Find(pButton, true)[0]).PerformClick()));
+                    return;
+                }
+                Thread.Sleep(100);
+            }
         }
     }
 }

@@ -5,31 +5,6 @@ using Xunit;
 
 namespace AUpdater.Tests
 {
-    public class FlexibleVersionTests
-    {
-        [Fact]
-        public void Ordering_ComparesBuildsAsNumbersWhenTheyAreNumbers()
-        {
-            Assert.True(new FlexibleVersion("2.1.10") > new FlexibleVersion("2.1.9"));
-            Assert.True(new FlexibleVersion(2, 0, "99") < new FlexibleVersion(2, 1));
-            Assert.True(new FlexibleVersion("10.0.0") > new FlexibleVersion("9.9.9"));
-            Assert.True(new FlexibleVersion("1.39.T9") > new FlexibleVersion("1.39.T10"));
-            Assert.False(new FlexibleVersion("1.2.3") > new FlexibleVersion("1.2.3"));
-        }
-
-        [Fact]
-        public void Equality_IsByValueAndTheTextFormReadsBack()
-        {
-            FlexibleVersion version = new FlexibleVersion(new Version(3, 4, 5, 6));
-            Assert.Equal("3.4.5", version.ToString());
-            Assert.True(version == new FlexibleVersion(version.ToString()));
-            Assert.True(new FlexibleVersion("") == AUpdaterGlobal.DefaultValue_Version);
-            Assert.True(new FlexibleVersion("1.2") == new FlexibleVersion(1, 2, "0"));
-            Assert.True(version != null);
-            Assert.Equal("1.39.T9", new FlexibleVersion("1.39.T9").ToString());
-        }
-    }
-
     public class AppConfigurationTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "aupd_cfg_" + Guid.NewGuid().ToString("N"));

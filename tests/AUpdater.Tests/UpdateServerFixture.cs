@@ -32,6 +32,11 @@ namespace AUpdater.Tests
             HttpPort = FreePort();
             FtpPort = FreePort();
             string output = Run("bash", Quote(Path.Combine(StubsDir(), "start.sh")) + " " + Quote(RunDir) + " " + HttpPort + " " + FtpPort + " " + Quote(AppDomain.CurrentDomain.BaseDirectory), 90);
+            if (!output.Contains("ready"))
+            {
+                // the constructor throws, so Dispose won't run: stop what start.sh started now
+                Dispose();
+            }
             Assert.True(output.Contains("ready"), "update server stand-in did not start: " + output);
         }
 
