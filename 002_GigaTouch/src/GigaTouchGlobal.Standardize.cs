@@ -235,7 +235,8 @@ namespace GigaTouch
 
         /// <summary>
         /// Grid look: window rows on light headers, the selected row in the standard selection
-        /// colours. pRowSelection selects whole rows on click; pAutoFitColumns fits the columns
+        /// colours. pRowSelection selects one whole row on click (the cells keep the click action
+        /// and activation the grid's designer and code give them); pAutoFitColumns fits the columns
         /// to the grid width. Call it after DataBind: it works on the bound layout. pDefaultRowHeight,
         /// when given, is the height of every row (grids showing pictures).
         /// </summary>
@@ -260,7 +261,7 @@ namespace GigaTouch
                 o.RowSelectors = DefaultableBoolean.False;
                 if (pRowSelection)
                 {
-                    o.CellClickAction = CellClickAction.RowSelect;
+                    o.SelectTypeRow = SelectType.Single;
                 }
                 if (pAutoFitColumns)
                 {

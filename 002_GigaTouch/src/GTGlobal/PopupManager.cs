@@ -687,35 +687,47 @@ namespace GigaTouch.GTGlobal
         }
 
         /// <summary>
-        /// The user settings that have no editor of their own, as check options named by their
-        /// setting (the text is the localized string of that name). Confirmed values are written
-        /// back and the user configuration saved.
+        /// The user settings that the program reads and that have no editor of their own, as
+        /// independent check options named by their setting (the text is the localized string of
+        /// that name). Confirmed values are written back and the user configuration saved.
         /// </summary>
         public static GigaTouchGlobal.RetCodes ShowApplicationOptionsPopup(Form pOwner)
         {
-            string[] settings = { "CheckForUpgradesOnStartUp", "ShowChangeLogAtStartUp", "LoadThumbsWhileOpening", "CheckFileSizesAndRetryTransfres", "AutoCloseTransferIfOk",
-                                  "ShowVisibilityDatabaseIssues", "SaveLanguageAsDefault", "SaveStateMachineAsDefault", "KeepDatabaseModulesTogheterOnNetwork", "WriteFunctionDictionary" };
+            GigaTouch.ConfigurationFile.UserConfiguration config = Program.UserConfig;
             List<DoubleStringAndBool> options = new List<DoubleStringAndBool>();
             List<BannerMessage> texts = null;
             GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
 
             try
             {
-                for (int i = 0; i < settings.Length; i++)
-                {
-                    options.Add(new DoubleStringAndBool(settings[i], GigaTouch.Localization.LocalizationManager.GetString(settings[i]),
-                                                        (bool)typeof(GigaTouch.ConfigurationFile.UserConfiguration).GetProperty(settings[i]).GetValue(Program.UserConfig, null)));
-                }
+                options.Add(new DoubleStringAndBool("CheckForUpgradesOnStartUp", GigaTouch.Localization.LocalizationManager.GetString("CheckForUpgradesOnStartUp"), config.CheckForUpgradesOnStartUp));
+                options.Add(new DoubleStringAndBool("ShowChangeLogAtStartUp", GigaTouch.Localization.LocalizationManager.GetString("ShowChangeLogAtStartUp"), config.ShowChangeLogAtStartUp));
+                options.Add(new DoubleStringAndBool("LoadThumbsWhileOpening", GigaTouch.Localization.LocalizationManager.GetString("LoadThumbsWhileOpening"), config.LoadThumbsWhileOpening));
+                options.Add(new DoubleStringAndBool("CheckFileSizesAndRetryTransfres", GigaTouch.Localization.LocalizationManager.GetString("CheckFileSizesAndRetryTransfres"), config.CheckFileSizesAndRetryTransfres));
+                options.Add(new DoubleStringAndBool("AutoCloseTransferIfOk", GigaTouch.Localization.LocalizationManager.GetString("AutoCloseTransferIfOk"), config.AutoCloseTransferIfOk));
+                options.Add(new DoubleStringAndBool("ShowVisibilityDatabaseIssues", GigaTouch.Localization.LocalizationManager.GetString("ShowVisibilityDatabaseIssues"), config.ShowVisibilityDatabaseIssues));
+                options.Add(new DoubleStringAndBool("KeepDatabaseModulesTogheterOnNetwork", GigaTouch.Localization.LocalizationManager.GetString("KeepDatabaseModulesTogheterOnNetwork"), config.KeepDatabaseModulesTogheterOnNetwork));
+                options.Add(new DoubleStringAndBool("WriteFunctionDictionary", GigaTouch.Localization.LocalizationManager.GetString("WriteFunctionDictionary"), config.WriteFunctionDictionary));
 
-                ret = ShowPropertyPopup(pOwner, GigaTouch.Localization.LocalizationManager.GetString("cmdName_Options"), "", true, "", null, null, ref options, ref texts);
+                ret = ShowPropertyPopup(pOwner, GigaTouch.Localization.LocalizationManager.GetString("cmdName_Options"), "", false, "", null, null, ref options, ref texts);
 
                 if (ret == GigaTouchGlobal.RetCodes.Ok && options != null)
                 {
-                    for (int i = 0; i < options.Count; i++)
+                    foreach (DoubleStringAndBool option in options)
                     {
-                        typeof(GigaTouch.ConfigurationFile.UserConfiguration).GetProperty(options[i].FirstString).SetValue(Program.UserConfig, options[i].BoolValue, null);
+                        switch (option.FirstString)
+                        {
+                            case "CheckForUpgradesOnStartUp": config.CheckForUpgradesOnStartUp = option.BoolValue; break;
+                            case "ShowChangeLogAtStartUp": config.ShowChangeLogAtStartUp = option.BoolValue; break;
+                            case "LoadThumbsWhileOpening": config.LoadThumbsWhileOpening = option.BoolValue; break;
+                            case "CheckFileSizesAndRetryTransfres": config.CheckFileSizesAndRetryTransfres = option.BoolValue; break;
+                            case "AutoCloseTransferIfOk": config.AutoCloseTransferIfOk = option.BoolValue; break;
+                            case "ShowVisibilityDatabaseIssues": config.ShowVisibilityDatabaseIssues = option.BoolValue; break;
+                            case "KeepDatabaseModulesTogheterOnNetwork": config.KeepDatabaseModulesTogheterOnNetwork = option.BoolValue; break;
+                            case "WriteFunctionDictionary": config.WriteFunctionDictionary = option.BoolValue; break;
+                        }
                     }
-                    ret = Program.UserConfig.Save(GigaTouchGlobal.SaveMode.Overwrite);
+                    ret = config.Save(GigaTouchGlobal.SaveMode.Overwrite);
                 }
             }
             catch (Exception ex)

@@ -120,6 +120,16 @@ namespace Infragistics.Win.Misc
         /// <summary>The panel the child controls go into.</summary>
         public UltraPanelClientArea ClientArea { get { return clientArea; } }
 
+        /// <summary>
+        /// The client area takes the panel's size at once, also while the designer code holds the
+        /// layout: the children it places and anchors keep their designer positions.
+        /// </summary>
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            clientArea.Bounds = ClientRectangle;
+        }
+
         public AppearanceBase Appearance { get { return appearance.Value; } set { appearance.Value = value; } }
 
         public DefaultableBoolean UseOsThemes { get; set; }

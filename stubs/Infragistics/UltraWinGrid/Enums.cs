@@ -21,6 +21,14 @@ namespace Infragistics.Win.UltraWinGrid
         RowSelect
     }
 
+    public enum SelectType
+    {
+        Default,
+        None,
+        Single,
+        Extended
+    }
+
     public enum ColumnStyle
     {
         Default,

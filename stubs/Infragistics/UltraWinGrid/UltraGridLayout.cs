@@ -216,6 +216,7 @@ namespace Infragistics.Win.UltraWinGrid
             hotTrackHeaderAppearance;
         private CellClickAction cellClickAction;
         private HeaderClickAction headerClickAction;
+        private SelectType selectTypeRow;
         private DefaultableBoolean rowSelectors;
         private DefaultableBoolean allowUpdate;
         private DefaultableBoolean allowDelete;
@@ -257,6 +258,9 @@ namespace Infragistics.Win.UltraWinGrid
         public CellClickAction CellClickAction { get { return cellClickAction; } set { cellClickAction = value; Changed(); } }
 
         public HeaderClickAction HeaderClickAction { get { return headerClickAction; } set { headerClickAction = value; } }
+
+        /// <summary>How rows are selected: Single or Extended select the whole row of a clicked cell (Single one row only).</summary>
+        public SelectType SelectTypeRow { get { return selectTypeRow; } set { selectTypeRow = value; Changed(); } }
 
         public DefaultableBoolean RowSelectors { get { return rowSelectors; } set { rowSelectors = value; Changed(); } }
 

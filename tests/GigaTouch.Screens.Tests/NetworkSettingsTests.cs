@@ -1,0 +1,60 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using GigaTouch.GTGlobal;
+using GigaTouch.PopupScreen;
+using Infragistics.Win.UltraWinGrid;
+using Xunit;
+
+namespace GigaTouch.Screens.Tests
+{
+    /// <summary>
+    /// The network settings popup (Settings → ScpCommSettings): the user clicks a connection's Ip
+    /// in its grid, types a new one and confirms with Ok; the Ip is kept in NetworkConfiguration.xml.
+    /// </summary>
+    [Collection("Program")]
+    public class NetworkSettingsTests
+    {
+        [Fact]
+        public void IpTypedInTheNetworkSettingsGridIsSavedOnOk()
+        {
+            bool typed = false;
+            EventHandler user = null;
+            user = (sender, e) =>
+            {
+                frmPopup popup = Application.OpenForms.OfType<frmPopup>().FirstOrDefault(f => f.Visible);
+                if (popup == null)
+                    return;
+                Application.Idle -= user;
+                UltraGrid grid = ProgramFixture.Find<UltraGrid>(popup);
+                Rectangle ip = grid.Rows[1].Cells["Ip"].GetUIElement().Rect;
+                ProgramFixture.Click(grid, new Point(ip.X + ip.Width / 2, ip.Y + ip.Height / 2));
+                // The click on the cell starts its edit (the grid edits on click, selecting the text).
+                if (grid.IsCurrentCellInEditMode)
+                {
+                    grid.EditingControl.Text = "127.0.0.1";
+                    typed = grid.EndEdit();
+                }
+                Control ok = (Control)ProgramFixture.GetMember(popup, "cmdPositive");
+                ProgramFixture.Click(ok, new Point(ok.Width / 2, ok.Height / 2));
+            };
+            Application.Idle += user;
+            DialogResult result;
+            try
+            {
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PopupManager.ShowNetworkConnectionSettingsPopup(null, "", "", out result));
+            }
+            finally
+            {
+                Application.Idle -= user;
+            }
+
+            Assert.True(typed);
+            string file = (string)ProgramFixture.GetMember(ProgramFixture.GetMember(null, "NetworkConfig"), "FullFileName");
+            XElement second = XDocument.Load(file).Descendants("Connection").First(c => (string)c.Attribute("Index") == "2");
+            Assert.Equal("127.0.0.1", (string)second.Attribute("Ip"));
+        }
+    }
+}
