@@ -24,9 +24,7 @@ namespace Infragistics.Win.UltraWinGrid
     public enum SelectType
     {
         Default,
-        None,
-        Single,
-        Extended
+        Single
     }
 
     public enum ColumnStyle

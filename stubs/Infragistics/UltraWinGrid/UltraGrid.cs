@@ -489,7 +489,7 @@ namespace Infragistics.Win.UltraWinGrid
                 if (layout.Override.DefaultRowHeight > 0)
                     RowTemplate.Height = layout.Override.DefaultRowHeight;
                 SelectionMode = layout.Bands.Count > 0 && layout.Bands[0].ResolveCellClickAction(null) == CellClickAction.RowSelect
-                    || layout.Override.SelectTypeRow == SelectType.Single || layout.Override.SelectTypeRow == SelectType.Extended
+                    || layout.Override.SelectTypeRow == SelectType.Single
                     ? DataGridViewSelectionMode.FullRowSelect
                     : DataGridViewSelectionMode.RowHeaderSelect;
                 MultiSelect = layout.Override.SelectTypeRow != SelectType.Single;

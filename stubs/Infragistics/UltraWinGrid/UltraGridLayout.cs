@@ -259,7 +259,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         public HeaderClickAction HeaderClickAction { get { return headerClickAction; } set { headerClickAction = value; } }
 
-        /// <summary>How rows are selected: Single or Extended select the whole row of a clicked cell (Single one row only).</summary>
+        /// <summary>How rows are selected: Single selects the whole row of a clicked cell, one row at a time.</summary>
         public SelectType SelectTypeRow { get { return selectTypeRow; } set { selectTypeRow = value; Changed(); } }
 
         public DefaultableBoolean RowSelectors { get { return rowSelectors; } set { rowSelectors = value; Changed(); } }
