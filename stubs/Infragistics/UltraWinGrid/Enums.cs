@@ -21,6 +21,12 @@ namespace Infragistics.Win.UltraWinGrid
         RowSelect
     }
 
+    public enum SelectType
+    {
+        Default,
+        Single
+    }
+
     public enum ColumnStyle
     {
         Default,
