@@ -1,19 +1,24 @@
 using System;
-using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
+using GigaTouch.Editors;
 using Xunit;
 
 namespace GigaTouch.Editors.Tests
 {
     /// <summary>
-    /// The RSS test button of the settings editor: a feeder made with the pending settings reads
-    /// the feed once and lists its first news and the next ones.
+    /// The RSS test button of the settings editor: with the pending settings it reads the feed
+    /// once and lists its first news and the next ones, or one error line when the feed fails.
     /// </summary>
     public class RssFeederTests
     {
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
         private static int FreePort()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -21,6 +26,16 @@ namespace GigaTouch.Editors.Tests
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             return port;
+        }
+
+        /// <summary>Clicks the test button of a settings editor holding pUrl as pending feed; returns the example list.</summary>
+        private static ListBox ClickTest(string pUrl)
+        {
+            editorSettings editor = new editorSettings();
+            typeof(editorSettings).GetField("tmpRssSettings", Private).SetValue(editor, new RssFeedSettings(pUrl, 60, 10, GigaTouchGlobal.RssFeedMode.Online));
+            typeof(editorSettings).GetField("initializing", Private).SetValue(editor, false);
+            ((Button)typeof(editorSettings).GetField("cmdRssUrlTest", Private).GetValue(editor)).PerformClick();
+            return (ListBox)typeof(editorSettings).GetField("lstRssExample", Private).GetValue(editor);
         }
 
         [Fact]
@@ -40,29 +55,20 @@ namespace GigaTouch.Editors.Tests
                 });
                 serving.Start();
 
-                GigaTouchGlobal.RssFeeder feeder = new GigaTouchGlobal.RssFeeder();
-                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, feeder.Init(new RssFeedSettings(url, 60, 10, GigaTouchGlobal.RssFeedMode.Online)));
-                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, feeder.GetFeed());
+                ListBox example = ClickTest(url);
                 serving.Join();
 
-                Assert.Equal("First", feeder.FirstNewsString);
-                Assert.Equal("Second", feeder.NextNewsString);
                 // After the last news the list starts again.
-                Assert.Equal("First", feeder.NextNewsString);
-                feeder.Close();
+                Assert.Equal(new object[] { "First", "Second", "First", "Second", "First" }, example.Items.Cast<object>());
             }
         }
 
         [Fact]
-        public void UnreachableFeedFailsAndFallsBackToTheOfflineMessages()
+        public void UnreachableFeedListsOneErrorLine()
         {
-            string url = "http://127.0.0.1:" + FreePort() + "/feed/";
-            GigaTouchGlobal.RssFeeder feeder = new GigaTouchGlobal.RssFeeder();
-            feeder.Init(new RssFeedSettings(url, 60, 10, GigaTouchGlobal.RssFeedMode.Online, new List<string>() { "Offline news" }));
+            ListBox example = ClickTest("http://127.0.0.1:" + FreePort() + "/feed/");
 
-            Assert.Equal(GigaTouchGlobal.RetCodes.ConnectionProblem, feeder.GetFeed());
-            Assert.Equal("Offline news", feeder.FirstNewsString);
-            feeder.Close();
+            Assert.Single(example.Items);
         }
     }
 }

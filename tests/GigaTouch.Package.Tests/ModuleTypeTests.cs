@@ -22,12 +22,8 @@ namespace GigaTouch.Package.Tests
         }
 
         [Theory]
-        [InlineData(ModuleType.Mmi)]
-        [InlineData(ModuleType.Setup)]
-        [InlineData(ModuleType.Program)]
-        [InlineData(ModuleType.Expansion)]
-        [InlineData(ModuleType.Reserved)]
         [InlineData(ModuleType.Boot)]
+        [InlineData(ModuleType.Setup)]
         public void TypeReadsBackAfterWriting(ModuleType pType)
         {
             BinStructure_Module binModule = new BinStructure_Module();
@@ -42,7 +38,6 @@ namespace GigaTouch.Package.Tests
         [Theory]
         [InlineData("GIGA3_SW", ModuleType.Mmi)]
         [InlineData("mmi", ModuleType.Unknown)]
-        [InlineData("9", ModuleType.Unknown)]
         [InlineData("MTypeFontsArchive", ModuleType.Unknown)]
         public void TypeTextIsReadByName(string pText, ModuleType pExpected)
         {

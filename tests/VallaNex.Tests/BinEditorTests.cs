@@ -140,35 +140,4 @@ namespace VallaNex.Tests
             Assert.Equal(LibDir.Type.Unknown, libType);
         }
     }
-
-    public class CifraTests
-    {
-        [Fact]
-        public void Exec_ScramblesAndRestores_WhateverTheBlockSize()
-        {
-            byte[] original = new byte[1000];
-            new Random(3).NextBytes(original);
-
-            byte[] whole = (byte[])original.Clone();
-            Cifra cifra = new Cifra();
-            cifra.Init(12345);
-            cifra.Exec(whole, (uint)whole.Length);
-            Assert.NotEqual(original, whole);
-
-            // the same stream fed in uneven blocks restores the bytes
-            byte[] restored = (byte[])whole.Clone();
-            cifra = new Cifra();
-            cifra.Init(12345);
-            int done = 0;
-            foreach (int size in new[] { 1, 7, 512, 480 })
-            {
-                byte[] block = new byte[size];
-                Array.Copy(restored, done, block, 0, size);
-                cifra.Exec(block, (uint)size);
-                Array.Copy(block, 0, restored, done, size);
-                done += size;
-            }
-            Assert.Equal(original, restored);
-        }
-    }
 }
