@@ -596,23 +596,79 @@ namespace GigaTouch
         }
 
         /// <summary>
-        /// The strings of one language as a text table, Strings_pLanguage.txt in the pDestination
-        /// folder. An MMI folder gives the messages of its settings (MessagesTS.xml first, then
-        /// MessagesVM.xml) in the language of id pLanguage; a strings folder gives its language file
-        /// str_*.c numbered pLanguage (from 1 in file order, as the preparation popups number them).
+        /// The languages of a string preparation source, as the menu preparation popup lists them:
+        /// an MMI folder gives the languages of its settings, named by their text in language 1; a
+        /// strings folder gives one language per str_*.c file, numbered from 1 in file order and
+        /// named by the part between "str_" and ".c".
+        /// </summary>
+        public static GigaTouchGlobal.RetCodes GetStringLanguages(string pSourcePath, out List<int> pIds, out List<string> pNames)
+        {
+            GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
+            string settings = (pSourcePath ?? "").TrimEnd('\\') + "\\" + PathManager.Settings;
+            XmlCommon_Languages languages = null;
+            List<string> names = null;
+
+            pIds = new List<int>();
+            pNames = new List<string>();
+
+            try
+            {
+                if (SystemUtil.FolderExists(settings))
+                {
+                    ret = GigaTouch.Package.Package.ForceRead_Languages(settings, out languages);
+                    if (ret == GigaTouchGlobal.RetCodes.Ok && languages != null)
+                    {
+                        List<int> textIds = new List<int>();
+                        foreach (XmlCommon_Language language in languages.Languages)
+                        {
+                            pIds.Add(language.Id);
+                            textIds.Add(language.TextId);
+                        }
+                        ret = GigaTouch.Package.MMI.ForceMessagesRead(settings, 1, textIds, out names);
+                        // Without a name for each language none is offered.
+                        if (names != null && names.Count == pIds.Count)
+                            pNames = names;
+                        else
+                            pIds.Clear();
+                    }
+                }
+                else if (SystemUtil.FolderExists(pSourcePath))
+                {
+                    foreach (string file in Directory.GetFiles(pSourcePath, "str_*.c"))
+                    {
+                        pIds.Add(pIds.Count + 1);
+                        pNames.Add(Path.GetFileNameWithoutExtension(file).Substring("str_".Length));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ret = GigaTouchGlobal.WriteException(ex);
+            }
+
+            return ret;
+        }
+
+        /// <summary>
+        /// The strings of the language named pLanguage (a name of GetStringLanguages) as a text
+        /// table, Strings_pLanguage.txt in the destination folder last chosen in the string
+        /// preparation popup. An MMI folder gives the messages of its settings (MessagesTS.xml
+        /// first, then MessagesVM.xml) in that language; a strings folder gives its language file.
         /// Texts keep one line each: line breaks are written as in C (\n), C strings as written.
         /// The fixed format has one line per id, the line number being the id (an empty line where
         /// an id has no string); the free format lists "id&lt;TAB&gt;text" for the ids that have one.
         /// Nothing in the program shows these formats: they are the plainest ones.
         /// </summary>
-        public static GigaTouchGlobal.RetCodes PrepareStrings(string pSourcePath, string pDestination, string pLanguage, bool pFixedFormat, out List<TestResult> pResults)
+        public static GigaTouchGlobal.RetCodes PrepareStrings(string pSourcePath, string pLanguage, bool pFixedFormat, out List<TestResult> pResults)
         {
             GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
-            string file = (pDestination ?? "").TrimEnd('\\') + "\\Strings_" + pLanguage + ".txt";
+            string file = (Program.UserConfig.LastMenuPreparationDestination ?? "").TrimEnd('\\') + "\\Strings_" + pLanguage + ".txt";
             TestResult result = new TestResult(GigaTouchGlobal.TestResultStatus.Passed, null, "Strings " + file);
             string settings = (pSourcePath ?? "").TrimEnd('\\') + "\\" + PathManager.Settings;
             SortedDictionary<int, string> strings = new SortedDictionary<int, string>();
             List<string> lines = new List<string>();
+            List<int> ids = null;
+            List<string> names = null;
             int language = -1;
 
             pResults = new List<TestResult>();
@@ -620,7 +676,8 @@ namespace GigaTouch
 
             try
             {
-                int.TryParse(pLanguage, out language);
+                GetStringLanguages(pSourcePath, out ids, out names);
+                language = names.IndexOf(pLanguage) >= 0 ? ids[names.IndexOf(pLanguage)] : -1;
                 if (SystemUtil.FolderExists(settings))
                 {
                     foreach (string name in new string[] { PathManager.DefaultXml_MessagesTS, PathManager.DefaultXml_MessagesVM })

@@ -733,8 +733,8 @@ namespace GigaTouch.GTGlobal
         /// <summary>
         /// The project root chosen (pProjectPath), the MMI folder of a touch project or the strings
         /// folder of a display project (pSourcePath), the menu type, the destination folder
-        /// (pDestination), the language (pLanguageId, and pLanguageName as the destination's page
-        /// name) and the workbook format.
+        /// (pDestination), the language chosen (pLanguageId and its name pLanguageName) and the
+        /// workbook format.
         /// </summary>
         public static GigaTouchGlobal.RetCodes ShowStringPreparationPopup(Form pOwner, string pTitle, out string pProjectPath, out string pSourcePath, out GigaTouchGlobal.MenuType pMenuType,
             out string pDestination, out int pLanguageId, out string pLanguageName, out WorkbookFormat pFormat)
@@ -749,7 +749,7 @@ namespace GigaTouch.GTGlobal
             pMenuType = ok ? shown.ResultMenuType : default(GigaTouchGlobal.MenuType);
             pDestination = ok ? shown.ResultDestination : "";
             pLanguageId = ok ? shown.ResultLanguageId : -1;
-            pLanguageName = ok ? pLanguageId.ToString() : "";
+            pLanguageName = ok ? shown.ResultLanguageName : "";
             pFormat = ok ? shown.ResultExcelFormat : default(WorkbookFormat);
 
             return ret;

@@ -574,7 +574,7 @@ namespace GigaTouch.Package
                 // Strings are prepared only when the preparation popup returned Ok. On cancel,
                 // pResults stays null.
                 if (_res == GigaTouchGlobal.RetCodes.Ok)
-                { _res = ProjectsSupport.PrepareStrings(_fileName, _tabName, _pageName, _fixedFormat, out pResults); }
+                { _res = ProjectsSupport.PrepareStrings(_fileName, _pageName, _fixedFormat, out pResults); }
             }
             catch (Exception ex)
             { _res = GigaTouchGlobal.WriteException(ex); }

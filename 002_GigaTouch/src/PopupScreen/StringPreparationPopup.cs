@@ -23,6 +23,7 @@ namespace GigaTouch.PopupScreen
         private DataTable dtMenuTypes;
         private DataTable dtLanguages;
         private int languageId;
+        private string languageName = "";
         private Infragistics.Documents.Excel.WorkbookFormat excelFileFormat;
         private GigaTouchGlobal.MenuType menuType;
         private string rootPath = "";
@@ -53,6 +54,10 @@ namespace GigaTouch.PopupScreen
         public int LanguageId
         {
             get { return languageId; }
+        }
+        public string LanguageName
+        {
+            get { return languageName; }
         }
         public string Destination
         {
@@ -525,11 +530,35 @@ namespace GigaTouch.PopupScreen
         }
         private void MMIPathLoaded()
         {
-            
+            LanguagesLoaded(mmiPath);
         }
         private void StringsPathLoaded()
         {
-            
+            LanguagesLoaded(stringsPath);
+        }
+        /// <summary>
+        /// Lists the languages of the chosen folder and opens the language step when there are any.
+        /// </summary>
+        private void LanguagesLoaded(string pPath)
+        {
+            List<int> ids = null;
+            List<string> names = null;
+            try
+            {
+                ProjectsSupport.GetStringLanguages(pPath, out ids, out names);
+                dtLanguages.Rows.Clear();
+                for (int i = 0; i < ids.Count; i++)
+                {
+                    dtLanguages.Rows.Add(ids[i], names[i]);
+                }
+                cmbLanguageChoiceValue.DataSource = dtLanguages;
+                cmbLanguageChoiceValue.DataBind();
+                grpLanguageChoice.Enabled = (dtLanguages.Rows.Count > 0);
+            }
+            catch (Exception err)
+            {
+                GigaTouchGlobal.WriteException(err);
+            }
         }
         #endregion
         #region MenuType
@@ -564,6 +593,7 @@ namespace GigaTouch.PopupScreen
                     // InitLanguagesCombo. When no row is active, the exception is logged and
                     // languageId keeps its previous value.
                     languageId = (int)cmbLanguageChoiceValue.ActiveRow.Cells["LanguageId"].Value;
+                    languageName = cmbLanguageChoiceValue.ActiveRow.Cells["LanguageName"].Value.ToString();
 
                     CheckForCompletation();
                 }

@@ -325,6 +325,7 @@ namespace GigaTouch.PopupScreen
           resultMenuType = sprPop.MenuType;
           resultStringsPath = sprPop.StringsPath;
           resultLanguageId = sprPop.LanguageId;
+          resultLanguageName = sprPop.LanguageName;
           resultDestination = sprPop.Destination;
         }
         sprPop.Close();

@@ -168,6 +168,11 @@ namespace GigaTouch.PopupScreen {
 				return resultLanguageId;
 			}
 		}
+		public string ResultLanguageName {
+			get {
+				return resultLanguageName;
+			}
+		}
 		public string ResultDestination {
 			get {
 				return resultDestination;
@@ -436,6 +441,7 @@ namespace GigaTouch.PopupScreen {
 		private string resultMMIPath = "";
 		private string resultStringsPath = "";
 		private int resultLanguageId;
+		private string resultLanguageName = "";
 		private string resultDestination = "";
 		private WorkbookFormat resultExcelFormat;
 		private int resultProjectIndexInConfiguration = -1;
