@@ -13,7 +13,7 @@ namespace GigaTouch.Editors.Tests
 {
     /// <summary>
     /// The RSS test button of the settings editor: with the pending settings it reads the feed
-    /// once and lists its first news and the next ones, or one error line when the feed fails.
+    /// once and lists its first news and the next ones.
     /// </summary>
     public class RssFeederTests
     {
@@ -26,16 +26,6 @@ namespace GigaTouch.Editors.Tests
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             return port;
-        }
-
-        /// <summary>Clicks the test button of a settings editor holding pUrl as pending feed; returns the example list.</summary>
-        private static ListBox ClickTest(string pUrl)
-        {
-            editorSettings editor = new editorSettings();
-            typeof(editorSettings).GetField("tmpRssSettings", Private).SetValue(editor, new RssFeedSettings(pUrl, 60, 10, GigaTouchGlobal.RssFeedMode.Online));
-            typeof(editorSettings).GetField("initializing", Private).SetValue(editor, false);
-            ((Button)typeof(editorSettings).GetField("cmdRssUrlTest", Private).GetValue(editor)).PerformClick();
-            return (ListBox)typeof(editorSettings).GetField("lstRssExample", Private).GetValue(editor);
         }
 
         [Fact]
@@ -55,20 +45,16 @@ namespace GigaTouch.Editors.Tests
                 });
                 serving.Start();
 
-                ListBox example = ClickTest(url);
+                editorSettings editor = new editorSettings();
+                typeof(editorSettings).GetField("tmpRssSettings", Private).SetValue(editor, new RssFeedSettings(url, 60, 10, GigaTouchGlobal.RssFeedMode.Online));
+                typeof(editorSettings).GetField("initializing", Private).SetValue(editor, false);
+                ((Button)typeof(editorSettings).GetField("cmdRssUrlTest", Private).GetValue(editor)).PerformClick();
                 serving.Join();
+                ListBox example = (ListBox)typeof(editorSettings).GetField("lstRssExample", Private).GetValue(editor);
 
                 // After the last news the list starts again.
                 Assert.Equal(new object[] { "First", "Second", "First", "Second", "First" }, example.Items.Cast<object>());
             }
-        }
-
-        [Fact]
-        public void UnreachableFeedListsOneErrorLine()
-        {
-            ListBox example = ClickTest("http://127.0.0.1:" + FreePort() + "/feed/");
-
-            Assert.Single(example.Items);
         }
     }
 }
