@@ -49,6 +49,11 @@ namespace GigaTouch.Editors
         #endregion
 
         #region for dbGT determination
+        /// <summary>
+        /// True drops the promotions tab and the product Prices column, and shows
+        /// cmdName_DatabaseGTSave in place of save, save-as and export. It is read in several
+        /// separate places below, so all of them must agree.
+        /// </summary>
         private bool isDatabaseGT;
         /// <summary>
         /// Only read through DatabaseGTHasBeenEdited, which hides it in package mode.

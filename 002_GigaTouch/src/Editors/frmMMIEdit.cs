@@ -22,12 +22,24 @@ namespace GigaTouch.Editors
     /// </summary>
     public partial class frmMMIEdit : frmGenericEdit
     {
+        /// <summary>
+        /// This may be null; each message worker checks it first and returns Ok without doing
+        /// anything when it is missing.
+        /// </summary>
         private editorMessages msgEditor;
-        private editorSelections selEditor;
-        private editorBatteryPromos bprEditor;
-        private editorMultimedia picEditor;
-        private editorMultimedia aniEditor;
-        private editorScreens scrEditor;
+        /// <summary>
+        /// A reference is null when the related editor is not open. The refresh steps skip any
+        /// editor whose reference is null.
+        /// </summary>
+        private editorSelections selEditor;                 //reference to the Selections editor opened by frmScreenEditor
+        private editorBatteryPromos bprEditor;              //reference to the Battery Promo editor opened by frmScreenEditor
+        /// <summary>
+        /// Images and animations use separate instances of the same editor type; image commands
+        /// always go to picEditor and animation commands to aniEditor.
+        /// </summary>
+        private editorMultimedia picEditor;                 //reference to the Picture editor opened by frmImagesEdit
+        private editorMultimedia aniEditor;                 //reference to the Animation editor opened by frmAnimationsEdit
+        private editorScreens scrEditor;                    //reference to the Screens editor opened by frmScreenEditor
         private editorSettings setEditor;
         private editorSuperUser supEditor;
         
@@ -42,7 +54,7 @@ namespace GigaTouch.Editors
 
         private Infragistics.Win.Misc.UltraSplitter splitPreviews;
         private System.Windows.Forms.Integration.ElementHost scrListContainer;
-        private PreviewListElement scrList;
+        private PreviewListElement scrList;                 //reference to the Screens list opened by frmScreenEditor
 
         /// <summary>
         /// Constructor

@@ -33,6 +33,10 @@ namespace GigaTouch.Package
         private XmlPriceLinesProm priceLinesPromXml;
         private XmlTimeBands timeBandsXml;
 
+        /// <summary>
+        /// Holds one reader per Planogram file found by the last Open that read planograms,
+        /// including empty readers for files that failed.
+        /// </summary>
         private List<XmlPlanogram> planogramsXml;
 
         private string repositoryPath = "";
@@ -45,6 +49,9 @@ namespace GigaTouch.Package
         /// A new database starts Closed; the opened and loaded flags start false.
         /// </summary>
         private GigaTouchGlobal.XmlStatus status = GigaTouchGlobal.XmlStatus.Closed;
+        /// <summary>
+        /// Set true only when Open returns Ok.
+        /// </summary>
         private bool statusOpened;
         private bool statusLoaded;
 

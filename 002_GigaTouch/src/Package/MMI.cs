@@ -71,6 +71,10 @@ namespace GigaTouch.Package
     // ByBrand
 
     //defaults
+    /// <summary>
+    /// The five category lists are parallel: element i of each describes slot i, the index
+    /// parsed from binding expressions such as "CategoryButtonPictureOffset[i]".
+    /// </summary>
     private List<int> categoryButtonIds = null;
     private List<bool> categoryButtonEnabled = null;       //vuoto (e md ignorato) in caso di versioni precedenti che non lo gestivano
     private List<int> categoryButtonPictureOffset = null;  //vuoto (e md ignorato) in caso di versioni precedenti che non lo gestivano
