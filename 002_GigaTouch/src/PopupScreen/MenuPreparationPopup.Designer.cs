@@ -165,7 +165,7 @@ namespace GigaTouch.PopupScreen
             this.chkCompressedStrings.Name = "chkCompressedStrings";
             this.chkCompressedStrings.Size = new System.Drawing.Size(400, 22);
             this.chkCompressedStrings.TabIndex = 5;
-            this.chkCompressedStrings.Text = "Compressed strings";
+            this.chkCompressedStrings.Text = "UsesCompressedStrings";
             this.chkCompressedStrings.CheckedChanged += new System.EventHandler(this.chkCompressedStrings_CheckedChanged);
             // 
             // lblNumber_Cpu

@@ -294,6 +294,7 @@ namespace GigaTouch.PopupScreen
                 lblDescription_MMI.Text = LocalizationManager.GetString("MMIPathDescription");
                 lblDescription_Tables.Text = LocalizationManager.GetString("TextTablesPathDescription");
                 lblDescription_Language.Text = LocalizationManager.GetString("LanguageDescription");
+                chkCompressedStrings.Text = LocalizationManager.GetString("UsesCompressedStrings");
 
                 // Clear does not blank lblDescription_Destination. An operation without a case
                 // keeps whatever text was there before.
