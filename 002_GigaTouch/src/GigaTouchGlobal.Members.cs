@@ -28,10 +28,6 @@ namespace GigaTouch
         #region "Names and folders"
         public const string GTAppName = "GigaTouch";
         /// <summary>
-        /// Folder under the package's repository folder that holds its unpacked content.
-        /// </summary>
-        public const string PackageUnpackedFolderName = "Unpacked";
-        /// <summary>
         /// Folder under PathManager.ResourceFilesPath that holds the xsd schemas.
         /// </summary>
         public const string XsdSchemasFolderName = "XsdSchemas";

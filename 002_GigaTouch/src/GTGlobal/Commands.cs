@@ -59,7 +59,6 @@ namespace GigaTouch.GTGlobal
         private ValueList valueList = null;
         private EventHandler contextEventHandler = null;
         private EventHandler toolbarEventHandler = null;
-        private EventHandler pressedContextEventHandler = null;
         private EventHandler pressedToolbarEventHandler = null;
 
         public string Name { get { return name; } }
@@ -100,7 +99,6 @@ namespace GigaTouch.GTGlobal
         /// for a command that has only a context menu entry.
         /// </summary>
         public EventHandler ToolbarEventHandler { get { return toolbarEventHandler; } }
-        public EventHandler PressedContextEventHandler { get { return pressedContextEventHandler; } }
         /// <summary>
         /// Run when a click leaves a check button unchecked.
         /// </summary>
@@ -121,8 +119,8 @@ namespace GigaTouch.GTGlobal
 
         /// <summary>
         /// A check button: pIcon shows while it is unchecked and pPressedIcon while it is checked;
-        /// the first handler pair runs when a click leaves it checked, the second when a click
-        /// leaves it unchecked.
+        /// the first handler pair runs when a click leaves it checked, pPressedToolbarEventHandler
+        /// when a click leaves it unchecked (the context menus take only pContextEventHandler).
         /// </summary>
         public CommandStructure(string pName, Image pIcon, Image pPressedIcon, bool pVisible, bool pInitialChecked,
             EventHandler pContextEventHandler, EventHandler pToolbarEventHandler,
@@ -136,7 +134,6 @@ namespace GigaTouch.GTGlobal
             initialChecked = pInitialChecked;
             contextEventHandler = pContextEventHandler;
             toolbarEventHandler = pToolbarEventHandler;
-            pressedContextEventHandler = pPressedContextEventHandler;
             pressedToolbarEventHandler = pPressedToolbarEventHandler;
         }
 

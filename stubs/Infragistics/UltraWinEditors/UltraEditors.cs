@@ -98,7 +98,7 @@ namespace Infragistics.Win.UltraWinEditors
         {
             if (!inEditMode)
                 return true;
-            BeforeExitEditModeEventArgs args = new BeforeExitEditModeEventArgs(forceExit, applyChanges);
+            BeforeExitEditModeEventArgs args = new BeforeExitEditModeEventArgs(forceExit);
             OnBeforeExitEditMode(args);
             if (args.Cancel && !forceExit)
                 return false;
@@ -107,30 +107,22 @@ namespace Infragistics.Win.UltraWinEditors
             return true;
         }
 
+        // The edit-mode steps, for the editors derived from this one to override.
         protected virtual void OnBeforeEnterEditMode(CancelEventArgs args)
         {
-            BeforeEnterEditMode?.Invoke(this, args);
         }
 
         protected virtual void OnAfterEnterEditMode(EventArgs args)
         {
-            AfterEnterEditMode?.Invoke(this, args);
         }
 
         protected virtual void OnBeforeExitEditMode(BeforeExitEditModeEventArgs args)
         {
-            BeforeExitEditMode?.Invoke(this, args);
         }
 
         protected virtual void OnAfterExitEditMode(EventArgs args)
         {
-            AfterExitEditMode?.Invoke(this, args);
         }
-
-        public event CancelEventHandler BeforeEnterEditMode;
-        public event EventHandler AfterEnterEditMode;
-        public event EventHandler<BeforeExitEditModeEventArgs> BeforeExitEditMode;
-        public event EventHandler AfterExitEditMode;
 
         private sealed class TextBoxEditor : EmbeddableEditorBase
         {

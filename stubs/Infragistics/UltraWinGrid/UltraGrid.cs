@@ -27,7 +27,6 @@ namespace Infragistics.Win.UltraWinGrid
         private readonly Dictionary<UltraGridBand, List<UltraGridColumn>> visibleColumns = new Dictionary<UltraGridBand, List<UltraGridColumn>>();
         private readonly Dictionary<string, Font> fonts = new Dictionary<string, Font>();
         private object dataSource;
-        private string dataMember;
         private UltraGridRow activeRow;
         private UltraGridCell activeCell;
         private int updateCount;
@@ -96,26 +95,16 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
-        public new string DataMember
-        {
-            get { return dataMember; }
-            set
-            {
-                dataMember = value;
-                Rebind();
-            }
-        }
-
         /// <summary>Takes the rows again from the data source (and the bands too when its columns changed).</summary>
         public void DataBind()
         {
             IList<string> keys = BandZeroKeys();
-            System.Collections.IList list = UltraGridLayout.ResolveList(dataSource, dataMember);
+            System.Collections.IList list = UltraGridLayout.ResolveList(dataSource, null);
             bool sameColumns = list != null && keys != null && SameKeys(keys, ListBindingHelper.GetListItemProperties(list));
             if (sameColumns)
             {
                 ClearRowState();
-                layout.Bind(dataSource, dataMember, true);
+                layout.Bind(dataSource, null, true);
                 ScheduleRefresh();
             }
             else
@@ -203,7 +192,7 @@ namespace Infragistics.Win.UltraWinGrid
         private void Rebind()
         {
             ClearRowState();
-            layout.Bind(dataSource, dataMember, false);
+            layout.Bind(dataSource, null, false);
             if (layout.Bands.Count > 0)
                 InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(layout));
             ScheduleRefresh();

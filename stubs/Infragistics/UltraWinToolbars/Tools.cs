@@ -286,6 +286,4 @@ namespace Infragistics.Win.UltraWinToolbars
     public delegate void ToolDropdownEventHandler(object sender, ToolDropdownEventArgs e);
 
     public delegate void RibbonTabEventHandler(object sender, RibbonTabEventArgs e);
-
-    public delegate void BeforeToolbarListDropdownEventHandler(object sender, BeforeToolbarListDropdownEventArgs e);
 }

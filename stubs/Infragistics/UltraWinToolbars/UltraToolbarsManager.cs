@@ -76,7 +76,6 @@ namespace Infragistics.Win.UltraWinToolbars
         public event ToolClickEventHandler ToolClick;
         public event RibbonTabEventHandler AfterRibbonTabSelected;
         public event ToolDropdownEventHandler AfterToolCloseup;
-        public event BeforeToolbarListDropdownEventHandler BeforeToolbarListDropdown;
 
         public void BeginInit()
         {

@@ -23,15 +23,12 @@ namespace Infragistics.Win
 
     public class BeforeExitEditModeEventArgs : CancelEventArgs
     {
-        public BeforeExitEditModeEventArgs(bool forceExit, bool applyChanges)
+        public BeforeExitEditModeEventArgs(bool forceExit)
         {
             this.ForceExit = forceExit;
-            this.ApplyChanges = applyChanges;
         }
 
         public bool ForceExit { get; private set; }
-
-        public bool ApplyChanges { get; set; }
     }
 
     public class EditorButtonBase

@@ -64,17 +64,6 @@ namespace Infragistics.Win
             }
             return null;
         }
-
-        /// <summary>The nearest ancestor (or this element) of the given type.</summary>
-        public UIElement GetAncestor(Type type)
-        {
-            for (UIElement element = this; element != null; element = element.Parent)
-            {
-                if (type.IsInstanceOfType(element))
-                    return element;
-            }
-            return null;
-        }
     }
 
     public class UIElementEventArgs : EventArgs
