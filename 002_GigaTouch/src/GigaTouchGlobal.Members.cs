@@ -35,8 +35,8 @@ namespace GigaTouch
         /// Folder under PathManager.ResourceFilesPath that holds the xsd schemas.
         /// </summary>
         public const string XsdSchemasFolderName = "XsdSchemas";
-        public const string GTRepositoryBackupFilter = "GigaTouch repository backup (*.gtrb)|*.gtrb";
-        public const string GTDatabaseBackupFilter = "GigaTouch database backup (*.gtdb)|*.gtdb";
+        public const string GTRepositoryBackupFilter = "GigaTouch repository backup (*.gtr)|*.gtr";
+        public const string GTDatabaseBackupFilter = "GigaTouch database backup (*.gtd)|*.gtd";
 
         public static string HourglassFullFileName_Start { get { return HourglassFullFileName("Start"); } }
         public static string HourglassFullFileName_Few { get { return HourglassFullFileName("Few"); } }

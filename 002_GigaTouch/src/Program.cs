@@ -667,27 +667,27 @@ namespace GigaTouch
                     GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Playlists.xsd", "XsdSchemas\\Playlists.xsd");
 
                     //Τα XSD για τα Προϊόντα(Customer Meus)
-                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Products.Products.xsd", "XsdSchemas\\Products\\Products.xsd");
-                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Products.MessagesProd.xsd", "XsdSchemas\\Products\\MessagesProd.xsd");
-                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Products.PicturesProd.xsd", "XsdSchemas\\Products\\PicturesProd.xsd");
-                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Products.PricesProd.xsd", "XsdSchemas\\Products\\PricesProd.xsd");
-                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Products.PriceLinesProd.xsd", "XsdSchemas\\Products\\PriceLinesProd.xsd");
+                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Products.Products.xsd", "XsdSchemas\\Products.xsd");
+                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Products.MessagesProd.xsd", "XsdSchemas\\MessagesProd.xsd");
+                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Products.PicturesProd.xsd", "XsdSchemas\\PicturesProd.xsd");
+                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Products.PricesProd.xsd", "XsdSchemas\\PricesProd.xsd");
+                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Products.PriceLinesProd.xsd", "XsdSchemas\\PriceLinesProd.xsd");
 
                     //Τα XSD για τις Κατηγορίες Προϊόντων (Customer Meus)
-                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Categories.Categories.xsd", "XsdSchemas\\Categories\\Categories.xsd");
-                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Categories.MessagesCat.xsd", "XsdSchemas\\Categories\\MessagesCat.xsd");
-                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Categories.PicturesCat.xsd", "XsdSchemas\\Categories\\PicturesCat.xsd");
+                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Categories.Categories.xsd", "XsdSchemas\\Categories.xsd");
+                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Categories.MessagesCat.xsd", "XsdSchemas\\MessagesCat.xsd");
+                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Categories.PicturesCat.xsd", "XsdSchemas\\PicturesCat.xsd");
 
                     //Τα XSD για τις Προσφορές (Customer Meus)
-                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Promotions.Promotions.xsd", "XsdSchemas\\Promotions\\Promotions.xsd");
-                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Promotions.MessagesProm.xsd", "XsdSchemas\\Promotions\\MessagesProm.xsd");
-                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Promotions.PicturesProm.xsd", "XsdSchemas\\Promotions\\PicturesProm.xsd");
-                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Promotions.PricesProm.xsd", "XsdSchemas\\Promotions\\PricesProm.xsd");
-                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Promotions.PriceLinesProm.xsd", "XsdSchemas\\Promotions\\PriceLinesProm.xsd");
-                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Promotions.TimeBands.xsd", "XsdSchemas\\Promotions\\TimeBands.xsd");
+                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Promotions.Promotions.xsd", "XsdSchemas\\Promotions.xsd");
+                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Promotions.MessagesProm.xsd", "XsdSchemas\\MessagesProm.xsd");
+                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Promotions.PicturesProm.xsd", "XsdSchemas\\PicturesProm.xsd");
+                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Promotions.PricesProm.xsd", "XsdSchemas\\PricesProm.xsd");
+                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Promotions.PriceLinesProm.xsd", "XsdSchemas\\PriceLinesProm.xsd");
+                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Promotions.TimeBands.xsd", "XsdSchemas\\TimeBands.xsd");
 
                     //Τα XSD για τις Κατηγορίες Προϊόντων (Customer Planograms)
-                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Planograms.Planograms.xsd", "XsdSchemas\\Planograms\\Planograms.xsd");
+                    GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.XsdSchemas.Planograms.Planograms.xsd", "XsdSchemas\\Planogram.xsd");
 
                     //Το DatabaseGT.xsd
                     GigaTouchResourceExtractor.ExtractResourceToFile("GigaTouch.DatabaseGT.DatabaseGT.xsd", "XsdSchemas\\DatabaseGT.xsd");

@@ -523,6 +523,8 @@ namespace GigaTouch.Editors
                     case GigaTouchGlobal.RetCodes.OperationCancelled:
                         break;
 
+                    // SaveDatabaseGT shows its own failures and returns FailButTraced.
+                    case GigaTouchGlobal.RetCodes.FailButTraced:
                     case GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown:
                         break;
 
@@ -557,6 +559,8 @@ namespace GigaTouch.Editors
                     case GigaTouchGlobal.RetCodes.OperationCancelled:
                         break;
 
+                    // SaveDatabaseGT shows its own failures and returns FailButTraced.
+                    case GigaTouchGlobal.RetCodes.FailButTraced:
                     case GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown:
                         break;
 

@@ -423,13 +423,13 @@ namespace GigaTouch.GTGlobal
 
       try
       {
-        // false overwrites an existing file. Encoding.UTF8 writes a byte order mark, and WriteLine
-        // ends lines with Environment.NewLine (CRLF on Windows), the row end ImportFromCsv looks
-        // for. A null list throws and is reported as an error code.
+        // false overwrites an existing file. Encoding.UTF8 writes a byte order mark, and every
+        // row ends with CRLF on any system, the row end ImportFromCsv looks for. A null list
+        // throws and is reported as an error code.
         sw = new StreamWriter(targetFileFull, false, Encoding.UTF8);
         for (int i = 0; i < content.Count; i++)
         {
-          sw.WriteLine(content[i]);
+          sw.Write(content[i] + "\r\n");
         }
         sw.Close();
       }

@@ -219,9 +219,9 @@ namespace GigaTouch.XmlConversion.Planogram
             errorMessages = new List<string>();
             xsdChecker.XmlFile = SystemUtil.GetFileName_noExt(this.fileName);
             xsdChecker.XmlPath = filePath;
-            // The checker gets the file's base name and the XsdSchemas folder under the resource
-            // path to find the matching schema.
-            tmpSchemaResult = xsdChecker.CheckXmlOnSchema(SystemUtil.GetFileName_noExt(this.fileName), GigaTouch.GTGlobal.PathManager.ResourceFilesPath + @"\XsdSchemas", out errorMessages);
+            // Every planogram file (Planogram00.xml, Planogram01.xml...) is checked against the one
+            // planogram schema in the XsdSchemas folder under the resource path.
+            tmpSchemaResult = xsdChecker.CheckXmlOnSchema(SystemUtil.GetFileName_noExt(PathManager.DefaultXsd_Planogram), GigaTouch.GTGlobal.PathManager.ResourceFilesPath + @"\XsdSchemas", out errorMessages);
             switch (tmpSchemaResult)
             {
                 case SchemaChecker.SchemaRetCodes.Ok:
