@@ -1372,6 +1372,10 @@ namespace GigaTouch.GTGlobal
                 case "Folder":
                     lResult = GigaTouchGlobal.ArchiveObject.Folder;
                     break;
+
+                case "Structure":
+                    lResult = GigaTouchGlobal.ArchiveObject.Structure;
+                    break;
             }
 
             return lResult;

@@ -497,17 +497,18 @@ namespace GigaTouch.Package
                     }
                     if (ret == RetCodes.Ok)
                     {
-                        // The root Structure row is always added first. The map's nodes follow in
-                        // their stored order, and the loop stops at the first node that fails to
-                        // add.
-                        node = new RepositoryNode(ArchiveObject.Structure, GigaTouchGlobal.CurrentRepositoryMap.RootDescription);
+                        // The root Structure row, the map's first node (RepositoryMap.Open), is
+                        // always added first. The map's other nodes follow in their stored order,
+                        // and the loop stops at the first node that fails to add.
+                        node = GigaTouchGlobal.CurrentRepositoryMap.Nodes[0];
+                        node.Description = GigaTouchGlobal.CurrentRepositoryMap.RootDescription;
                         ret = this.AddNode(node, ref ds);
 
                         if (ret == RetCodes.Ok)
                         {
                             if (GigaTouchGlobal.CurrentRepositoryMap.Nodes != null)
                             {
-                                foreach (RepositoryNode nodeToAdd in GigaTouchGlobal.CurrentRepositoryMap.Nodes)
+                                foreach (RepositoryNode nodeToAdd in GigaTouchGlobal.CurrentRepositoryMap.Nodes.GetRange(1, GigaTouchGlobal.CurrentRepositoryMap.Nodes.Count - 1))
                                 {
                                     ret = this.AddNode(nodeToAdd, ref ds);
                                     if (ret != RetCodes.Ok)

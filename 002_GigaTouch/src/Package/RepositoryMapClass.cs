@@ -391,6 +391,13 @@ namespace GigaTouch.Package
                 Ret_Code = Load();
             }
 
+            // The first node is the collection itself, the Structure row that shows the local
+            // database; a map made new, or rebuilt by a synchronization, gets it here.
+            if (Ret_Code == GigaTouchGlobal.RetCodes.Ok && (Nodes.Count == 0 || Nodes[0].Type != GigaTouchGlobal.ArchiveObject.Structure))
+            {
+                Nodes.Insert(0, new RepositoryNode(GigaTouchGlobal.ArchiveObject.Structure, RootDescription));
+            }
+
             if (Ret_Code == GigaTouchGlobal.RetCodes.Ok)
             {
                 gtVersion = GTGlobal.VersionManager.GTVersion;

@@ -89,7 +89,8 @@ namespace GigaTouch.Package
                 // trim on return gives "C:\Repo".
                 if (absolutePath == null || absolutePath == "")
                 {
-                    absolutePath = PathManager.RepositoryPath.TrimEnd('\\') + "\\" + relativePath.TrimEnd('\\');
+                    // A Structure node read from the map is anchored where Init_RepositoryNode puts it.
+                    absolutePath = (type == ArchiveObject.Structure) ? SystemUtil.GetFolderPath(PathManager.RepositoryPath) : PathManager.RepositoryPath.TrimEnd('\\') + "\\" + relativePath.TrimEnd('\\');
                 }
                 return absolutePath.TrimEnd('\\');
             }
