@@ -1,4 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using GigaTouch.Editors;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
@@ -9,13 +14,14 @@ namespace GigaTouch.Screens.Tests
     /// <summary>
     /// The database editor the user opens from the DatabaseGT ribbon tab: a maximized MDI child of
     /// the main window showing the products of the local database, whose ribbon merges into the
-    /// main window's, that follows the main window's size, and whose Close tool closes it.
+    /// main window's, that follows the main window's size, that adds a product to the base database
+    /// and saves it, and whose Close tool closes it.
     /// </summary>
     [Collection("Program")]
     public class DatabaseEditorTests
     {
         [Fact]
-        public void DatabaseEditorOpensFromTheRibbonAndClosesWithItsCloseTool()
+        public void DatabaseEditorOpensFromTheRibbonSavesAnAddedProductAndClosesWithItsCloseTool()
         {
             ProgramFixture.SetMember(ProgramFixture.GetMember(null, "GlobalConfig"), "ShowCompatibilityForm", false);
             frmMain main = new frmMain();
@@ -47,6 +53,32 @@ namespace GigaTouch.Screens.Tests
                 ProgramFixture.Pump();
                 Assert.Equal(new Size(size.Width - 100, size.Height - 50), editor.Size);
 
+                // The user adds a product (built from the base database's default product), names
+                // it in its popup and confirms it, then saves the database (Ok on the check popup).
+                List<string> answered = new List<string>();
+                EventHandler answer = (s, e) => AnswerPopup("Espresso", answered);
+                Application.Idle += answer;
+                try
+                {
+                    RibbonButton(main, editor, "cmdName_AddProduct").PerformClick();
+                    ProgramFixture.Pump();
+                    Assert.Equal(1, products.Rows.Count);
+                    RibbonButton(main, editor, "cmdName_DatabaseGTSave").PerformClick();
+                    ProgramFixture.Pump();
+                }
+                finally
+                {
+                    Application.Idle -= answer;
+                }
+                // No popup told of a problem on the way.
+                Assert.Equal(new string[] { "EditProductPopup", "DatabaseIssuesPopup" }, answered);
+                GigaTouch.DatabaseGT.DatabaseGT saved = new GigaTouch.DatabaseGT.DatabaseGT();
+                List<string> errors;
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, saved.Open(out errors));
+                GigaTouch.XmlConversion.XmlCommon_Product product = saved.Database.GetProduct("111111");
+                Assert.NotNull(product);
+                Assert.Equal("Espresso", saved.GetText(product.Id + saved.Database.Products.NamesFirstId));
+
                 RepositoryBrowserTests.RibbonButton(main, editor.ultraToolbarsManager1, "cmdName_Close").PerformClick();
                 ProgramFixture.Pump();
 
@@ -58,6 +90,43 @@ namespace GigaTouch.Screens.Tests
                 main.Dispose();
                 frmMain.fCollection = null;
             }
+        }
+
+        private static ToolStripItem RibbonButton(frmMain pMain, frmDatabaseEdit pEditor, string pKey)
+        {
+            return RepositoryBrowserTests.RibbonButton(pMain, pEditor.ultraToolbarsManager1, pKey);
+        }
+
+        private const BindingFlags All = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        /// <summary>
+        /// Answers the program's popup once it shows: in the product popup the name and description
+        /// 1 go in through its message panel (the panel's text cell takes the text as typed), then
+        /// the popup's Ok is pressed. pAnswered gets the kind of each popup answered.
+        /// </summary>
+        private static void AnswerPopup(string pName, List<string> pAnswered)
+        {
+            foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
+            {
+                if (!(form is GigaTouch.PopupScreen.frmPopup) || !form.Visible || form.Tag as string == "answered")
+                    continue;
+                form.Tag = "answered";
+                GigaTouch.PopupScreen.EditProductPopup popup = ProgramFixture.Find<GigaTouch.PopupScreen.EditProductPopup>(form);
+                pAnswered.Add(popup != null ? "EditProductPopup" : ProgramFixture.Find<GigaTouch.PopupScreen.DatabaseIssuesPopup>(form) != null ? "DatabaseIssuesPopup" : "another popup");
+                if (popup != null)
+                {
+                    EnterMessage(popup, "cmdName_Click", pName);
+                    EnterMessage(popup, "cmdDescription1_Click", pName + " coffee");
+                }
+                ((Button)typeof(GigaTouch.PopupScreen.frmPopup).GetField("cmdPositive", All).GetValue(form)).PerformClick();
+            }
+        }
+
+        private static void EnterMessage(GigaTouch.PopupScreen.EditProductPopup pPopup, string pOpen, string pText)
+        {
+            typeof(GigaTouch.PopupScreen.EditProductPopup).GetMethod(pOpen, All).Invoke(pPopup, new object[] { null, EventArgs.Empty });
+            ((UltraGrid)typeof(GigaTouch.PopupScreen.EditProductPopup).GetField("grdMessages", All).GetValue(pPopup)).Rows[0].Cells["Text"].Value = pText;
+            typeof(GigaTouch.PopupScreen.EditProductPopup).GetMethod("cmdConfirm_Click", All).Invoke(pPopup, new object[] { null, EventArgs.Empty });
         }
     }
 }

@@ -11,8 +11,8 @@ using Xunit;
 namespace GigaTouch.Screens.Tests
 {
     /// <summary>
-    /// The messages editor of an MMI package exports its messages as an Excel sheet, and the
-    /// program's import reads that sheet back into the editor.
+    /// The messages editor of an MMI package exports its messages as an Excel sheet or a csv text
+    /// file, and the program's import reads that file back into the editor.
     /// </summary>
     [Collection("Program")]
     public class MessagesSheetTests
@@ -64,6 +64,7 @@ namespace GigaTouch.Screens.Tests
         [Theory]
         [InlineData(ImportExportManager.ImportExportFormat.xls, new byte[] { 0xD0, 0xCF, 0x11, 0xE0 })]
         [InlineData(ImportExportManager.ImportExportFormat.xlsx, new byte[] { 0x50, 0x4B, 0x03, 0x04 })]
+        [InlineData(ImportExportManager.ImportExportFormat.txt, new byte[] { 0xEF, 0xBB, 0xBF, 0x22 })]
         public void ExportedSheetIsReadBackByTheImport(ImportExportManager.ImportExportFormat pFormat, byte[] pSignature)
         {
             string work = Path.Combine(Path.GetTempPath(), "Messages_" + Guid.NewGuid().ToString("N"));
@@ -105,8 +106,16 @@ namespace GigaTouch.Screens.Tests
                 grid.Rows[1].Cells["0"].Value = "Milk";
                 List<List<string>> content;
                 List<string> warnings;
-                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, ImportExportManager.ImportFromXls(file, out content));
-                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, pFormat == ImportExportManager.ImportExportFormat.xls ? editor.ImportFromXls(content, out warnings) : editor.ImportFromXlsx(content, out warnings));
+                if (pFormat == ImportExportManager.ImportExportFormat.txt)
+                {
+                    Assert.Equal(GigaTouchGlobal.RetCodes.Ok, ImportExportManager.ImportFromCsv(file, out content));
+                    Assert.Equal(GigaTouchGlobal.RetCodes.Ok, editor.ImportFromCsv(content, out warnings));
+                }
+                else
+                {
+                    Assert.Equal(GigaTouchGlobal.RetCodes.Ok, ImportExportManager.ImportFromXls(file, out content));
+                    Assert.Equal(GigaTouchGlobal.RetCodes.Ok, pFormat == ImportExportManager.ImportExportFormat.xls ? editor.ImportFromXls(content, out warnings) : editor.ImportFromXlsx(content, out warnings));
+                }
                 Assert.Equal("Tea", grid.Rows[1].Cells["0"].Value);
                 Assert.Equal(true, grid.Rows[1].Cells["Edited"].Value);
                 Assert.Equal("Caffè", grid.Rows[0].Cells["1"].Value);
