@@ -2100,10 +2100,11 @@ namespace GigaTouch.Package
                 #endregion
                 if (retCode == GigaTouchGlobal.RetCodes.Ok)
                 {
-                    // The MMI structure is opened only for MMI or Playlist here. The database
-                    // structure is opened for Database or Planogram, and the languages structure
-                    // always.
-                    if (pSubPackagesToCreate.MMI || pSubPackagesToCreate.Playlist)
+                    // MMIStructure, UserInterfaceStructure and MessagesArchive belong to every
+                    // sub-package (see IsNeeded), so any chosen sub-package needs the MMI
+                    // structure. The database structure is opened for Database or Planogram, and
+                    // the languages structure always.
+                    if (pSubPackagesToCreate.MMI || pSubPackagesToCreate.Playlist || pSubPackagesToCreate.Database || pSubPackagesToCreate.Planogram)
                     {
                         mmiStructure = new MMIStructure();
                         retCode = mmiStructure.Open(pSourceFull.TrimEnd('\\') + "\\" + PathManager.Settings);
@@ -2389,7 +2390,7 @@ namespace GigaTouch.Package
                     if (saveDBStructure)
                     {
                         //manage the database structure module
-                        structureModule = mmiStructure.GetModule(VallaNexEnums.MMIModuleSubtype.DatabaseStructure);
+                        structureModule = dbStructure.GetModule(VallaNexEnums.MMIModuleSubtype.DatabaseStructure);
                         binModule = binStructure.GetModule(VallaNexEnums.MMIModuleSubtype.DatabaseStructure);
                         currentModName = PathManager.GetModuleName(binModule.Index);
                         internalCode = PrepareModule(binModule, structureModule, srcModuleFolder + "\\" + currentModName
@@ -2406,7 +2407,7 @@ namespace GigaTouch.Package
                     if (saveLanguageStructure)
                     {
                         //manage the languages structure module
-                        structureModule = mmiStructure.GetModule(VallaNexEnums.MMIModuleSubtype.LanguagesStructure);
+                        structureModule = languageStructure.GetModule(VallaNexEnums.MMIModuleSubtype.LanguagesStructure);
                         binModule = binStructure.GetModule(VallaNexEnums.MMIModuleSubtype.LanguagesStructure);
                         currentModName = PathManager.GetModuleName(binModule.Index);
                         internalCode = PrepareModule(binModule, structureModule, srcModuleFolder + "\\" + currentModName
@@ -2713,7 +2714,8 @@ namespace GigaTouch.Package
         }
         /// <summary>
         /// Default structure entry for a subtype: index -1, Windows and Linux destinations, and
-        /// content from GenerateMMIModuleContent. Callers set the index afterwards. QtOSLibraries
+        /// content from GenerateMMIModuleContent (GenerateDatabaseModuleContent for the database
+        /// group). Callers set the index afterwards. QtOSLibraries
         /// and subtypes without a case get an empty default entry.
         /// </summary>
         private static XmlCommon_Module GenerateModule(VallaNex.ModuleType pType, VallaNexEnums.MMIModuleSubtype pSubType, string pSourceFull, bool pPutAllPossibleFiles)
@@ -2764,28 +2766,28 @@ namespace GigaTouch.Package
                     module = new XmlCommon_Module(-1, PathManager.Settings, "/app/app/Settings/", VallaNexEnums.MMIModuleSubtype.DatabaseStructure, GenerateMMIModuleContent(VallaNexEnums.MMIModuleSubtype.DatabaseStructure, pSourceFull, pPutAllPossibleFiles));
                     break;
                 case VallaNexEnums.MMIModuleSubtype.ProductsInfoArchive:
-                    module = new XmlCommon_Module(-1, PathManager.ProductInfoPictures, "/app/app/Products/ProductInfoPictures/", VallaNexEnums.MMIModuleSubtype.ProductsInfoArchive, GenerateMMIModuleContent(VallaNexEnums.MMIModuleSubtype.ProductsInfoArchive, pSourceFull, pPutAllPossibleFiles));
+                    module = new XmlCommon_Module(-1, PathManager.ProductInfoPictures, "/app/app/Products/ProductInfoPictures/", VallaNexEnums.MMIModuleSubtype.ProductsInfoArchive, GenerateDatabaseModuleContent(VallaNexEnums.MMIModuleSubtype.ProductsInfoArchive, pSourceFull, pPutAllPossibleFiles));
                     break;
                 case VallaNexEnums.MMIModuleSubtype.ProductsSelectionArchive:
-                    module = new XmlCommon_Module(-1, PathManager.ProductInfoPictures, "/app/app/Products/ProductSelectionPictures/", VallaNexEnums.MMIModuleSubtype.ProductsSelectionArchive, GenerateMMIModuleContent(VallaNexEnums.MMIModuleSubtype.ProductsSelectionArchive, pSourceFull, pPutAllPossibleFiles));
+                    module = new XmlCommon_Module(-1, PathManager.ProductSelectionPictures, "/app/app/Products/ProductSelectionPictures/", VallaNexEnums.MMIModuleSubtype.ProductsSelectionArchive, GenerateDatabaseModuleContent(VallaNexEnums.MMIModuleSubtype.ProductsSelectionArchive, pSourceFull, pPutAllPossibleFiles));
                     break;
                 case VallaNexEnums.MMIModuleSubtype.ProductsSettings:
-                    module = new XmlCommon_Module(-1, PathManager.ProductInfoPictures, "/app/app/Products/", VallaNexEnums.MMIModuleSubtype.ProductsSettings, GenerateMMIModuleContent(VallaNexEnums.MMIModuleSubtype.ProductsSettings, pSourceFull, pPutAllPossibleFiles));
+                    module = new XmlCommon_Module(-1, PathManager.Products, "/app/app/Products/", VallaNexEnums.MMIModuleSubtype.ProductsSettings, GenerateDatabaseModuleContent(VallaNexEnums.MMIModuleSubtype.ProductsSettings, pSourceFull, pPutAllPossibleFiles));
                     break;
                 case VallaNexEnums.MMIModuleSubtype.CategoriesArchive:
-                    module = new XmlCommon_Module(-1, PathManager.CategoryPictures, "/app/app/Categories/CategoryPictures/", VallaNexEnums.MMIModuleSubtype.CategoriesArchive, GenerateMMIModuleContent(VallaNexEnums.MMIModuleSubtype.CategoriesArchive, pSourceFull, pPutAllPossibleFiles));
+                    module = new XmlCommon_Module(-1, PathManager.CategoryPictures, "/app/app/Categories/CategoryPictures/", VallaNexEnums.MMIModuleSubtype.CategoriesArchive, GenerateDatabaseModuleContent(VallaNexEnums.MMIModuleSubtype.CategoriesArchive, pSourceFull, pPutAllPossibleFiles));
                     break;
                 case VallaNexEnums.MMIModuleSubtype.CategoriesSettings:
-                    module = new XmlCommon_Module(-1, PathManager.CategoryPictures, "/app/app/Categories/", VallaNexEnums.MMIModuleSubtype.CategoriesSettings, GenerateMMIModuleContent(VallaNexEnums.MMIModuleSubtype.CategoriesSettings, pSourceFull, pPutAllPossibleFiles));
+                    module = new XmlCommon_Module(-1, PathManager.Categories, "/app/app/Categories/", VallaNexEnums.MMIModuleSubtype.CategoriesSettings, GenerateDatabaseModuleContent(VallaNexEnums.MMIModuleSubtype.CategoriesSettings, pSourceFull, pPutAllPossibleFiles));
                     break;
                 case VallaNexEnums.MMIModuleSubtype.PromotionsArchive:
-                    module = new XmlCommon_Module(-1, PathManager.ProductSelectionPictures, "/app/app/Promotions/PromotionPictures/", VallaNexEnums.MMIModuleSubtype.PromotionsArchive, GenerateMMIModuleContent(VallaNexEnums.MMIModuleSubtype.PromotionsArchive, pSourceFull, pPutAllPossibleFiles));
+                    module = new XmlCommon_Module(-1, PathManager.PromotionPictures, "/app/app/Promotions/PromotionPictures/", VallaNexEnums.MMIModuleSubtype.PromotionsArchive, GenerateDatabaseModuleContent(VallaNexEnums.MMIModuleSubtype.PromotionsArchive, pSourceFull, pPutAllPossibleFiles));
                     break;
                 case VallaNexEnums.MMIModuleSubtype.PromotionsSettings:
-                    module = new XmlCommon_Module(-1, PathManager.ProductSelectionPictures, "/app/app/Promotions/", VallaNexEnums.MMIModuleSubtype.PromotionsSettings, GenerateMMIModuleContent(VallaNexEnums.MMIModuleSubtype.PromotionsSettings, pSourceFull, pPutAllPossibleFiles));
+                    module = new XmlCommon_Module(-1, PathManager.Promotions, "/app/app/Promotions/", VallaNexEnums.MMIModuleSubtype.PromotionsSettings, GenerateDatabaseModuleContent(VallaNexEnums.MMIModuleSubtype.PromotionsSettings, pSourceFull, pPutAllPossibleFiles));
                     break;
                 case VallaNexEnums.MMIModuleSubtype.PlanogramsArchive:
-                    module = new XmlCommon_Module(-1, PathManager.Settings, "/app/app/", VallaNexEnums.MMIModuleSubtype.PlanogramsArchive, GenerateMMIModuleContent(VallaNexEnums.MMIModuleSubtype.PlanogramsArchive, pSourceFull, pPutAllPossibleFiles));
+                    module = new XmlCommon_Module(-1, PathManager.Planograms, "/app/app/", VallaNexEnums.MMIModuleSubtype.PlanogramsArchive, GenerateDatabaseModuleContent(VallaNexEnums.MMIModuleSubtype.PlanogramsArchive, pSourceFull, pPutAllPossibleFiles));
                     break;
                 case VallaNexEnums.MMIModuleSubtype.QtOSLibraries:
                     break;
