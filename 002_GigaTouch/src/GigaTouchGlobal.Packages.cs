@@ -111,7 +111,9 @@ namespace GigaTouch
 
         /// <summary>
         /// Turns the package into a folder the checks can read: a folder is used as it is, a .bin
-        /// is unpacked (all modules) into a new temporary folder.
+        /// is unpacked (all modules) into a new temporary folder. The prepared path ends with a
+        /// separator: the syntax checks take it as the folder, the logic check takes the folder
+        /// holding it (Path.GetDirectoryName).
         /// </summary>
         public static RetCodes PrepareTargetPackageToWorkWith(string pFullPackageName, out string pPreparedPath, out ImportExportManager.ImportExportFormat pFormat)
         {
@@ -131,7 +133,7 @@ namespace GigaTouch
                     ret = SystemUtil.CreateFolder(target, true);
                     if (ret == RetCodes.Ok)
                     {
-                        ret = PackUnpack.BinToFolder(pFullPackageName, target, ManagedModuleTypes.AllModules, new SubPackages(true), ManagedDataTypes.Default, out errorString);
+                        ret = PackUnpack.BinToFolder(pFullPackageName, target, ManagedModuleTypes.AllModules, new SubPackages(true), ManagedDataTypes.SettingsAndMedia, out errorString);
                     }
                     if (ret == RetCodes.Ok)
                     {
@@ -146,6 +148,10 @@ namespace GigaTouch
                 else
                 {
                     ret = RetCodes.PathDoesNotExist;
+                }
+                if (ret == RetCodes.Ok)
+                {
+                    pPreparedPath = pPreparedPath.TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
                 }
             }
             catch (Exception ex)

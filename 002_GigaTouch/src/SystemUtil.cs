@@ -2114,7 +2114,7 @@ namespace GigaTouch
                         // Image.FromFile keeps the file locked until the image is disposed, so it
                         // is disposed as soon as the sizes are read. A file that is not a valid
                         // image throws, and the catch leaves both sizes at 0.
-                        LoImage = Image.FromFile(pFullFileName);
+                        LoImage = Image.FromFile(pFullFileName.Replace('\\', Path.DirectorySeparatorChar));
                         if (LoImage != null)
                         {
                             pPicToEliminate_Width = LoImage.Width;

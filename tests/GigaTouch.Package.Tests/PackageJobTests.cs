@@ -52,6 +52,41 @@ namespace GigaTouch.Package.Tests
             return mmi;
         }
 
+        /// <summary>
+        /// Adds a database with a planogram to the package: its folders and files, and its
+        /// modules (with the database structure) to the module list. No DatabaseStructure.xml:
+        /// the packer makes the database modules itself.
+        /// </summary>
+        private static void AddDatabase(string pPackage)
+        {
+            PackageStructure binStructure = new PackageStructure();
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, binStructure.Open(pPackage));
+            Dictionary<VallaNexEnums.MMIModuleSubtype, string> modules = new Dictionary<VallaNexEnums.MMIModuleSubtype, string>
+            {
+                { VallaNexEnums.MMIModuleSubtype.DatabaseStructure, PathManager.Settings },
+                { VallaNexEnums.MMIModuleSubtype.ProductsInfoArchive, PathManager.ProductInfoPictures },
+                { VallaNexEnums.MMIModuleSubtype.ProductsSettings, PathManager.Products },
+                { VallaNexEnums.MMIModuleSubtype.PromotionsSettings, PathManager.Promotions },
+                { VallaNexEnums.MMIModuleSubtype.PlanogramsArchive, PathManager.Planograms },
+            };
+            foreach (KeyValuePair<VallaNexEnums.MMIModuleSubtype, string> module in modules)
+            {
+                Directory.CreateDirectory(pPackage + "\\" + module.Value);
+                binStructure.AddModule(new PackageStructure_Module(-1, module.Key.ToString(), module.Value, "", VallaNex.ModuleType.MMIModule, module.Key, -1, "1A", false));
+            }
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, binStructure.Save());
+            foreach (string xml in new string[] { "Products", "MessagesProd", "PicturesProd", "PricesProd", "PriceLinesProd" })
+            {
+                File.WriteAllText(pPackage + "\\" + PathManager.Products + "\\" + xml + ".xml", "<" + xml + "/>");
+            }
+            foreach (string xml in new string[] { "Promotions", "MessagesProm", "PicturesProm", "PricesProm", "PriceLinesProm", "TimeBands" })
+            {
+                File.WriteAllText(pPackage + "\\" + PathManager.Promotions + "\\" + xml + ".xml", "<" + xml + "/>");
+            }
+            File.WriteAllText(pPackage + "\\" + PathManager.Planograms + "\\Planogram00.xml", "<Planogram/>");
+            File.WriteAllBytes(pPackage + "\\" + PathManager.ProductInfoPictures + "\\Product1.png", new byte[] { 0x89, 0x50, 0x4E, 0x47, 4, 5 });
+        }
+
         private static SubPackages MMISubPackages()
         {
             SubPackages subPackages = new SubPackages(false);
@@ -96,6 +131,68 @@ namespace GigaTouch.Package.Tests
             {
                 Assert.Equal(before[file], after[file]);
             }
+        }
+
+        /// <summary>
+        /// A package with MMI, database and planogram, packed whole (/PackPackage) with the
+        /// database modules made by the packer, packed again from the DatabaseStructure.xml the
+        /// first pack wrote (the module list went beside the first .bin), and its database alone
+        /// (/PackDatabase): each .bin unpacks to the same files.
+        /// </summary>
+        [Fact]
+        public void PackedPackageWithADatabaseUnpacksToTheSameFiles()
+        {
+            string package = CreateMMI("Database", "0.12.0");
+            AddDatabase(package);
+            Dictionary<string, byte[]> before = Content(package);
+            SubPackages database = new SubPackages(false);
+            database.Database = true;
+            database.Planogram = true;
+            string erme;
+
+            foreach (SubPackages subPackages in new SubPackages[] { new SubPackages(true), new SubPackages(true), database })
+            {
+                string bin = Path.Combine(fixture.Work, Guid.NewGuid().ToString("N"), "Package.bin");
+                string back = bin + "_back";
+                Assert.True(PackUnpack.FolderToBin(package, bin, subPackages, GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme) == GigaTouchGlobal.RetCodes.Ok, erme);
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PackUnpack.BinToFolder(bin, back, GigaTouchGlobal.ManagedModuleTypes.AllModules, subPackages, GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme));
+
+                Dictionary<string, byte[]> after = Content(back);
+                Assert.Empty(after.Keys.Except(before.Keys));
+                foreach (string file in before.Keys.Where(k => subPackages.MMI || k.Contains("Prod") || k.Contains("Prom") || k.Contains("Planogram")))
+                {
+                    Assert.True(after.ContainsKey(file), file);
+                    Assert.Equal(before[file], after[file]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The logic check of a .bin (/CheckMMI /l): the .bin prepared into a folder passes the
+        /// syntax check, and the logic check finds the one picture listed in Global.xml that the
+        /// package doesn't hold.
+        /// </summary>
+        [Fact]
+        public void LogicCheckReportsAMissingPicture()
+        {
+            string mmi = CreateMMI("Logic", "0.12.0");
+            File.WriteAllText(mmi + "\\" + PathManager.Settings + "\\Global.xml", "<Body><Globals><Global Name=\"MMIStructureVersion\" Default=\"0.12.0\"/><Global Name=\"MachineType\" Default=\"1A\"/></Globals>"
+                + "<Pictures MinId=\"1\" MaxId=\"10\"><Picture Id=\"1\" RelativeFileName=\"Logo.png\"/><Picture Id=\"2\" RelativeFileName=\"Missing.png\"/></Pictures></Body>");
+            string basePath;
+            ImportExportManager.ImportExportFormat format = ImportExportManager.ImportExportFormat.unknown;
+            MMIRepositorySubNode mmiNode;
+            PlaylistRepositorySubNode playlistNode;
+            List<TestResult> results;
+
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, GigaTouchGlobal.GetTargetPackageToWorkWith(Pack(mmi), out basePath, ref format));
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, GigaTouchGlobal.PrepareTargetPackageToWorkWith(basePath, out basePath, out format));
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, MMI.FullCheck(basePath, true, out mmiNode, out playlistNode, out results));
+
+            Assert.Equal(GigaTouchGlobal.RetCodes.TestNotPassed, MMI.LogicCheck(basePath, true, -1, out results));
+            Assert.True(results.Count > 1);
+            TestResult finding = Assert.Single(results, r => r.Status != GigaTouchGlobal.TestResultStatus.Passed);
+            Assert.Equal(GigaTouchGlobal.TestResultStatus.Errors, finding.Status);
+            Assert.Contains("Missing.png", Assert.Single(finding.Details));
         }
 
         [Fact]

@@ -621,7 +621,7 @@ namespace GigaTouch.Editors
                         {
                             // The thumbnail is scaled to the current thumbnail width: 32, 64 or
                             // 128.
-                            image = GTGlobal.ImageManager.GetThumbnaiImage(this.listFiles.ViewSettingsThumbnails.ImageSize.Width, Image.FromFile(path));
+                            image = GTGlobal.ImageManager.GetThumbnaiImage(this.listFiles.ViewSettingsThumbnails.ImageSize.Width, Image.FromFile(path.Replace('\\', Path.DirectorySeparatorChar)));
                             if (image != null)
                             {
                                 item.Appearance.Image = image;

@@ -457,7 +457,7 @@ namespace GigaTouch.Editors
                                     // Image.FromFile keeps its file open until the image is
                                     // disposed. Loading from the temporary copy means the lock is
                                     // on the copy and not on the listed file.
-                                    rightGifHost.Image = System.Drawing.Image.FromFile(tmpGifFile);
+                                    rightGifHost.Image = System.Drawing.Image.FromFile(tmpGifFile.Replace('\\', Path.DirectorySeparatorChar));
                                     rightGifHost.Visible = true;
                                     rightElementHost.Visible = false;
                                     cmdAniRightStop.Enabled = false;

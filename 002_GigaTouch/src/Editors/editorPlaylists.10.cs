@@ -288,7 +288,7 @@ namespace GigaTouch.Editors
 							{
 								lPictureDimensionX = PlaylistPictureBox != null ? PlaylistPictureBox.SizeX : -1;
 								lPictureDimensionY = PlaylistPictureBox != null ? PlaylistPictureBox.SizeY : -1;
-								System.Drawing.Image image = System.Drawing.Image.FromFile(lSourcePath.TrimEnd('\\') + "\\" + lDestinationName);
+								System.Drawing.Image image = System.Drawing.Image.FromFile((lSourcePath.TrimEnd('\\') + "\\" + lDestinationName).Replace('\\', System.IO.Path.DirectorySeparatorChar));
 								lSizeX = image.Width;
 								lSizeY = image.Height;
 								// The bitmap is disposed right after reading its size, because

@@ -1304,6 +1304,14 @@ namespace GigaTouch.GTGlobal
                                                 exitCode = ApplicationResult.BadParams;
                                             }
 
+                                            // As for the check commands, a .bin is unpacked into a
+                                            // temporary folder first, and the package is opened
+                                            // from that folder.
+                                            if (ret == RetCodes.Ok)
+                                            {
+                                                ret = GigaTouchGlobal.PrepareTargetPackageToWorkWith(basePath, out basePath, out importExportFormat);
+                                            }
+
                                             // The package is opened only when the source exists.
                                             // Otherwise the failing ret from the checks above
                                             // carries on.
@@ -2207,7 +2215,7 @@ namespace GigaTouch.GTGlobal
                                                             // is disposed. Disposing it right after the sizes
                                                             // are read means no file stays locked while the loop
                                                             // goes on.
-                                                            image = Image.FromFile(picFile);
+                                                            image = Image.FromFile(picFile.Replace('\\', Path.DirectorySeparatorChar));
                                                             // The pixel width and height of the file become
                                                             // DesignWidth and DesignHeight, and Edited marks the
                                                             // entry as changed.

@@ -1084,7 +1084,7 @@ namespace GigaTouch.PopupScreen
                             // images: 32, 64 or 128. A failure here sets retCode back to Ok, so
                             // the extension icon replaces any icon set above.
                             icon = GigaTouch.GTGlobal.ImageManager.GetThumbnaiImage(listFiles.ViewSettingsThumbnails.ImageSize.Width,
-                                Image.FromFile(fileFullName));
+                                Image.FromFile(fileFullName.Replace('\\', Path.DirectorySeparatorChar)));
 
                             if (icon != null)
                             {
