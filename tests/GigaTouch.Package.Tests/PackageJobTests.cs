@@ -134,27 +134,30 @@ namespace GigaTouch.Package.Tests
         }
 
         /// <summary>
-        /// A package with MMI, database and planogram, packed whole (/PackPackage) with the
-        /// database modules made by the packer, packed again from the DatabaseStructure.xml the
-        /// first pack wrote (the module list went beside the first .bin), and its database alone
-        /// (/PackDatabase): each .bin unpacks to the same files.
+        /// Packages with MMI, database and planogram. One is packed whole (/PackPackage) with the
+        /// database modules made by the packer, then again from the DatabaseStructure.xml the
+        /// first pack wrote (the module list went beside the first .bin); of the other only the
+        /// database is packed (/PackDatabase). Each .bin unpacks to the same files.
         /// </summary>
         [Fact]
         public void PackedPackageWithADatabaseUnpacksToTheSameFiles()
         {
             string package = CreateMMI("Database", "0.12.0");
+            string databaseOnly = CreateMMI("DatabaseOnly", "0.12.0");
             AddDatabase(package);
+            AddDatabase(databaseOnly);
             Dictionary<string, byte[]> before = Content(package);
             SubPackages database = new SubPackages(false);
             database.Database = true;
             database.Planogram = true;
             string erme;
 
-            foreach (SubPackages subPackages in new SubPackages[] { new SubPackages(true), new SubPackages(true), database })
+            foreach (Tuple<string, SubPackages> pack in new Tuple<string, SubPackages>[] { Tuple.Create(package, new SubPackages(true)), Tuple.Create(package, new SubPackages(true)), Tuple.Create(databaseOnly, database) })
             {
+                SubPackages subPackages = pack.Item2;
                 string bin = Path.Combine(fixture.Work, Guid.NewGuid().ToString("N"), "Package.bin");
                 string back = bin + "_back";
-                Assert.True(PackUnpack.FolderToBin(package, bin, subPackages, GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme) == GigaTouchGlobal.RetCodes.Ok, erme);
+                Assert.True(PackUnpack.FolderToBin(pack.Item1, bin, subPackages, GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme) == GigaTouchGlobal.RetCodes.Ok, erme);
                 Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PackUnpack.BinToFolder(bin, back, GigaTouchGlobal.ManagedModuleTypes.AllModules, subPackages, GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme));
 
                 Dictionary<string, byte[]> after = Content(back);
