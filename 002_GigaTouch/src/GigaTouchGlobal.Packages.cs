@@ -111,7 +111,7 @@ namespace GigaTouch
 
         /// <summary>
         /// Turns the package into a folder the checks can read: a folder is used as it is, a .bin
-        /// is unpacked (all modules) into a new temporary folder. The prepared path ends with a
+        /// is unpacked (all modules, media too) into a new temporary folder. The prepared path ends with a
         /// separator: the syntax checks take it as the folder, the logic check takes the folder
         /// holding it (Path.GetDirectoryName).
         /// </summary>
