@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using AUpdater.Tests;
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.GTGlobal;
 using GigaTouch.ReviewPanel;
@@ -158,6 +159,38 @@ namespace GigaTouch.Review.Tests
 
             Assert.False(File.Exists(machine.Local(PathManager.Pictures_Linux + "/Other.png")));
             Assert.False(File.Exists(machine.Local(PathManager.App_Linux + "/MMIUpdateInProgress")));
+        }
+
+        /// <summary>
+        /// The import from a machine (BrowserOfPackages.ImportPackageFromNetwork) fetches each
+        /// settings file through the review panel into the settings folder of a temporary package,
+        /// then drops the connection: the file arrives as the machine holds it, and no connection
+        /// to the machine stays open.
+        /// </summary>
+        [Fact]
+        public void ImportReceive_FetchesTheMachinesFileAndLeavesNoConnectionOpen()
+        {
+            machine.PutFile(PathManager.App_Linux + "/Settings/MMIStructure.xml", "<Body/>");
+            int before = Connections();
+            string settings = Path.Combine(work, "Import") + "\\" + PathManager.Settings;
+            ReviewFile item = new ReviewFile(0, false, settings, settings, PathManager.GetLinuxDestination(settings), "MMIStructure.xml", "MMIStructure.xml", ReviewManager.ReviewGroupType.MMIInfo, "", "", "", "");
+
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, GigaTouchGlobal.ReceiveItemSilently(item, program.ActualConnection));
+            Assert.Equal("<Body/>", File.ReadAllText(item.FullName_Win_Current));
+            GigaTouchGlobal.Disconnect();
+
+            for (int i = 0; i < 50 && Connections() > before; i++)
+                Thread.Sleep(100);
+            Assert.Equal(before, Connections());
+        }
+
+        /// <summary>
+        /// The program's established connections to the machine.
+        /// </summary>
+        private int Connections()
+        {
+            string output = UpdateServerFixture.Run("ss", "-Htn state established dport = :" + machine.Port, 10);
+            return output.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Length;
         }
 
         [Fact]

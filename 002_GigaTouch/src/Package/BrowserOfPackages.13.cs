@@ -297,7 +297,7 @@ namespace GigaTouch.Package
                                                         // A folder entry lists a remote folder under the
                                                         // module's Linux destination and appends the whole
                                                         // listing. A failed listing ends the scan.
-                                                        retCode = GigaTouchGlobal.GetTouchFolderContent(MMIStructureIn.Body.Modules.Modules[i].Destination_Linux + "/" + MMIStructureIn.Body.Modules.Modules[i].Content[0].Name, out sSoltoListIn);
+                                                        retCode = GigaTouchGlobal.GetTouchFolderContent(MMIStructureIn.Body.Modules.Modules[i].Destination_Linux + "/" + MMIStructureIn.Body.Modules.Modules[i].Content[j].Name, out sSoltoListIn);
                                                         if (retCode == GigaTouchGlobal.RetCodes.Ok)
                                                         {
                                                             if (XMLStructureIn == null)

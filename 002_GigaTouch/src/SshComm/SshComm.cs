@@ -141,6 +141,11 @@ namespace GigaTouch.SshComm
                     sshClient.ErrorOccurred -= Client_ErrorOccurred;
                     sshClient.Disconnect();
                 }
+                if (scpClient != null)
+                {
+                    scpClient.ErrorOccurred -= Client_ErrorOccurred;
+                    scpClient.Disconnect();
+                }
                 
                 // Nulling sshClient makes IsConnected false, so the next Connect builds both
                 // clients anew.
