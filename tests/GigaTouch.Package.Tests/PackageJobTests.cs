@@ -40,7 +40,7 @@ namespace GigaTouch.Package.Tests
             Assert.Equal(GigaTouchGlobal.RetCodes.Ok, binStructure.Save());
 
             File.WriteAllText(settings + "\\Global.xml", "<Body><Globals><Global Name=\"MMIStructureVersion\" Default=\"" + pVersion + "\"/><Global Name=\"MachineType\" Default=\"1A\"/></Globals></Body>");
-            foreach (string xml in new string[] { "MessagesTS.xml", "MessagesVM.xml", "StateMachine.xml", "Selections.xml", "KeySelectionList.xml" })
+            foreach (string xml in new string[] { "MessagesTS.xml", "MessagesVM.xml", "StateMachine.xml", "StateMachine01.xml", "Selections.xml", "KeySelectionList.xml" })
             {
                 File.WriteAllText(settings + "\\" + xml, "<Body/>");
             }

@@ -2805,8 +2805,8 @@ namespace GigaTouch.Package
         {
             List<XmlCommon_Content> moduleContentStructure = new List<XmlCommon_Content>();
             string[] stateMachineFileList = null;
-            string sourceSettingsDir = pSourceFull.TrimEnd('\\') + PathManager.Settings;
-            string sourceExecDir = pSourceFull.TrimEnd('\\') + PathManager.App;
+            string sourceSettingsDir = pSourceFull.TrimEnd('\\');
+            string sourceExecDir = pSourceFull.TrimEnd('\\');
 
             switch (pSubType)
             {
@@ -2945,7 +2945,7 @@ namespace GigaTouch.Package
         private static List<XmlCommon_Content> GenerateDatabaseModuleContent(VallaNexEnums.MMIModuleSubtype pSubType, string pSourceFull, bool pPutAllPossibleFiles)
         {
             List<XmlCommon_Content> moduleContentStructure = new List<XmlCommon_Content>();
-            string sourceSettingsDir = pSourceFull.TrimEnd('\\') + PathManager.Settings;
+            string sourceSettingsDir = pSourceFull.TrimEnd('\\');
 
             switch (pSubType)
             {
@@ -3000,7 +3000,7 @@ namespace GigaTouch.Package
         private static List<XmlCommon_Content> GenerateLanguagesModuleContent(VallaNexEnums.MMIModuleSubtype pSubType, string pSourceFull, bool pPutAllPossibleFiles)
         {
             List<XmlCommon_Content> moduleContentStructure = new List<XmlCommon_Content>();
-            string sourceSettingsDir = pSourceFull.TrimEnd('\\') + PathManager.Settings;
+            string sourceSettingsDir = pSourceFull.TrimEnd('\\');
 
             switch (pSubType)
             {
