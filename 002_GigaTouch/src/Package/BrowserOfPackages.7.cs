@@ -816,7 +816,8 @@ namespace GigaTouch.Package
 					{
 						case columnName_ShownName:
 							cmdName = "cmdName_Rename";
-							ret = RenameNode(e.Cell.Row, (string)e.Cell.OriginalValue, (string)e.Cell.Value);
+							// An emptied cell holds DBNull: no name, refused as an invalid one and written back.
+							ret = e.Cell.Value is string ? RenameNode(e.Cell.Row, (string)e.Cell.OriginalValue, (string)e.Cell.Value) : GigaTouchGlobal.RetCodes.FileNameInvalid;
 							if(ret != GigaTouchGlobal.RetCodes.Ok && e.Cell != null && e.Cell.Value != null)
 							{
 								// The original value is written back under initializing = true, so
@@ -828,7 +829,8 @@ namespace GigaTouch.Package
 							break;
 						case columnName_Description:
 							cmdName = "cmdName_EditDescription";
-							ret = EditDescriptionOfNode(e.Cell.Row, (string)e.Cell.OriginalValue, (string)e.Cell.Value);
+							// An emptied cell holds DBNull, which Convert.ToString gives as an empty description.
+							ret = EditDescriptionOfNode(e.Cell.Row, Convert.ToString(e.Cell.OriginalValue), Convert.ToString(e.Cell.Value));
 							if (ret != GigaTouchGlobal.RetCodes.Ok)
 							{
 								initializing = true;

@@ -894,7 +894,8 @@ namespace GigaTouch.PopupScreen
 
             if (targetDirectory != "")
             {
-                string[] subFolderNames = targetDirectory.Split('\\');
+                // Off Windows the path may hold '/' and '\' (MONO_IOMAP): both separate folders.
+                string[] subFolderNames = targetDirectory.Split('\\', '/');
 
                 string locationKey = "";
 
@@ -940,6 +941,10 @@ namespace GigaTouch.PopupScreen
 
                     locationKey += folderName;
 
+                    // Off Windows the drive key is "/" and the FullName keys below it join with
+                    // '/': for "/foo/bar" the keys are "/", "/foo", then "/foo/bar".
+                    string key = Environment.OSVersion.Platform == PlatformID.Win32NT ? locationKey : "/" + locationKey.Replace('\\', '/').TrimStart('/');
+
                     foundPath = false;
 
                     // The walk steps into the single child keyed MyComputer before matching drives
@@ -954,7 +959,7 @@ namespace GigaTouch.PopupScreen
 
                     foreach (UltraNavigationBarLocation subLocation in location.Locations)
                     {
-                        if (subLocation.Key.ToUpperInvariant() == locationKey.ToUpperInvariant())
+                        if (subLocation.Key.ToUpperInvariant() == key.ToUpperInvariant())
                         {
                             location = subLocation;
                             foundPath = true;

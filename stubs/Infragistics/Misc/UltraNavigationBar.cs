@@ -52,7 +52,25 @@ namespace Infragistics.Win.Misc
 
         public UltraNavigationBarLocation Parent { get; internal set; }
 
-        public UltraNavigationBarLocationsCollection Locations { get { return locations; } }
+        /// <summary>
+        /// The children. As on the bar, their first read raises the bar's InitializeLocations for
+        /// this location, so the program fills them on demand.
+        /// </summary>
+        public UltraNavigationBarLocationsCollection Locations
+        {
+            get
+            {
+                UltraNavigationBarLocation root = this;
+                while (root.Parent != null)
+                    root = root.Parent;
+                if (root.Bar != null)
+                    root.Bar.EnsureLocations(this);
+                return locations;
+            }
+        }
+
+        /// <summary>The bar whose root location this is; other locations find it through Parent.</summary>
+        internal UltraNavigationBar Bar { get; set; }
 
         public UltraNavigationBarLocationSettings Settings { get; } = new UltraNavigationBarLocationSettings();
 
@@ -118,6 +136,7 @@ namespace Infragistics.Win.Misc
             strip.RenderMode = ToolStripRenderMode.System;
             Controls.Add(strip);
             rootLocation = new UltraNavigationBarLocation("", "");
+            rootLocation.Bar = this;
             selectedLocation = rootLocation;
         }
 
@@ -243,7 +262,7 @@ namespace Infragistics.Win.Misc
         }
 
         /// <summary>Lets the program fill a location's children the first time they are needed.</summary>
-        private void EnsureLocations(UltraNavigationBarLocation location)
+        internal void EnsureLocations(UltraNavigationBarLocation location)
         {
             if (location.LocationsInitialized)
                 return;

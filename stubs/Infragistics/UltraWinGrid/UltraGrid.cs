@@ -730,9 +730,11 @@ namespace Infragistics.Win.UltraWinGrid
             }
             Type type = cell.Column.DataType;
             Type underlying = Nullable.GetUnderlyingType(type) ?? type;
+            // An emptied cell stores DBNull, for a string column too, as the grid does for a
+            // column of a DataTable (Nullable Automatic).
             if (string.IsNullOrEmpty(text))
             {
-                value = underlying == typeof(string) ? (object)string.Empty : DBNull.Value;
+                value = DBNull.Value;
                 return true;
             }
             try
