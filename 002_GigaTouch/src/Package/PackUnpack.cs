@@ -1562,7 +1562,10 @@ namespace GigaTouch.Package
                                 {
                                     if (binStructure.Body.Modules.Modules[i].IsMediaModule)
                                     {
+                                        // The startup pictures share the application folder with the program and the other
+                                        // modules' folders: they take the packer's own file list, not the whole folder.
                                         currentModule = new XmlCommon_Module(binStructure.Body.Modules.Modules[i].Index, binStructure.Body.Modules.Modules[i].Destination_Win, binStructure.Body.Modules.Modules[i].Destination_Linux, binStructure.Body.Modules.Modules[i].SubType,
+                                            binStructure.Body.Modules.Modules[i].SubType == VallaNexEnums.MMIModuleSubtype.StartupPictures ? GenerateMMIModuleContent(VallaNexEnums.MMIModuleSubtype.StartupPictures, pSourceFull, false) :
                                             new List<XmlCommon_Content> { new XmlCommon_Content(SystemUtil.GetFolderName(binStructure.Body.Modules.Modules[i].Destination_Win), GigaTouchGlobal.Structure_ContentType.Folder) }
                                         );
                                     }
