@@ -15,7 +15,8 @@ namespace GigaTouch.Screens.Tests
     /// </summary>
     public sealed class ProgramFixture : IDisposable
     {
-        private const string TestsRoot = "/tmp/GigaTouch.Screens.Tests";
+        /// <summary>The folder of HOME and TMPDIR, as the run settings give it.</summary>
+        private static readonly string TestsRoot = Path.GetDirectoryName(Environment.GetEnvironmentVariable("HOME"));
 
         public ProgramFixture()
         {
@@ -33,7 +34,8 @@ namespace GigaTouch.Screens.Tests
         public void Dispose()
         {
             ProgramType.GetMethod("CloseApplication", All).Invoke(null, null);
-            try { Directory.Delete(TestsRoot, true); } catch (IOException) { }
+            if (TestsRoot.EndsWith("GigaTouch.Screens.Tests"))
+                try { Directory.Delete(TestsRoot, true); } catch (IOException) { }
         }
 
         private const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;

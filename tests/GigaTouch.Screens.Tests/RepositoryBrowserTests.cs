@@ -12,7 +12,8 @@ namespace GigaTouch.Screens.Tests
     /// <summary>
     /// The main window opens on the repository browser: its grid shows the repository's rows,
     /// a ribbon tool clicked by the user runs the browser's command, and a row the user clicks
-    /// decides which ribbon groups are shown.
+    /// decides which ribbon groups are shown; a name emptied in its cell is refused; the
+    /// collection backup is restored.
     /// </summary>
     [Collection("Program")]
     public class RepositoryBrowserTests
@@ -58,19 +59,40 @@ namespace GigaTouch.Screens.Tests
             Assert.Fail("no row shows " + pText);
         }
 
-        [Fact]
-        public void AddFolderToolAddsARowAndClickedRowsChooseTheRibbonGroups()
+        /// <summary>The main window as Program opens it, on the repository browser.</summary>
+        private static frmMain OpenMain()
         {
             ProgramFixture.SetMember(ProgramFixture.GetMember(null, "GlobalConfig"), "ShowCompatibilityForm", false);
             frmMain main = new frmMain();
             ProgramFixture.SetMember(null, "fMain", main);
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, main.Init());
+            main.Show();
+            frmMain.fCollection.Show();
+            ProgramFixture.Pump();
+            return main;
+        }
+
+        private static void CloseMain(frmMain pMain)
+        {
+            pMain.Dispose();
+            frmMain.fCollection = null;
+        }
+
+        /// <summary>Clicks the structure row and the ribbon's Add folder: the new folder's row, its name in edit.</summary>
+        private static UltraGridRow AddFolder(frmMain pMain, UltraGrid pGrid)
+        {
+            ClickRow(pGrid, (string)pGrid.Rows[0].Cells["ShownName"].Value);
+            RibbonButton(pMain, pMain.MyToolBarManager, "cmdName_AddFolder").PerformClick();
+            ProgramFixture.Pump();
+            return pGrid.ActiveRow;
+        }
+
+        [Fact]
+        public void AddFolderToolAddsARowAndClickedRowsChooseTheRibbonGroups()
+        {
+            frmMain main = OpenMain();
             try
             {
-                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, main.Init());
-                main.Show();
-                frmMain.fCollection.Show();
-                ProgramFixture.Pump();
-
                 UltraGrid grid = ProgramFixture.Find<UltraGrid>(frmMain.fCollection);
                 Assert.NotNull(grid);
                 Assert.Equal(GigaTouchGlobal.ArchiveObject.Structure, (GigaTouchGlobal.ArchiveObject)grid.Rows[0].Cells["Type"].Value);
@@ -91,8 +113,86 @@ namespace GigaTouch.Screens.Tests
             }
             finally
             {
-                main.Dispose();
-                frmMain.fCollection = null;
+                CloseMain(main);
+            }
+        }
+
+        [Fact]
+        public void EmptiedNameOfANewFolderIsRefusedAndLeavesRepositoryAndRow()
+        {
+            frmMain main = OpenMain();
+            try
+            {
+                UltraGrid grid = ProgramFixture.Find<UltraGrid>(frmMain.fCollection);
+                UltraGridRow folder = AddFolder(main, grid);
+                string name = (string)folder.Cells["ShownName"].Value;
+                string repository = GigaTouch.GTGlobal.PathManager.RepositoryPath;
+                Assert.True(Directory.Exists(Path.Combine(repository, name)));
+
+                // The user empties the name in its cell and confirms it with Enter, then closes
+                // the problem popup that tells of the refused name.
+                bool problemShown = false;
+                Timer reader = new Timer { Interval = 100 };
+                reader.Tick += (sender, e) =>
+                {
+                    foreach (Form popup in Application.OpenForms)
+                        if (popup.Modal)
+                        {
+                            problemShown = true;
+                            popup.Close();
+                            return;
+                        }
+                };
+                reader.Start();
+                Assert.True(grid.IsCurrentCellInEditMode);
+                grid.EditingControl.Text = "";
+                grid.EndEdit();
+                ProgramFixture.Pump();
+                reader.Dispose();
+
+                Assert.True(problemShown);
+
+                Assert.True(Directory.Exists(Path.Combine(repository, name)));
+                Assert.Contains("\"" + name + "\"", File.ReadAllText(Path.Combine(repository, "RepositoryMap2.xml")));
+                Assert.Equal(name, folder.Cells["ShownName"].Value);
+            }
+            finally
+            {
+                CloseMain(main);
+            }
+        }
+
+        [Fact]
+        public void CollectionBackupIsRestoredOverTheChangedRepository()
+        {
+            string backups = Path.Combine(Path.GetTempPath(), "Backups");
+            Directory.CreateDirectory(backups);
+            ProgramFixture.SetMember(ProgramFixture.GetMember(null, "UserConfig"), "LastRepositoryBackupFolder", backups);
+            frmMain main = OpenMain();
+            try
+            {
+                UltraGrid grid = ProgramFixture.Find<UltraGrid>(frmMain.fCollection);
+                string name = (string)AddFolder(main, grid).Cells["ShownName"].Value;
+                grid.CancelEdit();
+                string repository = GigaTouch.GTGlobal.PathManager.RepositoryPath;
+                string map = File.ReadAllText(Path.Combine(repository, "RepositoryMap2.xml"));
+                object browser = ProgramFixture.GetMember(frmMain.fCollection, "grdMMIs");
+
+                // The silent backup the program makes, into the last backup folder chosen.
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("BackupCollection", new[] { typeof(bool) }).Invoke(browser, new object[] { true }));
+                string backup = Assert.Single(Directory.GetFiles(backups));
+
+                Directory.Delete(Path.Combine(repository, name), true);
+                File.WriteAllText(Path.Combine(repository, "RepositoryMap2.xml"), "<RepositoryContent/>");
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("RestoreCollection", new[] { typeof(string) }).Invoke(browser, new object[] { backup }));
+
+                Assert.True(Directory.Exists(Path.Combine(repository, name)));
+                Assert.Equal(map, File.ReadAllText(Path.Combine(repository, "RepositoryMap2.xml")));
+            }
+            finally
+            {
+                CloseMain(main);
+                Directory.Delete(backups, true);
             }
         }
     }

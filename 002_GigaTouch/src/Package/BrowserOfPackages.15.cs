@@ -411,10 +411,10 @@ namespace GigaTouch.Package
 						}
 
 						retCode = GigaTouch.GTGlobal.Compression.UnzipFolder(pSourceFullName, out tmpNewStructureFolderName);
-						// The unpacked folder is moved into the repository path only when unzip
+						// The unpacked folder replaces the repository folder only when unzip
 						// succeeded and the folder it reported is really there.
 						if (retCode == GigaTouchGlobal.RetCodes.Ok && SystemUtil.PathExists(tmpNewStructureFolderName)) {
-							retCode = SystemUtil.MoveFolder(GigaTouch.GTGlobal.PathManager.RepositoryPath, tmpNewStructureFolderName);
+							retCode = SystemUtil.MoveFolder(GigaTouch.GTGlobal.PathManager.RepositoryPath, tmpNewStructureFolderName, true);
 						}
 					} else {
 						retCode = GigaTouchGlobal.RetCodes.FileDoesNotExist;
