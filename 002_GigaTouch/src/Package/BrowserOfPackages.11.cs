@@ -468,6 +468,10 @@ namespace GigaTouch.Package
                                                 + (localMMIRepositoryNode.RelativePath != "" ? @"\" : "")
                                                 + localMMIRepositoryNode.Name).Length);
                                         }
+                                        // A copy pastes new nodes, as for the copied node itself: the source's children
+                                        // keep their place in the map.
+                                        if (formOperation != FormOperation.Cut)
+                                            localSubtreeListRepositoryNode[i] = new RepositoryNode(localSubtreeListRepositoryNode[i]);
                                         localSubtreeListRepositoryNode[i].RelativePath = newRelativePath;
                                         retVal = AddNode(localSubtreeListRepositoryNode[i], false);
                                     }

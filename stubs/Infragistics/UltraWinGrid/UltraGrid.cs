@@ -713,6 +713,20 @@ namespace Infragistics.Win.UltraWinGrid
                 cell.Value = newValue;
         }
 
+        /// <summary>
+        /// Enter in a cell being edited leaves edit mode and stays on the row, as the grid's key
+        /// action for Enter does; the DataGridView would also move on to the next row.
+        /// </summary>
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            if (keyData == Keys.Enter && IsCurrentCellInEditMode)
+            {
+                EndEdit();
+                return true;
+            }
+            return base.ProcessDialogKey(keyData);
+        }
+
         /// <summary>Turns typed text into a value of the column's type (a value list's display text into its data value).</summary>
         private static bool TryParse(UltraGridCell cell, string text, out object value)
         {
