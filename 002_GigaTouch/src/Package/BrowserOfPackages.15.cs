@@ -140,8 +140,9 @@ namespace GigaTouch.Package
 					}
 
 					// The repository root is walked but never becomes a node itself; only what
-					// lies under it goes into the map.
-					if (retCode == GigaTouchGlobal.RetCodes.Ok && pDir.FullName != GigaTouch.GTGlobal.PathManager.RepositoryPath) {
+					// lies under it goes into the map. Off Windows FullName gives '/' where the
+					// repository path holds '\': both are compared in the '\' form.
+					if (retCode == GigaTouchGlobal.RetCodes.Ok && pDir.FullName.Replace('/', '\\') != GigaTouch.GTGlobal.PathManager.RepositoryPath.Replace('/', '\\')) {
 						if (pNodesToAdd == null) {
 							pNodesToAdd = new List<RepositoryNode>();
 						}

@@ -349,9 +349,14 @@ namespace Infragistics.Win.UltraWinGrid
             Layout.Changed();
         }
 
+        /// <summary>Expands or collapses the row, raising AfterRowExpanded/Collapsed for a change as the grid's ExpandAll and CollapseAll do.</summary>
         internal void SetExpanded(bool value, bool recursive)
         {
-            expanded = value;
+            if (expanded != value)
+            {
+                expanded = value;
+                Layout.Owner.FireRowExpansion(this, value);
+            }
             if (recursive && ChildBands != null)
             {
                 foreach (UltraGridChildBand childBand in ChildBands)
