@@ -182,12 +182,21 @@ namespace GigaTouch.Screens.Tests
                 Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("BackupCollection", new[] { typeof(bool) }).Invoke(browser, new object[] { true }));
                 string backup = Assert.Single(Directory.GetFiles(backups));
 
-                Directory.Delete(Path.Combine(repository, name), true);
-                File.WriteAllText(Path.Combine(repository, "RepositoryMap2.xml"), "<RepositoryContent/>");
+                // A folder added into it after the backup is gone once the backup is restored,
+                // on disk, in the map and in the browser.
+                ClickRow(grid, name);
+                RibbonButton(main, main.MyToolBarManager, "cmdName_AddFolder").PerformClick();
+                ProgramFixture.Pump();
+                string added = Path.Combine(repository, name, (string)grid.ActiveRow.Cells["ShownName"].Value);
+                grid.CancelEdit();
+                Assert.True(Directory.Exists(added));
                 Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("RestoreCollection", new[] { typeof(string) }).Invoke(browser, new object[] { backup }));
 
-                Assert.True(Directory.Exists(Path.Combine(repository, name)));
+                Assert.False(Directory.Exists(added));
                 Assert.Equal(map, File.ReadAllText(Path.Combine(repository, "RepositoryMap2.xml")));
+                UltraGridRow folder = Assert.Single(grid.Rows[0].ChildBands[0].Rows);
+                Assert.Equal(name, folder.Cells["ShownName"].Value);
+                Assert.True(folder.ChildBands == null || folder.ChildBands[0].Rows.Count == 0);
             }
             finally
             {

@@ -417,6 +417,12 @@ namespace GigaTouch.Package
 						if (retCode == GigaTouchGlobal.RetCodes.Ok && SystemUtil.PathExists(tmpNewStructureFolderName)) {
 							retCode = SystemUtil.MoveFolder(GigaTouch.GTGlobal.PathManager.RepositoryPath, tmpNewStructureFolderName, true);
 						}
+						// The browser and the map in memory are reloaded from the restored map, as
+						// after a sync.
+						if (retCode == GigaTouchGlobal.RetCodes.Ok) {
+							retCode = XmlToStructure();
+							RedrawLayout();
+						}
 					} else {
 						retCode = GigaTouchGlobal.RetCodes.FileDoesNotExist;
 					}
