@@ -140,8 +140,9 @@ namespace GigaTouch.Package
 					}
 
 					// The repository root is walked but never becomes a node itself; only what
-					// lies under it goes into the map.
-					if (retCode == GigaTouchGlobal.RetCodes.Ok && pDir.FullName != GigaTouch.GTGlobal.PathManager.RepositoryPath) {
+					// lies under it goes into the map. Off Windows FullName gives '/' where the
+					// repository path holds '\': both are compared in the '\' form.
+					if (retCode == GigaTouchGlobal.RetCodes.Ok && pDir.FullName.Replace('/', '\\') != GigaTouch.GTGlobal.PathManager.RepositoryPath.Replace('/', '\\')) {
 						if (pNodesToAdd == null) {
 							pNodesToAdd = new List<RepositoryNode>();
 						}
@@ -411,10 +412,16 @@ namespace GigaTouch.Package
 						}
 
 						retCode = GigaTouch.GTGlobal.Compression.UnzipFolder(pSourceFullName, out tmpNewStructureFolderName);
-						// The unpacked folder is moved into the repository path only when unzip
+						// The unpacked folder replaces the repository folder only when unzip
 						// succeeded and the folder it reported is really there.
 						if (retCode == GigaTouchGlobal.RetCodes.Ok && SystemUtil.PathExists(tmpNewStructureFolderName)) {
-							retCode = SystemUtil.MoveFolder(GigaTouch.GTGlobal.PathManager.RepositoryPath, tmpNewStructureFolderName);
+							retCode = SystemUtil.MoveFolder(GigaTouch.GTGlobal.PathManager.RepositoryPath, tmpNewStructureFolderName, true);
+						}
+						// The browser and the map in memory are reloaded from the restored map, as
+						// after a sync.
+						if (retCode == GigaTouchGlobal.RetCodes.Ok) {
+							retCode = XmlToStructure();
+							RedrawLayout();
 						}
 					} else {
 						retCode = GigaTouchGlobal.RetCodes.FileDoesNotExist;

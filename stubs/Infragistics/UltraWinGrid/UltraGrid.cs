@@ -704,6 +704,20 @@ namespace Infragistics.Win.UltraWinGrid
                 cell.Value = newValue;
         }
 
+        /// <summary>
+        /// Enter in a cell being edited leaves edit mode and stays on the row, as the grid's key
+        /// action for Enter does; the DataGridView would also move on to the next row.
+        /// </summary>
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            if (keyData == Keys.Enter && IsCurrentCellInEditMode)
+            {
+                EndEdit();
+                return true;
+            }
+            return base.ProcessDialogKey(keyData);
+        }
+
         /// <summary>Turns typed text into a value of the column's type (a value list's display text into its data value).</summary>
         private static bool TryParse(UltraGridCell cell, string text, out object value)
         {
@@ -721,9 +735,11 @@ namespace Infragistics.Win.UltraWinGrid
             }
             Type type = cell.Column.DataType;
             Type underlying = Nullable.GetUnderlyingType(type) ?? type;
+            // An emptied cell stores DBNull, for a string column too, as the grid does for a
+            // column of a DataTable (Nullable Automatic).
             if (string.IsNullOrEmpty(text))
             {
-                value = underlying == typeof(string) ? (object)string.Empty : DBNull.Value;
+                value = DBNull.Value;
                 return true;
             }
             try
