@@ -96,15 +96,28 @@ namespace AUpdater.Tests
 
         private static void Click(Type pProgram, string pForm, string pButton)
         {
+            // clicked again until the form is gone: a click posted before its message loop runs may be lost
+            bool clicked = false;
             for (int i = 0; i < 300; i++)
             {
                 Form form = (Form)pProgram.GetField(pForm).GetValue(null);
-                if (form != null && form.Visible)
+                if (form != null && form.Visible && form.IsHandleCreated)
                 {
-                    form.Invoke(new Action(() => ((Button)form.Controls.Find(pButton, true)[0]).PerformClick()));
+                    try
+                    {
+                        form.BeginInvoke(new Action(() => ((Button)form.Controls.Find(pButton, true)[0]).PerformClick()));
+                        clicked = true;
+                    }
+                    catch (Exception)
+                    {
+                        // closed meanwhile
+                    }
+                }
+                else if (clicked)
+                {
                     return;
                 }
-                Thread.Sleep(100);
+                Thread.Sleep(200);
             }
         }
     }
