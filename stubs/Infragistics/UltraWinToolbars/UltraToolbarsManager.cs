@@ -9,6 +9,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinToolbars
@@ -24,6 +25,7 @@ namespace Infragistics.Win.UltraWinToolbars
         private ToolStrip toolStrip;
         private bool initializing;
         private bool rebuildPending;
+        private readonly Thread thread = Thread.CurrentThread;
 
         public UltraToolbarsManager()
         {
@@ -122,6 +124,9 @@ namespace Infragistics.Win.UltraWinToolbars
 
         private void Application_Idle(object sender, EventArgs e)
         {
+            // Mono raises Idle on every thread's message loop (the splash screen's too): the ribbon is built on its own thread only.
+            if (Thread.CurrentThread != thread)
+                return;
             Application.Idle -= Application_Idle;
             rebuildPending = false;
             Rebuild();
