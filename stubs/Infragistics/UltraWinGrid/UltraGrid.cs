@@ -19,6 +19,7 @@ namespace Infragistics.Win.UltraWinGrid
     {
         private const string CheckedText = "[X]";
         private const string UncheckedText = "[ ]";
+        private static readonly string[] CheckStateTexts = { UncheckedText, CheckedText, "[-]" };
 
         private readonly UltraGridLayout layout;
         private readonly Selected selected = new Selected();
@@ -35,7 +36,7 @@ namespace Infragistics.Win.UltraWinGrid
         private bool syncing;
         private bool hasExpander;
         private UltraGridCell pendingCheckCell;
-        private bool pendingCheckValue;
+        private object pendingCheckValue;
         private Point dragStart = Point.Empty;
         private bool dragRaised;
 
@@ -681,7 +682,8 @@ namespace Infragistics.Win.UltraWinGrid
             }
             object value = cell.Value;
             if (cell.StyleResolved == ColumnStyle.CheckBox || cell.StyleResolved == ColumnStyle.TriStateCheckBox)
-                e.Value = value is bool check ? (check ? CheckedText : UncheckedText) : (value == null || value is DBNull ? string.Empty : value.ToString());
+                e.Value = value is bool check ? (check ? CheckedText : UncheckedText) : (value == null || value is DBNull ? string.Empty
+                    : cell.Column.DataType == typeof(CheckState) ? CheckStateTexts[Convert.ToInt32(value)] : value.ToString());
             else if (value is Image || value is byte[])
                 e.Value = string.Empty;
             else
@@ -950,7 +952,12 @@ namespace Infragistics.Win.UltraWinGrid
                 // program may commit it there), and the value is committed right after.
                 cell.KeepOriginalValue();
                 object value = cell.Value;
-                pendingCheckValue = !(value is bool check && check);
+                // A CheckState column steps Unchecked, Checked, then Indeterminate when three-state, as a check box does.
+                if (cell.Column.DataType == typeof(CheckState))
+                    pendingCheckValue = value == null || value is DBNull || (CheckState)Convert.ToInt32(value) == CheckState.Unchecked ? CheckState.Checked
+                        : (CheckState)Convert.ToInt32(value) == CheckState.Checked && style == ColumnStyle.TriStateCheckBox ? CheckState.Indeterminate : CheckState.Unchecked;
+                else
+                    pendingCheckValue = !(value is bool check && check);
                 pendingCheckCell = cell;
                 CellChange?.Invoke(this, new CellEventArgs(cell));
                 if (pendingCheckCell == cell)
