@@ -553,7 +553,7 @@ namespace GigaTouch.Package
                     if (saveDBStructure)
                     {
                         //manage the database structure module
-                        structureModule = pMMIStructure.GetModule(VallaNexEnums.MMIModuleSubtype.DatabaseStructure);
+                        structureModule = pDatabaseStructure.GetModule(VallaNexEnums.MMIModuleSubtype.DatabaseStructure);
                         binModule = binStructure.GetModule(VallaNexEnums.MMIModuleSubtype.DatabaseStructure);
                         currentModName = PathManager.GetModuleName(binModule.Index);
                         internalCode = PrepareModule(binModule, structureModule, trgModuleFolder + "\\" + currentModName
@@ -570,7 +570,7 @@ namespace GigaTouch.Package
                     if (saveLanguageStructure)
                     {
                         //manage the languages structure module
-                        structureModule = pMMIStructure.GetModule(VallaNexEnums.MMIModuleSubtype.LanguagesStructure);
+                        structureModule = pLanguagesStructure.GetModule(VallaNexEnums.MMIModuleSubtype.LanguagesStructure);
                         binModule = binStructure.GetModule(VallaNexEnums.MMIModuleSubtype.LanguagesStructure);
                         currentModName = PathManager.GetModuleName(binModule.Index);
                         internalCode = PrepareModule(binModule, structureModule, trgModuleFolder + "\\" + currentModName

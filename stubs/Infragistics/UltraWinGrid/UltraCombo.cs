@@ -1,7 +1,8 @@
 // Stand-in for the Infragistics grid (Infragistics.Win.UltraWinGrid), written from this program's
 // callers: UltraCombo on a WinForms ComboBox. It keeps the same band/row/cell model as the grid
-// (DisplayLayout, Rows); the combo lists the band-0 rows by their DisplayMember text, and the row
-// the user picks is the ActiveRow / SelectedRow the code reads. With a CheckStateMember set, picking
+// (DisplayLayout, Rows); the combo shows the picked row by its DisplayMember text, its drop-down
+// lists the band-0 rows as the grid does, by the text of their visible columns side by side, and
+// the row the user picks is the ActiveRow / SelectedRow the code reads. With a CheckStateMember set, picking
 // a row ticks or unticks it, and the ticked rows are the CheckedRows. The ButtonsLeft are WinForms
 // buttons on the left edge of the combo; a click on one raises EditorButtonClick with it.
 
@@ -38,6 +39,7 @@ namespace Infragistics.Win.UltraWinGrid
             appearance = new AppearanceHolder(this);
             buttonsLeft = new EditorButtonsCollection(ShowButtonsLeft);
             base.DropDownStyle = ComboBoxStyle.DropDown;
+            DrawMode = DrawMode.OwnerDrawFixed;
         }
 
         /// <summary>Raised when the selected row (the value) changes.</summary>
@@ -445,6 +447,29 @@ namespace Infragistics.Win.UltraWinGrid
             base.OnKeyDown(e);
         }
 
+        /// <summary>Draws a row of the drop-down: the text of each visible column (pictures and the check column left out) in its own slot.</summary>
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            e.DrawBackground();
+            if (e.Index >= 0 && e.Index < Items.Count)
+            {
+                ComboItem item = (ComboItem)Items[e.Index];
+                List<UltraGridColumn> columns = item.Row.Band.Columns.VisibleColumns().FindAll(c => !typeof(Image).IsAssignableFrom(c.DataType) && c.Key != checkedListSettings.CheckStateMember);
+                Color fore = (e.State & DrawItemState.Selected) != 0 ? SystemColors.HighlightText : ForeColor;
+                TextFormatFlags flags = TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPrefix | TextFormatFlags.EndEllipsis;
+                if (columns.Count == 0)
+                    TextRenderer.DrawText(e.Graphics, item.ToString(), e.Font, e.Bounds, fore, flags);
+                for (int i = 0; i < columns.Count; i++)
+                {
+                    UltraGridCell cell = item.Row.Cells[columns[i]];
+                    Rectangle slot = new Rectangle(e.Bounds.X + i * e.Bounds.Width / columns.Count, e.Bounds.Y, e.Bounds.Width / columns.Count, e.Bounds.Height);
+                    TextRenderer.DrawText(e.Graphics, (i == 0 ? item.CheckPrefix() : "") + cell.DisplayText(cell.Value), e.Font, slot, fore, flags);
+                }
+            }
+            e.DrawFocusRectangle();
+            base.OnDrawItem(e);
+        }
+
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
@@ -466,11 +491,16 @@ namespace Infragistics.Win.UltraWinGrid
 
             public override string ToString()
             {
-                string text = combo.TextOf(Row);
+                return CheckPrefix() + combo.TextOf(Row);
+            }
+
+            /// <summary>"[X] " or "[ ] " before a row of a check list, else nothing.</summary>
+            internal string CheckPrefix()
+            {
                 string checkMember = combo.checkedListSettings.CheckStateMember;
                 if (!string.IsNullOrEmpty(checkMember) && Row.Band.Columns.Exists(checkMember))
-                    text = (Row.Cells[checkMember].Value is bool check && check ? "[X] " : "[ ] ") + text;
-                return text;
+                    return Row.Cells[checkMember].Value is bool check && check ? "[X] " : "[ ] ";
+                return "";
             }
         }
     }
