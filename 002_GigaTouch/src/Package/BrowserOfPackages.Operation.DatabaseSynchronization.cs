@@ -160,8 +160,8 @@ using GigaTouch.GTGlobal;
 
                         lRetCode = PopupManager.ShowQuestionPopup(this.ownerForMessages, lAreYouSure_str, PopupButtons.Yes_No, out lPopupAnswer);
 
-                        // Only DialogResult.OK lets the sync proceed; every other answer cancels.
-                        if (lPopupAnswer != DialogResult.OK)
+                        // Only Yes lets the sync proceed; every other answer cancels.
+                        if (lPopupAnswer != DialogResult.Yes)
                         {
                             lRetCode = RetCodes.OperationCancelled;
                         }
@@ -300,7 +300,7 @@ using GigaTouch.GTGlobal;
                             lRetCode = PopupManager.ShowQuestionPopup(this.ownerForMessages, LocalizationManager.GetString("SyncLimitations") + ":" + Environment.NewLine + lSyncLimitations_str, PopupButtons.Yes_No, out lPopupAnswer);
                             if (lRetCode == RetCodes.Ok)
                             {
-                                if (lPopupAnswer != DialogResult.OK)
+                                if (lPopupAnswer != DialogResult.Yes)
                                 {
                                     lRetCode = RetCodes.OperationCancelled;
                                 }
