@@ -171,6 +171,26 @@ namespace GigaTouch.Package.Tests
         }
 
         /// <summary>
+        /// Import of a package .bin with a database into the repository (BrowserOfPackages): the
+        /// .bin is unpacked, then its modules are rebuilt into the repository folder, the
+        /// database structure module from the database structure.
+        /// </summary>
+        [Fact]
+        public void ImportedPackageWithADatabaseGetsItsModules()
+        {
+            string package = CreateMMI("Import", "0.12.0");
+            AddDatabase(package);
+            File.WriteAllText(package + "\\" + PathManager.Products + "\\Products.xml", "<Products StructureVersion=\"0.1.0\"/>");
+            string bin = Path.Combine(fixture.Work, Guid.NewGuid().ToString("N"), "Package.bin");
+            string erme;
+            Assert.True(PackUnpack.FolderToBin(package, bin, new SubPackages(true), GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme) == GigaTouchGlobal.RetCodes.Ok, erme);
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PackUnpack.BinToFolder(bin, bin + "_back", GigaTouchGlobal.ManagedModuleTypes.AllModules, new SubPackages(true), GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme));
+
+            GigaTouchGlobal.RetCodes modules = PackUnpack.FolderToModules(bin + "_back", bin + "_repository", false, GigaTouchGlobal.ManagedModuleTypes.AllModules, new SubPackages(true), GigaTouchGlobal.ManagedDataTypes.SettingsOnly, null, null, null, false, out erme);
+            Assert.True(modules == GigaTouchGlobal.RetCodes.Ok, modules + " " + erme);
+        }
+
+        /// <summary>
         /// The logic check of a .bin (/CheckMMI /l): the .bin prepared into a folder passes the
         /// syntax check, and the logic check finds the one picture listed in Global.xml that the
         /// package doesn't hold.
