@@ -78,7 +78,7 @@ namespace Infragistics.Win.UltraWinGrid
             foreach (PropertyDescriptor childList in childLists)
             {
                 PropertyDescriptor[] accessors = band.ListAccessors(childList);
-                IList rootList = UltraGridLayout.ResolveList(layout.DataSource, null);
+                IList rootList = UltraGridLayout.ResolveList(layout.DataSource);
                 PropertyDescriptorCollection childProperties = ListBindingHelper.GetListItemProperties(rootList, accessors);
                 int childIndex = bands.Count;
                 AddBand(childList.Name, childProperties, band, childList, depth + 1);

@@ -62,7 +62,7 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 dataSource = value;
                 selectedRow = null;
-                layout.Bind(value, null, false);
+                layout.Bind(value, false);
                 FillItems();
             }
         }
@@ -71,7 +71,7 @@ namespace Infragistics.Win.UltraWinGrid
         public void DataBind()
         {
             selectedRow = null;
-            layout.Bind(dataSource, null, layout.Bands.Count > 0);
+            layout.Bind(dataSource, layout.Bands.Count > 0);
             FillItems();
         }
 

@@ -100,12 +100,12 @@ namespace Infragistics.Win.UltraWinGrid
         public void DataBind()
         {
             IList<string> keys = BandZeroKeys();
-            System.Collections.IList list = UltraGridLayout.ResolveList(dataSource, null);
+            System.Collections.IList list = UltraGridLayout.ResolveList(dataSource);
             bool sameColumns = list != null && keys != null && SameKeys(keys, ListBindingHelper.GetListItemProperties(list));
             if (sameColumns)
             {
                 ClearRowState();
-                layout.Bind(dataSource, null, true);
+                layout.Bind(dataSource, true);
                 ScheduleRefresh();
             }
             else
@@ -193,7 +193,7 @@ namespace Infragistics.Win.UltraWinGrid
         private void Rebind()
         {
             ClearRowState();
-            layout.Bind(dataSource, null, false);
+            layout.Bind(dataSource, false);
             if (layout.Bands.Count > 0)
                 InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(layout));
             ScheduleRefresh();

@@ -135,16 +135,16 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         /// <summary>
-        /// Binds the layout to a data source: a DataSet (its first table, or dataMember), a
+        /// Binds the layout to a data source: a DataSet (its first table), a
         /// DataTable, a DataView, a BindingSource or a list. Band 0 shows the list, and every
         /// property of its items that is itself a list (a DataSet relation) becomes a child band.
         /// keepBands takes only the rows again and keeps the bands and their column settings.
         /// </summary>
-        internal void Bind(object source, string dataMember, bool keepBands)
+        internal void Bind(object source, bool keepBands)
         {
             ClearRows();
             dataSource = source;
-            IList list = ResolveList(source, dataMember);
+            IList list = ResolveList(source);
             if (list == null)
             {
                 bands.Clear();
@@ -153,7 +153,7 @@ namespace Infragistics.Win.UltraWinGrid
             if (!keepBands || bands.Count == 0)
             {
                 PropertyDescriptorCollection properties = ListBindingHelper.GetListItemProperties(list);
-                string key = list is DataView view && view.Table != null ? view.Table.TableName : (dataMember ?? string.Empty);
+                string key = list is DataView view && view.Table != null ? view.Table.TableName : string.Empty;
                 bands.Rebuild(key, properties);
             }
             rows = new RowsCollection(this, bands[0], null, list);
@@ -167,17 +167,13 @@ namespace Infragistics.Win.UltraWinGrid
             rows = null;
         }
 
-        internal static IList ResolveList(object source, string dataMember)
+        internal static IList ResolveList(object source)
         {
             if (source == null)
                 return null;
             if (source is DataSet dataSet)
             {
-                DataTable table = null;
-                if (!string.IsNullOrEmpty(dataMember) && dataSet.Tables.Contains(dataMember))
-                    table = dataSet.Tables[dataMember];
-                else if (dataSet.Tables.Count > 0)
-                    table = dataSet.Tables[0];
+                DataTable table = dataSet.Tables.Count > 0 ? dataSet.Tables[0] : null;
                 return table != null ? table.DefaultView : null;
             }
             if (source is DataTable dataTable)
