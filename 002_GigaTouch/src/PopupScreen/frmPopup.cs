@@ -698,7 +698,7 @@ namespace GigaTouch.PopupScreen {
 					break;
 			}
 			// Windows Forms holds a form to its MinimumSize (412 wide, from the designer); Mono does
-			// not, so a short question showed only its first button and the options no labels.
+			// not: a short question was 80 wide and showed only its first button.
 			this.Width = Math.Max(width, MinimumSize.Width);
 			// The form adds the command strip, the fixed frame allowance of 34 and one heightStep
 			// on top of the board. With a 200 board and a 40-high command strip, the form is 289
