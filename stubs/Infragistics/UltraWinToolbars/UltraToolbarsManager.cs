@@ -573,6 +573,11 @@ namespace Infragistics.Win.UltraWinToolbars
             return tool;
         }
 
+        internal void Clear()
+        {
+            keys.Clear();
+        }
+
         private ToolBase Resolve(string key)
         {
             UltraToolbarsManager m = manager();
@@ -646,9 +651,16 @@ namespace Infragistics.Win.UltraWinToolbars
             return tool;
         }
 
+        /// <summary>Removes every tool and with it every instance of it, in the groups and the application menu.</summary>
         public void Clear()
         {
             tools.Clear();
+            manager.Ribbon.ApplicationMenu.ToolAreaLeft.Tools.Clear();
+            foreach (RibbonTab tab in manager.Ribbon.Tabs)
+            {
+                foreach (RibbonGroup group in tab.Groups)
+                    group.Tools.Clear();
+            }
             manager.Invalidate();
         }
 
