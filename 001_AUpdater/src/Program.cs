@@ -64,7 +64,7 @@ namespace AUpdater
                 {
                     Application.EnableVisualStyles();
                     Application.SetCompatibleTextRenderingDefault(false);
-                    AttachConsole(ATTACH_PARENT_PROCESS);
+                    if (Environment.OSVersion.Platform == PlatformID.Win32NT) AttachConsole(ATTACH_PARENT_PROCESS);
                 }
                 catch (Exception ex)
                 {
