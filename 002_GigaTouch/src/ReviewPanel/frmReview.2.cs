@@ -465,8 +465,8 @@ namespace GigaTouch.ReviewPanel
                                         rowAdd_Group[columnName_OldSelected] = CheckState.Indeterminate;
                                     }
                                     // This counts groups with at least one selected file, not
-                                    // files. For example, 10 files with 4 selected spread over 2
-                                    // groups give ItemsCount_Total 10 but ItemsCount_Selected 2.
+                                    // files: the machine row's ItemsCount_Selected and its
+                                    // ItemsCount_Total (below) are numbers of groups.
                                     mmiItemsSelected++;
                                 }
                                 else
@@ -532,7 +532,7 @@ namespace GigaTouch.ReviewPanel
 
                     #region Calculate mmi values
 
-                    rowAdd_Package[columnName_ItemsCount_Total] = mmiItemsCount;
+                    rowAdd_Package[columnName_ItemsCount_Total] = GigaTouchGlobal.CurrentPackage.ReviewPackage.Groups.Count;
                     rowAdd_Package[columnName_ItemsCount_Selected] = mmiItemsSelected;
 
                     if (mmiItemsSelected > 0)

@@ -392,19 +392,19 @@ namespace GigaTouch.ReviewPanel
                             if ((CheckState)pCell.Row.Cells[columnName_OldSelected].Value == CheckState.Unchecked && (CheckState)pCell.Value != CheckState.Unchecked)
                             {
                                 // A group switched on from Unchecked starts with all of its items
-                                // counted, and its item total is written into the machine row's
-                                // count.
+                                // counted, and adds one to the machine row's count of groups
+                                // taking part.
                                 pCell.Row.Cells[columnName_ItemsCount_Selected].Value = (int)pCell.Row.Cells[columnName_ItemsCount_Total].Value;
-                                pCell.Row.ParentRow.Cells[columnName_ItemsCount_Selected].Value = (int)pCell.Row.Cells[columnName_ItemsCount_Total].Value;
+                                pCell.Row.ParentRow.Cells[columnName_ItemsCount_Selected].Value = (int)pCell.Row.ParentRow.Cells[columnName_ItemsCount_Selected].Value + 1;
                             }
 
                             // Annullamento da uno stato selezionato
                             if ((CheckState)pCell.Row.Cells[columnName_OldSelected].Value != CheckState.Unchecked && (CheckState)pCell.Value == CheckState.Unchecked)
                             {
-                                // Switching off a previously selected group subtracts the group's
-                                // item total from the machine row's count and zeroes the group's
+                                // Switching off a previously selected group removes one from the
+                                // machine row's count of groups taking part and zeroes the group's
                                 // own count.
-                                pCell.Row.ParentRow.Cells[columnName_ItemsCount_Selected].Value = (int)pCell.Row.ParentRow.Cells[columnName_ItemsCount_Selected].Value - (int)pCell.Row.Cells[columnName_ItemsCount_Total].Value;
+                                pCell.Row.ParentRow.Cells[columnName_ItemsCount_Selected].Value = (int)pCell.Row.ParentRow.Cells[columnName_ItemsCount_Selected].Value - 1;
                                 pCell.Row.Cells[columnName_ItemsCount_Selected].Value = 0;
                             }
 
@@ -585,10 +585,10 @@ namespace GigaTouch.ReviewPanel
                             // Indeterminate only moves the group's count.
                             if ((CheckState)pCell.Row.ParentRow.Cells[columnName_Selected].Value != newState)
                             {
-                                // (int)newState is 0 only for CheckState.Unchecked, so a group
-                                // dropping to Unchecked removes one from the machine count and any
-                                // other change of group state adds one.
-                                pCell.Row.ParentRow.ParentRow.Cells[columnName_ItemsCount_Selected].Value = (int)pCell.Row.ParentRow.ParentRow.Cells[columnName_ItemsCount_Selected].Value + ((int)newState == 0 ? -1 : 1);
+                                // The machine row counts the groups taking part: a group dropping
+                                // to Unchecked removes one, a group leaving Unchecked adds one, and
+                                // a change between Checked and Indeterminate leaves the count.
+                                pCell.Row.ParentRow.ParentRow.Cells[columnName_ItemsCount_Selected].Value = (int)pCell.Row.ParentRow.ParentRow.Cells[columnName_ItemsCount_Selected].Value + ((int)newState == 0 ? -1 : ((CheckState)pCell.Row.ParentRow.Cells[columnName_Selected].Value == CheckState.Unchecked ? 1 : 0));
                                 if ((int)pCell.Row.ParentRow.ParentRow.Cells[columnName_ItemsCount_Selected].Value == 0)
                                 {
                                     this.cmdPositive.Enabled = false;

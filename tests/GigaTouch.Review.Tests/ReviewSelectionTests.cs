@@ -1,0 +1,104 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using GigaTouch.GTGlobal;
+using GigaTouch.ReviewPanel;
+using Infragistics.Win.UltraWinGrid;
+using Xunit;
+
+namespace GigaTouch.Review.Tests
+{
+    /// <summary>
+    /// The review panel's selection (frmReview): a file or a group ticked in the grid, as the
+    /// grid's CellChange reaches the form, updates its group row and the machine row above it.
+    /// </summary>
+    [Collection("Program")]
+    public class ReviewSelectionTests : IDisposable
+    {
+        private const string Selected = "columnName_Selected";
+
+        private readonly string work = Path.Combine(Path.GetTempPath(), "selection_" + Guid.NewGuid().ToString("N"));
+
+        public ReviewSelectionTests(ProgramFixture pProgram)
+        {
+        }
+
+        public void Dispose()
+        {
+            GigaTouchGlobal.CurrentPackage = null;
+            if (Directory.Exists(work))
+                Directory.Delete(work, true);
+        }
+
+        /// <summary>
+        /// The current package with a group of two pictures and a group of one animation, every
+        /// file selected.
+        /// </summary>
+        private void PackageWithTwoGroups()
+        {
+            string repository = Path.Combine(work, "Repository", "P1");
+            string unpacked = Path.Combine(work, "Unpacked", "P1");
+            GigaTouchGlobal.CurrentPackage = new GigaTouch.Package.Package(unpacked, Path.Combine(work, "Repository"), Path.Combine(work, "Unpacked"));
+            List<ReviewGroup> groups = new List<ReviewGroup>();
+            foreach (KeyValuePair<ReviewManager.ReviewGroupType, int> group in new Dictionary<ReviewManager.ReviewGroupType, int> { { ReviewManager.ReviewGroupType.Pictures, 2 }, { ReviewManager.ReviewGroupType.Animations, 1 } })
+            {
+                ReviewFiles files = new ReviewFiles();
+                for (int i = 0; i < group.Value; i++)
+                {
+                    ReviewFile file = new ReviewFile(i, true, Path.Combine(repository, "Pictures"), Path.Combine(unpacked, "Pictures"), PathManager.Pictures_Linux, group.Key + i + ".png", group.Key + i + ".png", group.Key, "", "", "", "");
+                    file.Selected = true;
+                    files.Add(file);
+                }
+                groups.Add(new ReviewGroup(groups.Count + 1, group.Key, VallaNexEnums.MMIModuleSubtype.PicturesArchive, true, files));
+            }
+            GigaTouchGlobal.CurrentPackage.ReviewPackage = new ReviewPackage(Path.Combine(work, "Repository"), Path.Combine(work, "Unpacked"), "P1", groups);
+        }
+
+        /// <summary>The grid commits the clicked value and raises CellChange, which the form handles.</summary>
+        private static void Click(frmReview pForm, UltraGridCell pCell, object pValue)
+        {
+            pCell.Value = pValue;
+            typeof(frmReview).GetMethod("grdReview_CellChange", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pForm, new object[] { null, new CellEventArgs(pCell) });
+        }
+
+        private static CheckState State(UltraGridRow pRow)
+        {
+            return (CheckState)Convert.ToInt32(pRow.Cells[Selected].Value);
+        }
+
+        [Fact]
+        public void TickingFilesAndGroups_MachineRowFollowsTheGroupsTakingPart()
+        {
+            PackageWithTwoGroups();
+            using (frmReview form = new frmReview())
+            {
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, form.Init());
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, form.LoadInfo(ReviewManager.ReviewOperation.Export, null));
+                UltraGrid grid = (UltraGrid)typeof(frmReview).GetField("grdReview", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                UltraGridRow machine = grid.Rows[0];
+                UltraGridRow pictures = machine.ChildBands[0].Rows[0];
+                UltraGridRow animations = machine.ChildBands[0].Rows[1];
+                Assert.Equal(CheckState.Checked, State(machine));
+
+                // a picture unticked: its group is partly selected, and every group still takes part
+                Click(form, pictures.ChildBands[0].Rows[0].Cells[Selected], false);
+                Assert.Equal(CheckState.Indeterminate, State(pictures));
+                Assert.Equal(CheckState.Checked, State(machine));
+
+                // ticked back: everything is selected again
+                Click(form, pictures.ChildBands[0].Rows[0].Cells[Selected], true);
+                Assert.Equal(CheckState.Checked, State(pictures));
+                Assert.Equal(CheckState.Checked, State(machine));
+
+                // the animation unticked drops its group; the group ticked again takes it back
+                Click(form, animations.ChildBands[0].Rows[0].Cells[Selected], false);
+                Assert.Equal(CheckState.Unchecked, State(animations));
+                Assert.Equal(CheckState.Indeterminate, State(machine));
+                Click(form, animations.Cells[Selected], CheckState.Checked);
+                Assert.Equal(CheckState.Checked, State(machine));
+            }
+        }
+    }
+}
