@@ -1434,13 +1434,11 @@ namespace GigaTouch.XmlConversion
             int pictureIndex = -1;
             #endregion
             pFullFileNames = null;
-            // Sorts the caller's pValidBaseIds and pSourceOffsets in place, and sorts this
-            // catalogue by id. pTargetOffsets is not sorted but is read at the same index as the
-            // sorted pSourceOffsets, so it must be ordered to match and be at least as long.
+            // Sorts the caller's pValidBaseIds in place, and sorts this catalogue by id.
+            // pSourceOffsets, pTargetOffsets and pFullFileNames pair by index in the caller's order.
             if (pictures != null && pValidBaseIds != null && pSourceOffsets != null)
             {
                 pValidBaseIds.Sort();
-                pSourceOffsets.Sort();
                 Sort();
                 pFullFileNames = new List<List<string>>();
                 lReturnValue = new List<XmlCommon_Picture>();
