@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
+using GigaTouch.GTGlobal;
+using GigaTouch.Package;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
 using Xunit;
@@ -13,7 +16,7 @@ namespace GigaTouch.Screens.Tests
     /// The main window opens on the repository browser: its grid shows the repository's rows,
     /// a ribbon tool clicked by the user runs the browser's command, and a row the user clicks
     /// decides which ribbon groups are shown; a name emptied in its cell is refused; the
-    /// collection backup is restored.
+    /// collection backup is restored; a package's database is synchronised with the local one.
     /// </summary>
     [Collection("Program")]
     public class RepositoryBrowserTests
@@ -202,6 +205,107 @@ namespace GigaTouch.Screens.Tests
             {
                 CloseMain(main);
                 Directory.Delete(backups, true);
+            }
+        }
+
+        /// <summary>
+        /// A package .bin packed by the program from the smallest MMI folder it takes with a
+        /// database: the default product and category (Id 0) and one product only in the package,
+        /// with its selection and info pictures.
+        /// </summary>
+        private static string CreateDatabasePackage(string pWork)
+        {
+            string mmi = pWork + "\\Tea";
+            PackageStructure binStructure = null;
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PackUnpack.GenerateBinModules(mmi, new FlexibleVersion("0.12.0"), null, "1A", "", false, null, null, null, null, ref binStructure));
+            Dictionary<VallaNexEnums.MMIModuleSubtype, string> modules = new Dictionary<VallaNexEnums.MMIModuleSubtype, string>
+            {
+                { VallaNexEnums.MMIModuleSubtype.DatabaseStructure, PathManager.Settings },
+                { VallaNexEnums.MMIModuleSubtype.ProductsInfoArchive, PathManager.ProductInfoPictures },
+                { VallaNexEnums.MMIModuleSubtype.ProductsSelectionArchive, PathManager.ProductSelectionPictures },
+                { VallaNexEnums.MMIModuleSubtype.ProductsSettings, PathManager.Products },
+                { VallaNexEnums.MMIModuleSubtype.CategoriesSettings, PathManager.Categories },
+                { VallaNexEnums.MMIModuleSubtype.PromotionsSettings, PathManager.Promotions },
+                { VallaNexEnums.MMIModuleSubtype.PlanogramsArchive, PathManager.Planograms },
+            };
+            foreach (KeyValuePair<VallaNexEnums.MMIModuleSubtype, string> module in modules)
+                binStructure.AddModule(new PackageStructure_Module(-1, module.Key.ToString(), module.Value, "", VallaNex.ModuleType.MMIModule, module.Key, -1, "1A", false));
+            foreach (PackageStructure_Module module in binStructure.Body.Modules.Modules)
+                Directory.CreateDirectory(mmi + "\\" + module.Destination_Win);
+            Directory.CreateDirectory(mmi + "\\" + PathManager.SimpleFonts + "\\Trolltech\\Qt-target-version\\lib\\fonts");
+            binStructure.FilePath = mmi;
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, binStructure.Save());
+            Dictionary<string, string> files = new Dictionary<string, string>
+            {
+                { PathManager.Settings + "\\Global.xml", "<Body><Globals><Global Name=\"MMIStructureVersion\" Default=\"0.12.0\"/><Global Name=\"MachineType\" Default=\"1A\"/></Globals></Body>" },
+                { PathManager.Products + "\\Products.xml", "<Products StructureVersion=\"0.1.0\" MachineType=\"1A\" NamesFirstId=\"10000\" SelectionPicturesFirstId=\"10000\" InfoPicturesFirstId=\"10500\"><Product Id=\"0\" Code=\"000000\"/><Product Id=\"1\" Code=\"222222\"/></Products>" },
+                { PathManager.Products + "\\MessagesProd.xml", "<Messages MinId=\"10000\" MaxId=\"14999\"><Message Id=\"10001\"><MessageText LanguageId=\"0\" Text=\"Tea\"/></Message></Messages>" },
+                { PathManager.Products + "\\PicturesProd.xml", "<Pictures MinId=\"10000\" MaxId=\"14999\"><Picture Id=\"10001\" RelativeFileName=\"/app/app/Products/ProductSelectionPictures/tea.png\"/><Picture Id=\"10501\" RelativeFileName=\"/app/app/Products/ProductInfoPictures/tea_info.png\"/></Pictures>" },
+                { PathManager.ProductSelectionPictures + "\\tea.png", "selection" },
+                { PathManager.ProductInfoPictures + "\\tea_info.png", "info" },
+                { PathManager.Categories + "\\Categories.xml", "<Categories StructureVersion=\"0.1.0\" MachineType=\"1A\" NamesFirstId=\"15000\" PicturesFirstId=\"15000\"><Category Id=\"0\" CodeNW=\"000000\" CodeGT=\"000000\" CodeVM=\"000000\"/></Categories>" },
+                { PathManager.Promotions + "\\Promotions.xml", "<Promotions StructureVersion=\"0.1.0\" MachineType=\"1A\"/>" },
+                { PathManager.Planograms + "\\Planogram00.xml", "<Planogram StructureVersion=\"0.0.1\" MachineType=\"1A\" Id=\"0\"/>" },
+            };
+            foreach (string xml in new[] { "PricesProd:Prices", "PriceLinesProd:PriceLines", "Categories\\MessagesCat:Messages", "Categories\\PicturesCat:Pictures", "Promotions\\MessagesProm:Messages", "Promotions\\PicturesProm:Pictures", "Promotions\\PricesProm:Prices", "Promotions\\PriceLinesProm:PriceLines", "Promotions\\TimeBands:TimeBands" })
+                files[(xml.Contains("\\") ? PathManager.App : PathManager.Products) + "\\" + xml.Split(':')[0] + ".xml"] = "<" + xml.Split(':')[1] + "/>";
+            foreach (string xml in new[] { "MessagesTS.xml", "MessagesVM.xml", "StateMachine.xml", "Selections.xml", "KeySelectionList.xml" })
+                files[PathManager.Settings + "\\" + xml] = "<Body/>";
+            foreach (string file in new[] { "application", "StartApplication", "Splash", "SplashApplication" })
+                files[PathManager.App + "\\" + file] = file;
+            foreach (KeyValuePair<string, string> file in files)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName((mmi + "\\" + file.Key).Replace('\\', '/')));
+                File.WriteAllText(mmi + "\\" + file.Key, file.Value);
+            }
+            string erme;
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PackUnpack.FolderToBin(mmi, pWork + "\\Tea.bin", new SubPackages(true), GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme));
+            return pWork + "\\Tea.bin";
+        }
+
+        /// <summary>
+        /// The browser's database synchronisation of a package imported from a .bin (products
+        /// only in the package go into the local database): the package's product is added to the
+        /// local database, its pictures under the local database's machine folder, and the package
+        /// gets the local products back with each picture in its own folder.
+        /// </summary>
+        [Fact]
+        public void DatabaseSyncOfAnImportedPackageAddsItsProductToTheLocalDatabase()
+        {
+            string work = Path.Combine(Path.GetTempPath(), "Sync_" + Guid.NewGuid().ToString("N"));
+            string bin = CreateDatabasePackage(work);
+            ProgramFixture.SetMember(ProgramFixture.GetMember(null, "UserConfig"), "SyncDatabaseFlag_Products", 0);
+            frmMain main = OpenMain();
+            object browser = ProgramFixture.GetMember(frmMain.fCollection, "grdMMIs");
+            // The local database is given back to the other tests as it was.
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("BackupDatabase", new[] { typeof(string) }).Invoke(browser, new object[] { work + "\\Local.gtd" }));
+            try
+            {
+                UltraGrid grid = ProgramFixture.Find<UltraGrid>(frmMain.fCollection);
+                // The import the browser makes of a .bin the user chose, into a new repository folder.
+                string name = Path.GetFileName(work);
+                object[] import = { bin, ImportExportManager.ImportExportFormat.bin, PathManager.RepositoryPath + "\\" + name, true, false, name };
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("ImportPackageFromUnpackedTemp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(browser, import));
+                ClickRow(grid, name);
+
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("DoSyncDatabase", new[] { typeof(bool) }).Invoke(browser, new object[] { true }));
+
+                GigaTouch.DatabaseGT.DatabaseGT local = new GigaTouch.DatabaseGT.DatabaseGT();
+                List<string> errors;
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, local.Open(out errors));
+                GigaTouch.XmlConversion.XmlCommon_Product tea = local.Database.GetProduct("222222");
+                Assert.Equal("Tea", local.GetText(tea.Id + local.Database.Products.NamesFirstId));
+                local.Close(false);
+                Assert.Equal("selection", File.ReadAllText(PathManager.DatabaseGTPath + "\\ProductSelectionPictures\\tea.png"));
+                string package = PathManager.RepositoryPath + "\\" + name + "\\";
+                Assert.Equal("selection", File.ReadAllText(package + PathManager.ProductSelectionPictures + "\\tea.png"));
+                Assert.Equal("info", File.ReadAllText(package + PathManager.ProductInfoPictures + "\\tea_info.png"));
+            }
+            finally
+            {
+                browser.GetType().GetMethod("RestoreDatabase", new[] { typeof(string) }).Invoke(browser, new object[] { work + "\\Local.gtd" });
+                CloseMain(main);
+                Directory.Delete(work.Replace('\\', '/'), true);
             }
         }
     }
