@@ -92,6 +92,50 @@ namespace GigaTouch.Screens.Tests
             }
         }
 
+        /// <summary>
+        /// The categories grid of the local database shows, for a category, the labels of the
+        /// products linked to it (it showed the column of their codes at width 0 and hid the
+        /// labels).
+        /// </summary>
+        [Fact]
+        public void CategoriesGridShowsTheLabelsOfTheLinkedProducts()
+        {
+            // The main window's browser restores the base database when there is none.
+            frmMain main = RepositoryBrowserTests.OpenMain();
+            GigaTouch.DatabaseGT.DatabaseGT before = GigaTouchGlobal.LocalDatabase;
+            GigaTouch.DatabaseGT.DatabaseGT local = new GigaTouch.DatabaseGT.DatabaseGT();
+            List<string> errors;
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, local.Open(out errors));
+            Form form = new Form();
+            try
+            {
+                string product, category, picture, info;
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, local.Database.AddFullProduct(out product, out picture, out info));
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, local.Database.SaveText(local.Database.GetProduct(product).Id + local.Database.Products.NamesFirstId, "Espresso", 0));
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, local.Database.AddFullCategory(out category, out picture));
+                local.Database.GetCategory(category).LinkedCodesString = product;
+                GigaTouchGlobal.LocalDatabase = local;
+
+                editorCategories editor = new editorCategories();
+                form.Controls.Add(editor);
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, editor.Init(true));
+                form.Show();
+                ProgramFixture.Pump();
+
+                DataGridView grid = ProgramFixture.Find<UltraGrid>(editor);
+                DataGridViewColumn links = grid.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.HeaderText == "LinksString");
+                Assert.NotNull(links);
+                Assert.Equal("Espresso", grid.Rows[0].Cells[links.Index].FormattedValue);
+            }
+            finally
+            {
+                form.Dispose();
+                GigaTouchGlobal.LocalDatabase = before;
+                local.Close(false);
+                RepositoryBrowserTests.CloseMain(main);
+            }
+        }
+
         private static ToolStripItem RibbonButton(frmMain pMain, frmDatabaseEdit pEditor, string pKey)
         {
             return RepositoryBrowserTests.RibbonButton(pMain, pEditor.ultraToolbarsManager1, pKey);

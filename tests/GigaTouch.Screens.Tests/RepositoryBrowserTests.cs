@@ -63,7 +63,7 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>The main window as Program opens it, on the repository browser.</summary>
-        private static frmMain OpenMain()
+        internal static frmMain OpenMain()
         {
             ProgramFixture.SetMember(ProgramFixture.GetMember(null, "GlobalConfig"), "ShowCompatibilityForm", false);
             frmMain main = new frmMain();
@@ -75,7 +75,7 @@ namespace GigaTouch.Screens.Tests
             return main;
         }
 
-        private static void CloseMain(frmMain pMain)
+        internal static void CloseMain(frmMain pMain)
         {
             pMain.Dispose();
             frmMain.fCollection = null;

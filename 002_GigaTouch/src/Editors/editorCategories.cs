@@ -801,8 +801,8 @@ namespace GigaTouch.Editors
                 this.grdCategories.DisplayLayout.Bands[0].Columns[columnName_PictureFullname].Hidden = true;
                 this.grdCategories.DisplayLayout.Bands[0].Columns[columnName_CreationDateTime].Hidden = !this.showColumns_DateTimes;
                 this.grdCategories.DisplayLayout.Bands[0].Columns[columnName_LastEditDateTime].Hidden = !this.showColumns_DateTimes;
-                this.grdCategories.DisplayLayout.Bands[0].Columns[columnName_Links].Hidden = false;
-                this.grdCategories.DisplayLayout.Bands[0].Columns[columnName_LinksString].Hidden = true;
+                this.grdCategories.DisplayLayout.Bands[0].Columns[columnName_Links].Hidden = true;
+                this.grdCategories.DisplayLayout.Bands[0].Columns[columnName_LinksString].Hidden = false;
                 this.grdCategories.DisplayLayout.Bands[0].Columns[columnName_EditedSettings].Hidden = true;
                 this.grdCategories.DisplayLayout.Bands[0].Columns[columnName_EditedMessages].Hidden = true;
                 this.grdCategories.DisplayLayout.Bands[0].Columns[columnName_EditedPictures].Hidden = true;
