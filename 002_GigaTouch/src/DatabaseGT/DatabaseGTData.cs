@@ -718,8 +718,9 @@ namespace GigaTouch.DatabaseGT
         }
 
         /// <summary>
-        /// Writes the XML, then moves every file found exactly two folder levels below the
-        /// temporary database folder. Each file goes to the same relative place under
+        /// Writes the XML, then moves every file found one or two folder levels below the
+        /// temporary database folder (a machine with an empty pictures folder has its picture
+        /// folders right there). Each file goes to the same relative place under
         /// DatabaseGTPath, and its permissions and read-only flag are set. Example: Temp\A\B\x.jpg
         /// goes to DatabaseGTPath\A\B\x.jpg. Requires StatusLoaded; otherwise returns Closed and
         /// writes nothing.
@@ -766,7 +767,7 @@ namespace GigaTouch.DatabaseGT
                                 {
                                     foreach (DirectoryInfo tmpSubDirectory in tmpDirectories)
                                     {
-                                        foreach (DirectoryInfo tmpSubSubDirectory in tmpSubDirectory.GetDirectories())
+                                        foreach (DirectoryInfo tmpSubSubDirectory in new List<DirectoryInfo>(tmpSubDirectory.GetDirectories()) { tmpSubDirectory })
                                         {
                                             tmpFileInfos = tmpSubSubDirectory.GetFiles();
 
@@ -788,19 +789,19 @@ namespace GigaTouch.DatabaseGT
                                                 {
                                                     // Source and target file names are the same, only
                                                     // the folder changes.
-                                                    tmpRetCode = SystemUtil.MoveFile(PathManager.DatabaseGTPath + @"\" + tmpSubDirectory.Name + @"\" + tmpSubSubDirectory.Name, tmpSubSubDirectory.FullName, tmpMovableFiles[i], tmpMovableFiles[i], true);
+                                                    tmpRetCode = SystemUtil.MoveFile(PathManager.DatabaseGTPath + @"\" + tmpSubDirectory.Name + (tmpSubSubDirectory == tmpSubDirectory ? "" : @"\" + tmpSubSubDirectory.Name), tmpSubSubDirectory.FullName, tmpMovableFiles[i], tmpMovableFiles[i], true);
 
                                                     if (tmpRetCode == GigaTouchGlobal.RetCodes.Ok)
                                                     {
                                                         // Permission and read-only changes are applied at
                                                         // the new path, in this order, each only when the
                                                         // previous step returned Ok.
-                                                        tmpRetCode = SystemUtil.SetEveryonePermission(PathManager.DatabaseGTPath + @"\" + tmpSubDirectory.Name + @"\" + tmpSubSubDirectory.Name + @"\" + tmpMovableFiles[i]);
+                                                        tmpRetCode = SystemUtil.SetEveryonePermission(PathManager.DatabaseGTPath + @"\" + tmpSubDirectory.Name + (tmpSubSubDirectory == tmpSubDirectory ? "" : @"\" + tmpSubSubDirectory.Name) + @"\" + tmpMovableFiles[i]);
                                                     }
 
                                                     if (tmpRetCode == GigaTouchGlobal.RetCodes.Ok)
                                                     {
-                                                        tmpRetCode = SystemUtil.RemoveReadOnlyAttribute(PathManager.DatabaseGTPath + @"\" + tmpSubDirectory.Name + @"\" + tmpSubSubDirectory.Name + @"\" + tmpMovableFiles[i]);
+                                                        tmpRetCode = SystemUtil.RemoveReadOnlyAttribute(PathManager.DatabaseGTPath + @"\" + tmpSubDirectory.Name + (tmpSubSubDirectory == tmpSubDirectory ? "" : @"\" + tmpSubSubDirectory.Name) + @"\" + tmpMovableFiles[i]);
                                                     }
 
                                                     // A failed move, permission or attribute step ends
@@ -1794,7 +1795,7 @@ namespace GigaTouch.DatabaseGT
                         // The default file name pads the new id to three digits: id 7 gives a name
                         // ending in 007.jpg.
                         if (pSelectionPictureName == "")
-                            pSelectionPictureName = "/app/app/Products/ProductInfoPictures/ProdInfo" + tmpNewId.ToString("000") + ".jpg";
+                            pSelectionPictureName = "/ProductSelectionPictures/ProdInfo" + tmpNewId.ToString("000") + ".jpg";
 
                         tmpRetCode = Pictures.CreatePicture(Database.BaseIdForCurrentMachine + tmpNewId + Products.SelectionPicturesFirstId, pSelectionPictureName, "Product selection", Database.BaseRepositoryPathForCurrentMachine, Database.BaseUnpackedPathForCurrentMachine, PathManager.GetLinuxDestination(PathManager.Products), pBaseSelection, tmpNewId, tmpDWidth, tmpDHeight, out pSelPictureFullName);
                     }
@@ -1807,7 +1808,7 @@ namespace GigaTouch.DatabaseGT
                     if (tmpRetCode == GigaTouchGlobal.RetCodes.Ok)
                     {
                         if (pInfoPictureName == "")
-                            pInfoPictureName = "/app/app/Products/ProductInfoPictures/ProdSel" + tmpNewId.ToString("000") + ".jpg";
+                            pInfoPictureName = "/ProductInfoPictures/ProdSel" + tmpNewId.ToString("000") + ".jpg";
 
                         tmpRetCode = Pictures.CreatePicture(Database.BaseIdForCurrentMachine + tmpNewId + Products.InfoPicturesFirstId, pInfoPictureName, "Product nutritional info", Database.BaseRepositoryPathForCurrentMachine, Database.BaseUnpackedPathForCurrentMachine, PathManager.GetLinuxDestination(PathManager.Products), pBaseInfo, tmpNewId, tmpDWidth, tmpDHeight, out pInfoPictureFullName);
                     }
@@ -1980,7 +1981,7 @@ namespace GigaTouch.DatabaseGT
                         // The default picture name pads the id to three digits: id 7 gives
                         // Cat007.jpg.
                         if (pPictureName == "")
-                            pPictureName = "/app/app/Categories/CategoryPictures/Cat" + tmpNewId.ToString("000") + ".jpg";
+                            pPictureName = "/CategoryPictures/Cat" + tmpNewId.ToString("000") + ".jpg";
 
                         tmpRetCode = Pictures.CreatePicture(Database.BaseIdForCurrentMachine + tmpNewId + Categories.PicturesFirstId, pPictureName, "Category", Database.BaseRepositoryPathForCurrentMachine, Database.BaseUnpackedPathForCurrentMachine, PathManager.GetLinuxDestination(PathManager.Categories), pBasePicture, tmpNewId, tmpDWidth, tmpDHeight, out pPictureFullName);
                     }

@@ -507,7 +507,7 @@ namespace GigaTouch.PopupScreen
                         }
                         
                         this.lblPictureSizeValue.Text   = width.ToString() + " x " + height.ToString() + " " + LocalizationManager.GetString("Pixel");
-                        LoadPicturePreview(inputFullName, width, height, picSize, picLocation);
+                        LoadPicturePreview(editedPicture.FullFileName, width, height, picSize, picLocation);
                     }
                 }
                 catch (Exception ee)
