@@ -92,6 +92,116 @@ namespace GigaTouch.Screens.Tests
             }
         }
 
+        /// <summary>
+        /// Pictures the user chooses in the editor's popups for a new product (selection picture)
+        /// and a new category, in their explorer, are shown in the popup and, after the save, lie
+        /// in the local database's picture folders under the machine's pictures folder (folder ""
+        /// in the base database), where a later synchronisation reads them.
+        /// </summary>
+        [Fact]
+        public void PicturesChosenInTheEditorsPopupsAreSavedIntoTheLocalDatabase()
+        {
+            string work = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Pictures_" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(work);
+            string picture = work + "/red.png";
+            using (Bitmap red = new Bitmap(200, 200))
+            {
+                using (Graphics g = Graphics.FromImage(red))
+                    g.Clear(Color.Red);
+                red.Save(picture, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            ProgramFixture.SetMember(ProgramFixture.GetMember(null, "GlobalConfig"), "ShowCompatibilityForm", false);
+            frmMain main = new frmMain();
+            ProgramFixture.SetMember(null, "fMain", main);
+            object browser = null;
+            try
+            {
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, main.Init());
+                main.Show();
+                frmMain.fCollection.Show();
+                ProgramFixture.Pump();
+                // The local database is given back to the other tests as it was.
+                browser = ProgramFixture.GetMember(frmMain.fCollection, "grdMMIs");
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("BackupDatabase", new[] { typeof(string) }).Invoke(browser, new object[] { work + "/Local.gtd" }));
+                main.MyToolBarManager.Ribbon.SelectedTab = main.MyToolBarManager.Ribbon.Tabs["tabName_DatabaseGT"];
+                ProgramFixture.Pump();
+                RepositoryBrowserTests.RibbonButton(main, main.MyToolBarManager, "cmdName_OpenDatabaseGT").PerformClick();
+                ProgramFixture.Pump();
+                frmDatabaseEdit editor = frmMain.fDatabaseEditor;
+
+                List<Color> previews = new List<Color>();
+                EventHandler answer = (s, e) => AnswerPicturePopup(picture, previews);
+                Application.Idle += answer;
+                try
+                {
+                    RibbonButton(main, editor, "cmdName_AddProduct").PerformClick();
+                    ProgramFixture.Pump();
+                    editor.ultraToolbarsManager1.Ribbon.SelectedTab = editor.ultraToolbarsManager1.Ribbon.Tabs["tabName_Categories"];
+                    ProgramFixture.Pump();
+                    RibbonButton(main, editor, "cmdName_AddCategory").PerformClick();
+                    ProgramFixture.Pump();
+                    RibbonButton(main, editor, "cmdName_DatabaseGTSave").PerformClick();
+                    ProgramFixture.Pump();
+                }
+                finally
+                {
+                    Application.Idle -= answer;
+                }
+                // Each popup's preview showed the chosen picture.
+                Assert.Equal(new[] { Color.Red.ToArgb(), Color.Red.ToArgb() }, previews.Select(c => c.ToArgb()));
+                Assert.True(System.IO.File.Exists(GigaTouch.GTGlobal.PathManager.DatabaseGTPath + "\\ProductSelectionPictures\\red.png"));
+                Assert.True(System.IO.File.Exists(GigaTouch.GTGlobal.PathManager.DatabaseGTPath + "\\CategoryPictures\\red.png"));
+            }
+            finally
+            {
+                if (browser != null)
+                    browser.GetType().GetMethod("RestoreDatabase", new[] { typeof(string) }).Invoke(browser, new object[] { work + "/Local.gtd" });
+                main.Dispose();
+                frmMain.fCollection = null;
+                System.IO.Directory.Delete(work, true);
+            }
+        }
+
+        /// <summary>
+        /// Answers the popups of PicturesChosenInTheEditorsPopupsAreSavedIntoTheLocalDatabase: in
+        /// the product popup (named) and the category popup the picture editor is opened, its
+        /// preview clicked and pPicture chosen in the explorer, the preview's colour noted and the
+        /// picture confirmed, then the popup's Ok is pressed (Ok on the save's check popup too).
+        /// </summary>
+        private static void AnswerPicturePopup(string pPicture, List<Color> pPreviews)
+        {
+            foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
+            {
+                if (!form.Visible || form.Tag as string == "answered")
+                    continue;
+                GigaTouch.PopupScreen.ExplorerPopup explorer = ProgramFixture.Find<GigaTouch.PopupScreen.ExplorerPopup>(form);
+                if (explorer != null)
+                {
+                    form.Tag = "answered";
+                    explorer.SelectedItem = pPicture;
+                    form.DialogResult = DialogResult.OK;
+                    continue;
+                }
+                if (!(form is GigaTouch.PopupScreen.frmPopup))
+                    continue;
+                form.Tag = "answered";
+                UserControl popup = ProgramFixture.Find<GigaTouch.PopupScreen.EditProductPopup>(form);
+                if (popup != null)
+                    EnterMessage(popup, "cmdDescription1_Click", "Latte coffee");
+                else
+                    popup = ProgramFixture.Find<GigaTouch.PopupScreen.EditCategoryPopup>(form);
+                if (popup != null)
+                {
+                    EnterMessage(popup, "cmdName_Click", "Latte");
+                    popup.GetType().GetMethod(popup is GigaTouch.PopupScreen.EditProductPopup ? "cmdSelectionPicture_Click" : "cmdPicture_Click", All).Invoke(popup, new object[] { null, EventArgs.Empty });
+                    popup.GetType().GetMethod("cmdPicturePreview_Click", All).Invoke(popup, new object[] { null, EventArgs.Empty });
+                    pPreviews.Add(((Bitmap)((Infragistics.Win.UltraWinEditors.UltraPictureBox)popup.GetType().GetField("picPicturePreview", All).GetValue(popup)).Image).GetPixel(100, 100));
+                    popup.GetType().GetMethod("cmdConfirmPictureEdit_Click", All).Invoke(popup, new object[] { null, EventArgs.Empty });
+                }
+                ((Button)typeof(GigaTouch.PopupScreen.frmPopup).GetField("cmdPositive", All).GetValue(form)).PerformClick();
+            }
+        }
+
         private static ToolStripItem RibbonButton(frmMain pMain, frmDatabaseEdit pEditor, string pKey)
         {
             return RepositoryBrowserTests.RibbonButton(pMain, pEditor.ultraToolbarsManager1, pKey);
@@ -122,11 +232,11 @@ namespace GigaTouch.Screens.Tests
             }
         }
 
-        private static void EnterMessage(GigaTouch.PopupScreen.EditProductPopup pPopup, string pOpen, string pText)
+        private static void EnterMessage(UserControl pPopup, string pOpen, string pText)
         {
-            typeof(GigaTouch.PopupScreen.EditProductPopup).GetMethod(pOpen, All).Invoke(pPopup, new object[] { null, EventArgs.Empty });
-            ((UltraGrid)typeof(GigaTouch.PopupScreen.EditProductPopup).GetField("grdMessages", All).GetValue(pPopup)).Rows[0].Cells["Text"].Value = pText;
-            typeof(GigaTouch.PopupScreen.EditProductPopup).GetMethod("cmdConfirm_Click", All).Invoke(pPopup, new object[] { null, EventArgs.Empty });
+            pPopup.GetType().GetMethod(pOpen, All).Invoke(pPopup, new object[] { null, EventArgs.Empty });
+            ((UltraGrid)pPopup.GetType().GetField("grdMessages", All).GetValue(pPopup)).Rows[0].Cells["Text"].Value = pText;
+            pPopup.GetType().GetMethod("cmdConfirm_Click", All).Invoke(pPopup, new object[] { null, EventArgs.Empty });
         }
     }
 }
