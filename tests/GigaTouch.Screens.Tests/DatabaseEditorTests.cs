@@ -195,7 +195,7 @@ namespace GigaTouch.Screens.Tests
                     EnterMessage(popup, "cmdName_Click", "Latte");
                     popup.GetType().GetMethod(popup is GigaTouch.PopupScreen.EditProductPopup ? "cmdSelectionPicture_Click" : "cmdPicture_Click", All).Invoke(popup, new object[] { null, EventArgs.Empty });
                     popup.GetType().GetMethod("cmdPicturePreview_Click", All).Invoke(popup, new object[] { null, EventArgs.Empty });
-                    pPreviews.Add(((Bitmap)((Infragistics.Win.UltraWinEditors.UltraPictureBox)popup.GetType().GetField("picPicturePreview", All).GetValue(popup)).Image).GetPixel(100, 100));
+                    pPreviews.Add(((Bitmap)((Infragistics.Win.UltraWinEditors.UltraPictureBox)popup.GetType().GetField("picPicturePreview", All).GetValue(popup)).Image).GetPixel(0, 0));
                     popup.GetType().GetMethod("cmdConfirmPictureEdit_Click", All).Invoke(popup, new object[] { null, EventArgs.Empty });
                 }
                 ((Button)typeof(GigaTouch.PopupScreen.frmPopup).GetField("cmdPositive", All).GetValue(form)).PerformClick();
