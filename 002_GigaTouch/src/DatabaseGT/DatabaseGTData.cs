@@ -769,6 +769,8 @@ namespace GigaTouch.DatabaseGT
                                     {
                                         foreach (DirectoryInfo tmpSubSubDirectory in new List<DirectoryInfo>(tmpSubDirectory.GetDirectories()) { tmpSubDirectory })
                                         {
+                                            // The folder the files go to: the same relative place under DatabaseGTPath.
+                                            string tmpTargetFolder = PathManager.DatabaseGTPath + @"\" + tmpSubDirectory.Name + (tmpSubSubDirectory == tmpSubDirectory ? "" : @"\" + tmpSubSubDirectory.Name);
                                             tmpFileInfos = tmpSubSubDirectory.GetFiles();
 
                                             if (tmpFileInfos != null)
@@ -789,19 +791,19 @@ namespace GigaTouch.DatabaseGT
                                                 {
                                                     // Source and target file names are the same, only
                                                     // the folder changes.
-                                                    tmpRetCode = SystemUtil.MoveFile(PathManager.DatabaseGTPath + @"\" + tmpSubDirectory.Name + (tmpSubSubDirectory == tmpSubDirectory ? "" : @"\" + tmpSubSubDirectory.Name), tmpSubSubDirectory.FullName, tmpMovableFiles[i], tmpMovableFiles[i], true);
+                                                    tmpRetCode = SystemUtil.MoveFile(tmpTargetFolder, tmpSubSubDirectory.FullName, tmpMovableFiles[i], tmpMovableFiles[i], true);
 
                                                     if (tmpRetCode == GigaTouchGlobal.RetCodes.Ok)
                                                     {
                                                         // Permission and read-only changes are applied at
                                                         // the new path, in this order, each only when the
                                                         // previous step returned Ok.
-                                                        tmpRetCode = SystemUtil.SetEveryonePermission(PathManager.DatabaseGTPath + @"\" + tmpSubDirectory.Name + (tmpSubSubDirectory == tmpSubDirectory ? "" : @"\" + tmpSubSubDirectory.Name) + @"\" + tmpMovableFiles[i]);
+                                                        tmpRetCode = SystemUtil.SetEveryonePermission(tmpTargetFolder + @"\" + tmpMovableFiles[i]);
                                                     }
 
                                                     if (tmpRetCode == GigaTouchGlobal.RetCodes.Ok)
                                                     {
-                                                        tmpRetCode = SystemUtil.RemoveReadOnlyAttribute(PathManager.DatabaseGTPath + @"\" + tmpSubDirectory.Name + (tmpSubSubDirectory == tmpSubDirectory ? "" : @"\" + tmpSubSubDirectory.Name) + @"\" + tmpMovableFiles[i]);
+                                                        tmpRetCode = SystemUtil.RemoveReadOnlyAttribute(tmpTargetFolder + @"\" + tmpMovableFiles[i]);
                                                     }
 
                                                     // A failed move, permission or attribute step ends
