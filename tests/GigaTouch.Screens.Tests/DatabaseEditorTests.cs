@@ -23,16 +23,9 @@ namespace GigaTouch.Screens.Tests
         [Fact]
         public void DatabaseEditorOpensFromTheRibbonSavesAnAddedProductAndClosesWithItsCloseTool()
         {
-            ProgramFixture.SetMember(ProgramFixture.GetMember(null, "GlobalConfig"), "ShowCompatibilityForm", false);
-            frmMain main = new frmMain();
-            ProgramFixture.SetMember(null, "fMain", main);
+            frmMain main = RepositoryBrowserTests.OpenMain();
             try
             {
-                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, main.Init());
-                main.Show();
-                frmMain.fCollection.Show();
-                ProgramFixture.Pump();
-
                 UltraToolbarsManager ribbon = main.MyToolBarManager;
                 ribbon.Ribbon.SelectedTab = ribbon.Ribbon.Tabs["tabName_DatabaseGT"];
                 ProgramFixture.Pump();
@@ -87,8 +80,7 @@ namespace GigaTouch.Screens.Tests
             }
             finally
             {
-                main.Dispose();
-                frmMain.fCollection = null;
+                RepositoryBrowserTests.CloseMain(main);
             }
         }
 
@@ -154,16 +146,10 @@ namespace GigaTouch.Screens.Tests
                     g.Clear(Color.Red);
                 red.Save(picture, System.Drawing.Imaging.ImageFormat.Png);
             }
-            ProgramFixture.SetMember(ProgramFixture.GetMember(null, "GlobalConfig"), "ShowCompatibilityForm", false);
-            frmMain main = new frmMain();
-            ProgramFixture.SetMember(null, "fMain", main);
+            frmMain main = RepositoryBrowserTests.OpenMain();
             object browser = null;
             try
             {
-                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, main.Init());
-                main.Show();
-                frmMain.fCollection.Show();
-                ProgramFixture.Pump();
                 // The local database is given back to the other tests as it was.
                 browser = ProgramFixture.GetMember(frmMain.fCollection, "grdMMIs");
                 Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("BackupDatabase", new[] { typeof(string) }).Invoke(browser, new object[] { work + "/Local.gtd" }));
@@ -200,8 +186,7 @@ namespace GigaTouch.Screens.Tests
             {
                 if (browser != null)
                     browser.GetType().GetMethod("RestoreDatabase", new[] { typeof(string) }).Invoke(browser, new object[] { work + "/Local.gtd" });
-                main.Dispose();
-                frmMain.fCollection = null;
+                RepositoryBrowserTests.CloseMain(main);
                 System.IO.Directory.Delete(work, true);
             }
         }
