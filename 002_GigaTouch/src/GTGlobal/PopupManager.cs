@@ -729,6 +729,11 @@ namespace GigaTouch.GTGlobal
                     }
                     ret = config.Save(GigaTouchGlobal.SaveMode.Overwrite);
                 }
+                else if (ret == GigaTouchGlobal.RetCodes.OperationCancelled)
+                {
+                    // A cancel is the user's choice, not a problem: nothing is written and Ok goes back.
+                    ret = GigaTouchGlobal.RetCodes.Ok;
+                }
             }
             catch (Exception ex)
             {
