@@ -659,7 +659,7 @@ namespace GigaTouch.Editors
 
 							animationElement.AnimationOpened += new EventHandler<AnimationOpenedEventArgs>(mediaElement_MediaOpened);
 							animationElement.AnimationUpdate += new EventHandler<AnimationUpdateEventArgs>(mediaElement_MediaUpdate);
-							animationElement.AnimationEnded += new EventHandler<System.EventArgs>(mediaElement_MediaEnded);
+							animationElement.AnimationEnded += new EventHandler<System.EventArgs>(screenPreviewer_AnimationEnded);
 							animationElement.PreviewObjectDoubleClicked += new EventHandler<PreviewObjectClickedEventArgs>(animationElement_PreviewObjectDoubleClicked);
 							animationElement.PreviewObjectRightClick += new EventHandler<PreviewObjectClickedEventArgs>(animationElement_PreviewObjectRightClick);
 
@@ -801,10 +801,6 @@ namespace GigaTouch.Editors
 				GigaTouchGlobal.WriteException(ex);
 				return;
 			}
-		}
-
-		private void mediaElement_MediaEnded(object sender, System.EventArgs e)
-		{
 		}
 
 		private decimal GetAutoZoomFactor(string filePath)
