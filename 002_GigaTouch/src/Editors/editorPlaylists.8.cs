@@ -803,6 +803,10 @@ namespace GigaTouch.Editors
 			}
 		}
 
+		private void mediaElement_MediaEnded(object sender, System.EventArgs e)
+		{
+		}
+
 		private decimal GetAutoZoomFactor(string filePath)
 		{
 			// A missing file leaves both sizes at -1. They are not zero, so they still go through
