@@ -1579,9 +1579,13 @@ namespace GigaTouch
                     // paths with '\': the last of either ends the parent ("/home/u\Repo\F" gives
                     // "/home/u\Repo"). A root keeps the answer of Path.GetDirectoryName.
                     if (Environment.OSVersion.Platform != PlatformID.Win32NT && pDirectoryFullName.LastIndexOfAny(new char[] { '\\', '/' }) > 0)
+                    {
                         RetVal = pDirectoryFullName.Substring(0, pDirectoryFullName.LastIndexOfAny(new char[] { '\\', '/' }));
+                    }
                     else
+                    {
                         RetVal = System.IO.Path.GetDirectoryName(pDirectoryFullName);
+                    }
                 }
             }
             catch (System.Exception LoException)

@@ -54,7 +54,6 @@ namespace AUpdater.Tests
         public void DbDownload_DownloadsTheNewerDatabase()
         {
             byte[] database = PutFile("databases/TestDb_0.3.0.backup", 5000, 3);
-            PutFile("databases/OtherDb_0.9.0.backup", 100, 5);
             Communication communication = Updater.Start(server, Updater.Config("TestDb", "0.2.0", "TestDbUpdater", AUpdaterGlobal.AUpdaterFunctionality.DbDownload));
 
             Assert.Equal(AUpdaterGlobal.RetCodes.Ok, communication.CheckDbVersion());

@@ -83,10 +83,12 @@ namespace AUpdater.Tests
             user.Start();
             AUpdaterGlobal.RetCodes rc = (AUpdaterGlobal.RetCodes)program.GetMethod("DownloadUpgradePackage", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
 
-            // a cancel seen as a failed transfer is retried without TLS and not cancelled: the
-            // tests after this one share the transfer worker, so wait until its queue is empty
+            // a cancel is mostly seen as a failed transfer (the aborted operation ends Error) and
+            // retried without TLS; StopDownload marks the retry Interrupted a second later, so the
+            // answer is still the user's abort, but the retry downloads all 8 MB (8 s): the tests
+            // after this one share the transfer worker, so wait until its queue is empty
             IList queue = (IList)typeof(Communication).Assembly.GetType("AUpdaterCommon.CommunicationManager").GetField("operations", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            for (int i = 0; i < 100 && queue.Count > 0; i++)
+            for (int i = 0; i < 300 && queue.Count > 0; i++)
             {
                 Thread.Sleep(100);
             }

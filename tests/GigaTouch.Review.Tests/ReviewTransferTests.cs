@@ -162,10 +162,10 @@ namespace GigaTouch.Review.Tests
         }
 
         /// <summary>
-        /// The import from a machine (BrowserOfPackages.ImportPackageFromNetwork) fetches each
-        /// settings file through the review panel into the settings folder of a temporary package,
-        /// then drops the connection: the file arrives as the machine holds it, and no connection
-        /// to the machine stays open.
+        /// GigaTouchGlobal.ReceiveItemSilently, which the import from a machine calls for each
+        /// settings file, fetches MMIStructure.xml as the machine holds it into the settings folder
+        /// of a temporary package; GigaTouchGlobal.Disconnect, which the import calls when done with
+        /// the machine, then leaves no connection to the machine open.
         /// </summary>
         [Fact]
         public void ImportReceive_FetchesTheMachinesFileAndLeavesNoConnectionOpen()

@@ -732,6 +732,7 @@ namespace GigaTouch.DatabaseGT
             DirectoryInfo tmpDatabaseGTTempDirectoryInfo = null;
             FileInfo[] tmpFileInfos = null;
             DirectoryInfo[] tmpDirectories = null;
+            List<DirectoryInfo> tmpSubDirectories = null;
             List<string> tmpErrorMessages = new List<string>();
 
             List<string> tmpMovableFiles = null;
@@ -767,7 +768,10 @@ namespace GigaTouch.DatabaseGT
                                 {
                                     foreach (DirectoryInfo tmpSubDirectory in tmpDirectories)
                                     {
-                                        foreach (DirectoryInfo tmpSubSubDirectory in new List<DirectoryInfo>(tmpSubDirectory.GetDirectories()) { tmpSubDirectory })
+                                        tmpSubDirectories = new List<DirectoryInfo>(tmpSubDirectory.GetDirectories());
+                                        tmpSubDirectories.Add(tmpSubDirectory);
+
+                                        foreach (DirectoryInfo tmpSubSubDirectory in tmpSubDirectories)
                                         {
                                             // The folder the files go to: the same relative place under DatabaseGTPath.
                                             string tmpTargetFolder = PathManager.DatabaseGTPath + @"\" + tmpSubDirectory.Name + (tmpSubSubDirectory == tmpSubDirectory ? "" : @"\" + tmpSubSubDirectory.Name);

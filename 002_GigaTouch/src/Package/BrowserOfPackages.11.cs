@@ -471,7 +471,9 @@ namespace GigaTouch.Package
                                         // A copy pastes new nodes, as for the copied node itself: the source's children
                                         // keep their place in the map.
                                         if (formOperation != FormOperation.Cut)
+                                        {
                                             localSubtreeListRepositoryNode[i] = new RepositoryNode(localSubtreeListRepositoryNode[i]);
+                                        }
                                         localSubtreeListRepositoryNode[i].RelativePath = newRelativePath;
                                         retVal = AddNode(localSubtreeListRepositoryNode[i], false);
                                     }

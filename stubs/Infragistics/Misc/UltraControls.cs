@@ -205,12 +205,6 @@ namespace Infragistics.Win.Misc
 
     public class SplitterDragCompletedEventArgs : EventArgs
     {
-        public SplitterDragCompletedEventArgs(int splitPosition)
-        {
-            this.SplitPosition = splitPosition;
-        }
-
-        public int SplitPosition { get; private set; }
     }
 
     public delegate void SplitterDragCompletedEventHandler(object sender, SplitterDragCompletedEventArgs e);
@@ -300,7 +294,7 @@ namespace Infragistics.Win.Misc
         protected override void OnSplitterMoved(SplitterEventArgs sevent)
         {
             base.OnSplitterMoved(sevent);
-            SplitterDragCompleted?.Invoke(this, new SplitterDragCompletedEventArgs(SplitPosition));
+            SplitterDragCompleted?.Invoke(this, new SplitterDragCompletedEventArgs());
         }
 
         /// <summary>The visible sibling docked to the same edge that touches the splitter.</summary>

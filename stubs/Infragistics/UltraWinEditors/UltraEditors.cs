@@ -98,7 +98,7 @@ namespace Infragistics.Win.UltraWinEditors
         {
             if (!inEditMode)
                 return true;
-            BeforeExitEditModeEventArgs args = new BeforeExitEditModeEventArgs(forceExit);
+            BeforeExitEditModeEventArgs args = new BeforeExitEditModeEventArgs();
             OnBeforeExitEditMode(args);
             if (args.Cancel && !forceExit)
                 return false;

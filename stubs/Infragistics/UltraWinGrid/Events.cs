@@ -95,15 +95,6 @@ namespace Infragistics.Win.UltraWinGrid
 
     public class BeforeExitEditModeEventArgs : CancelEventArgs
     {
-        public BeforeExitEditModeEventArgs(bool forceExit, bool cancellingEditOperation)
-        {
-            this.ForceExit = forceExit;
-            this.CancellingEditOperation = cancellingEditOperation;
-        }
-
-        public bool ForceExit { get; private set; }
-
-        public bool CancellingEditOperation { get; private set; }
     }
 
     public delegate void BeforeExitEditModeEventHandler(object sender, BeforeExitEditModeEventArgs e);

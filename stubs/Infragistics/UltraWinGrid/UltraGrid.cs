@@ -917,7 +917,7 @@ namespace Infragistics.Win.UltraWinGrid
             base.OnCellValidating(e);
             if (!IsCurrentCellInEditMode || BeforeExitEditMode == null)
                 return;
-            BeforeExitEditModeEventArgs args = new BeforeExitEditModeEventArgs(false, false);
+            BeforeExitEditModeEventArgs args = new BeforeExitEditModeEventArgs();
             BeforeExitEditMode(this, args);
             if (args.Cancel)
                 e.Cancel = true;

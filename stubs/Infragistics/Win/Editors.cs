@@ -23,12 +23,6 @@ namespace Infragistics.Win
 
     public class BeforeExitEditModeEventArgs : CancelEventArgs
     {
-        public BeforeExitEditModeEventArgs(bool forceExit)
-        {
-            this.ForceExit = forceExit;
-        }
-
-        public bool ForceExit { get; private set; }
     }
 
     public class EditorButtonBase
