@@ -1836,7 +1836,10 @@ namespace GigaTouch
                 // Off Windows, Mono's GetDirectoryName gives '/' where other paths are joined
                 // with '\': both are compared in the '\' form.
                 if (Environment.OSVersion.Platform != PlatformID.Win32NT && pDirectoryFullName != null && pBasePart != null)
-                { pDirectoryFullName = pDirectoryFullName.Replace('/', '\\'); pBasePart = pBasePart.Replace('/', '\\'); }
+                {
+                    pDirectoryFullName = pDirectoryFullName.Replace('/', '\\');
+                    pBasePart = pBasePart.Replace('/', '\\');
+                }
                 if (pDirectoryFullName != null && pBasePart != null && pDirectoryFullName != "" && pBasePart != "" && pDirectoryFullName.Length > pBasePart.Length && pDirectoryFullName.ToUpper().StartsWith(pBasePart.ToUpper()))
                 {
                     RetVal = pDirectoryFullName.Substring(pBasePart.TrimEnd('\\').Length + 1);
