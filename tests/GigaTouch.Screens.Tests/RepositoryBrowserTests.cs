@@ -15,8 +15,9 @@ namespace GigaTouch.Screens.Tests
     /// <summary>
     /// The main window opens on the repository browser: its grid shows the repository's rows,
     /// a ribbon tool clicked by the user runs the browser's command, and a row the user clicks
-    /// decides which ribbon groups are shown; a name emptied in its cell is refused; the
-    /// collection backup is restored; a package's database is synchronised with the local one.
+    /// decides which ribbon groups are shown; a name emptied in its cell is refused; a duplicated
+    /// folder gets its own children; the collection backup is restored; a package's database is
+    /// synchronised with the local one.
     /// </summary>
     [Collection("Program")]
     public class RepositoryBrowserTests
@@ -158,6 +159,41 @@ namespace GigaTouch.Screens.Tests
                 Assert.True(Directory.Exists(Path.Combine(repository, name)));
                 Assert.Contains("\"" + name + "\"", File.ReadAllText(Path.Combine(repository, "RepositoryMap2.xml")));
                 Assert.Equal(name, folder.Cells["ShownName"].Value);
+            }
+            finally
+            {
+                CloseMain(main);
+            }
+        }
+
+        [Fact]
+        public void DuplicateOfAFolderGivesTheCopyItsOwnChildAndLeavesTheSourcesChild()
+        {
+            frmMain main = OpenMain();
+            try
+            {
+                UltraGrid grid = ProgramFixture.Find<UltraGrid>(frmMain.fCollection);
+                string name = (string)AddFolder(main, grid).Cells["ShownName"].Value;
+                grid.CancelEdit();
+                ClickRow(grid, name);
+                RibbonButton(main, main.MyToolBarManager, "cmdName_AddFolder").PerformClick();
+                ProgramFixture.Pump();
+                string child = (string)grid.ActiveRow.Cells["ShownName"].Value;
+                grid.CancelEdit();
+
+                // The user duplicates the folder and keeps the name the copy is opened with.
+                ClickRow(grid, name);
+                RibbonButton(main, main.MyToolBarManager, "cmdName_Duplicate").PerformClick();
+                ProgramFixture.Pump();
+                string copy = (string)grid.ActiveRow.Cells["ShownName"].Value;
+                grid.CancelEdit();
+
+                string repository = GigaTouch.GTGlobal.PathManager.RepositoryPath;
+                string map = File.ReadAllText(Path.Combine(repository, "RepositoryMap2.xml"));
+                Assert.Contains("Name=\"" + child + "\" RelativePath=\"" + name + "\"", map);
+                Assert.Contains("Name=\"" + child + "\" RelativePath=\"" + copy + "\"", map);
+                Assert.True(Directory.Exists(Path.Combine(repository, name, child)));
+                Assert.True(Directory.Exists(Path.Combine(repository, copy, child)));
             }
             finally
             {

@@ -724,6 +724,9 @@ namespace GigaTouch.Package
                                     {
                                         newRelativePath = localDestinationNode.RelativePath + "\\" + localDestinationNode.Name + localSubtreeListRepositoryNode[i].RelativePath.Substring((localSourceNode.RelativePath + (localSourceNode.RelativePath != "" ? @"\" : "") + localSourceNode.Name).Length);
                                     }
+                                    // A duplicate adds new nodes, as for the duplicated node itself: the source's children
+                                    // keep their place in the map.
+                                    localSubtreeListRepositoryNode[i] = new RepositoryNode(localSubtreeListRepositoryNode[i]);
                                     localSubtreeListRepositoryNode[i].RelativePath = newRelativePath;
                                     retVal = AddNode(localSubtreeListRepositoryNode[i], false);
                                 }
