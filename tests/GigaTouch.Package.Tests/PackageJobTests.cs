@@ -191,6 +191,31 @@ namespace GigaTouch.Package.Tests
         }
 
         /// <summary>
+        /// Import of a package .bin with a font: the fonts module, unpacked into the fonts folder,
+        /// is rebuilt into the repository folder with every other module of the package.
+        /// </summary>
+        [Fact]
+        public void ImportedPackageWithFontsKeepsAllItsModules()
+        {
+            string package = CreateMMI("Fonts", "0.12.0");
+            File.WriteAllBytes(package + "\\" + PathManager.SimpleFonts + "\\Font.ttf", new byte[] { 0, 1, 0, 0, 9 });
+            string bin = Path.Combine(fixture.Work, Guid.NewGuid().ToString("N"), "Package.bin");
+            string erme;
+            Assert.True(PackUnpack.FolderToBin(package, bin, new SubPackages(true), GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme) == GigaTouchGlobal.RetCodes.Ok, erme);
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PackUnpack.BinToFolder(bin, bin + "_back", GigaTouchGlobal.ManagedModuleTypes.AllModules, new SubPackages(true), GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme));
+            GigaTouchGlobal.RetCodes modules = PackUnpack.FolderToModules(bin + "_back", bin + "_repository", false, GigaTouchGlobal.ManagedModuleTypes.AllModules, new SubPackages(true), GigaTouchGlobal.ManagedDataTypes.SettingsOnly, null, null, null, false, out erme);
+            Assert.True(modules == GigaTouchGlobal.RetCodes.Ok, modules + " " + erme);
+
+            PackageStructure binStructure = new PackageStructure();
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, binStructure.Open(bin + "_repository"));
+            Assert.Contains(binStructure.Body.Modules.Modules, m => m.SubType == VallaNexEnums.MMIModuleSubtype.FontsArchive);
+            foreach (PackageStructure_Module module in binStructure.Body.Modules.Modules)
+            {
+                Assert.True(File.Exists(bin + "_repository\\" + PathManager.Modules + "\\" + PathManager.GetModuleName(module.Index)), module.Description);
+            }
+        }
+
+        /// <summary>
         /// The logic check of a .bin (/CheckMMI /l): the .bin prepared into a folder passes the
         /// syntax check, and the logic check finds the one picture listed in Global.xml that the
         /// package doesn't hold.

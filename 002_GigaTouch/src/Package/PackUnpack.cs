@@ -2830,7 +2830,7 @@ namespace GigaTouch.Package
                     moduleContentStructure.Add(new XmlCommon_Content("SelectionPictures", GigaTouchGlobal.Structure_ContentType.Folder));
                     break;
                 case VallaNexEnums.MMIModuleSubtype.FontsArchive:
-                    moduleContentStructure.Add(new XmlCommon_Content("Trolltech\\Qt-target-version\\lib\\fonts", GigaTouchGlobal.Structure_ContentType.Folder));
+                    moduleContentStructure.Add(new XmlCommon_Content("fonts", GigaTouchGlobal.Structure_ContentType.Folder));
                     break;
                 case VallaNexEnums.MMIModuleSubtype.Program:
                     // application, StartApplication and ExternalButtons are always listed.
