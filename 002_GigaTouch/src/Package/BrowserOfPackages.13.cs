@@ -250,7 +250,8 @@ namespace GigaTouch.Package
                                             {
                                                 FontsIn = new List<string>();
                                                 for (int j = 0; j < MMIStructureIn.Body.Modules.Modules[i].Content.Count; j++)
-                                                    FontsIn.Add(MMIStructureIn.Body.Modules.Modules[i].Content[j].Name);
+                                                    if (MMIStructureIn.Body.Modules.Modules[i].Content[j].Type == GigaTouchGlobal.Structure_ContentType.File)
+                                                        FontsIn.Add(MMIStructureIn.Body.Modules.Modules[i].Content[j].Name);
                                             }
                                             break;
                                         case VallaNexEnums.MMIModuleSubtype.MMIStructure:

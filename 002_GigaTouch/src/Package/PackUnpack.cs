@@ -2830,7 +2830,20 @@ namespace GigaTouch.Package
                     moduleContentStructure.Add(new XmlCommon_Content("SelectionPictures", GigaTouchGlobal.Structure_ContentType.Folder));
                     break;
                 case VallaNexEnums.MMIModuleSubtype.FontsArchive:
-                    moduleContentStructure.Add(new XmlCommon_Content("fonts", GigaTouchGlobal.Structure_ContentType.Folder));
+                    // The font files of the fonts folder are listed one by one, as the review
+                    // sends them by name. An empty fonts folder is listed as the folder itself, so
+                    // it is packed whole.
+                    if (SystemUtil.FolderExists(sourceSettingsDir + @"\" + PathManager.SimpleFonts))
+                    {
+                        foreach (string fontFile in Directory.GetFiles(sourceSettingsDir + @"\" + PathManager.SimpleFonts))
+                        {
+                            moduleContentStructure.Add(new XmlCommon_Content(Path.GetFileName(fontFile), GigaTouchGlobal.Structure_ContentType.File));
+                        }
+                    }
+                    if (moduleContentStructure.Count == 0)
+                    {
+                        moduleContentStructure.Add(new XmlCommon_Content("fonts", GigaTouchGlobal.Structure_ContentType.Folder));
+                    }
                     break;
                 case VallaNexEnums.MMIModuleSubtype.Program:
                     // application, StartApplication and ExternalButtons are always listed.

@@ -79,7 +79,8 @@ namespace GigaTouch.Package
                 {
                     // If there is no FontsArchive module, the fonts list stays null. A module with
                     // null Content gives an empty list instead, so the review can tell "no module"
-                    // from "no fonts".
+                    // from "no fonts". Only File entries name font files: an empty fonts folder is
+                    // listed as a Folder entry, which adds none.
                     xm = mmi.Structure.Body.Modules.GetModule(VallaNexEnums.MMIModuleSubtype.FontsArchive);
                     if (xm != null)
                     {
@@ -87,7 +88,8 @@ namespace GigaTouch.Package
                         if (xm.Content != null)
                         {
                             for (int i = 0; i < xm.Content.Count; i++)
-                                FilesFontsDelivery.Add(xm.Content[i].Name);
+                                if (xm.Content[i].Type == GigaTouchGlobal.Structure_ContentType.File)
+                                    FilesFontsDelivery.Add(xm.Content[i].Name);
                         }
                     }
 
