@@ -192,6 +192,88 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>
+        /// A package's database opened from the browser (sync answered No): the product the user
+        /// picks as a new promotion's first element is the one its popup shows picked when the
+        /// promotion is edited again, and it stays the promotion's element after that popup's Ok
+        /// (the product combo was formatted and searched as a category one: no row was found and
+        /// the "no product" row's Ok dropped the element).
+        /// </summary>
+        [Fact]
+        public void ProductPickedForAPackagePromotionStaysPickedWhenItIsEditedAgain()
+        {
+            string work = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Promotion_" + Guid.NewGuid().ToString("N"));
+            string bin = RepositoryBrowserTests.CreateDatabasePackage(work);
+            frmMain main = RepositoryBrowserTests.OpenMain();
+            List<string> shown = new List<string>();
+            string pick = "222222";
+            EventHandler answer = (s, e) => AnswerPromotionPopup(pick, shown);
+            try
+            {
+                object browser = ProgramFixture.GetMember(frmMain.fCollection, "grdMMIs");
+                string name = System.IO.Path.GetFileName(work);
+                object[] import = { bin, GigaTouch.GTGlobal.ImportExportManager.ImportExportFormat.bin, GigaTouch.GTGlobal.PathManager.RepositoryPath + "\\" + name, true, false, name };
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("ImportPackageFromUnpackedTemp", All).Invoke(browser, import));
+                RepositoryBrowserTests.ClickRow(ProgramFixture.Find<UltraGrid>(frmMain.fCollection), name);
+                // The product's pictures are made pictures, so that the popup's product list can show it.
+                foreach (string picture in new[] { GigaTouch.GTGlobal.PathManager.ProductSelectionPictures + "/tea.png", GigaTouch.GTGlobal.PathManager.ProductInfoPictures + "/tea_info.png" })
+                    using (Bitmap tea = new Bitmap(200, 200))
+                        tea.Save((GigaTouch.GTGlobal.PathManager.RepositoryPath + "/" + name + "/" + picture).Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Png);
+                Application.Idle += answer;
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("OpenDatabase").Invoke(browser, null));
+                ProgramFixture.Pump();
+                frmDatabaseEdit editor = frmMain.fDatabaseEditor;
+                editor.ultraToolbarsManager1.Ribbon.SelectedTab = editor.ultraToolbarsManager1.Ribbon.Tabs["tabName_Promotions"];
+                ProgramFixture.Pump();
+
+                RibbonButton(main, editor, "cmdName_AddPromotion").PerformClick();
+                ProgramFixture.Pump();
+                pick = null;
+                RibbonButton(main, editor, "cmdName_EditPromotion").PerformClick();
+                ProgramFixture.Pump();
+
+                Assert.Equal(new[] { "QuestionPopup", "000000", "222222" }, shown);
+                GigaTouch.XmlConversion.Promotions.XmlPromotions_Promotion promotion = GigaTouchGlobal.CurrentPackage.Database.GetPromotion("111111");
+                Assert.Equal("222222", Assert.Single(promotion.Elements).Code);
+                RepositoryBrowserTests.RibbonButton(main, editor.ultraToolbarsManager1, "cmdName_Close").PerformClick();
+                ProgramFixture.Pump();
+            }
+            finally
+            {
+                Application.Idle -= answer;
+                RepositoryBrowserTests.CloseMain(main);
+                System.IO.Directory.Delete(work.Replace('\\', '/'), true);
+            }
+        }
+
+        /// <summary>
+        /// Answers the popups of ProductPickedForAPackagePromotionStaysPickedWhenItIsEditedAgain:
+        /// No to the sync question; in the promotion popup the code of the product its first
+        /// element combo shows is noted, pPick (when given) is picked in that combo, then Ok.
+        /// </summary>
+        private static void AnswerPromotionPopup(string pPick, List<string> pShown)
+        {
+            foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
+            {
+                if (!(form is GigaTouch.PopupScreen.frmPopup) || !form.Visible || form.Tag as string == "answered")
+                    continue;
+                form.Tag = "answered";
+                GigaTouch.PopupScreen.EditPromotionPopup popup = ProgramFixture.Find<GigaTouch.PopupScreen.EditPromotionPopup>(form);
+                if (popup == null)
+                {
+                    bool question = ProgramFixture.Find<GigaTouch.PopupScreen.QuestionPopup>(form) != null;
+                    pShown.Add(question ? "QuestionPopup" : "another popup");
+                    ((Button)typeof(GigaTouch.PopupScreen.frmPopup).GetField(question ? "cmdNegative" : "cmdPositive", All).GetValue(form)).PerformClick();
+                    continue;
+                }
+                UltraCombo element = (UltraCombo)popup.GetType().GetField("cmbElement1", All).GetValue(popup);
+                pShown.Add(element.ActiveRow == null ? "no row" : (string)element.ActiveRow.Cells["Code"].Value);
+                if (pPick != null)
+                    element.ActiveRow = element.Rows.Cast<UltraGridRow>().First(r => (string)r.Cells["Code"].Value == pPick);
+                ((Button)typeof(GigaTouch.PopupScreen.frmPopup).GetField("cmdPositive", All).GetValue(form)).PerformClick();
+            }
+        }
+
+        /// <summary>
         /// Answers the popups of PicturesChosenInTheEditorsPopupsAreSavedIntoTheLocalDatabase: in
         /// the product popup (named) and the category popup the picture editor is opened, its
         /// preview clicked and pPicture chosen in the explorer, the preview's colour noted and the

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using GigaTouch.GTGlobal;
@@ -49,7 +50,7 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>Clicks the displayed grid row that shows pText.</summary>
-        private static void ClickRow(UltraGrid pGrid, string pText)
+        internal static void ClickRow(UltraGrid pGrid, string pText)
         {
             for (int r = 0; r < pGrid.RowCount; r++)
                 for (int c = 0; c < pGrid.ColumnCount; c++)
@@ -211,9 +212,10 @@ namespace GigaTouch.Screens.Tests
         /// <summary>
         /// A package .bin packed by the program from the smallest MMI folder it takes with a
         /// database: the default product and category (Id 0) and one product only in the package,
-        /// with its selection and info pictures.
+        /// with its selection and info pictures; the template promotion (Id 0) with its name,
+        /// picture, prices and price lines, and the time bands 0-9.
         /// </summary>
-        private static string CreateDatabasePackage(string pWork)
+        internal static string CreateDatabasePackage(string pWork)
         {
             string mmi = pWork + "\\Tea";
             PackageStructure binStructure = null;
@@ -225,6 +227,7 @@ namespace GigaTouch.Screens.Tests
                 { VallaNexEnums.MMIModuleSubtype.ProductsSelectionArchive, PathManager.ProductSelectionPictures },
                 { VallaNexEnums.MMIModuleSubtype.ProductsSettings, PathManager.Products },
                 { VallaNexEnums.MMIModuleSubtype.CategoriesSettings, PathManager.Categories },
+                { VallaNexEnums.MMIModuleSubtype.PromotionsArchive, PathManager.PromotionPictures },
                 { VallaNexEnums.MMIModuleSubtype.PromotionsSettings, PathManager.Promotions },
                 { VallaNexEnums.MMIModuleSubtype.PlanogramsArchive, PathManager.Planograms },
             };
@@ -244,10 +247,15 @@ namespace GigaTouch.Screens.Tests
                 { PathManager.ProductSelectionPictures + "\\tea.png", "selection" },
                 { PathManager.ProductInfoPictures + "\\tea_info.png", "info" },
                 { PathManager.Categories + "\\Categories.xml", "<Categories StructureVersion=\"0.1.0\" MachineType=\"1A\" NamesFirstId=\"15000\" PicturesFirstId=\"15000\"><Category Id=\"0\" CodeNW=\"000000\" CodeGT=\"000000\" CodeVM=\"000000\"/></Categories>" },
-                { PathManager.Promotions + "\\Promotions.xml", "<Promotions StructureVersion=\"0.1.0\" MachineType=\"1A\"/>" },
+                { PathManager.Promotions + "\\Promotions.xml", "<Promotions StructureVersion=\"0.1.0\" MachineType=\"1A\" NamesFirstId=\"20000\" PicturesFirstId=\"20000\"" + string.Concat(Enumerable.Range(1, 12).Select(i => " Prices" + i + "FirstId=\"" + (21000 + i * 50) + "\"")) + string.Concat(Enumerable.Range(1, 5).Select(i => " PriceLines" + i + "FirstId=\"" + (22000 + i * 50) + "\"")) + "><Promotion Id=\"0\" Code=\"000000\"/></Promotions>" },
+                { PathManager.Promotions + "\\MessagesProm.xml", "<Messages MinId=\"20000\" MaxId=\"20999\"><Message Id=\"20000\"><MessageText LanguageId=\"0\" Text=\"Promotion\"/></Message></Messages>" },
+                { PathManager.Promotions + "\\PicturesProm.xml", "<Pictures MinId=\"20000\" MaxId=\"20999\"><Picture Id=\"20000\" RelativeFileName=\"/app/app/Promotions/PromotionPictures/promo.png\"/></Pictures>" },
+                { PathManager.Promotions + "\\PricesProm.xml", "<Prices MinId=\"21000\" MaxId=\"21999\">" + string.Concat(Enumerable.Range(1, 12).Select(i => "<Price Id=\"" + (21000 + i * 50) + "\" Value=\"0\"/>")) + "</Prices>" },
+                { PathManager.Promotions + "\\PriceLinesProm.xml", "<PriceLines MinId=\"22000\" MaxId=\"22999\">" + string.Concat(Enumerable.Range(1, 5).Select(i => "<PriceLine Id=\"" + (22000 + i * 50) + "\" Value=\"0\"/>")) + "</PriceLines>" },
+                { PathManager.Promotions + "\\TimeBands.xml", "<TimeBands>" + string.Concat(Enumerable.Range(0, 10).Select(i => "<TimeBand Id=\"" + i + "\"/>")) + "</TimeBands>" },
                 { PathManager.Planograms + "\\Planogram00.xml", "<Planogram StructureVersion=\"0.0.1\" MachineType=\"1A\" Id=\"0\"/>" },
             };
-            foreach (string xml in new[] { "PricesProd:Prices", "PriceLinesProd:PriceLines", "Categories\\MessagesCat:Messages", "Categories\\PicturesCat:Pictures", "Promotions\\MessagesProm:Messages", "Promotions\\PicturesProm:Pictures", "Promotions\\PricesProm:Prices", "Promotions\\PriceLinesProm:PriceLines", "Promotions\\TimeBands:TimeBands" })
+            foreach (string xml in new[] { "PricesProd:Prices", "PriceLinesProd:PriceLines", "Categories\\MessagesCat:Messages", "Categories\\PicturesCat:Pictures" })
                 files[(xml.Contains("\\") ? PathManager.App : PathManager.Products) + "\\" + xml.Split(':')[0] + ".xml"] = "<" + xml.Split(':')[1] + "/>";
             foreach (string xml in new[] { "MessagesTS.xml", "MessagesVM.xml", "StateMachine.xml", "Selections.xml", "KeySelectionList.xml" })
                 files[PathManager.Settings + "\\" + xml] = "<Body/>";
@@ -258,6 +266,8 @@ namespace GigaTouch.Screens.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName((mmi + "\\" + file.Key).Replace('\\', '/')));
                 File.WriteAllText(mmi + "\\" + file.Key, file.Value);
             }
+            using (Bitmap promotion = new Bitmap(200, 200))
+                promotion.Save((mmi + "\\" + PathManager.PromotionPictures + "\\promo.png").Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Png);
             string erme;
             Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PackUnpack.FolderToBin(mmi, pWork + "\\Tea.bin", new SubPackages(true), GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme));
             return pWork + "\\Tea.bin";

@@ -188,7 +188,7 @@ namespace GigaTouch.PopupScreen
                         pCombo.DisplayLayout.Bands[0].Columns["Flag"].Hidden = false;
                     }
                 }
-                else if (pType == GigaTouchGlobal.PromotionElementType.Plu)
+                else if (pType == GigaTouchGlobal.PromotionElementType.P)
                 {
                     pCombo.DisplayLayout.Bands[0].Columns[columnName_Id].Hidden = false;
                     pCombo.DisplayLayout.Bands[0].Columns["Code"].Hidden = false;
@@ -214,7 +214,7 @@ namespace GigaTouch.PopupScreen
 
                 if (!pCombo.Name.Contains("Language"))
                 {
-                    if (pType == GigaTouchGlobal.PromotionElementType.Plu)
+                    if (pType == GigaTouchGlobal.PromotionElementType.P)
                     {
                         for (int i = 0; i < pCombo.Rows.Count; i++)
                         {
@@ -251,7 +251,7 @@ namespace GigaTouch.PopupScreen
                 {
                     pCombo.DisplayMember = columnName_Name;
                 }
-                else if (pType == GigaTouchGlobal.PromotionElementType.Plu)
+                else if (pType == GigaTouchGlobal.PromotionElementType.P)
                 {
                     // For this type the text shown in the closed combo comes from LabelETL, not
                     // from the name column.
@@ -398,7 +398,7 @@ namespace GigaTouch.PopupScreen
                     {
                         // Product elements are matched on the Code column, all other types on
                         // CodeGT.
-                        if (pElement.ElementType == GigaTouchGlobal.PromotionElementType.Plu)
+                        if (pElement.ElementType == GigaTouchGlobal.PromotionElementType.P)
                         {
                             for (int i = 0; i < pCombo.Rows.Count; i++)
                             {

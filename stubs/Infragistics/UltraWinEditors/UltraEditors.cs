@@ -522,7 +522,7 @@ namespace Infragistics.Win.UltraWinEditors
             get { return checkedIndex; }
             set
             {
-                // The designers set the index before they add the items: it is applied at EndInit.
+                // The designers set the index before they add the items: it is checked at EndInit.
                 if (initializing)
                 {
                     checkedIndex = value;
@@ -615,13 +615,20 @@ namespace Infragistics.Win.UltraWinEditors
             initializing = true;
         }
 
+        /// <summary>
+        /// The index the designer set is the one the set starts with, not a change: it raises no
+        /// ValueChanged (the designers hook it before EndInit, ahead of the data its handler reads).
+        /// </summary>
         public void EndInit()
         {
             initializing = false;
-            int index = checkedIndex;
-            checkedIndex = -1;
-            if (index >= 0 && index < items.Count)
-                CheckedIndex = index;
+            if (checkedIndex >= items.Count)
+                checkedIndex = -1;
+            for (int i = 0; i < Controls.Count; i++)
+            {
+                if (Controls[i] is RadioButton button)
+                    button.Checked = (int)button.Tag == checkedIndex;
+            }
         }
     }
 
