@@ -681,9 +681,8 @@ namespace GigaTouch
 
         public enum PromotionElementType
         {
-            C = 0,
-            P = 1,
-            Plu = 2
+            P = 0,
+            C = 1
         }
 
         public enum PublishLocation

@@ -196,7 +196,8 @@ namespace GigaTouch.Screens.Tests
         /// picks as a new promotion's first element is the one its popup shows picked when the
         /// promotion is edited again, and it stays the promotion's element after that popup's Ok
         /// (the product combo was formatted and searched as a category one: no row was found and
-        /// the "no product" row's Ok dropped the element).
+        /// the "no product" row's Ok dropped the element) and after the database is saved and
+        /// opened again (Type="P" was read back as a category).
         /// </summary>
         [Fact]
         public void ProductPickedForAPackagePromotionStaysPickedWhenItIsEditedAgain()
@@ -234,7 +235,18 @@ namespace GigaTouch.Screens.Tests
                 Assert.Equal(new[] { "QuestionPopup", "000000", "222222" }, shown);
                 GigaTouch.XmlConversion.Promotions.XmlPromotions_Promotion promotion = GigaTouchGlobal.CurrentPackage.Database.GetPromotion("111111");
                 Assert.Equal("222222", Assert.Single(promotion.Elements).Code);
+                // The user saves the database (Ok on its check popup), closes the editor and opens
+                // the database again: the element is read back as the product.
+                RibbonButton(main, editor, "cmdName_PackageSave").PerformClick();
+                ProgramFixture.Pump();
                 RepositoryBrowserTests.RibbonButton(main, editor.ultraToolbarsManager1, "cmdName_Close").PerformClick();
+                ProgramFixture.Pump();
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("OpenDatabase").Invoke(browser, null));
+                ProgramFixture.Pump();
+                GigaTouch.XmlConversion.Promotions.XmlPromotions_PromotionElement element = Assert.Single(GigaTouchGlobal.CurrentPackage.Database.GetPromotion("111111").Elements);
+                Assert.Equal(GigaTouchGlobal.PromotionElementType.P, element.ElementType);
+                Assert.Equal("222222", element.Code);
+                RepositoryBrowserTests.RibbonButton(main, frmMain.fDatabaseEditor.ultraToolbarsManager1, "cmdName_Close").PerformClick();
                 ProgramFixture.Pump();
             }
             finally
