@@ -533,11 +533,7 @@ namespace Infragistics.Win.UltraWinEditors
                 if (checkedIndex == value)
                     return;
                 checkedIndex = value;
-                for (int i = 0; i < Controls.Count; i++)
-                {
-                    if (Controls[i] is RadioButton button)
-                        button.Checked = (int)button.Tag == value;
-                }
+                CheckButtons();
                 ValueChanged?.Invoke(this, EventArgs.Empty);
             }
         }
@@ -591,6 +587,16 @@ namespace Infragistics.Win.UltraWinEditors
             ResumeLayout();
         }
 
+        /// <summary>Checks the button of the checked item and unchecks the others.</summary>
+        private void CheckButtons()
+        {
+            for (int i = 0; i < Controls.Count; i++)
+            {
+                if (Controls[i] is RadioButton button)
+                    button.Checked = (int)button.Tag == checkedIndex;
+            }
+        }
+
         private void LayoutButtons()
         {
             int y = itemOrigin.Y;
@@ -624,11 +630,7 @@ namespace Infragistics.Win.UltraWinEditors
             initializing = false;
             if (checkedIndex >= items.Count)
                 checkedIndex = -1;
-            for (int i = 0; i < Controls.Count; i++)
-            {
-                if (Controls[i] is RadioButton button)
-                    button.Checked = (int)button.Tag == checkedIndex;
-            }
+            CheckButtons();
         }
     }
 
