@@ -72,7 +72,7 @@ namespace GigaTouch.Screens.Tests
                 Assert.NotNull(product);
                 Assert.Equal("Espresso", saved.GetText(product.Id + saved.Database.Products.NamesFirstId));
 
-                RepositoryBrowserTests.RibbonButton(main, editor.ultraToolbarsManager1, "cmdName_Close").PerformClick();
+                RibbonButton(main, editor, "cmdName_Close").PerformClick();
                 ProgramFixture.Pump();
 
                 Assert.Null(frmMain.fDatabaseEditor);
@@ -211,10 +211,7 @@ namespace GigaTouch.Screens.Tests
             try
             {
                 object browser = ProgramFixture.GetMember(frmMain.fCollection, "grdMMIs");
-                string name = System.IO.Path.GetFileName(work);
-                object[] import = { bin, GigaTouch.GTGlobal.ImportExportManager.ImportExportFormat.bin, GigaTouch.GTGlobal.PathManager.RepositoryPath + "\\" + name, true, false, name };
-                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("ImportPackageFromUnpackedTemp", All).Invoke(browser, import));
-                RepositoryBrowserTests.ClickRow(ProgramFixture.Find<UltraGrid>(frmMain.fCollection), name);
+                string name = RepositoryBrowserTests.ImportAndClick(browser, bin, System.IO.Path.GetFileName(work));
                 // The product's pictures are made pictures, so that the popup's product list can show it.
                 foreach (string picture in new[] { GigaTouch.GTGlobal.PathManager.ProductSelectionPictures + "/tea.png", GigaTouch.GTGlobal.PathManager.ProductInfoPictures + "/tea_info.png" })
                     using (Bitmap tea = new Bitmap(200, 200))
@@ -239,14 +236,14 @@ namespace GigaTouch.Screens.Tests
                 // the database again: the element is read back as the product.
                 RibbonButton(main, editor, "cmdName_PackageSave").PerformClick();
                 ProgramFixture.Pump();
-                RepositoryBrowserTests.RibbonButton(main, editor.ultraToolbarsManager1, "cmdName_Close").PerformClick();
+                RibbonButton(main, editor, "cmdName_Close").PerformClick();
                 ProgramFixture.Pump();
                 Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("OpenDatabase").Invoke(browser, null));
                 ProgramFixture.Pump();
                 GigaTouch.XmlConversion.Promotions.XmlPromotions_PromotionElement element = Assert.Single(GigaTouchGlobal.CurrentPackage.Database.GetPromotion("111111").Elements);
                 Assert.Equal(GigaTouchGlobal.PromotionElementType.P, element.ElementType);
                 Assert.Equal("222222", element.Code);
-                RepositoryBrowserTests.RibbonButton(main, frmMain.fDatabaseEditor.ultraToolbarsManager1, "cmdName_Close").PerformClick();
+                RibbonButton(main, frmMain.fDatabaseEditor, "cmdName_Close").PerformClick();
                 ProgramFixture.Pump();
             }
             finally

@@ -51,7 +51,7 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>Clicks the displayed grid row that shows pText.</summary>
-        internal static void ClickRow(UltraGrid pGrid, string pText)
+        private static void ClickRow(UltraGrid pGrid, string pText)
         {
             for (int r = 0; r < pGrid.RowCount; r++)
                 for (int c = 0; c < pGrid.ColumnCount; c++)
@@ -246,6 +246,18 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>
+        /// The import the browser makes of a .bin the user chose, into a new repository folder
+        /// named pName, then the click on its row. Gives back pName.
+        /// </summary>
+        internal static string ImportAndClick(object pBrowser, string pBin, string pName)
+        {
+            object[] import = { pBin, ImportExportManager.ImportExportFormat.bin, PathManager.RepositoryPath + "\\" + pName, true, false, pName };
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, pBrowser.GetType().GetMethod("ImportPackageFromUnpackedTemp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pBrowser, import));
+            ClickRow(ProgramFixture.Find<UltraGrid>(frmMain.fCollection), pName);
+            return pName;
+        }
+
+        /// <summary>
         /// A package .bin packed by the program from the smallest MMI folder it takes with a
         /// database: the default product and category (Id 0) and one product only in the package,
         /// with its selection and info pictures; the template promotion (Id 0) with its name,
@@ -327,12 +339,7 @@ namespace GigaTouch.Screens.Tests
             Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("BackupDatabase", new[] { typeof(string) }).Invoke(browser, new object[] { work + "\\Local.gtd" }));
             try
             {
-                UltraGrid grid = ProgramFixture.Find<UltraGrid>(frmMain.fCollection);
-                // The import the browser makes of a .bin the user chose, into a new repository folder.
-                string name = Path.GetFileName(work);
-                object[] import = { bin, ImportExportManager.ImportExportFormat.bin, PathManager.RepositoryPath + "\\" + name, true, false, name };
-                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("ImportPackageFromUnpackedTemp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(browser, import));
-                ClickRow(grid, name);
+                string name = ImportAndClick(browser, bin, Path.GetFileName(work));
 
                 Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("DoSyncDatabase", new[] { typeof(bool) }).Invoke(browser, new object[] { true }));
 
