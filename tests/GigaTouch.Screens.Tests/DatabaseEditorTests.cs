@@ -85,6 +85,47 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>
+        /// The Flags button of the local database's products starts pressed with the flag columns
+        /// shown; one click hides them and leaves it released, the next shows them again (each
+        /// click ran the opposite action of the state the button showed).
+        /// </summary>
+        [Fact]
+        public void ShowColumnsButtonHidesItsColumnsOnTheFirstClick()
+        {
+            frmMain main = RepositoryBrowserTests.OpenMain();
+            try
+            {
+                main.MyToolBarManager.Ribbon.SelectedTab = main.MyToolBarManager.Ribbon.Tabs["tabName_DatabaseGT"];
+                ProgramFixture.Pump();
+                RepositoryBrowserTests.RibbonButton(main, main.MyToolBarManager, "cmdName_OpenDatabaseGT").PerformClick();
+                ProgramFixture.Pump();
+                frmDatabaseEdit editor = frmMain.fDatabaseEditor;
+                UltraGrid products = ProgramFixture.Find<UltraGrid>(editor);
+                string obsolete = products.DisplayLayout.Bands[0].Columns["Obsolete"].Header.Caption;
+                Func<bool> shown = () => products.Columns.Cast<DataGridViewColumn>().Any(c => c.HeaderText == obsolete);
+                StateButtonTool flags = (StateButtonTool)editor.ultraToolbarsManager1.Tools["cmdName_ProductShowColumns_Flags"];
+                Assert.True(flags.Checked);
+                Assert.True(shown());
+
+                RibbonButton(main, editor, "cmdName_ProductShowColumns_Flags").PerformClick();
+                ProgramFixture.Pump();
+                Assert.False(flags.Checked);
+                Assert.False(shown());
+                RibbonButton(main, editor, "cmdName_ProductShowColumns_Flags").PerformClick();
+                ProgramFixture.Pump();
+                Assert.True(flags.Checked);
+                Assert.True(shown());
+
+                RibbonButton(main, editor, "cmdName_Close").PerformClick();
+                ProgramFixture.Pump();
+            }
+            finally
+            {
+                RepositoryBrowserTests.CloseMain(main);
+            }
+        }
+
+        /// <summary>
         /// The categories grid of the local database shows, for a category, the labels of the
         /// products linked to it (it showed the column of their codes at width 0 and hid the
         /// labels).

@@ -150,8 +150,8 @@ namespace GigaTouch.Editors
                 // This is a two-state command: a shown icon, a hidden icon, visible, and the
                 // initial Checked value from the user's saved column configuration. Then come the
                 // hide handlers (context, toolbar) and the show handlers (context, toolbar).
-                // ToolClick runs the first toolbar handler when the button reads checked and the
-                // second when it reads unchecked.
+                // ToolClick runs the second toolbar handler when the button reads checked and the
+                // first when it reads unchecked.
                 commands.Add("cmdName_PlanogramShowColumns_Descriptions", new CommandStructure("cmdName_PlanogramShowColumns_Descriptions", GigaTouchGlobal.Icon_chkShowColumns_Descriptions, GigaTouchGlobal.Icon_chkHideColumns_Descriptions, true, Program.UserConfig.VisualizedDatabaseColumns.Plan_pack_descriptions, new EventHandler(cmdHideColumnsPlanograms_Descriptions_ContextMenu), new EventHandler(cmdHideColumnsPlanograms_Descriptions_Toolbar), new EventHandler(cmdShowColumnsPlanograms_Descriptions_ContextMenu), new EventHandler(cmdShowColumnsPlanograms_Descriptions_Toolbar)));
                 commands.Add("cmdName_PlanogramShowColumns_Pictures", new CommandStructure("cmdName_PlanogramShowColumns_Pictures", GigaTouchGlobal.Icon_chkShowColumns_Pictures, GigaTouchGlobal.Icon_chkHideColumns_Pictures, true, Program.UserConfig.VisualizedDatabaseColumns.Plan_pack_pictures, new EventHandler(cmdHideColumnsPlanograms_Pictures_ContextMenu), new EventHandler(cmdHideColumnsPlanograms_Pictures_Toolbar), new EventHandler(cmdShowColumnsPlanograms_Pictures_ContextMenu), new EventHandler(cmdShowColumnsPlanograms_Pictures_Toolbar)));
                 commands.Add("cmdName_PlanogramShowColumns_Prices", new CommandStructure("cmdName_PlanogramShowColumns_Prices", GigaTouchGlobal.Icon_chkShowColumns_Prices, GigaTouchGlobal.Icon_chkHideColumns_Prices, true, Program.UserConfig.VisualizedDatabaseColumns.Plan_pack_prices, new EventHandler(cmdHideColumnsPlanograms_Prices_ContextMenu), new EventHandler(cmdHideColumnsPlanograms_Prices_Toolbar), new EventHandler(cmdShowColumnsPlanograms_Prices_ContextMenu), new EventHandler(cmdShowColumnsPlanograms_Prices_Toolbar)));
@@ -529,9 +529,9 @@ namespace GigaTouch.Editors
                         switch (curCommand.Tool)
                         {
                             // After the click, the button's Checked state picks the handler.
-                            // Checked runs ToolbarEventHandler, the first (hide) pair given in
-                            // InitCommands. Unchecked runs PressedToolbarEventHandler, the second
-                            // (show) pair. Swapping the handler order in InitCommands reverses the
+                            // Checked runs ToolbarEventHandler, the second (show) pair given in
+                            // InitCommands. Unchecked runs PressedToolbarEventHandler, the first
+                            // (hide) pair. Swapping the handler order in InitCommands reverses the
                             // effect of the button.
                             case CommandStructure.ToolType.CheckBox:
                             case CommandStructure.ToolType.CheckButton:

@@ -119,8 +119,10 @@ namespace GigaTouch.GTGlobal
 
         /// <summary>
         /// A check button: pIcon shows while it is unchecked and pPressedIcon while it is checked;
-        /// the first handler pair runs when a click leaves it checked, pPressedToolbarEventHandler
-        /// when a click leaves it unchecked (the context menus take only pContextEventHandler).
+        /// the first handler pair ("off": ungroup, hide) runs when a click leaves it unchecked, so
+        /// pToolbarEventHandler becomes PressedToolbarEventHandler, and the second pair ("on":
+        /// group, show) when a click leaves it checked, so pPressedToolbarEventHandler becomes
+        /// ToolbarEventHandler (the context menus take only pContextEventHandler).
         /// </summary>
         public CommandStructure(string pName, Image pIcon, Image pPressedIcon, bool pVisible, bool pInitialChecked,
             EventHandler pContextEventHandler, EventHandler pToolbarEventHandler,
@@ -133,8 +135,8 @@ namespace GigaTouch.GTGlobal
             visible = pVisible;
             initialChecked = pInitialChecked;
             contextEventHandler = pContextEventHandler;
-            toolbarEventHandler = pToolbarEventHandler;
-            pressedToolbarEventHandler = pPressedToolbarEventHandler;
+            toolbarEventHandler = pPressedToolbarEventHandler;
+            pressedToolbarEventHandler = pToolbarEventHandler;
         }
 
         /// <summary>
