@@ -589,7 +589,9 @@ namespace GigaTouch
 
         #region "Modules"
         /// <summary>
-        /// Modules holding media (pictures, animations, selection pictures, fonts, playlists).
+        /// Modules holding media (pictures, animations, selection pictures, fonts, playlists, and
+        /// the database's product, category and promotion pictures, which the database's save
+        /// keeps in the repository's tree).
         /// </summary>
         public static bool IsMediaModule(VallaNex.ModuleType pType, VallaNexEnums.MMIModuleSubtype pSubType)
         {
@@ -601,6 +603,10 @@ namespace GigaTouch
                 case VallaNexEnums.MMIModuleSubtype.FontsArchive:
                 case VallaNexEnums.MMIModuleSubtype.StartupPictures:
                 case VallaNexEnums.MMIModuleSubtype.PlaylistArchive:
+                case VallaNexEnums.MMIModuleSubtype.ProductsInfoArchive:
+                case VallaNexEnums.MMIModuleSubtype.ProductsSelectionArchive:
+                case VallaNexEnums.MMIModuleSubtype.CategoriesArchive:
+                case VallaNexEnums.MMIModuleSubtype.PromotionsArchive:
                     return true;
                 default:
                     return false;

@@ -255,6 +255,56 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>
+        /// A package whose database got a new promotion and was saved (its picture files go into
+        /// the repository's tree) is exported as the browser's Export → Package builds it: the
+        /// .bin holds the promotion pictures that lie in the repository's tree (the save rebuilt
+        /// the promotion pictures module from the emptied working copy, and the export appended
+        /// that empty module).
+        /// </summary>
+        [Fact]
+        public void ExportOfASavedPackageDatabaseKeepsItsPromotionPictures()
+        {
+            string work = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Export_" + Guid.NewGuid().ToString("N"));
+            string bin = RepositoryBrowserTests.CreateDatabasePackage(work);
+            frmMain main = RepositoryBrowserTests.OpenMain();
+            EventHandler answer = (s, e) => AnswerPromotionPopup(null, new List<string>());
+            try
+            {
+                object browser = ProgramFixture.GetMember(frmMain.fCollection, "grdMMIs");
+                string package = GigaTouch.GTGlobal.PathManager.RepositoryPath + "\\" + RepositoryBrowserTests.ImportAndClick(browser, bin, System.IO.Path.GetFileName(work));
+                Application.Idle += answer;
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("OpenDatabase").Invoke(browser, null));
+                ProgramFixture.Pump();
+                frmDatabaseEdit editor = frmMain.fDatabaseEditor;
+                editor.ultraToolbarsManager1.Ribbon.SelectedTab = editor.ultraToolbarsManager1.Ribbon.Tabs["tabName_Promotions"];
+                ProgramFixture.Pump();
+                RibbonButton(main, editor, "cmdName_AddPromotion").PerformClick();
+                ProgramFixture.Pump();
+                RibbonButton(main, editor, "cmdName_PackageSave").PerformClick();
+                ProgramFixture.Pump();
+                RibbonButton(main, editor, "cmdName_Close").PerformClick();
+                ProgramFixture.Pump();
+
+                string erme;
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, GigaTouch.Package.PackUnpack.ModulesToBin(package, work + "\\Export.bin", false, true, GigaTouchGlobal.PackageFormat.MMIPllDb, out erme));
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, GigaTouch.Package.PackUnpack.BinToFolder(work + "\\Export.bin", work + "\\Export", GigaTouchGlobal.ManagedModuleTypes.AllModules, new GigaTouch.Package.SubPackages(true), GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme));
+                string saved = (package + "\\" + GigaTouch.GTGlobal.PathManager.PromotionPictures).Replace('\\', '/');
+                string exported = (work + "\\Export\\" + GigaTouch.GTGlobal.PathManager.PromotionPictures).Replace('\\', '/');
+                string[] pictures = System.IO.Directory.GetFiles(saved).Select(System.IO.Path.GetFileName).OrderBy(f => f).ToArray();
+                Assert.Equal(2, pictures.Length);
+                Assert.Equal(pictures, System.IO.Directory.GetFiles(exported).Select(System.IO.Path.GetFileName).OrderBy(f => f).ToArray());
+                foreach (string picture in pictures)
+                    Assert.Equal(System.IO.File.ReadAllBytes(saved + "/" + picture), System.IO.File.ReadAllBytes(exported + "/" + picture));
+            }
+            finally
+            {
+                Application.Idle -= answer;
+                RepositoryBrowserTests.CloseMain(main);
+                System.IO.Directory.Delete(work.Replace('\\', '/'), true);
+            }
+        }
+
+        /// <summary>
         /// Answers the popups of ProductPickedForAPackagePromotionStaysPickedWhenItIsEditedAgain:
         /// No to the sync question; in the promotion popup the code of the product its first
         /// element combo shows is noted, pPick (when given) is picked in that combo, then Ok.

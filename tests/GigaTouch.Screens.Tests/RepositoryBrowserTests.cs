@@ -81,6 +81,7 @@ namespace GigaTouch.Screens.Tests
         {
             pMain.Dispose();
             frmMain.fCollection = null;
+            frmMain.fDatabaseEditor = null;
         }
 
         /// <summary>Clicks the structure row and the ribbon's Add folder: the new folder's row, its name in edit.</summary>
@@ -297,7 +298,7 @@ namespace GigaTouch.Screens.Tests
                 { PathManager.Categories + "\\Categories.xml", "<Categories StructureVersion=\"0.1.0\" MachineType=\"1A\" NamesFirstId=\"15000\" PicturesFirstId=\"15000\"><Category Id=\"0\" CodeNW=\"000000\" CodeGT=\"000000\" CodeVM=\"000000\"/></Categories>" },
                 { PathManager.Promotions + "\\Promotions.xml", "<Promotions StructureVersion=\"0.1.0\" MachineType=\"1A\" NamesFirstId=\"20000\" PicturesFirstId=\"20000\"" + string.Concat(Enumerable.Range(1, 12).Select(i => " Prices" + i + "FirstId=\"" + (21000 + i * 50) + "\"")) + string.Concat(Enumerable.Range(1, 5).Select(i => " PriceLines" + i + "FirstId=\"" + (22000 + i * 50) + "\"")) + "><Promotion Id=\"0\" Code=\"000000\"/></Promotions>" },
                 { PathManager.Promotions + "\\MessagesProm.xml", "<Messages MinId=\"20000\" MaxId=\"20999\"><Message Id=\"20000\"><MessageText LanguageId=\"0\" Text=\"Promotion\"/></Message></Messages>" },
-                { PathManager.Promotions + "\\PicturesProm.xml", "<Pictures MinId=\"20000\" MaxId=\"20999\"><Picture Id=\"20000\" RelativeFileName=\"/app/app/Promotions/PromotionPictures/promo.png\"/></Pictures>" },
+                { PathManager.Promotions + "\\PicturesProm.xml", "<Pictures MinId=\"20000\" MaxId=\"20999\"><Picture Id=\"20000\" RelativeFileName=\"/app/app/Promotions/PromotionPictures/Promo_000.png\"/></Pictures>" },
                 { PathManager.Promotions + "\\PricesProm.xml", "<Prices MinId=\"21000\" MaxId=\"21999\">" + string.Concat(Enumerable.Range(1, 12).Select(i => "<Price Id=\"" + (21000 + i * 50) + "\" Value=\"0\"/>")) + "</Prices>" },
                 { PathManager.Promotions + "\\PriceLinesProm.xml", "<PriceLines MinId=\"22000\" MaxId=\"22999\">" + string.Concat(Enumerable.Range(1, 5).Select(i => "<PriceLine Id=\"" + (22000 + i * 50) + "\" Value=\"0\"/>")) + "</PriceLines>" },
                 { PathManager.Promotions + "\\TimeBands.xml", "<TimeBands>" + string.Concat(Enumerable.Range(0, 10).Select(i => "<TimeBand Id=\"" + i + "\"/>")) + "</TimeBands>" },
@@ -315,7 +316,7 @@ namespace GigaTouch.Screens.Tests
                 File.WriteAllText(mmi + "\\" + file.Key, file.Value);
             }
             using (Bitmap promotion = new Bitmap(200, 200))
-                promotion.Save((mmi + "\\" + PathManager.PromotionPictures + "\\promo.png").Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Png);
+                promotion.Save((mmi + "\\" + PathManager.PromotionPictures + "\\Promo_000.png").Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Png);
             string erme;
             Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PackUnpack.FolderToBin(mmi, pWork + "\\Tea.bin", new SubPackages(true), GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme));
             return pWork + "\\Tea.bin";
