@@ -346,7 +346,7 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>
-        /// Answers the popups of ProductPickedForAPackagePromotionStaysPickedWhenItIsEditedAgain:
+        /// Answers the popups of the package promotion tests (ProductPicked… and ExportOfASaved…):
         /// No to the sync question; in the promotion popup the code of the product its first
         /// element combo shows is noted, pPick (when given) is picked in that combo, then Ok.
         /// </summary>
