@@ -18,7 +18,7 @@ namespace GigaTouch.Screens.Tests
     /// a ribbon tool clicked by the user runs the browser's command, and a row the user clicks
     /// decides which ribbon groups are shown; a name emptied in its cell is refused; a duplicated
     /// folder gets its own children; the collection backup is restored; a package's database is
-    /// synchronised with the local one.
+    /// synchronised with the local one; a package of an older MMI version is upgraded on import.
     /// </summary>
     [Collection("Program")]
     public class RepositoryBrowserTests
@@ -358,6 +358,99 @@ namespace GigaTouch.Screens.Tests
             finally
             {
                 browser.GetType().GetMethod("RestoreDatabase", new[] { typeof(string) }).Invoke(browser, new object[] { work + "\\Local.gtd" });
+                CloseMain(main);
+                Directory.Delete(work.Replace('\\', '/'), true);
+            }
+        }
+
+        /// <summary>
+        /// Archive → Import → Package (not silent) of CreateDatabasePackage's package repacked by
+        /// the program's packer with MMI version pVersion and, as an MMI older than 0.3.0, without
+        /// the splash pictures and their module, into a repository folder named as pWork. The
+        /// user's Yes answers each question, noted in pQuestions, and Ok closes each message.
+        /// </summary>
+        private static GigaTouchGlobal.RetCodes ImportOldPackage(string pWork, string pVersion, List<string> pQuestions)
+        {
+            CreateDatabasePackage(pWork);
+            string mmi = pWork + "\\Tea";
+            File.WriteAllText(mmi + "\\" + PathManager.Settings + "\\Global.xml", "<Body><Globals><Global Name=\"MMIStructureVersion\" Default=\"" + pVersion + "\"/><Global Name=\"MachineType\" Default=\"1A\"/><Global Name=\"ScreenWidth\" Default=\"800\"/><Global Name=\"ScreenHeight\" Default=\"480\"/></Globals></Body>");
+            File.Delete(mmi + "\\" + PathManager.App + "\\Splash");
+            File.Delete(mmi + "\\" + PathManager.App + "\\SplashApplication");
+            GigaTouch.XmlConversion.MMIStructure structure = new GigaTouch.XmlConversion.MMIStructure();
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, structure.Open(mmi + "\\" + PathManager.Settings));
+            structure.Body.Modules.Modules.RemoveAll(m => m.SubType == VallaNexEnums.MMIModuleSubtype.StartupPictures);
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, structure.Save());
+            string erme;
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PackUnpack.FolderToBin(mmi, pWork + "\\Old.bin", new SubPackages(true), GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme));
+            EventHandler user = (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.OfType<GigaTouch.PopupScreen.frmPopup>().Where(f => f.Visible && f.Tag as string != "answered").ToList())
+                {
+                    form.Tag = "answered";
+                    if (ProgramFixture.Find<GigaTouch.PopupScreen.QuestionPopup>(form) != null)
+                        pQuestions.Add("QuestionPopup");
+                    ((Button)ProgramFixture.GetMember(form, "cmdPositive")).PerformClick();
+                }
+            };
+            Application.Idle += user;
+            try
+            {
+                object browser = ProgramFixture.GetMember(frmMain.fCollection, "grdMMIs");
+                object[] import = { pWork + "\\Old.bin", ImportExportManager.ImportExportFormat.bin, PathManager.RepositoryPath + "\\" + Path.GetFileName(pWork), false, false, Path.GetFileName(pWork) };
+                return (GigaTouchGlobal.RetCodes)browser.GetType().GetMethod("ImportPackageFromUnpackedTemp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(browser, import);
+            }
+            finally
+            {
+                Application.Idle -= user;
+            }
+        }
+
+        /// <summary>
+        /// A package of an upgradable MMI version (0.0.1): the import asks whether to upgrade it,
+        /// and on Yes adds it upgraded to 0.3.0 with the splash pictures the upgrade makes.
+        /// </summary>
+        [Fact]
+        public void ImportOfAnUpgradableMMIVersionAsksAndAddsTheUpgradedPackage()
+        {
+            string work = Path.Combine(Path.GetTempPath(), "Upgrade_" + Guid.NewGuid().ToString("N"));
+            List<string> questions = new List<string>();
+            frmMain main = OpenMain();
+            try
+            {
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, ImportOldPackage(work, "0.0.1", questions));
+
+                Assert.Single(questions);
+                RepositoryNode node = GigaTouchGlobal.CurrentRepositoryMap.Nodes.Single(n => n.Name == Path.GetFileName(work));
+                Assert.Equal(new FlexibleVersion("0.3.0"), node.NodeMMI.StructureVersion);
+                string package = (PathManager.RepositoryPath + "\\" + Path.GetFileName(work) + "\\" + PathManager.App).Replace('\\', '/');
+                Assert.True(File.Exists(package + "/Splash") && File.Exists(package + "/SplashApplication"));
+            }
+            finally
+            {
+                CloseMain(main);
+                Directory.Delete(work.Replace('\\', '/'), true);
+            }
+        }
+
+        /// <summary>
+        /// A package of an MMI version neither supported nor upgradable: the import refuses it as
+        /// such, asks nothing and adds nothing.
+        /// </summary>
+        [Fact]
+        public void ImportOfAnUnsupportedMMIVersionIsRefusedWithoutAQuestion()
+        {
+            string work = Path.Combine(Path.GetTempPath(), "Unsupported_" + Guid.NewGuid().ToString("N"));
+            List<string> questions = new List<string>();
+            frmMain main = OpenMain();
+            try
+            {
+                Assert.Equal(GigaTouchGlobal.RetCodes.UnsupportedMMIVersion, ImportOldPackage(work, "1.0.0", questions));
+
+                Assert.Empty(questions);
+                Assert.False(Directory.Exists((PathManager.RepositoryPath + "\\" + Path.GetFileName(work)).Replace('\\', '/')));
+            }
+            finally
+            {
                 CloseMain(main);
                 Directory.Delete(work.Replace('\\', '/'), true);
             }

@@ -1065,14 +1065,15 @@ namespace GigaTouch.GTGlobal
         }
 
         /// <summary>
-        /// Order matters: the Version entry is written last, so a failure while reading sizes or
-        /// saving images leaves the package at its old version and it still qualifies for this
-        /// upgrade next time.
+        /// Order matters: the MMIStructureVersion entry is written last, so a failure while reading
+        /// sizes or saving images leaves the package at its old version and it still qualifies for
+        /// this upgrade next time.
         /// </summary>
         private static GigaTouchGlobal.RetCodes UpgradeMMI_From0_0_1To0_3_0(string pFullName)
         {
             GigaTouchGlobal.RetCodes lRetCode = GigaTouchGlobal.RetCodes.Ok;
             System.Drawing.Bitmap lBitmap = null;
+            PackageStructure lBinStructure = null;
             List<string> lValues = null;
             int lWidth;
             int lHeight;
@@ -1102,21 +1103,37 @@ namespace GigaTouch.GTGlobal
                     // The files have no extension but are written in PNG format.
                     if (System.IO.File.Exists(pFullName.TrimEnd('\\') + "\\" + PathManager.App + "\\SplashApplication") == false)
                     {
-                        lBitmap.Save(pFullName.TrimEnd('\\') + "\\" + PathManager.App + "\\SplashApplication",
+                        lBitmap.Save((pFullName.TrimEnd('\\') + "\\" + PathManager.App + "\\SplashApplication").Replace('\\', System.IO.Path.DirectorySeparatorChar),
                                     System.Drawing.Imaging.ImageFormat.Png);
                     }
 
                     if (System.IO.File.Exists(pFullName.TrimEnd('\\') + "\\" + PathManager.App + "\\Splash") == false)
                     {
-                        lBitmap.Save(pFullName.TrimEnd('\\') + "\\" + PathManager.App + "\\Splash",
+                        lBitmap.Save((pFullName.TrimEnd('\\') + "\\" + PathManager.App + "\\Splash").Replace('\\', System.IO.Path.DirectorySeparatorChar),
                                     System.Drawing.Imaging.ImageFormat.Png);
                     }
                 }
 
                 if (lRetCode == GigaTouchGlobal.RetCodes.Ok)
                 {
+                    // An older package's module list has no splash pictures module, and without it
+                    // the pictures are left out when the package is stored or packed. A folder with
+                    // no list yet gets the full list, this module included, when it is packed.
+                    lBinStructure = new PackageStructure();
+                    if (lBinStructure.Open(pFullName) == GigaTouchGlobal.RetCodes.Ok && lBinStructure.Body.Modules.Modules.Count > 0 && lBinStructure.GetModuleIndex(VallaNexEnums.MMIModuleSubtype.StartupPictures) < 0)
+                    {
+                        lRetCode = lBinStructure.AddModule(new PackageStructure_Module(-1, "SplashPictures", PathManager.App, "/app/app/", VallaNex.ModuleType.MMIModule, VallaNexEnums.MMIModuleSubtype.StartupPictures, -1, lBinStructure.Body.Modules.Modules[0].Code, false));
+                        if (lRetCode == GigaTouchGlobal.RetCodes.Ok)
+                        {
+                            lRetCode = lBinStructure.Save();
+                        }
+                    }
+                }
+
+                if (lRetCode == GigaTouchGlobal.RetCodes.Ok)
+                {
                     lRetCode = MMI.ForceGlobalWrite_Globals(pFullName.TrimEnd('\\') + "\\" + PathManager.Settings,
-                                                            new List<string> { "Version" },
+                                                            new List<string> { "MMIStructureVersion" },
                                                             new List<string> { "0.3.0" });
                 }
             }

@@ -53,6 +53,7 @@ namespace GigaTouch.Package
 			DataSet ds = null;
 			UltraGridRow gParentRow = null;
 			RepositoryNode oPkgNodeToAdd = null;
+			FlexibleVersion mmiVersion = null;
 			bool bSplashAlreadyOpen = false;
 			
 			try
@@ -111,11 +112,12 @@ namespace GigaTouch.Package
 					sRet = RetCodes.OperationCancelled;
 				
 				// Upgrading needs a question to the user, so in silent mode an unsupported version
-				// is returned as an error. FullCheck must supply the node even when it reports
-				// this code, because its version is read here.
+				// is returned as an error. FullCheck gives no MMI node for this code, so the
+				// version is read from the unpacked package.
 				if ((sRet == RetCodes.UnsupportedMMIVersion) && !silent)
 				{
-					if (VersionManager.IsUpgradableMMIVersion(oPkgNodeToAdd.NodeMMI.StructureVersion) == RetCodes.Ok)
+					GigaTouchGlobal.ForceGlobalsVersionRead(sOrigFolderBinName.TrimEnd('\\') + "\\" + PathManager.Settings, out mmiVersion);
+					if (VersionManager.IsUpgradableMMIVersion(mmiVersion) == RetCodes.Ok)
 					{
 						// The wait screen is closed first so it does not cover the question.
 						GigaTouchGlobal.EndWaiting();
@@ -126,7 +128,7 @@ namespace GigaTouch.Package
 							GigaTouchGlobal.BeginWaiting(LocalizationManager.GetString("cmdName_Import"), LocalizationManager.GetString("Upgrading") + "..", true);
 							// The upgrade rewrites the unpacked folder in place, so the package is
 							// checked again before anything is copied.
-							sRet = VersionManager.UpgradeMMI(sOrigFolderBinName, oPkgNodeToAdd.NodeMMI.StructureVersion);
+							sRet = VersionManager.UpgradeMMI(sOrigFolderBinName, mmiVersion);
 							if (sRet == RetCodes.Ok)
 							{
 								GigaTouchGlobal.BeginWaiting(LocalizationManager.GetString("CheckingMMI") + "..");
@@ -138,7 +140,7 @@ namespace GigaTouch.Package
 							sRet = RetCodes.UnsupportedMMIVersion;
 						}
 					}
-					else if (VersionManager.IsSupportedMMIVersion(oPkgNodeToAdd.NodeMMI.StructureVersion) != RetCodes.Ok)
+					else if (VersionManager.IsSupportedMMIVersion(mmiVersion) != RetCodes.Ok)
 					{
 						sRet = RetCodes.UnsupportedMMIVersion;
 					}
