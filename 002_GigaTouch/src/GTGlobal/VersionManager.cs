@@ -1118,9 +1118,10 @@ namespace GigaTouch.GTGlobal
                 {
                     // An older package's module list has no splash pictures module, and without it
                     // the pictures are left out when the package is stored or packed. A folder with
-                    // no list yet gets the full list, this module included, when it is packed.
+                    // no list, or an empty one, gets the full list, this module included, when it is
+                    // packed.
                     lBinStructure = new PackageStructure();
-                    if (lBinStructure.Open(pFullName) == GigaTouchGlobal.RetCodes.Ok && lBinStructure.Body.Modules.Modules.Count > 0 && lBinStructure.GetModuleIndex(VallaNexEnums.MMIModuleSubtype.StartupPictures) < 0)
+                    if (System.IO.File.Exists(pFullName.TrimEnd('\\') + "\\BinStruct.xml") && lBinStructure.Open(pFullName) == GigaTouchGlobal.RetCodes.Ok && lBinStructure.Body.Modules.Modules.Count > 0 && lBinStructure.GetModuleIndex(VallaNexEnums.MMIModuleSubtype.StartupPictures) < 0)
                     {
                         lRetCode = lBinStructure.AddModule(new PackageStructure_Module(-1, "SplashPictures", PathManager.App, "/app/app/", VallaNex.ModuleType.MMIModule, VallaNexEnums.MMIModuleSubtype.StartupPictures, -1, lBinStructure.Body.Modules.Modules[0].Code, false));
                         if (lRetCode == GigaTouchGlobal.RetCodes.Ok)
