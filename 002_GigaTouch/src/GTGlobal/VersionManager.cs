@@ -1123,7 +1123,7 @@ namespace GigaTouch.GTGlobal
                     lBinStructure = new PackageStructure();
                     if (System.IO.File.Exists(pFullName.TrimEnd('\\') + "\\BinStruct.xml") && lBinStructure.Open(pFullName) == GigaTouchGlobal.RetCodes.Ok && lBinStructure.Body.Modules.Modules.Count > 0 && lBinStructure.GetModuleIndex(VallaNexEnums.MMIModuleSubtype.StartupPictures) < 0)
                     {
-                        lRetCode = lBinStructure.AddModule(new PackageStructure_Module(-1, "SplashPictures", PathManager.App, "/app/app/", VallaNex.ModuleType.MMIModule, VallaNexEnums.MMIModuleSubtype.StartupPictures, -1, lBinStructure.Body.Modules.Modules[0].Code, false));
+                        lRetCode = lBinStructure.AddModule(PackUnpack.GenerateBinModule(VallaNexEnums.MMIModuleSubtype.StartupPictures, false, "", lBinStructure.Body.Modules.Modules[0].Code));
                         if (lRetCode == GigaTouchGlobal.RetCodes.Ok)
                         {
                             lRetCode = lBinStructure.Save();

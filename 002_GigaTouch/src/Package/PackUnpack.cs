@@ -2552,7 +2552,7 @@ namespace GigaTouch.Package
         /// Builds an unplaced module (Index and IndexInSafeBox -1) whose description, paths and
         /// type come from GenerateBinModuleInfo.
         /// </summary>
-        private static PackageStructure_Module GenerateBinModule(VallaNexEnums.MMIModuleSubtype pSubType, bool pSelectModules, string pBaseDescription, string pCode)
+        internal static PackageStructure_Module GenerateBinModule(VallaNexEnums.MMIModuleSubtype pSubType, bool pSelectModules, string pBaseDescription, string pCode)
         {
             PackageStructure_Module module = new PackageStructure_Module();
             string complDescription = "";
