@@ -197,7 +197,7 @@ namespace GigaTouch {
             return base.GetHashCode();
         }
         public override String ToString() {
-            return this.s + ", " + this.i.ToString();
+            return this.s + ", " + (this.i == null ? "" : this.i.ToString());
         }
     }
 
