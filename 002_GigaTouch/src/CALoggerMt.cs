@@ -106,7 +106,7 @@ namespace GigaTouch
 				strPath = GetCurrentPathName();
 				// File.Exists is false for a directory, so CreateDirectory runs each time. It does
 				// nothing when the directory already exists.
-				if (!File.Exists(strPath))
+				if (strPath != "" && !File.Exists(strPath))
 				{
 					Directory.CreateDirectory(strPath);
 				}
@@ -373,11 +373,11 @@ namespace GigaTouch
 				TimeSpan span = new TimeSpan(m_iDaysToLive, 0, 0, 0);
 				dtOld = DateTime.Now - span;
 				m_iLastError = ReturnCodes.Ok;
-				foreach (String sFilename in Directory.GetFiles(m_strPath, strFileNames))
+				foreach (String sFilename in Directory.GetFiles(m_strPath != "" ? m_strPath : ".", strFileNames))
 				{
 					FileInfo fi = new FileInfo(sFilename);
 					// Age comes from file creation time, not from the date in the name.
-					if (fi.Exists && fi.CreationTime < dtOld)
+					if (m_iDaysToLive > 0 && fi.Exists && fi.CreationTime < dtOld)
 					{
 						try
 						{
@@ -414,9 +414,11 @@ namespace GigaTouch
 				}
 				if (strTemp != m_strCurrentFileDate)
 				{
-					if (ReturnCodes.Ok == Close() && ReturnCodes.Ok == OpenFile())
+					Close();
+					if (ReturnCodes.Ok == OpenFile())
 					{
 						DeleteOldFiles();
+						m_iLastError = ReturnCodes.Ok;
 					}
 				}
 				else
