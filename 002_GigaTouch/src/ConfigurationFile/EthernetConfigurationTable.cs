@@ -249,14 +249,14 @@ namespace GigaTouch.ConfigurationFile
                 {
                     // Row r overwrites connection r by position, and the Index cell becomes the
                     // new connection's index. If there are more rows than stored connections, the
-                    // extra rows are not stored. All cells must be non-null for the casts to
-                    // succeed.
+                    // extra rows are not stored. Index and Port must be non-null for the casts to
+                    // succeed; empty text cells are stored as empty strings.
                     nc = new NetworkConnection((Int32)grdNetworkConfig.Rows[r].Cells[columnName_Index].Value,
-                        (string)grdNetworkConfig.Rows[r].Cells[columnName_Name].Value,
-                        (string)grdNetworkConfig.Rows[r].Cells[columnName_Location].Value,
-                        (string)grdNetworkConfig.Rows[r].Cells[columnName_Ip].Value,
-                        (string)grdNetworkConfig.Rows[r].Cells[columnName_User].Value,
-                        (string)grdNetworkConfig.Rows[r].Cells[columnName_Password].Value,
+                        Convert.ToString(grdNetworkConfig.Rows[r].Cells[columnName_Name].Value),
+                        Convert.ToString(grdNetworkConfig.Rows[r].Cells[columnName_Location].Value),
+                        Convert.ToString(grdNetworkConfig.Rows[r].Cells[columnName_Ip].Value),
+                        Convert.ToString(grdNetworkConfig.Rows[r].Cells[columnName_User].Value),
+                        Convert.ToString(grdNetworkConfig.Rows[r].Cells[columnName_Password].Value),
                         (int)grdNetworkConfig.Rows[r].Cells[columnName_Port].Value);
 
                     if (Program.NetworkConfig.Connections.Count > r)
