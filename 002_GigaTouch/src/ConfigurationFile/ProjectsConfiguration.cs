@@ -279,6 +279,8 @@ namespace GigaTouch.ConfigurationFile
             {
                 for (int i = 0; i < projects.Projects.Projects.Count; i++)
                 {
+                    menusString = "";
+                    mmiString = "";
                     if (projectsString != "")
                     {
                         projectsString += Environment.NewLine;
