@@ -1994,7 +1994,7 @@ namespace GigaTouch.ConfigurationFile
 								// it is.
 								if (SystemUtil.GetFilePath(projects.Projects[i].CpuProjectFullName) != SystemUtil.GetFilePath(standardProjects.Projects[j].CpuProjectFullName))
 								{
-									projects.Projects[i].CpuProjectFullName = SystemUtil.GetFilePath(projects.Projects[i].CpuProjectFullName).TrimEnd('\\') + SystemUtil.GetFileName_Ext(standardProjects.Projects[j].CpuProjectFullName);
+									projects.Projects[i].CpuProjectFullName = SystemUtil.GetFilePath(projects.Projects[i].CpuProjectFullName).TrimEnd('\\') + "\\" + SystemUtil.GetFileName_Ext(standardProjects.Projects[j].CpuProjectFullName);
 								}
 								// Removing the paired built-in project keeps it from being
 								// appended below. It also stops a second saved project with the
