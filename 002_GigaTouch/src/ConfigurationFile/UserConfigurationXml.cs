@@ -385,23 +385,23 @@ namespace GigaTouch.ConfigurationFile
         /// that already holds them.
         /// </summary>
         [XmlAttribute("PackageProducstOrder")]
-        public GigaTouchGlobal.DatabaseElementOrder PackageProductsOrder { get { return (packageProductsOrder); } }
+        public GigaTouchGlobal.DatabaseElementOrder PackageProductsOrder { get { return (packageProductsOrder); } set { packageProductsOrder = value; } }
         GigaTouchGlobal.DatabaseElementOrder packageProductsOrder;
 
         [XmlAttribute("PackageCategoriesOrder")]
-        public GigaTouchGlobal.DatabaseElementOrder PackageCategoriesOrder { get { return (packageCategoriesOrder); } }
+        public GigaTouchGlobal.DatabaseElementOrder PackageCategoriesOrder { get { return (packageCategoriesOrder); } set { packageCategoriesOrder = value; } }
         GigaTouchGlobal.DatabaseElementOrder packageCategoriesOrder;
 
         [XmlAttribute("PackagePromotionsOrder")]
-        public GigaTouchGlobal.DatabaseElementOrder PackagePromotionsOrder { get { return (packagePromotionsOrder); } }
+        public GigaTouchGlobal.DatabaseElementOrder PackagePromotionsOrder { get { return (packagePromotionsOrder); } set { packagePromotionsOrder = value; } }
         GigaTouchGlobal.DatabaseElementOrder packagePromotionsOrder;
 
         [XmlAttribute("DbGTProducstOrder")]
-        public GigaTouchGlobal.DatabaseElementOrder DbGTProductsOrder { get { return (dbGTProductsOrder); } }
+        public GigaTouchGlobal.DatabaseElementOrder DbGTProductsOrder { get { return (dbGTProductsOrder); } set { dbGTProductsOrder = value; } }
         GigaTouchGlobal.DatabaseElementOrder dbGTProductsOrder;
 
         [XmlAttribute("DbGTCategoriesOrder")]
-        public GigaTouchGlobal.DatabaseElementOrder DbGTCategoriesOrder { get { return (dbGTCategoriesOrder); } }
+        public GigaTouchGlobal.DatabaseElementOrder DbGTCategoriesOrder { get { return (dbGTCategoriesOrder); } set { dbGTCategoriesOrder = value; } }
         GigaTouchGlobal.DatabaseElementOrder dbGTCategoriesOrder;
         #endregion
 
