@@ -181,7 +181,9 @@ namespace GigaTouch.ConfigurationFile
                   ((MenuConfigurationXml)obj).Type == this.Type;
         if (result)
         {
-          if (((MenuConfigurationXml)obj).IdKeys.Count == this.IdKeys.Count)
+          if (((MenuConfigurationXml)obj).IdKeys == null || this.IdKeys == null)
+            result = ((MenuConfigurationXml)obj).IdKeys == this.IdKeys;
+          else if (((MenuConfigurationXml)obj).IdKeys.Count == this.IdKeys.Count)
           {
             for (int i = 0; i < ((MenuConfigurationXml)obj).IdKeys.Count; i++)
             {
@@ -196,7 +198,9 @@ namespace GigaTouch.ConfigurationFile
 
         if (result)
         {
-          if (((MenuConfigurationXml)obj).Flags.Count == this.Flags.Count)
+          if (((MenuConfigurationXml)obj).Flags == null || this.Flags == null)
+            result = ((MenuConfigurationXml)obj).Flags == this.Flags;
+          else if (((MenuConfigurationXml)obj).Flags.Count == this.Flags.Count)
           {
             for (int i = 0; i < ((MenuConfigurationXml)obj).Flags.Count; i++)
             {
