@@ -456,6 +456,7 @@ namespace GigaTouch.DatabaseGT
             try
             {
                 result = DatabaseGTData.FastCheck(pErrorInMsg, out oResults);
+                pResults = oResults;
             }
             catch (Exception exp)
             {
@@ -477,6 +478,7 @@ namespace GigaTouch.DatabaseGT
             try
             {
                 result = DatabaseGTData.FullCheck(pErrorInMsg, out oResults);
+                pResults = oResults;
             }
             catch (Exception exp)
             {
@@ -1052,7 +1054,7 @@ namespace GigaTouch.DatabaseGT
             // that as nothing to do.
             XmlCommon_Messages messages = null;
             GetMessages(out messages);
-            return SaveMessages(messages, false);
+            return SaveMessages(messages, pLanguageId, false);
         }
 
         /// <summary>
