@@ -652,7 +652,7 @@ namespace GigaTouch.DatabaseGT
                 if (tmpRetCode == GigaTouchGlobal.RetCodes.Ok)
                     tmpRetCode = DatabaseGTXml.LoadPictures(pMachineType);
 
-                if (Categories != null)
+                if (tmpRetCode == GigaTouchGlobal.RetCodes.Ok && Categories != null)
                 {
                     tmpRetCode = Products.UpdateLinks(Categories.Categories);
                 }
@@ -777,7 +777,7 @@ namespace GigaTouch.DatabaseGT
                                             string tmpTargetFolder = PathManager.DatabaseGTPath + @"\" + tmpSubDirectory.Name + (tmpSubSubDirectory == tmpSubDirectory ? "" : @"\" + tmpSubSubDirectory.Name);
                                             tmpFileInfos = tmpSubSubDirectory.GetFiles();
 
-                                            if (tmpFileInfos != null)
+                                            if (tmpRetCode == GigaTouchGlobal.RetCodes.Ok && tmpFileInfos != null)
                                             {
                                                 // All names in the folder are collected before the
                                                 // first move; the moves then work from this list
@@ -2186,7 +2186,7 @@ namespace GigaTouch.DatabaseGT
                     if (tmpRetCode == GigaTouchGlobal.RetCodes.Ok && Program.CancelOperationRequested)
                         tmpRetCode = GigaTouchGlobal.RetCodes.OperationCancelled;
 
-                    if (Program.CommandLineMode)
+                    if (tmpRetCode == GigaTouchGlobal.RetCodes.Ok && Program.CommandLineMode)
                     {
                         tmpRetCode = pDatabase.IsValidSchema(out tmpErrorMessages);
 
@@ -2522,7 +2522,7 @@ namespace GigaTouch.DatabaseGT
                                                     // of being removed.
                                                     Products.Products[tmpIndex].Obsolete = false;
                                                     pIssues[i].ActionResult = LocalizationManager.GetString("Changed_Flag");
-                                                    edited = true;
+                                                    Edited = true;
                                                     break;
                                                 // Read-only products are left unchanged.
                                                 case GigaTouchGlobal.DatabaseElementStatus.Inactive_Product_ReadOnly:
@@ -2535,7 +2535,7 @@ namespace GigaTouch.DatabaseGT
                                                 case GigaTouchGlobal.DatabaseElementStatus.Error_Product_NoDescription1:
                                                     Products.Products.RemoveAt(tmpIndex);
                                                     pIssues[i].ActionResult = LocalizationManager.GetString("Removed_Prod");
-                                                    edited = true;
+                                                    Edited = true;
                                                     break;
                                             }
                                         }
@@ -2552,7 +2552,7 @@ namespace GigaTouch.DatabaseGT
                                                     // being removed.
                                                     Categories.Categories[tmpIndex].Visible = true;
                                                     pIssues[i].ActionResult = LocalizationManager.GetString("Changed_Flag");
-                                                    edited = true;
+                                                    Edited = true;
                                                     break;
                                                 // Read-only categories are left unchanged.
                                                 case GigaTouchGlobal.DatabaseElementStatus.Inactive_Category_ReadOnly:
@@ -2574,7 +2574,7 @@ namespace GigaTouch.DatabaseGT
                                                         }
 
                                                     pIssues[i].ActionResult = LocalizationManager.GetString("Removed_CatProd");
-                                                    edited = true;
+                                                    Edited = true;
                                                 break;
                                                 case GigaTouchGlobal.DatabaseElementStatus.Warning_Category_NoLinks:
                                                 case GigaTouchGlobal.DatabaseElementStatus.Warning_Category_OnlyDefaultLinks:
@@ -2582,7 +2582,7 @@ namespace GigaTouch.DatabaseGT
                                                 case GigaTouchGlobal.DatabaseElementStatus.Error_Category_NoName:
                                                     Categories.Categories.RemoveAt(tmpIndex);
                                                     pIssues[i].ActionResult = LocalizationManager.GetString("Removed_Cat");
-                                                    edited = true;
+                                                    Edited = true;
                                                     break;
                                             }
                                             
