@@ -349,6 +349,8 @@ namespace GigaTouch.DatabaseGT
           writer.Indentation = 1;
           writer.IndentChar = '\t';
 
+          if (ser == null)
+            ser = new XmlSerializer(typeof(XmlDatabaseGT_DatabaseGT));
           ser.Serialize(writer, databaseGT);
 
           writer.Close();
@@ -488,6 +490,8 @@ namespace GigaTouch.DatabaseGT
 
         databaseGT = new XmlDatabaseGT_DatabaseGT();
 
+        if (ser == null)
+          ser = new XmlSerializer(typeof(XmlDatabaseGT_DatabaseGT));
         databaseGT = (XmlDatabaseGT_DatabaseGT)ser.Deserialize(reader);
 
         reader.Close();
@@ -514,6 +518,8 @@ namespace GigaTouch.DatabaseGT
       }
       finally
       {
+        if (reader != null)
+          reader.Close();
         reader = null;
       }
 
