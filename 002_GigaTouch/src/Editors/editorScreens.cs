@@ -2861,10 +2861,7 @@ namespace GigaTouch.Editors
 		{
 			try
 			{
-				if (contentViewer1 != null)
-				{
-					contentViewer1.PreviewObjectValueEdited(new PreviewObjectValueChangedEventArgs(true, false, "ObjectSelected", e.EditedObject));
-				}
+				screenPreviewer_PreviewObjectValueChanged(sender, new PreviewObjectValueChangedEventArgs(true, false, "ObjectSelected", e.EditedObject));
 
 				OnPreviewObjectRightClick(e);
 			}

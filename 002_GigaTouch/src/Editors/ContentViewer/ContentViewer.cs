@@ -375,8 +375,10 @@ namespace GigaTouch.Editors.ContentViewer
                                 // cast throws and the exception is logged.
                                 if ((bool)e.NewValue)
                                 {
+                                    this.isSelecting = true;
                                     targetNode.Selected = true;
                                     this.treeContent.ActiveNode = targetNode;
+                                    this.isSelecting = false;
                                 }
                             }
                             break;
