@@ -243,7 +243,7 @@ namespace GigaTouch.Editors
                 // produces.
                 this.initializing = false;
 
-                this.SelectDirectory(selectedItemFullName);
+                this.SelectDirectory(selectedItemPath);
             }
             catch (Exception ex)
             {
@@ -530,8 +530,8 @@ namespace GigaTouch.Editors
 
                         }
 
-                        listFiles.Items.AddRange(directories);
-                        listFiles.Items.AddRange(files);
+                        if (directories != null) listFiles.Items.AddRange(directories);
+                        if (files != null) listFiles.Items.AddRange(files);
 
                         // InitList sets ShowGroups to false, so in practice this only clears any
                         // existing groups.
