@@ -208,6 +208,10 @@ namespace GigaTouch.Editors.ExplorerViewer
         /// Contains full path to the last selected item
         /// </summary>
         private string selectedItemFullName = "";
+        /// <summary>
+        /// Contains the location reported by the last completed navigation
+        /// </summary>
+        private string currentFolderPath = "";
 
         /// <summary>
         /// Determines why we're navigating
@@ -617,6 +621,7 @@ namespace GigaTouch.Editors.ExplorerViewer
             // not touched here, so after Back, Forward or a history pick it still holds the last
             // selected item.
             selectedItemPath = args.NewLocation.Properties.System.ParsingPath.Value;
+            currentFolderPath = selectedItemPath;
 
             //
             // Enable up button depending if the current folder is not already the root
@@ -822,7 +827,7 @@ namespace GigaTouch.Editors.ExplorerViewer
 
             try
             {
-                directoryName = Path.GetDirectoryName(selectedItemPath);
+                directoryName = Path.GetDirectoryName(currentFolderPath);
                 if (directoryName != null)
                 {
                     selectedItemPath = directoryName;
@@ -850,13 +855,19 @@ namespace GigaTouch.Editors.ExplorerViewer
             try
             {
                 // The typed text is used unchanged as a folder path for both fields, and the
-                // fields are set before navigation is attempted. Only a COMException is turned
-                // into a message; any other exception leaves this handler.
+                // fields are set once the folder is found, before navigation is attempted. A
+                // COMException or a missing folder is turned into a message; any other exception
+                // leaves this handler.
+                ShellFileSystemFolder folder = ShellFileSystemFolder.FromFolderPath(pathEdit.Text);
                 selectedItemPath = pathEdit.Text;
                 selectedItemFullName = selectedItemPath;
-                ((ExplorerBrowser)explorerBrowser).Navigate(ShellFileSystemFolder.FromFolderPath(selectedItemPath));
+                ((ExplorerBrowser)explorerBrowser).Navigate(folder);
             }
             catch (System.Runtime.InteropServices.COMException)
+            {
+                MessageBox.Show(LocalizationManager.GetString("NavigationNotPossible"));
+            }
+            catch (DirectoryNotFoundException)
             {
                 MessageBox.Show(LocalizationManager.GetString("NavigationNotPossible"));
             }
