@@ -105,8 +105,7 @@ namespace GigaTouch.Editors
         public const double StandardHeight = 280;
         private bool isActive = false;
         /// <summary>
-        /// The brushes exist only after Init. Set this afterwards so the border gets a gradient
-        /// rather than no background.
+        /// The brushes exist only after Init. A value set before Init is applied when Init ends.
         /// </summary>
         public bool IsActive
         {
@@ -117,7 +116,7 @@ namespace GigaTouch.Editors
             set
             {
                 isActive = value;
-                baseBorder.Background = (isActive) ? selectedBack : standardBack;
+                if (standardBack != null) { baseBorder.Background = (isActive) ? selectedBack : standardBack; }
             }
         }
         private LinearGradientBrush standardBack = null;
