@@ -55,9 +55,9 @@ namespace GigaTouch.Editors
             set
             {
                 isActive = value;
-                // The brushes exist only after Init. Set this afterwards so the border gets a
-                // gradient rather than no background.
-                baseBorder.Background = (isActive) ? selectedBack : standardBack;
+                // The brushes exist only after Init. Before then only the flag is stored and
+                // Init applies it.
+                if (standardBack != null) { baseBorder.Background = (isActive) ? selectedBack : standardBack; }
             }
         }
         private LinearGradientBrush standardBack = null;
