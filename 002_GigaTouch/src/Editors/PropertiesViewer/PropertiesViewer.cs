@@ -53,6 +53,16 @@ namespace GigaTouch.Editors.PropertiesViewer
         private void Clear()
         {
             lblTitle.Text = "";
+            for (int i = ultraPanel1.ClientArea.Controls.Count - 1; i >= 0; i--)
+            {
+                Control ctrl = ultraPanel1.ClientArea.Controls[i];
+                PropertiesItem propItem = ctrl as PropertiesItem;
+                if (propItem != null)
+                {
+                    propItem.RequestPropertyEdit -= PropertyItem_RequestPropertyEdit;
+                }
+                ctrl.Dispose();
+            }
             ultraPanel1.ClientArea.Controls.Clear();
         }
 
