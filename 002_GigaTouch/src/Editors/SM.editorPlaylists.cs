@@ -27,7 +27,7 @@ namespace GigaTouch.Editors
         private void EditorPlaylists_BeforeExitEditMode(System.Object sender, Infragistics.Win.BeforeExitEditModeEventArgs e)
         {
             int INT = 0;
-            e.Cancel = int.TryParse((string)((Infragistics.Win.UltraWinEditors.UltraNumericEditor)sender).Value, out INT);
+            e.Cancel = !int.TryParse(Convert.ToString(((Infragistics.Win.UltraWinEditors.UltraNumericEditor)sender).Value), out INT);
         }
         #region "Metodi"
         private bool PlaylistUsesLocks(PlaylistType pPlaylistType)
