@@ -477,7 +477,7 @@ namespace GigaTouch.Editors
         {
             this.grpPreviewSpace.Visible = false;
 
-            foreach (var c in this.grpPreviewSpace.ClientArea.Controls)
+            foreach (var c in new System.Collections.ArrayList(this.grpPreviewSpace.ClientArea.Controls))
             {
                 ((Control)c).Dispose();
             }
