@@ -89,11 +89,11 @@ namespace GigaTouch.Editors.ScreenPreviewer
 					}
 					else
 					{
-						if (totalFrames > 0)
+						if (totalFrames > 0 && stretchedDuration > 0)
 						{
 							// Both values are in milliseconds. Example: a 20,000 ms clip stretched
 							// to 40,000 gives a SpeedRatio of 0.5. Nothing changes until the clip
-							// length is known (totalFrames > 0).
+							// length is known (totalFrames > 0) and a stretch above zero is set.
 							baseVideo.SpeedRatio = totalFrames / stretchedDuration;
 						}
 					}
@@ -879,7 +879,7 @@ namespace GigaTouch.Editors.ScreenPreviewer
 			{
 				if (animationType == GigaTouchGlobal.AnimationType.VideoAnimation)
 				{
-					if (baseVideo.NaturalDuration.TimeSpan.TotalMilliseconds >= pPosition)
+					if (baseVideo.NaturalDuration.HasTimeSpan && baseVideo.NaturalDuration.TimeSpan.TotalMilliseconds >= pPosition * 100)
 					{
 						baseVideo.Position = TimeSpan.FromMilliseconds(pPosition * 100);
 						actualFrame = (int)(baseVideo.Position.TotalMilliseconds);
@@ -1269,6 +1269,7 @@ namespace GigaTouch.Editors.ScreenPreviewer
 				baseControl.DragOver -= new DragEventHandler(baseControl_DragOver);
 				baseControl.Drop -= new DragEventHandler(baseControl_Drop);
 				baseControl.Loaded -= new RoutedEventHandler(baseControl_Loaded);
+				GifAnimation.GifEnded -= GifAnimation_GifEnded;
 				BindingOperations.ClearAllBindings(baseControl);
 				BindingOperations.ClearAllBindings(BackgroundRect);
 				BindingOperations.ClearAllBindings(baseVideo);
