@@ -189,7 +189,7 @@ namespace GigaTouch.Editors.ScreenPreviewer
                         if (PressedImageFullName == "")
                         {
                             //force setting of pressed image
-                            PressedImageFullName = NormalImageFullName;
+                            PressedImageFullName = value;
                         }
                         if (!initializing)
                         {
