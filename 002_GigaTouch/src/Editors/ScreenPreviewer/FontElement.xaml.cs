@@ -221,10 +221,10 @@ namespace GigaTouch.Editors.ScreenPreviewer
                         }
                     }
 
-                    //il font su WPF è espresso in punti e non in pixel come quello emulato, la trasformazione da pixel a punti vavviene applicando la formula
+                    //il font su WPF è espresso in pixel indipendenti dal dispositivo (1/96 di pollice): un font in pixel come quello emulato resta invariato, le altre unità passano dai punti ai pixel applicando la formula
                     //punti --> pixel * 72 / dpi   (dpi è la risoluzione considerata che su windows di default è 96, oppure 120)
                     //pixel --> punti * dpi / 72
-                    this.size = baseFont.Size * 72d / 96d;
+                    this.size = (baseFont.Unit == System.Drawing.GraphicsUnit.Pixel) ? baseFont.Size : baseFont.SizeInPoints * 96d / 72d;
 
                     this.weight = baseFont.Bold ? System.Windows.FontWeights.Bold : System.Windows.FontWeights.Normal;
 
