@@ -325,7 +325,7 @@ namespace GigaTouch.Editors.ScreenPreviewer
                         string stringText = "";
                         if (stringValue != "")
                         {
-                            stringText = (stringValue.Length >= maxLength) ? stringValue.Substring(0, maxLength - 1) : stringValue;
+                            stringText = (stringValue.Length > maxLength) ? stringValue.Substring(0, maxLength) : stringValue;
                         }
                         // Managing password char
                         if (passwordChar)
