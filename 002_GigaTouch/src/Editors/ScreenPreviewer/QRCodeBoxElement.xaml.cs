@@ -177,7 +177,9 @@ namespace GigaTouch.Editors.ScreenPreviewer {
             get { return pictureBoxWidth; }
             // Setting the size does not resize anything on its own. It takes effect on the next
             // Zoom, StretchMode or SizeChanged refresh.
-            set { pictureBoxWidth = value; }
+            set { pictureBoxWidth = value;
+                  imageWidth = value;
+                }
         }
 
         /// <summary>
@@ -185,7 +187,9 @@ namespace GigaTouch.Editors.ScreenPreviewer {
         /// </summary>
         public int SizeY {
             get { return pictureBoxHeight; }
-            set { pictureBoxHeight = value; }
+            set { pictureBoxHeight = value;
+                  imageHeight = value;
+                }
         }
 
         /// <summary>
