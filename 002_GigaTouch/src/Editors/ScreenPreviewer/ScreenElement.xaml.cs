@@ -161,6 +161,7 @@ namespace GigaTouch.Editors.ScreenPreviewer {
 
 					//Update for later use
 					backImageFullName = value;
+					backImageName = Path.GetFileName(value);
 				}
 				catch (Exception ex) {
 					GigaTouchGlobal.WriteException(ex);
@@ -1378,7 +1379,7 @@ namespace GigaTouch.Editors.ScreenPreviewer {
 							case "PictureElement":
 								// With a target item the picture is replaced whatever it currently
 								// shows. Without one, only when the stored name matches.
-								if ((pItem == null || ((pItem.Type == GigaTouchGlobal.PreviewableScreenObject.PictureBox) && ((pItem.Id == ((PictureElement)item).ObjectDefinition.Id) || (pItem.Id == -1)))) && ((specificAttributeName == "Picture") || (specificAttributeName == "PictureId")) && ((((PictureElement)item).ImageFullName == newPictureName) || pItem != null)) {
+								if ((pItem == null || ((pItem.Type == GigaTouchGlobal.PreviewableScreenObject.PictureBox) && ((pItem.Id == ((PictureElement)item).ObjectDefinition.Id) || (pItem.Id == -1)))) && ((specificAttributeName == "Picture") || (specificAttributeName == "PictureId")) && ((((PictureElement)item).ImageName == newPictureName) || pItem != null)) {
 									((PictureElement)item).ImageFullName = newPictureFullName;
 								}
 								break;
