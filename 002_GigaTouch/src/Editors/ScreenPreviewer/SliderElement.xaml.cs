@@ -367,7 +367,7 @@ namespace GigaTouch.Editors.ScreenPreviewer
 
 		/// <summary>
 		/// Stored without range checks; only the min and max setters pull it back into range.
-		/// RefreshSliderAppearance also uses it as an index into Positions.
+		/// RefreshSliderAppearance uses its offset from the minimum as an index into Positions.
 		/// </summary>
 		public int SliderValue
 		{
@@ -747,25 +747,27 @@ namespace GigaTouch.Editors.ScreenPreviewer
 
 				if (Positions != null)
 				{
-					// Values past the last position fall back to step 0.
-					if (SliderValue >= Positions.Count)
+					// Values outside the positions fall back to the minimum, step 0.
+					int positionIndex = SliderValue - SliderMinValue;
+					if (positionIndex < 0 || positionIndex >= Positions.Count)
 					{
-						SliderValue = 0;
+						SliderValue = SliderMinValue;
+						positionIndex = 0;
 					}
 
 					// At the marked step, the unbalanced picture and its size are used.
 					if (SliderValue == unbalacedPosition)
 					{
-						Canvas.SetTop(CursorImage, (double)(VerticalMid * (double)zoom) - (cursorUnbalancedSizeY / 2 * (double)zoom));
+						Canvas.SetTop(CursorImage, (double)VerticalMid - (cursorUnbalancedSizeY / 2 * (double)zoom));
 						// Subtracting half the picture width centres the thumb on the step
 						// position.
-						Canvas.SetLeft(CursorImage, Positions[SliderValue] + horizontalMarging - (cursorUnbalancedSizeX / 2));
+						Canvas.SetLeft(CursorImage, Positions[positionIndex] + horizontalMarging - (cursorUnbalancedSizeX / 2));
 						CursorImage.Source = cursorImageUnbalanced;
 					}
 					else
 					{
-						Canvas.SetTop(CursorImage, (double)(VerticalMid * (double)zoom) - (cursorSizeY / 2 * (double)zoom));
-						Canvas.SetLeft(CursorImage, Positions[SliderValue] + horizontalMarging - (cursorSizeX / 2));
+						Canvas.SetTop(CursorImage, (double)VerticalMid - (cursorSizeY / 2 * (double)zoom));
+						Canvas.SetLeft(CursorImage, Positions[positionIndex] + horizontalMarging - (cursorSizeX / 2));
 						CursorImage.Source = cursorImage;
 					}
 				}
