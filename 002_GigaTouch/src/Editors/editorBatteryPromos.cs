@@ -279,7 +279,7 @@ namespace GigaTouch.Editors {
                         // The offsets and state are read back from the row cells, and the ids are
                         // not passed. The package derives them from its own set minimums.
                         GigaTouchGlobal.CurrentPackage.MMI.UpdateBatteryPromoOffsets(
-                            i,
+                            grdBatteryPromos.Rows[i].ListIndex,
                             (int)grdBatteryPromos.Rows[i].Cells[columnName_PictureOffset].Value,
                             (int)grdBatteryPromos.Rows[i].Cells[columnName_TextOffset].Value,
                             (bool)grdBatteryPromos.Rows[i].Cells[columnName_Enabled].Value,

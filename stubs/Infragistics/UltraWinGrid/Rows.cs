@@ -237,6 +237,9 @@ namespace Infragistics.Win.UltraWinGrid
 
         public int Index { get { return IsFilterRow ? -1 : parentCollection.IndexOf(this); } }
 
+        /// <summary>The position of the row's item in the bound list, whatever the sort.</summary>
+        public int ListIndex { get { return IsFilterRow ? -1 : parentCollection.List.IndexOf(ListObject); } }
+
         public bool IsFilterRow { get; private set; }
 
         public bool IsDataRow { get { return !IsFilterRow; } }
