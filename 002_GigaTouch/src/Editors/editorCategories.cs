@@ -277,8 +277,8 @@ namespace GigaTouch.Editors
         /// <summary>
         /// Builds a table of the categories, skipping the default category. dt is created before
         /// the try, so it is never null on return. With pPopupTable true only Checked, Id, CodeGT,
-        /// Name, Picture and Visible exist; the editor grid needs the full set. The return is
-        /// always Ok: an exception is only logged and leaves dt with the rows added so far.
+        /// Name, Picture and Visible exist; the editor grid needs the full set. An exception is
+        /// logged and its code returned, and leaves dt with the rows added so far.
         /// </summary>
         public static GigaTouchGlobal.RetCodes CategoriesToDataTable(XmlCommon_Categories pCategories, bool pIsDatabaseGT, bool pPopupTable, bool pShowCheck, out DataTable dt)
         {
@@ -505,7 +505,7 @@ namespace GigaTouch.Editors
             }
             catch (Exception errEx)
             {
-                GigaTouchGlobal.WriteException(errEx);
+                result = GigaTouchGlobal.WriteException(errEx);
             }
 
             return result;
@@ -618,7 +618,7 @@ namespace GigaTouch.Editors
                                 }
                                 else
                                 {
-                                    GigaTouchGlobal.CurrentPackage.SetEdited(GigaTouchGlobal.PackageContentType.CategorySettings);
+                                    GigaTouchGlobal.CurrentPackage.SetEdited(GigaTouchGlobal.PackageContentType.CategoryPicture);
                                 }
                                 result = GigaTouchGlobal.RetCodes.Ok;
                             }
@@ -651,7 +651,7 @@ namespace GigaTouch.Editors
             }
             catch (Exception errEx)
             {
-                GigaTouchGlobal.WriteException(errEx);
+                result = GigaTouchGlobal.WriteException(errEx);
             }
 
             if (groupedStateToRestore == true)
@@ -2237,14 +2237,14 @@ namespace GigaTouch.Editors
                                 {
                                     for (int k = 0; k < this.grdCategories.Rows[i].ChildBands[j].Rows.Count; k++)
                                     {
-                                        if (this.grdCategories.Rows[i].Cells[columnName_CodeGT].Value != DBNull.Value)
+                                        if (this.grdCategories.Rows[i].ChildBands[j].Rows[k].Cells[columnName_CodeGT].Value != DBNull.Value)
                                         {
-                                            if ((string)this.grdCategories.Rows[i].Cells[columnName_CodeGT].Value == pCode)
+                                            if ((string)this.grdCategories.Rows[i].ChildBands[j].Rows[k].Cells[columnName_CodeGT].Value == pCode)
                                             {
                                                 this.lastSelectedRow = null;
                                                 this.grdCategories.ActiveRow = null;
-                                                this.lastSelectedRow = this.grdCategories.Rows[i];
-                                                this.grdCategories.ActiveRow = this.grdCategories.Rows[i];
+                                                this.lastSelectedRow = this.grdCategories.Rows[i].ChildBands[j].Rows[k];
+                                                this.grdCategories.ActiveRow = this.grdCategories.Rows[i].ChildBands[j].Rows[k];
                                                 found = true;
                                                 break;
                                             }
