@@ -1327,7 +1327,7 @@ namespace GigaTouch.Editors
       }
       catch (Exception ex)
       {
-        GigaTouchGlobal.WriteException(ex);
+        retCode = GigaTouchGlobal.WriteException(ex);
       }
       // errorMessages stays null on success, and also on failure when no detail text was set.
       if (retCode != GigaTouchGlobal.RetCodes.Ok)
@@ -1622,7 +1622,7 @@ namespace GigaTouch.Editors
       }
       catch (Exception ex)
       {
-        GigaTouchGlobal.WriteException(ex);
+        retCode = GigaTouchGlobal.WriteException(ex);
       }
       // Grouping is restored even after an exception.
       if (grouped)
@@ -1933,7 +1933,7 @@ namespace GigaTouch.Editors
       {
         if (grdMessages.ActiveCell != null)
         {
-          if (grdMessages.ActiveCell.Column.Index > firstLanguageIndex)
+          if (grdMessages.ActiveCell.Column.Index >= firstLanguageIndex)
           {
             if (grdMessages.ActiveCell.IsDataCell)
             {
@@ -2092,8 +2092,13 @@ namespace GigaTouch.Editors
           if (toReturn == "")
           {
             // Splitting on '%' yields one part more than the number of '%' characters, so this
-            // requires exactly mask.Count percent signs in the new text.
-            if (newText.Split('%').Length != (mask.Count + 1))
+            // requires exactly as many percent signs in the new text as the mask entries hold.
+            int maskPercentCount = 0;
+            foreach (string maskEntry in mask)
+            {
+              maskPercentCount += maskEntry.Split('%').Length - 1;
+            }
+            if (newText.Split('%').Length != (maskPercentCount + 1))
             {
               toReturn = oldText;
             }
