@@ -211,7 +211,10 @@ namespace GigaTouch.Editors {
                 // NotAvailable resource instead.
                 if (File.Exists(newPicturePath + "\\" + editedPictureName)) {
                     StreamReader sr = new StreamReader(newPicturePath + "\\" + editedPictureName);
-                    im = Image.FromStream(sr.BaseStream);
+                    MemoryStream ms = new MemoryStream();
+                    sr.BaseStream.CopyTo(ms);
+                    ms.Position = 0;
+                    im = Image.FromStream(ms);
                     sr.Close();
                 }
                 else {
