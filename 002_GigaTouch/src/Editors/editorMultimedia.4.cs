@@ -431,6 +431,7 @@ namespace GigaTouch.Editors
 				string[] files = (string[])e.Data.GetData(DataFormats.FileDrop);
 
 				draggedItemPath = "";
+				draggedItemName = "";
 				string itemName = "";
 				// Only one file per drop is accepted, and never in GTRedux mode.
 				if ((!Program.GTRedux) && (files != null) && (files.Length == 1))
@@ -488,6 +489,7 @@ namespace GigaTouch.Editors
 								default: retVal = false; break;
 							}
 						}
+						else { retVal = false; }
 					}
 				}
 			}
