@@ -63,11 +63,11 @@ namespace GigaTouch.Editors
                                     // it.
                                     if (this.grdMedia.Rows[i].ChildBands[j].Rows[k].Cells[editorMultimedia.columnName_Id].Value != DBNull.Value && (int)this.grdMedia.Rows[i].ChildBands[j].Rows[k].Cells[editorMultimedia.columnName_Id].Value == pPictureId)
                                     {
-                                        // With no language requested, the top-level row at index i
+                                        // With no language requested, the matching picture row
                                         // is activated.
                                         if (pLanguageId < 1)
                                         {
-                                            this.grdMedia.Rows[i].Activate();
+                                            this.grdMedia.Rows[i].ChildBands[j].Rows[k].Activate();
                                             rowFound = true;
                                             break;
                                         }
