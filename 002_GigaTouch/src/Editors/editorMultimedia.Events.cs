@@ -89,6 +89,10 @@ namespace GigaTouch.Editors
                                         {
                                             tmpGifFile = (string)grdMedia.ActiveRow.Cells[columnName_TemporaryFile].Value;
                                         }
+                                        else
+                                        {
+                                            tmpGifFile = "";
+                                        }
 
                                         DrawAnimation(true);
                                         GigaTouchGlobal.EndWaiting();
