@@ -533,7 +533,6 @@ namespace GigaTouch.Editors
                 }
                 catch (Exception ex) { ret = GigaTouchGlobal.WriteException(ex); }
             }
-            this.initializing = false;
             return ret;
         }
 
