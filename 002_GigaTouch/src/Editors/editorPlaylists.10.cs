@@ -316,7 +316,7 @@ namespace GigaTouch.Editors
 							if (lRetCode == RetCodes.Ok)
 							{
 								//copy file and element
-								if (selectedContentType == MediaType.None || lDestinationName != selectedContentName || shownPlaylistType != lShownPlaylistType)
+								if (lExternFile || selectedContentType == MediaType.None || lDestinationName != selectedContentName || shownPlaylistType != lShownPlaylistType)
 								{
 									// The row's previous unpacked file is only marked here. It is
 									// deleted after the row is rewritten, and only when everything
@@ -402,6 +402,12 @@ namespace GigaTouch.Editors
 											{
 												lRetCode = RetCodes.FileDoesNotExist;
 											}
+										}
+										// A copy under the row's own unpacked name has replaced that file, which is
+										// therefore kept.
+										if (lLocation == MediaLocation.Unpacked && lFullNameSourceToDelete == PlaylistFullPath_Unpacked.TrimEnd('\\') + "\\" + lDestinationName)
+										{
+											lFullNameSourceToDelete = "";
 										}
 									}
 								}
@@ -674,7 +680,7 @@ namespace GigaTouch.Editors
 					WriteLog("[Change duration type] step " + ((int)pRow.Cells[columnName_StepId].Value).ToString() + ": " + ((bool)pRow.Cells[columnName_Sound].Value ? "Enabled" : "Disabled"));
 					if (pRow != null)
 					{
-						animationElement.Volume = ((bool)pRow.Cells[columnName_Sound].Value ? 0 : 100);
+						animationElement.Volume = ((bool)pRow.Cells[columnName_Sound].Value ? 100 : 0);
 						pRow.Cells[columnName_StepEdited].Value = true;
 						if (lRetCode == RetCodes.Ok)
 						{
