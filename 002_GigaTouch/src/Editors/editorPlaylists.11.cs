@@ -571,12 +571,13 @@ namespace GigaTouch.Editors
                                     lIsClear = true;
                                     // RemoveStep reads the file name, location and content count
                                     // of the selected step, so the row is selected first, with
-                                    // initializing set around SelectStep.
+                                    // initializing dropped around SelectStep, which does nothing
+                                    // while it is set.
                                     selectedStepId = (int)(((UltraGridBase)lGrid).Rows[i].Cells[columnName_StepId].Value);
                                     selectedStepLanguageId = (int)(((UltraGridBase)lGrid).Rows[i].Cells[columnName_LanguageId].Value);
-                                    initializing = true;
-                                    SelectStep(selectedStepId, selectedStepLanguageId);
                                     initializing = false;
+                                    SelectStep(selectedStepId, selectedStepLanguageId);
+                                    initializing = true;
                                     // The question was already asked once above, and saving is
                                     // deferred. The playlist is written back a single time after
                                     // the loop.
@@ -601,6 +602,11 @@ namespace GigaTouch.Editors
                                             if (CanRemoveRow(((UltraGridBase)lGrid).Rows[i].ChildBands[j].Rows[k], pPlaylistType))
                                             {
                                                 lIsClear = true;
+                                                selectedStepId = (int)(((UltraGridBase)lGrid).Rows[i].ChildBands[j].Rows[k].Cells[columnName_LanguageStepId].Value);
+                                                selectedStepLanguageId = (int)(((UltraGridBase)lGrid).Rows[i].ChildBands[j].Rows[k].Cells[columnName_LanguageLanguageId].Value);
+                                                initializing = false;
+                                                SelectStep(selectedStepId, selectedStepLanguageId);
+                                                initializing = true;
                                                 lRetCode = RemoveStep((int)(((UltraGridBase)lGrid).Rows[i].ChildBands[j].Rows[k].Cells[columnName_LanguageStepId].Value), (int)(((UltraGridBase)lGrid).Rows[i].ChildBands[j].Rows[k].Cells[columnName_LanguageLanguageId].Value), pPlaylistType, true, true);
                                                 if (lRetCode != GigaTouchGlobal.RetCodes.Ok)
                                                 {
