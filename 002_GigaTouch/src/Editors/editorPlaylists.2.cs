@@ -438,6 +438,7 @@ namespace GigaTouch.Editors
             MemoryItem objMemoryItem = null;
             try
             {
+                grpMemory.Visible = true;
                 // The SD area is built only when the card size is positive. A size of zero leaves
                 // objMemoryArea null and the SD map hidden.
                 if (GigaTouchGlobal.CurrentPackage.SDCardSize > 0L)
