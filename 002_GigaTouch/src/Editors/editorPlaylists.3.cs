@@ -200,7 +200,7 @@ namespace GigaTouch.Editors
 						}
 						
 						// A step whose content is missing or typed None is left out of the grid,
-						// but its language steps below are still read. Language rows must only
+						// and so are its language steps. Language rows must only
 						// refer to steps that were added, or the relation at the end cannot be
 						// created.
 						if (addRow)
@@ -208,7 +208,7 @@ namespace GigaTouch.Editors
 							dtSteps.Rows.Add(drStep);
 							GigaTouchGlobal.WriteLog(" - STEP: " + pPlaylistToLoad.Steps.Steps[i].ToString());
 						}
-						if ((pPlaylistToLoad.Steps.Steps[i].LanguageSteps != null) && (pPlaylistToLoad.Steps.Steps[i].LanguageSteps.Count > 0))
+						if (addRow && (pPlaylistToLoad.Steps.Steps[i].LanguageSteps != null) && (pPlaylistToLoad.Steps.Steps[i].LanguageSteps.Count > 0))
 						{
 							for (int j = 0; j < pPlaylistToLoad.Steps.Steps[i].LanguageSteps.Count; j++)
 							{
@@ -269,6 +269,10 @@ namespace GigaTouch.Editors
 									GigaTouchGlobal.WriteLog(" - LANGUAGESTEP: " + pPlaylistToLoad.Steps.Steps[i].LanguageSteps[j].ToString());
 								}
 							}
+						}
+						if (rc != 0)
+						{
+							break;
 						}
 					}
 				}
@@ -540,6 +544,10 @@ namespace GigaTouch.Editors
 										GigaTouchGlobal.WriteLog(" - LANGUAGESTEP: " + pPlaylistToLoad.SelectionSteps.Steps[i].LanguageSteps[j].ToString());
 									}
 								}
+							}
+							if (rc != 0)
+							{
+								break;
 							}
 						}
 					}
