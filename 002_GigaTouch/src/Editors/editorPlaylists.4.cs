@@ -424,7 +424,7 @@ namespace GigaTouch.Editors
                                                                 (int) GigaTouchGlobal.MediaLocation.Repository)
                                                             {
                                                                 if (listFilesToDelete[fs] ==
-                                                                    this.GetPlaylistPath_Repository(pType) + "\\" +
+                                                                    this.GetPlaylistPath_Repository(pType).TrimEnd('\\') + "\\" +
                                                                     contentName)
                                                                 {
                                                                     listFilesToDelete.RemoveAt(fs);
@@ -435,7 +435,7 @@ namespace GigaTouch.Editors
                                                             else
                                                             {
                                                                 if (listFilesToDelete[fs] ==
-                                                                    this.GetPlaylistPath_Unpacked(pType) + "\\" +
+                                                                    this.GetPlaylistPath_Unpacked(pType).TrimEnd('\\') + "\\" +
                                                                     contentName)
                                                                 {
                                                                     listFilesToDelete.RemoveAt(fs);
@@ -453,7 +453,7 @@ namespace GigaTouch.Editors
                                                         {
                                                             if ((int)table.Rows[r].ChildBands[b].Rows[lr].Cells[columnName_LanguageContentLocation].Value == (int)GigaTouchGlobal.MediaLocation.Repository)
                                                             {
-                                                                if (listAnimationFilesToDelete[fs] == this.GetPlaylistPath_Repository(pType) + "\\" + contentName)
+                                                                if (listAnimationFilesToDelete[fs] == this.GetPlaylistPath_Repository(pType).TrimEnd('\\') + "\\" + contentName)
                                                                 {
                                                                     listAnimationFilesToDelete.RemoveAt(fs);
                                                                     listAnimationIsRepository.RemoveAt(fs);
@@ -462,7 +462,7 @@ namespace GigaTouch.Editors
                                                             }
                                                             else
                                                             {
-                                                                if (listAnimationFilesToDelete[fs] == this.GetPlaylistPath_Unpacked(pType) + "\\" + contentName)
+                                                                if (listAnimationFilesToDelete[fs] == this.GetPlaylistPath_Unpacked(pType).TrimEnd('\\') + "\\" + contentName)
                                                                 {
                                                                     listAnimationFilesToDelete.RemoveAt(fs);
                                                                     listAnimationIsRepository.RemoveAt(fs);
