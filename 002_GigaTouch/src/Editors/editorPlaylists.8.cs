@@ -777,6 +777,8 @@ namespace GigaTouch.Editors
 				if ((animationElement != null))
 				{
 					lblAnimationSizeValue.Text = animationElement.OriginalWidth.ToString() + " x " + animationElement.OriginalHeight.ToString() + " pixel";
+					aniZoom = GetAutoZoomFactor(animationElement.OriginalWidth, animationElement.OriginalHeight);
+					animationElement.Zoom = aniZoom;
 				}
 			}
 
