@@ -310,12 +310,12 @@ namespace GigaTouch.Editors
                     lRetValue = GigaTouchGlobal.SetPlaylistPreviewLanguage(pLanguageId);
                 }
 
+                shownLanguageId = pLanguageId;
+
                 if (lStopStartPlaylist && (lRetValue == GigaTouchGlobal.RetCodes.Ok))
                 {
                     lRetValue = PlayPlaylist();
                 }
-
-                shownLanguageId = pLanguageId;
             }
             catch (Exception lException)
             {
@@ -457,6 +457,7 @@ namespace GigaTouch.Editors
                     {
                         if (ShownPlaylistStepCount > 0)
                         {
+                            initializing = false;
                             SelectStep(shownPlaylistType, GetRow(shownPlaylistType, 1, -1));
                         }
                         else
@@ -808,6 +809,14 @@ namespace GigaTouch.Editors
 
                             if (lLanguages != null)
                             {
+                                for (int k = lLanguages.Rows.Count - 1; k >= 0; k--)
+                                {
+                                    if ((int)lLanguages.Rows[k]["Id"] == 0)
+                                    {
+                                        lLanguages.Rows.RemoveAt(k);
+                                    }
+                                }
+
                                 for (int i = 0; i < lParentRow.ChildBands.Count; i++)
                                 {
                                     for (int j = 0; j < lParentRow.ChildBands[i].Rows.Count; j++)
