@@ -274,6 +274,7 @@ namespace GigaTouch.Editors
                                                     if (oldFilesIfImage[n] == GetPlaylistPath_Repository(type).TrimEnd('\\') + @"\" + name)
                                                     {
                                                         oldFilesIfImage.RemoveAt(n);
+                                                        oldFilesIfImage_MustBeDeleted.RemoveAt(n);
                                                         // RemoveAt shifts the later entries down by one, so
                                                         // the index steps back to avoid skipping the next
                                                         // path. The scan goes on afterwards, so if the same
@@ -286,6 +287,7 @@ namespace GigaTouch.Editors
                                                     if (oldFilesIfImage[n] == GetPlaylistPath_Unpacked(type).TrimEnd('\\') + @"\" + name)
                                                     {
                                                         oldFilesIfImage.RemoveAt(n);
+                                                        oldFilesIfImage_MustBeDeleted.RemoveAt(n);
                                                         n--;
                                                     }
                                                 }
@@ -302,6 +304,7 @@ namespace GigaTouch.Editors
                                                     if (oldFilesIfAnimation[n] == GetPlaylistPath_Repository(type).TrimEnd('\\') + @"\" + name)
                                                     {
                                                         oldFilesIfAnimation.RemoveAt(n);
+                                                        oldFilesIfAnimation_MustBeDeleted.RemoveAt(n);
                                                         n--;
                                                     }
                                                 }
@@ -310,6 +313,7 @@ namespace GigaTouch.Editors
                                                     if (oldFilesIfAnimation[n] == GetPlaylistPath_Unpacked(type).TrimEnd('\\') + @"\" + name)
                                                     {
                                                         oldFilesIfAnimation.RemoveAt(n);
+                                                        oldFilesIfAnimation_MustBeDeleted.RemoveAt(n);
                                                         n--;
                                                     }
                                                 }
@@ -419,6 +423,7 @@ namespace GigaTouch.Editors
                                                                 if (oldFilesIfImage[o] == GetPlaylistPath_Repository(type).TrimEnd('\\') + @"\" + name)
                                                                 {
                                                                     oldFilesIfImage.RemoveAt(o);
+                                                                    oldFilesIfImage_MustBeDeleted.RemoveAt(o);
                                                                     o--;
                                                                 }
                                                             }
@@ -427,6 +432,7 @@ namespace GigaTouch.Editors
                                                                 if (oldFilesIfImage[o] == GetPlaylistPath_Unpacked(type).TrimEnd('\\') + @"\" + name)
                                                                 {
                                                                     oldFilesIfImage.RemoveAt(o);
+                                                                    oldFilesIfImage_MustBeDeleted.RemoveAt(o);
                                                                     o--;
                                                                 }
                                                             }
@@ -443,6 +449,7 @@ namespace GigaTouch.Editors
                                                                 if (oldFilesIfAnimation[o] == GetPlaylistPath_Repository(type).TrimEnd('\\') + @"\" + name)
                                                                 {
                                                                     oldFilesIfAnimation.RemoveAt(o);
+                                                                    oldFilesIfAnimation_MustBeDeleted.RemoveAt(o);
                                                                     o--;
                                                                 }
                                                             }
@@ -451,6 +458,7 @@ namespace GigaTouch.Editors
                                                                 if (oldFilesIfAnimation[o] == GetPlaylistPath_Unpacked(type).TrimEnd('\\') + @"\" + name)
                                                                 {
                                                                     oldFilesIfAnimation.RemoveAt(o);
+                                                                    oldFilesIfAnimation_MustBeDeleted.RemoveAt(o);
                                                                     o--;
                                                                 }
                                                             }
