@@ -624,6 +624,7 @@ namespace GigaTouch.Editors
 						nextStepIsLocked = true;
 					}
 
+					pHasRowSelected = true;
 					rVal = GigaTouchGlobal.RetCodes.OK;
 				}
 			}
