@@ -728,9 +728,9 @@ namespace GigaTouch.Editors
             }
             catch (Exception err)
             {
-                // An exception is logged, but the method still returns Ok, with dt holding the
-                // columns and whatever rows were added before the failure.
-                GigaTouchGlobal.WriteException(err);
+                // An exception is logged and its code returned, with dt holding the columns and
+                // whatever rows were added before the failure.
+                result = GigaTouchGlobal.WriteException(err);
             }
 
             return result;
@@ -881,7 +881,7 @@ namespace GigaTouch.Editors
             }
             catch (Exception err)
             {
-                GigaTouchGlobal.WriteException(err);
+                result = GigaTouchGlobal.WriteException(err);
             }
 
             // Regrouping sits outside the try so the grid returns to group-by view even when
@@ -1801,7 +1801,14 @@ namespace GigaTouch.Editors
 
                     if (result == GigaTouchGlobal.RetCodes.Ok)
                     {
-                        result = GigaTouchGlobal.CurrentPackage.Database.GetProduct(id, out pProduct);
+                        if (isDatabaseGT)
+                        {
+                            result = GigaTouchGlobal.LocalDatabase.Database.GetProduct(id, out pProduct);
+                        }
+                        else
+                        {
+                            result = GigaTouchGlobal.CurrentPackage.Database.GetProduct(id, out pProduct);
+                        }
                     }
 
                     if (result != GigaTouchGlobal.RetCodes.Ok)
@@ -2863,14 +2870,14 @@ namespace GigaTouch.Editors
                                 {
                                     for (int j = 0; j < this.grdProducts.Rows[i].ChildBands[ii].Rows.Count; j++)
                                     {
-                                        if (this.grdProducts.Rows[i].Cells[columnName_Code].Value != DBNull.Value)
+                                        if (this.grdProducts.Rows[i].ChildBands[ii].Rows[j].Cells[columnName_Code].Value != DBNull.Value)
                                         {
-                                            if ((string)this.grdProducts.Rows[i].Cells[columnName_Code].Value == pCode)
+                                            if ((string)this.grdProducts.Rows[i].ChildBands[ii].Rows[j].Cells[columnName_Code].Value == pCode)
                                             {
                                                 this.lastSelectedRow = null;
                                                 this.grdProducts.ActiveRow = null;
-                                                this.lastSelectedRow = this.grdProducts.Rows[i];
-                                                this.grdProducts.ActiveRow = this.grdProducts.Rows[i];
+                                                this.lastSelectedRow = this.grdProducts.Rows[i].ChildBands[ii].Rows[j];
+                                                this.grdProducts.ActiveRow = this.grdProducts.Rows[i].ChildBands[ii].Rows[j];
                                                 
                                                 endForGroup = true;
                                                 break;
