@@ -255,9 +255,9 @@ namespace GigaTouch.Editors
 
         /// <summary>
         /// Builds the grid table from the promotions collection. The column types set here are the
-        /// ones the casts in DataTableToPromotions, FormatRow and the Update methods expect. Always
-        /// returns Ok: an exception is only logged, and dt then holds the columns and whatever rows
-        /// were added before it.
+        /// ones the casts in DataTableToPromotions, FormatRow and the Update methods expect. An
+        /// exception is logged and its code returned, and dt then holds the columns and whatever
+        /// rows were added before it.
         /// </summary>
         public GigaTouchGlobal.RetCodes PromotionsToDataTable(XmlPromotions_Promotions pPromotions, out DataTable dt)
         {
@@ -418,7 +418,7 @@ namespace GigaTouch.Editors
             }
             catch (Exception ex)
             {
-                GigaTouchGlobal.WriteException(ex);
+                retCode = GigaTouchGlobal.WriteException(ex);
             }
             return retCode;
         }
@@ -536,11 +536,11 @@ namespace GigaTouch.Editors
             }
             catch (Exception ex)
             {
-                GigaTouchGlobal.WriteException(ex);
+                retCode = GigaTouchGlobal.WriteException(ex);
             }
 
             // This runs outside the try, so the grouping is put back even when reading the rows
-            // threw and the exception was only logged.
+            // threw.
             if (groupedToSet)
             {
                 Group(true);
@@ -2026,14 +2026,13 @@ namespace GigaTouch.Editors
                         pRow.Cells[columnName_TimeBandC].Value = GigaTouchGlobal.CurrentPackage.Database.GetTimeBandLocalizedString(pNewPromotion.TimeBandC);
                     }
 
-                    // These replace the row's previous flags with the values of this call; they
-                    // are not combined with what the row held.
-                    pRow.Cells[columnName_EditedSettings].Value = isEdited;
-                    pRow.Cells[columnName_EditedMessages].Value = pEditedMessages;
-                    pRow.Cells[columnName_EditedPictures].Value = pEditedPictures;
-                    pRow.Cells[columnName_EditedPrices].Value = pEditedPrices;
-                    pRow.Cells[columnName_EditedPriceLines].Value = pEditedPriceLines;
-                    pRow.Cells[columnName_EditedTimeBands].Value = pEditedTimeBands;
+                    // These combine the values of this call with the flags the row already held.
+                    pRow.Cells[columnName_EditedSettings].Value = isEdited || (bool)pRow.Cells[columnName_EditedSettings].Value;
+                    pRow.Cells[columnName_EditedMessages].Value = pEditedMessages || (bool)pRow.Cells[columnName_EditedMessages].Value;
+                    pRow.Cells[columnName_EditedPictures].Value = pEditedPictures || (bool)pRow.Cells[columnName_EditedPictures].Value;
+                    pRow.Cells[columnName_EditedPrices].Value = pEditedPrices || (bool)pRow.Cells[columnName_EditedPrices].Value;
+                    pRow.Cells[columnName_EditedPriceLines].Value = pEditedPriceLines || (bool)pRow.Cells[columnName_EditedPriceLines].Value;
+                    pRow.Cells[columnName_EditedTimeBands].Value = pEditedTimeBands || (bool)pRow.Cells[columnName_EditedTimeBands].Value;
 
                     // The status is recomputed for the stored promotion and the row is recolored
                     // from it. This is also where a newly added row gets its first status.
@@ -2119,9 +2118,8 @@ namespace GigaTouch.Editors
                     }
 
                     // All flags start true so every part of the new promotion is written on save.
-                    // UpdateRow below assigns EditedSettings from its own comparison, which finds
-                    // no difference for a row just filled from the same promotion. The panel flag
-                    // set next is therefore what still marks the settings.
+                    // UpdateRow below combines its own results with these flags, so they stay set.
+                    // The panel flag set next also marks the settings.
                     gridRow.Cells[columnName_EditedSettings].Value = true;
                     gridRow.Cells[columnName_EditedMessages].Value = true;
                     gridRow.Cells[columnName_EditedPictures].Value = true;
@@ -2278,14 +2276,14 @@ namespace GigaTouch.Editors
                                 {
                                     for (int k = 0; k < this.grdPromotions.Rows[i].ChildBands[j].Rows.Count; k++)
                                     {
-                                        if (this.grdPromotions.Rows[i].Cells[columnName_Code].Value != DBNull.Value)
+                                        if (this.grdPromotions.Rows[i].ChildBands[j].Rows[k].Cells[columnName_Code].Value != DBNull.Value)
                                         {
-                                            if ((string)this.grdPromotions.Rows[i].Cells[columnName_Code].Value == pCode)
+                                            if ((string)this.grdPromotions.Rows[i].ChildBands[j].Rows[k].Cells[columnName_Code].Value == pCode)
                                             {
                                                 lastSelectedRow = null;
                                                 grdPromotions.ActiveRow = null;
-                                                lastSelectedRow = this.grdPromotions.Rows[i];
-                                                grdPromotions.ActiveRow = this.grdPromotions.Rows[i];
+                                                lastSelectedRow = this.grdPromotions.Rows[i].ChildBands[j].Rows[k];
+                                                grdPromotions.ActiveRow = this.grdPromotions.Rows[i].ChildBands[j].Rows[k];
                                                 found = true;
                                                 break;
                                             }
