@@ -281,7 +281,7 @@ namespace GigaTouch.Editors
                             }
                             else
                             {
-                                pBrandReadOnly = (bool)grdSelections.ActiveRow.Cells[columnName_ReadOnly_Brand].Value;
+                                pBrandReadOnly = grdSelections.ActiveRow.Cells[columnName_ReadOnly_Brand].Value != System.DBNull.Value ? (bool)grdSelections.ActiveRow.Cells[columnName_ReadOnly_Brand].Value : false;
                             }
 
                             result = GigaTouchGlobal.RetCodes.Ok;
