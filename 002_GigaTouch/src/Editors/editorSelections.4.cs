@@ -261,7 +261,10 @@ namespace GigaTouch.Editors
                                                 // The arguments are new mask, old mask, then the
                                                 // zero-based index, SelectionId minus one, in the
                                                 // same order as for pictures.
-                                                this.EditorObjectValueChanged(this, new GigaTouch.GigaTouchEventArgs.EditorObjectValueChangedEventArgs(pNewMask, pOldMask, (int)this.grdSelections.Rows[i].ChildBands[j].Rows[k].Cells[columnName_SelectionId].Value - 1, GigaTouchGlobal.GenericStateMachineObjectAttributes.SelectionMask));
+                                                if (this.grdSelections.Rows[i].ChildBands[j].Rows[k].Cells[columnName_SelectionId].Value != DBNull.Value)
+                                                {
+                                                    this.EditorObjectValueChanged(this, new GigaTouch.GigaTouchEventArgs.EditorObjectValueChangedEventArgs(pNewMask, pOldMask, (int)this.grdSelections.Rows[i].ChildBands[j].Rows[k].Cells[columnName_SelectionId].Value - 1, GigaTouchGlobal.GenericStateMachineObjectAttributes.SelectionMask));
+                                                }
                                             }
                                         }
 
@@ -281,7 +284,10 @@ namespace GigaTouch.Editors
                                             {
                                                 this.grdSelections.Rows[i].ChildBands[j].Rows[k].Cells[columnName_DispensingMaskFullName].Value = pNewMask;
 
-                                                this.EditorObjectValueChanged(this, new GigaTouch.GigaTouchEventArgs.EditorObjectValueChangedEventArgs(pNewMask, pOldMask, (int)this.grdSelections.Rows[i].ChildBands[j].Rows[k].Cells[columnName_SelectionId].Value - 1, GigaTouchGlobal.GenericStateMachineObjectAttributes.SelectionMask));
+                                                if (this.grdSelections.Rows[i].ChildBands[j].Rows[k].Cells[columnName_SelectionId].Value != DBNull.Value)
+                                                {
+                                                    this.EditorObjectValueChanged(this, new GigaTouch.GigaTouchEventArgs.EditorObjectValueChangedEventArgs(pNewMask, pOldMask, (int)this.grdSelections.Rows[i].ChildBands[j].Rows[k].Cells[columnName_SelectionId].Value - 1, GigaTouchGlobal.GenericStateMachineObjectAttributes.SelectionMask));
+                                                }
                                             }
                                         }
 
@@ -507,11 +513,11 @@ namespace GigaTouch.Editors
                                             {
                                                 case GigaTouchGlobal.SelectionState.Enabled:
                                                     {
-                                                        if (pNewKeySelection.TriadPictures.EnabledPicture.Thumb != null)
+                                                        if (pNewKeySelection.TriadPictures.EnabledPicture != null && pNewKeySelection.TriadPictures.EnabledPicture.Thumb != null)
                                                         {
                                                             this.grdSelections.Rows[i].ChildBands[j].Rows[k].Cells[columnName_PicPreview].Value = pNewKeySelection.TriadPictures.EnabledPicture.Thumb;
                                                         }
-                                                        else
+                                                        else if (pNewKeySelection.TriadPictures.EnabledPicture != null)
                                                         {
                                                             this.grdSelections.Rows[i].ChildBands[j].Rows[k].Cells[columnName_PicPreview].Value = DBNull.Value;
                                                         }
@@ -520,11 +526,11 @@ namespace GigaTouch.Editors
 
                                                 case GigaTouchGlobal.SelectionState.Disabled:
                                                     {
-                                                        if (pNewKeySelection.TriadPictures.DisabledPicture.Thumb != null)
+                                                        if (pNewKeySelection.TriadPictures.DisabledPicture != null && pNewKeySelection.TriadPictures.DisabledPicture.Thumb != null)
                                                         {
                                                             this.grdSelections.Rows[i].ChildBands[j].Rows[k].Cells[columnName_PicPreview].Value = pNewKeySelection.TriadPictures.DisabledPicture.Thumb;
                                                         }
-                                                        else
+                                                        else if (pNewKeySelection.TriadPictures.DisabledPicture != null)
                                                         {
                                                             this.grdSelections.Rows[i].ChildBands[j].Rows[k].Cells[columnName_PicPreview].Value = DBNull.Value;
                                                         }
@@ -533,11 +539,11 @@ namespace GigaTouch.Editors
 
                                                 case GigaTouchGlobal.SelectionState.Dispensing:
                                                     {
-                                                        if (pNewKeySelection.TriadPictures.DispensingPicture.Thumb != null)
+                                                        if (pNewKeySelection.TriadPictures.DispensingPicture != null && pNewKeySelection.TriadPictures.DispensingPicture.Thumb != null)
                                                         {
                                                             this.grdSelections.Rows[i].ChildBands[j].Rows[k].Cells[columnName_PicPreview].Value = pNewKeySelection.TriadPictures.DispensingPicture.Thumb;
                                                         }
-                                                        else
+                                                        else if (pNewKeySelection.TriadPictures.DispensingPicture != null)
                                                         {
                                                             this.grdSelections.Rows[i].ChildBands[j].Rows[k].Cells[columnName_PicPreview].Value = DBNull.Value;
                                                         }
