@@ -142,6 +142,8 @@ namespace GigaTouch.Editors
                                     // the top-level row count are visited.
                                     for (int k = 0; k < grdSelections.Rows.Count; k++)
                                     {
+                                        sourceRow = null;
+                                        destinationRow = null;
                                         for (int j = 0; j < grdSelections.Rows.Count; j++)
                                         {
                                             if (grdSelections.Rows[j].ChildBands != null)
