@@ -127,9 +127,9 @@ namespace GigaTouch.Editors
                                                 int i, j;
                                                 // Each language is matched to its text by id. The
                                                 // edited value is then read from TextList at the
-                                                // text's position j, so TextList must come back in
-                                                // MessageTextList order.
-                                                for (i = 0; i < pOperatingLanguages.Languages.Count; i++)
+                                                // language's position i, as TextList was built in
+                                                // language order.
+                                                for (i = 0; (TextList != null) && (i < TextList.Count) && (i < pOperatingLanguages.Languages.Count); i++)
                                                 {
                                                     for (j = 0; j < pSingleMessage.MessageTextList.Count; j++)
                                                     {
@@ -143,9 +143,9 @@ namespace GigaTouch.Editors
                                                                 // Setting the cell value raises AfterCellUpdate,
                                                                 // which copies the name to rows with the same name
                                                                 // id and marks the messages edited.
-                                                                e.Cell.Value = TextList[j].MessageText;
+                                                                e.Cell.Value = TextList[i].MessageText;
                                                             }
-                                                            pSingleMessage.MessageTextList[j].Text = TextList[j].MessageText;
+                                                            pSingleMessage.MessageTextList[j].Text = TextList[i].MessageText;
                                                             break;
                                                         }
                                                     }
@@ -184,8 +184,8 @@ namespace GigaTouch.Editors
                                 nameEditCausedByIdChange = true;
                                 e.Cell.Row.Cells[columnName_Name].Value = szNewName;
                                 // The id is stored, and the key selection renamed, only when this
-                                // check passes. Otherwise the flag is cleared so that later name
-                                // edits are handled again.
+                                // check passes. The flag is cleared on both paths so that later
+                                // name edits are handled again.
                                 if (e.Cell.Row.Cells[columnName_Name].Value == szNewName)
                                 {
                                     // This raises AfterCellUpdate for NameId, which copies the
@@ -198,6 +198,7 @@ namespace GigaTouch.Editors
                                     {
                                         GigaTouchGlobal.CurrentPackage.MMI.KeySelections.Selections[iSel].Name = szNewName;
                                     }
+                                    nameEditCausedByIdChange = false;
                                 }
                                 else
                                 {
@@ -460,9 +461,10 @@ namespace GigaTouch.Editors
                                         {
                                             for (int k = 0; k < grdSelections.Rows[i].ChildBands[j].Rows.Count; k++)
                                             {
-                                                // Only rows with a selection id take part, and their
-                                                // base selection id is read as an int.
-                                                if ((grdSelections.Rows[i].ChildBands[j].Rows[k].Cells[columnName_SelectionId].Value != DBNull.Value) && ((int)(grdSelections.Rows[i].ChildBands[j].Rows[k].Cells[columnName_BaseSelectionId].Value) == BaseSelId))
+                                                // Only rows with a selection id and a base selection
+                                                // id take part, and their base selection id is read
+                                                // as an int.
+                                                if ((grdSelections.Rows[i].ChildBands[j].Rows[k].Cells[columnName_SelectionId].Value != DBNull.Value) && (grdSelections.Rows[i].ChildBands[j].Rows[k].Cells[columnName_BaseSelectionId].Value != DBNull.Value) && ((int)(grdSelections.Rows[i].ChildBands[j].Rows[k].Cells[columnName_BaseSelectionId].Value) == BaseSelId))
                                                 {
                                                     if (grdSelections.Rows[i].ChildBands[j].Rows[k].Cells[columnName_Description].Value != DBNull.Value)
                                                     {
@@ -489,12 +491,13 @@ namespace GigaTouch.Editors
                             }
                             break;
                     }
-                    // Reset only on the normal path.
+                    // Reset on the normal path; the catch below resets it after a failure.
                     this.initializing = false;                       
                 }
             }
             catch (Exception ex)
             {
+                this.initializing = false;
                 GigaTouchGlobal.WriteException(ex);
             }
         }
