@@ -112,7 +112,7 @@ namespace GigaTouch.Editors
             {
                 // The result is -1 when no row is active or its TriadId cell is empty.
                 int triadId = -1;
-                if (grdSelections.ActiveRow != null)
+                if (grdSelections.ActiveRow != null && grdSelections.ActiveRow.Band.Index == 1)
                 {
                     if (grdSelections.ActiveRow.Cells[columnName_TriadId].Value != DBNull.Value)
                         triadId = (int)grdSelections.ActiveRow.Cells[columnName_TriadId].Value;
@@ -187,7 +187,7 @@ namespace GigaTouch.Editors
             try
             {
                 // flash memory map
-                if (GigaTouchGlobal.CurrentPackage.FlashSize > 0)
+                if (GigaTouchGlobal.CurrentPackage != null && GigaTouchGlobal.CurrentPackage.FlashSize > 0)
                 {
                     // The area is sized by the package's flash size. Items below are given
                     // flashArea.TotalValue as their total.
@@ -562,7 +562,7 @@ namespace GigaTouch.Editors
                                                 // so it is compared to KeysUsedByBrand as it stands.
                                                 // On a Dalteno MMI, a key missing from that list
                                                 // gets its brand marked read-only.
-                                                if (GigaTouchGlobal.CurrentPackage.MMI.IsDalteno && !GigaTouchGlobal.IsIntoList((int)keysTable.Rows[j][columnName_BaseKeyId]/*not subtract 1*/, GigaTouchGlobal.CurrentPackage.MMI.KeysUsedByBrand))
+                                                if (GigaTouchGlobal.CurrentPackage.MMI.IsDalteno && !GigaTouchGlobal.IsIntoList((keysTable.Rows[j][columnName_BaseKeyId] != DBNull.Value ? (int)keysTable.Rows[j][columnName_BaseKeyId] : -1)/*not subtract 1*/, GigaTouchGlobal.CurrentPackage.MMI.KeysUsedByBrand))
                                                 {
                                                     keysTable.Rows[j][columnName_ReadOnly_Brand] = true;
                                                     // Both branches leave the brand read-only; only the
