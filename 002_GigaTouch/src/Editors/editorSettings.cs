@@ -182,12 +182,14 @@ namespace GigaTouch.Editors
                         else
                         {
                             this.grpRss.Visible = false;
+                            tmpRssSettings = null;
                         }
                     }
 
                     if (retCode == GigaTouchGlobal.RetCodes.Ok)
                     {
                         networkRetries = Program.NetworkConfig.Retries;
+                        networkActiveIndex = Program.NetworkConfig.SelectedConfigurationIndex;
 
                         if (retCode == GigaTouchGlobal.RetCodes.Ok)
                         {
@@ -798,6 +800,7 @@ namespace GigaTouch.Editors
             string tmpSuffix = "";
             bool tmpReadOnly = false;
             int minX = 0;
+            int msgIndex = 0;
             GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Ok;
 
             try
@@ -841,7 +844,7 @@ namespace GigaTouch.Editors
                                         minX = tmpMessages.Messages[y].MessageTextList.Count;
                                     }
 
-                                    PreviewInt.Add(GigaTouchGlobal.CurrentPackage.MMI.RssOfflineLastTextId + y);
+                                    PreviewInt.Add(GigaTouchGlobal.CurrentPackage.MMI.RssOfflineFirstTextId + y);
 
                                     tmpFlags = new List<Image>(minX);
                                     tmpMsg = new List<BannerMessage>(minX);
@@ -860,7 +863,7 @@ namespace GigaTouch.Editors
                                             tmpList.Add(tmpSuffix);
 
                                             tmpSelectedName = GigaTouchGlobal.CurrentPackage.GetLanguageName(Langs.Languages[x].Id);
-                                            PreviewTexts.Add(tmpMsgText.Text);
+                                            PreviewTexts.Add(tmpMsgText != null ? tmpMsgText.Text : "");
                                         }
                                         else
                                         {
@@ -907,19 +910,19 @@ namespace GigaTouch.Editors
                             {
                                 for (int x = 0; x < tmpAllMsg.Count; x++)
                                 {
+                                    msgIndex = PreviewInt[x] - GigaTouchGlobal.CurrentPackage.MMI.RssOfflineFirstTextId;
                                     // Every message the popup returned is marked edited, whether
                                     // or not its text changed.
-                                    tmpMessages.Messages[x].Edited = true;
-                                    for (int y = 0; y < Langs.Languages.Count; y++)
+                                    tmpMessages.Messages[msgIndex].Edited = true;
+                                    for (int y = 0; y < Langs.Languages.Count && y < tmpAllMsg[x].Count; y++)
                                     {
-                                        for (int z = 0; z < tmpMessages.Messages[x].MessageTextList.Count; z++)
+                                        for (int z = 0; z < tmpMessages.Messages[msgIndex].MessageTextList.Count; z++)
                                         {
-                                            if (tmpMessages.Messages[x].MessageTextList[z].LanguageId == Langs.Languages[y].Id)
+                                            if (tmpMessages.Messages[msgIndex].MessageTextList[z].LanguageId == Langs.Languages[y].Id)
                                             {
-                                                // The popup's entries are read at the same index z
-                                                // as MessageTextList, so both lists must keep the
-                                                // same language order.
-                                                tmpMessages.Messages[x].MessageTextList[z].Text = tmpAllMsg[x][z].MessageText;
+                                                // The popup's entries are read at the package
+                                                // language index y, the order they were built in.
+                                                tmpMessages.Messages[msgIndex].MessageTextList[z].Text = tmpAllMsg[x][y].MessageText;
                                                 break;
                                             }
                                         }
