@@ -653,7 +653,7 @@ namespace GigaTouch.Editors
 
                         // The save question is asked only when the database part was edited and
                         // the target is not the network.
-                        if ((RetCode == GigaTouchGlobal.RetCodes.Ok) && (GigaTouchGlobal.CurrentPackage.ReviewPackage.EditedSubPackages.Database && (exportLocation != GigaTouchGlobal.ExportLocation.Network)))
+                        if ((RetCode == GigaTouchGlobal.RetCodes.Ok) && (GigaTouchGlobal.CurrentPackage != null) && (GigaTouchGlobal.CurrentPackage.ReviewPackage.EditedSubPackages.Database && (exportLocation != GigaTouchGlobal.ExportLocation.Network)))
                         {
                             // Yes saves the package first, No exports without saving, and Cancel
                             // returns OperationCancelled, which the export commands end on
