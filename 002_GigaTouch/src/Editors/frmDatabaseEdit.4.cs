@@ -206,7 +206,10 @@ namespace GigaTouch.Editors
                     GigaTouchGlobal.CurrentRepositoryNode.NodeDatabase.LastEditTime = DateTime.Now;
                     GigaTouchGlobal.CurrentRepositoryNode.NodeDatabase.DatabaseStatus = GigaTouchGlobal.CurrentPackage.Database.GetDatabaseStatus();
 
-                    retCode = GigaTouchGlobal.CurrentRepositoryMap.Save(SaveMode.Overwrite);
+                    if (retCode == RetCodes.Ok)
+                    {
+                        retCode = GigaTouchGlobal.CurrentRepositoryMap.Save(SaveMode.Overwrite);
+                    }
 
                     if (retCode == RetCodes.Ok)
                     {
@@ -858,9 +861,12 @@ namespace GigaTouch.Editors
                         break;
 
                     default:
-                        retCode = GigaTouch.GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_Close"), errorMessages, true);
-                        retCode = GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
-                        errorMessages = null;
+                        if (retCode != GigaTouchGlobal.RetCodes.Allow && retCode != GigaTouchGlobal.RetCodes.Deny)
+                        {
+                            retCode = GigaTouch.GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_Close"), errorMessages, true);
+                            retCode = GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
+                            errorMessages = null;
+                        }
                         break;
                 }
             }
@@ -1082,6 +1088,10 @@ namespace GigaTouch.Editors
                             ((frmMain)MdiParent).CloseDatabaseEditor(deleteFolderOnClose, rn);
                             this.ResumeLayout();
                         }
+                    }
+                    else if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        retCode = GigaTouchGlobal.RetCodes.Deny;
                     }
                     break;
             }
