@@ -221,6 +221,8 @@ namespace GigaTouch.Editors
                             ResumeLayout();
                         }
                     }
+                    else if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                        retCode = GigaTouchGlobal.RetCodes.Deny;
                     break;
             }
 
@@ -315,7 +317,6 @@ namespace GigaTouch.Editors
                     // treats as silent.
                     if (popupRes == DialogResult.OK)
                     {
-                        isChanged = true;
 
                         GigaTouchGlobal.BeginWaiting(LocalizationManager.GetString("cmdName_VisualizationLanguage"), LocalizationManager.GetString("SettingDatabaseLanguage") + "..", false);
                         if (isDatabaseGT)
