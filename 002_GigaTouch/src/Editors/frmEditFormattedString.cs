@@ -268,12 +268,13 @@ namespace GigaTouch.Editors
                                 if (writeableChar[i])
                                 {
                                     // newValue is shorter than the original, so this guard keeps
-                                    // the index inside it.
-                                    if (i < newValue.Length)
+                                    // the index inside it and tells a typed char from a delete.
+                                    if (i < newValue.Length && newValue.Length > originalValue.Length - selLength)
                                     {
                                         if (newValue[i] == '#' || newValue[i] == '%')
                                         {
                                             // on structure do not modify
+                                            tmpArray[i] = originalValue[i];
                                             modified = false;
                                         }
                                         else
