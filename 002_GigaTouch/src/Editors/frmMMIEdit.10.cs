@@ -759,6 +759,7 @@ namespace GigaTouch.Editors
             {
                 // gets the affected node and its data
                 ret = picEditor.GetAffectedItem(out mmiAbsolutePath, out outputTag, out itemLocation, out w, out h);
+                sourcePictureFullName = System.IO.Path.Combine(mmiAbsolutePath ?? "", outputTag ?? "");
 
                 // Paths are resolved and the picture replaced only when a source picture name is
                 // set. An empty name ends with CannotChangePictureNoId.
@@ -1119,6 +1120,7 @@ namespace GigaTouch.Editors
             {
                 // gets the affected node and its data
                 ret = picEditor.GetAffectedItem(out mmiAbsolutePath, out outputTag, out itemLocation, out w, out h);
+                sourcePictureFullName = System.IO.Path.Combine(mmiAbsolutePath ?? "", outputTag ?? "");
 
                 // Same rule as the released picture path: resolution happens only when a source
                 // picture name is set, and an empty name gives CannotChangePictureNoId.
