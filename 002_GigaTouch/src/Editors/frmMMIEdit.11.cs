@@ -379,6 +379,7 @@ namespace GigaTouch.Editors
                 // A C# out argument must be assigned by the callee, so the starting values of
                 // these locals are always replaced here.
                 retVal = picEditor.GetAffectedItem(out actualPictureFilePath, out actualPictureFileName, out actualPictureMediaLocation, out actualPictureWidth, out actualPictureHeight);
+                actualPictureFullName = System.IO.Path.Combine(actualPictureFilePath ?? "", actualPictureFileName ?? "");
                 if (actualPictureFullName != "")
                 {
                     // Folder and file name are taken again from the full name and replace the
@@ -621,6 +622,7 @@ namespace GigaTouch.Editors
             {
                 // All out targets are assigned by GetAffectedItem, whatever their starting values.
                 retVal = picEditor.GetAffectedItem(out actualPictureFilePath, out actualPictureFileName, out actualPictureMediaLocation, out actualPictureWidth, out actualPictureHeight);
+                actualPictureFullName = System.IO.Path.Combine(actualPictureFilePath ?? "", actualPictureFileName ?? "");
                 if (actualPictureFullName != "")
                 {
                     actualPictureFilePath = SystemUtil.GetFolderPath(actualPictureFullName);
@@ -850,6 +852,7 @@ namespace GigaTouch.Editors
             {
                 // All out targets are assigned here, whatever their starting values.
                 retVal = picEditor.GetAffectedItem(out actualPictureFilePath, out actualPictureFileName, out actualPictureMediaLocation, out actualPictureWidth, out actualPictureHeight);
+                actualPictureFullName = System.IO.Path.Combine(actualPictureFilePath ?? "", actualPictureFileName ?? "");
                 if (actualPictureFullName != "")
                 {
                     actualPictureFilePath = SystemUtil.GetFolderPath(actualPictureFullName);
@@ -1077,6 +1080,7 @@ namespace GigaTouch.Editors
             {
                 // All out targets are assigned here, whatever their starting values.
                 retVal = picEditor.GetAffectedItem(out actualPictureFilePath, out actualPictureFileName, out actualPictureMediaLocation, out actualPictureWidth, out actualPictureHeight);
+                actualPictureFullName = System.IO.Path.Combine(actualPictureFilePath ?? "", actualPictureFileName ?? "");
                 if (actualPictureFullName != "")
                 {
                     actualPictureFilePath = SystemUtil.GetFolderPath(actualPictureFullName);
