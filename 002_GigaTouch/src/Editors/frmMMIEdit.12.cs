@@ -67,6 +67,7 @@ namespace GigaTouch.Editors
                 // value all the way to ChangePicture, and width and height are kept unless one of
                 // them is -1.
                 ret = picEditor.GetAffectedItem(out filepath, out filename, out filepathType, out width, out height);
+                if (ret == GigaTouchGlobal.RetCodes.Ok) { newPicture = System.IO.Path.Combine(filepath ?? "", filename ?? ""); }
                 if (newPicture != "")
                 {
                     // The folder and the file name with extension are split from the full picture
@@ -299,6 +300,7 @@ namespace GigaTouch.Editors
             try
             {
                 ret = picEditor.GetAffectedItem(out filepath, out filename, out filepathType, out width, out height);
+                if (ret == GigaTouchGlobal.RetCodes.Ok) { newPicture = System.IO.Path.Combine(filepath ?? "", filename ?? ""); }
                 if (newPicture != "")
                 {
                     filepath = SystemUtil.GetFolderPath(newPicture);
