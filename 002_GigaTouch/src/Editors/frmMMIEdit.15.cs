@@ -911,9 +911,17 @@ namespace GigaTouch.Editors
 						}
 						if (ret == RetCodes.Ok)
 						{
-							// Any reported change marks only the brand/category/battery-promo
+							// Any reported change marks the brand/category/battery-promo
 							// globals as edited.
 							ret = CurrentPackage.SetEdited(PackageContentType.GlobalVariable_BrandCategoriesBatteryPromo);
+						}
+						if (ret == RetCodes.Ok && messagesChanged)
+						{
+							ret = CurrentPackage.SetEdited(PackageContentType.Message);
+						}
+						if (ret == RetCodes.Ok && (pictureFileChanged || pictureSetChanged))
+						{
+							ret = CurrentPackage.SetEdited(PackageContentType.PictureFile);
 						}
 					}
 				}
