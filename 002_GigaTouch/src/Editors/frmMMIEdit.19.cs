@@ -339,7 +339,7 @@ namespace GigaTouch.Editors
 				functionReturnValue = GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFileIndex(ReviewManager.ReviewGroupType.Animations, affectedAnimationName, out indSdcd, out indItem);
 				if ( functionReturnValue == GigaTouchGlobal.RetCodes.Ok )
 				{
-					baseSendAnimation(indSdcd, indItem);
+					functionReturnValue = baseSendAnimation(indSdcd, indItem);
 				}
 			}
 			catch ( System.Exception ex )
@@ -511,7 +511,7 @@ namespace GigaTouch.Editors
 			functionReturnValue = GigaTouchGlobal.RetCodes.Ok;
 			try
 			{
-				SendRssSettings();
+				functionReturnValue = SendRssSettings();
 			}
 			catch ( System.Exception ex )
 			{
@@ -783,7 +783,10 @@ namespace GigaTouch.Editors
 					if ( GigaTouchGlobal.CurrentPackage.CheckIfEdited(GigaTouchGlobal.PackageContentType.Message) )
 					{
 						functionReturnValue = GigaTouchGlobal.CurrentPackage.GetMessages(GigaTouchGlobal.CurrentPackage.MMI.AllPossibleDrinkNameTextIds, out mfs, out messages);
-						functionReturnValue = GigaTouchGlobal.CurrentPackage.MMI.SaveMessages(messages, true);
+						if ( functionReturnValue == GigaTouchGlobal.RetCodes.Ok )
+						{
+							functionReturnValue = GigaTouchGlobal.CurrentPackage.MMI.SaveMessages(messages, true);
+						}
 					}
 					if ( functionReturnValue == GigaTouchGlobal.RetCodes.Ok )
 					{
