@@ -311,7 +311,7 @@ namespace GigaTouch.Editors
                     // not undo the save.
                     if (GigaTouchGlobal.CurrentPackage.FlashOverload || GigaTouchGlobal.CurrentPackage.SDOverload || GigaTouchGlobal.CurrentPackage.HddOverload || GigaTouchGlobal.CurrentPackage.UsbOverload) {
                         GigaTouchGlobal.EndWaiting();
-                        retCode = GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_Open"),
+                        GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_Open"),
                             LocalizationManager.GetString("MMILocationOverloaded") + ". " + Environment.NewLine + LocalizationManager.GetString("ReviewMMIContent") + ". " + LocalizationManager.GetString("ReferToSettingsEditor") + Environment.NewLine +
                             (GigaTouchGlobal.CurrentPackage.FlashOverload ? LocalizationManager.GetString("FlashOverloaded") + Environment.NewLine : "") +
                             (GigaTouchGlobal.CurrentPackage.SDOverload    ? LocalizationManager.GetString(   "SDOverloaded") + Environment.NewLine : "") +
@@ -433,7 +433,9 @@ namespace GigaTouch.Editors
                     // Worked path: with an empty relative path and name "Pkg" the first argument
                     // is TempPath + "Pkg"; with relative path "Shop" it is TempPath + "Shop\Pkg".
                     // The separator is added only between a non-empty relative path and the name.
-                    retCode = SystemUtil.CopyFolder(GTGlobal.TemporaryFilesManager.TempPath + newExternalRelativePath + (newExternalRelativePath == "" ? "" : "\\") + newPackageName, GigaTouchGlobal.CurrentPackage.FullUnpackedPath, true);
+                    if (retCode == GigaTouchGlobal.RetCodes.Ok) {
+                        retCode = SystemUtil.CopyFolder(GTGlobal.TemporaryFilesManager.TempPath + newExternalRelativePath + (newExternalRelativePath == "" ? "" : "\\") + newPackageName, GigaTouchGlobal.CurrentPackage.FullUnpackedPath, true);
+                    }
                     if (retCode == GigaTouchGlobal.RetCodes.Ok) {
                         // The App subfolder is removed from the unpacked package only once the
                         // copy has succeeded.
@@ -558,9 +560,11 @@ namespace GigaTouch.Editors
                     case GigaTouchGlobal.RetCodes.OperationCancelled: break;
                     case GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown: break;
                     default:
-                        retCode = GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_PackageClose"), errorMessages);
-                        retCode = GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
-                        errorMessages = null;
+                        if ((retCode != GigaTouchGlobal.RetCodes.Allow) && (retCode != GigaTouchGlobal.RetCodes.Deny)) {
+                            retCode = GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_PackageClose"), errorMessages);
+                            retCode = GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
+                            errorMessages = null;
+                        }
                         break;
                 }
             } catch (Exception ex) {
