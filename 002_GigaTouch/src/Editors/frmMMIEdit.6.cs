@@ -275,9 +275,10 @@ namespace GigaTouch.Editors
                     break;
                 default:
                     {
-                        rc = PopupManager.ShowQuestionPopup(this, LocalizationManager.GetString("AskForceClose") + "?", PopupButtons.FlagYes | PopupButtons.FlagNo, out userAnswer);
+                        PopupManager.ShowQuestionPopup(this, LocalizationManager.GetString("AskForceClose") + "?", PopupButtons.FlagYes | PopupButtons.FlagNo, out userAnswer);
                         if (userAnswer == DialogResult.Yes)
                         {
+                            rc = RetCodes.Ok;
                             // This is the same type-name guard as in the normal path, so the cast
                             // below is reached only under that parent.
                             if (this.MdiParent != null && this.MdiParent.GetType().FullName == "GigaTouch.frmMain")
@@ -405,10 +406,6 @@ namespace GigaTouch.Editors
                     
                     if (result == DialogResult.OK)
                     {
-                        // This is set after OK whatever the popup wrote into it, so the chosen
-                        // language is always stored as the package default below.
-                        isPosteditingChoice = true;
-
                         BeginWaiting(LocalizationManager.GetString("cmdName_VisualizationLanguage"), LocalizationManager.GetString("SettingMMILanguage") + "..", false);
                         
                         // Only the first active language is applied, because the break below ends
@@ -749,6 +746,7 @@ namespace GigaTouch.Editors
                     GigaTouch.GTGlobal.PopupManager.ShowResultsPopup(this, "cmdName_LogicalChecks", testResults);
                 }
             }
+            EndWaiting();
             
             return rc;
         }
