@@ -605,20 +605,20 @@ namespace GigaTouch.Editors
                             // The picture preview is closed before the file it may be showing is
                             // replaced.
                             picEditor.ClosePreview();
-                            if (PathManager.IsRepositoryPath(pPicToEliminate_Name, CurrentPackage.FullRepositoryPath))
+                            if (PathManager.IsRepositoryPath(pPicToEliminate_Path, CurrentPackage.FullRepositoryPath))
                             {
-                                pWorkPath = WorkPath + "\\" + PathManager.RemoveRepositoryPath(pPicToEliminate_Name, CurrentPackage.FullRepositoryPath);
+                                pWorkPath = WorkPath + "\\" + PathManager.RemoveRepositoryPath(pPicToEliminate_Path, CurrentPackage.FullRepositoryPath);
                             }
                             else
                             {
-                                pWorkPath = pPicToEliminate_Name;
+                                pWorkPath = pPicToEliminate_Path;
                             }
                             ret = GetUniquePictureName(pPicToUse_Path, pPicToEliminate_Path, pWorkPath, pPicToUse_Name, out pPicToEliminate);
                             if (ret == RetCodes.Ok)
                             {
                                 SystemUtil.GetPictureSizes(pPicToEliminate_Full, out pPicToEliminate_Width, out pPicToEliminate_Height);
                                 SystemUtil.GetPictureSizes(pPicToUse_Full, out pPicToUse_Width, out pPicToUse_Height);
-                                ret = ChangeSelectionPicture(pWorkPath, pPicToEliminate_Name, pPicToEliminate_Path, pPicToEliminate_Location, pPicToEliminate_Width, pPicToEliminate_Height, pPicToUse_Name, pPicToEliminate, pPicToUse_Width, pPicToUse_Height, out pictureFullName);
+                                ret = ChangeSelectionPicture(pWorkPath, pPicToEliminate_Path, pPicToEliminate_Name, pPicToEliminate_Location, pPicToEliminate_Width, pPicToEliminate_Height, pPicToUse_Name, pPicToEliminate, pPicToUse_Width, pPicToUse_Height, out pictureFullName);
                             }
                         }
                     }
@@ -902,12 +902,13 @@ namespace GigaTouch.Editors
                 }
             }
 
-            // Any code other than Ok or FailButMessageAlreadyShown leaves a new problem/solution
-            // pair in errorMessages for the caller. This includes OperationCancelled from the
-            // nested call.
+            // Any code other than Ok, OperationCancelled or FailButMessageAlreadyShown leaves a
+            // new problem/solution pair in errorMessages for the caller.
             switch (ret)
             {
                 case RetCodes.Ok:
+                    break;
+                case RetCodes.OperationCancelled:
                     break;
                 case RetCodes.FailButMessageAlreadyShown:
                     break;
@@ -1004,7 +1005,7 @@ namespace GigaTouch.Editors
                             else if (scrEditor != null)
                             {
                                 ret = scrEditor.UpdateSelectionPicture(pPicWorkPath + "\\" + pPicToEliminate_Name, pPicToEliminate_Path + "\\" + pPicToEliminate_Name);
-                                if (ret == RetCodes.Ok)
+                                if ((ret == RetCodes.Ok) && (scrList != null))
                                 {
                                     ret = scrList.ReloadPreviews(PreviewableScreenObject.SelectionButton);
                                 }
