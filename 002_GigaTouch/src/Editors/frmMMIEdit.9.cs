@@ -582,7 +582,8 @@ namespace GigaTouch.Editors
                                 // Every key selection that shares the base selection id is
                                 // updated, not just the one passed in, so all entries for one
                                 // selection get the same picture set.
-                                if (GigaTouchGlobal.CurrentPackage.MMI.KeySelections.Selections[count].BaseSelectionId == pInitialKeySelection.BaseSelectionId)
+                                if (pInitialKeySelection != null &&
+                                    GigaTouchGlobal.CurrentPackage.MMI.KeySelections.Selections[count].BaseSelectionId == pInitialKeySelection.BaseSelectionId)
                                 {
                                     // Read before BaseTriadId is overwritten below, so the screen
                                     // editor gets the button's triad id from before this change.
@@ -607,7 +608,7 @@ namespace GigaTouch.Editors
                                     // disabled), each saved from the cmdEmpty resource under the
                                     // name BuildSelectionPictureName gives for the new id and
                                     // state. The set is registered only after all three exist.
-                                    if (createNewTriad)
+                                    if (createNewTriad && triadPictures == null)
                                     {
                                         triadPictures = new SelectionTriadFromFileSystem(newTriadId);
 
@@ -635,7 +636,7 @@ namespace GigaTouch.Editors
 
                                         GigaTouchGlobal.CurrentPackage.MMI.SelectionTriadsFromFileSystem.Add(triadPictures);
                                     }
-                                    else
+                                    else if (!createNewTriad)
                                     {
                                         // An existing set is looked up by base id plus the
                                         // keyboard index and offset of this entry, so each
