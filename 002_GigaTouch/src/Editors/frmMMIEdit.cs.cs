@@ -420,9 +420,13 @@ namespace GigaTouch.Editors
                                     message.Edited = true;
                                     // Every language is matched against every stored text by
                                     // language id. The edited value is read from messages at the
-                                    // same position as the stored text.
+                                    // same position as the language.
                                     for (int l = 0; l < languages.Languages.Count; l++)
                                     {
+                                        if (l >= messages.Count)
+                                        {
+                                            break;
+                                        }
                                         for (int m = 0; m < message.MessageTextList.Count; m++)
                                         {
                                             // This write-back check covers IsDalteno with
@@ -440,11 +444,11 @@ namespace GigaTouch.Editors
                                                             // the still-unchanged stored text. That is why the
                                                             // stored text is overwritten only after the
                                                             // previews.
-                                                            scrEditor.PreviewObjectValueEdited(new GigaTouch.GigaTouchEventArgs.PreviewObjectValueChangedEventArgs(messages[m].MessageText, message.MessageTextList[m].Text, message.Id, "Text", new StateMachineObjectDefinition(new StateMachineItemDefinition(baseLbl.Id, GigaTouchGlobal.PreviewableScreenObject.Label, baseLbl.ReadSwitch, baseLbl.ReadCase))));
+                                                            scrEditor.PreviewObjectValueEdited(new GigaTouch.GigaTouchEventArgs.PreviewObjectValueChangedEventArgs(messages[l].MessageText, message.MessageTextList[m].Text, message.Id, "Text", new StateMachineObjectDefinition(new StateMachineItemDefinition(baseLbl.Id, GigaTouchGlobal.PreviewableScreenObject.Label, baseLbl.ReadSwitch, baseLbl.ReadCase))));
                                                         }
                                                         if (scrList != null)
                                                         {
-                                                            scrList.PreviewObjectValueEdited(new GigaTouch.GigaTouchEventArgs.PreviewObjectValueChangedEventArgs(messages[m].MessageText, message.MessageTextList[m].Text, message.Id, "Text", new StateMachineObjectDefinition(new StateMachineItemDefinition(baseLbl.Id, GigaTouchGlobal.PreviewableScreenObject.Label, baseLbl.ReadSwitch, baseLbl.ReadCase))));
+                                                            scrList.PreviewObjectValueEdited(new GigaTouch.GigaTouchEventArgs.PreviewObjectValueChangedEventArgs(messages[l].MessageText, message.MessageTextList[m].Text, message.Id, "Text", new StateMachineObjectDefinition(new StateMachineItemDefinition(baseLbl.Id, GigaTouchGlobal.PreviewableScreenObject.Label, baseLbl.ReadSwitch, baseLbl.ReadCase))));
                                                         }
                                                         if (retCode == GigaTouchGlobal.RetCodes.Ok)
                                                         {
@@ -453,7 +457,7 @@ namespace GigaTouch.Editors
                                                                 // The selection editor and bprEditor run only while
                                                                 // retCode is Ok, so the first failure stops the
                                                                 // later refreshes for the remaining languages.
-                                                                retCode = selEditor.UpdateSelectionName(messageTextId, messages[m].MessageText);
+                                                                retCode = selEditor.UpdateSelectionName(messageTextId, messages[l].MessageText);
                                                             }
                                                         }
                                                         if (retCode == GigaTouchGlobal.RetCodes.Ok)
@@ -466,7 +470,7 @@ namespace GigaTouch.Editors
                                                     }
                                                     // Inactive languages are stored too; they just get
                                                     // no preview or selection refresh.
-                                                    message.MessageTextList[m].Text = messages[m].MessageText;
+                                                    message.MessageTextList[m].Text = messages[l].MessageText;
                                                     // One stored text per language; stops at the first
                                                     // text that matches this language.
                                                     break;
@@ -570,6 +574,10 @@ namespace GigaTouch.Editors
                                                 // The language count check above guards that
                                                 // indexing.
                                                 messageText = messages.Messages[b].MessageTextList.Find(result => result.LanguageId == languages.Languages[m].Id);
+                                                if (messageText == null)
+                                                {
+                                                    break;
+                                                }
                                                 id = "msg_" + m.ToString();
                                                 // Each active language adds one id0 and one
                                                 // old-message entry per banner. languageName ends up
@@ -585,17 +593,14 @@ namespace GigaTouch.Editors
                                                 {
                                                     flags.Add(GigaTouchGlobal.CurrentPackage.GetLanguageFlag(languages.Languages[m].Id));
                                                 }
-                                                if (messageText == null)
-                                                {
-                                                    break;
-                                                }
                                                 message.Add(new BannerMessage(id, GigaTouchGlobal.CurrentPackage.GetLanguageName(languages.Languages[m].Id), messageText.Text, messages.Messages[b].ReadOnly));
                                             }
+                                            // One row list and one flag list are added per banner
+                                            // given a firstId, keeping muliMessages, flagsList and
+                                            // firstId aligned.
+                                            muliMessages.Add(message);
+                                            flagsList.Add(flags);
                                         }
-                                        // One row list and one flag list are added per non-null
-                                        // banner, keeping muliMessages and flagsList aligned.
-                                        muliMessages.Add(message);
-                                        flagsList.Add(flags);
                                     }
                                 }
                                 // muliMessages is passed by ref and comes back holding the edited
@@ -603,40 +608,44 @@ namespace GigaTouch.Editors
                                 retCode = GigaTouch.GTGlobal.PopupManager.ShowPropertyPopup(ParentForm, GigaTouch.Localization.LocalizationManager.GetString("cmdName_LabelEditMessage"), GigaTouch.Localization.LocalizationManager.GetString("UseSliderToShowBannerMessages"), firstId, oldMessages, languageName, false, id0, null, flagsList, ref messageList, ref muliMessages);
                                 if (retCode == GigaTouchGlobal.RetCodes.Ok)
                                 {
-                                    // Offset b here is applied to both muliMessages and
-                                    // messages.Messages. The positions line up only when no banner
-                                    // in the range was null.
+                                    // Offset b indexes muliMessages; firstId maps it back to the
+                                    // banner's offset in messages.Messages.
                                     for (int b = 0; b < muliMessages.Count; b++)
                                     {
-                                        messages.Messages[b].Edited = true;
+                                        int o = firstId[b] - baseLbl.GTFirstBannerId;
+                                        messages.Messages[o].Edited = true;
                                         for (int m = 0; m < languages.Languages.Count; m++)
                                         {
-                                            for (int l = 0; l < messages.Messages[b].MessageTextList.Count; l++)
+                                            if (m >= muliMessages[b].Count)
+                                            {
+                                                break;
+                                            }
+                                            for (int l = 0; l < messages.Messages[o].MessageTextList.Count; l++)
                                             {
                                                 // Read-only banners are never written back here;
                                                 // there is no permission override as in
                                                 // single-message editing.
-                                                if (!messages.Messages[b].ReadOnly)
+                                                if (!messages.Messages[o].ReadOnly)
                                                 {
-                                                    if (messages.Messages[b].MessageTextList[l].LanguageId == languages.Languages[m].Id)
+                                                    if (messages.Messages[o].MessageTextList[l].LanguageId == languages.Languages[m].Id)
                                                     {
                                                         // Only the first banner is previewed, since the
                                                         // label shows GTFirstBannerId. The other banners are
                                                         // stored without a preview event.
-                                                        if (b == 0 && languages.Languages[m].Active)
+                                                        if (o == 0 && languages.Languages[m].Active)
                                                         {
                                                             if (scrEditor != null)
                                                             {
-                                                                scrEditor.PreviewObjectValueEdited(new GigaTouch.GigaTouchEventArgs.PreviewObjectValueChangedEventArgs(muliMessages[b][l].MessageText, messages.Messages[b].MessageTextList[l].Text, messages.Messages[b].Id, "GTFirstBannerId", new StateMachineObjectDefinition(new StateMachineItemDefinition(baseLbl.Id, GigaTouchGlobal.PreviewableScreenObject.Label, baseLbl.ReadSwitch, baseLbl.ReadCase))));
+                                                                scrEditor.PreviewObjectValueEdited(new GigaTouch.GigaTouchEventArgs.PreviewObjectValueChangedEventArgs(muliMessages[b][m].MessageText, messages.Messages[o].MessageTextList[l].Text, messages.Messages[o].Id, "GTFirstBannerId", new StateMachineObjectDefinition(new StateMachineItemDefinition(baseLbl.Id, GigaTouchGlobal.PreviewableScreenObject.Label, baseLbl.ReadSwitch, baseLbl.ReadCase))));
                                                             }
                                                             if (scrList != null)
                                                             {
-                                                                scrList.PreviewObjectValueEdited(new GigaTouch.GigaTouchEventArgs.PreviewObjectValueChangedEventArgs(muliMessages[b][l].MessageText, messages.Messages[b].MessageTextList[l].Text, messages.Messages[b].Id, "GTFirstBannerId", new StateMachineObjectDefinition(new StateMachineItemDefinition(baseLbl.Id, GigaTouchGlobal.PreviewableScreenObject.Label, baseLbl.ReadSwitch, baseLbl.ReadCase))));
+                                                                scrList.PreviewObjectValueEdited(new GigaTouch.GigaTouchEventArgs.PreviewObjectValueChangedEventArgs(muliMessages[b][m].MessageText, messages.Messages[o].MessageTextList[l].Text, messages.Messages[o].Id, "GTFirstBannerId", new StateMachineObjectDefinition(new StateMachineItemDefinition(baseLbl.Id, GigaTouchGlobal.PreviewableScreenObject.Label, baseLbl.ReadSwitch, baseLbl.ReadCase))));
                                                             }
                                                         }
                                                         // Overwritten after the previews, so the preview
                                                         // events still receive the previous stored text.
-                                                        messages.Messages[b].MessageTextList[l].Text = muliMessages[b][l].MessageText;
+                                                        messages.Messages[o].MessageTextList[l].Text = muliMessages[b][m].MessageText;
                                                         break;
                                                     }
                                                 }
@@ -648,7 +657,7 @@ namespace GigaTouch.Editors
                                             {
                                                 // Rows are keyed by absolute message id, which is
                                                 // the first banner id plus the offset.
-                                                retCode = msgEditor.UpdateRow(baseLbl.GTFirstBannerId + b, messages.Messages[b]);
+                                                retCode = msgEditor.UpdateRow(baseLbl.GTFirstBannerId + o, messages.Messages[o]);
                                             }
                                         }
                                     }
