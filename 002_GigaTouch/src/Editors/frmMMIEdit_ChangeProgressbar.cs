@@ -165,6 +165,10 @@ namespace GigaTouch.Editors
                 // GetAffectedItem supplies the folder, name, location and size of the picture to
                 // change. Its return code is replaced by whichever branch below runs.
                 retValue = picEditor.GetAffectedItem(out targetPictureFolderPath, out targetPictureName, out targetPictureLocation, out targetPictureWidth, out targetPictureHeight);
+                if ((retValue == RetCodes.Ok) && (targetPictureName != null))
+                {
+                    sourcePictureFullName = targetPictureFolderPath + @"\" + targetPictureName;
+                }
 
                 if (sourcePictureFullName != "")
                 {
@@ -421,6 +425,10 @@ namespace GigaTouch.Editors
             try
             {
                 retValue = picEditor.GetAffectedItem(out targetPictureFolderPath, out targetPictureName, out targetPictureLocation, out targetPictureWidth, out targetPictureHeight);
+                if ((retValue == RetCodes.Ok) && (targetPictureName != null))
+                {
+                    sourcePictureFullName = targetPictureFolderPath + @"\" + targetPictureName;
+                }
 
                 if (sourcePictureFullName != "")
                 {
@@ -663,6 +671,10 @@ namespace GigaTouch.Editors
             try
             {
                 retValue = picEditor.GetAffectedItem(out targetPictureFolderPath, out targetPictureName, out targetPictureLocation, out targetPictureWidth, out targetPictureHeight);
+                if ((retValue == RetCodes.Ok) && (targetPictureName != null))
+                {
+                    sourcePictureFullName = targetPictureFolderPath + @"\" + targetPictureName;
+                }
 
                 if (sourcePictureFullName != "")
                 {
@@ -895,6 +907,10 @@ namespace GigaTouch.Editors
             try
             {
                 retValue = picEditor.GetAffectedItem(out targetPictureFolderPath, out targetPictureName, out targetPictureLocation, out targetPictureWidth, out targetPictureHeight);
+                if ((retValue == RetCodes.Ok) && (targetPictureName != null))
+                {
+                    sourcePictureFullName = targetPictureFolderPath + @"\" + targetPictureName;
+                }
 
                 if (sourcePictureFullName != "")
                 {
