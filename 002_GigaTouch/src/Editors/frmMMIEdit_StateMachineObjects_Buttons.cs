@@ -129,7 +129,7 @@ namespace GigaTouch.Editors
         {
             try
             {
-                GigaTouchGlobal.RetCodes result = ChangeButtonPressedPictureFromContextMenu();
+                GigaTouchGlobal.RetCodes result = ChangeButtonPressedLanguagePictureFromContextMenu();
                 switch (result)
                 {
                     case GigaTouchGlobal.RetCodes.Ok:
