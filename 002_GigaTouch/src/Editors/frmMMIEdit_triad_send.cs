@@ -143,7 +143,7 @@ namespace GigaTouch.Editors
 
             try
             {
-                SendTriad_Object(lastSelectedObject);
+                ret = SendTriad_Object(lastSelectedObject);
             }
             catch (System.Exception ex)
             {
@@ -174,7 +174,7 @@ namespace GigaTouch.Editors
 
                 //send file
                 if (ret == GigaTouchGlobal.RetCodes.Ok)
-                    SendTriad(grpIndex, itemIndexes);
+                    ret = SendTriad(grpIndex, itemIndexes);
             }
             catch (System.Exception ex)
             {
