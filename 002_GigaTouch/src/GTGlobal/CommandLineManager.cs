@@ -361,10 +361,11 @@ namespace GigaTouch.GTGlobal
                                             }
                                             catch (Exception exxx)
                                             {
-                                                // The exception is only logged here. ret keeps the
-                                                // value of the last step that returned before the
-                                                // throw.
+                                                // The exception is logged and ends as Exception. ret
+                                                // keeps the value of the last step that returned
+                                                // before the throw.
                                                 GigaTouchGlobal.WriteException(exxx);
+                                                exitCode = ApplicationResult.Exception;
                                             }
 
                                             // Ok, OperationCancelled and TestNotPassed need no
@@ -489,6 +490,7 @@ namespace GigaTouch.GTGlobal
                                         catch (Exception exx)
                                         {
                                             GigaTouchGlobal.WriteException(exx);
+                                            exitCode = ApplicationResult.Exception;
                                         }
 
                                         switch (ret)
@@ -598,6 +600,7 @@ namespace GigaTouch.GTGlobal
                                         catch (Exception exx)
                                         {
                                             GigaTouchGlobal.WriteException(exx);
+                                            exitCode = ApplicationResult.Exception;
                                         }
 
                                         switch (ret)
@@ -696,7 +699,7 @@ namespace GigaTouch.GTGlobal
                                         }
                                         catch (Exception exx)
                                         {
-                                            // Unlike the check commands, an exception here sets
+                                            // As in the check commands, an exception here sets
                                             // the Exception exit code.
                                             exitCode = ApplicationResult.Exception;
                                             GigaTouchGlobal.WriteException(exx);
@@ -1687,8 +1690,9 @@ namespace GigaTouch.GTGlobal
 
                                             if (exitCode == ApplicationResult.Ok)
                                             {
-                                                // Each option takes its value from the next
-                                                // argument. The x++ inside a branch consumes that
+                                                // Each option other than /Compressed and /NotCompressed
+                                                // takes its value from the next argument. The x++
+                                                // inside such a branch consumes that
                                                 // value, so the loop never tests a value as an
                                                 // option.
                                                 for (int x = i; x < args.Length; x++)
@@ -1789,14 +1793,12 @@ namespace GigaTouch.GTGlobal
                                                                         if (args[x].ToUpper().StartsWith(CommandLineManager.Parameter_Dash_Flowchart_Compressed) ||
                                                                             args[x].ToUpper().StartsWith(CommandLineManager.Parameter_Slash_Flowchart_Compressed))
                                                                         {
-                                                                            x++;
                                                                             Program.ProjectsConfig.Projects.Projects.Projects[idxProject].UsesCompressedStrings = true;
                                                                         }
                                                                         else
                                                                             if (args[x].ToUpper().StartsWith(CommandLineManager.Parameter_Dash_Flowchart_NotCompressed) ||
                                                                                 args[x].ToUpper().StartsWith(CommandLineManager.Parameter_Slash_Flowchart_NotCompressed))
                                                                             {
-                                                                                x++;
                                                                                 Program.ProjectsConfig.Projects.Projects.Projects[idxProject].UsesCompressedStrings = false;
                                                                             }
                                                 }
@@ -1872,7 +1874,7 @@ namespace GigaTouch.GTGlobal
                                                         stringFiles = new List<ProjectLanguageInfo>();
                                                         // Language files follow the pattern str_<code>.c.
                                                         fi = di.GetFiles("str_*.c");
-                                                        if (fi != null)
+                                                        if (fi != null && fi.Length > 0)
                                                         {
                                                             stringFiles = new List<ProjectLanguageInfo>();
                                                             for (i = 0; i < fi.Length; i++)
