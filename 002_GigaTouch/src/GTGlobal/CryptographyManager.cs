@@ -38,7 +38,7 @@ namespace GigaTouch.GTGlobal
         {
             DESCryptoServiceProvider desCryptoServiceProvider = ((DESCryptoServiceProvider)DES.Create());
 
-            return System.Text.Encoding.ASCII.GetString(desCryptoServiceProvider.Key);
+            return System.Text.Encoding.ASCII.GetString(desCryptoServiceProvider.Key.Select(b => (byte)(b & 0x7F)).ToArray());
         }
 
         // encrypt a file (src = dst allowed)
@@ -194,7 +194,7 @@ namespace GigaTouch.GTGlobal
         public static void Encrypt(string fileIn, string fileOut, string Password)
         {
             FileStream fsIn = new FileStream(fileIn, FileMode.Open, FileAccess.Read);
-            FileStream fsOut = new FileStream(fileOut, FileMode.OpenOrCreate, FileAccess.Write);
+            FileStream fsOut = new FileStream(fileOut, FileMode.Create, FileAccess.Write);
 
             PasswordDeriveBytes pdb = new PasswordDeriveBytes(Password, new byte[]
 	{0x00, 0x01, 0x02, 0x03, 0x04, 0x05, 0x06, 0x07,
@@ -295,7 +295,7 @@ namespace GigaTouch.GTGlobal
         {
             FileStream fsIn = new FileStream(fileIn, FileMode.Open, FileAccess.Read);
             FileStream fsOut = new
-                FileStream(fileOut, FileMode.OpenOrCreate, FileAccess.Write);
+                FileStream(fileOut, FileMode.Create, FileAccess.Write);
 
             PasswordDeriveBytes pdb = new PasswordDeriveBytes(Password, new byte[]
 	{0x00, 0x01, 0x02, 0x03, 0x04, 0x05, 0x06, 0x07,
