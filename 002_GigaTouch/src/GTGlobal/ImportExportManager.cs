@@ -666,6 +666,13 @@ namespace GigaTouch.GTGlobal
             }
           }
         }
+
+        // L'ultima riga puo' non terminare con un a capo
+        if (value != "" || values.Count != 0)
+        {
+          values.Add(value);
+          content.Add(values);
+        }
       }
       catch (Exception ex)
       {
