@@ -799,7 +799,7 @@ namespace GigaTouch
                 // side matches whatever the other side holds. Item equality compares SwitchCase by
                 // reference.
                 retVal = ((this.screenId == stateMachine.ScreenId) &&
-                           item.Equals(stateMachine.Item) &&
+                           (item != null) && item.Equals(stateMachine.Item) &&
                                 (container != null ? container.Equals(stateMachine.Container) : true) &&
                                     (keyboard != null ? keyboard.Equals(stateMachine.Keyboard) : true) &&
                                         (this.externalSwitchId == stateMachine.ExternalSwitchId) &&
