@@ -217,6 +217,7 @@ namespace GigaTouch.Package
 			}
 			catch (Exception ex)
 			{
+                ret = GigaTouchGlobal.RetCodes.BinFileNotRecognized;
                 GigaTouchGlobal.WriteException(ex);
 			}
 			
