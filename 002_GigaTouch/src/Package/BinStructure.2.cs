@@ -144,15 +144,14 @@ namespace GigaTouch.Package
             }
 
             /// <summary>
-            /// The copy path builds only the body. Only the null path runs Init_BinStructure, which
-            /// creates the serializer.
+            /// Both paths run Init_BinStructure, which builds the body and creates the serializer.
             /// </summary>
             public BinStructure(BinStructure pCopy)
             {
                 if (pCopy != null)
                 {
                     //Copy the Body
-                    this.body = new BinStructure_Body(pCopy.Body);
+                    Init_BinStructure(pCopy.Body);
                 }
                 else
                 {
@@ -243,6 +242,10 @@ namespace GigaTouch.Package
                     //Memorizza codificato
                     rc = Encrypt();
                 }
+
+                //Remove ReadablefileName
+                SystemUtil.DeleteFile(filePath + "\\" + readableFileName);
+
                 return rc;
             }
                 private GigaTouchGlobal.RetCodes Serialize()
