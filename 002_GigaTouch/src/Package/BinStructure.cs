@@ -631,7 +631,7 @@ namespace GigaTouch.Package
                 // prints one per line under its header. For example, at tabLevel 1 each line
                 // starts with one AddTab step.
                 return System.Environment.NewLine + GTGlobal.StringManager.AddTab(tabLevel) + "Module: Index=" + index.ToString() + "\t  Description=" + description +
-                                                    " Destination(WIN)=" + destination_Win.ToString() + " Destination(LINUX)=" + destination_Linux.ToString() + " Type=" + TypeString +
+                                                    " Destination(WIN)=" + Destination_Win + " Destination(LINUX)=" + Destination_Linux + " Type=" + TypeString +
                                                      " SubType=" + SubTypeString + " IndexInSafeBox=" + indexInSafeBox.ToString() + " Code=" + code;
             }
         #endregion
@@ -877,6 +877,7 @@ namespace GigaTouch.Package
                                 case MMIModuleSubtype.CPUModule:
                                 case MMIModuleSubtype.MachineBoardModule:
                                     {
+                                        toReturn = true;
                                         break;
                                     }
                             }
