@@ -493,7 +493,7 @@ namespace GigaTouch.Package
                 {
                     if (pNodes != null)
                     {
-                        for (int i = 0; i < pNodes.Count; i++)
+                        for (int i = 0; i < pNodes.Count && retCode == RetCodes.Ok; i++)
                         {
                             newNode = new RepositoryNode(pNodes[i]);
                             key = BuildKey(pNodes[i].AbsolutePath, pNodes[i].Name, pNodes[i].Type);
