@@ -299,18 +299,13 @@ namespace GigaTouch.Package
                 errorMessages.Add(DefaultString_Problem + ": " + RetCodesToString(retCode));
                 errorMessages.Add(DefaultString_Solution + ": " + RetCodesToSolution(retCode) + Environment.NewLine);
             }
-            // This cleanup runs whatever the outcome. A bin inside the package folder is checked
-            // first, then one beside it, and only the first match is deleted, whether or not this
-            // call produced it. An exception here replaces retCode with the exception's code.
+            // This cleanup runs whatever the outcome. The temporary build bin is deleted if it
+            // exists. An exception here replaces retCode with the exception's code.
             try
             {
-                if (Directory.Exists(tmpPackagePath + "\\" + tmpPackageName) && System.IO.File.Exists(tmpPackagePath + "\\" + tmpPackageName + "\\" + tmpPackageName + ".bin"))
+                if (System.IO.File.Exists(tmpBinPathWithName))
                 {
-                    SystemUtil.DeleteFile(tmpPackagePath + "\\" + tmpPackageName + "\\" + tmpPackageName + ".bin");
-                }
-                else if (Directory.Exists(tmpPackagePath + "\\" + tmpPackageName) && System.IO.File.Exists(tmpPackagePath + "\\" + tmpPackageName + ".bin"))
-                {
-                    SystemUtil.DeleteFile(tmpPackagePath + "\\" + tmpPackageName + ".bin");
+                    SystemUtil.DeleteFile(tmpBinPathWithName);
                 }
             }
             catch (Exception e)
@@ -387,7 +382,7 @@ namespace GigaTouch.Package
                 // Oversize is reported per storage location (flash, SD, HDD, USB), one line each.
                 // As with file export, the popup result is discarded and only AllowOversizeExport
                 // lets the export continue.
-                if (GigaTouchGlobal.CurrentPackage.FlashOverload || GigaTouchGlobal.CurrentPackage.SDOverload || GigaTouchGlobal.CurrentPackage.HddOverload || GigaTouchGlobal.CurrentPackage.UsbOverload)
+                if (retCode == RetCodes.Ok && (GigaTouchGlobal.CurrentPackage.FlashOverload || GigaTouchGlobal.CurrentPackage.SDOverload || GigaTouchGlobal.CurrentPackage.HddOverload || GigaTouchGlobal.CurrentPackage.UsbOverload))
                 {
                     GigaTouchGlobal.EndWaiting();
                     retCode = PopupManager.ShowMessagePopup(ownerForMessages, LocalizationManager.GetString("cmdName_Open"), LocalizationManager.GetString("PackageLocationOverloaded") + ". " + System.Environment.NewLine + 
