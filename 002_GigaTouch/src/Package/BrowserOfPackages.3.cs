@@ -266,6 +266,8 @@ namespace GigaTouch.Package
                                     columnValues.Add("");
                                     columnValues.Add("");
                                     columnValues.Add("");
+                                    columnValues.Add("");
+                                    columnValues.Add("");
                                 }
                                 ret = this.contextMenu.FillInfoItems(columnNames, columnValues);
                             }
