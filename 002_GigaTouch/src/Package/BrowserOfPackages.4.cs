@@ -559,6 +559,11 @@ namespace GigaTouch.Package
 				if (ds != null)
 				{
 					retCode = GetPackageRowFromStructure(nodePath, mmiName, out baseRow);
+					if (retCode == RetCodes.Ok)
+					{
+						List<RepositoryNode> removedNodes = null;
+						retCode = RemoveRowFromStructure(baseRow, ref ds, ref removedNodes);
+					}
 
 					if (retCode == RetCodes.Ok)
 					{
