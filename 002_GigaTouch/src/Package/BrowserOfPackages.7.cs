@@ -355,13 +355,13 @@ namespace GigaTouch.Package
 								break;
 							case columnName_ShownName:
 								RenameNode(grdPackages.ActiveCell.Row
-										 , ((string) grdPackages.ActiveCell.EditorResolved.Value)
-										 , ((string) grdPackages.ActiveCell.Row.Cells[columnName_RealName].Value));
+										 , ((string) grdPackages.ActiveCell.Row.Cells[columnName_RealName].Value)
+										 , ((string) grdPackages.ActiveCell.EditorResolved.Value));
 								break;
 							case columnName_Description:
 								EditDescriptionOfNode(grdPackages.ActiveCell.Row
-													, ((string) grdPackages.ActiveCell.EditorResolved.Value)
-													, ((string) grdPackages.ActiveCell.Row.Cells[columnName_Description].Value));
+													, ((string) grdPackages.ActiveCell.Row.Cells[columnName_Description].Value)
+													, ((string) grdPackages.ActiveCell.EditorResolved.Value));
 								break;
 						}
 						// This returns so that an Enter used to commit an edit goes no further.
@@ -597,7 +597,7 @@ namespace GigaTouch.Package
 			{
 				// The source counts as bin when a file exists at AbsolutePath\Name, otherwise as
 				// folder.
-				if (SystemUtil.FileExists(draggedNode.AbsolutePath + "\\" + draggedNode.Name))
+				if (draggedNode != null && SystemUtil.FileExists(draggedNode.AbsolutePath + "\\" + draggedNode.Name))
 					sourceType = GTGlobal.ImportExportManager.ImportExportFormat.bin;
 
 				//se il drag era partito da questa grid trasferisce i dati memorizzati all'inizio nell'evento dragenter e aggiorna la grid
@@ -681,7 +681,9 @@ namespace GigaTouch.Package
 		{
 			try
 			{
-				formOperation = GigaTouchGlobal.FormOperation.None;
+				// A drag started in this grid keeps its state so that it can re-enter and drop.
+				if (dragOrigin != GigaTouchGlobal.DragOrigin.publicOrigin)
+					formOperation = GigaTouchGlobal.FormOperation.None;
 				if (lastSelectedRow != null && lastSelectedRow.Cells.Count > 0)
 					SetRowStatus(lastSelectedRow, GigaTouchGlobal.FormOperation.None);
 				UnSelect();
@@ -777,6 +779,13 @@ namespace GigaTouch.Package
 
 						//effettua il drag per fargli passare evento in avanti dragover ecc'
 						DoDragDrop(new DataObject(DataFormats.FileDrop, dragFilePath), DragDropEffects.Copy);
+
+						// A drag that ended without a drop on this grid returns to the idle state.
+						if (formOperation == GigaTouchGlobal.FormOperation.Drag)
+						{
+							formOperation = GigaTouchGlobal.FormOperation.None;
+							dragOrigin = GigaTouchGlobal.DragOrigin.externalOrigin;
+						}
 					}
 				}
 			}
