@@ -229,7 +229,7 @@ namespace GigaTouch.Package
                     // InvalidCastException, which is caught below and only logged. Rows that are
                     // not packages are ignored silently.
                     if ((GigaTouchGlobal.ArchiveObject)_row.Cells[columnName_Type].Value == GigaTouchGlobal.ArchiveObject.Package)
-                    { PackPackage((string)_row.Cells[columnName_RealName].Value); }
+                    { PackPackage(((string)_row.Cells[columnName_AbsolutePath].Value).TrimEnd('\\') + "\\" + (string)_row.Cells[columnName_RealName].Value); }
                 }
             }
             catch (Exception ex)
@@ -252,7 +252,7 @@ namespace GigaTouch.Package
                 if (_row != null && _row.Cells.Count > 0)
                 {
                     if ((GigaTouchGlobal.ArchiveObject)_row.Cells[columnName_Type].Value == GigaTouchGlobal.ArchiveObject.Package)
-                    { _res = PackPackage((string)_row.Cells[columnName_RealName].Value); }
+                    { _res = PackPackage(((string)_row.Cells[columnName_AbsolutePath].Value).TrimEnd('\\') + "\\" + (string)_row.Cells[columnName_RealName].Value); }
                 }
                 else
                 { _res = GigaTouchGlobal.RetCodes.NoRowSelected; }
@@ -279,7 +279,7 @@ namespace GigaTouch.Package
                 _sfd.CreatePrompt = false;
                 // Preselects the package name. With AddExtension and DefaultExt set, the dialog
                 // appends ".bin" when the user types a name without an extension.
-                _sfd.FileName = pSourceFull;
+                _sfd.FileName = SystemUtil.GetFolderName(pSourceFull);
                 _sfd.DefaultExt = "bin";
                 _sfd.Filter = "Bin packages|*.bin";
                 _sfd.FilterIndex = 0;
@@ -421,10 +421,11 @@ namespace GigaTouch.Package
                     testResults = null;
 
                     string _result = "";
-                    // Only the trailing "bin" is tested, not a dotted extension. The path loses
-                    // its extension, e.g. "C:\Repo\Pkg.bin" becomes "C:\Repo\Pkg", and that
-                    // stripped path is what the file check and BinToFolder receive.
-                    if (pSourceFull.EndsWith("bin"))
+                    // Only the trailing "bin" is tested, not a dotted extension. When no file
+                    // exists at the given path, the path loses its extension, e.g.
+                    // "C:\Repo\Pkg.bin" becomes "C:\Repo\Pkg", and that stripped path is what
+                    // the file check and BinToFolder receive.
+                    if (pSourceFull.EndsWith("bin") && !SystemUtil.FileExists(pSourceFull))
                     { pSourceFull = SystemUtil.GetFilePath(pSourceFull).TrimEnd('\\') + "\\" + SystemUtil.GetFileName_noExt(pSourceFull); }
 
                     if (SystemUtil.FileExists(pSourceFull))
