@@ -1195,7 +1195,10 @@ using GigaTouch.GTGlobal;
                         // which is saved before the central database itself.
                         lNewDBLastEdited = lDatabaseGT.Database.DatabaseLastEdited;
                         GigaTouchGlobal.CurrentRepositoryMap.LastEdited = lNewDBLastEdited;
-                        lRetCode = GigaTouchGlobal.CurrentRepositoryMap.Save(SaveMode.Overwrite);
+                        if (lRetCode == RetCodes.Ok)
+                        {
+                            lRetCode = GigaTouchGlobal.CurrentRepositoryMap.Save(SaveMode.Overwrite);
+                        }
 
                         if ((lRetCode == RetCodes.Ok) && (lDatabaseGT.Edited))
                         {
