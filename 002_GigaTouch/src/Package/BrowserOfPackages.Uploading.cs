@@ -259,6 +259,8 @@ namespace GigaTouch.Package
 								{
 									pTargetName = sOrigImpExportName + TemporaryFilesManager.TempFileName;
 								}
+								if (sOrigBinFolder != pTargetFull)
+									pTargetFull = sOrigBinFolder.TrimEnd(new char[]{'\\'}) + "\\" + pTargetName;
 							}
 						}
 						else
