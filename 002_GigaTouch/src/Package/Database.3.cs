@@ -830,7 +830,7 @@ namespace GigaTouch.Package
                                     }
                                 }
 
-                                status = XmlStatus.Ready;
+                                if (retCode == RetCodes.Ok) status = XmlStatus.Ready;
                                 break;
                             }
                     }
