@@ -159,7 +159,7 @@ namespace GigaTouch.Package
                         {
                             if (pLoadDatabase)
                             {
-                                ret = PicturesProd.Load(RepositoryPath.TrimEnd('\\') + "\\" + PathManager.Promotions, UnpackedPath.TrimEnd('\\') + "\\" + PathManager.Promotions, pFlashPath, pSDCardPath, pHddPath, pUsbPath);
+                                ret = PicturesProm.Load(RepositoryPath.TrimEnd('\\') + "\\" + PathManager.Promotions, UnpackedPath.TrimEnd('\\') + "\\" + PathManager.Promotions, pFlashPath, pSDCardPath, pHddPath, pUsbPath);
                             }
                         }
                     }
@@ -168,7 +168,11 @@ namespace GigaTouch.Package
                 /* we must allow linking between possibly old - beta files, so we only generate error a warning in updateLinks() */
                 if (Categories != null)
                 {
-                    ret = Products.UpdateLinks(Categories.Categories);
+                    RetCodes linkRet = Products.UpdateLinks(Categories.Categories);
+                    if (ret == RetCodes.Ok)
+                    {
+                        ret = linkRet;
+                    }
                 }
 
                 GigaTouchGlobal.EndWaiting();
@@ -404,6 +408,7 @@ namespace GigaTouch.Package
                                             // unpacked tree.
                                             foreach (DirectoryInfo di2 in di1.GetDirectories())
                                             {
+                                                if (ret != RetCodes.Ok) break;
                                                 fis = di2.GetFiles();
                                                 if (fis != null)
                                                 {
@@ -430,6 +435,7 @@ namespace GigaTouch.Package
                                                 }
                                             }
                                         }
+                                        if (ret != RetCodes.Ok) break;
                                     }
                                 }
                             }
@@ -527,7 +533,7 @@ namespace GigaTouch.Package
                     {
                         ret = RetCodes.Ok;
                     }
-                    if (messagesProdXml != null)
+                    if (ret == RetCodes.Ok && messagesProdXml != null)
                     {
                         if (forceIfNotEdited || messagesProdXml.IsEdited)
                         {
@@ -538,7 +544,7 @@ namespace GigaTouch.Package
                     {
                         ret = RetCodes.Ok;
                     }
-                    if (picturesProdXml != null)
+                    if (ret == RetCodes.Ok && picturesProdXml != null)
                     {
                         if (forceIfNotEdited || picturesProdXml.IsEdited)
                         {
@@ -549,7 +555,7 @@ namespace GigaTouch.Package
                     {
                         ret = RetCodes.Ok;
                     }
-                    if (pricesProdXml != null)
+                    if (ret == RetCodes.Ok && pricesProdXml != null)
                     {
                         if (forceIfNotEdited || pricesProdXml.IsEdited)
                         {
@@ -560,7 +566,7 @@ namespace GigaTouch.Package
                     {
                         ret = RetCodes.Ok;
                     }
-                    if (priceLinesProdXml != null)
+                    if (ret == RetCodes.Ok && priceLinesProdXml != null)
                     {
                         if (forceIfNotEdited || priceLinesProdXml.IsEdited)
                         {
@@ -591,7 +597,7 @@ namespace GigaTouch.Package
                     {
                         ret = RetCodes.Ok;
                     }
-                    if (messagesCatXml != null)
+                    if (ret == RetCodes.Ok && messagesCatXml != null)
                     {
                         if (forceIfNotEdited || messagesCatXml.IsEdited)
                         {
@@ -602,7 +608,7 @@ namespace GigaTouch.Package
                     {
                         ret = RetCodes.Ok;
                     }
-                    if (picturesCatXml != null)
+                    if (ret == RetCodes.Ok && picturesCatXml != null)
                     {
                         if (forceIfNotEdited || picturesCatXml.IsEdited)
                         {
@@ -633,7 +639,7 @@ namespace GigaTouch.Package
                     {
                         ret = RetCodes.Ok;
                     }
-                    if (messagesPromXml != null)
+                    if (ret == RetCodes.Ok && messagesPromXml != null)
                     {
                         if (forceIfNotEdited || messagesPromXml.IsEdited)
                         {
@@ -644,7 +650,7 @@ namespace GigaTouch.Package
                     {
                         ret = RetCodes.Ok;
                     }
-                    if (picturesPromXml != null)
+                    if (ret == RetCodes.Ok && picturesPromXml != null)
                     {
                         if (forceIfNotEdited || picturesPromXml.IsEdited)
                         {
@@ -655,7 +661,7 @@ namespace GigaTouch.Package
                     {
                         ret = RetCodes.Ok;
                     }
-                    if (pricesPromXml != null)
+                    if (ret == RetCodes.Ok && pricesPromXml != null)
                     {
                         if (forceIfNotEdited || pricesPromXml.IsEdited)
                         {
@@ -666,7 +672,7 @@ namespace GigaTouch.Package
                     {
                         ret = RetCodes.Ok;
                     }
-                    if (priceLinesPromXml != null)
+                    if (ret == RetCodes.Ok && priceLinesPromXml != null)
                     {
                         if (forceIfNotEdited || priceLinesPromXml.IsEdited)
                         {
@@ -677,7 +683,7 @@ namespace GigaTouch.Package
                     {
                         ret = RetCodes.Ok;
                     }
-                    if (timeBandsXml != null)
+                    if (ret == RetCodes.Ok && timeBandsXml != null)
                     {
                         if (forceIfNotEdited || timeBandsXml.IsEdited)
                         {
@@ -696,7 +702,7 @@ namespace GigaTouch.Package
                 {
                     // Every planogram goes through the same marker rule and is saved into the
                     // Planograms folder, in list order.
-                    for (int i = 0; i < planogramsXml.Count; i++)
+                    for (int i = 0; ret == RetCodes.Ok && i < planogramsXml.Count; i++)
                     {
                         if (planogramsXml[i].Planogram.InitMarker != -1 && planogramsXml[i].Planogram.InitMarker != 1)
                         {
