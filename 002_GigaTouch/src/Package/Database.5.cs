@@ -284,7 +284,7 @@ namespace GigaTouch.Package
                         this.Promotions.InitMarker != 1)
                     {
                         this.Promotions.InitMarker = 1;
-                        this.productsXml.SetEdited(true);
+                        this.promotionsXml.SetEdited(true);
                     }
                 }
 
@@ -679,28 +679,28 @@ namespace GigaTouch.Package
                             previousId = this.Promotions.Promotions[idC].Id;
                             this.Promotions.Promotions[idC].Id = (idC + gapsCount + pBaseOffset);
 
-                            this.MessagesProd.ChangeId(previousId + this.Promotions.NamesFirstId, idC + gapsCount + this.Promotions.NamesFirstId + pBaseOffset);
+                            this.MessagesProm.ChangeId(previousId + this.Promotions.NamesFirstId, idC + gapsCount + this.Promotions.NamesFirstId + pBaseOffset);
 
-                            this.PicturesProd.ChangeId(previousId + this.Promotions.PicturesFirstId, idC + gapsCount + this.Promotions.PicturesFirstId + pBaseOffset);
+                            this.PicturesProm.ChangeId(previousId + this.Promotions.PicturesFirstId, idC + gapsCount + this.Promotions.PicturesFirstId + pBaseOffset);
 
-                            this.PricesProd.ChangeId(previousId + this.Promotions.Prices1FirstId, idC + gapsCount + this.Promotions.Prices1FirstId + pBaseOffset);
-                            this.PricesProd.ChangeId(previousId + this.Promotions.Prices2FirstId, idC + gapsCount + this.Promotions.Prices2FirstId + pBaseOffset);
-                            this.PricesProd.ChangeId(previousId + this.Promotions.Prices3FirstId, idC + gapsCount + this.Promotions.Prices3FirstId + pBaseOffset);
-                            this.PricesProd.ChangeId(previousId + this.Promotions.Prices4FirstId, idC + gapsCount + this.Promotions.Prices4FirstId + pBaseOffset);
-                            this.PricesProd.ChangeId(previousId + this.Promotions.Prices5FirstId, idC + gapsCount + this.Promotions.Prices5FirstId + pBaseOffset);
-                            this.PricesProd.ChangeId(previousId + this.Promotions.Prices6FirstId, idC + gapsCount + this.Promotions.Prices6FirstId + pBaseOffset);
-                            this.PricesProd.ChangeId(previousId + this.Promotions.Prices7FirstId, idC + gapsCount + this.Promotions.Prices7FirstId + pBaseOffset);
-                            this.PricesProd.ChangeId(previousId + this.Promotions.Prices8FirstId, idC + gapsCount + this.Promotions.Prices8FirstId + pBaseOffset);
-                            this.PricesProd.ChangeId(previousId + this.Promotions.Prices9FirstId, idC + gapsCount + this.Promotions.Prices9FirstId + pBaseOffset);
-                            this.PricesProd.ChangeId(previousId + this.Promotions.Prices10FirstId, idC + gapsCount + this.Promotions.Prices10FirstId + pBaseOffset);
-                            this.PricesProd.ChangeId(previousId + this.Promotions.Prices11FirstId, idC + gapsCount + this.Promotions.Prices11FirstId + pBaseOffset);
-                            this.PricesProd.ChangeId(previousId + this.Promotions.Prices12FirstId, idC + gapsCount + this.Promotions.Prices12FirstId + pBaseOffset);
+                            this.PricesProm.ChangeId(previousId + this.Promotions.Prices1FirstId, idC + gapsCount + this.Promotions.Prices1FirstId + pBaseOffset);
+                            this.PricesProm.ChangeId(previousId + this.Promotions.Prices2FirstId, idC + gapsCount + this.Promotions.Prices2FirstId + pBaseOffset);
+                            this.PricesProm.ChangeId(previousId + this.Promotions.Prices3FirstId, idC + gapsCount + this.Promotions.Prices3FirstId + pBaseOffset);
+                            this.PricesProm.ChangeId(previousId + this.Promotions.Prices4FirstId, idC + gapsCount + this.Promotions.Prices4FirstId + pBaseOffset);
+                            this.PricesProm.ChangeId(previousId + this.Promotions.Prices5FirstId, idC + gapsCount + this.Promotions.Prices5FirstId + pBaseOffset);
+                            this.PricesProm.ChangeId(previousId + this.Promotions.Prices6FirstId, idC + gapsCount + this.Promotions.Prices6FirstId + pBaseOffset);
+                            this.PricesProm.ChangeId(previousId + this.Promotions.Prices7FirstId, idC + gapsCount + this.Promotions.Prices7FirstId + pBaseOffset);
+                            this.PricesProm.ChangeId(previousId + this.Promotions.Prices8FirstId, idC + gapsCount + this.Promotions.Prices8FirstId + pBaseOffset);
+                            this.PricesProm.ChangeId(previousId + this.Promotions.Prices9FirstId, idC + gapsCount + this.Promotions.Prices9FirstId + pBaseOffset);
+                            this.PricesProm.ChangeId(previousId + this.Promotions.Prices10FirstId, idC + gapsCount + this.Promotions.Prices10FirstId + pBaseOffset);
+                            this.PricesProm.ChangeId(previousId + this.Promotions.Prices11FirstId, idC + gapsCount + this.Promotions.Prices11FirstId + pBaseOffset);
+                            this.PricesProm.ChangeId(previousId + this.Promotions.Prices12FirstId, idC + gapsCount + this.Promotions.Prices12FirstId + pBaseOffset);
 
-                            this.PriceLinesProd.ChangeId(previousId + this.Promotions.PriceLines1FirstId, idC + gapsCount + this.Promotions.PriceLines1FirstId + pBaseOffset);
-                            this.PriceLinesProd.ChangeId(previousId + this.Promotions.PriceLines2FirstId, idC + gapsCount + this.Promotions.PriceLines2FirstId + pBaseOffset);
-                            this.PriceLinesProd.ChangeId(previousId + this.Promotions.PriceLines3FirstId, idC + gapsCount + this.Promotions.PriceLines3FirstId + pBaseOffset);
-                            this.PriceLinesProd.ChangeId(previousId + this.Promotions.PriceLines4FirstId, idC + gapsCount + this.Promotions.PriceLines4FirstId + pBaseOffset);
-                            this.PriceLinesProd.ChangeId(previousId + this.Promotions.PriceLines5FirstId, idC + gapsCount + this.Promotions.PriceLines5FirstId + pBaseOffset);
+                            this.PriceLinesProm.ChangeId(previousId + this.Promotions.PriceLines1FirstId, idC + gapsCount + this.Promotions.PriceLines1FirstId + pBaseOffset);
+                            this.PriceLinesProm.ChangeId(previousId + this.Promotions.PriceLines2FirstId, idC + gapsCount + this.Promotions.PriceLines2FirstId + pBaseOffset);
+                            this.PriceLinesProm.ChangeId(previousId + this.Promotions.PriceLines3FirstId, idC + gapsCount + this.Promotions.PriceLines3FirstId + pBaseOffset);
+                            this.PriceLinesProm.ChangeId(previousId + this.Promotions.PriceLines4FirstId, idC + gapsCount + this.Promotions.PriceLines4FirstId + pBaseOffset);
+                            this.PriceLinesProm.ChangeId(previousId + this.Promotions.PriceLines5FirstId, idC + gapsCount + this.Promotions.PriceLines5FirstId + pBaseOffset);
                         }
                     }
                 }
