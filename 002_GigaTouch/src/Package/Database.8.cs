@@ -607,12 +607,12 @@ namespace GigaTouch.Package
 					retValue = TimeBands.SetTimeBand(pTimeBandA, true);
 				}
 
-				if (pTimeBandB != null)
+				if (retValue == GigaTouchGlobal.RetCodes.Ok && pTimeBandB != null)
 				{
 					retValue = TimeBands.SetTimeBand(pTimeBandB, true);
 				}
 
-				if (pTimeBandC != null)
+				if (retValue == GigaTouchGlobal.RetCodes.Ok && pTimeBandC != null)
 				{
 					retValue = TimeBands.SetTimeBand(pTimeBandC, true);
 				}
@@ -997,7 +997,7 @@ namespace GigaTouch.Package
 					if (retValue == GigaTouchGlobal.RetCodes.Ok)
 						retValue = PicturesProd.CreatePicture(
 							nextId + Products.SelectionPicturesFirstId,
-							"/app/app/Products/ProductInfoPictures/ProdInfo" + nextId.ToString("000") + ".jpg",
+							"/app/app/Products/ProductSelectionPictures/ProdSel" + nextId.ToString("000") + ".jpg",
 							"Product selection",
 							RepositoryPath.TrimEnd('\\') + "\\" + GTGlobal.PathManager.ProductSelectionPictures,
 							UnpackedPath.TrimEnd('\\') + "\\" + GTGlobal.PathManager.ProductSelectionPictures,
@@ -1020,7 +1020,7 @@ namespace GigaTouch.Package
 					if (retValue == GigaTouchGlobal.RetCodes.Ok)
 						retValue = PicturesProd.CreatePicture(
 							nextId + Products.InfoPicturesFirstId,
-							"/app/app/Products/ProductInfoPictures/ProdSel" + nextId.ToString("000") + ".jpg",
+							"/app/app/Products/ProductInfoPictures/ProdInfo" + nextId.ToString("000") + ".jpg",
 							"Product nutritional info",
 							RepositoryPath.TrimEnd('\\') + "\\" + GTGlobal.PathManager.ProductInfoPictures,
 							UnpackedPath.TrimEnd('\\') + "\\" + GTGlobal.PathManager.ProductInfoPictures,
