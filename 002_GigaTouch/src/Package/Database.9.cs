@@ -616,7 +616,7 @@ namespace GigaTouch.Package
 
                         if (tmpStatus != DatabaseElementStatus.Available)
                         {
-                            pIssues.Add(new DatabaseIssue(PackageContentType.ProductSettings, tmpStatus, Products.Products[i].Code, this.GetText(Products.Products[i].Id + Categories.NamesFirstId), "", "", DatabaseElementSolution.DoNothing));
+                            pIssues.Add(new DatabaseIssue(PackageContentType.ProductSettings, tmpStatus, Products.Products[i].Code, this.GetText(Products.Products[i].Id + Products.NamesFirstId), "", "", DatabaseElementSolution.DoNothing));
                         }
                     }
                 }
@@ -672,7 +672,7 @@ namespace GigaTouch.Package
 
                         if (tmpStatus != DatabaseElementStatus.Available)
                         {
-                            pIssues.Add(new DatabaseIssue(PackageContentType.PromotionSettings, tmpStatus, Promotions.Promotions[i].Code, this.GetText(Promotions.Promotions[i].Id + Categories.NamesFirstId), "", "", DatabaseElementSolution.DoNothing));
+                            pIssues.Add(new DatabaseIssue(PackageContentType.PromotionSettings, tmpStatus, Promotions.Promotions[i].Code, this.GetText(Promotions.Promotions[i].Id + Promotions.NamesFirstId), "", "", DatabaseElementSolution.DoNothing));
                         }
                     }
 
