@@ -126,6 +126,7 @@ namespace GigaTouch.Package
                 this.categoryMachineType = pCopy.CategoryMachineType;
                 this.promotionStructureVersion = pCopy.PromotionStructureVersion;
                 this.promotionMachineType = pCopy.PromotionMachineType;
+                this.databaseStatus = pCopy.DatabaseStatus;
             }
             else //for some reason a null node has been passed.
             {
