@@ -251,7 +251,8 @@ namespace GigaTouch.Package
                     {
                         // This runs after RemoveCategory, so the list passed in no longer holds
                         // the removed category.
-                        tRet = Products.UpdateLinks(Categories.Categories);
+                        RetCodes tLinksRet = Products.UpdateLinks(Categories.Categories);
+                        if (tRet == RetCodes.Ok) tRet = tLinksRet;
                     }
 
                     //Update Promotions
@@ -653,10 +654,12 @@ namespace GigaTouch.Package
                                                                                 out pPictureFullName);
                     //Create prices
                     if (tRet == RetCodes.Ok) tRet = PricesProm.CreatePrice(tNewId + Promotions.Prices1FirstId, GetPrice(Promotions.Prices1FirstId));
-                    // All twelve prices are created, each starting from the price that id 0 holds
-                    // in the same block.
+                    // Each price is created starting from the price that id 0 holds in the same
+                    // block. When Prices4FirstId is negative, only prices 1 to 3 are created.
                     if (tRet == RetCodes.Ok) tRet = PricesProm.CreatePrice(tNewId + Promotions.Prices2FirstId, GetPrice(Promotions.Prices2FirstId));
                     if (tRet == RetCodes.Ok) tRet = PricesProm.CreatePrice(tNewId + Promotions.Prices3FirstId, GetPrice(Promotions.Prices3FirstId));
+                    if (Promotions.Prices4FirstId >= 0)
+                    {
                     if (tRet == RetCodes.Ok) tRet = PricesProm.CreatePrice(tNewId + Promotions.Prices4FirstId, GetPrice(Promotions.Prices4FirstId));
                     if (tRet == RetCodes.Ok) tRet = PricesProm.CreatePrice(tNewId + Promotions.Prices5FirstId, GetPrice(Promotions.Prices5FirstId));
                     if (tRet == RetCodes.Ok) tRet = PricesProm.CreatePrice(tNewId + Promotions.Prices6FirstId, GetPrice(Promotions.Prices6FirstId));
@@ -666,14 +669,18 @@ namespace GigaTouch.Package
                     if (tRet == RetCodes.Ok) tRet = PricesProm.CreatePrice(tNewId + Promotions.Prices10FirstId, GetPrice(Promotions.Prices10FirstId));
                     if (tRet == RetCodes.Ok) tRet = PricesProm.CreatePrice(tNewId + Promotions.Prices11FirstId, GetPrice(Promotions.Prices11FirstId));
                     if (tRet == RetCodes.Ok) tRet = PricesProm.CreatePrice(tNewId + Promotions.Prices12FirstId, GetPrice(Promotions.Prices12FirstId));
+                    }
                     //Create price lines
                     if (tRet == RetCodes.Ok) tRet = PriceLinesProm.CreatePriceLine(tNewId + Promotions.PriceLines1FirstId, GetPriceLine(Promotions.PriceLines1FirstId));
-                    // All five price lines are created, each copied from the line of id 0 in its
-                    // block.
+                    // Each price line is copied from the line of id 0 in its block. When
+                    // PriceLines2FirstId is negative, only price line 1 is created.
+                    if (Promotions.PriceLines2FirstId >= 0)
+                    {
                     if (tRet == RetCodes.Ok) tRet = PriceLinesProm.CreatePriceLine(tNewId + Promotions.PriceLines2FirstId, GetPriceLine(Promotions.PriceLines2FirstId));
                     if (tRet == RetCodes.Ok) tRet = PriceLinesProm.CreatePriceLine(tNewId + Promotions.PriceLines3FirstId, GetPriceLine(Promotions.PriceLines3FirstId));
                     if (tRet == RetCodes.Ok) tRet = PriceLinesProm.CreatePriceLine(tNewId + Promotions.PriceLines4FirstId, GetPriceLine(Promotions.PriceLines4FirstId));
                     if (tRet == RetCodes.Ok) tRet = PriceLinesProm.CreatePriceLine(tNewId + Promotions.PriceLines5FirstId, GetPriceLine(Promotions.PriceLines5FirstId));
+                    }
                     //Set edited
                     promotionsXml.SetEdited(true);
                     messagesPromXml.SetEdited(true);
