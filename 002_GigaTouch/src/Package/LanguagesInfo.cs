@@ -374,7 +374,7 @@ namespace GigaTouch.Package
             {
                 // Checking root folders inside package
 
-                tmpPath = UnpackedPath + PathManager.Main;
+                tmpPath = UnpackedPath + PathManager.DIRECTORY_SEPARATOR_STRING + PathManager.Main;
                 // The folders are checked nested: Main, then App, then Settings. Only the first
                 // missing folder is reported.
                 if (!Directory.Exists(tmpPath))
@@ -617,7 +617,7 @@ namespace GigaTouch.Package
                         if (ret == GigaTouchGlobal.RetCodes.Ok && picturesLangXml != null)
                             ret = picturesLangXml.SetReady();
 
-                        status = GigaTouchGlobal.XmlStatus.Ready;
+                        if (ret == GigaTouchGlobal.RetCodes.Ok) status = GigaTouchGlobal.XmlStatus.Ready;
                     }
                 }
             }
@@ -825,6 +825,7 @@ namespace GigaTouch.Package
                                                 }
                                             }
                                         }
+                                        if (ret != GigaTouchGlobal.RetCodes.Ok) break;
                                     }
                                 }
                             }
@@ -893,10 +894,10 @@ namespace GigaTouch.Package
                     // SaveUnnecessary from a file that had nothing to write counts as success.
                     if (ret == GigaTouchGlobal.RetCodes.SaveUnnecessary) ret = GigaTouchGlobal.RetCodes.Ok;
 
-                    if (messagesLangXml != null) { if (forceIfNotEdited || messagesLangXml.IsEdited) ret = messagesLangXml.Save(XmlPath, saveMode, forceIfNotEdited); }
+                    if (ret == GigaTouchGlobal.RetCodes.Ok && messagesLangXml != null) { if (forceIfNotEdited || messagesLangXml.IsEdited) ret = messagesLangXml.Save(XmlPath, saveMode, forceIfNotEdited); }
                     if (ret == GigaTouchGlobal.RetCodes.SaveUnnecessary) ret = GigaTouchGlobal.RetCodes.Ok;
 
-                    if (picturesLangXml != null) { if (forceIfNotEdited || picturesLangXml.IsEdited) ret = picturesLangXml.Save(XmlPath, saveMode, forceIfNotEdited); }
+                    if (ret == GigaTouchGlobal.RetCodes.Ok && picturesLangXml != null) { if (forceIfNotEdited || picturesLangXml.IsEdited) ret = picturesLangXml.Save(XmlPath, saveMode, forceIfNotEdited); }
                     if (ret == GigaTouchGlobal.RetCodes.SaveUnnecessary) ret = GigaTouchGlobal.RetCodes.Ok;
                 }
                 #endregion
@@ -1488,8 +1489,8 @@ namespace GigaTouch.Package
         {
             var tmpMessages = (XmlCommon_Messages)null;
             GetMessages(new List<GigaTouchGlobal.MessagesFiles>() 
-            { GigaTouchGlobal.MessagesFiles.Ts, GigaTouchGlobal.MessagesFiles.Vm }, out tmpMessages);
-            return SaveMessages(tmpMessages, false);
+            { GigaTouchGlobal.MessagesFiles.Ts, GigaTouchGlobal.MessagesFiles.Vm, GigaTouchGlobal.MessagesFiles.Languages }, out tmpMessages);
+            return SaveMessages(tmpMessages, pDefaultLanguageId, false);
         }
         public GigaTouchGlobal.RetCodes SaveMessages(XmlCommon_Messages pMessages, int pDefaultLanguageId)
         {
