@@ -298,9 +298,9 @@ namespace GigaTouch.Package {
                     if (retCode == RetCodes.Ok && Program.CancelOperationRequested) {
                         retCode = RetCodes.OperationCancelled;
                     }
-                    // The schema check runs only in command-line mode, and whatever it returns
-                    // becomes retCode in place of the syntax check's code.
-                    if (Program.CommandLineMode) {
+                    // The schema check runs only in command-line mode, and only while the syntax
+                    // and cancel checks have left retCode Ok.
+                    if (retCode == RetCodes.Ok && Program.CommandLineMode) {
                         retCode = pMMI.IsValidSchema(out destinationFolders);
                         if (retCode != RetCodes.Ok) {
                             isErrorInMMI = true;
@@ -363,9 +363,8 @@ namespace GigaTouch.Package {
                         pMMISubNode.MachineType = pMMI.MachineType;
                         pMMISubNode.MachineVersion = pMMI.MachineVersion;
                         pMMISubNode.MMIModel = pMMI.MMIModel;
-                        // In command-line mode isErrorInMMI can still be true here, when the
-                        // syntax check failed but the schema check then returned Ok. The node is
-                        // then marked Error and the result becomes TestNotPassed.
+                        // isErrorInMMI is true here only if a step set it while leaving retCode
+                        // Ok. The node is then marked Error and the result becomes TestNotPassed.
                         if (isErrorInMMI) {
                             retCode = RetCodes.TestNotPassed;
                             pMMISubNode.Status = PackageSubPackageStatus.Error;
