@@ -103,7 +103,7 @@ namespace GigaTouch.Package
 						// Animation and picture ids are tracked separately, so the same number may
 						// appear once as each type. After a removal, i is stepped back so the step
 						// that moved into slot i is also checked.
-						for (int i = 0; i < pId.Count; i++)
+						for (int i = 0; i < pId.Count && i < pType.Count && i < pSound.Count && i < pTime.Count; i++)
 						{
 							lFound = false;
 							if (pType[i] == GigaTouchGlobal.MediaType.Animation)
