@@ -56,7 +56,7 @@ namespace GigaTouch.Package
                             lNewGlobalContent = string.Concat(Enumerable.Repeat("0,", 20));
                             Globals.Globals.Add(new XmlGlobal_Global(lGlobalName, lNewGlobalContent));
                             WriteLog("CheckGlobalArrays added missing variable " + lGlobalName);
-                            lGeneratedIdsList.Add(lFoundId);
+                            lGeneratedIdsList.Add(Globals.Globals.Count - 1);
                             pEdited = true;
                         }
                         lLoop += 20;
@@ -138,7 +138,7 @@ namespace GigaTouch.Package
                             lNewGlobalContent = string.Concat(Enumerable.Repeat("0,", 20));
                             Globals.Globals.Add(new XmlGlobal_Global(lGlobalName, lNewGlobalContent));
                             WriteLog("CheckGlobalArrays added missing variable " + lGlobalName);
-                            lGeneratedIdsList.Add(lFoundId);
+                            lGeneratedIdsList.Add(Globals.Globals.Count - 1);
                             pEdited = true;
                         }
                         lLoop += 20;
@@ -207,7 +207,7 @@ namespace GigaTouch.Package
                             lNewGlobalContent = string.Concat(Enumerable.Repeat("0,", SELECTION_PLAY_STEP));
                             Globals.Globals.Add(new XmlGlobal_Global(lGlobalName, lNewGlobalContent));
                             WriteLog("CheckGlobalArrays added missing variable " + lGlobalName);
-                            lGeneratedIdsList.Add(lFoundId);
+                            lGeneratedIdsList.Add(Globals.Globals.Count - 1);
                             pEdited = true;
                         }
                         lLoop += SELECTION_PLAY_STEP;
@@ -281,7 +281,7 @@ namespace GigaTouch.Package
                             lNewGlobalContent = string.Concat(Enumerable.Repeat("P,", SELECTION_PLAY_STEP));
                             Globals.Globals.Add(new XmlGlobal_Global(lGlobalName, lNewGlobalContent));
                             WriteLog("CheckGlobalArrays added missing variable " + lGlobalName);
-                            lGeneratedIdsList.Add(lFoundId);
+                            lGeneratedIdsList.Add(Globals.Globals.Count - 1);
                             pEdited = true;
                         }
                         lLoop += SELECTION_PLAY_STEP;
@@ -348,7 +348,7 @@ namespace GigaTouch.Package
                             lNewGlobalContent = string.Concat(Enumerable.Repeat("E,", SELECTION_PLAY_STEP));
                             Globals.Globals.Add(new XmlGlobal_Global(lGlobalName, lNewGlobalContent));
                             WriteLog("CheckGlobalArrays added missing variable " + lGlobalName);
-                            lGeneratedIdsList.Add(lFoundId);
+                            lGeneratedIdsList.Add(Globals.Globals.Count - 1);
                             pEdited = true;
                         }
                         lLoop += SELECTION_PLAY_STEP;
@@ -415,7 +415,7 @@ namespace GigaTouch.Package
                             lNewGlobalContent = string.Concat(Enumerable.Repeat("A,", SELECTION_PLAY_STEP));
                             Globals.Globals.Add(new XmlGlobal_Global(lGlobalName, lNewGlobalContent));
                             WriteLog("CheckGlobalArrays added missing variable " + lGlobalName);
-                            lGeneratedIdsList.Add(lFoundId);
+                            lGeneratedIdsList.Add(Globals.Globals.Count - 1);
                             pEdited = true;
                         }
                         lLoop += SELECTION_PLAY_STEP;
@@ -530,6 +530,7 @@ namespace GigaTouch.Package
                                 if (lFoundFontsIdList[i] == lDuplicatedFontsList[j].OldValue)
                                 {
                                     UpdateStateMachineObjectAttribute(lDuplicatedFontsList[j].NewValue, lDuplicatedFontsList[j].OldValue, lFoundDefinitions[i], "FontId");
+                                    lFoundFontsIdList[i] = lDuplicatedFontsList[j].NewValue;
                                     break;
                                 }
                             }
