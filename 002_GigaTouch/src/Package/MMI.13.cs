@@ -568,10 +568,9 @@ namespace GigaTouch.Package
         {
             int tmpIndex = -1;
             
-            // Keyboard is read without a null check, so a target with a null Keyboard throws here.
-            // The GetObject overload below treats a null Keyboard as a plain screen instead.
+            // A null Keyboard is treated as a plain screen, as in the GetObject overload below.
             // Keyboard types not listed return -1.
-            switch (pTarget.Keyboard.Type)
+            switch (pTarget.Keyboard == null ? GigaTouchGlobal.KeyboardType.None : pTarget.Keyboard.Type)
             {
                 // Get index of items from screen /Screen에서 아이템의 index 가져오기
                 case GigaTouchGlobal.KeyboardType.None:
@@ -1280,11 +1279,12 @@ namespace GigaTouch.Package
         {
             XmlStateMachine_PictureBox tmpPictureBox = null;
 
-            // The container path is taken when the picture box sits inside a container object or
-            // on a keyboard layout. Only Button and SelectionButton containers are looked up. For
-            // any other ContainerType the result is null, with no screen fallback.
+            // The container path is taken when the picture box sits inside a container object, on
+            // a screen or on a keyboard layout. Only Button and SelectionButton containers are
+            // looked up. For any other ContainerType the result is null, with no screen fallback.
             if((targetPictureBox.ContainerId != -1 && targetPictureBox.ContainerType != GigaTouchGlobal.PreviewableScreenObject.Unknown) ||
-               (targetPictureBox.KeyboardLayout != -1 && targetPictureBox.KeyboardType != GigaTouchGlobal.KeyboardType.None))
+               (targetPictureBox.KeyboardLayout != -1 && targetPictureBox.KeyboardType != GigaTouchGlobal.KeyboardType.None &&
+                targetPictureBox.ContainerType != GigaTouchGlobal.PreviewableScreenObject.Unknown))
             {
                 XmlStateMachine_Button container = null;
 
@@ -1319,7 +1319,7 @@ namespace GigaTouch.Package
             {
                 if (targetPictureBox.KeyboardType == GigaTouchGlobal.KeyboardType.Container)
                 {
-                    tmpPictureBox = GetPictureBox(targetPictureBox.KeyboardLayout, targetPictureBox.Item);
+                    tmpPictureBox = GetPictureBox(targetPictureBox.KeyboardType, targetPictureBox.KeyboardLayout, targetPictureBox.Item);
                 }
 
                 // When the earlier lookup found nothing, fall back to the screen's picture boxes.
