@@ -594,7 +594,7 @@ namespace GigaTouch.Package
 				Xgt.XmlStateMachine_PictureBox MyPictureBox=GetPictureBox (targetPictureBox);
 				if (MyPictureBox!=null)
 				{
-					MyReadOnly=GetPictureReadOnly (MyPictureBox.PictureId);
+					MyReadOnly=GetPictureReadOnly (MyPictureBox.PictureId, pLanguageId);
 				}
 			}
 
