@@ -824,7 +824,7 @@ namespace GigaTouch.Package
                             break;
                         case GigaTouchGlobal.SelectionState.Disabled:
                             {
-                                if (selectionTriadsFromFileSystem[i].DisabledPicture.NumericName == targetTriadId)
+                                if (selectionTriadsFromFileSystem[i].DisabledPicture != null && selectionTriadsFromFileSystem[i].DisabledPicture.NumericName == targetTriadId)
                                 {
                                     tmp = selectionTriadsFromFileSystem[i].DisabledPicture.Path;
                                 }
@@ -832,7 +832,7 @@ namespace GigaTouch.Package
                             break;
                         case GigaTouchGlobal.SelectionState.Dispensing:
                             {
-                                if (selectionTriadsFromFileSystem[i].DispensingPicture.NumericName == targetTriadId)
+                                if (selectionTriadsFromFileSystem[i].DispensingPicture != null && selectionTriadsFromFileSystem[i].DispensingPicture.NumericName == targetTriadId)
                                 {
                                     tmp = selectionTriadsFromFileSystem[i].DispensingPicture.Path;
                                 }
@@ -881,7 +881,7 @@ namespace GigaTouch.Package
                             break;
                         case GigaTouchGlobal.SelectionState.Disabled:
                             {
-                                if (selectionTriadsFromFileSystem[i].DisabledPicture.NumericName == targetTriadId)
+                                if (selectionTriadsFromFileSystem[i].DisabledPicture != null && selectionTriadsFromFileSystem[i].DisabledPicture.NumericName == targetTriadId)
                                 {
                                     tmp = selectionTriadsFromFileSystem[i].DisabledPicture.Location;
                                     found = true;
@@ -890,7 +890,7 @@ namespace GigaTouch.Package
                             break;
                         case GigaTouchGlobal.SelectionState.Dispensing:
                             {
-                                if (selectionTriadsFromFileSystem[i].DispensingPicture.NumericName == targetTriadId)
+                                if (selectionTriadsFromFileSystem[i].DispensingPicture != null && selectionTriadsFromFileSystem[i].DispensingPicture.NumericName == targetTriadId)
                                 {
                                     tmp = selectionTriadsFromFileSystem[i].DispensingPicture.Location;
                                     found = true;
