@@ -394,11 +394,11 @@ namespace GigaTouch.Package
                                         objectProperties.Add(new PropertyDefinition("SizeX", xmlStateMachine_Aux.SizeX, false, false));
                                         objectProperties.Add(new PropertyDefinition("SizeY", xmlStateMachine_Aux.SizeY, false, false));
                                         objectProperties.Add(new PropertyDefinition("Text", xmlStateMachine_Aux.Text, false, false));
-                                        objectProperties.Add(new PropertyDefinition("Text", xmlStateMachine_Aux.Length, false, false));
-                                        objectProperties.Add(new PropertyDefinition("Text", xmlStateMachine_Aux.SelectedStartPos, false, false));
-                                        objectProperties.Add(new PropertyDefinition("Text", xmlStateMachine_Aux.SelectedLength, false, false));
-                                        objectProperties.Add(new PropertyDefinition("Text", xmlStateMachine_Aux.DefaultDisplayMode, false, false));
-                                        objectProperties.Add(new PropertyDefinition("Text", xmlStateMachine_Aux.SelectedDisplayMode, false, false));
+                                        objectProperties.Add(new PropertyDefinition("Length", xmlStateMachine_Aux.Length, false, false));
+                                        objectProperties.Add(new PropertyDefinition("SelectedStartPos", xmlStateMachine_Aux.SelectedStartPos, false, false));
+                                        objectProperties.Add(new PropertyDefinition("SelectedLength", xmlStateMachine_Aux.SelectedLength, false, false));
+                                        objectProperties.Add(new PropertyDefinition("DefaultDisplayMode", xmlStateMachine_Aux.DefaultDisplayMode, false, false));
+                                        objectProperties.Add(new PropertyDefinition("SelectedDisplayMode", xmlStateMachine_Aux.SelectedDisplayMode, false, false));
 
                                         if (IsXPath(xmlStateMachine_Aux.Visible_Base))
                                             objectProperties.Add(new PropertyDefinition("Visible", xmlStateMachine_Aux.Visible_Value + " = " + xmlStateMachine_Aux.Visible_Base, true, true));
