@@ -636,6 +636,8 @@ namespace GigaTouch.Package
 							// changes place and the playlist keeps the numbering it had.
 							this.Playlists.Playlists[playlistArrayIndex].SelectionSteps.Steps[selectedStepIndex].Number = selectedStepNumberTmp;
 							this.Playlists.Playlists[playlistArrayIndex].SelectionSteps.Steps[otherStepIndex].Number = otherStepNumberTmp;
+							newSelectedStepContentId = selectedStepContentIdTmp;
+							newOtherStepContentId = otherStepContentIdTmp;
 							this.Playlists.Playlists[playlistArrayIndex].SelectionSteps.Steps[selectedStepIndex].ContentId = newSelectedStepContentId;
 							this.Playlists.Playlists[playlistArrayIndex].SelectionSteps.Steps[otherStepIndex].ContentId = newOtherStepContentId;
 
@@ -686,6 +688,8 @@ namespace GigaTouch.Package
 							this.Playlists.Playlists[playlistArrayIndex].Steps.Steps[otherStepIndex] = new GigaTouch.XmlConversion.XmlPlaylists_Step(stepTmp);
 							this.Playlists.Playlists[playlistArrayIndex].Steps.Steps[selectedStepIndex].Number = selectedStepNumberTmp;
 							this.Playlists.Playlists[playlistArrayIndex].Steps.Steps[otherStepIndex].Number = otherStepNumberTmp;
+							newSelectedStepContentId = selectedStepContentIdTmp;
+							newOtherStepContentId = otherStepContentIdTmp;
 							this.Playlists.Playlists[playlistArrayIndex].Steps.Steps[selectedStepIndex].ContentId = newSelectedStepContentId;
 							this.Playlists.Playlists[playlistArrayIndex].Steps.Steps[otherStepIndex].ContentId = newOtherStepContentId;
 
