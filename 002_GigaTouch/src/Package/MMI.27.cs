@@ -36,7 +36,7 @@ namespace GigaTouch.Package
             // runs only while retCode is still Ok, so the first failure, cancellation or exception
             // decides the returned code and skips everything after it.
             RetCodes retCode = RetCodes.Ok;
-            List<string> errorMsg = null;
+            List<string> errorMsg = new List<string>();
             TestResult testResult = null;
             // Set when a check reported problems even though its own return code was Ok. At the
             // end it turns an otherwise clean run into TestNotPassed.
