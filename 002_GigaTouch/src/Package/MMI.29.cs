@@ -250,7 +250,7 @@ namespace GigaTouch.Package
                     }
                 }
 
-                if (pErrorMessages.Count == 0)
+                if (pErrorMessages != null && pErrorMessages.Count == 0)
                     pErrorMessages = null;
             }
             catch (Exception ex)
