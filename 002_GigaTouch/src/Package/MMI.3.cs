@@ -876,6 +876,16 @@ namespace GigaTouch.Package
                     // Salvataggio ultimo segmento
                     if (byPartStr != "")
                         SetGlobals("SelectionPlay" + ii.ToString("000") + "To" + jj.ToString("000"), byPartStr);
+
+                    // Later segments left from a longer sequence are emptied.
+                    ii += SELECTION_PLAY_STEP;
+                    jj += SELECTION_PLAY_STEP;
+                    while (GetGlobals_String("SelectionPlay" + ii.ToString("000") + "To" + jj.ToString("000")) != "")
+                    {
+                        SetGlobals("SelectionPlay" + ii.ToString("000") + "To" + jj.ToString("000"), "");
+                        ii += SELECTION_PLAY_STEP;
+                        jj += SELECTION_PLAY_STEP;
+                    }
                 }
             }
         }
@@ -1090,6 +1100,16 @@ namespace GigaTouch.Package
                     // Salvataggio ultimo segmento
                     if (byPartStr != "")
                         SetGlobals("SelectionPlaySound" + ii.ToString("000") + "To" + jj.ToString("000"), byPartStr);
+
+                    // Later segments left from a longer sequence are emptied.
+                    ii += SELECTION_PLAY_STEP;
+                    jj += SELECTION_PLAY_STEP;
+                    while (GetGlobals_String("SelectionPlaySound" + ii.ToString("000") + "To" + jj.ToString("000")) != "")
+                    {
+                        SetGlobals("SelectionPlaySound" + ii.ToString("000") + "To" + jj.ToString("000"), "");
+                        ii += SELECTION_PLAY_STEP;
+                        jj += SELECTION_PLAY_STEP;
+                    }
                 }
             }
         }
@@ -1241,6 +1261,16 @@ namespace GigaTouch.Package
                     // Salvataggio ultimo segmento
                     if (byPartStr != "")
                         SetGlobals("SelectionPlayType" + ii.ToString("000") + "To" + jj.ToString("000"), byPartStr);
+
+                    // Later segments left from a longer sequence are emptied.
+                    ii += SELECTION_PLAY_STEP;
+                    jj += SELECTION_PLAY_STEP;
+                    while (GetGlobals_String("SelectionPlayType" + ii.ToString("000") + "To" + jj.ToString("000")) != "")
+                    {
+                        SetGlobals("SelectionPlayType" + ii.ToString("000") + "To" + jj.ToString("000"), "");
+                        ii += SELECTION_PLAY_STEP;
+                        jj += SELECTION_PLAY_STEP;
+                    }
                 }
             }
         }
