@@ -302,9 +302,9 @@ namespace GigaTouch.Package
 
 					foreach(XmlStateMachine smxml in stateMachinesXml)
 					{
-						if (currentStateMachineXml.Status == GigaTouchGlobal.XmlStatus.Opened)
+						if (smxml.Status == GigaTouchGlobal.XmlStatus.Loaded)
 						{
-							tempRetCode = currentStateMachineXml.IsValidLogic(out logicErrorMessages);
+							tempRetCode = smxml.IsValidLogic(out logicErrorMessages);
 						}
 
 						// This keeps the first non-Ok code from the earlier checks, so a later Ok
@@ -400,7 +400,7 @@ namespace GigaTouch.Package
 								ret = this.currentStateMachineXml.SetReady();
 							}
 
-							if (this.stateMachinesXml != null)
+							if (ret == GigaTouchGlobal.RetCodes.Ok && this.stateMachinesXml != null)
 							{
 								foreach(XmlStateMachine smxml in stateMachinesXml)
 								{
@@ -410,7 +410,7 @@ namespace GigaTouch.Package
 							}
 						}
 
-						status = GigaTouchGlobal.XmlStatus.Ready;
+						if (ret == GigaTouchGlobal.RetCodes.Ok) status = GigaTouchGlobal.XmlStatus.Ready;
 					}
 				}
 			}
