@@ -403,7 +403,7 @@ namespace GigaTouch.Package
             XmlCommon_Messages xml = null;
             GetMessages(new List<GigaTouchGlobal.MessagesFiles>() { GigaTouchGlobal.MessagesFiles.Ts, GigaTouchGlobal.MessagesFiles.Vm }, out xml);
 
-            return SaveMessages(xml, false);
+            return SaveMessages(xml, pDefaultLanguageId, false);
         }
 
         public GigaTouchGlobal.RetCodes SaveMessages(XmlCommon_Messages pMessages, int pDefaultLanguageId)
@@ -566,7 +566,11 @@ namespace GigaTouch.Package
                             {
                                 if (retCode == GigaTouchGlobal.RetCodes.MessageNotFound)
                                 {
-                                    retCode = SaveMessage(GigaTouchGlobal.MessagesFiles.Vm, pMessage);
+                                    retCode = MessagesVM.SetMessage(pMessage);
+                                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                                    {
+                                        retCode = MessagesVMXml.SetEdited(true);
+                                    }
                                 }
                             }
                             break;
