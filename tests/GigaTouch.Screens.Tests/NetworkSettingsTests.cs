@@ -56,5 +56,48 @@ namespace GigaTouch.Screens.Tests
             XElement second = XDocument.Load(file).Descendants("Connection").First(c => (string)c.Attribute("Index") == "2");
             Assert.Equal("127.0.0.1", (string)second.Attribute("Ip"));
         }
+
+        /// <summary>
+        /// A text cell the user clears (a connection's Location) is kept empty in
+        /// NetworkConfiguration.xml on Ok (the empty cell failed the save: nothing was stored).
+        /// </summary>
+        [Fact]
+        public void LocationClearedInTheNetworkSettingsGridIsSavedEmptyOnOk()
+        {
+            bool cleared = false;
+            EventHandler user = null;
+            user = (sender, e) =>
+            {
+                frmPopup popup = Application.OpenForms.OfType<frmPopup>().FirstOrDefault(f => f.Visible);
+                if (popup == null)
+                    return;
+                Application.Idle -= user;
+                UltraGrid grid = ProgramFixture.Find<UltraGrid>(popup);
+                Rectangle location = grid.Rows[1].Cells["Location"].GetUIElement().Rect;
+                ProgramFixture.Click(grid, new Point(location.X + location.Width / 2, location.Y + location.Height / 2));
+                if (grid.IsCurrentCellInEditMode)
+                {
+                    grid.EditingControl.Text = "";
+                    cleared = grid.EndEdit();
+                }
+                Control ok = (Control)ProgramFixture.GetMember(popup, "cmdPositive");
+                ProgramFixture.Click(ok, new Point(ok.Width / 2, ok.Height / 2));
+            };
+            Application.Idle += user;
+            DialogResult result;
+            try
+            {
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PopupManager.ShowNetworkConnectionSettingsPopup(null, "", "", out result));
+            }
+            finally
+            {
+                Application.Idle -= user;
+            }
+
+            Assert.True(cleared);
+            string file = (string)ProgramFixture.GetMember(ProgramFixture.GetMember(null, "NetworkConfig"), "FullFileName");
+            XElement second = XDocument.Load(file).Descendants("Connection").First(c => (string)c.Attribute("Index") == "2");
+            Assert.Equal("", (string)second.Attribute("Location"));
+        }
     }
 }
