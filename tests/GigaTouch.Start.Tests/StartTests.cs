@@ -79,6 +79,27 @@ namespace GigaTouch.Start.Tests
         }
 
         /// <summary>
+        /// A global configuration with LogDaysToLive 0 (no delete) keeps the day's log when the
+        /// program closes (the close deleted every log file, the current one too).
+        /// </summary>
+        [Fact]
+        public void CloseApplication_WithLogDaysToLiveZero_KeepsTheLog()
+        {
+            program.GetField("showSplash", All).SetValue(null, false);
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, Run("InitApplication"));
+            Run("CloseApplication");
+            System.Xml.Linq.XDocument global = System.Xml.Linq.XDocument.Load(ConfigurationManager.GlobalConfigFullName);
+            global.Root.SetAttributeValue("LogDaysToLive", 0);
+            global.Save(ConfigurationManager.GlobalConfigFullName);
+
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, Run("InitApplication"));
+            string log = ((CALoggerMt)program.GetField("Log", All).GetValue(null)).GetCurrentFileName();
+            Run("CloseApplication");
+
+            Assert.True(File.Exists(log), log);
+        }
+
+        /// <summary>
         /// No role is active (the activators hold no key), so any command line answers that it is
         /// not allowed, prints the result line and ends with the program's exit code.
         /// </summary>
