@@ -89,7 +89,7 @@ namespace AUpdaterCommon
                 }
                 strFilePathName = GetCurrentFileName();
                 strCurrentFilePath = GetCurrentPathName();
-                if (!File.Exists(strCurrentFilePath))
+                if (strCurrentFilePath != "" && !File.Exists(strCurrentFilePath))
                     Directory.CreateDirectory(strCurrentFilePath);
                 // Append mode starts at the end of an existing file, and the share mode lets other
                 // readers and writers open it too.
@@ -293,7 +293,7 @@ namespace AUpdaterCommon
         /// <summary>
         /// Matches names by pattern and deletes files created more than iDaysToLive days ago. For
         /// example, start "Upd", end "" and slots under 24 hours give "Upd????????-??*.txt". With
-        /// 0, every matching file created before now qualifies.
+        /// 0, nothing is deleted.
         /// </summary>
         private ReturnCodes DeleteOldFiles()
         {
@@ -309,12 +309,12 @@ namespace AUpdaterCommon
                 TimeSpan tsDays = new TimeSpan(m_iDaysToLive, 0, 0, 0);
                 tDate = DateTime.Now - tsDays;
                 m_iLastError = ReturnCodes.Ok;
-                foreach (string fileName in Directory.GetFiles(m_strPath, strFilter))
+                foreach (string fileName in Directory.GetFiles(m_strPath != "" ? m_strPath : ".", strFilter))
                 {
                     FileInfo fi = new FileInfo(fileName);
                     // Creation time is used, so a file appended to for hours still ages from when
                     // it was first created.
-                    if (fi.Exists && fi.CreationTime < tDate)
+                    if (m_iDaysToLive > 0 && fi.Exists && fi.CreationTime < tDate)
                         try
                         {
                             fi.Delete();
@@ -352,8 +352,12 @@ namespace AUpdaterCommon
                 }
                 if (strAux != m_strCurrentFileDate)
                 {
-                    if ((Close() == ReturnCodes.Ok) && (OpenFile() == ReturnCodes.Ok))
+                    Close();
+                    if (OpenFile() == ReturnCodes.Ok)
+                    {
                         DeleteOldFiles();
+                        m_iLastError = ReturnCodes.Ok;
+                    }
                 }
                 else
                     m_iLastError = ReturnCodes.Ok;
