@@ -85,6 +85,68 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>
+        /// A product the user has removed in the save's check popup (Remove for the new product
+        /// that is in no category) is gone from the saved local database too (the removal came
+        /// after the products were written, and the database's own save skipped it as unedited).
+        /// </summary>
+        [Fact]
+        public void ProductRemovedInTheSavesCheckPopupIsRemovedFromTheSavedDatabase()
+        {
+            frmMain main = RepositoryBrowserTests.OpenMain();
+            try
+            {
+                UltraToolbarsManager ribbon = main.MyToolBarManager;
+                ribbon.Ribbon.SelectedTab = ribbon.Ribbon.Tabs["tabName_DatabaseGT"];
+                ProgramFixture.Pump();
+                RepositoryBrowserTests.RibbonButton(main, ribbon, "cmdName_OpenDatabaseGT").PerformClick();
+                ProgramFixture.Pump();
+                frmDatabaseEdit editor = frmMain.fDatabaseEditor;
+
+                bool removed = false;
+                List<string> answered = new List<string>();
+                EventHandler answer = (s, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Tag as string != "answered").ToList())
+                    {
+                        GigaTouch.PopupScreen.DatabaseIssuesPopup issues = ProgramFixture.Find<GigaTouch.PopupScreen.DatabaseIssuesPopup>(form);
+                        if (issues != null)
+                            foreach (UltraGridRow row in ((UltraGrid)issues.GetType().GetField("grdIssues", All).GetValue(issues)).Rows.Cast<UltraGridRow>().Where(r => "Ristretto".Equals(r.Cells["ElementName"].Value)))
+                            {
+                                row.Cells["Action"].Value = GigaTouchGlobal.DatabaseElementSolution.RemoveFaultyDetail;
+                                removed = true;
+                            }
+                    }
+                    AnswerPopup("Ristretto", answered);
+                };
+                Application.Idle += answer;
+                try
+                {
+                    RibbonButton(main, editor, "cmdName_AddProduct").PerformClick();
+                    ProgramFixture.Pump();
+                    RibbonButton(main, editor, "cmdName_DatabaseGTSave").PerformClick();
+                    ProgramFixture.Pump();
+                }
+                finally
+                {
+                    Application.Idle -= answer;
+                }
+
+                Assert.True(removed);
+                GigaTouch.DatabaseGT.DatabaseGT saved = new GigaTouch.DatabaseGT.DatabaseGT();
+                List<string> errors;
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, saved.Open(out errors));
+                Assert.DoesNotContain(saved.Database.Products.Products, p => saved.GetText(p.Id + saved.Database.Products.NamesFirstId) == "Ristretto");
+                saved.Close(false);
+                RibbonButton(main, editor, "cmdName_Close").PerformClick();
+                ProgramFixture.Pump();
+            }
+            finally
+            {
+                RepositoryBrowserTests.CloseMain(main);
+            }
+        }
+
+        /// <summary>
         /// The Flags button of the local database's products starts pressed with the flag columns
         /// shown; one click hides them and leaves it released, the next shows them again (each
         /// click ran the opposite action of the state the button showed).
