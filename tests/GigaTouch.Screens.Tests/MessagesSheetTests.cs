@@ -12,7 +12,8 @@ namespace GigaTouch.Screens.Tests
 {
     /// <summary>
     /// The messages editor of an MMI package exports its messages as an Excel sheet or a csv text
-    /// file, and the program's import reads that file back into the editor.
+    /// file, and the program's import reads that file back into the editor. Its text cells keep
+    /// the format placeholders of a message through the user's edits.
     /// </summary>
     [Collection("Program")]
     public class MessagesSheetTests
@@ -20,9 +21,10 @@ namespace GigaTouch.Screens.Tests
         /// <summary>
         /// An MMI package in the repository, packed by the program from the smallest MMI folder
         /// it takes (its default module folders and structure, GenerateBinModules) with two
-        /// languages and two messages. Returns the package's folder in the repository.
+        /// languages and two messages (or the given ones). Returns the package's folder in the
+        /// repository.
         /// </summary>
-        private static string CreatePackage(string pWork)
+        private static string CreatePackage(string pWork, string pMessages = null)
         {
             string mmi = pWork + "\\MMI";
             string settings = mmi + "\\" + PathManager.Settings;
@@ -37,9 +39,9 @@ namespace GigaTouch.Screens.Tests
 
             File.WriteAllText(settings + "\\Global.xml", "<Body><Globals><Global Name=\"MMIStructureVersion\" Default=\"0.12.0\"/><Global Name=\"MachineType\" Default=\"1A\"/></Globals>" +
                 "<Languages><Language Id=\"0\" Description=\"English\"/><Language Id=\"1\" Description=\"Italiano\"/></Languages></Body>");
-            File.WriteAllText(settings + "\\MessagesVM.xml", "<Body><Messages>" +
+            File.WriteAllText(settings + "\\MessagesVM.xml", "<Body><Messages>" + (pMessages ??
                 "<Message Id=\"1\" MessageGroup=\"Drinks\"><MessageText LanguageId=\"0\" Text=\"Coffee\"/><MessageText LanguageId=\"1\" Text=\"Caffè\"/></Message>" +
-                "<Message Id=\"2\" MessageGroup=\"Drinks\"><MessageText LanguageId=\"0\" Text=\"Tea\"/></Message></Messages></Body>");
+                "<Message Id=\"2\" MessageGroup=\"Drinks\"><MessageText LanguageId=\"0\" Text=\"Tea\"/></Message>") + "</Messages></Body>");
             foreach (string xml in new string[] { "MessagesTS.xml", "StateMachine.xml", "Selections.xml", "KeySelectionList.xml" })
                 File.WriteAllText(settings + "\\" + xml, "<Body/>");
             foreach (string file in new string[] { "application", "StartApplication", "Splash", "SplashApplication" })
@@ -119,6 +121,103 @@ namespace GigaTouch.Screens.Tests
                 Assert.Equal("Tea", grid.Rows[1].Cells["0"].Value);
                 Assert.Equal(true, grid.Rows[1].Cells["Edited"].Value);
                 Assert.Equal("Caffè", grid.Rows[0].Cells["1"].Value);
+            }
+            finally
+            {
+                form.Dispose();
+                GigaTouchGlobal.CurrentPackage = null;
+                Directory.Delete(mmi.Replace('\\', '/'), true);
+                Directory.Delete(work, true);
+            }
+        }
+
+        /// <summary>
+        /// Opens the package for the MMI editor as the repository browser does and shows its
+        /// messages editor on pForm.
+        /// </summary>
+        private static editorMessages OpenEditor(string pPackage, Form pForm)
+        {
+            GigaTouch.Package.Package package = new GigaTouch.Package.Package(pPackage, PathManager.RepositoryPath, TemporaryFilesManager.TempPath.TrimEnd('\\'));
+            List<string> errors;
+            bool solved, globalsEdited, flash, sd, hdd, usb;
+            SubPackages mmiOnly = new SubPackages(false);
+            mmiOnly.MMI = true;
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, package.Open(mmiOnly, true, out errors, out solved, out globalsEdited, out flash, out sd, out hdd, out usb));
+            GigaTouchGlobal.CurrentPackage = package;
+
+            editorMessages editor = new editorMessages();
+            editor.Dock = DockStyle.Fill;
+            pForm.Controls.Add(editor);
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, editor.Init());
+            pForm.Show();
+            ProgramFixture.Pump();
+            return editor;
+        }
+
+        /// <summary>
+        /// The user clicks a text cell (a click on a cell that is not the current one only makes it
+        /// current; the next starts its edit), types pText and leaves the cell.
+        /// </summary>
+        private static void Type(UltraGrid pGrid, UltraGridCell pCell, string pText)
+        {
+            System.Drawing.Rectangle rect = pCell.GetUIElement().Rect;
+            ProgramFixture.Click(pGrid, new System.Drawing.Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2));
+            if (!pGrid.IsCurrentCellInEditMode)
+                ProgramFixture.Click(pGrid, new System.Drawing.Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2));
+            Assert.True(pGrid.IsCurrentCellInEditMode);
+            pGrid.EditingControl.Text = pText;
+            pGrid.EndEdit();
+            ProgramFixture.Pump();
+        }
+
+        [Fact]
+        public void ImportOfASheetWithATextIdIsNotOk()
+        {
+            string work = Path.Combine(Path.GetTempPath(), "Messages_" + Guid.NewGuid().ToString("N"));
+            string mmi = CreatePackage(work);
+            Form form = new Form();
+            try
+            {
+                editorMessages editor = OpenEditor(mmi, form);
+                foreach (GigaTouch.XmlConversion.XmlCommon_Language language in GigaTouchGlobal.CurrentPackage.Languages.Languages)
+                    language.Visible = true;
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, editor.Export("texts", work, ImportExportManager.ImportExportFormat.txt));
+                List<List<string>> content;
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, ImportExportManager.ImportFromCsv(work + "/texts.txt", out content));
+
+                // The sheet's first message has the id "one" instead of a number.
+                content[2][content[1].IndexOf("Id")] = "one";
+                List<string> warnings;
+                Assert.NotEqual(GigaTouchGlobal.RetCodes.Ok, editor.ImportFromCsv(content, out warnings));
+            }
+            finally
+            {
+                form.Dispose();
+                GigaTouchGlobal.CurrentPackage = null;
+                Directory.Delete(mmi.Replace('\\', '/'), true);
+                Directory.Delete(work, true);
+            }
+        }
+
+        [Fact]
+        public void EditsKeepTheFormatPlaceholdersOfTheTexts()
+        {
+            string work = Path.Combine(Path.GetTempPath(), "Messages_" + Guid.NewGuid().ToString("N"));
+            string mmi = CreatePackage(work,
+                "<Message Id=\"1\" MessageGroup=\"Drinks\"><MessageText LanguageId=\"0\" Text=\"%d cups\"/><MessageText LanguageId=\"1\" Text=\"100%% caffè\"/></Message>");
+            Form form = new Form();
+            try
+            {
+                OpenEditor(mmi, form);
+                UltraGrid grid = ProgramFixture.Find<UltraGrid>(form);
+
+                // The placeholder of the first language's text is kept: an edit that drops it is undone.
+                Type(grid, grid.Rows[0].Cells["0"], "cups");
+                Assert.Equal("%d cups", grid.Rows[0].Cells["0"].Value);
+
+                // A text with a literal "%%" takes an edit that keeps it.
+                Type(grid, grid.Rows[0].Cells["1"], "100%% tè");
+                Assert.Equal("100%% tè", grid.Rows[0].Cells["1"].Value);
             }
             finally
             {
