@@ -21,10 +21,10 @@ namespace GigaTouch.Screens.Tests
         /// <summary>
         /// An MMI package in the repository, packed by the program from the smallest MMI folder
         /// it takes (its default module folders and structure, GenerateBinModules) with two
-        /// languages and two messages (or the given ones). Returns the package's folder in the
-        /// repository.
+        /// languages and two messages (or the given ones), and the given further globals and state
+        /// machine. Returns the package's folder in the repository.
         /// </summary>
-        private static string CreatePackage(string pWork, string pMessages = null)
+        internal static string CreatePackage(string pWork, string pMessages = null, string pGlobals = "", string pStateMachine = "<Body/>")
         {
             string mmi = pWork + "\\MMI";
             string settings = mmi + "\\" + PathManager.Settings;
@@ -37,13 +37,14 @@ namespace GigaTouch.Screens.Tests
             binStructure.FilePath = mmi;
             Assert.Equal(GigaTouchGlobal.RetCodes.Ok, binStructure.Save());
 
-            File.WriteAllText(settings + "\\Global.xml", "<Body><Globals><Global Name=\"MMIStructureVersion\" Default=\"0.12.0\"/><Global Name=\"MachineType\" Default=\"1A\"/></Globals>" +
+            File.WriteAllText(settings + "\\Global.xml", "<Body><Globals><Global Name=\"MMIStructureVersion\" Default=\"0.12.0\"/><Global Name=\"MachineType\" Default=\"1A\"/>" + pGlobals + "</Globals>" +
                 "<Languages><Language Id=\"0\" Description=\"English\"/><Language Id=\"1\" Description=\"Italiano\"/></Languages></Body>");
             File.WriteAllText(settings + "\\MessagesVM.xml", "<Body><Messages>" + (pMessages ??
                 "<Message Id=\"1\" MessageGroup=\"Drinks\"><MessageText LanguageId=\"0\" Text=\"Coffee\"/><MessageText LanguageId=\"1\" Text=\"Caffè\"/></Message>" +
                 "<Message Id=\"2\" MessageGroup=\"Drinks\"><MessageText LanguageId=\"0\" Text=\"Tea\"/></Message>") + "</Messages></Body>");
-            foreach (string xml in new string[] { "MessagesTS.xml", "StateMachine.xml", "Selections.xml", "KeySelectionList.xml" })
+            foreach (string xml in new string[] { "MessagesTS.xml", "Selections.xml", "KeySelectionList.xml" })
                 File.WriteAllText(settings + "\\" + xml, "<Body/>");
+            File.WriteAllText(settings + "\\StateMachine.xml", pStateMachine);
             foreach (string file in new string[] { "application", "StartApplication", "Splash", "SplashApplication" })
                 File.WriteAllText(mmi + "\\" + PathManager.App + "\\" + file, file);
             File.WriteAllBytes(mmi + "\\" + PathManager.Pictures + "\\Logo.png", new byte[] { 0x89, 0x50, 0x4E, 0x47, 0, 1, 2, 3 });
@@ -132,10 +133,9 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>
-        /// Opens the package for the MMI editor as the repository browser does and shows its
-        /// messages editor on pForm.
+        /// Opens the package for the MMI editor as the repository browser does.
         /// </summary>
-        private static editorMessages OpenEditor(string pPackage, Form pForm)
+        internal static void OpenPackage(string pPackage)
         {
             GigaTouch.Package.Package package = new GigaTouch.Package.Package(pPackage, PathManager.RepositoryPath, TemporaryFilesManager.TempPath.TrimEnd('\\'));
             List<string> errors;
@@ -144,7 +144,12 @@ namespace GigaTouch.Screens.Tests
             mmiOnly.MMI = true;
             Assert.Equal(GigaTouchGlobal.RetCodes.Ok, package.Open(mmiOnly, true, out errors, out solved, out globalsEdited, out flash, out sd, out hdd, out usb));
             GigaTouchGlobal.CurrentPackage = package;
+        }
 
+        /// <summary>Opens the package and shows its messages editor on pForm.</summary>
+        private static editorMessages OpenEditor(string pPackage, Form pForm)
+        {
+            OpenPackage(pPackage);
             editorMessages editor = new editorMessages();
             editor.Dock = DockStyle.Fill;
             pForm.Controls.Add(editor);
