@@ -1328,10 +1328,13 @@ namespace GigaTouch.Editors
                         //Quit (Single errors have already been notified))
                         break;
                     default: /*SHOW ERROR MESSAGES*/
-                        //Show error messages (errors have not been notified yet))
-                        retCode = PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_PackageClose"), errorMessages, true);
-                        retCode = RetCodes.FailButMessageAlreadyShown;
-                        errorMessages = null;
+                        if (retCode != RetCodes.Allow && retCode != RetCodes.Deny)
+                        {
+                            //Show error messages (errors have not been notified yet))
+                            retCode = PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_PackageClose"), errorMessages, true);
+                            retCode = RetCodes.FailButMessageAlreadyShown;
+                            errorMessages = null;
+                        }
                         break;
                 }
             }
@@ -1505,6 +1508,8 @@ namespace GigaTouch.Editors
                         ((frmMain)MdiParent).ClosePlanogramEditor(deleteFolderOnClose, rou);
                         this.ResumeLayout();
                     }
+                    else if (retCode == RetCodes.Ok)
+                        retCode = RetCodes.Deny;
                     break;
             }
             errorMessages = null;
@@ -1578,9 +1583,6 @@ namespace GigaTouch.Editors
                 retCode = PopupManager.ShowLanguageChoosePopup(this, LocalizationManager.GetString("DefaultLanguageInstructions") + ".", false, LocalizationManager.GetString("Active"), "", LocalizationManager.GetString("Language"), LocalizationManager.GetString("SaveDefaultLanguage"), out popupResult, ref setAsDefault);
                 if (retCode == RetCodes.Ok && popupResult == DialogResult.OK)
                 {
-                    // From here on setAsDefault is true whatever the popup returned. An OK always
-                    // also sets the package default language and marks globals as edited.
-                    setAsDefault = true;
                     if (retCode == RetCodes.Ok)
                     {
                         GigaTouchGlobal.BeginWaiting(LocalizationManager.GetString("cmdName_VisualizationLanguage"), LocalizationManager.GetString("SettingDatabaseLanguage") + "..", false);
