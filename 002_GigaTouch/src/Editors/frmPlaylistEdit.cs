@@ -1473,9 +1473,12 @@ namespace GigaTouch.Editors
                     case GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown:
                         break;
                     default:
-                        lRet = PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_PackageClose"), errorMessages, true);
-                        lRet = RetCodes.FailButMessageAlreadyShown;
-                        errorMessages = null;
+                        if (lRet != RetCodes.Allow && lRet != RetCodes.Deny)
+                        {
+                            lRet = PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_PackageClose"), errorMessages, true);
+                            lRet = RetCodes.FailButMessageAlreadyShown;
+                            errorMessages = null;
+                        }
                         break;
                 }
             }
@@ -1658,6 +1661,10 @@ namespace GigaTouch.Editors
                             }
                         }
                     }
+                    else if (lRet == RetCodes.Ok)
+                    {
+                        lRet = RetCodes.Deny;
+                    }
                     break;
             }
             errorMessages = null;
@@ -1732,7 +1739,6 @@ namespace GigaTouch.Editors
                 {
                     if (lDialogResult == DialogResult.OK)
                     {
-                        lChooseLanguageFromCheckBox = true;
                         GigaTouchGlobal.BeginWaiting(LocalizationManager.GetString("cmdName_VisualizationLanguage"), LocalizationManager.GetString("SettingMMILanguage") + "..", false);
 
                         // Only the first active language is used. With no active language nothing
