@@ -188,6 +188,52 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>
+        /// The language popup of the local database's editor, confirmed with its "save as default"
+        /// box unchecked, leaves the database unedited (the box's answer was overwritten, so the
+        /// default language was saved and the database marked edited).
+        /// </summary>
+        [Fact]
+        public void LanguageConfirmedWithoutSaveAsDefaultLeavesTheDatabaseUnedited()
+        {
+            frmMain main = RepositoryBrowserTests.OpenMain();
+            EventHandler answer = (s, e) =>
+            {
+                foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
+                {
+                    if (!(form is GigaTouch.PopupScreen.frmPopup) || !form.Visible || form.Tag as string == "answered")
+                        continue;
+                    form.Tag = "answered";
+                    ((Infragistics.Win.UltraWinEditors.UltraCheckEditor)typeof(GigaTouch.PopupScreen.frmPopup).GetField("chkOption", All).GetValue(form)).Checked = false;
+                    ((Button)typeof(GigaTouch.PopupScreen.frmPopup).GetField("cmdPositive", All).GetValue(form)).PerformClick();
+                }
+            };
+            try
+            {
+                main.MyToolBarManager.Ribbon.SelectedTab = main.MyToolBarManager.Ribbon.Tabs["tabName_DatabaseGT"];
+                ProgramFixture.Pump();
+                RepositoryBrowserTests.RibbonButton(main, main.MyToolBarManager, "cmdName_OpenDatabaseGT").PerformClick();
+                ProgramFixture.Pump();
+                frmDatabaseEdit editor = frmMain.fDatabaseEditor;
+                Assert.False(GigaTouchGlobal.LocalDatabase.Edited);
+
+                Application.Idle += answer;
+                RibbonButton(main, editor, "cmdName_VisualizationLanguage").PerformClick();
+                ProgramFixture.Pump();
+                Application.Idle -= answer;
+                Assert.False(GigaTouchGlobal.LocalDatabase.Edited);
+
+                RibbonButton(main, editor, "cmdName_Close").PerformClick();
+                ProgramFixture.Pump();
+                Assert.Null(frmMain.fDatabaseEditor);
+            }
+            finally
+            {
+                Application.Idle -= answer;
+                RepositoryBrowserTests.CloseMain(main);
+            }
+        }
+
+        /// <summary>
         /// The categories grid of the local database shows, for a category, the labels of the
         /// products linked to it (it showed the column of their codes at width 0 and hid the
         /// labels).
