@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography; 
@@ -14,7 +15,7 @@ namespace AUpdaterCommon
         public static string GenerateKey()
         {
             DESCryptoServiceProvider tmpDESCryptoServiceProvider = (DESCryptoServiceProvider)DES.Create();
-            return Encoding.ASCII.GetString(tmpDESCryptoServiceProvider.Key);
+            return Encoding.ASCII.GetString(tmpDESCryptoServiceProvider.Key.Select(b => (byte)(b & 0x7F)).ToArray());
         }
 
         public static AUpdaterGlobal.RetCodes EncryptFile(string pSourceFullFilename, string pDestinationFullFilename, string pKey)
