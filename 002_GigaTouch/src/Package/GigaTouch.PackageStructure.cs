@@ -452,7 +452,7 @@ namespace GigaTouch.Package
 		
 		/// <summary>
 		/// Serialize must succeed first because Encrypt reads the readable file it writes. The
-		/// readable file is still present when this returns.
+		/// readable file is deleted before this returns.
 		/// </summary>
 		public GigaTouchGlobal.RetCodes Save()
 		{
@@ -460,6 +460,7 @@ namespace GigaTouch.Package
             ret = this.Serialize();
             if (ret == GigaTouchGlobal.RetCodes.Ok)
                 ret = this.Encrypt();			
+            SystemUtil.DeleteFile(this.filePath + "\\" + readableFileName);
 			return ret;
 		}
 		
