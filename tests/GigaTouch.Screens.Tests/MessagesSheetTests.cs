@@ -232,5 +232,28 @@ namespace GigaTouch.Screens.Tests
                 Directory.Delete(work, true);
             }
         }
+
+        /// <summary>
+        /// A csv text file whose last line has no line break, as a text editor may save it: the
+        /// MMI editor's import reads its last row too.
+        /// </summary>
+        [Fact]
+        public void CsvWithoutAFinalLineBreakKeepsItsLastRow()
+        {
+            string separator = (string)ProgramFixture.GetMember(ProgramFixture.GetMember(null, "UserConfig"), "CsvSeparator");
+            string file = Path.Combine(Path.GetTempPath(), "texts_" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(file, "Drinks" + separator + "1" + separator + "Coffee\r\nDrinks" + separator + "2" + separator + "Tea");
+            try
+            {
+                List<List<string>> content;
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, ImportExportManager.ImportFromCsv(file, out content));
+                Assert.Equal(2, content.Count);
+                Assert.Equal(new List<string> { "Drinks", "2", "Tea" }, content[1]);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }
