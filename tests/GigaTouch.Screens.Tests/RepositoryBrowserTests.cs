@@ -18,7 +18,8 @@ namespace GigaTouch.Screens.Tests
     /// a ribbon tool clicked by the user runs the browser's command, and a row the user clicks
     /// decides which ribbon groups are shown; a name emptied in its cell is refused; a duplicated
     /// folder gets its own children; the collection backup is restored; a package's database is
-    /// synchronised with the local one; a package of an older MMI version is upgraded on import.
+    /// synchronised with the local one; a cancelled export leaves the package's .bin; a package
+    /// of an older MMI version is upgraded on import.
     /// </summary>
     [Collection("Program")]
     public class RepositoryBrowserTests
@@ -358,6 +359,43 @@ namespace GigaTouch.Screens.Tests
             finally
             {
                 browser.GetType().GetMethod("RestoreDatabase", new[] { typeof(string) }).Invoke(browser, new object[] { work + "\\Local.gtd" });
+                CloseMain(main);
+                Directory.Delete(work.Replace('\\', '/'), true);
+            }
+        }
+
+        /// <summary>
+        /// A package whose repository folder holds its .bin (&lt;name&gt;\&lt;name&gt;.bin, a layout
+        /// the export reads) is exported to a folder, and the user cancels the choice of the
+        /// destination: the package keeps its .bin.
+        /// </summary>
+        [Fact]
+        public void CancelledExportOfAPackageKeepsTheBinInItsFolder()
+        {
+            string work = Path.Combine(Path.GetTempPath(), "Export_" + Guid.NewGuid().ToString("N"));
+            string bin = CreateDatabasePackage(work);
+            frmMain main = OpenMain();
+            EventHandler user = (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.OfType<Form>().Where(f => f.Modal && ProgramFixture.Find<GigaTouch.PopupScreen.ExplorerPopup>(f) != null).ToList())
+                    form.DialogResult = DialogResult.Cancel;
+            };
+            try
+            {
+                object browser = ProgramFixture.GetMember(frmMain.fCollection, "grdMMIs");
+                string name = ImportAndClick(browser, bin, Path.GetFileName(work));
+                string stored = (PathManager.RepositoryPath + "\\" + name + "\\" + name + ".bin").Replace('\\', '/');
+                File.Copy(bin.Replace('\\', '/'), stored);
+
+                Application.Idle += user;
+                object[] export = { ProgramFixture.GetMember(browser, "lastSelectedRow"), GigaTouchGlobal.ExportLocation.FileSystem_Folder };
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("ExportPackageToFileSystem", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(browser, export));
+
+                Assert.True(File.Exists(stored));
+            }
+            finally
+            {
+                Application.Idle -= user;
                 CloseMain(main);
                 Directory.Delete(work.Replace('\\', '/'), true);
             }
