@@ -454,6 +454,89 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>
+        /// A package's database gets two new promotions; the user removes the first and saves
+        /// (Yes to the removal question): the second takes the first's id, and its name, picture
+        /// and price go with it to the new id (the save moved their keys in the product stores and
+        /// left them under the old id).
+        /// </summary>
+        [Fact]
+        public void PromotionRenumberedBySaveKeepsItsNamePictureAndPrice()
+        {
+            string work = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Renumber_" + Guid.NewGuid().ToString("N"));
+            string bin = RepositoryBrowserTests.CreateDatabasePackage(work);
+            frmMain main = RepositoryBrowserTests.OpenMain();
+            EventHandler answer = (s, e) => AnswerPromotionPopup(null, new List<string>());
+            EventHandler yes = (s, e) => AnswerQuestion("cmdPositive");
+            try
+            {
+                object browser = ProgramFixture.GetMember(frmMain.fCollection, "grdMMIs");
+                RepositoryBrowserTests.ImportAndClick(browser, bin, System.IO.Path.GetFileName(work));
+                Application.Idle += answer;
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("OpenDatabase").Invoke(browser, null));
+                ProgramFixture.Pump();
+                frmDatabaseEdit editor = frmMain.fDatabaseEditor;
+                editor.ultraToolbarsManager1.Ribbon.SelectedTab = editor.ultraToolbarsManager1.Ribbon.Tabs["tabName_Promotions"];
+                ProgramFixture.Pump();
+                RibbonButton(main, editor, "cmdName_AddPromotion").PerformClick();
+                ProgramFixture.Pump();
+                RibbonButton(main, editor, "cmdName_AddPromotion").PerformClick();
+                ProgramFixture.Pump();
+                GigaTouch.Package.Database database = GigaTouchGlobal.CurrentPackage.Database;
+                GigaTouch.XmlConversion.Promotions.XmlPromotions_Promotions promotions = database.Promotions;
+                string code = database.GetPromotion(2).Code;
+                string name = database.GetText(2 + promotions.NamesFirstId);
+                string picture = database.GetPictureDefinition(2 + promotions.PicturesFirstId).Name_ext;
+                Assert.NotNull(database.GetPrice(2 + promotions.Prices1FirstId));
+
+                Application.Idle -= answer;
+                Application.Idle += yes;
+                UltraGrid grid = (UltraGrid)typeof(editorPromotions).GetField("grdPromotions", All).GetValue(typeof(frmDatabaseEdit).GetField("promEditor", All).GetValue(editor));
+                grid.ActiveRow = grid.Rows.Cast<UltraGridRow>().First(r => (int)r.Cells["Id"].Value == 1);
+                RibbonButton(main, editor, "cmdName_RemovePromotion").PerformClick();
+                ProgramFixture.Pump();
+                Application.Idle -= yes;
+                Application.Idle += answer;
+                RibbonButton(main, editor, "cmdName_PackageSave").PerformClick();
+                ProgramFixture.Pump();
+                RibbonButton(main, editor, "cmdName_Close").PerformClick();
+                ProgramFixture.Pump();
+
+                // The database opened again holds the promotion at id 1, with its name, picture and price.
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("OpenDatabase").Invoke(browser, null));
+                ProgramFixture.Pump();
+                database = GigaTouchGlobal.CurrentPackage.Database;
+                promotions = database.Promotions;
+                Assert.Equal(1, database.GetPromotion(code).Id);
+                Assert.Equal(name, database.GetText(1 + promotions.NamesFirstId));
+                Assert.Equal(picture, database.GetPictureDefinition(1 + promotions.PicturesFirstId)?.Name_ext);
+                Assert.NotNull(database.GetPrice(1 + promotions.Prices1FirstId));
+                RibbonButton(main, frmMain.fDatabaseEditor, "cmdName_Close").PerformClick();
+                ProgramFixture.Pump();
+            }
+            finally
+            {
+                Application.Idle -= answer;
+                Application.Idle -= yes;
+                RepositoryBrowserTests.CloseMain(main);
+                System.IO.Directory.Delete(work.Replace('\\', '/'), true);
+            }
+        }
+
+        /// <summary>
+        /// Answers a question popup once it shows with its pButton (cmdPositive: Yes).
+        /// </summary>
+        private static void AnswerQuestion(string pButton)
+        {
+            foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
+            {
+                if (!(form is GigaTouch.PopupScreen.frmPopup) || !form.Visible || form.Tag as string == "answered" || ProgramFixture.Find<GigaTouch.PopupScreen.QuestionPopup>(form) == null)
+                    continue;
+                form.Tag = "answered";
+                ((Button)typeof(GigaTouch.PopupScreen.frmPopup).GetField(pButton, All).GetValue(form)).PerformClick();
+            }
+        }
+
+        /// <summary>
         /// Answers the popups of the package promotion tests (ProductPicked… and ExportOfASaved…):
         /// No to the sync question; in the promotion popup the code of the product its first
         /// element combo shows is noted, pPick (when given) is picked in that combo, then Ok.
