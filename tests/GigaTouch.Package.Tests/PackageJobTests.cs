@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GigaTouch.GTGlobal;
+using GigaTouch.XmlConversion;
 using Xunit;
 
 namespace GigaTouch.Package.Tests
@@ -241,6 +242,67 @@ namespace GigaTouch.Package.Tests
             TestResult finding = Assert.Single(results, r => r.Status != GigaTouchGlobal.TestResultStatus.Passed);
             Assert.Equal(GigaTouchGlobal.TestResultStatus.Errors, finding.Status);
             Assert.Contains("Missing.png", Assert.Single(finding.Details));
+        }
+
+        /// <summary>
+        /// The MMI packed, prepared as for a check, then opened and loaded the way the full check
+        /// does it, for the tests that edit it.
+        /// </summary>
+        private MMI LoadMMI(string pMMI)
+        {
+            string basePath;
+            ImportExportManager.ImportExportFormat format = ImportExportManager.ImportExportFormat.unknown;
+            bool structureNode;
+            bool playlistNode;
+            List<string> messages;
+
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, GigaTouchGlobal.GetTargetPackageToWorkWith(Pack(pMMI), out basePath, ref format));
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, GigaTouchGlobal.PrepareTargetPackageToWorkWith(basePath, out basePath, out format));
+            MMI mmi = new MMI(basePath, TemporaryFilesManager.TempFileNameWithPath);
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, mmi.SetPaths(basePath));
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, mmi.IsValidVersion(out messages));
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, mmi.IsValidStructure(out structureNode, out playlistNode, out messages));
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, mmi.Open(structureNode, playlistNode, out messages));
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, mmi.IsValidSyntax(out messages));
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, mmi.Load(true, true, out messages));
+            return mmi;
+        }
+
+        /// <summary>
+        /// A message whose id neither message file holds is refused with MessageNotFound; the
+        /// touchscreen and machine files don't hand it to each other without end.
+        /// </summary>
+        [Fact]
+        public void SavingAnUnknownMessageIsRefused()
+        {
+            string mmi = CreateMMI("Messages", "0.12.0");
+            foreach (string xml in new string[] { "MessagesTS.xml", "MessagesVM.xml" })
+            {
+                File.WriteAllText(mmi + "\\" + PathManager.Settings + "\\" + xml, "<Body><Messages MinId=\"0\" MaxId=\"99\"/></Body>");
+            }
+            XmlCommon_Message message = new XmlCommon_Message(50);
+            message.Edited = true;
+
+            Assert.Equal(GigaTouchGlobal.RetCodes.MessageNotFound, LoadMMI(mmi).SaveMessages(new XmlCommon_Messages(new List<XmlCommon_Message> { message }), true));
+        }
+
+        /// <summary>
+        /// A selection play sequence stored in two segments of 28, then written with 3 entries,
+        /// reads back as one segment: the 3 entries padded to a whole step.
+        /// </summary>
+        [Fact]
+        public void ShorterSelectionPlayReplacesALongerOne()
+        {
+            string mmi = CreateMMI("SelectionPlay", "0.12.0");
+            string segment = string.Join(",", Enumerable.Repeat("D", 28));
+            File.WriteAllText(mmi + "\\" + PathManager.Settings + "\\Global.xml", "<Body><Globals><Global Name=\"MMIStructureVersion\" Default=\"0.12.0\"/><Global Name=\"MachineType\" Default=\"1A\"/>"
+                + "<Global Name=\"SelectionPlay000To027\" Default=\"" + segment + "\"/><Global Name=\"SelectionPlay028To055\" Default=\"" + segment + "\"/></Globals></Body>");
+            MMI loaded = LoadMMI(mmi);
+            Assert.Equal(56, loaded.SelectionPlay.Count);
+
+            loaded.SelectionPlayString = "D,D,D";
+
+            Assert.Equal(28, loaded.SelectionPlay.Count);
         }
 
         [Fact]
