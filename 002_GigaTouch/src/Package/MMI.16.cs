@@ -141,8 +141,9 @@ namespace GigaTouch.Package
         {
             int res = -1;
 
-            // Dispatches on Keyboard.Type; KeyboardType.None means the button belongs to a screen.
-            switch (targetButton.Keyboard.Type)
+            // Dispatches on Keyboard.Type; KeyboardType.None, or no Keyboard at all, means the button
+            // belongs to a screen.
+            switch (targetButton.Keyboard == null ? GigaTouchGlobal.KeyboardType.None : targetButton.Keyboard.Type)
             {
                 case GigaTouchGlobal.KeyboardType.None:
                     XmlConversion.XmlStateMachine_Screen screen = null;
@@ -191,7 +192,7 @@ namespace GigaTouch.Package
         {
             XmlConversion.XmlStateMachine_Button result = null;
 
-            switch (targetButton.Keyboard.Type)
+            switch (targetButton.Keyboard == null ? GigaTouchGlobal.KeyboardType.None : targetButton.Keyboard.Type)
             {
                 case GigaTouchGlobal.KeyboardType.None:
                     XmlConversion.XmlStateMachine_Screen screen = null;
