@@ -1701,18 +1701,11 @@ namespace GigaTouch.Editors
 
             try
             {
-                // Deletes a built .bin left under the package folder, either inside the folder
-                // named after the package or next to it. Only the first location found is removed.
-                // An exception here replaces the export's return code.
-                if (Directory.Exists(sourceFolder + @"\" + sourceName) &&
-                    File.Exists(sourceFolder + @"\" + sourceName + @"\" + sourceName + ".bin"))
+                // Deletes the temporary build .bin if it is still there. An exception here
+                // replaces the export's return code.
+                if (File.Exists(tempBinName))
                 {
-                    SystemUtil.DeleteFile(sourceFolder + @"\" + sourceName + @"\" + sourceName + ".bin");
-                }
-                else if (Directory.Exists(sourceFolder + @"\" + sourceName) &&
-                    File.Exists(sourceFolder + @"\" + sourceName + ".bin"))
-                {
-                    SystemUtil.DeleteFile(sourceFolder + @"\" + sourceName + ".bin");
+                    SystemUtil.DeleteFile(tempBinName);
                 }
             }
             catch (Exception err)
