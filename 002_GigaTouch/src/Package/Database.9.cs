@@ -207,10 +207,9 @@ namespace GigaTouch.Package
                         tmpReturnCode = RetCodes.OperationCancelled;
                     }
 
-                    // The schema check runs only in command-line mode, and it runs whatever the
-                    // syntax check returned. Its code replaces tmpReturnCode, so an earlier syntax
-                    // failure stays on record only through its TestResult and anyTestHasNotPass.
-                    if (Program.CommandLineMode)
+                    // The schema check runs only in command-line mode, and only while the syntax
+                    // and cancel checks have left tmpReturnCode Ok.
+                    if (tmpReturnCode == RetCodes.Ok && Program.CommandLineMode)
                     {
                         tmpReturnCode = pDatabase.IsValidSchema(out errorMessages);
                         if (tmpReturnCode != RetCodes.Ok)
