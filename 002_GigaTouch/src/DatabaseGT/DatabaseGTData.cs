@@ -1801,7 +1801,7 @@ namespace GigaTouch.DatabaseGT
                         // The default file name pads the new id to three digits: id 7 gives a name
                         // ending in 007.jpg.
                         if (pSelectionPictureName == "")
-                            pSelectionPictureName = "/ProductSelectionPictures/ProdInfo" + tmpNewId.ToString("000") + ".jpg";
+                            pSelectionPictureName = "/ProductSelectionPictures/ProdSel" + tmpNewId.ToString("000") + ".jpg";
 
                         tmpRetCode = Pictures.CreatePicture(Database.BaseIdForCurrentMachine + tmpNewId + Products.SelectionPicturesFirstId, pSelectionPictureName, "Product selection", Database.BaseRepositoryPathForCurrentMachine, Database.BaseUnpackedPathForCurrentMachine, PathManager.GetLinuxDestination(PathManager.Products), pBaseSelection, tmpNewId, tmpDWidth, tmpDHeight, out pSelPictureFullName);
                     }
@@ -1814,7 +1814,7 @@ namespace GigaTouch.DatabaseGT
                     if (tmpRetCode == GigaTouchGlobal.RetCodes.Ok)
                     {
                         if (pInfoPictureName == "")
-                            pInfoPictureName = "/ProductInfoPictures/ProdSel" + tmpNewId.ToString("000") + ".jpg";
+                            pInfoPictureName = "/ProductInfoPictures/ProdInfo" + tmpNewId.ToString("000") + ".jpg";
 
                         tmpRetCode = Pictures.CreatePicture(Database.BaseIdForCurrentMachine + tmpNewId + Products.InfoPicturesFirstId, pInfoPictureName, "Product nutritional info", Database.BaseRepositoryPathForCurrentMachine, Database.BaseUnpackedPathForCurrentMachine, PathManager.GetLinuxDestination(PathManager.Products), pBaseInfo, tmpNewId, tmpDWidth, tmpDHeight, out pInfoPictureFullName);
                     }
