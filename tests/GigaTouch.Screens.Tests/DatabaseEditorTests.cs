@@ -85,6 +85,68 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>
+        /// A product the user has removed in the save's check popup (Remove for the new product
+        /// that is in no category) is gone from the saved local database too (the removal came
+        /// after the products were written, and the database's own save skipped it as unedited).
+        /// </summary>
+        [Fact]
+        public void ProductRemovedInTheSavesCheckPopupIsRemovedFromTheSavedDatabase()
+        {
+            frmMain main = RepositoryBrowserTests.OpenMain();
+            try
+            {
+                UltraToolbarsManager ribbon = main.MyToolBarManager;
+                ribbon.Ribbon.SelectedTab = ribbon.Ribbon.Tabs["tabName_DatabaseGT"];
+                ProgramFixture.Pump();
+                RepositoryBrowserTests.RibbonButton(main, ribbon, "cmdName_OpenDatabaseGT").PerformClick();
+                ProgramFixture.Pump();
+                frmDatabaseEdit editor = frmMain.fDatabaseEditor;
+
+                bool removed = false;
+                List<string> answered = new List<string>();
+                EventHandler answer = (s, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Tag as string != "answered").ToList())
+                    {
+                        GigaTouch.PopupScreen.DatabaseIssuesPopup issues = ProgramFixture.Find<GigaTouch.PopupScreen.DatabaseIssuesPopup>(form);
+                        if (issues != null)
+                            foreach (UltraGridRow row in ((UltraGrid)issues.GetType().GetField("grdIssues", All).GetValue(issues)).Rows.Cast<UltraGridRow>().Where(r => "Ristretto".Equals(r.Cells["ElementName"].Value)))
+                            {
+                                row.Cells["Action"].Value = GigaTouchGlobal.DatabaseElementSolution.RemoveFaultyDetail;
+                                removed = true;
+                            }
+                    }
+                    AnswerPopup("Ristretto", answered);
+                };
+                Application.Idle += answer;
+                try
+                {
+                    RibbonButton(main, editor, "cmdName_AddProduct").PerformClick();
+                    ProgramFixture.Pump();
+                    RibbonButton(main, editor, "cmdName_DatabaseGTSave").PerformClick();
+                    ProgramFixture.Pump();
+                }
+                finally
+                {
+                    Application.Idle -= answer;
+                }
+
+                Assert.True(removed);
+                GigaTouch.DatabaseGT.DatabaseGT saved = new GigaTouch.DatabaseGT.DatabaseGT();
+                List<string> errors;
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, saved.Open(out errors));
+                Assert.DoesNotContain(saved.Database.Products.Products, p => saved.GetText(p.Id + saved.Database.Products.NamesFirstId) == "Ristretto");
+                saved.Close(false);
+                RibbonButton(main, editor, "cmdName_Close").PerformClick();
+                ProgramFixture.Pump();
+            }
+            finally
+            {
+                RepositoryBrowserTests.CloseMain(main);
+            }
+        }
+
+        /// <summary>
         /// The Flags button of the local database's products starts pressed with the flag columns
         /// shown; one click hides them and leaves it released, the next shows them again (each
         /// click ran the opposite action of the state the button showed).
@@ -121,6 +183,52 @@ namespace GigaTouch.Screens.Tests
             }
             finally
             {
+                RepositoryBrowserTests.CloseMain(main);
+            }
+        }
+
+        /// <summary>
+        /// The language popup of the local database's editor, confirmed with its "save as default"
+        /// box unchecked, leaves the database unedited (the box's answer was overwritten, so the
+        /// default language was saved and the database marked edited).
+        /// </summary>
+        [Fact]
+        public void LanguageConfirmedWithoutSaveAsDefaultLeavesTheDatabaseUnedited()
+        {
+            frmMain main = RepositoryBrowserTests.OpenMain();
+            EventHandler answer = (s, e) =>
+            {
+                foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
+                {
+                    if (!(form is GigaTouch.PopupScreen.frmPopup) || !form.Visible || form.Tag as string == "answered")
+                        continue;
+                    form.Tag = "answered";
+                    ((Infragistics.Win.UltraWinEditors.UltraCheckEditor)typeof(GigaTouch.PopupScreen.frmPopup).GetField("chkOption", All).GetValue(form)).Checked = false;
+                    ((Button)typeof(GigaTouch.PopupScreen.frmPopup).GetField("cmdPositive", All).GetValue(form)).PerformClick();
+                }
+            };
+            try
+            {
+                main.MyToolBarManager.Ribbon.SelectedTab = main.MyToolBarManager.Ribbon.Tabs["tabName_DatabaseGT"];
+                ProgramFixture.Pump();
+                RepositoryBrowserTests.RibbonButton(main, main.MyToolBarManager, "cmdName_OpenDatabaseGT").PerformClick();
+                ProgramFixture.Pump();
+                frmDatabaseEdit editor = frmMain.fDatabaseEditor;
+                Assert.False(GigaTouchGlobal.LocalDatabase.Edited);
+
+                Application.Idle += answer;
+                RibbonButton(main, editor, "cmdName_VisualizationLanguage").PerformClick();
+                ProgramFixture.Pump();
+                Application.Idle -= answer;
+                Assert.False(GigaTouchGlobal.LocalDatabase.Edited);
+
+                RibbonButton(main, editor, "cmdName_Close").PerformClick();
+                ProgramFixture.Pump();
+                Assert.Null(frmMain.fDatabaseEditor);
+            }
+            finally
+            {
+                Application.Idle -= answer;
                 RepositoryBrowserTests.CloseMain(main);
             }
         }
@@ -342,6 +450,89 @@ namespace GigaTouch.Screens.Tests
                 Application.Idle -= answer;
                 RepositoryBrowserTests.CloseMain(main);
                 System.IO.Directory.Delete(work.Replace('\\', '/'), true);
+            }
+        }
+
+        /// <summary>
+        /// A package's database gets two new promotions; the user removes the first and saves
+        /// (Yes to the removal question): the second takes the first's id, and its name, picture
+        /// and price go with it to the new id (the save moved their keys in the product stores and
+        /// left them under the old id).
+        /// </summary>
+        [Fact]
+        public void PromotionRenumberedBySaveKeepsItsNamePictureAndPrice()
+        {
+            string work = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Renumber_" + Guid.NewGuid().ToString("N"));
+            string bin = RepositoryBrowserTests.CreateDatabasePackage(work);
+            frmMain main = RepositoryBrowserTests.OpenMain();
+            EventHandler answer = (s, e) => AnswerPromotionPopup(null, new List<string>());
+            EventHandler yes = (s, e) => AnswerQuestion("cmdPositive");
+            try
+            {
+                object browser = ProgramFixture.GetMember(frmMain.fCollection, "grdMMIs");
+                RepositoryBrowserTests.ImportAndClick(browser, bin, System.IO.Path.GetFileName(work));
+                Application.Idle += answer;
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("OpenDatabase").Invoke(browser, null));
+                ProgramFixture.Pump();
+                frmDatabaseEdit editor = frmMain.fDatabaseEditor;
+                editor.ultraToolbarsManager1.Ribbon.SelectedTab = editor.ultraToolbarsManager1.Ribbon.Tabs["tabName_Promotions"];
+                ProgramFixture.Pump();
+                RibbonButton(main, editor, "cmdName_AddPromotion").PerformClick();
+                ProgramFixture.Pump();
+                RibbonButton(main, editor, "cmdName_AddPromotion").PerformClick();
+                ProgramFixture.Pump();
+                GigaTouch.Package.Database database = GigaTouchGlobal.CurrentPackage.Database;
+                GigaTouch.XmlConversion.Promotions.XmlPromotions_Promotions promotions = database.Promotions;
+                string code = database.GetPromotion(2).Code;
+                string name = database.GetText(2 + promotions.NamesFirstId);
+                string picture = database.GetPictureDefinition(2 + promotions.PicturesFirstId).Name_ext;
+                Assert.NotNull(database.GetPrice(2 + promotions.Prices1FirstId));
+
+                Application.Idle -= answer;
+                Application.Idle += yes;
+                UltraGrid grid = (UltraGrid)typeof(editorPromotions).GetField("grdPromotions", All).GetValue(typeof(frmDatabaseEdit).GetField("promEditor", All).GetValue(editor));
+                grid.ActiveRow = grid.Rows.Cast<UltraGridRow>().First(r => (int)r.Cells["Id"].Value == 1);
+                RibbonButton(main, editor, "cmdName_RemovePromotion").PerformClick();
+                ProgramFixture.Pump();
+                Application.Idle -= yes;
+                Application.Idle += answer;
+                RibbonButton(main, editor, "cmdName_PackageSave").PerformClick();
+                ProgramFixture.Pump();
+                RibbonButton(main, editor, "cmdName_Close").PerformClick();
+                ProgramFixture.Pump();
+
+                // The database opened again holds the promotion at id 1, with its name, picture and price.
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("OpenDatabase").Invoke(browser, null));
+                ProgramFixture.Pump();
+                database = GigaTouchGlobal.CurrentPackage.Database;
+                promotions = database.Promotions;
+                Assert.Equal(1, database.GetPromotion(code).Id);
+                Assert.Equal(name, database.GetText(1 + promotions.NamesFirstId));
+                Assert.Equal(picture, database.GetPictureDefinition(1 + promotions.PicturesFirstId)?.Name_ext);
+                Assert.NotNull(database.GetPrice(1 + promotions.Prices1FirstId));
+                RibbonButton(main, frmMain.fDatabaseEditor, "cmdName_Close").PerformClick();
+                ProgramFixture.Pump();
+            }
+            finally
+            {
+                Application.Idle -= answer;
+                Application.Idle -= yes;
+                RepositoryBrowserTests.CloseMain(main);
+                System.IO.Directory.Delete(work.Replace('\\', '/'), true);
+            }
+        }
+
+        /// <summary>
+        /// Answers a question popup once it shows with its pButton (cmdPositive: Yes).
+        /// </summary>
+        private static void AnswerQuestion(string pButton)
+        {
+            foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
+            {
+                if (!(form is GigaTouch.PopupScreen.frmPopup) || !form.Visible || form.Tag as string == "answered" || ProgramFixture.Find<GigaTouch.PopupScreen.QuestionPopup>(form) == null)
+                    continue;
+                form.Tag = "answered";
+                ((Button)typeof(GigaTouch.PopupScreen.frmPopup).GetField(pButton, All).GetValue(form)).PerformClick();
             }
         }
 

@@ -207,10 +207,9 @@ namespace GigaTouch.Package
                         tmpReturnCode = RetCodes.OperationCancelled;
                     }
 
-                    // The schema check runs only in command-line mode, and it runs whatever the
-                    // syntax check returned. Its code replaces tmpReturnCode, so an earlier syntax
-                    // failure stays on record only through its TestResult and anyTestHasNotPass.
-                    if (Program.CommandLineMode)
+                    // The schema check runs only in command-line mode, and only while the syntax
+                    // and cancel checks have left tmpReturnCode Ok.
+                    if (tmpReturnCode == RetCodes.Ok && Program.CommandLineMode)
                     {
                         tmpReturnCode = pDatabase.IsValidSchema(out errorMessages);
                         if (tmpReturnCode != RetCodes.Ok)
@@ -616,7 +615,7 @@ namespace GigaTouch.Package
 
                         if (tmpStatus != DatabaseElementStatus.Available)
                         {
-                            pIssues.Add(new DatabaseIssue(PackageContentType.ProductSettings, tmpStatus, Products.Products[i].Code, this.GetText(Products.Products[i].Id + Categories.NamesFirstId), "", "", DatabaseElementSolution.DoNothing));
+                            pIssues.Add(new DatabaseIssue(PackageContentType.ProductSettings, tmpStatus, Products.Products[i].Code, this.GetText(Products.Products[i].Id + Products.NamesFirstId), "", "", DatabaseElementSolution.DoNothing));
                         }
                     }
                 }
@@ -672,7 +671,7 @@ namespace GigaTouch.Package
 
                         if (tmpStatus != DatabaseElementStatus.Available)
                         {
-                            pIssues.Add(new DatabaseIssue(PackageContentType.PromotionSettings, tmpStatus, Promotions.Promotions[i].Code, this.GetText(Promotions.Promotions[i].Id + Categories.NamesFirstId), "", "", DatabaseElementSolution.DoNothing));
+                            pIssues.Add(new DatabaseIssue(PackageContentType.PromotionSettings, tmpStatus, Promotions.Promotions[i].Code, this.GetText(Promotions.Promotions[i].Id + Promotions.NamesFirstId), "", "", DatabaseElementSolution.DoNothing));
                         }
                     }
 
