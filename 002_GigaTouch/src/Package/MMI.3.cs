@@ -877,16 +877,24 @@ namespace GigaTouch.Package
                     if (byPartStr != "")
                         SetGlobals("SelectionPlay" + ii.ToString("000") + "To" + jj.ToString("000"), byPartStr);
 
-                    // Later segments left from a longer sequence are emptied.
-                    ii += SELECTION_PLAY_STEP;
-                    jj += SELECTION_PLAY_STEP;
-                    while (GetGlobals_String("SelectionPlay" + ii.ToString("000") + "To" + jj.ToString("000")) != "")
-                    {
-                        SetGlobals("SelectionPlay" + ii.ToString("000") + "To" + jj.ToString("000"), "");
-                        ii += SELECTION_PLAY_STEP;
-                        jj += SELECTION_PLAY_STEP;
-                    }
+                    ClearSelectionPlaySegmentsAfter("SelectionPlay", ii, jj);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Empties the segments pName + "iiiTojjj" that follow the segment pFirst..pLast, left
+        /// from a longer sequence, up to the first empty one.
+        /// </summary>
+        private void ClearSelectionPlaySegmentsAfter(string pName, int pFirst, int pLast)
+        {
+            pFirst += SELECTION_PLAY_STEP;
+            pLast += SELECTION_PLAY_STEP;
+            while (GetGlobals_String(pName + pFirst.ToString("000") + "To" + pLast.ToString("000")) != "")
+            {
+                SetGlobals(pName + pFirst.ToString("000") + "To" + pLast.ToString("000"), "");
+                pFirst += SELECTION_PLAY_STEP;
+                pLast += SELECTION_PLAY_STEP;
             }
         }
 
@@ -1101,15 +1109,7 @@ namespace GigaTouch.Package
                     if (byPartStr != "")
                         SetGlobals("SelectionPlaySound" + ii.ToString("000") + "To" + jj.ToString("000"), byPartStr);
 
-                    // Later segments left from a longer sequence are emptied.
-                    ii += SELECTION_PLAY_STEP;
-                    jj += SELECTION_PLAY_STEP;
-                    while (GetGlobals_String("SelectionPlaySound" + ii.ToString("000") + "To" + jj.ToString("000")) != "")
-                    {
-                        SetGlobals("SelectionPlaySound" + ii.ToString("000") + "To" + jj.ToString("000"), "");
-                        ii += SELECTION_PLAY_STEP;
-                        jj += SELECTION_PLAY_STEP;
-                    }
+                    ClearSelectionPlaySegmentsAfter("SelectionPlaySound", ii, jj);
                 }
             }
         }
@@ -1262,15 +1262,7 @@ namespace GigaTouch.Package
                     if (byPartStr != "")
                         SetGlobals("SelectionPlayType" + ii.ToString("000") + "To" + jj.ToString("000"), byPartStr);
 
-                    // Later segments left from a longer sequence are emptied.
-                    ii += SELECTION_PLAY_STEP;
-                    jj += SELECTION_PLAY_STEP;
-                    while (GetGlobals_String("SelectionPlayType" + ii.ToString("000") + "To" + jj.ToString("000")) != "")
-                    {
-                        SetGlobals("SelectionPlayType" + ii.ToString("000") + "To" + jj.ToString("000"), "");
-                        ii += SELECTION_PLAY_STEP;
-                        jj += SELECTION_PLAY_STEP;
-                    }
+                    ClearSelectionPlaySegmentsAfter("SelectionPlayType", ii, jj);
                 }
             }
         }
