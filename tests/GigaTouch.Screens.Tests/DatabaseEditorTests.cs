@@ -26,13 +26,7 @@ namespace GigaTouch.Screens.Tests
             frmMain main = RepositoryBrowserTests.OpenMain();
             try
             {
-                UltraToolbarsManager ribbon = main.MyToolBarManager;
-                ribbon.Ribbon.SelectedTab = ribbon.Ribbon.Tabs["tabName_DatabaseGT"];
-                ProgramFixture.Pump();
-                RepositoryBrowserTests.RibbonButton(main, ribbon, "cmdName_OpenDatabaseGT").PerformClick();
-                ProgramFixture.Pump();
-
-                frmDatabaseEdit editor = frmMain.fDatabaseEditor;
+                frmDatabaseEdit editor = OpenLocalDatabase(main);
                 Assert.NotNull(editor);
                 Assert.True(editor.Visible);
                 Assert.Same(main, editor.MdiParent);
@@ -95,12 +89,7 @@ namespace GigaTouch.Screens.Tests
             frmMain main = RepositoryBrowserTests.OpenMain();
             try
             {
-                UltraToolbarsManager ribbon = main.MyToolBarManager;
-                ribbon.Ribbon.SelectedTab = ribbon.Ribbon.Tabs["tabName_DatabaseGT"];
-                ProgramFixture.Pump();
-                RepositoryBrowserTests.RibbonButton(main, ribbon, "cmdName_OpenDatabaseGT").PerformClick();
-                ProgramFixture.Pump();
-                frmDatabaseEdit editor = frmMain.fDatabaseEditor;
+                frmDatabaseEdit editor = OpenLocalDatabase(main);
 
                 bool removed = false;
                 List<string> answered = new List<string>();
@@ -157,11 +146,7 @@ namespace GigaTouch.Screens.Tests
             frmMain main = RepositoryBrowserTests.OpenMain();
             try
             {
-                main.MyToolBarManager.Ribbon.SelectedTab = main.MyToolBarManager.Ribbon.Tabs["tabName_DatabaseGT"];
-                ProgramFixture.Pump();
-                RepositoryBrowserTests.RibbonButton(main, main.MyToolBarManager, "cmdName_OpenDatabaseGT").PerformClick();
-                ProgramFixture.Pump();
-                frmDatabaseEdit editor = frmMain.fDatabaseEditor;
+                frmDatabaseEdit editor = OpenLocalDatabase(main);
                 UltraGrid products = ProgramFixture.Find<UltraGrid>(editor);
                 string obsolete = products.DisplayLayout.Bands[0].Columns["Obsolete"].Header.Caption;
                 Func<bool> shown = () => products.Columns.Cast<DataGridViewColumn>().Any(c => c.HeaderText == obsolete);
@@ -209,11 +194,7 @@ namespace GigaTouch.Screens.Tests
             };
             try
             {
-                main.MyToolBarManager.Ribbon.SelectedTab = main.MyToolBarManager.Ribbon.Tabs["tabName_DatabaseGT"];
-                ProgramFixture.Pump();
-                RepositoryBrowserTests.RibbonButton(main, main.MyToolBarManager, "cmdName_OpenDatabaseGT").PerformClick();
-                ProgramFixture.Pump();
-                frmDatabaseEdit editor = frmMain.fDatabaseEditor;
+                frmDatabaseEdit editor = OpenLocalDatabase(main);
                 Assert.False(GigaTouchGlobal.LocalDatabase.Edited);
 
                 Application.Idle += answer;
@@ -302,11 +283,7 @@ namespace GigaTouch.Screens.Tests
                 // The local database is given back to the other tests as it was.
                 browser = ProgramFixture.GetMember(frmMain.fCollection, "grdMMIs");
                 Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("BackupDatabase", new[] { typeof(string) }).Invoke(browser, new object[] { work + "/Local.gtd" }));
-                main.MyToolBarManager.Ribbon.SelectedTab = main.MyToolBarManager.Ribbon.Tabs["tabName_DatabaseGT"];
-                ProgramFixture.Pump();
-                RepositoryBrowserTests.RibbonButton(main, main.MyToolBarManager, "cmdName_OpenDatabaseGT").PerformClick();
-                ProgramFixture.Pump();
-                frmDatabaseEdit editor = frmMain.fDatabaseEditor;
+                frmDatabaseEdit editor = OpenLocalDatabase(main);
 
                 List<Color> previews = new List<Color>();
                 EventHandler answer = (s, e) => AnswerPicturePopup(picture, previews);
@@ -366,11 +343,7 @@ namespace GigaTouch.Screens.Tests
                     using (Bitmap tea = new Bitmap(200, 200))
                         tea.Save((GigaTouch.GTGlobal.PathManager.RepositoryPath + "/" + name + "/" + picture).Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Png);
                 Application.Idle += answer;
-                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("OpenDatabase").Invoke(browser, null));
-                ProgramFixture.Pump();
-                frmDatabaseEdit editor = frmMain.fDatabaseEditor;
-                editor.ultraToolbarsManager1.Ribbon.SelectedTab = editor.ultraToolbarsManager1.Ribbon.Tabs["tabName_Promotions"];
-                ProgramFixture.Pump();
+                frmDatabaseEdit editor = OpenPackagePromotions(browser);
 
                 RibbonButton(main, editor, "cmdName_AddPromotion").PerformClick();
                 ProgramFixture.Pump();
@@ -422,11 +395,7 @@ namespace GigaTouch.Screens.Tests
                 object browser = ProgramFixture.GetMember(frmMain.fCollection, "grdMMIs");
                 string package = GigaTouch.GTGlobal.PathManager.RepositoryPath + "\\" + RepositoryBrowserTests.ImportAndClick(browser, bin, System.IO.Path.GetFileName(work));
                 Application.Idle += answer;
-                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("OpenDatabase").Invoke(browser, null));
-                ProgramFixture.Pump();
-                frmDatabaseEdit editor = frmMain.fDatabaseEditor;
-                editor.ultraToolbarsManager1.Ribbon.SelectedTab = editor.ultraToolbarsManager1.Ribbon.Tabs["tabName_Promotions"];
-                ProgramFixture.Pump();
+                frmDatabaseEdit editor = OpenPackagePromotions(browser);
                 RibbonButton(main, editor, "cmdName_AddPromotion").PerformClick();
                 ProgramFixture.Pump();
                 RibbonButton(main, editor, "cmdName_PackageSave").PerformClick();
@@ -472,11 +441,7 @@ namespace GigaTouch.Screens.Tests
                 object browser = ProgramFixture.GetMember(frmMain.fCollection, "grdMMIs");
                 RepositoryBrowserTests.ImportAndClick(browser, bin, System.IO.Path.GetFileName(work));
                 Application.Idle += answer;
-                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("OpenDatabase").Invoke(browser, null));
-                ProgramFixture.Pump();
-                frmDatabaseEdit editor = frmMain.fDatabaseEditor;
-                editor.ultraToolbarsManager1.Ribbon.SelectedTab = editor.ultraToolbarsManager1.Ribbon.Tabs["tabName_Promotions"];
-                ProgramFixture.Pump();
+                frmDatabaseEdit editor = OpenPackagePromotions(browser);
                 RibbonButton(main, editor, "cmdName_AddPromotion").PerformClick();
                 ProgramFixture.Pump();
                 RibbonButton(main, editor, "cmdName_AddPromotion").PerformClick();
@@ -602,6 +567,32 @@ namespace GigaTouch.Screens.Tests
                 }
                 ((Button)typeof(GigaTouch.PopupScreen.frmPopup).GetField("cmdPositive", All).GetValue(form)).PerformClick();
             }
+        }
+
+        /// <summary>
+        /// The user opens the local database's editor with the main ribbon's DatabaseGT tab.
+        /// </summary>
+        private static frmDatabaseEdit OpenLocalDatabase(frmMain pMain)
+        {
+            pMain.MyToolBarManager.Ribbon.SelectedTab = pMain.MyToolBarManager.Ribbon.Tabs["tabName_DatabaseGT"];
+            ProgramFixture.Pump();
+            RepositoryBrowserTests.RibbonButton(pMain, pMain.MyToolBarManager, "cmdName_OpenDatabaseGT").PerformClick();
+            ProgramFixture.Pump();
+            return frmMain.fDatabaseEditor;
+        }
+
+        /// <summary>
+        /// The browser opens its selected package's database (the test's popup handler answers the
+        /// sync question) and the user shows the editor's Promotions tab.
+        /// </summary>
+        private static frmDatabaseEdit OpenPackagePromotions(object pBrowser)
+        {
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, pBrowser.GetType().GetMethod("OpenDatabase").Invoke(pBrowser, null));
+            ProgramFixture.Pump();
+            frmDatabaseEdit editor = frmMain.fDatabaseEditor;
+            editor.ultraToolbarsManager1.Ribbon.SelectedTab = editor.ultraToolbarsManager1.Ribbon.Tabs["tabName_Promotions"];
+            ProgramFixture.Pump();
+            return editor;
         }
 
         private static ToolStripItem RibbonButton(frmMain pMain, frmDatabaseEdit pEditor, string pKey)

@@ -75,28 +75,13 @@ namespace GigaTouch.Screens.Tests
             Form form = new Form();
             try
             {
-                // Opened the way the repository browser opens a package for the MMI editor (its
-                // settings: the MMI sub-package).
-                GigaTouch.Package.Package package = new GigaTouch.Package.Package(mmi, PathManager.RepositoryPath, TemporaryFilesManager.TempPath.TrimEnd('\\'));
-                List<string> errors;
-                bool solved, globalsEdited, flash, sd, hdd, usb;
-                SubPackages mmiOnly = new SubPackages(false);
-                mmiOnly.MMI = true;
-                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, package.Open(mmiOnly, true, out errors, out solved, out globalsEdited, out flash, out sd, out hdd, out usb));
-                GigaTouchGlobal.CurrentPackage = package;
-
-                editorMessages editor = new editorMessages();
-                editor.Dock = DockStyle.Fill;
-                form.Controls.Add(editor);
-                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, editor.Init());
-                form.Show();
-                ProgramFixture.Pump();
+                editorMessages editor = OpenEditor(mmi, form);
                 UltraGrid grid = ProgramFixture.Find<UltraGrid>(editor);
                 Assert.Equal(2, grid.Rows.Count);
                 Assert.Equal("Coffee", grid.Rows[0].Cells["0"].Value);
 
                 // The languages the user ticks in the language chooser before the export.
-                foreach (GigaTouch.XmlConversion.XmlCommon_Language language in package.Languages.Languages)
+                foreach (GigaTouch.XmlConversion.XmlCommon_Language language in GigaTouchGlobal.CurrentPackage.Languages.Languages)
                     language.Visible = true;
                 Assert.Equal(GigaTouchGlobal.RetCodes.Ok, editor.Export("texts", work, pFormat));
                 string file = work + "/texts." + ImportExportManager.GetFileFormatNameFromFormat(pFormat);
@@ -133,7 +118,8 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>
-        /// Opens the package for the MMI editor as the repository browser does.
+        /// Opens the package for the MMI editor as the repository browser does (its settings: the
+        /// MMI sub-package).
         /// </summary>
         internal static void OpenPackage(string pPackage)
         {

@@ -20,6 +20,26 @@ namespace GigaTouch.Screens.Tests
         [Fact]
         public void IpTypedInTheNetworkSettingsGridIsSavedOnOk()
         {
+            Assert.Equal("127.0.0.1", TypeInTheSecondConnection("Ip", "127.0.0.1"));
+        }
+
+        /// <summary>
+        /// A text cell the user clears (a connection's Location) is kept empty in
+        /// NetworkConfiguration.xml on Ok (the empty cell failed the save: nothing was stored).
+        /// </summary>
+        [Fact]
+        public void LocationClearedInTheNetworkSettingsGridIsSavedEmptyOnOk()
+        {
+            Assert.Equal("", TypeInTheSecondConnection("Location", ""));
+        }
+
+        /// <summary>
+        /// The user clicks the second connection's pColumn cell in the popup's grid, types pText
+        /// and confirms with Ok. Returns the connection's pColumn attribute as saved in
+        /// NetworkConfiguration.xml.
+        /// </summary>
+        private static string TypeInTheSecondConnection(string pColumn, string pText)
+        {
             bool typed = false;
             EventHandler user = null;
             user = (sender, e) =>
@@ -29,12 +49,12 @@ namespace GigaTouch.Screens.Tests
                     return;
                 Application.Idle -= user;
                 UltraGrid grid = ProgramFixture.Find<UltraGrid>(popup);
-                Rectangle ip = grid.Rows[1].Cells["Ip"].GetUIElement().Rect;
-                ProgramFixture.Click(grid, new Point(ip.X + ip.Width / 2, ip.Y + ip.Height / 2));
+                Rectangle cell = grid.Rows[1].Cells[pColumn].GetUIElement().Rect;
+                ProgramFixture.Click(grid, new Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
                 // The click on the cell starts its edit (the grid edits on click, selecting the text).
                 if (grid.IsCurrentCellInEditMode)
                 {
-                    grid.EditingControl.Text = "127.0.0.1";
+                    grid.EditingControl.Text = pText;
                     typed = grid.EndEdit();
                 }
                 Control ok = (Control)ProgramFixture.GetMember(popup, "cmdPositive");
@@ -54,50 +74,7 @@ namespace GigaTouch.Screens.Tests
             Assert.True(typed);
             string file = (string)ProgramFixture.GetMember(ProgramFixture.GetMember(null, "NetworkConfig"), "FullFileName");
             XElement second = XDocument.Load(file).Descendants("Connection").First(c => (string)c.Attribute("Index") == "2");
-            Assert.Equal("127.0.0.1", (string)second.Attribute("Ip"));
-        }
-
-        /// <summary>
-        /// A text cell the user clears (a connection's Location) is kept empty in
-        /// NetworkConfiguration.xml on Ok (the empty cell failed the save: nothing was stored).
-        /// </summary>
-        [Fact]
-        public void LocationClearedInTheNetworkSettingsGridIsSavedEmptyOnOk()
-        {
-            bool cleared = false;
-            EventHandler user = null;
-            user = (sender, e) =>
-            {
-                frmPopup popup = Application.OpenForms.OfType<frmPopup>().FirstOrDefault(f => f.Visible);
-                if (popup == null)
-                    return;
-                Application.Idle -= user;
-                UltraGrid grid = ProgramFixture.Find<UltraGrid>(popup);
-                Rectangle location = grid.Rows[1].Cells["Location"].GetUIElement().Rect;
-                ProgramFixture.Click(grid, new Point(location.X + location.Width / 2, location.Y + location.Height / 2));
-                if (grid.IsCurrentCellInEditMode)
-                {
-                    grid.EditingControl.Text = "";
-                    cleared = grid.EndEdit();
-                }
-                Control ok = (Control)ProgramFixture.GetMember(popup, "cmdPositive");
-                ProgramFixture.Click(ok, new Point(ok.Width / 2, ok.Height / 2));
-            };
-            Application.Idle += user;
-            DialogResult result;
-            try
-            {
-                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PopupManager.ShowNetworkConnectionSettingsPopup(null, "", "", out result));
-            }
-            finally
-            {
-                Application.Idle -= user;
-            }
-
-            Assert.True(cleared);
-            string file = (string)ProgramFixture.GetMember(ProgramFixture.GetMember(null, "NetworkConfig"), "FullFileName");
-            XElement second = XDocument.Load(file).Descendants("Connection").First(c => (string)c.Attribute("Index") == "2");
-            Assert.Equal("", (string)second.Attribute("Location"));
+            return (string)second.Attribute(pColumn);
         }
     }
 }
