@@ -510,7 +510,7 @@ namespace GigaTouch.Package
                                         SelectionKeyboardType.SetEdited(
                                             new StateMachineObjectDefinition(
                                                 new StateMachineItemDefinition(Button.Id, Button.ObjectType, Button.ReadSwitch, Button.ReadCase),
-                                                new StateMachineKeyboardDefinition(SelectionKeyboardType.Layout, KeyboardType.Parameter)));
+                                                new StateMachineKeyboardDefinition(SelectionKeyboardType.Layout, KeyboardType.Selection)));
                                 }
 
                                 if (Button.GTVisible_Base != "")
@@ -525,7 +525,7 @@ namespace GigaTouch.Package
                                         SelectionKeyboardType.SetEdited(
                                             new StateMachineObjectDefinition(
                                                 new StateMachineItemDefinition(Button.Id, Button.ObjectType, Button.ReadSwitch, Button.ReadCase),
-                                                new StateMachineKeyboardDefinition(SelectionKeyboardType.Layout, KeyboardType.Parameter)));
+                                                new StateMachineKeyboardDefinition(SelectionKeyboardType.Layout, KeyboardType.Selection)));
                                 }
 
                                 // Nested picture boxes of a selection button, reported with
@@ -627,7 +627,7 @@ namespace GigaTouch.Package
                                                     new StateMachineObjectDefinition(
                                                         new StateMachineItemDefinition(Label.Id, Label.ObjectType, Label.ReadSwitch, Label.ReadCase),
                                                         new StateMachineItemDefinition(Button.Id, Button.ObjectType, Button.ReadSwitch, Button.ReadCase),
-                                                        new StateMachineKeyboardDefinition(SelectionKeyboardType.Layout, KeyboardType.Parameter)));
+                                                        new StateMachineKeyboardDefinition(SelectionKeyboardType.Layout, KeyboardType.Selection)));
                                         }
 
                                         if (((Label.GTTextId_Base != "-1") && (((Label.GTTextId_Value == -1)) | (pReloadValues))))
@@ -657,6 +657,7 @@ namespace GigaTouch.Package
                                                 SelectionKeyboardType.SetEdited(
                                                     new StateMachineObjectDefinition(
                                                         new StateMachineItemDefinition(Label.Id, Label.ObjectType, Label.ReadSwitch, Label.ReadCase),
+                                                        new StateMachineItemDefinition(Button.Id, Button.ObjectType, Button.ReadSwitch, Button.ReadCase),
                                                         new StateMachineKeyboardDefinition(SelectionKeyboardType.Layout, KeyboardType.Selection)));
                                         }
 
