@@ -432,11 +432,9 @@ namespace GigaTouch.Package
           // Pbgra32 alpha channel.
           PngBitmapEncoder bitmapEncoder = new PngBitmapEncoder();
           bitmapEncoder.Frames.Add(BitmapFrame.Create(previewImage));
-          using (MemoryStream memStream = new MemoryStream())
-          {
-            bitmapEncoder.Save(memStream);
-            drawingImage = System.Drawing.Image.FromStream(memStream);
-          }
+          MemoryStream memStream = new MemoryStream();
+          bitmapEncoder.Save(memStream);
+          drawingImage = System.Drawing.Image.FromStream(memStream);
         }
         previewImage = null;
       }
