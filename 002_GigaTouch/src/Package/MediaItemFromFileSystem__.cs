@@ -165,9 +165,8 @@ namespace GigaTouch.Package
                 sizeOnDisk = 0.0M;
                 sizeOnDiskUm = "B";
 
-                // Goes through the property, not the field, so LoadFileSize runs when the file
-                // exists.
-                FileFoundOnDisk = SystemUtil.FileExists(pFullFileName);
+                // Sets the field, not the property; the size is loaded once path and name are set.
+                fileFoundOnDisk = SystemUtil.FileExists(pFullFileName);
 
                 if (fileFoundOnDisk)
                 {
@@ -208,6 +207,8 @@ namespace GigaTouch.Package
                         itemName_noExt = SystemUtil.GetFileName_noExt(pFullFileName);
                         // The dot is stripped, so "a.jpg" gives "jpg".
                         itemExtension = SystemUtil.GetFileExtension(pFullFileName).Replace(".", "");
+
+                        LoadFileSize();
 
                         // Thumbnails are built here only when the user config asks for it.
                         // Otherwise the Thumb getter builds them on first use.
@@ -267,11 +268,7 @@ namespace GigaTouch.Package
                 {
                     if (System.IO.File.Exists(fullFileName))
                     {
-                        System.IO.StreamReader sR = new System.IO.StreamReader(fullFileName);
-
-                        thisImage = Image.FromStream(sR.BaseStream);
-
-                        sR.Close();
+                        thisImage = Image.FromStream(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(fullFileName)));
 
                         if (thisImage != null)
                         {
@@ -294,11 +291,7 @@ namespace GigaTouch.Package
 
                 if (System.IO.File.Exists(fullFileName))
                 {
-                    System.IO.StreamReader sR = new System.IO.StreamReader(fullFileName);
-
-                    thisImage = Image.FromStream(sR.BaseStream);
-
-                    sR.Close();
+                    thisImage = Image.FromStream(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(fullFileName)));
 
                     if (thisImage != null)
                     {
