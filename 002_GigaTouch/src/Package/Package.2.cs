@@ -448,7 +448,7 @@ namespace GigaTouch.Package
 					}
 
 					if (pLoadAdditionalInfo) {
-						foreach (GigaTouch.XmlConversion.XmlCommon_Language currentLanguage in Languages.Languages)
+						if ((Languages != null) && (Languages.Languages != null)) foreach (GigaTouch.XmlConversion.XmlCommon_Language currentLanguage in Languages.Languages)
 						{
 							// Only the language matching CurrentLanguageId is marked active; all
 							// others are cleared.
