@@ -245,7 +245,11 @@ namespace GigaTouch.Package
 
                                     // The structure opened from the unpacked folder is closed here
                                     // after the media loop, whether or not a copy failed.
-                                    tmpReturnCode = tmpBinStructure.Close();
+                                    GigaTouchGlobal.RetCodes tmpCloseReturnCode = tmpBinStructure.Close();
+                                    if (tmpReturnCode == GigaTouchGlobal.RetCodes.Ok)
+                                    {
+                                        tmpReturnCode = tmpCloseReturnCode;
+                                    }
                                 }
                             }
                             else
@@ -267,7 +271,7 @@ namespace GigaTouch.Package
                             }
                         }
                     }
-                    else if (System.IO.File.Exists(this.FullRepositoryPath + ".bin"))
+                    else if (System.IO.File.Exists(this.FullRepositoryPath + "\\" + this.name + ".bin"))
                     {
                         tmpReturnCode = PackUnpack.BinToFolder(this.FullRepositoryPath + "\\" + this.name + ".bin", this.FullUnpackedPath, GigaTouchGlobal.ManagedModuleTypes.AllModules, pSubPackages, GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out tmpFullPathOfBinFile);
                     }
@@ -431,6 +435,15 @@ namespace GigaTouch.Package
                 if (tmpSubPackages == null && this.packageReview != null)
                 {
                     tmpSubPackages = this.packageReview.EditedSubPackages;
+                }
+                // Without either, every open part is saved.
+                if (tmpSubPackages == null)
+                {
+                    tmpSubPackages = new SubPackages(false);
+                    tmpSubPackages.MMI = (this.mmi != null);
+                    tmpSubPackages.Playlist = (this.mmi != null);
+                    tmpSubPackages.Database = (this.database != null);
+                    tmpSubPackages.Planogram = (this.database != null);
                 }
                 // MMI is saved before the database, and both before Pack. Pack repacks whatever
                 // the module saves have written into the unpacked folder.
@@ -714,11 +727,11 @@ namespace GigaTouch.Package
                 {
                     tmpModule = this.mmi.Structure.GetModule(pModuleSubType);
                 }
-                // When both structures are open, the database lookup replaces the MMI result, so
+                // When both structures hold the module, the database lookup replaces the MMI result, so
                 // the database module decides the answer.
                 if (this.database != null && this.database.Structure != null)
                 {
-                    tmpModule = this.database.Structure.GetModule(pModuleSubType);
+                    tmpModule = this.database.Structure.GetModule(pModuleSubType) ?? tmpModule;
                 }
                 // A failed lookup is caught by the handler below, which logs it and returns false.
                 tmpEdited = tmpModule.Edited;
@@ -1014,9 +1027,17 @@ namespace GigaTouch.Package
                 // MMI, database, package structure, setup and firmware are checked in that order.
                 // The first failing check stops the later ones.
                 tmpReturnCode = MMI.FastCheck(pFullName, pErrorInMsg, out tmpMMI, out tmpPlaylist, out tmpTestResults);
+                if (tmpTestResults != null)
+                {
+                    pResults.AddRange(tmpTestResults);
+                }
                 if (tmpReturnCode == GigaTouchGlobal.RetCodes.Ok)
                 {
                     tmpReturnCode = Database.FastCheck(pFullName, pErrorInMsg, out tmpDatabase, out tmpPlanograms, out tmpTestResults);
+                    if (tmpTestResults != null)
+                    {
+                        pResults.AddRange(tmpTestResults);
+                    }
                 }
                 if (tmpReturnCode == GigaTouchGlobal.RetCodes.Ok)
                 {
