@@ -49,6 +49,10 @@ namespace GigaTouch.Package
                     out lMMINode,
                     out lPlaylistNode,
                     out lResults);
+                if (lResults != null)
+                {
+                    pResults.AddRange(lResults);
+                }
 
                 if(lRetVal == GigaTouchGlobal.RetCodes.Ok)
                 {
@@ -60,6 +64,10 @@ namespace GigaTouch.Package
                     out lDatabaseNode,
                     out lPlanogramNode,
                     out lResults);
+                    if (lResults != null)
+                    {
+                        pResults.AddRange(lResults);
+                    }
                 }
                                 
                 // NoVersionAvailable from the MMI check is also accepted here. In that case the
@@ -562,10 +570,10 @@ namespace GigaTouch.Package
                                 // SelectionPlayCount is written to the machine file as a count
                                 // first and only then turned into the last id of the range, so
                                 // these two steps must stay in this order. For example, FirstId
-                                // 200 with Count 20 gives 220, and ids 200 to 220 inclusive (21
-                                // ids) are replaced. A count of 0 makes the last id equal the
+                                // 200 with Count 20 gives 219, and ids 200 to 219 inclusive (20
+                                // ids) are replaced. A count of 0 leaves the last id below the
                                 // first, and the picture and animation merge below is skipped.
-                                lPlaylistMaxId = lPlaylistMinId + lPlaylistMaxId;
+                                lPlaylistMaxId = lPlaylistMinId + lPlaylistMaxId - 1;
 
                                 lSelection = "SelectionPlayPath";
                                 lMachineGlobal.SetGlobals(lSelection, lMMIGlobal.GetGlobals_String(lSelection));
@@ -597,7 +605,7 @@ namespace GigaTouch.Package
 
                                 // Pictures e Animations da aggiornare
                                 lIds = new List<int>();
-                                if (lPlaylistMinId > 0 && lPlaylistMaxId > 0 && lPlaylistMaxId > lPlaylistMinId)
+                                if (lPlaylistMinId > 0 && lPlaylistMaxId > 0 && lPlaylistMaxId >= lPlaylistMinId)
                                 {
                                     for (int i = lPlaylistMinId; i <= lPlaylistMaxId; i++)
                                     {
@@ -798,7 +806,7 @@ namespace GigaTouch.Package
                     }
                 }
 
-                if(!lSaveMachineGlobal) // se non richiesto == non salvato != errore
+                if(!lSaveMachineGlobal && lRetVal == GigaTouchGlobal.RetCodes.Ok) // se non richiesto == non salvato != errore
                 {
                     // Ok is therefore returned only when a branch flagged the machine file for
                     // saving. Missing inputs and unhandled group types both end here as
