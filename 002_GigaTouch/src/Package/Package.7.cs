@@ -1292,7 +1292,7 @@ namespace GigaTouch.Package
                 }
 
                 //Serch first language of list.
-                if (textObj == null)
+                if (textObj == null && pMessage.MessageTextList.Count > 0)
                 {
                     // This is reached only when no language matched. The text and language of the
                     // first entry are then returned, whatever language that entry holds.
