@@ -121,12 +121,12 @@ namespace GigaTouch.Package
                     // Some names read from XML differ from the enum names that the getter writes
                     // back: "MotherboardModule" becomes CPUModule and "PeripheralsModule" becomes
                     // MachineBoardModule.
-                    case "MotherboardModule": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.CPUModule; break;
-                    case "PeripheralsModule": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.MachineBoardModule; break;
+                    case "MotherboardModule": case "CPUModule": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.CPUModule; break;
+                    case "PeripheralsModule": case "MachineBoardModule": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.MachineBoardModule; break;
                     // "SdCardModule" and "FileSystemDataModule" are stored as the Free and Free1
                     // values.
-                    case "SdCardModule": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.Free; break;
-                    case "FileSystemDataModule": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.Free1; break;
+                    case "SdCardModule": case "Free": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.Free; break;
+                    case "FileSystemDataModule": case "Free1": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.Free1; break;
                     case "PlaylistArchive": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.PlaylistArchive; break;
                     case "PlaylistSettings": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.PlaylistSettings; break;
                     case "LanguagesStructure": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.LanguagesStructure; break;
