@@ -476,6 +476,17 @@ namespace GigaTouch.Package
             }
             finally
             {
+                if (writer != null)
+                {
+                    try
+                    {
+                        writer.Close();
+                    }
+                    catch (Exception closeEx)
+                    {
+                        GigaTouchGlobal.WriteException(closeEx);
+                    }
+                }
                 writer = null;
             }
 
@@ -514,6 +525,10 @@ namespace GigaTouch.Package
             }
             finally
             {
+                if (reader != null)
+                {
+                    reader.Close();
+                }
                 reader = null;
             }
 
