@@ -433,7 +433,10 @@ namespace GigaTouch.PopupScreen
             if (File.Exists(fullFileName))
             {
                 StreamReader sr = new StreamReader(fullFileName);
-                newImg = Image.FromStream(sr.BaseStream);
+                using (Image streamImg = Image.FromStream(sr.BaseStream))
+                {
+                    newImg = new Bitmap(streamImg);
+                }
                 sr.Close();
             }
             return newImg;
