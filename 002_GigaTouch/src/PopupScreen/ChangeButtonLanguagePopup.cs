@@ -570,8 +570,11 @@ namespace GigaTouch.PopupScreen
                 // opens an image file stream
                 StreamReader sreader = new StreamReader(fullFileName);
 
-                // loads the image from the stream
-                ret = Image.FromStream(sreader.BaseStream);
+                // loads the image from the stream into a copy that does not depend on it
+                using (Image source = Image.FromStream(sreader.BaseStream))
+                {
+                    ret = new Bitmap(source);
+                }
 
                 // closes the stream
                 sreader.Close();
