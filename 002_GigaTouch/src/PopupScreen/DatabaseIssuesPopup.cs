@@ -258,7 +258,11 @@ namespace GigaTouch.PopupScreen
                 grdIssues.DisplayLayout.Bands[0].Columns[columnName_IssueDescription].Width = 80;
                 grdIssues.DisplayLayout.Bands[0].Columns[columnName_Action].Width = 80;
 
-                grdIssues.DisplayLayout.ValueLists.Add("Actions");
+                if (!grdIssues.DisplayLayout.ValueLists.Exists("Actions"))
+                {
+                    grdIssues.DisplayLayout.ValueLists.Add("Actions");
+                }
+                grdIssues.DisplayLayout.ValueLists["Actions"].ValueListItems.Clear();
                 grdIssues.DisplayLayout.ValueLists["Actions"].ValueListItems.Add(GigaTouchGlobal.DatabaseElementSolution.DoNothing, LocalizationManager.GetString(GigaTouchGlobal.DatabaseElementSolution.DoNothing.ToString()));
                 grdIssues.DisplayLayout.ValueLists["Actions"].ValueListItems.Add(GigaTouchGlobal.DatabaseElementSolution.RemoveFaultyDetail, LocalizationManager.GetString(GigaTouchGlobal.DatabaseElementSolution.RemoveFaultyDetail.ToString()));
                 grdIssues.DisplayLayout.ValueLists["Actions"].DisplayStyle = Infragistics.Win.ValueListDisplayStyle.DisplayTextAndPicture;
@@ -300,8 +304,8 @@ namespace GigaTouch.PopupScreen
                                                 aIssue,
                                                 (string)grdIssues.Rows[i].Cells[columnName_ElementCode].Value,
                                                 (string)grdIssues.Rows[i].Cells[columnName_Name].Value,
-                                                (string)grdIssues.Rows[i].Cells[columnName_DetailCode].Value,
-                                                (string)grdIssues.Rows[i].Cells[columnName_Details].Value,
+                                                grdIssues.Rows[i].Cells[columnName_DetailCode].Value as string,
+                                                grdIssues.Rows[i].Cells[columnName_Details].Value as string,
                                                 aResAction));
                     // && binds tighter than ||, so this reads as (unchecked and status above 40)
                     // or checked. An action counts only on a row the filter leaves visible. For

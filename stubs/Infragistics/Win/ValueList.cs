@@ -138,6 +138,16 @@ namespace Infragistics.Win
             }
         }
 
+        public bool Exists(string key)
+        {
+            foreach (ValueList list in lists)
+            {
+                if (string.Equals(list.Key, key, StringComparison.OrdinalIgnoreCase))
+                    return true;
+            }
+            return false;
+        }
+
         public ValueList Add(string key)
         {
             ValueList list = new ValueList(key);
