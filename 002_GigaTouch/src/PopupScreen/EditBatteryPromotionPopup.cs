@@ -1335,6 +1335,7 @@ namespace GigaTouch.PopupScreen
             {
                 if (!this.initializing)
                 {
+                    this.editedPictureFullFileName = this.toEditPictureFullFileName;
                     this.grpBack.Enabled = true;
                     this.grpMessageEdit.Visible = false;
                     this.grpPictureEdit.Visible = false;
