@@ -1815,6 +1815,7 @@ namespace GigaTouch.PopupScreen
             {
                 if (!initializing)
                 {
+                    editedPictureFullFileName = "";
                     grpBack.Enabled = true;
                     grpMessageEdit.Visible = false;
                     grpPictureEdit.Visible = false;
