@@ -391,6 +391,8 @@ namespace GigaTouch.PopupScreen
 							}
 							for(int ii = 1; ii < GigaTouchGlobal.LocalDatabase.Languages.Languages.Count; ii++)
 							{
+								currentLanguageDefinitionIndex = -1;
+								originalLanguageDefinitionIndex = -1;
 								if(currentSelectionPicture.LanguagePictures != null)
 								{
 									currentLanguageDefinitionIndex = currentSelectionPicture.GetDefinitionIndex(GigaTouchGlobal.LocalDatabase.Languages.Languages[ii].Id);
@@ -556,7 +558,7 @@ namespace GigaTouch.PopupScreen
 								{
 									if(RetCode == GigaTouchGlobal.RetCodes.Ok)
 									{
-										RetCode = GigaTouchGlobal.CurrentPackage.ReviewPackage.UpdateFile(ReviewManager.ReviewGroupType.CategoryPictures, originalInfoPicture.Name_ext, currentInfoPicture.Name_ext);
+										RetCode = GigaTouchGlobal.CurrentPackage.ReviewPackage.UpdateFile(ReviewManager.ReviewGroupType.ProductInfoPictures, originalInfoPicture.Name_ext, currentInfoPicture.Name_ext);
 									}
 									originalInfoPicture.LanguagePictures[originalLanguageDefinitionIndex] = new XmlCommon_LanguagePicture(currentInfoPicture.LanguagePictures[currentLanguageDefinitionIndex]);
 									currentInfoPicture.LanguagePictures[currentLanguageDefinitionIndex].Edited = false;
@@ -586,6 +588,8 @@ namespace GigaTouch.PopupScreen
 							}
 							for(int ii = 1; ii < GigaTouchGlobal.CurrentPackage.Languages.Languages.Count; ii++)
 							{
+								currentLanguageDefinitionIndex = -1;
+								originalLanguageDefinitionIndex = -1;
 								if(currentSelectionPicture.LanguagePictures != null)
 								{
 									currentLanguageDefinitionIndex = currentSelectionPicture.GetDefinitionIndex(GigaTouchGlobal.CurrentPackage.Languages.Languages[ii].Id);
@@ -619,7 +623,7 @@ namespace GigaTouch.PopupScreen
 								{
 									if(RetCode == GigaTouchGlobal.RetCodes.Ok)
 									{
-										RetCode = GigaTouchGlobal.CurrentPackage.ReviewPackage.UpdateFile(ReviewManager.ReviewGroupType.CategoryPictures, originalSelectionPicture.Name_ext, currentSelectionPicture.Name_ext);
+										RetCode = GigaTouchGlobal.CurrentPackage.ReviewPackage.UpdateFile(ReviewManager.ReviewGroupType.ProductSelectionPictures, originalSelectionPicture.Name_ext, currentSelectionPicture.Name_ext);
 									}
 									originalSelectionPicture.LanguagePictures[originalLanguageDefinitionIndex] = new XmlCommon_LanguagePicture(currentSelectionPicture.LanguagePictures[currentLanguageDefinitionIndex]);
 									currentSelectionPicture.LanguagePictures[currentLanguageDefinitionIndex].Edited = false;
