@@ -105,6 +105,8 @@ namespace GigaTouch.PopupScreen
                     // new file is larger than the one it replaces.
                     if (retCode == RetCodes.Ok && !isDatabaseGT)
                     {
+                        newDataLocation = picLocation;
+                        currentFileSize = (long)picSize;
                         if ((newDataLocation == MMIDataLocation.SDCard && CurrentPackage.SDCardSize > 0) ||
                             (newDataLocation == MMIDataLocation.FlashMemory && CurrentPackage.FlashSize > 0))
                         {
@@ -159,7 +161,14 @@ namespace GigaTouch.PopupScreen
                             isDatabaseGT && GTGlobal.VersionManager.MachineTypeUsesDesignSizesFilter(LocalDatabase.Database.DefaultMachineType))
                         {
                             // The tolerance 0.2 appears in the message as ±20%.
-                            retCode = GigaTouchGlobal.CheckSizes(pBoxWidth, pBoxHeight, (float)tolerancePercentage_default, editedPicture.Width, editedPicture.Height);
+                            int newWidth = 0;
+                            int newHeight = 0;
+                            using (System.Drawing.Image newImage = System.Drawing.Image.FromFile(importPath))
+                            {
+                                newWidth = newImage.Width;
+                                newHeight = newImage.Height;
+                            }
+                            retCode = GigaTouchGlobal.CheckSizes(pBoxWidth, pBoxHeight, (float)tolerancePercentage_default, newWidth, newHeight);
 
                             if (retCode != RetCodes.Ok)
                             {
@@ -167,7 +176,7 @@ namespace GigaTouch.PopupScreen
                                 customMessage.Add(GigaTouchGlobal.DefaultString_Problem + ": " + GigaTouchGlobal.RetCodesToString(retCode));
                                 customMessage.Add(GigaTouchGlobal.DefaultString_Solution + ": " + GigaTouchGlobal.RetCodesToSolution(retCode) + System.Environment.NewLine);
 
-                                customMessage.Add(LocalizationManager.GetString("NewContentDimension") + " " + editedPicture.Width.ToString() + "x" + editedPicture.Height.ToString() + " Pixels / " +
+                                customMessage.Add(LocalizationManager.GetString("NewContentDimension") + " " + newWidth.ToString() + "x" + newHeight.ToString() + " Pixels / " +
                                     LocalizationManager.GetString("AvailableDimension") + " " + pBoxWidth + "x" + pBoxHeight + " Pixels " +
                                     LocalizationManager.GetString("Tolerance") + " ±" + (((float)tolerancePercentage_default) * 100).ToString() + "%");
 
@@ -193,8 +202,8 @@ namespace GigaTouch.PopupScreen
                             uniqueFileName_ext = SystemUtil.GetUniqueFileName(editedPicture.Path_Unpacked, sourceFileName_ext);
                             editedPicture.FileLocation = MediaLocation.Unpacked;
                             SystemUtil.CopyFile(editedPicture.Path_Unpacked, srcFolder, uniqueFileName_ext, sourceFileName_ext, true);
-                            // Name_ext takes the source file name, not the unique name.
-                            editedPicture.Name_ext = sourceFileName_ext;
+                            // Name_ext takes the unique name of the copied file.
+                            editedPicture.Name_ext = uniqueFileName_ext;
                             
                             // Edited is the flag cmdConfirmPictureEdit_Click uses to decide which
                             // pictures to write back.
@@ -212,7 +221,7 @@ namespace GigaTouch.PopupScreen
                             uniqueFileName_ext = SystemUtil.GetUniqueFileName(editedPicture.LanguagePictures[index].Path_Unpacked, sourceFileName_ext);
                             editedPicture.LanguagePictures[index].FileLocation = MediaLocation.Unpacked;
                             SystemUtil.CopyFile(editedPicture.LanguagePictures[index].Path_Unpacked, srcFolder, uniqueFileName_ext, sourceFileName_ext, true);
-                            editedPicture.LanguagePictures[index].Name_ext = sourceFileName_ext;
+                            editedPicture.LanguagePictures[index].Name_ext = uniqueFileName_ext;
 
                             editedPicture.LanguagePictures[index].Edited = true;
                             editedPicture.LanguagePictures[index].LoadSizes();
@@ -376,9 +385,9 @@ namespace GigaTouch.PopupScreen
                                     {
                                         currentPicture.LanguagePictures[i].FileLocation = MediaLocation.Unpacked;
                                         // The path is rebuilt from the edited entry's folder plus
-                                        // the current entry's name, with backslashes turned into
+                                        // the edited entry's name, with backslashes turned into
                                         // forward slashes.
-                                        currentPicture.LanguagePictures[i].RelativeFileName = SystemUtil.GetFilePath(editedPicture.LanguagePictures[i].RelativeFileName).Replace("\\", "/") + "/" + currentPicture.LanguagePictures[i].Name_ext;
+                                        currentPicture.LanguagePictures[i].RelativeFileName = SystemUtil.GetFilePath(editedPicture.LanguagePictures[i].RelativeFileName).Replace("\\", "/") + "/" + editedPicture.LanguagePictures[i].Name_ext;
 
                                         currentPicture.LanguagePictures[i].LoadSizes();
                                         currentPicture.LanguagePictures[i].LoadThumb(true);
