@@ -81,18 +81,19 @@ namespace GigaTouch.PopupScreen
                     }
                     picPicturePreview.Width = (int)((decimal)pBoxWidth * ratio);
                     picPicturePreview.Height = (int)((decimal)pBoxHeight * ratio);
-                    picPicturePreview.Width = pBoxWidth;
-                    picPicturePreview.Height = pBoxHeight;
 
-                    // Centres on the frame size, e.g. group 400 wide, frame 300 gives Left = 200 -
+                    // Centres on the scaled size, e.g. group 400 wide, preview 300 gives Left = 200 -
                     // 150 = 50. Integer division drops odd halves.
-                    picPicturePreview.Left = (grpPicturePreview.Width / 2) - (pBoxWidth / 2);
-                    picPicturePreview.Top = (grpPicturePreview.Height / 2) - (pBoxHeight / 2);
+                    picPicturePreview.Left = (grpPicturePreview.Width / 2) - (picPicturePreview.Width / 2);
+                    picPicturePreview.Top = (grpPicturePreview.Height / 2) - (picPicturePreview.Height / 2);
 
                     if (SystemUtil.FileExists(pPicFullName))
                     {
                         FileStream ms = new FileStream(pPicFullName, FileMode.Open, FileAccess.Read);
-                        picPicturePreview.Image = Image.FromStream(ms);
+                        using (Image img = Image.FromStream(ms))
+                        {
+                            picPicturePreview.Image = new Bitmap(img);
+                        }
                         ms.Close();
                     }
                     else
