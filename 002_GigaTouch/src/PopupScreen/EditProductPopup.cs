@@ -308,6 +308,7 @@ namespace GigaTouch.PopupScreen
                                     originalSelectionPicture = new XmlCommon_Picture(
                                         GigaTouchGlobal.LocalDatabase.Database.GetPictureDefinition(product.Id +
                                         GigaTouchGlobal.LocalDatabase.Database.Products.SelectionPicturesFirstId));
+                                    definitionIndex = -1;
 
                                     if (originalSelectionPicture.LanguagePictures != null)
                                     {
@@ -504,6 +505,7 @@ namespace GigaTouch.PopupScreen
                                     originalSelectionPicture = new XmlCommon_Picture(GigaTouchGlobal.CurrentPackage.
                                         Database.GetPictureDefinition(product.Id + 
                                         GigaTouchGlobal.CurrentPackage.Database.Products.SelectionPicturesFirstId));
+                                    definitionIndex = -1;
 
                                     if ((VersionManager.CategoryVersionManagesLanguagePictures(
                                         GigaTouchGlobal.CurrentPackage.Database.CategoryStructureVersion)) &&
