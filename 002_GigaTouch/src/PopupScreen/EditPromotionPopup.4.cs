@@ -160,7 +160,9 @@ namespace GigaTouch.PopupScreen
 					// only a scalar field above changed.
 					if (SettingsEdited) {
 						promotion.Elements.Clear();
-						promotion.Elements.AddRange(elements);
+						if (elements != null) {
+							promotion.Elements.AddRange(elements);
+						}
 					}
 				}
 
