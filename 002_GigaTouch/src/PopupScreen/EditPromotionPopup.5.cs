@@ -272,14 +272,19 @@ namespace GigaTouch.PopupScreen
                         if (GTGlobal.VersionManager.MachineTypeUsesDesignSizesFilter(GigaTouchGlobal.CurrentPackage.Database.PromotionMachineType))
                         {
                             //Verifica dimensioni picture
-                            retVal = GigaTouchGlobal.CheckSizes(this.pBoxWidth, this.pBoxHeight, 0.2f, editedPicture.Width, editedPicture.Height);
+                            using (System.Drawing.Image sourceImage = System.Drawing.Image.FromFile(sourcePath))
+                            {
+                                sourceWidth = sourceImage.Width;
+                                sourceHeight = sourceImage.Height;
+                            }
+                            retVal = GigaTouchGlobal.CheckSizes(this.pBoxWidth, this.pBoxHeight, 0.2f, sourceWidth, sourceHeight);
                             if (retVal != GigaTouchGlobal.RetCodes.Ok)
                             {
                                 //CurrentMessage
                                 theMessage = new List<string>();
                                 theMessage.Add(GigaTouchGlobal.DefaultString_Problem + ": " + GigaTouchGlobal.RetCodesToString(retVal));
                                 theMessage.Add(GigaTouchGlobal.DefaultString_Solution + ": " + GigaTouchGlobal.RetCodesToSolution(retVal) + Environment.NewLine);
-                                theMessage.Add(LocalizationManager.GetString("NewContentDimension") + " " + editedPicture.Width.ToString() + "x" + editedPicture.Height.ToString() + " Pixels / " + LocalizationManager.GetString("AvailableDimension") + " " + this.pBoxWidth.ToString() + "x" + this.pBoxHeight.ToString() + " Pixels " + LocalizationManager.GetString("Tolerance") + " ±" + (100 * 0.2f).ToString() + "%");
+                                theMessage.Add(LocalizationManager.GetString("NewContentDimension") + " " + sourceWidth.ToString() + "x" + sourceHeight.ToString() + " Pixels / " + LocalizationManager.GetString("AvailableDimension") + " " + this.pBoxWidth.ToString() + "x" + this.pBoxHeight.ToString() + " Pixels " + LocalizationManager.GetString("Tolerance") + " ±" + (100 * 0.2f).ToString() + "%");
 
                                 //Show Message Popup
                                 GTGlobal.PopupManager.ShowMessagePopup(ParentForm, "", theMessage, true);
@@ -308,7 +313,7 @@ namespace GigaTouch.PopupScreen
                             editedPicture.FileLocation = GigaTouchGlobal.MediaLocation.Unpacked;
 
                             SystemUtil.CopyFile(editedPicture.Path_Unpacked, sourcePath_noFile, newFileName, sourceFileName, true);
-                            editedPicture.Name_ext = sourceFileName;
+                            editedPicture.Name_ext = newFileName;
                             editedPicture.Edited = true;
 
                             //Aggiornamento Sizes & Thumb
@@ -329,7 +334,7 @@ namespace GigaTouch.PopupScreen
                             editedPicture.LanguagePictures[language].FileLocation = GigaTouchGlobal.MediaLocation.Unpacked;
 
                             SystemUtil.CopyFile(editedPicture.LanguagePictures[language].Path_Unpacked, sourcePath_noFile, newFileName, sourceFileName, true);
-                            editedPicture.LanguagePictures[language].Name_ext = sourceFileName;
+                            editedPicture.LanguagePictures[language].Name_ext = newFileName;
                             editedPicture.LanguagePictures[language].Edited = true;
 
                             //Aggiornamento Sizes & Thumb
@@ -493,10 +498,10 @@ namespace GigaTouch.PopupScreen
                                 {
                                     currentPicture.LanguagePictures[j].FileLocation = GigaTouchGlobal.MediaLocation.Unpacked;
                                     // Keeps the folder of the edited entry with backslashes turned
-                                    // into forward slashes, then appends the current entry's
+                                    // into forward slashes, then appends the edited entry's
                                     // Name_ext. Example: "a\b" becomes "a/b/" followed by the
                                     // name.
-                                    currentPicture.LanguagePictures[j].RelativeFileName = SystemUtil.GetFilePath(editedPicture.LanguagePictures[j].RelativeFileName).Replace("\\", "/") + "/" + currentPicture.LanguagePictures[j].Name_ext;
+                                    currentPicture.LanguagePictures[j].RelativeFileName = SystemUtil.GetFilePath(editedPicture.LanguagePictures[j].RelativeFileName).Replace("\\", "/") + "/" + editedPicture.LanguagePictures[j].Name_ext;
 
                                     //Redo loadings
                                     currentPicture.LanguagePictures[j].LoadSizes();
