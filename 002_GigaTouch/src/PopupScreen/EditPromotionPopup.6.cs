@@ -83,21 +83,16 @@ namespace GigaTouch.PopupScreen
                     picPicturePreview.Width =  (int)((decimal)pBoxWidth  * ratio);
                     picPicturePreview.Height = (int)((decimal)pBoxHeight * ratio);
 
-                    picPicturePreview.Width = pBoxWidth;
-                    picPicturePreview.Height = pBoxHeight;
-
-                    // Centering uses the box size, so a box larger than the group gives a negative
-                    // offset, e.g. group 400 wide and box 600 gives 200 - 300 = -100.
-                    picPicturePreview.Left = grpPicturePreview.Width / 2 - (pBoxWidth / 2);
-                    picPicturePreview.Top = grpPicturePreview.Height / 2 - (pBoxHeight / 2);
+                    // Centering uses the scaled preview size, so the preview stays inside the
+                    // group.
+                    picPicturePreview.Left = grpPicturePreview.Width / 2 - (picPicturePreview.Width / 2);
+                    picPicturePreview.Top = grpPicturePreview.Height / 2 - (picPicturePreview.Height / 2);
 
                   if (SystemUtil.FileExists(pPicFullName))
                   {
-                      // The stream is closed right after the image is built from it; an exception
-                      // from FromStream skips the Close and goes to the catch below.
-                      FileStream f = new FileStream(pPicFullName, FileMode.Open, FileAccess.Read);
-                              picPicturePreview.Image = Image.FromStream(f);
-                      f.Close();
+                      // The image is built from an in-memory copy of the file, which stays open with
+                      // it; an exception from the read goes to the catch below.
+                              picPicturePreview.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(pPicFullName)));
                   }
                   else
                   {
