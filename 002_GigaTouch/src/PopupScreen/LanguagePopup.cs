@@ -84,6 +84,7 @@ namespace GigaTouch.PopupScreen
             LanguageRow _languageRow = null;
             // Rows start 2 below the header and each following row sits its height plus 2 lower.
             int _top = 2; // tiny space out of grpHeader
+            this.initialActiveLanguageIndex = -1;
 
             try
             {
