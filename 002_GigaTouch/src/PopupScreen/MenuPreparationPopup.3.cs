@@ -127,7 +127,7 @@ namespace GigaTouch.PopupScreen
             {
                 if (SystemUtil.GetFileExtension(txtValue_Tables.Text) != "")
                 {
-                    if (SystemUtil.FileExists(project.ProjectRootPath + "\\" + txtValue_Tables.Text))
+                    if (SystemUtil.FileExists(project.ProjectRootPath + "\\" + txtValue_Tables.Text) || SystemUtil.FileExists(txtValue_Tables.Text))
                     {
                         // Clears rows and the selected languages before rebuilding, so languages
                         // from the previous path never remain.
