@@ -15,6 +15,7 @@ namespace GigaTouch.PopupScreen
       {
         // Rows are matched by exact type name, so subclasses are not counted. The list stays null
         // when no check row exists.
+        resultCheckContent = null;
         for (int i = 0; i < this.Controls.Count; i++)
         {
           if (this.Controls[i].GetType().Name == "OptionCheckRow")
@@ -34,6 +35,7 @@ namespace GigaTouch.PopupScreen
     {
       get
       {
+        resultTextContent = null;
         for (int i = 0; i < this.Controls.Count; i++)
         {
           if (this.Controls[i].GetType().Name == "OptionTextRow")
