@@ -255,6 +255,8 @@ namespace GigaTouch.PopupScreen
                 // typed name. Setting Text fires ValueChanged, which rechecks for duplicates.
                 this.txtMMINameValue.Text = this.grdPopupMMIsBrowser.SelectedRowName;
             }
+            // The selected path changed, so the check is redone even when the name did not.
+            this.txtMMINameValue_ValueChanged(this.txtMMINameValue, EventArgs.Empty);
         }
 
         private void grdMMIs_ItemDoubleClicked(object sender, EventArgs e)
