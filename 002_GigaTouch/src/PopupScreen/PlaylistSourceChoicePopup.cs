@@ -132,28 +132,28 @@ namespace GigaTouch.PopupScreen
         {
             this.resultUseFS = false;
             this.resultPlaylistType = Editors.editorPlaylists.PlaylistType.Direct;
-            this.SourceChosen(this, new EventArgs());
+            this.OnSourceChosen(new EventArgs());
         }
 
         private void cmdDispensingRotation_Click(object sender, EventArgs e)
         {
             this.resultUseFS = false;
             this.resultPlaylistType = Editors.editorPlaylists.PlaylistType.Rotation;
-            this.SourceChosen(this, new EventArgs());
+            this.OnSourceChosen(new EventArgs());
         }
 
         private void cmdStandby_Click(object sender, EventArgs e)
         {
             this.resultUseFS = false;
             this.resultPlaylistType = Editors.editorPlaylists.PlaylistType.Standby;
-            this.SourceChosen(this, new EventArgs());
+            this.OnSourceChosen(new EventArgs());
         }
 
         private void cmdDisabled_Click(object sender, EventArgs e)
         {
             this.resultUseFS = false;
             this.resultPlaylistType = Editors.editorPlaylists.PlaylistType.Disabled;
-            this.SourceChosen(this, new EventArgs());
+            this.OnSourceChosen(new EventArgs());
         }
 
         private void cmdFS_Click(object sender, EventArgs e)
@@ -162,7 +162,7 @@ namespace GigaTouch.PopupScreen
             // ResultPlaylistType.
             this.resultUseFS = true;
             this.resultPlaylistType = Editors.editorPlaylists.PlaylistType.None;
-            this.SourceChosen(this, new EventArgs());
+            this.OnSourceChosen(new EventArgs());
         }
         #endregion
 
