@@ -216,14 +216,14 @@ namespace GigaTouch.PopupScreen
                 {
                     if (int.TryParse(txtItemTimeout.Text, out intVal))
                     {
-                        // Values outside 3..100 are rejected, and the text goes back to the
-                        // slider's value.
+                        // Values outside 3..100 are not stored; above 100 the text goes back to
+                        // the slider's value.
                         if (intVal >= minItemTimeout && intVal <= maxItemTimeout)
                         {
                             settings.ItemTimeout = intVal;
                             trkItemTimeout.Value = intVal;
                         }
-                        else
+                        else if (intVal > maxItemTimeout)
                         {
                             txtItemTimeout.Text = trkItemTimeout.Value.ToString();
                         }
