@@ -446,8 +446,8 @@ namespace GigaTouch.PopupScreen
                     initializing = true;
 
                     // resetto ogni aspetto del form
-                    chkProjectTypeTouch.Checked = true;
-                    chkProjectTypeDisplay.Checked = false;
+                    chkProjectTypeTouch.Checked = false;
+                    chkProjectTypeDisplay.Checked = true;
                     grpLanguageChoice.Enabled = false;
                     cmbLanguageChoiceValue.DataSource = null;
                     grpMMIPath.Enabled = true;
