@@ -139,6 +139,8 @@ namespace GigaTouch.PopupScreen
 					// so both are expected to have the same number of messages.
 					tabCount = pTextContent.Count;
 				}
+				optionRows = null;
+				textRows = null;
 				if (tabCount > 0)
 				{
 					trkMessages.MinValue = 0;
@@ -157,9 +159,12 @@ namespace GigaTouch.PopupScreen
 					for (int tabIdx = 0; tabIdx < tabCount; tabIdx++)
 					{
 
-						if (resultCheckContent != null && resultCheckContent[tabIdx] != null)
+						if (resultCheckContent != null)
 						{
 							optionRows.Add(new List<OptionCheckRow>());
+						}
+						if (resultCheckContent != null && resultCheckContent[tabIdx] != null)
+						{
 							OptionCheckRow optionRow = null;
 							for (int rowIdx = 0; rowIdx < resultCheckContent[tabIdx].Count; rowIdx++)
 							{
