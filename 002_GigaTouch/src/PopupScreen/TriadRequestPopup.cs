@@ -173,10 +173,11 @@ namespace GigaTouch.PopupScreen
                     // returns the WriteException code.
                     EnablePopupCommand.Invoke(this, new EnablePopupCommandEventArgs(EnablePopupCommandEventArgs.PopupCommandType.Positive, false));
 
-                    // -1 means no preset id, and the first row becomes active; this needs at least
-                    // one row in the table.
+                    // -1 means no preset id, and the first row, if there is one, becomes active.
                     if (initialTriadId == -1) {
-                        cmbTriadId.ActiveRow = cmbTriadId.Rows[0];
+                        if (cmbTriadId.Rows.Count > 0) {
+                            cmbTriadId.ActiveRow = cmbTriadId.Rows[0];
+                        }
                     }
                     else {
                         // GetComboRow returns null for an id with no row, which leaves no active
@@ -601,12 +602,12 @@ namespace GigaTouch.PopupScreen
 
                     // The id column holds strings, so the value is parsed back to int before it
                     // becomes ResultTriadId.
-                    if (int.TryParse((string) cmbTriadId.ActiveRow.Cells[columnName_TriadId].Value, out triadId)) {
+                    if (actualMode != TriadRequestPopupMode.AddTriad && int.TryParse((string) cmbTriadId.ActiveRow.Cells[columnName_TriadId].Value, out triadId)) {
                         newTriadId = false;
-                        resultTriadId = triadId;
 
                         lblOldSelectionsTitle.Text = LocalizationManager.GetString("SelectionsUsingTriadId") + ":";
                         txtTriadIdValue.Text = "";
+                        resultTriadId = triadId;
                         txtTriadIdValue.Visible = false;
                         HideSignal();
 
@@ -629,7 +630,7 @@ namespace GigaTouch.PopupScreen
 
                     }
                     else {
-                        // Branch for an active row whose id is not an int. The text box is shown
+                        // Branch for AddTriad mode, or for an active row whose id is not an int. The text box is shown
                         // for a new id, ResultTriadId goes back to -1, and Positive stays disabled
                         // until a valid id is typed.
                         newTriadId = true;
