@@ -156,8 +156,8 @@ namespace GigaTouch.PopupScreen
                             this.ultraToolTipManager1.SetUltraToolTip(this.cmdNegative, new UltraToolTipInfo(cmdName_Cancel, ToolTipImage.Info, "", DefaultableBoolean.True));
                             break;
 
-                        // Here the negative button returns Abort under the Abort caption. This is
-                        // the opposite of the AbortRetryIgnore set above.
+                        // Here the negative button returns Cancel under the Cancel caption, the
+                        // same as the AbortRetryIgnore set above.
                         case GigaTouchGlobal.PopupButtons.RetryCancel:
                             this.cmdForce.Visible = false;
                             this.cmdPositive.Visible = false;
@@ -172,9 +172,9 @@ namespace GigaTouch.PopupScreen
                             cmdRetry.DialogResult = DialogResult.Retry;
                             cmdRetry.Text = cmdName_Retry;
                             this.ultraToolTipManager1.SetUltraToolTip(this.cmdRetry, new UltraToolTipInfo(cmdName_Retry, ToolTipImage.Info, "", DefaultableBoolean.True));
-                            cmdNegative.DialogResult = DialogResult.Abort;
-                            cmdNegative.Text = cmdName_Abort;
-                            this.ultraToolTipManager1.SetUltraToolTip(this.cmdNegative, new UltraToolTipInfo(cmdName_Abort, ToolTipImage.Info, "", DefaultableBoolean.True));
+                            cmdNegative.DialogResult = DialogResult.Cancel;
+                            cmdNegative.Text = cmdName_Cancel;
+                            this.ultraToolTipManager1.SetUltraToolTip(this.cmdNegative, new UltraToolTipInfo(cmdName_Cancel, ToolTipImage.Info, "", DefaultableBoolean.True));
                             break;
 
                         // Force reports DialogResult.Yes here, whereas it reports Ignore in
