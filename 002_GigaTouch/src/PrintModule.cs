@@ -153,6 +153,7 @@ namespace GigaTouch
             catch (Exception Excp)
             {
                 GigaTouchGlobal.WriteException(Excp);
+                msg = Excp.Message;
             }
             // Success means only that msg is still empty. It is cleared at the start of each call.
             RetVal = (msg == "");
