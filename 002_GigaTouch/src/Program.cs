@@ -243,6 +243,8 @@ namespace GigaTouch
                     catch (Exception e)
                     {
                         MessageBox.Show(@"Exception Main: " + e.Message + @"(" + e.InnerException + @")");
+                        ret = GigaTouchGlobal.RetCodes.Exception;
+                        applicationResult = GigaTouchGlobal.ApplicationResult.Exception;
                     }
 
                     try
@@ -279,6 +281,7 @@ namespace GigaTouch
                         }
                         else
                         {
+                            applicationResult = (ret == GigaTouchGlobal.RetCodes.Exception) ? GigaTouchGlobal.ApplicationResult.Exception : GigaTouchGlobal.ApplicationResult.InitializationProblems;
                             // FailButTraced means the failure was already reported, so no second
                             // popup is shown.
                             if (ret != GigaTouchGlobal.RetCodes.FailButTraced)
@@ -291,6 +294,7 @@ namespace GigaTouch
                     catch (Exception e)
                     {
                         MessageBox.Show(@"Exception Run: " + e.Message + @"(" + e.InnerException + @")");
+                        applicationResult = GigaTouchGlobal.ApplicationResult.Exception;
                     }
                 }
                 else
