@@ -69,8 +69,12 @@ namespace GigaTouch.PublishPanel
 
                 if (panel != null)
                 {
-                    // ShowDialog blocks here until the panel closes.
-                    panel.ShowDialog();
+                    // ShowDialog runs on its own thread, so the caller is not blocked until the panel closes.
+                    frmPublishPanel shownPanel = panel;
+                    publishPanelThreadDelegate = new ThreadStart(() => shownPanel.ShowDialog());
+                    publishPanelThread = new Thread(publishPanelThreadDelegate);
+                    publishPanelThread.SetApartmentState(ApartmentState.STA);
+                    publishPanelThread.Start();
                 }
             }
             catch (Exception ex)
