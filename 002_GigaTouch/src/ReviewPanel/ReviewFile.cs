@@ -334,6 +334,12 @@ namespace GigaTouch.ReviewPanel {
                     transferResult = pCopy.TransferResult;
                     transferStatus = pCopy.TransferStatus;
                     transferPercentage = pCopy.TransferPercentage;
+
+                    fileLocationIntoMMI = pCopy.FileLocationIntoMMI;
+                    fileFoundOnDisk = pCopy.FileFoundOnDisk;
+                    bytesOnDisk = pCopy.BytesOnDisk;
+                    sizeOnDisk = pCopy.SizeOnDisk;
+                    sizeOnDiskUm = pCopy.SizeOnDiskUm;
                 }
                 else {
                     // A null source gets the same empty defaults as the parameterless-data
