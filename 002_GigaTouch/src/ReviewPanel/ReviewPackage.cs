@@ -493,8 +493,8 @@ namespace GigaTouch.ReviewPanel
                         for (int i = 0; i < groups[pGrpIndex].Files.Count; i++)
                         {
                             groups[pGrpIndex].Files[i].Sent = pStateToSet;
-                            groups[pGrpIndex].Files[i].Selected = (groups[pGrpIndex].Files[i].Saved ||
-                                                                    groups[pGrpIndex].Files[i].Sent);
+                            groups[pGrpIndex].Files[i].Selected = (groups[pGrpIndex].Files[i].Saved == false ||
+                                                                    groups[pGrpIndex].Files[i].Sent == false);
                         }
                     }
                 }
@@ -867,8 +867,11 @@ namespace GigaTouch.ReviewPanel
                         {
                             case Tribool.False:
                                 {
-                                    groups[pGrpIndex].Selected = Tribool.False;
-                                    groups[pGrpIndex].NumberOfSelectedItems = 0;
+                                    if (groups[pGrpIndex].Files.Count == 1)
+                                        groups[pGrpIndex].Selected = Tribool.True;
+                                    else
+                                        groups[pGrpIndex].Selected = Tribool.Partially;
+                                    groups[pGrpIndex].NumberOfSelectedItems = 1;
                                     break;
                                 }
                             case Tribool.Partially:
@@ -876,7 +879,7 @@ namespace GigaTouch.ReviewPanel
                                     tmpIsInnerFile = false;
                                     for (int i = 0; i < groups[pGrpIndex].Files.Count; i++)
                                     {
-                                        if (i != pFileIndex && groups[pGrpIndex].Files[i].Selected == true)
+                                        if (i != pFileIndex && groups[pGrpIndex].Files[i].Selected == false)
                                         {
                                             tmpIsInnerFile = true;
                                             break;
@@ -886,27 +889,19 @@ namespace GigaTouch.ReviewPanel
                                     if (tmpIsInnerFile)
                                     {
                                         groups[pGrpIndex].Selected = Tribool.Partially;
-                                        groups[pGrpIndex].NumberOfSelectedItems--;
+                                        groups[pGrpIndex].NumberOfSelectedItems++;
                                     }
                                     else
                                     {
-                                        groups[pGrpIndex].Selected = Tribool.False;
-                                        groups[pGrpIndex].NumberOfSelectedItems = 0;
+                                        groups[pGrpIndex].Selected = Tribool.True;
+                                        groups[pGrpIndex].NumberOfSelectedItems = groups[pGrpIndex].Files.Count;
                                     }
                                     break;
                                 }
                             case Tribool.True:
                                 {
-                                    if (groups[pGrpIndex].Files.Count == 1)
-                                    {
-                                        groups[pGrpIndex].Selected = Tribool.False;
-                                        groups[pGrpIndex].NumberOfSelectedItems = 0;
-                                    }
-                                    else
-                                    {
-                                        groups[pGrpIndex].Selected = Tribool.Partially;
-                                        groups[pGrpIndex].NumberOfSelectedItems--;
-                                    }
+                                    groups[pGrpIndex].Selected = Tribool.True;
+                                    groups[pGrpIndex].NumberOfSelectedItems = groups[pGrpIndex].Files.Count;
                                     break;
                                 }
                         }
@@ -1210,8 +1205,8 @@ namespace GigaTouch.ReviewPanel
                                 // Only Saved is changed on the files. Each file's Sent flag is
                                 // kept, and Selected is derived from both flags.
                                 groups[i].Files[j].Saved = pStateToSet;
-                                groups[i].Files[j].Selected = (groups[i].Files[j].Saved ||
-                                                                groups[i].Files[j].Sent);
+                                groups[i].Files[j].Selected = (groups[i].Files[j].Saved == false ||
+                                                                groups[i].Files[j].Sent == false);
                             }
                         }
                     }
@@ -2334,7 +2329,7 @@ namespace GigaTouch.ReviewPanel
                                         // its first 20 characters equal the first 20 of
                                         // fullRepositoryPath. Every other non-empty path goes
                                         // under fullUnpackedPath, whatever root it had before.
-                                        if (groups[i].Files[j].Path_Win_Original.Substring(0, 20) == fullRepositoryPath.Substring(0, 20))
+                                        if (string.Compare(groups[i].Files[j].Path_Win_Original, 0, fullRepositoryPath, 0, 20, StringComparison.Ordinal) == 0)
                                         {
                                             groups[i].Files[j].Path_Win_Original = SystemUtil.ReplaceRootPath(groups[i].Files[j].Path_Win_Original, fullRepositoryPath).TrimEnd(new char[] { '\\' });
                                         }
@@ -2345,7 +2340,7 @@ namespace GigaTouch.ReviewPanel
                                     }
                                     if (groups[i].Files[j].Path_Win_Edited != "")
                                     {
-                                        if (groups[i].Files[j].Path_Win_Edited.Substring(0, 20) == fullRepositoryPath.Substring(0, 20))
+                                        if (string.Compare(groups[i].Files[j].Path_Win_Edited, 0, fullRepositoryPath, 0, 20, StringComparison.Ordinal) == 0)
                                         {
                                             groups[i].Files[j].Path_Win_Edited = SystemUtil.ReplaceRootPath(groups[i].Files[j].Path_Win_Edited, fullRepositoryPath).TrimEnd(new char[] { '\\' });
                                         }
