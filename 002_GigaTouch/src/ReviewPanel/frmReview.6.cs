@@ -620,8 +620,10 @@ namespace GigaTouch.ReviewPanel
                         {
                             groupResult = GigaTouchGlobal.RetCodes.Fail;
                         }
-
-                        groupResult = GigaTouchGlobal.RetCodes.Ok;
+                        else
+                        {
+                            groupResult = GigaTouchGlobal.RetCodes.Ok;
+                        }
                         grdReview.Rows[lastUsedMMIRowIndex].ChildBands[0].
                             Rows[lastUsedGroupRowIndex].Cells[columnName_TransferResult].Value = groupResult;
                         grdReview.Rows[lastUsedMMIRowIndex].ChildBands[0].
