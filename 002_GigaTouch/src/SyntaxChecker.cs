@@ -4,6 +4,8 @@ namespace GigaTouch
     using System;
     using System.Collections.Generic;
     using System.IO;
+    using System.Text;
+    using System.Text.RegularExpressions;
     using System.Xml;
 
     /// <summary>
@@ -18,6 +20,7 @@ namespace GigaTouch
         private string xmlPath = "";
         private string xmlFile = "";
         private bool noLog = true;
+        private string lastRepairMessage = null;
 
         public SyntaxChecker(string pXmlFile)
         {
@@ -125,7 +128,7 @@ namespace GigaTouch
                 }
                 // The repair is tried only when both the code and the English wording of the
                 // message match. Any other failure goes to the else branch.
-                if (System.Runtime.InteropServices.Marshal.GetHRForException(exception) == -2146232000 && exception.Message.ToUpper().Contains("EXPECTING WHITE SPACE"))
+                if (System.Runtime.InteropServices.Marshal.GetHRForException(exception) == -2146232000 && exception.Message.ToUpper().Contains("EXPECTING WHITE SPACE") && exception.Message != this.lastRepairMessage)
                 {
                     try
                     {
@@ -157,18 +160,17 @@ namespace GigaTouch
                         {
                             // The file is read as three parts: the lines before the faulty one,
                             // the faulty line, and the rest. Then it is written back whole.
-                            StreamReader xmlReader = new StreamReader(xmlAbsoluteFileName);
+                            StreamReader xmlReader = new StreamReader(xmlAbsoluteFileName, GetDeclaredEncoding(xmlAbsoluteFileName), true);
                             string way = "";
                             List<string> wayBeforeList = null;
                             List<string> wayAfterList = null;
                             wayBeforeList = new List<string>();
                             wayAfterList = new List<string>();
-                            do
+                            while ((rowIndex > 1) && !xmlReader.EndOfStream)
                             {
                                 wayBeforeList.Add(xmlReader.ReadLine());
                                 rowIndex--;
                             }
-                            while ((rowIndex > 1) && !xmlReader.EndOfStream);
                             if (!xmlReader.EndOfStream)
                             {
                                 way = xmlReader.ReadLine();
@@ -187,11 +189,12 @@ namespace GigaTouch
                             // posIndex - 1. For example, position 7 puts a space between the 6th
                             // and 7th characters.
                             way = way.Substring(0, posIndex - 1) + " " + way.Substring(posIndex - 1);
+                            Encoding fileEncoding = xmlReader.CurrentEncoding;
                             xmlReader.Close();
                             xmlReader = null;
                             // The file is overwritten in place, and every line is rewritten with
                             // WriteLine's line ending.
-                            StreamWriter block = new StreamWriter(xmlAbsoluteFileName);
+                            StreamWriter block = new StreamWriter(xmlAbsoluteFileName, false, fileEncoding);
                             if (wayBeforeList != null)
                             {
                                 for (int i = 0; i < wayBeforeList.Count; i++)
@@ -213,7 +216,9 @@ namespace GigaTouch
                         // Each pass fixes one missing space and then checks the file again. A file
                         // with several such errors is fixed over several passes, and the result of
                         // the last pass is returned.
+                        this.lastRepairMessage = exception.Message;
                         syntaxCheck = this.CheckXmlSyntax(out errorMessages); ;
+                        this.lastRepairMessage = null;
                     }
                     catch (Exception generatedException)
                     {
@@ -244,6 +249,32 @@ namespace GigaTouch
             }
             errorMessages = this.staticErrorMessages;
             return syntaxCheck;
+        }
+
+        private static Encoding GetDeclaredEncoding(string fileName)
+        {
+            // The declaration is ASCII, so the first line is read byte for byte.
+            string firstLine;
+            using (StreamReader reader = new StreamReader(fileName, Encoding.GetEncoding("iso-8859-1"), false))
+            {
+                firstLine = reader.ReadLine() ?? "";
+            }
+            Match match = Regex.Match(firstLine, "encoding\\s*=\\s*[\"']([A-Za-z0-9._:-]+)[\"']");
+            if (match.Success)
+            {
+                try
+                {
+                    Encoding declared = Encoding.GetEncoding(match.Groups[1].Value);
+                    if (!(declared is UTF8Encoding))
+                    {
+                        return declared;
+                    }
+                }
+                catch (ArgumentException)
+                {
+                }
+            }
+            return new UTF8Encoding(false);
         }
 
         private static bool PathExists(string Path)
