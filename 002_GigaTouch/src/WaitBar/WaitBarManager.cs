@@ -144,13 +144,33 @@ namespace GigaTouch.WaitBar
         {
             try
             {
-                frm = new frmWaitBar();
-                frm.Init(title, message, abortableOperation);
+                // EndWaiting may already have cleared the form set by BeginWaiting.
+                frmWaitBar begun = frm;
+                if (begun == null)
+                {
+                    return;
+                }
+                // The form is built on this thread, which then owns its window and its WPF control.
+                frmWaitBar form = new frmWaitBar();
+                form.Init(title, message, abortableOperation);
                 // Cancelling only raises a flag. The running operation must check
                 // Program.CancelOperationRequested itself to stop.
-                frm.RequestCancelOperation += new EventHandler<EventArgs>(frm_RequestCancelOperation);
-                frm.BringToFront();
-                frm.ShowDialog();
+                form.RequestCancelOperation += new EventHandler<EventArgs>(frm_RequestCancelOperation);
+                // A form that was ended or replaced before it appeared is closed once shown.
+                form.Shown += delegate(object sender, EventArgs e)
+                {
+                    if (frm != form)
+                    {
+                        form.Close();
+                    }
+                };
+                // The form takes the place of BeginWaiting's only if nothing ended or replaced it.
+                if (Interlocked.CompareExchange(ref frm, form, begun) != begun)
+                {
+                    return;
+                }
+                form.BringToFront();
+                form.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -243,9 +263,9 @@ namespace GigaTouch.WaitBar
                     {
                         if (frm != null)
                         {
-                            frm.BringToFront();
-                            frm.ShowDialog();
-                            frm.RefreshForm();
+                            frmWaitBar form = frm;
+                            form.Invoke(new MethodInvoker(delegate { form.Show(); form.BringToFront(); }));
+                            form.RefreshForm();
                         }
                     }
                 }
@@ -273,10 +293,11 @@ namespace GigaTouch.WaitBar
                 {
                     if (frm != null)
                     {
-                        frm.CloseForm();
+                        frmWaitBar form = frm;
                         // Cleared so later calls skip the closed form. The next BeginWaiting
                         // creates a new one.
                         frm = null;
+                        form.CloseForm();
                     }
 
                     // Waits at most half a second for the wait thread to finish, then continues
