@@ -152,9 +152,8 @@ namespace GigaTouch
                     }
                     else
                     {
-                        // This stores the source's list instance rather than copying it, so adding
-                        // or removing language entries on either picture also changes the other.
-                        languagePictures = pCopy.LanguagePictures;
+                        // Each language entry is copied into a new object in a new list.
+                        languagePictures = pCopy.LanguagePictures.ConvertAll(l => new XmlCommon_LanguagePicture(l));
                     }
 
 
@@ -275,6 +274,8 @@ namespace GigaTouch
                 DisposeThumb();
 
                 this.Thumb = LoadThumb(Path_Win + @"\" + Name_ext, lWidth, lHeight);
+
+                SystemUtil.GetPictureSizes(Path_Win + @"\" + Name_ext, out lWidth, out lHeight);
 
                 this.Width = lWidth;
                 this.Height = lHeight;
