@@ -292,6 +292,10 @@ namespace GigaTouch.XmlConversion.Categories
             
             try
             {
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlCategories_Categories));
+                }
                 // Existence is tested on the directory containing filePath, while the file is then
                 // looked up as filePath\fileName. For example, with filePath "C:\Data\Xml",
                 // "C:\Data" is checked and "C:\Data\Xml\Categories.xml" is opened.
@@ -410,9 +414,9 @@ namespace GigaTouch.XmlConversion.Categories
                 {
                     if (saveMode == SaveMode.Overwrite)
                     {
-                        // The existing file is removed before the new one is written. If writing
-                        // then fails, the previous file is already gone.
-                        retCode = SystemUtil.DeleteFile(filePath + @"\" + fileName);
+                        // The existing file is replaced only after the new one has been written
+                        // completely. If writing fails, the previous file is kept.
+                        retCode = RetCodes.Ok;
                     }
                     else
                     {
@@ -426,12 +430,20 @@ namespace GigaTouch.XmlConversion.Categories
                 {
                     // Output is always written as UTF-8 with one tab per nesting level, whatever
                     // the Encoding property reports from the last load.
-                    xmlWriter = new XmlRawTextWriter(filePath + @"\" + fileName, Encoding.UTF8);
+                    xmlWriter = new XmlRawTextWriter(filePath + @"\" + fileName + ".tmp", Encoding.UTF8);
                     xmlWriter.Formatting = Formatting.Indented;
                     xmlWriter.Indentation = 1;
                     xmlWriter.IndentChar = '\t';
                     ser.Serialize((System.Xml.XmlWriter)xmlWriter, categories);          
                     xmlWriter.Close();
+                    if (File.Exists(filePath + @"\" + fileName))
+                    {
+                        retCode = SystemUtil.DeleteFile(filePath + @"\" + fileName);
+                    }
+                    if (retCode == RetCodes.Ok)
+                    {
+                        File.Move(filePath + @"\" + fileName + ".tmp", filePath + @"\" + fileName);
+                    }
                 }
             }
             catch (Exception e)
@@ -442,6 +454,7 @@ namespace GigaTouch.XmlConversion.Categories
                 {
                     xmlWriter.Close();
                 }
+                SystemUtil.DeleteFile(filePath + @"\" + fileName + ".tmp");
                 retCode = GigaTouchGlobal.WriteException(e);
             }
             finally
