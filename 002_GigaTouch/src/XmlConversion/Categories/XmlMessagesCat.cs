@@ -172,6 +172,9 @@ namespace GigaTouch.XmlConversion.Categories
                 else
                     messages = new XmlCategories_Messages();
 
+                fileName = pCopy.fileName;
+                ser = new XmlSerializer(typeof(XmlCategories_Messages));
+
                 status = GigaTouchGlobal.XmlStatus.Created;
             }
             else
@@ -296,6 +299,8 @@ namespace GigaTouch.XmlConversion.Categories
 
             try
             {
+                if (ser == null) ser = new XmlSerializer(typeof(XmlCategories_Messages));
+
                 // An empty filePath passes this check, and the file is then looked up as
                 // CharBackSlash followed by fileName. Path errors thrown here are caught and
                 // mapped through WriteException.
@@ -529,8 +534,7 @@ namespace GigaTouch.XmlConversion.Categories
 
             status = GigaTouchGlobal.XmlStatus.Closing;
 
-            // The serializer is dropped here and Open does not rebuild it, so Load or Save on a
-            // reopened instance ends in the exception path.
+            // The serializer is dropped here; Open rebuilds it before a later Load or Save.
             ser = null;
 
             if (retCode == GigaTouchGlobal.RetCodes.Ok)
@@ -598,6 +602,7 @@ namespace GigaTouch.XmlConversion.Categories
             {
                 if (messages != null)
                     messages.Sort();
+                retCode = GigaTouchGlobal.RetCodes.Ok;
 
             }
             catch (Exception ex)
