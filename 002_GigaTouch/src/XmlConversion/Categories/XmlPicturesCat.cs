@@ -116,6 +116,15 @@ namespace GigaTouch.XmlConversion.Categories
                 // The Pictures getter returns the field itself, so this copy and pCopy share one
                 // pictures instance.
                 this.pictures = pCopy.Pictures;
+                this.fileName = pCopy.fileName;
+                try
+                {
+                    ser = new XmlSerializer(typeof(XmlCategories_Pictures));
+                }
+                catch (Exception ex)
+                {
+                    GigaTouchGlobal.WriteException(ex);
+                }
                 status = GigaTouchGlobal.XmlStatus.Created;
             }
             else
@@ -222,6 +231,7 @@ namespace GigaTouch.XmlConversion.Categories
             errorMessages = new List<string>();
             try
             {
+                if (ser == null) { ser = new XmlSerializer(typeof(XmlCategories_Pictures)); }
                 if (System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(filePath)) || filePath == "")
                 {
                     // Name characters are checked before existence, so a bad name reports
@@ -400,8 +410,8 @@ namespace GigaTouch.XmlConversion.Categories
             int retCodes = (int)GigaTouchGlobal.RetCodes.Ok;
 
             status = GigaTouchGlobal.XmlStatus.Closing;
-            // The serializer is built only in Init_XmlPicturesCat, so after Close a reopened
-            // instance ends in the exception paths of Deserialize and Serialize.
+            // The serializer is released here and built again by Open when the instance is
+            // reopened.
             ser = null;
             if (retCodes == 0) { status = GigaTouchGlobal.XmlStatus.Closed; statusOpened = false; statusLoaded = false; statusEdited = false; }
             return (GigaTouchGlobal.RetCodes)retCodes;
