@@ -107,6 +107,7 @@ namespace GigaTouch.XmlConversion
             // Only the body is taken from pCopy. filePath stays empty.
             if (pCopy != null)
             {
+                Init_MmiStructure(null);
                 body = new XmlDatabaseStructure_Body(pCopy.Body);
             }
             else
@@ -391,6 +392,7 @@ namespace GigaTouch.XmlConversion
                     if (body.Modules.Modules[i].Index == pModuleIndex)
                     {
                         body.Modules.Modules[i].Content = pContent;
+                        retVal = GigaTouchGlobal.RetCodes.Ok;
                         break;
                     }
                 }
