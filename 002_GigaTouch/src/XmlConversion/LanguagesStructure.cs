@@ -197,7 +197,7 @@ namespace GigaTouch.XmlConversion
             // Only the body is copied, and FilePath keeps its empty default.
             if (pCopy != null)
             {
-                body = new XmlLanguageStructure_Body(pCopy.Body);
+                Init_MmiStructure(pCopy.Body);
             }
             else
             {
@@ -439,6 +439,7 @@ namespace GigaTouch.XmlConversion
                     if (body.Modules.Modules[i].Index == pModuleIndex)
                     {
                         body.Modules.Modules[i].Content = pContent;
+                        ret = GigaTouchGlobal.RetCodes.Ok;
                         break;
                     }
                 }
@@ -473,11 +474,11 @@ namespace GigaTouch.XmlConversion
         {
             if (pCopy != null)
             {
-                Init_Common_Messages(pCopy.MinId, pCopy.MaxId, pCopy.Messages);
+                Init_Common_Messages(pMinId, pMaxId, pCopy.Messages);
             }
             else
             {
-                Init_Common_Messages(9000, 9999, null);
+                Init_Common_Messages(pMinId, pMaxId, null);
             }
         }
         /// <summary>
