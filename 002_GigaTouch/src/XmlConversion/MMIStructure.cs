@@ -66,7 +66,7 @@ namespace GigaTouch.XmlConversion
         {
             if (pCopy != null)
             {
-                body = new XmlMMIStructure_Body(pCopy.Body);
+                Init_MmiStructure(pCopy.Body);
             }
             else
             {
@@ -354,6 +354,7 @@ namespace GigaTouch.XmlConversion
                     if (body.Modules.Modules[i].Index == pModuleIndex)
                     {
                         body.Modules.Modules[i].Content = pContent;
+                        ret = GigaTouchGlobal.RetCodes.Ok;
                         break;
                     }
                 }
