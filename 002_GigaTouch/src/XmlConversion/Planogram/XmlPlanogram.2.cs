@@ -148,6 +148,8 @@ namespace GigaTouch.XmlConversion.Planogram
                 {
                     this.planogram = new XmlPlanogram_Planogram();
                 }
+                this.fileName = pCopy.FileName;
+                this.ser = new System.Xml.Serialization.XmlSerializer(typeof(XmlPlanogram_Planogram));
                 this.status = GigaTouchGlobal.XmlStatus.Created;
             }
             else
@@ -277,6 +279,10 @@ namespace GigaTouch.XmlConversion.Planogram
             errorMessages = new List<string>();
             try
             {
+                if (this.ser == null)
+                {
+                    this.ser = new System.Xml.Serialization.XmlSerializer(typeof(XmlPlanogram_Planogram));
+                }
                 // This tests the parent of filePath, while the file itself is looked for at
                 // filePath\fileName.
                 if (System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(filePath)) || filePath == "")
