@@ -275,6 +275,7 @@ namespace GigaTouch.XmlConversion.Planogram
                 this.machineType        = pCopy.MachineType;
                 this.Id                 = pCopy.Id;
                 this.description        = pCopy.Description;
+                this.initMarker         = pCopy.InitMarker;
                 this.readOnly           = pCopy.ReadOnly;
                 if (pCopy.Positions != null) { this.positions = pCopy.Positions; } else { this.positions = new List<XmlPlanogram_Position>(); }
             }
