@@ -97,6 +97,15 @@ namespace GigaTouch.XmlConversion.Products
                 else
                     messages = new XmlProducts_Messages();
 
+                fileName = pCopy.fileName;
+                try
+                {   ser = new System.Xml.Serialization.XmlSerializer(typeof(XmlProducts_Messages));
+                }
+                catch (Exception Ex)
+                {
+                    GigaTouchGlobal.WriteException(Ex);
+                }
+
                 status = GigaTouchGlobal.XmlStatus.Created;
                 return;
             }
@@ -244,6 +253,9 @@ namespace GigaTouch.XmlConversion.Products
 
             try
             {
+                if (ser == null)
+                    ser = new System.Xml.Serialization.XmlSerializer(typeof(XmlProducts_Messages));
+
                 if (Directory.Exists(Path.GetDirectoryName(filePath)) || (filePath == ""))
                 {
                     invalidkChar = GTGlobal.StringManager.InvalidCharsInName(fileName);
@@ -414,7 +426,7 @@ namespace GigaTouch.XmlConversion.Products
 
         private GigaTouchGlobal.RetCodes Deserialize(string filePath)
         {
-            XmlReader reader;
+            XmlReader reader = null;
             XmlTextReader encReader;
             XmlReaderSettings settings1 = new XmlReaderSettings();
             GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Ok;
@@ -459,6 +471,8 @@ namespace GigaTouch.XmlConversion.Products
             }
             finally
             {
+                if (reader != null)
+                    reader.Close();
                 reader = null;
             }
 
