@@ -140,6 +140,9 @@ namespace GigaTouch.XmlConversion.Products
                     priceLines = new XmlProducts_PriceLines();
 				}
 
+                fileName = pCopy.fileName;
+                ser = new XmlSerializer(typeof(XmlProducts_PriceLines));
+
                 status = GigaTouchGlobal.XmlStatus.Created;
 			}
 			else
@@ -415,7 +418,7 @@ namespace GigaTouch.XmlConversion.Products
                 // A failed delete stops the write and its code is returned.
                 if (retcod == GigaTouchGlobal.RetCodes.Ok)
                 {
-                    XmlRawTextWriter xmlWriter2 = new XmlRawTextWriter(filePath + "\\" + fileName, System.Text.Encoding.UTF8);
+                    XmlRawTextWriter xmlWriter2 = xmlWriter = new XmlRawTextWriter(filePath + "\\" + fileName, System.Text.Encoding.UTF8);
                     xmlWriter2.Formatting   = Formatting.Indented;
                     // One tab per nesting level.
                     xmlWriter2.Indentation  = 1;
@@ -482,8 +485,8 @@ namespace GigaTouch.XmlConversion.Products
 		/// </summary>
 		private GigaTouchGlobal.RetCodes Deserialize(String filePath)
 		{
-            XmlReader xmlReader;
-            XmlTextReader xmlReader2;
+            XmlReader xmlReader = null;
+            XmlTextReader xmlReader2 = null;
 			XmlReaderSettings settings  = new XmlReaderSettings();
             GigaTouchGlobal.RetCodes retcod     = GigaTouchGlobal.RetCodes.Ok;
 
@@ -526,6 +529,14 @@ namespace GigaTouch.XmlConversion.Products
             }
             finally
             {
+                if (xmlReader != null)
+                {
+                    xmlReader.Close();
+                }
+                if (xmlReader2 != null)
+                {
+                    xmlReader2.Close();
+                }
                 xmlReader = null;
             }
 
