@@ -108,6 +108,7 @@ namespace GigaTouch.XmlConversion.Products {
                prices=pCopy.Prices;
             else
                prices=new XmlProducts_Prices();
+            fileName=pCopy.fileName;
             status=GigaTouchGlobal.XmlStatus.Created;
          }
          else
@@ -328,6 +329,8 @@ namespace GigaTouch.XmlConversion.Products {
                   retCode=GigaTouchGlobal.RetCodes.FileExists;
             }
             if(retCode==GigaTouchGlobal.RetCodes.Ok) {
+               if(ser==null)
+                  ser=new XmlSerializer(typeof(XmlProducts_Prices));
                // The file is always written as UTF-8, whatever Encoding reported after the last
                // load.
                fullLabelsFile=new XmlRawTextWriter(filePath+@"\"+fileName,Encoding.UTF8);
@@ -384,6 +387,8 @@ namespace GigaTouch.XmlConversion.Products {
          status=GigaTouchGlobal.XmlStatus.Loading;
 
          try {
+            if(ser==null)
+               ser=new XmlSerializer(typeof(XmlProducts_Prices));
             settings.CloseInput=true;
             reader=XmlReader.Create(filePath+@"\"+fileName,settings);
             prices=new XmlProducts_Prices();
