@@ -140,6 +140,16 @@ namespace GigaTouch.XmlConversion.Products
                     products    = new XmlProducts_Products();
                 }
 
+                fileName    = pCopy.fileName;
+                try
+                {
+                    ser = new XmlSerializer(typeof(XmlProducts_Products));
+                }
+                catch (Exception e)
+                {
+                    GigaTouchGlobal.WriteException(e);
+                }
+
                 status        = GigaTouchGlobal.XmlStatus.Created;
             }
             else
@@ -582,6 +592,7 @@ namespace GigaTouch.XmlConversion.Products
             }
             catch (Exception e)
             {
+                if (xmlReader != null) { xmlReader.Close(); }
                 retVal = GigaTouchGlobal.WriteException(e);
             }
             finally
