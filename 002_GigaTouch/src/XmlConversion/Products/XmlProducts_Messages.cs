@@ -31,11 +31,11 @@ namespace GigaTouch.XmlConversion.Products
         {
             if (pCopy != null)
             {
-                Init_Common_Messages(pCopy.MinId, pCopy.MaxId, pCopy.Messages);
+                Init_Common_Messages(pMinId, pMaxId, pCopy.Messages);
             }
             else
             {
-                Init_Common_Messages(10000, 14999, null);
+                Init_Common_Messages(pMinId, pMaxId, null);
             }
         }
 
