@@ -360,7 +360,7 @@ namespace GigaTouch.XmlConversion.Products {
 				// A source without products leaves the copy with an empty list rather than null.
 				if( !(pCopy.Products is null) )
 				{
-					Products = pCopy.Products;
+					Products = new List<XmlCommon_Product>(pCopy.Products);
 				}
 				else
 				{
@@ -373,6 +373,7 @@ namespace GigaTouch.XmlConversion.Products {
 				Descriptions2FirstId = pCopy.Descriptions2FirstId;
 				SelectionPicturesFirstId = pCopy.SelectionPicturesFirstId;
 				InfoPicturesFirstId = pCopy.InfoPicturesFirstId;
+				Init_Common_Products(pCopy.ReadOnly, Products, NamesFirstId, Descriptions1FirstId, Descriptions2FirstId, SelectionPicturesFirstId, InfoPicturesFirstId);
 				prices1FirstId = pCopy.Prices1FirstId;
 				prices2FirstId = pCopy.Prices2FirstId;
 				prices3FirstId = pCopy.Prices3FirstId;
