@@ -172,6 +172,8 @@ namespace GigaTouch.XmlConversion.Promotions
                     messages = new XmlPromotions_Messages();
                 }
 
+                fileName = pCopy.fileName;
+
                 status = XmlStatus.Created;
             }
             else
@@ -415,6 +417,8 @@ namespace GigaTouch.XmlConversion.Promotions
 
             try
             {
+                if (ser == null) ser = new XmlSerializer(typeof(XmlPromotions_Messages));
+
                 if (File.Exists(filePath + "\\" + fileName))
                 {
                     if (saveMode == SaveMode.Overwrite)//se il file esiste e ha attivato OVERWRITE
@@ -495,7 +499,7 @@ namespace GigaTouch.XmlConversion.Promotions
 
         private RetCodes Deserialize(string filePath)
         {
-            XmlReader reader;
+            XmlReader reader = null;
             XmlReaderSettings readerSettings = new XmlReaderSettings();
 
             RetCodes retValue = RetCodes.Ok;
@@ -506,6 +510,8 @@ namespace GigaTouch.XmlConversion.Promotions
             try
             {
                 readerSettings.CloseInput = true;
+
+                if (ser == null) ser = new XmlSerializer(typeof(XmlPromotions_Messages));
 
                 reader = XmlReader.Create(filePath + "\\" + fileName, readerSettings);
 
@@ -545,6 +551,7 @@ namespace GigaTouch.XmlConversion.Promotions
             }
             finally
             {
+                if (reader != null) reader.Close();
                 reader = null;
             }
 
