@@ -101,15 +101,14 @@ namespace GigaTouch.XmlConversion.Promotions
 		}
 		/// <summary>
 		/// A null source falls back to the default file name and an empty list. A non-null source
-		/// only takes its pictures, through the Pictures setter.
+		/// takes its file name and pictures.
 		/// </summary>
 		public XmlPicturesProm(XmlPicturesProm pCopy)
 		{
 			this.status = GigaTouchGlobal.XmlStatus.Creating;
 			if (pCopy != null)
 			{
-				this.pictures = pCopy.Pictures;
-				this.status = GigaTouchGlobal.XmlStatus.Created;
+				Init_XmlPicturesProm(pCopy.fileName, pCopy.Pictures);
 			}
 			else
 			{
@@ -238,6 +237,10 @@ namespace GigaTouch.XmlConversion.Promotions
 
 			try
 			{
+				if (this.ser == null)
+				{
+					this.ser = new XmlSerializer(typeof(GigaTouch.XmlConversion.Promotions.XmlPromotions_Pictures));
+				}
 				if (Directory.Exists(Path.GetDirectoryName(filePath)) || filePath == "")
 				{
 					invalidChars = GigaTouch.GTGlobal.StringManager.InvalidCharsInName(this.fileName);
