@@ -143,6 +143,8 @@ namespace GigaTouch.XmlConversion.Promotions
                 else
                     priceLines = new XmlPromotions_PriceLines();
 
+                fileName = pCopy.fileName;
+
                 // stato
                 status = GigaTouchGlobal.XmlStatus.Created;
             }
@@ -420,6 +422,9 @@ namespace GigaTouch.XmlConversion.Promotions
 
                 if (retCode == GigaTouchGlobal.RetCodes.Ok)
                 {
+                    if (ser == null)
+                        ser = new XmlSerializer(typeof(XmlPromotions_PriceLines));
+
                     //Creo l'xml nella directory specificata
                     myXml = new XmlRawTextWriter(filePath + @"\" + fileName, System.Text.Encoding.UTF8);
                     // One tab per nesting level.
@@ -480,7 +485,8 @@ namespace GigaTouch.XmlConversion.Promotions
 
         private GigaTouchGlobal.RetCodes Deserialize(string filePath)
         {
-            XmlReader xmlRead;
+            XmlReader xmlRead = null;
+            XmlTextReader encodingReader = null;
             XmlReaderSettings readerSettings = new XmlReaderSettings();
 
             GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Ok;
@@ -492,6 +498,9 @@ namespace GigaTouch.XmlConversion.Promotions
             {
                 readerSettings.CloseInput = true;
 
+                if (ser == null)
+                    ser = new XmlSerializer(typeof(XmlPromotions_PriceLines));
+
                 xmlRead = XmlReader.Create(filePath + @"\" + fileName, readerSettings);
                 // Because the empty list is assigned before deserializing, a read that throws
                 // leaves an empty list rather than the previously loaded data.
@@ -501,7 +510,7 @@ namespace GigaTouch.XmlConversion.Promotions
                 xmlRead.Close();
 
                 //valutare valore di encoding
-                XmlTextReader encodingReader = new XmlTextReader((filePath + @"\" + fileName));
+                encodingReader = new XmlTextReader((filePath + @"\" + fileName));
                 // With no resolver, reading the declaration fetches no external resources.
                 encodingReader.XmlResolver = null;
                 // The first Read returns the XML declaration, whose Value is its text, such as
@@ -525,6 +534,10 @@ namespace GigaTouch.XmlConversion.Promotions
             }
             finally
             {
+                if (xmlRead != null)
+                    xmlRead.Close();
+                if (encodingReader != null)
+                    encodingReader.Close();
                 xmlRead = null;
             }
 
