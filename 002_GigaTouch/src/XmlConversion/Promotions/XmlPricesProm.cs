@@ -119,6 +119,15 @@ namespace GigaTouch.XmlConversion.Promotions
 			// show in both.
 			if(pCopy != null)
 			{
+				fileName = pCopy.fileName;
+				try
+				{
+					ser = new XmlSerializer(typeof(XmlPromotions_Prices));
+				}
+				catch(System.Exception ex)
+				{
+					GigaTouchGlobal.WriteException(ex);
+				}
 				if(pCopy.Prices != null)
 				{
 					prices = pCopy.Prices;
