@@ -123,6 +123,8 @@ namespace GigaTouch.XmlConversion.Promotions
             if (pCopy != null)
             {
 
+                fileName = pCopy.fileName;
+
                 if (pCopy.Promotions != null)
                 {
                     promotions = pCopy.Promotions;
@@ -130,6 +132,15 @@ namespace GigaTouch.XmlConversion.Promotions
                 else
                 {
                     promotions = new XmlPromotions_Promotions();
+                }
+
+                try
+                {
+                    ser = new XmlSerializer(typeof(XmlPromotions_Promotions));
+                }
+                catch (Exception ex)
+                {
+                    GigaTouchGlobal.WriteException(ex);
                 }
 
                 status = GigaTouchGlobal.XmlStatus.Created;
@@ -400,14 +411,19 @@ namespace GigaTouch.XmlConversion.Promotions
 
             try
             {
-                // In Overwrite mode an existing file is deleted first, and a failed delete returns
-                // its own code and skips the write. In any other mode an existing file gives
-                // FileExists and nothing is written.
-                if (System.IO.File.Exists(filePath + "\\" + fileName))
+                // In Overwrite mode an existing file is replaced only after the new content has
+                // been written to a temporary file; a failed delete returns its own code. In any
+                // other mode an existing file gives FileExists and nothing is written.
+                string targetFile = filePath + "\\" + fileName;
+                string writeFile = targetFile;
+                bool replaceExisting = false;
+
+                if (System.IO.File.Exists(targetFile))
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
                     {
-                        retCodeStatus = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                        replaceExisting = true;
+                        writeFile = targetFile + ".tmp";
                     }
                     else
                     {
@@ -418,7 +434,8 @@ namespace GigaTouch.XmlConversion.Promotions
                 if (retCodeStatus == GigaTouchGlobal.RetCodes.Ok)
                 {
                     // Create an XmlRawTextWriter for the output stream.
-                    XmlRawTextWriter myWriter = new XmlRawTextWriter(filePath + "\\" + fileName, Encoding.UTF8);
+                    XmlRawTextWriter myWriter = new XmlRawTextWriter(writeFile, Encoding.UTF8);
+                    myXWriter = myWriter;
                     // Output is indented with one tab per nesting level.
                     myWriter.Formatting = System.Xml.Formatting.Indented;
                     myWriter.Indentation = 1;
@@ -427,6 +444,16 @@ namespace GigaTouch.XmlConversion.Promotions
                     // Serialize the promotions, and close the writer.
                     ser.Serialize(myWriter, promotions);
                     myWriter.Close();
+
+                    if (replaceExisting)
+                    {
+                        retCodeStatus = SystemUtil.DeleteFile(targetFile);
+
+                        if (retCodeStatus == GigaTouchGlobal.RetCodes.Ok)
+                        {
+                            System.IO.File.Move(writeFile, targetFile);
+                        }
+                    }
                 }
             }
             catch (Exception ex)
