@@ -343,7 +343,7 @@ namespace GigaTouch.XmlConversion.Promotions
                                        int pTimeBandA, int pTimeBandB, int pTimeBandC, List<XmlPromotions_PromotionElement> pElements)
 		{
             Init_Promotions_Promotion(pIndex, pCode, pPriceVisible, pEnabled, pStartDate, pEndDate, pCreationDateTime, pLastEditDateTime, 
-                                      pTimeBandA, pTimeBandB, pTimeBandC, null, false);
+                                      pTimeBandA, pTimeBandB, pTimeBandC, pElements, false);
 		}
 
         public XmlPromotions_Promotion(int pIndex, string pCode, bool pPriceVisible, bool pEnabled,
@@ -604,7 +604,7 @@ namespace GigaTouch.XmlConversion.Promotions
                 }
                 else
                 {
-                    foundOneElement = this.ElementsLength > 0;
+                    foundOneElement = false;
 
                     for (int i = 0; i < this.elements.Count; i++)
                     {
