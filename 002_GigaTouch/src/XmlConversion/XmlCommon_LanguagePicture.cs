@@ -484,14 +484,14 @@ namespace GigaTouch.XmlConversion
             string sizeOnDiskUmLoc = "";
             bool fileFoundOnDiskLoc = false;
 
-            // This pass looks the file up with the path fields and location as they were before
-            // this call. The size and presence it reads are replaced below, once the given paths
-            // and location are in place.
-            Init_XmlCommon_LanguagePicture(pType, pLanguageId, pRelativeFileName, pDesignWidth, pDesignHeight, pReadOnly);
-
+            // This pass looks the file up with the given paths and location. It resets the
+            // location, so the location is set again below and size and presence are read again.
             path_linux = pPath_Linux;
             path_repository = pPath_Repository;
             path_unpacked = pPath_Unpacked;
+            fileLocation = pLocation;
+
+            Init_XmlCommon_LanguagePicture(pType, pLanguageId, pRelativeFileName, pDesignWidth, pDesignHeight, pReadOnly);
 
             fileLocation = pLocation;
 
@@ -521,9 +521,6 @@ namespace GigaTouch.XmlConversion
 
             try
             {
-                if (pLinuxPath != "")
-                    path_linux = pLinuxPath + "/" + relativePath;
-
                 // Slashes are unified so a name written with either separator yields its folder,
                 // and the result is kept with '/'. A name with no folder gives "".
                 relativePath = (RelativeFileName.Replace('/', '\\').Contains("\\") ? SystemUtil.GetFilePath(RelativeFileName.Replace('/', '\\')) : "").Replace('\\', '/');
@@ -531,6 +528,9 @@ namespace GigaTouch.XmlConversion
                 // A folder below App_Linux is cleared, so such files resolve at the root of the
                 // repository and unpacked paths. A leading '/' on either side is ignored.
                 relativePath = relativePath.TrimStart('/').StartsWith(PathManager.App_Linux.TrimStart('/')) ? "" : relativePath;
+
+                if (pLinuxPath != "")
+                    path_linux = pLinuxPath + "/" + relativePath;
                 
                 // The two parts are joined with no separator added between them.
                 path_repository = pRepositoryPath + relativePath.Replace('/', '\\');
@@ -658,10 +658,7 @@ namespace GigaTouch.XmlConversion
                 }
                 else if (File.Exists(fullFileName))
                 {
-                    StreamReader sr = new StreamReader(fullFileName);
-                    image = Bitmap.FromStream(sr.BaseStream);
-                    sr.Dispose();
-                    sr.Close();
+                    image = Bitmap.FromStream(new MemoryStream(File.ReadAllBytes(fullFileName)));
 
                     if (image != null)
                         status = MediaItemStatus.Ready;
@@ -680,10 +677,7 @@ namespace GigaTouch.XmlConversion
                 image = Resources.NoPicture;
                 if (File.Exists(fullFileName))
                 {
-                    StreamReader sr = new StreamReader(fullFileName);
-                    image = Bitmap.FromStream(sr.BaseStream);
-                    sr.Dispose();
-                    sr.Close();
+                    image = Bitmap.FromStream(new MemoryStream(File.ReadAllBytes(fullFileName)));
 
                     if (image != null)
                         status = MediaItemStatus.Ready;
