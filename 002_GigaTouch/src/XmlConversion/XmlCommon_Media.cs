@@ -202,12 +202,13 @@ namespace GigaTouch.XmlConversion
             string um = "";
             bool found = false;
 
-            // The inner call measured the file with the old paths, so the size is loaded again
-            // below once the real paths and location are set.
-            Init_XmlCommon_Media(pType, pId, pRelativeFileName, pMediaGroup, pDesignWidth, pDesignHeight, pReadOnly);
+            // The real paths and location are set before the inner call so it measures the real
+            // file; the location is set again afterwards because the inner call resets it.
             path_Linux = pPath_Linux;
             path_Repository = pPath_Repository;
             path_Unpacked = pPath_Unpacked;
+            fileLocation = pLocation;
+            Init_XmlCommon_Media(pType, pId, pRelativeFileName, pMediaGroup, pDesignWidth, pDesignHeight, pReadOnly);
             fileLocation = pLocation;
             SystemUtil.LoadFileSize(FullFileName, out found, out bytes, out size, out um);
             bytesOnDisk = bytes;
@@ -239,16 +240,16 @@ namespace GigaTouch.XmlConversion
             RetCodes rc = RetCodes.Ok;
             try
             {
-                if (pLinuxPath != "")
-                {
-                    // This runs before relativePath is worked out below, so it joins the value
-                    // left from the previous call, or "" on a fresh object.
-                    path_Linux = pLinuxPath + "/" + relativePath;
-                }
                 // Both separators become backslashes to take the folder part, then the result is
                 // turned back to forward slashes. A bare file name such as "a.png" has no
                 // backslash and gives "".
                 relativePath = (RelativeFileName.Replace('/', '\\').Contains(@"\") ? (SystemUtil.GetFilePath(RelativeFileName.Replace('/', '\\'))) : "").Replace('\\', '/');
+                if (pLinuxPath != "")
+                {
+                    // This runs after relativePath is worked out above, so it joins this file's
+                    // folder.
+                    path_Linux = pLinuxPath + "/" + relativePath;
+                }
                 // Leading slashes are ignored on both sides. A folder already under the
                 // application's Linux folder is treated as a device path, so it adds nothing to
                 // the Windows paths.
@@ -441,9 +442,7 @@ namespace GigaTouch.XmlConversion
                 }
                 else if (File.Exists(fullFileName))
                 {
-                    var sr = new StreamReader(fullFileName);
-                    img = System.Drawing.Image.FromStream(sr.BaseStream);
-                    sr.Close();
+                    img = System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(fullFileName)));
                     if (img != null)
                     {
                         status = MediaItemStatus.Ready;
@@ -465,9 +464,7 @@ namespace GigaTouch.XmlConversion
                 img = GigaTouch.Properties.Resources.NoPicture;
                 if (File.Exists(fullFileName))
                 {
-                    var sr = new StreamReader(fullFileName);
-                    img = System.Drawing.Image.FromStream(sr.BaseStream);
-                    sr.Close();
+                    img = System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(fullFileName)));
                     if (img != null)
                     {
                         status = MediaItemStatus.Ready;
