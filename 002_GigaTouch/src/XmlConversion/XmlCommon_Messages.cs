@@ -393,6 +393,7 @@ namespace GigaTouch.XmlConversion
             if (this.messages != null && pValidBaseIds != null && pSourceOffsets != null)
             {
                 pValidBaseIds.Sort();
+                List<int> sourceOrder = Enumerable.Range(0, pSourceOffsets.Count).OrderBy(k => pSourceOffsets[k]).ToList();
                 pSourceOffsets.Sort();
 
                 Sort();
@@ -409,7 +410,7 @@ namespace GigaTouch.XmlConversion
                         // 302. The result is grouped by offset, then ordered by base Id.
                         index = GetIndex(pValidBaseIds[j] + pSourceOffsets[i]);
                         if (index != -1)
-                            messages.Add(new XmlCommon_Message(pValidBaseIds[j] + pTargetOffsets[i], this.messages[index]));
+                            messages.Add(new XmlCommon_Message(pValidBaseIds[j] + pTargetOffsets[sourceOrder[i]], this.messages[index]));
                     }
                 }
                 #endregion
