@@ -84,7 +84,7 @@ namespace GigaTouch.XmlConversion
                 maxId = pCopy.MaxId;
                 if (pCopy.PriceLines != null)
                 {
-                    priceLines = pCopy.PriceLines;
+                    priceLines = new List<XmlCommon_PriceLine>(pCopy.PriceLines);
                 }
                 else
                 {
