@@ -440,11 +440,10 @@ namespace GigaTouch.XmlConversion
                         retValue = DatabaseElementStatus.Error_Product_NoLinks;
                     }
                 }
-                else if(!pIsDatabaseGT)
+                else if(!pIsDatabaseGT && pCategories != null)
                 {
                     // The warning is given only when every link points to the default category.
-                    // pCategories is dereferenced here without a null check, so it must be
-                    // non-null on this path.
+                    // This check runs only when pCategories is given.
                     for (int i = 0; i < links.Count; ++i)
                     {
                         if (links[i].Code != pCategories.DefaultCategory.CodeGT) 
