@@ -294,6 +294,8 @@ namespace GigaTouch.XmlConversion
             if (pCopy != null)
             {
                 readOnly                    = pCopy.ReadOnly;
+                maxCount                    = pCopy.MaxCount;
+                singleInfoIdSpan            = pCopy.SingleInfoIdSpan;
 
                 if (pCopy.Products != null)
                     products                = pCopy.Products;
@@ -525,6 +527,8 @@ namespace GigaTouch.XmlConversion
                     do
                     {
                         pNewCode = pDefaultProduct.Code.Replace(pDefaultProduct.Id.ToString(), (pId + wCount).ToString());
+                        if (wCount > 0 && !pDefaultProduct.Code.Contains(pDefaultProduct.Id.ToString()))
+                            pNewCode += (pId + wCount).ToString();
                         // Codes are cut to 6 characters, the limit ValidProducts and the status
                         // checks use. The number stays at the front if the code began with it,
                         // otherwise at the end, and the rest comes from the start of the longer
