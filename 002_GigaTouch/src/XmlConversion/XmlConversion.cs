@@ -771,9 +771,10 @@ namespace GigaTouch.XmlConversion
             if (content != null)
             {
                 ret += GTGlobal.StringManager.AddTab(tabLevel) + "Id=" + id.ToString() + "/tDescription=" + description + " Layout=" + layout.ToString() + " Visible=" + visible + " Enabled=" + enabled;
-                foreach (XmlStateMachine_Button b in content)
+                foreach (XmlStateMachine_ScreenObject o in content)
                 {
-                    ret += b.ToString(tabLevel + 1);
+                    if (o is XmlStateMachine_Button)
+                        ret += ((XmlStateMachine_Button)o).ToString(tabLevel + 1);
                 }
             }
             return ret;
@@ -806,7 +807,7 @@ namespace GigaTouch.XmlConversion
                             {
                                 if (buttons[i].Id == pObject.Id)
                                 {
-                                    content[i] = buttons[i];
+                                    content[GetContentIndexOfButton(i)] = buttons[i];
                                     break;
                                 }
                             }
@@ -817,7 +818,7 @@ namespace GigaTouch.XmlConversion
                                     // Any other object is reached through the button that holds
                                     // it, and that button's result becomes this method's result.
                                     retCode = buttons[i].SetEdited(pObject);
-                                    content[i] = buttons[i];
+                                    content[GetContentIndexOfButton(i)] = buttons[i];
                                     break;
                                 }
                             }
@@ -833,6 +834,21 @@ namespace GigaTouch.XmlConversion
             }
 
             return retCode;
+        }
+
+        private int GetContentIndexOfButton(int pButtonIndex)
+        {
+            int count = 0;
+            for (int j = 0; j < content.Count; j++)
+            {
+                if (content[j].GetType() == typeof(XmlStateMachine_Button))
+                {
+                    if (count == pButtonIndex)
+                        return j;
+                    count++;
+                }
+            }
+            return -1;
         }
 
         /// <summary>
