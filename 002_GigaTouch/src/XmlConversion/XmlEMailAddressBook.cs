@@ -93,14 +93,15 @@ namespace GigaTouch.XmlConversion
             status = GigaTouchGlobal.XmlStatus.Created;
         }
         /// <summary>
-        /// Only the book reference is taken over, shared with pCopy. File name, flags and encoding
-        /// keep their field defaults.
+        /// The book reference is taken over, shared with pCopy, and so is the file name. Flags and
+        /// encoding keep their field defaults.
         /// </summary>
         public XmlEMailAddressBook(XmlEMailAddressBook pCopy)
         {
             status = GigaTouchGlobal.XmlStatus.Creating;
             if (pCopy != null)
             {
+                fileName = pCopy.fileName;
                 if (pCopy.Book != null)
                 {
                     book = pCopy.Book;
@@ -339,6 +340,10 @@ namespace GigaTouch.XmlConversion
 
             try
             {
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlEMailAddressBook_EMailAddressBook));
+                }
                 // In Overwrite mode the old file is deleted before writing. In any other mode an
                 // existing file stops the save with FileExists, and nothing is written.
                 if (File.Exists(filePath + "\\" + fileName))
@@ -420,6 +425,10 @@ namespace GigaTouch.XmlConversion
 
             try
             {
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlEMailAddressBook_EMailAddressBook));
+                }
                 settings.CloseInput = true;
                 xml = XmlReader.Create(filePath + "\\" + fileName, settings);
                 // If deserialization throws, book stays this fresh empty instance and the content
