@@ -98,7 +98,7 @@ namespace GigaTouch.XmlConversion
 			{
 				strBuild.Append
 				(GTGlobal.StringManager.AddTab(tabLevel) + "Id=" + id.ToString() + "/tDescription=" + description + " Layout=" + layout.ToString() + " Visible=" + visible + " Enabled=" + enabled);
-				foreach (XmlStateMachine_Button tmp in content)
+				foreach (XmlStateMachine_Button tmp in content.OfType<XmlStateMachine_Button>())
 				{
 					strBuild.Append(tmp.ToString(tabLevel + 1));
 				}				
@@ -125,10 +125,9 @@ namespace GigaTouch.XmlConversion
 							{
 								if (buttons[i].Id == pObject.Id)
 								{
-									// buttons[i] is written back to content[i]. Positions line up
-									// only while Content holds nothing but buttons, in the same
-									// order FindAll kept.
-									content[i] = buttons[i];
+									// buttons[i] is written back to the slot of the i-th button in
+									// Content, in the same order FindAll kept.
+									content[ContentIndexOfButton(i)] = buttons[i];
 									break;
 								}
 							}
@@ -139,7 +138,7 @@ namespace GigaTouch.XmlConversion
 								if (buttons[i].Id == pObject.ContainerId)
 								{
 									retValue = buttons[i].SetEdited(pObject);
-									content[i] = buttons[i];
+									content[ContentIndexOfButton(i)] = buttons[i];
 									break;
 								}
 							}
@@ -155,6 +154,23 @@ namespace GigaTouch.XmlConversion
 			return retValue;
 		}
 
+
+		private int ContentIndexOfButton(int buttonIndex)
+		{
+			int count = 0;
+			for (int j = 0; j < content.Count; j++)
+			{
+				if (content[j] is XmlStateMachine_Button)
+				{
+					if (count == buttonIndex)
+					{
+						return j;
+					}
+					count++;
+				}
+			}
+			return -1;
+		}
 
 		/// <summary>
 		/// Stores each item's position in Content so items can find their slot later. Buttons also
@@ -314,7 +330,7 @@ namespace GigaTouch.XmlConversion
 			{
 				strBuild.Append
 				(GTGlobal.StringManager.AddTab(tabLevel) + "Id=" + id.ToString() + "/tDescription=" + description + " Layout=" + layout.ToString() + " Visible=" + visible + " Enabled=" + enabled);
-				foreach (XmlStateMachine_Button tmp in content)
+				foreach (XmlStateMachine_Button tmp in content.OfType<XmlStateMachine_Button>())
 				{
 					strBuild.Append(tmp.ToString(tabLevel + 1));
 				}				
@@ -341,9 +357,9 @@ namespace GigaTouch.XmlConversion
 							{
 								if (buttons[i].Id == pObject.Id)
 								{
-									// The i-th button is written to content[i]. This matches only
-									// while Content holds buttons alone, in the cached order.
-									content[i] = buttons[i];
+									// The i-th button is written to the slot of the i-th button in
+									// Content, in the cached order.
+									content[ContentIndexOfButton(i)] = buttons[i];
 									break;
 								}
 							}
@@ -352,7 +368,7 @@ namespace GigaTouch.XmlConversion
 								if (buttons[i].Id == pObject.ContainerId)
 								{
 									retValue = buttons[i].SetEdited(pObject);
-									content[i] = buttons[i];
+									content[ContentIndexOfButton(i)] = buttons[i];
 									break;
 								}
 							}
@@ -367,6 +383,23 @@ namespace GigaTouch.XmlConversion
 			return retValue;
 		}
 
+
+		private int ContentIndexOfButton(int buttonIndex)
+		{
+			int count = 0;
+			for (int j = 0; j < content.Count; j++)
+			{
+				if (content[j] is XmlStateMachine_Button)
+				{
+					if (count == buttonIndex)
+					{
+						return j;
+					}
+					count++;
+				}
+			}
+			return -1;
+		}
 
 		/// <summary>
 		/// Records each item's index in Content and lets every button index its own children. The
