@@ -103,6 +103,14 @@ namespace GigaTouch.XmlConversion
             if (pCopy != null)
             {
                 body = new XmlGlobal_Body(pCopy.Body);
+                try
+                {
+                    ser = new XmlSerializer(typeof(XmlGlobal_Body));
+                }
+                catch (Exception Ex)
+                {
+                    GigaTouchGlobal.WriteException(Ex);
+                }
                 status = GigaTouchGlobal.XmlStatus.Created;
             }
             else
@@ -559,7 +567,7 @@ namespace GigaTouch.XmlConversion
         /// </summary>
         private GigaTouchGlobal.RetCodes Deserialize(string pFilePath)
         {
-            XmlReader file;
+            XmlReader file = null;
             XmlReaderSettings set = new XmlReaderSettings();
             GigaTouchGlobal.RetCodes toRet =GigaTouchGlobal.RetCodes.Ok;
             status = GigaTouchGlobal.XmlStatus.Loading;
@@ -568,10 +576,10 @@ namespace GigaTouch.XmlConversion
                 set.CloseInput = true;
                 file = XmlReader.Create(pFilePath +"\\"+fileName, set);
                 
-                // If deserialization throws after this line, body is left as a new empty body, not
-                // the previous content.
-                body = new XmlGlobal_Body();
-                body = (XmlGlobal_Body)ser.Deserialize(file);
+                // If deserialization throws after this line, body keeps its previous content.
+                XmlGlobal_Body loadedBody = new XmlGlobal_Body();
+                loadedBody = (XmlGlobal_Body)ser.Deserialize(file);
+                body = loadedBody;
                 file.Close();
             }
             catch (Exception Ex)
@@ -580,6 +588,10 @@ namespace GigaTouch.XmlConversion
             }
             finally
             {
+                if (file != null)
+                {
+                    file.Close();
+                }
                 file = null;
             }
 
@@ -591,14 +603,15 @@ namespace GigaTouch.XmlConversion
         }
 
         /// <summary>
-        /// Only drops the serializer and sets status to Closed. The opened, loaded and edited flags
-        /// keep their values.
+        /// Drops the serializer, clears the loaded flag and sets status to Closed. The opened and
+        /// edited flags keep their values.
         /// </summary>
         public GigaTouchGlobal.RetCodes Close()
         {
             int toRet = (int)GigaTouchGlobal.RetCodes.Ok;
             status = GigaTouchGlobal.XmlStatus.Closing;
             ser = null;
+            statusLoaded = false;
             if (toRet == (int)GigaTouchGlobal.RetCodes.Ok)
             {
                 status = GigaTouchGlobal.XmlStatus.Closed;
