@@ -628,6 +628,7 @@ namespace GigaTouch.XmlConversion
             {
                 name = pCopy.Name;
                 defaultValue = pCopy.Default;
+                saveValue = pCopy.SaveValue;
             }
             else
             {
