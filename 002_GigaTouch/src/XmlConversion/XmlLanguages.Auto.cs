@@ -94,6 +94,14 @@ namespace GigaTouch.XmlConversion
                 {
                     products = new XmlLanguages_Languages();
                 }
+                try
+                {
+                    ser = new XmlSerializer(typeof(XmlLanguages_Languages));
+                }
+                catch (Exception ex)
+                {
+                    GigaTouchGlobal.WriteException(ex);
+                }
                 status = GigaTouchGlobal.XmlStatus.Created;
             }
             else
