@@ -105,6 +105,11 @@ namespace GigaTouch.XmlConversion
                 structureVersion = pCopy.StructureVersion;
                 machineType = pCopy.MachineType;
                 ReadOnly = pCopy.ReadOnly;
+                singleInfoIdSpan = pCopy.SingleInfoIdSpan;
+                nameFirstId = pCopy.NameFirstId;
+                flagPictureFirstId = pCopy.FlagPictureFirstId;
+                pressedFlagPictureFirstId = pCopy.PressedFlagPictureFirstId;
+                initMarker = pCopy.InitMarker;
                 if (pCopy.Languages != null)
                 {
                     Languages = pCopy.Languages;
