@@ -137,8 +137,7 @@ namespace GigaTouch.XmlConversion
             status = GigaTouchGlobal.XmlStatus.Creating;
             if (pCopy != null)
             {
-                body = new XmlMessagesTS_Body(pCopy.Body);
-                status = GigaTouchGlobal.XmlStatus.Created;
+                Init_MessagesTS(pCopy.fileName, pCopy.Body);
             }
             else
             {
@@ -402,6 +401,10 @@ namespace GigaTouch.XmlConversion
                     myXmlTextWriter.Indentation = 1;
                     myXmlTextWriter.IndentChar = '\t';
 
+                    if (ser == null)
+                    {
+                        ser = new XmlSerializer(typeof(XmlMessagesTS_Body));
+                    }
                     ser.Serialize(myXmlTextWriter, this.body);
                     myXmlTextWriter.Close();
                 }
@@ -484,6 +487,10 @@ namespace GigaTouch.XmlConversion
                 // If deserialization throws, body is left as this empty instance and the earlier
                 // content is gone.
                 body = new XmlMessagesTS_Body();
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlMessagesTS_Body));
+                }
                 body = (XmlMessagesTS_Body)ser.Deserialize(myXmlReader);
                 myXmlReader.Close();
 
