@@ -148,13 +148,12 @@ namespace GigaTouch.XmlConversion
         /// <param name="pCopy">the instance to copy</param>
         public XmlMessagesVM(XmlMessagesVM pCopy)
         {
-            // Only the body is taken from pCopy. A null pCopy falls back to the default file name
-            // and an empty body.
+            // The file name and the body are taken from pCopy. A null pCopy falls back to the
+            // default file name and an empty body.
             status = GigaTouchGlobal.XmlStatus.Creating;
             if (pCopy != null)
             {
-                body = new XmlMessagesVM_Body(pCopy.Body);
-                status = GigaTouchGlobal.XmlStatus.Created;
+                Init_MessagesVM(pCopy.fileName, pCopy.Body);
             }
             else
             {
@@ -421,6 +420,8 @@ namespace GigaTouch.XmlConversion
                     writer.Indentation = 1;
                     writer.IndentChar = '\t';
 
+                    if (this.ser == null)
+                        this.ser = new XmlSerializer(typeof(XmlMessagesVM_Body));
                     this.ser.Serialize(writer, body);
                     writer.Close();
                 }
@@ -484,6 +485,8 @@ namespace GigaTouch.XmlConversion
                 // If deserialization throws, body is left as this empty instance, so the
                 // previously held content is not kept.
                 body = new XmlMessagesVM_Body();
+                if (this.ser == null)
+                    this.ser = new XmlSerializer(typeof(XmlMessagesVM_Body));
                 body = ((XmlMessagesVM_Body)this.ser.Deserialize(reader));
                 reader.Close();
 
@@ -514,6 +517,8 @@ namespace GigaTouch.XmlConversion
             }
             finally
             {
+                if (reader != null)
+                    reader.Close();
                 reader = null;
             }
             if (retVal == GigaTouchGlobal.RetCodes.Ok)
@@ -528,7 +533,7 @@ namespace GigaTouch.XmlConversion
         {
             int retVal = 0;
             status = GigaTouchGlobal.XmlStatus.Closing;
-            // Close drops the serializer, which is created only in Init_MessagesVM. It also clears
+            // Close drops the serializer, which is created again on the next load or save. It also clears
             // all three flags, so Open and Load must run again before Save.
             ser = null;
             if (retVal == 0)
