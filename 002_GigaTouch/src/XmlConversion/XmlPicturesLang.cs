@@ -144,6 +144,8 @@ namespace GigaTouch.XmlConversion
             if (pCopy != null)
             {
                 pictures = pCopy.Pictures;
+                fileName = pCopy.fileName;
+                ser = new XmlSerializer(typeof(XmlLanguages_Pictures));
                 status = GigaTouchGlobal.XmlStatus.Created;
             }
             else
@@ -269,6 +271,8 @@ namespace GigaTouch.XmlConversion
             errorMessages = new List<string>();
             try
             {
+                if (ser == null)
+                    ser = new XmlSerializer(typeof(XmlLanguages_Pictures));
                 // Only the parent of filePath is checked to exist; for example, for C:\A\B only
                 // C:\A is tested.
                 if (Directory.Exists(Path.GetDirectoryName(filePath)) || (filePath == ""))
@@ -462,7 +466,7 @@ namespace GigaTouch.XmlConversion
         ///          Altri valori se eccezione.</returns>
         private GigaTouchGlobal.RetCodes Deserialize(string filePath)
         {
-            XmlReader sr;
+            XmlReader sr = null;
             XmlTextReader xr;
             XmlReaderSettings settings = new XmlReaderSettings();
             GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
@@ -504,6 +508,8 @@ namespace GigaTouch.XmlConversion
             }
             finally
             {
+                if (sr != null)
+                    sr.Close();
                 sr = null;
             }
             if (ret == GigaTouchGlobal.RetCodes.Ok)
