@@ -304,7 +304,7 @@ namespace GigaTouch.XmlConversion
             path_Unpacked = pUnpackedPath + (DefinitionFileName.Contains("\\") ? SystemUtil.GetFilePath(DefinitionFileName.Replace('/', '\\')) : "");
             // This is built from Path_Win, so Location must be set before this call to pick the
             // repository or the unpacked folder.
-            path_Linux = GigaTouch.GTGlobal.PathManager.GetLinuxDestination((Path_Win.TrimEnd('\\') + "\\" + SystemUtil.GetFilePath(DefinitionFileName)).TrimEnd('\\'));
+            path_Linux = GigaTouch.GTGlobal.PathManager.GetLinuxDestination((Path_Win.TrimEnd('\\') + "\\" + (DefinitionFileName.Contains("\\") ? "" : SystemUtil.GetFilePath(DefinitionFileName))).TrimEnd('\\'));
             // The size fields are reset first. LoadFileSize then writes all four results straight
             // into the fields, including fileFoundOnDisk.
             bytesOnDisk = 0;
