@@ -126,6 +126,16 @@ namespace GigaTouch.XmlConversion
             if (pCopy != null)
             {
                 playlists = new XmlPlaylists_Playlists(pCopy.Playlists);
+                fileName = pCopy.fileName;
+                //serializzatore/deserializzatore
+                try
+                {
+                    ser = new XmlSerializer(typeof(XmlPlaylists_Playlists));
+                }
+                catch (Exception ex)
+                {
+                    GigaTouchGlobal.WriteException(ex);
+                }
                 status = GigaTouchGlobal.XmlStatus.Created;
             }
             else
