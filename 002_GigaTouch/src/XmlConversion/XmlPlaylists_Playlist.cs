@@ -1183,8 +1183,8 @@ namespace GigaTouch.XmlConversion
                       for (int i=0; i<pictures.Pictures.Count; i++) {
                           if (pictures.Pictures[i].Name_ext == pName) {
                               pIndexes.Add(i);
-                              // The same list index is stored in pIds and in pIndexes.
-                              pIds.Add(i);
+                              // pIndexes gets the list index and pIds the media Id.
+                              pIds.Add(pictures.Pictures[i].Id);
                             }
                         }
                     }
@@ -1193,7 +1193,7 @@ namespace GigaTouch.XmlConversion
                       for (int i=0; i<animations.Animations.Count; i++) {
                           if (animations.Animations[i].Name_ext == pName) {
                               pIndexes.Add(i);
-                              pIds.Add(i);
+                              pIds.Add(animations.Animations[i].Id);
                             }
                         }
                     }
@@ -1212,7 +1212,7 @@ namespace GigaTouch.XmlConversion
 
                           if (selectionSteps.Steps[i].LanguageSteps != null) {
                               for (int a=0; a<selectionSteps.Steps[i].LanguageSteps.Count; a++) {
-                                  contentIds.Add(selectionSteps.Steps[i].LanguageSteps[a].ContentId + steps.IdMin);
+                                  contentIds.Add(selectionSteps.Steps[i].LanguageSteps[a].ContentId + selectionSteps.IdMin);
                                 }
                             }
 
