@@ -204,6 +204,7 @@ namespace GigaTouch.XmlConversion
 			if (pCopy != null)
 			{
 				this.crc = pCopy.Crc;
+				this.initMarker = pCopy.InitMarker;
 				this.machineType = pCopy.MachineType;
 				this.structureVersion = pCopy.StructureVersion;
 				// A new list is built, so adding or removing entries on one instance does not
