@@ -560,6 +560,16 @@ namespace GigaTouch.XmlConversion
                     settings = new XmlSMTPSettings_EMailSettings();
                 }
 
+                fileName = pCopy.fileName;
+                try
+                {
+                    ser = new XmlSerializer(typeof(XmlSMTPSettings_EMailSettings));
+                }
+                catch (System.Exception ex)
+                {
+                    WriteException(ex);
+                }
+
                 // save status
                 status = XmlStatus.Created;
             }
