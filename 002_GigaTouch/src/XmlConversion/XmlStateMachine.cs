@@ -388,8 +388,8 @@ namespace GigaTouch.XmlConversion
             status = GigaTouchGlobal.XmlStatus.Created;
         }
         /// <summary>
-        /// When the source is not null, only its Body is copied. ser is not created here, so file
-        /// name, flags and serializer keep their defaults.
+        /// When the source is not null, only its Body is copied and a new serializer is built, so
+        /// file name and flags keep their defaults.
         /// </summary>
         public XmlStateMachine(XmlStateMachine pCopy)
         {
@@ -397,6 +397,10 @@ namespace GigaTouch.XmlConversion
             if (pCopy != null)
             {
                 body = new XmlStateMachine_Body(pCopy.Body);
+                try
+                { ser = new XmlSerializer(typeof(XmlStateMachine_Body)); }
+                catch (Exception ex)
+                { GigaTouchGlobal.WriteException(ex); }
                 status = GigaTouchGlobal.XmlStatus.Created;
             }
             else
@@ -562,6 +566,7 @@ namespace GigaTouch.XmlConversion
 
             try
             {
+                if (ser == null) ser = new XmlSerializer(typeof(XmlStateMachine_Body));
                 // An empty filePath passes this check. File paths are then built as "\" followed
                 // by the file name.
                 if (System.IO.Directory.Exists(filePath) || filePath == "")
@@ -653,12 +658,13 @@ namespace GigaTouch.XmlConversion
             status = GigaTouchGlobal.XmlStatus.Saving;
             try
             {
-                // Overwrite deletes the existing file before writing. Any other mode refuses with
-                // FileExists and writes nothing.
+                // Overwrite writes a temporary file first and replaces the existing file only after
+                // the write succeeds. Any other mode refuses with FileExists and writes nothing.
+                bool replaceExisting = false;
                 if (System.IO.File.Exists(filePath + @"\" + fileName))
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
-                        returnValue = SystemUtil.DeleteFile(filePath + @"\" + fileName);
+                        replaceExisting = true;
                     else
                         returnValue = GigaTouchGlobal.RetCodes.FileExists;
                 }
@@ -671,9 +677,15 @@ namespace GigaTouch.XmlConversion
                     // opened.
                     wrSettings.CloseOutput = true;
 
-                    wr = XmlWriter.Create(filePath + @"\" + fileName, wrSettings);
+                    wr = XmlWriter.Create(filePath + @"\" + fileName + (replaceExisting ? ".tmp" : ""), wrSettings);
                     ser.Serialize(wr, body);
                     wr.Close();
+                    if (replaceExisting)
+                    {
+                        returnValue = SystemUtil.DeleteFile(filePath + @"\" + fileName);
+                        if (returnValue == GigaTouchGlobal.RetCodes.Ok)
+                            System.IO.File.Move(filePath + @"\" + fileName + ".tmp", filePath + @"\" + fileName);
+                    }
                 }
             }
             catch (Exception ex)
@@ -736,7 +748,7 @@ namespace GigaTouch.XmlConversion
         /// </summary>
         private GigaTouchGlobal.RetCodes Deserialize(string filePath)
         {
-            XmlReader re;
+            XmlReader re = null;
             XmlReaderSettings reSettings = new XmlReaderSettings();
             GigaTouchGlobal.RetCodes returnValue = GigaTouchGlobal.RetCodes.Ok;
 
@@ -752,7 +764,10 @@ namespace GigaTouch.XmlConversion
                 re.Close();
             }
             catch (Exception ex)
-            { returnValue = GigaTouchGlobal.WriteException(ex); }
+            {
+                if (re != null) re.Close();
+                returnValue = GigaTouchGlobal.WriteException(ex);
+            }
             finally
             { re = null; }
 
