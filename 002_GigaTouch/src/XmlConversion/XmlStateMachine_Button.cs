@@ -1154,10 +1154,9 @@ namespace GigaTouch.XmlConversion
 			// text id.
 			TextId = pTextId;
 			textIdCaps = pTextIdCaps;
-			// Assigned to the field, bypassing the setter, so PictureId_Value stays -1 even when
-			// the id is numeric.
-			pictureId_Base = pPictureId; //Base value
-			pressedPictureId_Base = pPressedPictureId; //Base Value
+			// Assigned through the setters, so the numeric values follow a numeric id.
+			PictureId_Base = pPictureId; //Base value
+			PressedPictureId_Base = pPressedPictureId; //Base Value
 			disabledMaskPictureId = pDisabledMaskPictureId;
 			dispensingMaskPictureId = pDispensingMaskPictureId;
 			status = pStatus;
@@ -1219,6 +1218,10 @@ namespace GigaTouch.XmlConversion
 				pressedPictureId_Base = pCopy.PressedPictureId_Base;
 				pictureId_Value = pCopy.PictureId_Value;
 				pressedPictureId_Value = pCopy.PressedPictureId_Value;
+				gtPictureId_Base = pCopy.GTPictureId_Base;
+				gtPressedPictureId_Base = pCopy.GTPressedPictureId_Base;
+				gtPictureId_Value = pCopy.GTPictureId_Value;
+				gtPressedPictureId_Value = pCopy.GTPressedPictureId_Value;
 				disabledMaskPictureId = pCopy.DisabledMaskPictureId;
 				dispensingMaskPictureId = pCopy.DispensingMaskPictureId;
 				status = pCopy.Status;
@@ -1236,6 +1239,8 @@ namespace GigaTouch.XmlConversion
 				textSizeX = pCopy.TextSizeX;
 				textSizeY = pCopy.TextSizeY;
 				receiverId = pCopy.receiverId;
+				receiverType = pCopy.ReceiverType;
+				gtEnabled = pCopy.GTEnabled;
 				containerKeyboardType = pCopy.ContainerKeyboardType;
 				containerKeyboardLayout = pCopy.ContainerKeyboardLayout;
 				// Only the list reference is copied, so both buttons share one content list;
@@ -1335,7 +1340,7 @@ namespace GigaTouch.XmlConversion
 						});
 
 					if (retValue != null && pSortByLayer)
-						content.Sort(delegate(XmlStateMachine_ScreenObject a, XmlStateMachine_ScreenObject b)
+						retValue.Sort(delegate(XmlStateMachine_ScreenObject a, XmlStateMachine_ScreenObject b)
 						{
 							return (a.Layer < b.Layer) ? -1 : 1;
 						});
