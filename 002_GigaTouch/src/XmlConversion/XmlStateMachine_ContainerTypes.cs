@@ -287,11 +287,10 @@ namespace GigaTouch.XmlConversion
 
                     if ((content != null) && (pSortByLayer == true))
                     {
-                        // Reorders the stored Content in place by Layer, so the order persists for
-                        // later calls.
-                        matrix.Content.Sort( delegate(XmlStateMachine_ScreenObject a, XmlStateMachine_ScreenObject b)
+                        // Reorders the returned content list in place by Layer.
+                        content.Sort( delegate(XmlStateMachine_ScreenObject a, XmlStateMachine_ScreenObject b)
                                                   { 
-                                                      return (a.Layer < b.Layer) ? -1 : 1;
+                                                      return (a.Layer < b.Layer) ? -1 : ((a.Layer > b.Layer) ? 1 : 0);
                                                   }
                                      );
                     }
