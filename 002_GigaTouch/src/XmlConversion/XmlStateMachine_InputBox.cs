@@ -427,6 +427,7 @@ namespace GigaTouch.XmlConversion
                 passwordChar = pCopy.PasswordChar;
                 setNullAtStart = pCopy.SetNullAtStart;
 
+                base.ObjectType = GigaTouchGlobal.PreviewableScreenObject.InputBox;
             }
             else
             {
