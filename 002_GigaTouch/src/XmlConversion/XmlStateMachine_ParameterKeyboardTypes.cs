@@ -291,9 +291,9 @@ namespace GigaTouch.XmlConversion
 
                     if ((content != null) && (pSortByLayer == true))
                     {
-                        // Reorders the layout's stored Content in place by Layer, so later calls
-                        // see the new order.
-                        matrix.Content.Sort( delegate(XmlStateMachine_ScreenObject a, XmlStateMachine_ScreenObject b)
+                        // Reorders the returned content by Layer; the layout's stored Content
+                        // keeps its order.
+                        content.Sort( delegate(XmlStateMachine_ScreenObject a, XmlStateMachine_ScreenObject b)
                                                   { 
                                                       return (a.Layer < b.Layer) ? -1 : 1;
                                                   }
