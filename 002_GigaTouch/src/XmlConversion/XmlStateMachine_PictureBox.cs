@@ -514,10 +514,9 @@ namespace GigaTouch.XmlConversion
             base.PosY = pPosY;
             base.SizeX = pSizeX;
             base.SizeY = pSizeY;
-            // Assigns the field rather than PictureId_Base, so no parsing happens here and
-            // pictureId_Value keeps whatever it held (-1 for a new object), even when pPictureId
-            // is numeric.
-            this.pictureId_Base = pPictureId;
+            // Assigns through PictureId_Base, so a numeric pPictureId is parsed into
+            // pictureId_Value; "-1" or non-numeric text leaves it at whatever it held.
+            this.PictureId_Base = pPictureId;
             this.displayMode = pDisplayMode;
             this.Visible_Base = pVisible;
             this.Enabled = pEnabled;
@@ -1030,9 +1029,9 @@ namespace GigaTouch.XmlConversion
             base.PosY = pPosY;
             base.SizeX = pSizeX;
             base.SizeY = pSizeY;
-            // Assigns the field directly, so qrCodeURLTemplateId_Value is not derived here even
-            // for a numeric id.
-            this.qrCodeURLTemplateId_Base = pQRCodeURLTemplateId;
+            // Assigns through PictureId_Base, so qrCodeURLTemplateId_Value is derived here for a
+            // numeric id.
+            this.PictureId_Base = pQRCodeURLTemplateId;
             this.displayMode = pDisplayMode;
             this.Visible_Base = pVisible;
             this.Enabled = pEnabled;
