@@ -549,8 +549,8 @@ namespace GigaTouch.XmlConversion
         }
 
         /// <summary>
-        /// The picture strings are written to their fields, bypassing the setters, so the _Value
-        /// ids stay -1 here. The colours go through their setters so that Foreground and Background
+        /// The picture strings go through their setters, so a numeric id other than -1 also fills
+        /// its _Value. The colours go through their setters so that Foreground and Background
         /// get their numeric forms. GT picture ids and GTEnabled keep their initializer values.
         /// </summary>
         private void Init_StateMachine_ProgressBar(int pId, int pPosX, int pPosY, int pSizeX, int pSizeY, string pStyle, string pType, string pFrontPictureId, string pBackPictureId, string pForegroundString, string pBackgroundString, int pMinimumValue, int pMaximumValue, int pActualValue, string pVisible, bool pEnabled, int pPage, int pLayer, string pSwitch, int pCase)
@@ -564,8 +564,8 @@ namespace GigaTouch.XmlConversion
             this.style = pStyle;
 
             this.type = pType;
-            this.frontPictureId_Base = pFrontPictureId;
-            this.backPictureId_Base = pBackPictureId;
+            this.FrontPictureId_Base = pFrontPictureId;
+            this.BackPictureId_Base = pBackPictureId;
             this.ForegroundString = pForegroundString;
            this.BackgroundString = pBackgroundString;
             this.minimumValue = pMinimumValue;
