@@ -327,10 +327,10 @@ namespace GigaTouch.XmlConversion
             sizeX = pSizeX;
             sizeY = pSizeY;
             Visible_Base = pVisible;
-            // GTVisible is written to the field, bypassing its setter, so GTVisible_Value is not
-            // derived here; only Visible goes through its setter. XmlSerializer sets both through
-            // their setters when reading a file, so loaded objects derive both values.
-            gtVisible_Base = pGTVisible;
+            // GTVisible goes through its setter like Visible, so GTVisible_Value is derived here.
+            // XmlSerializer sets both through their setters when reading a file, so loaded objects
+            // derive both values.
+            GTVisible_Base = pGTVisible;
             gtVisible_Debug = pGTVisibleDebug;
             CacheAttributes = false;
             LinkedToFile = false;
@@ -577,18 +577,17 @@ namespace GigaTouch.XmlConversion
                     ret = visible_Base;
                     if (Program.SuperUser && !Program.UserConfig.StandardUserViewMode)
                     {
-                        // GTVisible replaces Visible only when its text was a boolean literal,
-                        // because gtVisible_Value is set only for those. An expression in
-                        // GTVisible is ignored here. GTVisibleDebug plays no part, so both
+                        // GTVisible replaces Visible whenever it has text, whether a boolean
+                        // literal or an expression. GTVisibleDebug plays no part, so both
                         // branches give the same result.
-                        if (gtVisible_Value != "")
+                        if (gtVisible_Base != "")
                         {
                             ret = gtVisible_Base;
                         }
                     }
                     else
                     {
-                        if (gtVisible_Value != "")
+                        if (gtVisible_Base != "")
                         {
                             ret = gtVisible_Base;
                         }
