@@ -296,9 +296,9 @@ namespace GigaTouch.XmlConversion
 
                     if ((content != null) && (pSortByLayer == true))
                     {
-                        // Sorting is done in place on the layout's stored Content, so the new
-                        // order stays for later calls.
-                        matrix.Content.Sort( delegate(XmlStateMachine_ScreenObject a, XmlStateMachine_ScreenObject b)
+                        // Sorting is done in place on the returned list; the layout's stored
+                        // Content keeps its order.
+                        content.Sort( delegate(XmlStateMachine_ScreenObject a, XmlStateMachine_ScreenObject b)
                                                   { 
                                                       return (a.Layer < b.Layer) ? -1 : 1;
                                                   }
