@@ -1499,9 +1499,9 @@ namespace GigaTouch.XmlConversion
             horizontalImageOffset = pHorizontalImageOffset;
             horizontalCursorOffset = pHorizontalCursorOffset;
 
-            cursorImageId_Base = pCursorImageId;
-            frontImageId_Base = pFrontImageId;
-            backImageId_Base = pBackImageId;
+            CursorImageId_Base = pCursorImageId;
+            FrontImageId_Base = pFrontImageId;
+            BackImageId_Base = pBackImageId;
 
             descriptionId = pDescriptionId;
             minimumId = pMinimumId;
@@ -1529,6 +1529,10 @@ namespace GigaTouch.XmlConversion
             base.Layer = pLayer;
 
             autoSendValue = pAutoSendValue;
+
+            unbalancedPos = pUnbalancedPos;
+            unbalancedStepXPositions = pUnbalancedStepXPositions;
+            UnbalancedCursorImageId_Base = pUnbalancedCursorImageId.ToString();
 
             base.ReadSwitch = pSwitch;
             base.ReadCase = pCase;
