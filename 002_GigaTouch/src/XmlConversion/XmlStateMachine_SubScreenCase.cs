@@ -1319,7 +1319,7 @@ namespace GigaTouch.XmlConversion
                   // Each button also indexes the items it holds.
                   l_retCode = this.Buttons[buttonCaseAndSubIndex].InitIndexes();
                   if (l_retCode != GigaTouchGlobal.RetCodes.Ok)
-                    break;
+                    return l_retCode;
                   ++buttonCaseAndSubIndex;
                   break;
                 case "XmlStateMachine_PictureBox":
