@@ -194,9 +194,9 @@ namespace AUpdaterCommon
                 if (pCreateIfNotExists)
                 {
                     config = new AppConfigurationXml();
-                    // Save encrypts and removes the plain copy, so the checks below then report
-                    // FileDoesNotExist even though the new file was written.
-                    ret = Save(true);
+                    // Save encrypts and removes the plain copy, so the new settings are kept in
+                    // memory and returned without the load below.
+                    return Save(true);
                 }
             }
             else ret = Decrypt();
