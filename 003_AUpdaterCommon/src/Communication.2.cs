@@ -646,7 +646,7 @@ namespace AUpdaterCommon
                 || CommunicationManager.CurrentOperation.OperationStatus == AUpdaterGlobal.TransferStatus.Error
                 || pRetries >= allowedRetries)
             {
-                if (CommunicationManager.CurrentOperation.OperationStatus == AUpdaterGlobal.TransferStatus.Ok)
+                if (CommunicationManager.CurrentOperation == null || CommunicationManager.CurrentOperation.OperationStatus == AUpdaterGlobal.TransferStatus.Ok)
                 {
                     _RetCode = AUpdaterGlobal.RetCodes.Ok;
                 }
