@@ -37,7 +37,7 @@ namespace AUpdaterCommon
                 locFile = File.OpenRead(this.localPath);
                 // This stream on the target path stays open for the whole transfer and is closed
                 // only in the finally block.
-                remFile = File.OpenWrite(this.remotePath);
+                remFile = new FileStream(this.remotePath, FileMode.OpenOrCreate, FileAccess.Write, FileShare.ReadWrite);
 
                 string fileUrl = "file:///" + this.remotePath.Replace("\\", "/");
 
@@ -224,6 +224,7 @@ namespace AUpdaterCommon
                 // Redirect responses are followed, so the saved file holds the body of the final
                 // location.
                 conn.SetOpt(CURLoption.CURLOPT_FOLLOWLOCATION, true);
+                conn.SetOpt(CURLoption.CURLOPT_FAILONERROR, true);
                 
                 Easy.WriteFunction wf = WriteBinary;
                 conn.SetOpt(CURLoption.CURLOPT_WRITEFUNCTION, wf);

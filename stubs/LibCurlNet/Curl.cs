@@ -19,6 +19,7 @@ namespace SeasideResearch.LibCurlNet
         CURLOPT_HTTPPOST = 10024,
         CURLOPT_VERBOSE = 41,
         CURLOPT_NOPROGRESS = 43,
+        CURLOPT_FAILONERROR = 45,
         CURLOPT_UPLOAD = 46,
         CURLOPT_FTPLISTONLY = 48,
         CURLOPT_FOLLOWLOCATION = 52,
