@@ -148,6 +148,8 @@ namespace AUpdaterCommon
                         // Wait releases the lock until EnqueOp pulses.
                         if (operations.Count == 0)
                             Monitor.Wait(syncRoot);
+                        if (operations.Count == 0)
+                            continue;
                         currentOperation = operations[0];
                     }
                     bool executed = currentOperation.Execute(easyCurl);
