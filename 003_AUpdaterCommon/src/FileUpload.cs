@@ -28,7 +28,7 @@ namespace AUpdaterCommon
 
                 MultiPartForm form = new MultiPartForm();
 
-                // Status moves from Start to Transferring, then to Ok once Perform returns.
+                // Status moves from Start to Transferring, then to Ok or Error from Perform's result.
                 operationStatus = AUpdaterGlobal.TransferStatus.Start;
 
                 form.AddSection(
@@ -46,12 +46,15 @@ namespace AUpdaterCommon
 
                 Easy.ProgressFunction pf = new Easy.ProgressFunction(OnProgress);
                 easy.SetOpt(CURLoption.CURLOPT_PROGRESSFUNCTION, pf);
+                easy.SetOpt(CURLoption.CURLOPT_NOPROGRESS, false);
                 easy.SetOpt(CURLoption.CURLOPT_URL, localPath);
                 easy.SetOpt(CURLoption.CURLOPT_HTTPPOST, form);
 
                 operationStatus = AUpdaterGlobal.TransferStatus.Transferring;
-                easy.Perform();
-                operationStatus = AUpdaterGlobal.TransferStatus.Ok;
+                CURLcode rc = easy.Perform();
+                operationStatus = rc == CURLcode.CURLE_OK
+                    ? AUpdaterGlobal.TransferStatus.Ok
+                    : AUpdaterGlobal.TransferStatus.Error;
 
                 easy.Cleanup();
                 form.Free();
@@ -60,8 +63,8 @@ namespace AUpdaterCommon
             }
             catch (Exception ex)
             {
-                // Exceptions only reach the console; OperationStatus keeps the stage reached when
-                // the exception was thrown.
+                // Exceptions only reach the console; OperationStatus is set to Error.
+                operationStatus = AUpdaterGlobal.TransferStatus.Error;
                 System.Console.WriteLine(ex);
                 return;
             }
@@ -77,8 +80,7 @@ namespace AUpdaterCommon
 
         public static void OnDebug(CURLINFOTYPE infoType, string msg, object extraData)
         {
-            // With verbose output on, any debug message during the transfer sets Error.
-            operationStatus = AUpdaterGlobal.TransferStatus.Error;
+            // With verbose output on, debug messages are written to the console.
             System.Console.WriteLine(msg);
         }
 
