@@ -70,7 +70,7 @@ namespace AUpdaterCommon
         public static string App_Linux { get { return Main_Linux + @"/" + DefaultPath_Application_Linux; } }
 
         public static string Pictures { get { return App + @"\" + DefaultPath_Pictures; } }
-        public static string Pictures_Linux { get { return App_Linux + @"\" + DefaultPath_Pictures_Linux; } }
+        public static string Pictures_Linux { get { return App_Linux + @"/" + DefaultPath_Pictures_Linux; } }
 
         public static string SelectionPictures { get { return App + @"\" + DefaultPath_SelectionPictures; } }
 
