@@ -446,7 +446,7 @@ namespace VallaNex
             SProgElem.TabProgBoot549(COD_BOOT_ASTRO_P_CPU, DescrDa.BootAstroPCpu),
             SProgElem.TabProgBoot549(COD_BOOT_ASTRO_P_MACCHINA, DescrDa.BootAstroPMacchina),
             SProgElem.TabProgBoot549(COD_BOOT_SNIFFER_CAN, DescrDa.BootSnifferCan),
-            SProgElem.TabProg68331(COD_BOOT_OLD_FUJITSU_549,DescrDa.BootOldFujitsu549),
+            SProgElem.TabProgBoot549(COD_BOOT_OLD_FUJITSU_549,DescrDa.BootOldFujitsu549),
            
             // programmi di boot per 90F497
             SProgElem.TabProgBoot497(COD_BOOT_SCHEDA_480, DescrDa.BootIntefacciaCan),
@@ -757,6 +757,11 @@ namespace VallaNex
                                 // Unknown commands are skipped by their total length minus the 8
                                 // bytes already read. InizioRicerca follows the same amount so it
                                 // stays equal to the file position.
+                                if (Direttiva.Parametro < SBloccoDirettiva.Length)
+                                {
+                                    BloccoOk = true;
+                                    break;
+                                }
                                 File.PosizionaDaCorrente(Direttiva.Parametro - SBloccoDirettiva.Length);
                                 InizioRicerca += (uint)Direttiva.Parametro - SBloccoDirettiva.Length;
                                 break;
