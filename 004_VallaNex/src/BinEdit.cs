@@ -484,7 +484,9 @@ namespace VallaNex
 			}
 			
 			//usa descrizione.
-			Riuscito = SostituisciDescrizione(FileOrg, FileDest, Programmi, ProgTot, Programma++, NewDescription, out Errore);
+			if (Riuscito != false) {
+				Riuscito = SostituisciDescrizione(FileOrg, FileDest, Programmi, ProgTot, Programma++, NewDescription, out Errore);
+			}
 			
 			while (Programma < ProgTot && Riuscito != false) {
 				Riuscito = ExtractAppendModule(FileOrg, FileDest, Programmi, ProgTot, Programma++, true, out Errore);
