@@ -574,11 +574,9 @@ namespace VallaNex
             {
                 byte[] Px = new byte[InfoHeader.SizeImage];
 
-                // The 24-bit source is packed into a 1-bit map whose rows take z = ceil(Width / 8)
-                // bytes with no 4-byte padding. For Width 10, x = 1 and y = 1, so z = 2.
-                int x = (int)(InfoHeader.Width) / 8;
-                int y = InfoHeader.Width % 8 == 0 ? 0 : 1;
-                uint z = (uint)(x + y);
+                // The 24-bit source is packed into a 1-bit map whose rows take z bytes, that is
+                // ceil(Width / 8) padded up to a multiple of 4. For Width 10, z = 4.
+                uint z = BITMAPINFOHEADER.CalcWidthInByte(1, InfoHeader.Width);
 
                 PixelMap = new byte[z * InfoHeader.Height];
 
