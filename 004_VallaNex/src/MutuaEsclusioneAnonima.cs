@@ -107,6 +107,11 @@ namespace VallaNex
 				// blocco richiesto in mutua esclusione con timeout
 				return m_Semaforo.WaitOne(g_Timeout, false);
 			}
+			catch (AbandonedMutexException)
+			{
+				// il semaforo abbandonato risulta comunque acquisito
+				return true;
+			}
 			catch
 			{
 				return false;
