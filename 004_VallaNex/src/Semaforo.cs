@@ -1,26 +1,27 @@
 namespace VallaNex {
     /// <summary>
-    /// Counting wait-and-release signal built on one AutoResetEvent. A positive Contatore counts
-    /// releases that no one has waited for yet, and a negative one counts threads now waiting. The
-    /// counter is not updated atomically.
+    /// Counting wait-and-release signal built on one counting semaphore, so two releases sent to
+    /// waiters wake two of them. A positive Contatore counts releases that no one has waited for
+    /// yet, and a negative one counts threads now waiting. The counter is updated under a lock.
     /// </summary>
     public class Semaforo {
-        private System.Threading.AutoResetEvent m_Evento;
+        private System.Threading.Semaphore m_Evento;
         private int Contatore;
+        private readonly object m_Blocco = new object();
 
         public Semaforo() {
             m_Evento = null;
             Contatore = 0;
         }
         ~Semaforo() {
-            // Only drops the reference; the event handle is not disposed here.
+            // Only drops the reference; the semaphore handle is not disposed here.
             Elimina();
         }
         /// <summary>Crea il semaforo</summary>
         /// <param name="NumRichieste">indica il numero di threads in attesa sul semaforo</param>
         public bool Crea(int NumRichieste) {
             try {
-                m_Evento = new System.Threading.AutoResetEvent(false);
+                m_Evento = new System.Threading.Semaphore(0, int.MaxValue);
                 return true;
             } catch { }
             return false;
@@ -41,19 +42,25 @@ namespace VallaNex {
             if (m_Evento == null)
                 esito = false;
             else {
-                // A release that is already stored is used up without blocking.
-                if (Contatore > 0) {
+                bool attendi;
+                lock (m_Blocco) {
+                    attendi = Contatore <= 0;
                     Contatore--;
+                }
+                // A release that is already stored is used up without blocking.
+                if (!attendi) {
                     esito = true;
                 } else {
                     try {
-                        Contatore--;
                         // A uint above int.MaxValue turns negative when cast, and -1 means an
                         // infinite wait to WaitOne.
                         esito = m_Evento.WaitOne((int)msTimeOut, false);
-                        // On timeout the waiter is removed from the count again, so a later
-                        // release is stored instead of signalling nobody.
-                        if (!esito) Contatore++;
+                        // On timeout the waiter is removed from the count again, unless a release
+                        // already reached it, so a later release is stored instead of signalling nobody.
+                        lock (m_Blocco) {
+                            esito = esito || m_Evento.WaitOne(0, false);
+                            if (!esito) Contatore++;
+                        }
                     } catch {
                         esito = false;
                     }
@@ -68,18 +75,20 @@ namespace VallaNex {
             if (m_Evento == null)
                 esito = false;
             else {
-                Contatore++;
-                // A count still at or below zero after the increment means a thread is waiting, so
-                // the event is set to wake exactly one.
-                if (Contatore <= 0) {
-                    try {
-                        m_Evento.Set();
+                lock (m_Blocco) {
+                    Contatore++;
+                    // A count still at or below zero after the increment means a thread is waiting, so
+                    // the semaphore is released to wake exactly one.
+                    if (Contatore <= 0) {
+                        try {
+                            m_Evento.Release();
+                            esito = true;
+                        } catch {
+                            esito = false;
+                        }
+                    } else {
                         esito = true;
-                    } catch {
-                        esito = false;
                     }
-                } else {
-                    esito = true;
                 }
             }
             return esito;
