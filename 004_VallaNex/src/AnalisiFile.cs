@@ -1665,6 +1665,11 @@ namespace VallaNex
                             // Parametro is the total block length including the 8 directive bytes
                             // already read, so only the remainder is skipped. For example, a
                             // Parametro of 20 skips 12 bytes.
+                            if (Direttiva.Parametro < SBloccoDirettiva.Length)
+                            {
+                                Errore = ScanErr.Malformato;
+                                return false;
+                            }
                             PosAttuale += (uint)Direttiva.Parametro - SBloccoDirettiva.Length;
                             m_pFile.PosizionaDaCorrente(Direttiva.Parametro - SBloccoDirettiva.Length);
                             break;
