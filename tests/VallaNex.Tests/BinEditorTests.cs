@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using VallaNex;
 using VallaNexEnums;
 using Xunit;
@@ -110,6 +111,21 @@ namespace VallaNex.Tests
             uint count;
             AnalisiFile.ProgDescr[] modules;
             Assert.Equal(Error.NoError, BinEditor.LoadModuleDir(bin, false, out count, out modules));
+        }
+
+        [Fact]
+        public void UnknownDirectiveShorterThanItsOwnBytes_IsRefusedAsMalformed()
+        {
+            string bin = MakeBin(false, true);
+            // an unknown command whose total length 0 is below its own 8 directive bytes
+            byte[] directive = { 0xff, 0xff, 0xff, 0xff, 0x00, 0x10, 0x00, 0x00 };
+            File.WriteAllBytes(bin, directive.Concat(File.ReadAllBytes(bin)).ToArray());
+
+            uint count;
+            AnalisiFile.ProgDescr[] modules;
+            Error result = Error.NoError;
+            Assert.True(Task.Run(() => result = BinEditor.LoadModuleDir(bin, false, out count, out modules)).Wait(10000), "the scan doesn't end");
+            Assert.Equal(Error.FileCrc, result);
         }
 
         [Theory]
