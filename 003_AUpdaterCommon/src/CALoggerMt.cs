@@ -211,7 +211,7 @@ namespace AUpdaterCommon
                                 m_strTemp = "";
                             m_strTemp += "(Pid=" + Process.GetCurrentProcess().Id.ToString() + "):";
                             m_strTemp += strText;
-                            if (m_bAddCrLf)
+                            if (m_bAddCrLf && bAddCrLf)
                                 m_strTemp += Environment.NewLine;
                             if (ex != null)
                             {
