@@ -260,7 +260,7 @@ namespace GigaTouch
 							// file.
 							m_strTemp = m_strTemp + "(Pid=" + Process.GetCurrentProcess().Id.ToString() + "):";
 							m_strTemp += strText;
-							if (m_bAddCrLf)
+							if (m_bAddCrLf && bAddCrLf)
 							{
 								m_strTemp += Environment.NewLine;
 							}
