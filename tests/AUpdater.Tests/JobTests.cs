@@ -95,6 +95,10 @@ namespace AUpdater.Tests
             Updater.Start(server, config, server.RedirectionaryUrl.Replace("WebServiceUrl.txt", "Html.txt"));
             Assert.Equal(AUpdaterGlobal.RetCodes.CannotReadRedirectionary, communication.CheckDbVersion());
 
+            // the server has no such file (HTTP 404): its error page is not the redirectionary
+            Updater.Start(server, config, server.RedirectionaryUrl.Replace("WebServiceUrl.txt", "Missing.txt"));
+            Assert.Equal(AUpdaterGlobal.RetCodes.CannotDownloadRedirectionary, communication.CheckDbVersion());
+
             // nothing listens on the port: the redirectionary can't be had
             Updater.Start(server, config, "http://127.0.0.1:1/UPDATE/WebServiceUrl.txt");
             Assert.Equal(AUpdaterGlobal.RetCodes.CannotDownloadRedirectionary, communication.CheckDbVersion());
