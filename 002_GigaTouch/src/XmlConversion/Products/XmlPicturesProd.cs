@@ -120,6 +120,8 @@ namespace GigaTouch.XmlConversion.Products
 			if (pCopy != null)
 			{
 				pictures = pCopy.Pictures;
+				fileName = pCopy.fileName;
+				ser = new XmlSerializer(typeof(XmlProducts_Pictures));
 				status = GigaTouchGlobal.XmlStatus.Created;
 			}
 			else
@@ -251,6 +253,7 @@ namespace GigaTouch.XmlConversion.Products
 
 			try
 			{
+				if (ser == null) { ser = new XmlSerializer(typeof(XmlProducts_Pictures)); }
 				// Checks the directory that contains filePath, not filePath itself. The file is
 				// then looked up as filePath\fileName.
 				if ((Directory.Exists(Path.GetDirectoryName(filePath))) || filePath == "")
@@ -481,8 +484,8 @@ namespace GigaTouch.XmlConversion.Products
 
 			status = GigaTouchGlobal.XmlStatus.Closing;
 
-			// ser is only created during initialisation, so Load and Save need a new instance
-			// after Close.
+			// The serializer is released here and built again by Open when the instance is
+			// reopened.
 			ser = null;
 
 			if (retCheck == 0)
