@@ -197,14 +197,17 @@ namespace GigaTouch.XmlConversion
 			// imposto gli status
 			status = XmlStatus.Creating;
 
-			// On this path the list instance of pCopy is shared, not copied. fileName stays empty
-			// and no serializer is created; only a null pCopy goes through Init_XmlMessagesLang.
+			// On this path the list instance of pCopy is shared, not copied; only a null pCopy goes
+			// through Init_XmlMessagesLang.
 			if (pCopy != null)
 			{
 				if (pCopy.Messages != null)
 					messages = pCopy.Messages;
 				else
 					messages = new XmlLanguages_Messages();
+
+				fileName = pCopy.fileName;
+				ser = new XmlSerializer(typeof(XmlLanguages_Messages));
 
 				// imposto gli status
 				status = XmlStatus.Created;
@@ -384,6 +387,8 @@ namespace GigaTouch.XmlConversion
 			// provo ad aprire il file
 			try
 			{
+				if (ser == null) ser = new XmlSerializer(typeof(XmlLanguages_Messages));
+
 				// controllo se il path  esiste
 				if (Directory.Exists(Path.GetDirectoryName(filePath)) || filePath == "")
 				{
@@ -674,8 +679,6 @@ namespace GigaTouch.XmlConversion
 			// se non ci sono errori imposto lo status su closed
 			if (rVal == 0)
 			{
-				// The serializer set to null above is not recreated by Open or Load, so this
-				// instance cannot serialize again after Close.
 				this.status = XmlStatus.Closed;
 				this.statusOpened = false;
 				this.statusLoaded = false;
