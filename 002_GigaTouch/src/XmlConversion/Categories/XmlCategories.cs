@@ -146,7 +146,8 @@ namespace GigaTouch.XmlConversion.Categories
                 {
                     categories = new XmlCategories_Categories();
                 }
-                // This path leaves ser and fileName unset.
+                fileName = pCopy.fileName;
+                ser = new XmlSerializer(typeof(XmlCategories_Categories));
                 status = GigaTouchGlobal.XmlStatus.Created;
             }
             else
