@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using GigaTouch.XmlConversion.Planogram;
 using GigaTouch.XmlConversion.Products;
 using Xunit;
@@ -38,6 +39,44 @@ namespace GigaTouch.Package.Tests
             XmlPlanogram planogram = new XmlPlanogram();
             Assert.Equal(GigaTouchGlobal.RetCodes.Ok, planogram.Open(folder, "Planogram01.xml", out messages));
             Assert.Equal(GigaTouchGlobal.RetCodes.Ok, planogram.IsValidSchema(folder, new SchemaChecker((CALoggerMt)null, SchemaChecker.SchemaMsgLanguage.Italiano), out messages));
+        }
+
+        /// <summary>
+        /// The syntax check of a planogram file puts a missing space between two attributes into
+        /// the file itself and checks it again: on the file's first line too.
+        /// </summary>
+        [Fact]
+        public void SyntaxCheckRepairsAMissingSpaceOnTheFirstLine()
+        {
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, fixture.InitResult);
+            string folder = Path.Combine(fixture.Work, "SyntaxFirstLine");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "Planogram01.xml"), "<Planogram Id=\"1\"Description=\"Snacks\"/>");
+            List<string> messages;
+
+            XmlPlanogram planogram = new XmlPlanogram("Planogram01.xml");
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, planogram.IsValidSyntax(folder, new SyntaxChecker((CALoggerMt)null, SyntaxChecker.SyntaxMsgLanguage.Italiano), out messages));
+            Assert.Equal("<Planogram Id=\"1\" Description=\"Snacks\"/>", File.ReadAllText(Path.Combine(folder, "Planogram01.xml")).TrimEnd());
+        }
+
+        /// <summary>
+        /// The repaired file keeps the encoding it declares, so its accented letters load as they
+        /// were written.
+        /// </summary>
+        [Fact]
+        public void SyntaxRepairKeepsTheDeclaredEncoding()
+        {
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, fixture.InitResult);
+            string folder = Path.Combine(fixture.Work, "SyntaxEncoding");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "Planogram01.xml"), "<?xml version=\"1.0\" encoding=\"iso-8859-1\"?>\n<Planogram Id=\"1\"Description=\"Caff\u00e8\"/>", Encoding.GetEncoding("iso-8859-1"));
+            List<string> messages;
+
+            XmlPlanogram planogram = new XmlPlanogram("Planogram01.xml");
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, planogram.IsValidSyntax(folder, new SyntaxChecker((CALoggerMt)null, SyntaxChecker.SyntaxMsgLanguage.Italiano), out messages));
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, planogram.Open(folder, "Planogram01.xml", out messages));
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, planogram.Load(folder));
+            Assert.Equal("Caff\u00e8", planogram.Planogram.Description);
         }
     }
 }
