@@ -229,6 +229,8 @@ namespace GigaTouch.PopupScreen
                     //3. Check resources availability
                     if (retVal == GigaTouchGlobal.RetCodes.Ok)
                     {
+                        fileLocation = picLocation;
+                        originalSize = picSize;
                         if ((fileLocation == GigaTouchGlobal.MMIDataLocation.SDCard && GigaTouchGlobal.CurrentPackage.SDCardSize > 0) ||
                             (fileLocation == GigaTouchGlobal.MMIDataLocation.FlashMemory && GigaTouchGlobal.CurrentPackage.FlashSize > 0))
                         {
