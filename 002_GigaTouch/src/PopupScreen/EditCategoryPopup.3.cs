@@ -386,6 +386,7 @@ namespace GigaTouch.PopupScreen
                     // -----------------------------------------------------
                     if (retcod == GigaTouchGlobal.RetCodes.Ok)
                     {
+                        SystemUtil.GetPictureSizes(inputFileName, out width, out height);
                         if (isDatabaseGT)
                         {
                             // The dimension check runs only for machine types that use the
@@ -395,7 +396,7 @@ namespace GigaTouch.PopupScreen
                             {
                                 // The tolerance passed here is 0.2. The message below shows it as
                                 // 0.2 * 100, which reads "±20%" to the user.
-                                retcod          = GigaTouchGlobal.CheckSizes(pBoxWidth, pBoxHeight, 0.2f, this.editedPicture.Width, this.editedPicture.Height); 
+                                retcod          = GigaTouchGlobal.CheckSizes(pBoxWidth, pBoxHeight, 0.2f, width, height); 
 
                                 if (retcod != GigaTouchGlobal.RetCodes.Ok)
                                 {
@@ -403,7 +404,7 @@ namespace GigaTouch.PopupScreen
                                     msg.Add(GigaTouchGlobal.DefaultString_Problem + ": " + GigaTouch.GigaTouchGlobal.RetCodesToString(retcod));
                                     msg.Add(GigaTouchGlobal.DefaultString_Solution + ": " + GigaTouch.GigaTouchGlobal.RetCodesToSolution(retcod) + Environment.NewLine);
                                     msg.Add(LocalizationManager.GetString("NewContentDimension") + " " +
-                                            editedPicture.Width.ToString() + "x" + editedPicture.Height.ToString() + " Pixels / " +
+                                            width.ToString() + "x" + height.ToString() + " Pixels / " +
                                             LocalizationManager.GetString("AvailableDimension") + " " +
                                             pBoxWidth.ToString() + "x" + pBoxHeight.ToString() + " Pixels " +
                                             LocalizationManager.GetString("Tolerance") + " ±" + (0.2f * 100).ToString() + "%");
@@ -417,7 +418,7 @@ namespace GigaTouch.PopupScreen
                         {
                             if (GTGlobal.VersionManager.MachineTypeUsesDesignSizesFilter(GigaTouch.GigaTouchGlobal.CurrentPackage.Database.CategoryMachineType))
                             {
-                                retcod          = GigaTouchGlobal.CheckSizes(pBoxWidth, pBoxHeight, 0.2f, this.editedPicture.Width, this.editedPicture.Height);
+                                retcod          = GigaTouchGlobal.CheckSizes(pBoxWidth, pBoxHeight, 0.2f, width, height);
 
                                 if (retcod != GigaTouchGlobal.RetCodes.Ok)
                                 {
@@ -425,7 +426,7 @@ namespace GigaTouch.PopupScreen
                                     msg.Add(GigaTouchGlobal.DefaultString_Problem  + ": " + GigaTouch.GigaTouchGlobal.RetCodesToString(retcod));
                                     msg.Add(GigaTouchGlobal.DefaultString_Solution + ": " + GigaTouch.GigaTouchGlobal.RetCodesToSolution(retcod) + Environment.NewLine);
                                     msg.Add(LocalizationManager.GetString("NewContentDimension") + " " +
-                                            editedPicture.Width.ToString()  + "x" + editedPicture.Height.ToString()  + " Pixels / " +
+                                            width.ToString()  + "x" + height.ToString()  + " Pixels / " +
                                             LocalizationManager.GetString("AvailableDimension") + " " +
                                             pBoxWidth.ToString()            + "x" + pBoxHeight.ToString()            + " Pixels " +
                                             LocalizationManager.GetString("Tolerance") + " ±" + (0.2f * 100).ToString() + "%");
@@ -457,7 +458,7 @@ namespace GigaTouch.PopupScreen
                             newFileName                     = SystemUtil.GetUniqueFileName(editedPicture.Path_Unpacked, inputFullName);
                             editedPicture.FileLocation      = GigaTouchGlobal.MediaLocation.Unpacked;
                             SystemUtil.CopyFile(editedPicture.Path_Unpacked, activeDir, newFileName, inputFullName, true);
-                            editedPicture.Name_ext          = inputFullName;
+                            editedPicture.Name_ext          = newFileName;
                             editedPicture.Edited            = true;
                             editedPicture.LoadSizes();
                             editedPicture.LoadThumb(true);
@@ -472,7 +473,7 @@ namespace GigaTouch.PopupScreen
                             newFileName                     = SystemUtil.GetUniqueFileName(editedPicture.LanguagePictures[languageIndex].Path_Unpacked, inputFullName);
                             editedPicture.LanguagePictures[languageIndex].FileLocation = GigaTouchGlobal.MediaLocation.Unpacked;
                             SystemUtil.CopyFile(editedPicture.LanguagePictures[languageIndex].Path_Unpacked, activeDir, newFileName, inputFullName, true);
-                            editedPicture.LanguagePictures[languageIndex].Name_ext      = inputFullName;
+                            editedPicture.LanguagePictures[languageIndex].Name_ext      = newFileName;
                             editedPicture.LanguagePictures[languageIndex].Edited        = true;
                             editedPicture.LanguagePictures[languageIndex].LoadSizes();
                             editedPicture.LanguagePictures[languageIndex].LoadThumb(true);
@@ -612,10 +613,10 @@ namespace GigaTouch.PopupScreen
                                 {
                                     // The language picture's relative path takes the edited
                                     // picture's folder with forward slashes, followed by the file
-                                    // name of the current language picture.
+                                    // name of the edited language picture.
                                     currentPicture.LanguagePictures[i].FileLocation             = GigaTouchGlobal.MediaLocation.Unpacked;
                                     currentPicture.LanguagePictures[i].RelativeFileName         = SystemUtil.GetFilePath(editedPicture.LanguagePictures[i].RelativeFileName).Replace('\\', '/') +
-                                                                                                  "/" + currentPicture.LanguagePictures[i].Name_ext;
+                                                                                                  "/" + editedPicture.LanguagePictures[i].Name_ext;
                                     currentPicture.LanguagePictures[i].LoadSizes();
                                     currentPicture.LanguagePictures[i].LoadThumb(true);
                                     currentPicture.LanguagePictures[i].Edited                   = true;
