@@ -1162,7 +1162,10 @@ namespace GigaTouch.PopupScreen
                         // replacement.
                         editedPictureFullFileName = fullFileName;
                         FileStream fileStream = new FileStream(editedPictureFullFileName, FileMode.Open, FileAccess.Read);
-                        this.picPicturePreview.Image = Image.FromStream(fileStream);
+                        using (Image loaded = Image.FromStream(fileStream))
+                        {
+                            this.picPicturePreview.Image = new Bitmap(loaded);
+                        }
                         fileStream.Close();
 
                         SystemUtil.GetPictureSizes(editedPictureFullFileName, out width, out height);
@@ -1501,7 +1504,10 @@ namespace GigaTouch.PopupScreen
                     if (pPicture.FileFoundOnDisk)
                     {
                         FileStream fileStream = new FileStream(pPicture.FullFileName, FileMode.Open, FileAccess.Read);
-                        this.picPicturePreview.Image = Image.FromStream(fileStream);
+                        using (Image loaded = Image.FromStream(fileStream))
+                        {
+                            this.picPicturePreview.Image = new Bitmap(loaded);
+                        }
                         fileStream.Close();
                     }
                     else
