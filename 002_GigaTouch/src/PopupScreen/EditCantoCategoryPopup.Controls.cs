@@ -1608,7 +1608,10 @@ namespace GigaTouch.PopupScreen
                         // The stream is closed right after loading, so this control keeps no
                         // handle open on the chosen file.
                         System.IO.FileStream stream = new System.IO.FileStream(  editedPictureFullFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                        picPicturePreview.Image = System.Drawing.Image.FromStream(stream);
+                        using (System.Drawing.Image loaded = System.Drawing.Image.FromStream(stream))
+                        {
+                            picPicturePreview.Image = new System.Drawing.Bitmap(loaded);
+                        }
                         stream.Close();
                      
                         // Check pictures respect sizes
@@ -2030,7 +2033,10 @@ namespace GigaTouch.PopupScreen
                         // Loaded through a stream that is closed right away, so no handle on the
                         // picture file stays open.
                         System.IO.FileStream stream = new System.IO.FileStream(  pPicture.FullFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                        picPicturePreview.Image = System.Drawing.Image.FromStream(stream);
+                        using (System.Drawing.Image loaded = System.Drawing.Image.FromStream(stream))
+                        {
+                            picPicturePreview.Image = new System.Drawing.Bitmap(loaded);
+                        }
                         stream.Close();
                     }
                     else
