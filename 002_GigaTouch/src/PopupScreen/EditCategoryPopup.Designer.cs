@@ -69,7 +69,10 @@ namespace GigaTouch.PopupScreen
                     {
                         // Carica l'immagine senza restare lockato - riferimento: http://support.microsoft.com/kb/555018/it
                         System.IO.FileStream fs = new System.IO.FileStream(pPicFullName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                        picPicturePreview.Image = System.Drawing.Image.FromStream(fs);
+                        using (System.Drawing.Image loaded = System.Drawing.Image.FromStream(fs))
+                        {
+                            picPicturePreview.Image = new System.Drawing.Bitmap(loaded);
+                        }
                         fs.Close();
                     }
                     else
