@@ -318,6 +318,63 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>
+        /// Two new products get pictures of the same file name from two folders, a red one and
+        /// then a blue one: the second popup shows the blue picture (it was copied under a unique
+        /// name, but the picture kept the taken name and showed the red file).
+        /// </summary>
+        [Fact]
+        public void PictureWhoseFileNameIsTakenShowsTheFileChosen()
+        {
+            string work = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "SameName_" + Guid.NewGuid().ToString("N"));
+            string red = work + "/red/latte.png", blue = work + "/blue/latte.png";
+            foreach (string file in new[] { red, blue })
+            {
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file));
+                using (Bitmap picture = new Bitmap(200, 200))
+                {
+                    using (Graphics g = Graphics.FromImage(picture))
+                        g.Clear(file == red ? Color.Red : Color.Blue);
+                    picture.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+                }
+            }
+            frmMain main = RepositoryBrowserTests.OpenMain();
+            object browser = null;
+            try
+            {
+                browser = ProgramFixture.GetMember(frmMain.fCollection, "grdMMIs");
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, browser.GetType().GetMethod("BackupDatabase", new[] { typeof(string) }).Invoke(browser, new object[] { work + "/Local.gtd" }));
+                frmDatabaseEdit editor = OpenLocalDatabase(main);
+
+                List<Color> previews = new List<Color>();
+                string chosen = red;
+                EventHandler answer = (s, e) => AnswerPicturePopup(chosen, previews);
+                Application.Idle += answer;
+                try
+                {
+                    RibbonButton(main, editor, "cmdName_AddProduct").PerformClick();
+                    ProgramFixture.Pump();
+                    chosen = blue;
+                    RibbonButton(main, editor, "cmdName_AddProduct").PerformClick();
+                    ProgramFixture.Pump();
+                    RibbonButton(main, editor, "cmdName_DatabaseGTSave").PerformClick();
+                    ProgramFixture.Pump();
+                }
+                finally
+                {
+                    Application.Idle -= answer;
+                }
+                Assert.Equal(new[] { Color.Red.ToArgb(), Color.Blue.ToArgb() }, previews.Select(c => c.ToArgb()));
+            }
+            finally
+            {
+                if (browser != null)
+                    browser.GetType().GetMethod("RestoreDatabase", new[] { typeof(string) }).Invoke(browser, new object[] { work + "/Local.gtd" });
+                RepositoryBrowserTests.CloseMain(main);
+                System.IO.Directory.Delete(work, true);
+            }
+        }
+
+        /// <summary>
         /// A package's database opened from the browser (sync answered No): the product the user
         /// picks as a new promotion's first element is the one its popup shows picked when the
         /// promotion is edited again, and it stays the promotion's element after that popup's Ok
