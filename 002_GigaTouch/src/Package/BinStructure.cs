@@ -307,21 +307,25 @@ namespace GigaTouch.Package
                         // sets Free and FileSystemDataModule sets Free1. The getter always writes
                         // the enum member name, not the XML name that was read.
                         case "MotherboardModule":
+                        case "CPUModule":
                             {
                                 subType = MMIModuleSubtype.CPUModule;
                                 break;
                             }
                         case "PeripheralsModule":
+                        case "MachineBoardModule":
                             {
                                 subType = MMIModuleSubtype.MachineBoardModule;
                                 break;
                             }
                         case "SdCardModule":
+                        case "Free":
                             {
                                 subType = MMIModuleSubtype.Free;
                                 break;
                             }
                         case "FileSystemDataModule":
+                        case "Free1":
                             {
                                 subType = MMIModuleSubtype.Free1;
                                 break;
