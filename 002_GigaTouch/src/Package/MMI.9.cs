@@ -420,6 +420,7 @@ namespace GigaTouch.Package
                     //salto l'elemento "Body"
                     do
                     {
+                        xpathRoot = "";
                         start = pExpression.IndexOf('/');
                         end = pExpression.IndexOf('/', start + 1);
                         if ((start != end) && (start >= 0) && (end > 0))
