@@ -642,7 +642,7 @@ namespace GigaTouch.Package
                                                     new StateMachineObjectDefinition(
                                                         new StateMachineItemDefinition(Label.Id, Label.ObjectType, Label.ReadSwitch, Label.ReadCase),
                                                         new StateMachineItemDefinition(Button.Id, Button.ObjectType, Button.ReadSwitch, Button.ReadCase),
-                                                        new StateMachineKeyboardDefinition(SelectionKeyboardType.Layout, KeyboardType.Parameter)));
+                                                        new StateMachineKeyboardDefinition(SelectionKeyboardType.Layout, KeyboardType.Selection)));
                                         }
 
                                         if (Label.Visible_Base != "")
@@ -673,6 +673,7 @@ namespace GigaTouch.Package
                                                 SelectionKeyboardType.SetEdited(
                                                     new StateMachineObjectDefinition(
                                                         new StateMachineItemDefinition(Label.Id, Label.ObjectType, Label.ReadSwitch, Label.ReadCase),
+                                                        new StateMachineItemDefinition(Button.Id, Button.ObjectType, Button.ReadSwitch, Button.ReadCase),
                                                         new StateMachineKeyboardDefinition(SelectionKeyboardType.Layout, KeyboardType.Selection)));
                                         }
                                     } // foreach (XmlStateMachine_Label Label in Button.Labels)
