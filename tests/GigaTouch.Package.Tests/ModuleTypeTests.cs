@@ -35,6 +35,24 @@ namespace GigaTouch.Package.Tests
             Assert.Equal((int)pType, (int)RoundTrip(packageModule).Type);
         }
 
+        /// <summary>
+        /// A subtype is written by its enum name too, also where the maker's files use another
+        /// name (MotherboardModule for CPUModule, FileSystemDataModule for Free1).
+        /// </summary>
+        [Theory]
+        [InlineData(VallaNexEnums.MMIModuleSubtype.CPUModule)]
+        [InlineData(VallaNexEnums.MMIModuleSubtype.Free1)]
+        public void SubTypeReadsBackAfterWriting(VallaNexEnums.MMIModuleSubtype pSubType)
+        {
+            BinStructure_Module binModule = new BinStructure_Module();
+            binModule.SubType = pSubType;
+            PackageStructure_Module packageModule = new PackageStructure_Module();
+            packageModule.SubType = pSubType;
+
+            Assert.Equal(pSubType, RoundTrip(binModule).SubType);
+            Assert.Equal(pSubType, RoundTrip(packageModule).SubType);
+        }
+
         [Theory]
         [InlineData("GIGA3_SW", ModuleType.Mmi)]
         [InlineData("mmi", ModuleType.Unknown)]

@@ -346,6 +346,48 @@ namespace GigaTouch.Package.Tests
         }
 
         /// <summary>
+        /// The package check (/CheckPackage, and the repository's fast check) hands on what the
+        /// MMI check found: an unsupported version is reported, not an empty list.
+        /// </summary>
+        [Fact]
+        public void CheckPackageReportsAnUnsupportedVersion()
+        {
+            string mmi = CreateMMI("OldPackage", "0.2.0");
+            RepositoryNode node;
+            List<TestResult> results;
+
+            Assert.Equal(GigaTouchGlobal.RetCodes.FailButTraced, Package.FullCheck(mmi, true, out node, out results));
+            Assert.Contains(results, r => r.Details.Any(d => d.Contains("0.2.0")));
+            Assert.NotEqual(GigaTouchGlobal.RetCodes.Ok, Package.FastCheck(mmi, true, out node, out results));
+            Assert.Contains(results, r => r.Details.Any(d => d.Contains("0.2.0")));
+        }
+
+        /// <summary>
+        /// The review's merge of the direct selection playlist into the machine's Global.xml:
+        /// FirstId 200 with Count 1 replaces picture 200, and only it.
+        /// </summary>
+        [Fact]
+        public void SelectionPlaylistMergeReplacesOnlyItsOwnPictures()
+        {
+            string mmi = Path.Combine(fixture.Work, "MergeMMI_" + Guid.NewGuid().ToString("N"));
+            string machine = Path.Combine(fixture.Work, "MergeMachine_" + Guid.NewGuid().ToString("N"));
+            string globals = "<Globals><Global Name=\"SelectionPlayFirstId\" Default=\"200\"/><Global Name=\"SelectionPlayCount\" Default=\"1\"/></Globals>";
+            Directory.CreateDirectory(mmi);
+            Directory.CreateDirectory(machine);
+            File.WriteAllText(mmi + "\\Global.xml", "<Body>" + globals + "<Pictures MinId=\"1\" MaxId=\"999\"><Picture Id=\"200\" RelativeFileName=\"New.png\"/></Pictures></Body>");
+            File.WriteAllText(machine + "\\Global.xml", "<Body>" + globals + "<Pictures MinId=\"1\" MaxId=\"999\"><Picture Id=\"200\" RelativeFileName=\"Old.png\"/><Picture Id=\"201\" RelativeFileName=\"Other.png\"/></Pictures></Body>");
+            ReviewPanel.ReviewFile mmiGlobal = new ReviewPanel.ReviewFile(1, true, mmi, mmi, "/app/app/Settings", "Global.xml", "Global.xml", ReviewPanel.ReviewManager.ReviewGroupType.PlaylistDirect, "/flash", "/sd", "/hdd", "/usb");
+            ReviewPanel.ReviewFile machineGlobal = new ReviewPanel.ReviewFile(2, true, machine, machine, "/app/app/Settings", "Global.xml", "Global.xml", ReviewPanel.ReviewManager.ReviewGroupType.Unknown, "/flash", "/sd", "/hdd", "/usb");
+
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, Package.MergeGlobalInfo(mmiGlobal, machineGlobal));
+
+            string merged = File.ReadAllText(machine + "\\Global.xml");
+            Assert.Contains("New.png", merged);
+            Assert.DoesNotContain("Old.png", merged);
+            Assert.Contains("Other.png", merged);
+        }
+
+        /// <summary>
         /// A .bin whose bytes were changed after packing fails its CRC: BinToFolder reports that
         /// no module could be extracted and leaves no content behind.
         /// </summary>
