@@ -270,6 +270,10 @@ namespace GigaTouch.XmlConversion.Promotions
 			errorMessages = new List<string>();
 			try
 			{
+				if(ser == null)
+				{
+					ser = new XmlSerializer(typeof(XmlPromotions_Prices));
+				}
 				// Costruzione structure di conversione xml
 				if(System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(filePath)) || filePath == "")
 				{
@@ -502,8 +506,7 @@ namespace GigaTouch.XmlConversion.Promotions
 			// Segnalazione inizio manipolazione
 			status = GigaTouchGlobal.XmlStatus.Closing;
 
-			// After Close the serializer is gone, so this instance cannot serialize or deserialize
-			// again.
+			// After Close the serializer is gone until Open creates it again.
 			ser = null;
 
 			if(retVal == 0)

@@ -301,6 +301,10 @@ namespace GigaTouch.XmlConversion.Promotions
 
             try
             {
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlPromotions_Promotions));
+                }
                 if (System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(filePath))
                     || filePath == "")
                 {
@@ -572,7 +576,7 @@ namespace GigaTouch.XmlConversion.Promotions
             return retCodeStatus;
         }
         /// <summary>
-        /// Keeps promotions but drops the serializer, which only the constructors create.
+        /// Keeps promotions but drops the serializer, which Open creates again.
         /// </summary>
         public GigaTouchGlobal.RetCodes Close()
         {
