@@ -344,13 +344,14 @@ namespace GigaTouch.XmlConversion
                 {
                     ser = new XmlSerializer(typeof(XmlEMailAddressBook_EMailAddressBook));
                 }
-                // In Overwrite mode the old file is deleted before writing. In any other mode an
-                // existing file stops the save with FileExists, and nothing is written.
+                // In Overwrite mode the old file is replaced once the new one is written whole. In
+                // any other mode an existing file stops the save with FileExists, and nothing is
+                // written.
                 if (File.Exists(filePath + "\\" + fileName))
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
                     {
-                        ret = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                        ret = GigaTouchGlobal.RetCodes.Ok;
                     }
                     else
                     {
@@ -362,12 +363,20 @@ namespace GigaTouch.XmlConversion
                 {
                     // The file is always written as UTF-8, whatever the Encoding property reports
                     // from the last load.
-                    xml = new XmlRawTextWriter(filePath + "\\" + fileName, Encoding.UTF8);
+                    xml = new XmlRawTextWriter(filePath + "\\" + fileName + ".tmp", Encoding.UTF8);
                     xml.Formatting = Formatting.Indented;
                     xml.Indentation = 1;
                     xml.IndentChar = '\t';
                     ser.Serialize(xml, book);
                     xml.Close();
+                    if (File.Exists(filePath + "\\" + fileName))
+                    {
+                        ret = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                    }
+                    if (ret == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+                    }
                 }
             }
             catch (Exception ex)

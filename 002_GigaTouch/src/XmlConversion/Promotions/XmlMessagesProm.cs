@@ -403,8 +403,8 @@ namespace GigaTouch.XmlConversion.Promotions
         }
 
         /// <summary>
-        /// An existing file is deleted in Overwrite mode. Otherwise FileExists is returned and
-        /// nothing is written.
+        /// In Overwrite mode an existing file is replaced once the new one is written whole.
+        /// Otherwise FileExists is returned and nothing is written.
         /// </summary>
         private RetCodes Serialize(string filePath, SaveMode saveMode)
         {
@@ -423,7 +423,7 @@ namespace GigaTouch.XmlConversion.Promotions
                 {
                     if (saveMode == SaveMode.Overwrite)//se il file esiste e ha attivato OVERWRITE
                     {
-                        retValue = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                        retValue = RetCodes.Ok;
                     }
                     else
                     {
@@ -435,13 +435,21 @@ namespace GigaTouch.XmlConversion.Promotions
                 {
                     // Always writes UTF-8 with one tab per indent level, whatever Encoding was
                     // read at load.
-                    writerRawText = new XmlRawTextWriter(filePath + "\\" + fileName, Encoding.UTF8);
+                    writerRawText = new XmlRawTextWriter(filePath + "\\" + fileName + ".tmp", Encoding.UTF8);
                     writerRawText.Formatting = Formatting.Indented;
                     writerRawText.Indentation = 1;
                     writerRawText.IndentChar = '\t';
 
                     ser.Serialize(writerRawText, messages);
                     writerRawText.Close();
+                    if (File.Exists(filePath + "\\" + fileName))
+                    {
+                        retValue = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                    }
+                    if (retValue == RetCodes.Ok)
+                    {
+                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+                    }
                 }
             }
             catch (Exception exception)

@@ -334,13 +334,13 @@ namespace GigaTouch.XmlConversion.Promotions
 
 			try
 			{
-				// Overwrite deletes the old file first; any other mode stops with FileExists and
-				// writes nothing.
+				// Overwrite replaces the old file once the new one is written whole; any other mode
+				// stops with FileExists and writes nothing.
 				if (System.IO.File.Exists(filePath + "\\" + this.fileName))
 				{
 					if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
 					{
-						ret = GigaTouch.SystemUtil.DeleteFile(filePath + "\\" + this.fileName);
+						ret = GigaTouchGlobal.RetCodes.Ok;
 					}
 					else
 					{
@@ -351,18 +351,25 @@ namespace GigaTouch.XmlConversion.Promotions
 				{
 					// Always writes UTF-8, whatever the Encoding property holds. Each level is
 					// indented by one tab.
-					w = new GigaTouch.Editors.XmlRawTextWriter(filePath + "\\" + this.fileName, Encoding.UTF8);
+					w = new GigaTouch.Editors.XmlRawTextWriter(filePath + "\\" + this.fileName + ".tmp", Encoding.UTF8);
 					w.Formatting = Formatting.Indented;
 					w.Indentation = 1;
 					w.IndentChar = '\t';
 					this.ser.Serialize(w, this.pictures);
 					w.Close();
+					if (System.IO.File.Exists(filePath + "\\" + this.fileName))
+					{
+						ret = GigaTouch.SystemUtil.DeleteFile(filePath + "\\" + this.fileName);
+					}
+					if (ret == GigaTouchGlobal.RetCodes.Ok)
+					{
+						System.IO.File.Move(filePath + "\\" + this.fileName + ".tmp", filePath + "\\" + this.fileName);
+					}
 				}
 			}
 			catch (Exception ex)
 			{
-				// Closing here releases the file handle. With Overwrite the old file has already
-				// been deleted at this point.
+				// Closing here releases the file handle. The old file is still in place.
 				if (w != null)
 				{
 					if (w.WriteState != System.Xml.WriteState.Closed)

@@ -397,8 +397,8 @@ namespace GigaTouch.XmlConversion.Promotions
         }
 
         /// <summary>
-        /// With Overwrite an existing file is deleted first; any other mode returns FileExists and
-        /// writes nothing.
+        /// With Overwrite an existing file is replaced once the new one is written whole; any other
+        /// mode returns FileExists and writes nothing.
         /// </summary>
         private GigaTouchGlobal.RetCodes Serialize(string filePath, GigaTouchGlobal.SaveMode saveMode)
         {
@@ -415,7 +415,7 @@ namespace GigaTouch.XmlConversion.Promotions
                 if (System.IO.File.Exists(filePath + @"\" + fileName))
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
-                        retCode = SystemUtil.DeleteFile(filePath + @"\" + fileName);
+                        retCode = GigaTouchGlobal.RetCodes.Ok;
                     else
                         retCode = GigaTouchGlobal.RetCodes.FileExists;
                 }
@@ -426,7 +426,7 @@ namespace GigaTouch.XmlConversion.Promotions
                         ser = new XmlSerializer(typeof(XmlPromotions_PriceLines));
 
                     //Creo l'xml nella directory specificata
-                    myXml = new XmlRawTextWriter(filePath + @"\" + fileName, System.Text.Encoding.UTF8);
+                    myXml = new XmlRawTextWriter(filePath + @"\" + fileName + ".tmp", System.Text.Encoding.UTF8);
                     // One tab per nesting level.
                     myXml.Formatting = System.Xml.Formatting.Indented;
                     myXml.Indentation = 1;
@@ -437,6 +437,10 @@ namespace GigaTouch.XmlConversion.Promotions
 
                     //Chiudo l'istanza dell'xml
                     myXml.Close();
+                    if (System.IO.File.Exists(filePath + @"\" + fileName))
+                        retCode = SystemUtil.DeleteFile(filePath + @"\" + fileName);
+                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                        System.IO.File.Move(filePath + @"\" + fileName + ".tmp", filePath + @"\" + fileName);
                 }
             }
             catch (Exception ex)

@@ -370,13 +370,13 @@ namespace GigaTouch.XmlConversion.Promotions
 			status = GigaTouchGlobal.XmlStatus.Saving;
 			try
 			{
-				// In Overwrite mode an existing file is deleted first. Any other mode returns
-				// FileExists and writes nothing.
+				// In Overwrite mode an existing file is replaced once the new one is written whole.
+				// Any other mode returns FileExists and writes nothing.
 				if(System.IO.File.Exists(filePath + "\\" + fileName ))
 				{
 					if(saveMode == GigaTouchGlobal.SaveMode.Overwrite)
 					{
-						retVal = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+						retVal = GigaTouchGlobal.RetCodes.Ok;
 					}
 					else
 					{
@@ -387,13 +387,21 @@ namespace GigaTouch.XmlConversion.Promotions
 				if(retVal == GigaTouchGlobal.RetCodes.Ok)
 				{
 					// Output is always UTF-8, indented with one tab per level.
-					_wrt = new XmlRawTextWriter(filePath + "\\" + fileName, System.Text.Encoding.UTF8);
+					_wrt = new XmlRawTextWriter(filePath + "\\" + fileName + ".tmp", System.Text.Encoding.UTF8);
 					_wrt.Formatting = Formatting.Indented;
 					_wrt.Indentation = 1;
 					_wrt.IndentChar = '\t';
 
 					ser.Serialize(_wrt, prices);
 					_wrt.Close();
+					if(System.IO.File.Exists(filePath + "\\" + fileName))
+					{
+						retVal = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+					}
+					if(retVal == GigaTouchGlobal.RetCodes.Ok)
+					{
+						System.IO.File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+					}
 				}
 			}
 			catch(System.Exception ex)
