@@ -305,6 +305,27 @@ namespace GigaTouch.Package.Tests
             Assert.Equal(28, loaded.SelectionPlay.Count);
         }
 
+        /// <summary>
+        /// A container type whose content holds a label before its button: the button marked
+        /// edited goes back into its own place and the label stays (the button was written at its
+        /// index among the buttons, over the label).
+        /// </summary>
+        [Fact]
+        public void ButtonEditedInAContainerKeepsTheLabelBeforeIt()
+        {
+            XmlStateMachine_Label label = new XmlStateMachine_Label();
+            XmlStateMachine_Button button = new XmlStateMachine_Button(7, 0, 0, 100, 50);
+            XmlStateMachine_ContainerType container = new XmlStateMachine_ContainerType(1, 0, new List<XmlStateMachine_ScreenObject> { label, button });
+            Assert.Same(button, Assert.Single(container.Buttons));
+            StateMachineObjectDefinition edited = new StateMachineObjectDefinition();
+            edited.Item = new StateMachineItemDefinition(7, GigaTouchGlobal.PreviewableScreenObject.Button);
+            edited.Container = new StateMachineItemDefinition(7, GigaTouchGlobal.PreviewableScreenObject.Button);
+
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, container.SetEdited(edited));
+            Assert.Same(label, container.Content[0]);
+            Assert.Same(button, container.Content[1]);
+        }
+
         [Fact]
         public void CheckMMIPassesOnAPackedMMI()
         {

@@ -545,6 +545,25 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>
+        /// A product added from a template product whose code doesn't hold the template's id
+        /// (code "ESPRSO", id 0, the template in the list) gets a code of its own: the search for a
+        /// free code tried the template's code again and again, without end.
+        /// </summary>
+        [Fact]
+        public void ProductAddedFromATemplateWhoseCodeHoldsNoIdGetsAFreeCode()
+        {
+            GigaTouch.XmlConversion.XmlCommon_Product template = new GigaTouch.XmlConversion.XmlCommon_Product(0, "ESPRSO", "0000000000000", DateTime.Now, DateTime.Now, false, false);
+            GigaTouch.XmlConversion.XmlCommon_Products products = new GigaTouch.XmlConversion.XmlCommon_Products(false, new List<GigaTouch.XmlConversion.XmlCommon_Product> { template }, 0, 500, 1000, 0, 500);
+            string code = null;
+            System.Threading.Tasks.Task<GigaTouchGlobal.RetCodes> create = System.Threading.Tasks.Task.Run(() => { string newCode; GigaTouchGlobal.RetCodes ret = products.CreateProduct(1, template, out newCode); code = newCode; return ret; });
+
+            Assert.True(create.Wait(10000), "the search for a free code didn't end");
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, create.Result);
+            Assert.NotEqual("ESPRSO", code);
+            Assert.Equal(1, products.GetProduct(code).Id);
+        }
+
+        /// <summary>
         /// Answers a question popup once it shows with its pButton (cmdPositive: Yes).
         /// </summary>
         private static void AnswerQuestion(string pButton)
