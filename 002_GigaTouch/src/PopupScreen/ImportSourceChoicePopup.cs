@@ -147,21 +147,21 @@ namespace GigaTouch.PopupScreen
             //specifica come risultato la scelta della rete
             resultLocation = GigaTouchGlobal.ImportLocation.Network;
             //lancia l'evento di chiusura della popup
-            SourceChosen(this, new EventArgs());
+            OnSourceChosen(new EventArgs());
         }
         private void cmdFileSystem_Package_Click(object sender, EventArgs e)
         {
             //specifica come risultato la scelta del package predefinito
             resultLocation = GigaTouchGlobal.ImportLocation.FileSystem_Bin;
             //lancia l'evento di chiusura della popup
-            SourceChosen(this, new EventArgs());
+            OnSourceChosen(new EventArgs());
         }
         private void cmdFileSystem_Folder_Click(object sender, EventArgs e)
         {
             //specifica come risultato la scelta della cartella
             resultLocation = GigaTouchGlobal.ImportLocation.FileSystem_Folder;
             //lancia l'evento di chiusura della popup
-            SourceChosen(this, new EventArgs());
+            OnSourceChosen(new EventArgs());
         }
 
         #region Events
