@@ -651,14 +651,14 @@ namespace GigaTouch.Editors
                 {
                     if (int.TryParse(txtRssItemTimeout.Text, out tmpValue))
                     {
-                        // Unlike the feed box, a number outside 3..100 is also reset to the
-                        // trackbar value.
+                        // A number outside 3..100 is not applied; above 100 it is also reset to
+                        // the trackbar value.
                         if (tmpValue >= minItemTimeout && tmpValue <= maxItemTimeout)
                         {
                             tmpRssSettings.ItemTimeout = tmpValue;
                             trkRssItemTimeout.Value = tmpValue;
                         }
-                        else
+                        else if (tmpValue > maxItemTimeout)
                         {
                             this.txtRssItemTimeout.Text = trkRssItemTimeout.Value.ToString();
                         }
