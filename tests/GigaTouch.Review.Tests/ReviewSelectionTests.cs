@@ -100,5 +100,44 @@ namespace GigaTouch.Review.Tests
                 Assert.Equal(CheckState.Checked, State(machine));
             }
         }
+
+        /// <summary>
+        /// An edit of a group, as the messages editor saves it: the group is marked unsaved and
+        /// unsent, and each of its files is selected for the next send.
+        /// </summary>
+        [Fact]
+        public void GroupMarkedUnsavedAndUnsent_SelectsEachOfItsFiles()
+        {
+            PackageWithTwoGroups();
+            ReviewPackage review = GigaTouchGlobal.CurrentPackage.ReviewPackage;
+
+            review.SetSaved(false, ReviewManager.ReviewGroupType.Pictures);
+            review.SetSent(false, ReviewManager.ReviewGroupType.Pictures);
+
+            Assert.All(review.Groups[0].Files, file => Assert.True(file.Selected, file.Name_Original));
+            Assert.Equal(2, review.Groups[0].NumberOfSelectedItems);
+        }
+
+        /// <summary>
+        /// An editor's save marks the whole package saved: files already sent are no longer
+        /// selected; one file unsaved afterwards is selected again, and its group counts it.
+        /// </summary>
+        [Fact]
+        public void PackageSaved_LeavesSentFilesUnselected_AndAFileUnsavedAgainIsCounted()
+        {
+            PackageWithTwoGroups();
+            ReviewPackage review = GigaTouchGlobal.CurrentPackage.ReviewPackage;
+            foreach (ReviewGroup group in review.Groups)
+                foreach (ReviewFile file in group.Files)
+                    file.Sent = true;
+
+            review.SetSaved(true);
+            Assert.All(review.Groups, group => Assert.All(group.Files, file => Assert.False(file.Selected, file.Name_Original)));
+
+            review.SetSaved(false, 0, 0);
+            Assert.True(review.Groups[0].Files[0].Selected);
+            Assert.Equal(GigaTouchGlobal.Tribool.Partially, review.Groups[0].Selected);
+            Assert.Equal(1, review.Groups[0].NumberOfSelectedItems);
+        }
     }
 }
