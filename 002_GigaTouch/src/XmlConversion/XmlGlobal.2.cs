@@ -398,6 +398,10 @@ namespace GigaTouch.XmlConversion
 
             try
             {
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlGlobal_Body));
+                }
                 // An empty path passes this test. The file is then looked for at "\" + name, which
                 // Windows resolves from the root of the current drive.
                 if (System.IO.Directory.Exists(pFilePath) || (pFilePath == ""))
@@ -603,8 +607,8 @@ namespace GigaTouch.XmlConversion
         }
 
         /// <summary>
-        /// Drops the serializer, clears the loaded flag and sets status to Closed. The opened and
-        /// edited flags keep their values.
+        /// Drops the serializer, which the next Open builds again, clears the loaded flag and sets
+        /// status to Closed. The opened and edited flags keep their values.
         /// </summary>
         public GigaTouchGlobal.RetCodes Close()
         {
