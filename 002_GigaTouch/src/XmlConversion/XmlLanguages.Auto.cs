@@ -228,6 +228,10 @@ namespace GigaTouch.XmlConversion
             errorMessages = new List<string>();
             try
             {
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlLanguages_Languages));
+                }
                 if (Directory.Exists(Path.GetDirectoryName(filePath)) || filePath == "")
                 {
                     // Returns the offending characters, so an empty string means the name is
@@ -448,7 +452,8 @@ namespace GigaTouch.XmlConversion
         }
 
         /// <summary>
-        /// Releases the serializer and clears all three flags. The Languages data itself is kept.
+        /// Releases the serializer, which the next Open builds again, and clears all three flags.
+        /// The Languages data itself is kept.
         /// </summary>
         public GigaTouchGlobal.RetCodes Close()
         {
