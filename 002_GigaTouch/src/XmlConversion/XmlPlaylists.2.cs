@@ -354,6 +354,10 @@ namespace GigaTouch.XmlConversion
             errorMessages = new List<string>();
             try
             {
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlPlaylists_Playlists));
+                }
                 // An empty path skips the directory check, and the file is then looked up as "\"
                 // followed by the name.
                 if (System.IO.Directory.Exists(pFilePath) || (pFilePath == ""))
@@ -570,12 +574,14 @@ namespace GigaTouch.XmlConversion
         /// </summary>
         public GigaTouchGlobal.RetCodes Close()
         {
-            // Only the serializer is dropped. Playlists, fileName and the opened, loaded and
-            // edited flags keep their values.
+            // The serializer is dropped, and the next Open builds it again. The loaded flag is
+            // cleared, so Save returns Closed until Load runs again. Playlists, fileName and the
+            // opened and edited flags keep their values.
             int retCode = 0;
             status = GigaTouchGlobal.XmlStatus.Closing;
             //elimina la memorizzazione del serializzatore.
             ser = null;
+            statusLoaded = false;
             if (retCode == 0)
             {
                 status = GigaTouchGlobal.XmlStatus.Closed;
