@@ -1342,7 +1342,7 @@ namespace GigaTouch.XmlConversion
 					if (retValue != null && pSortByLayer)
 						retValue.Sort(delegate(XmlStateMachine_ScreenObject a, XmlStateMachine_ScreenObject b)
 						{
-							return (a.Layer < b.Layer) ? -1 : 1;
+							return (a.Layer < b.Layer) ? -1 : ((a.Layer > b.Layer) ? 1 : 0);
 						});
 				}
 
