@@ -300,7 +300,7 @@ namespace GigaTouch.XmlConversion
                         // Content keeps its order.
                         content.Sort( delegate(XmlStateMachine_ScreenObject a, XmlStateMachine_ScreenObject b)
                                                   { 
-                                                      return (a.Layer < b.Layer) ? -1 : 1;
+                                                      return (a.Layer < b.Layer) ? -1 : ((a.Layer > b.Layer) ? 1 : 0);
                                                   }
                                      );
                     }
