@@ -725,6 +725,10 @@ namespace GigaTouch.XmlConversion
 
             try
             {
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlSMTPSettings_EMailSettings));
+                }
                 // filePath names the folder of the file. The file itself is always built as
                 // filePath + "\" + fileName.
                 if (Directory.Exists(Path.GetDirectoryName(filePath)) || filePath == "")
@@ -962,8 +966,8 @@ namespace GigaTouch.XmlConversion
         }
 
         /// <summary>
-        /// Clears the Opened, Loaded and Edited flags and drops the serializer. Settings is kept
-        /// and stays readable.
+        /// Clears the Opened, Loaded and Edited flags and drops the serializer, which the next Open
+        /// builds again. Settings is kept and stays readable.
         /// </summary>
         public RetCodes Close()
         {// Close the XML file, free memory

@@ -60,8 +60,8 @@ namespace GigaTouch.XmlConversion.Promotions
         }
 
         /// <summary>
-        /// When pCopy is given, this instance shares pCopy's list object, creates no serializer and
-        /// keeps an empty fileName.
+        /// When pCopy is given, this instance shares pCopy's list object and keeps an empty
+        /// fileName; Open sets the name and builds the serializer.
         /// </summary>
         public XmlTimeBands(XmlTimeBands pCopy)
         {
@@ -191,6 +191,8 @@ namespace GigaTouch.XmlConversion.Promotions
             errorMessages = new List<string>();
             try
             {
+                if (ser == null)
+                    ser = new XmlSerializer(typeof(XmlPromotions_TimeBands));
                 if ((System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(filePath))) || (filePath == ""))
                 {
                     // The name check runs before the existence check, so a bad name reports
@@ -388,8 +390,7 @@ namespace GigaTouch.XmlConversion.Promotions
 
             status = GigaTouchGlobal.XmlStatus.Closing;
 
-            // Only the constructors create a serializer, so this instance cannot serialize again
-            // after Close.
+            // The serializer is dropped here and built again by the next Open.
             ser = null;
 
             if (retCode == 0)
