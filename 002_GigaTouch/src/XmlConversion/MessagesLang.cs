@@ -512,8 +512,8 @@ namespace GigaTouch.XmlConversion
 				{
 					if (saveMode == SaveMode.Overwrite)
 					{
-						// lo cancello
-						rVal = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+						// lo sostituisco solo dopo aver scritto il nuovo
+						rVal = RetCodes.Ok;
 					}
 					else
 					{
@@ -523,17 +523,24 @@ namespace GigaTouch.XmlConversion
 					}
 				}
 
-				// controllo il risultato della cancellazione
 				if (rVal == RetCodes.Ok)
 				{
 					// scrivo il file con identazione
-					writer = new XmlRawTextWriter(filePath + "\\" + fileName, Encoding.UTF8);
+					writer = new XmlRawTextWriter(filePath + "\\" + fileName + ".tmp", Encoding.UTF8);
 					writer.Formatting = Formatting.Indented;
 					// One tab per nesting level.
 					writer.Indentation = 1;
 					writer.IndentChar = '\t';
 					ser.Serialize(writer, this.messages);
 					writer.Close();
+					if (File.Exists(filePath + "\\" + fileName))
+					{
+						rVal = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+					}
+					if (rVal == RetCodes.Ok)
+					{
+						File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+					}
 				}
 			}
 			catch (Exception ex)

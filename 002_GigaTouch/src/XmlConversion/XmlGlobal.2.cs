@@ -485,9 +485,8 @@ namespace GigaTouch.XmlConversion
             return (Serialize(pFilePath, GigaTouchGlobal.SaveMode.Overwrite));
         }
         /// <summary>
-        /// In Overwrite mode an existing file is deleted first. Any other mode returns FileExists
-        /// and writes nothing. Because the delete comes first, a failure while writing leaves no
-        /// file at this path.
+        /// In Overwrite mode an existing file is replaced once the new one is written whole. Any
+        /// other mode returns FileExists and writes nothing.
         /// </summary>
         private GigaTouchGlobal.RetCodes Serialize(string pFilePath, GigaTouchGlobal.SaveMode saveMode)
         {
@@ -503,7 +502,7 @@ namespace GigaTouch.XmlConversion
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
                     {
-                        toRet = SystemUtil.DeleteFile(pFilePath + "\\" + fileName);
+                        toRet = GigaTouchGlobal.RetCodes.Ok;
                     }
                     else
                     {
@@ -519,9 +518,17 @@ namespace GigaTouch.XmlConversion
                     set.Encoding = Encoding.UTF8;
                     // With CloseOutput set, closing the writer also releases the file handle.
                     set.CloseOutput = true;
-                    file = XmlWriter.Create(pFilePath + "\\" + fileName, set);
+                    file = XmlWriter.Create(pFilePath + "\\" + fileName + ".tmp", set);
                     ser.Serialize(file, body);
                     file.Close();
+                    if (System.IO.File.Exists(pFilePath + "\\" + fileName))
+                    {
+                        toRet = SystemUtil.DeleteFile(pFilePath + "\\" + fileName);
+                    }
+                    if (toRet == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        System.IO.File.Move(pFilePath + "\\" + fileName + ".tmp", pFilePath + "\\" + fileName);
+                    }
                 }
             }
             catch (Exception Ex)

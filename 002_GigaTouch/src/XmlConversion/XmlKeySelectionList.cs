@@ -342,13 +342,12 @@ namespace GigaTouch.XmlConversion
 
             try
             {
-                // Overwrite deletes the old file first. If the delete fails, or the mode is not
-                // Overwrite, nothing is written. Between the delete and the write no file exists,
-                // so a failed write leaves none.
+                // Overwrite replaces the old file once the new one is written whole. If the mode
+                // is not Overwrite, nothing is written.
                 if (File.Exists(filePath + "\\" + fileName))
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
-                        retCode = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                        retCode = GigaTouchGlobal.RetCodes.Ok;
                     else
                         retCode = GigaTouchGlobal.RetCodes.FileExists;
                 }
@@ -360,13 +359,17 @@ namespace GigaTouch.XmlConversion
                     // Closing the writer also closes the file stream beneath it.
                     writeSettings.CloseOutput = true;
 
-                    srcXml = System.Xml.XmlWriter.Create(filePath + "\\" + fileName, writeSettings);
+                    srcXml = System.Xml.XmlWriter.Create(filePath + "\\" + fileName + ".tmp", writeSettings);
 
                     if (ser == null)
                         ser = new XmlSerializer(typeof(XmlKeySelectionList_Body));
 
                     ser.Serialize(srcXml, body);
                     srcXml.Close();
+                    if (File.Exists(filePath + "\\" + fileName))
+                        retCode = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
                 }
             }
             catch (Exception ex)

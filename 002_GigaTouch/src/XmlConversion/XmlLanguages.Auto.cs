@@ -317,8 +317,8 @@ namespace GigaTouch.XmlConversion
         }
 
         /// <summary>
-        /// In Overwrite mode an existing file is deleted first. Any other mode returns FileExists
-        /// and leaves the file untouched.
+        /// In Overwrite mode an existing file is replaced once the new one is written whole. Any
+        /// other mode returns FileExists and leaves the file untouched.
         /// </summary>
         private GigaTouchGlobal.RetCodes Serialize(string filePath, GigaTouchGlobal.SaveMode saveMode)
         {
@@ -333,7 +333,7 @@ namespace GigaTouch.XmlConversion
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
                     {
-                        retCode = SystemUtil.DeleteFile(filePath + "\\" + this.fileName);
+                        retCode = GigaTouchGlobal.RetCodes.Ok;
                     }
                     else
                     {
@@ -345,12 +345,20 @@ namespace GigaTouch.XmlConversion
                 {
                     // Always writes UTF-8, whatever Encoding was read at load time. Elements are
                     // indented one tab per level.
-                    writerAdvX = new XmlRawTextWriter(filePath + "\\" + this.fileName, Encoding.UTF8);
+                    writerAdvX = new XmlRawTextWriter(filePath + "\\" + this.fileName + ".tmp", Encoding.UTF8);
                     writerAdvX.Formatting = Formatting.Indented;
                     writerAdvX.Indentation = 1;
                     writerAdvX.IndentChar = '\t';
                     ser.Serialize(writerAdvX, Languages);
                     writerAdvX.Close();
+                    if (File.Exists(filePath + "\\" + this.fileName))
+                    {
+                        retCode = SystemUtil.DeleteFile(filePath + "\\" + this.fileName);
+                    }
+                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        File.Move(filePath + "\\" + this.fileName + ".tmp", filePath + "\\" + this.fileName);
+                    }
                 }
             }
             catch (Exception ex)

@@ -367,8 +367,9 @@ namespace GigaTouch.XmlConversion
         }
 
         /// <summary>
-        /// Overwrite deletes an existing file first. Any other mode returns FileExists for an
-        /// existing file and writes nothing. On failure status stays Saving.
+        /// Overwrite replaces an existing file once the new one is written whole. Any other mode
+        /// returns FileExists for an existing file and writes nothing. On failure status stays
+        /// Saving.
         /// </summary>
         private GigaTouchGlobal.RetCodes Serialize(string filePath, GigaTouchGlobal.SaveMode saveMode)
         {
@@ -376,14 +377,14 @@ namespace GigaTouch.XmlConversion
             GigaTouchGlobal.RetCodes retVal = GigaTouchGlobal.RetCodes.Ok;
             status = GigaTouchGlobal.XmlStatus.Saving;
             
-            // ELIMINA IL FILE ESISTENTE O GENERA UN ERRORE SE IL FILE DI DESTINAZIONE ESISTE
+            // SOSTITUISCE IL FILE ESISTENTE DOPO LA SCRITTURA O GENERA UN ERRORE SE IL FILE DI DESTINAZIONE ESISTE
             try
             {
-                if (File.Exists(filePath + "\\" + fileName)) // ELIMINAZIONE PREVENTIVA DEL FILE
+                if (File.Exists(filePath + "\\" + fileName))
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
                     {
-                        retVal = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                        retVal = GigaTouchGlobal.RetCodes.Ok;
                     }
                     else
                     {
@@ -395,7 +396,7 @@ namespace GigaTouch.XmlConversion
                 {
                     // The file is always written as UTF-8, whatever encoding was read at load
                     // time.
-                    myXmlTextWriter = new XmlRawTextWriter(filePath + "\\" + fileName, System.Text.Encoding.UTF8);
+                    myXmlTextWriter = new XmlRawTextWriter(filePath + "\\" + fileName + ".tmp", System.Text.Encoding.UTF8);
                     // Writes one tab per nesting level.
                     myXmlTextWriter.Formatting = Formatting.Indented;
                     myXmlTextWriter.Indentation = 1;
@@ -407,6 +408,14 @@ namespace GigaTouch.XmlConversion
                     }
                     ser.Serialize(myXmlTextWriter, this.body);
                     myXmlTextWriter.Close();
+                    if (File.Exists(filePath + "\\" + fileName))
+                    {
+                        retVal = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                    }
+                    if (retVal == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+                    }
                 }
             }
             catch (System.Exception e)

@@ -403,19 +403,19 @@ namespace GigaTouch.XmlConversion
             status = GigaTouchGlobal.XmlStatus.Saving;
             try
             {
-                // With Overwrite, an existing file is deleted first. Any other save mode leaves
-                // the file and returns FileExists. If the delete fails, nothing is written.
+                // With Overwrite, an existing file is replaced once the new one is written whole.
+                // Any other save mode leaves the file and returns FileExists.
                 if (File.Exists(filePath + "\\" + fileName) == true)
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
-                        retVal = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                        retVal = GigaTouchGlobal.RetCodes.Ok;
                     else
                         retVal = GigaTouchGlobal.RetCodes.FileExists;
                 }
                 if (retVal == GigaTouchGlobal.RetCodes.Ok)
                 {
                     // Output is UTF-8, indented with one tab per nesting level.
-                    writer = new XmlRawTextWriter(filePath + @"\" + fileName, System.Text.Encoding.UTF8);
+                    writer = new XmlRawTextWriter(filePath + @"\" + fileName + ".tmp", System.Text.Encoding.UTF8);
                     writer.Formatting = Formatting.Indented;
                     writer.Indentation = 1;
                     writer.IndentChar = '\t';
@@ -424,6 +424,10 @@ namespace GigaTouch.XmlConversion
                         this.ser = new XmlSerializer(typeof(XmlMessagesVM_Body));
                     this.ser.Serialize(writer, body);
                     writer.Close();
+                    if (File.Exists(filePath + @"\" + fileName))
+                        retVal = SystemUtil.DeleteFile(filePath + @"\" + fileName);
+                    if (retVal == GigaTouchGlobal.RetCodes.Ok)
+                        File.Move(filePath + @"\" + fileName + ".tmp", filePath + @"\" + fileName);
                 }
             }
             catch (Exception ex)

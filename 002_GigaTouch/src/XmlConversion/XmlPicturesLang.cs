@@ -387,13 +387,13 @@ namespace GigaTouch.XmlConversion
             status = GigaTouchGlobal.XmlStatus.Saving;
             try
             {
-                // Overwrite deletes the existing file before writing. Any other mode leaves the
-                // file untouched and returns FileExists.
+                // Overwrite replaces the existing file once the new one is written whole. Any
+                // other mode leaves the file untouched and returns FileExists.
                 if (File.Exists(filePath + "\\" + fileName))
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
                     {
-                        ret = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                        ret = GigaTouchGlobal.RetCodes.Ok;
                     }
                     else
                     {
@@ -404,12 +404,20 @@ namespace GigaTouch.XmlConversion
                 {
                     // This always writes UTF-8 with one tab per indent level, whatever Encoding
                     // was read at load time.
-                    sw = new GigaTouch.Editors.XmlRawTextWriter(filePath + "\\" + fileName, Encoding.UTF8);
+                    sw = new GigaTouch.Editors.XmlRawTextWriter(filePath + "\\" + fileName + ".tmp", Encoding.UTF8);
 					sw.Formatting = Formatting.Indented;
                     sw.Indentation = 1;
                     sw.IndentChar = '\t';
 					ser.Serialize(sw, Pictures);
                     sw.Close();
+                    if (File.Exists(filePath + "\\" + fileName))
+                    {
+                        ret = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                    }
+                    if (ret == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+                    }
                 }
             }
             catch (Exception E)

@@ -466,7 +466,7 @@ namespace GigaTouch.XmlConversion
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
                     {
-                        retCode = SystemUtil.DeleteFile(pFilePath + "\\" + fileName);
+                        retCode = GigaTouchGlobal.RetCodes.Ok;
                     }
                     else
                     {
@@ -480,11 +480,21 @@ namespace GigaTouch.XmlConversion
                     settings.NewLineOnAttributes = false;
                     settings.Encoding = System.Text.Encoding.UTF8;
                     settings.CloseOutput = true;
-                    writer = XmlWriter.Create(pFilePath + "\\" + fileName, settings);
+                    writer = XmlWriter.Create(pFilePath + "\\" + fileName + ".tmp", settings);
                     //serializzazione.
                     ser.Serialize(writer, playlists);
                     //chiusura del file.
                     writer.Close();
+                    // In Overwrite mode the existing file is replaced only once the new one is
+                    // written whole.
+                    if (System.IO.File.Exists(pFilePath + "\\" + fileName))
+                    {
+                        retCode = SystemUtil.DeleteFile(pFilePath + "\\" + fileName);
+                    }
+                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        System.IO.File.Move(pFilePath + "\\" + fileName + ".tmp", pFilePath + "\\" + fileName);
+                    }
                 }
             }
             catch (Exception ex)

@@ -832,14 +832,13 @@ namespace GigaTouch.XmlConversion
 
             try
             {
-                // With Overwrite, an existing file is deleted first, and a failed delete stops the
-                // save with its code. Any other mode returns FileExists and leaves the existing
-                // file as it is.
+                // With Overwrite, an existing file is replaced once the new one is written whole.
+                // Any other mode returns FileExists and leaves the existing file as it is.
                 if (File.Exists(filePath + "\\" + fileName))
                 {
                     if (saveMode == SaveMode.Overwrite)
                     {
-                        retCode = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                        retCode = RetCodes.Ok;
                     }
                     else
                     {
@@ -850,12 +849,20 @@ namespace GigaTouch.XmlConversion
                 {
                     // The file is always written as UTF-8, indented with one tab per level,
                     // whatever encoding the loaded file had.
-                    writer = new XmlRawTextWriter(filePath + "\\" + fileName, Encoding.UTF8);
+                    writer = new XmlRawTextWriter(filePath + "\\" + fileName + ".tmp", Encoding.UTF8);
                     writer.Formatting = Formatting.Indented;
                     writer.Indentation = 1;
                     writer.IndentChar = '\t';
                     ser.Serialize(writer, settings);
                     writer.Close();
+                    if (File.Exists(filePath + "\\" + fileName))
+                    {
+                        retCode = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                    }
+                    if (retCode == 0)
+                    {
+                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+                    }
 
                 }
             }

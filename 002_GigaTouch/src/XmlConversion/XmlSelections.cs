@@ -332,14 +332,14 @@ namespace GigaTouch.XmlConversion
             status = GigaTouchGlobal.XmlStatus.Saving;
             try
             {
-                // With Overwrite, an existing file is deleted before the writer is created. With
-                // any other mode, an existing file stops the save with FileExists and nothing is
-                // written.
+                // With Overwrite, an existing file is replaced once the new one is written whole.
+                // With any other mode, an existing file stops the save with FileExists and nothing
+                // is written.
                 if (System.IO.File.Exists(filePath + @"\" + fileName) == true)
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
                     {
-                        ret = SystemUtil.DeleteFile(filePath + @"\" + fileName);
+                        ret = GigaTouchGlobal.RetCodes.Ok;
                     }
                     else ret = GigaTouchGlobal.RetCodes.FileExists;
                 }
@@ -350,7 +350,7 @@ namespace GigaTouch.XmlConversion
                     settings.Encoding = Encoding.UTF8;
                     // CloseOutput makes closing the writer also close the file it created.
                     settings.CloseOutput = true;
-                    wWr = System.Xml.XmlWriter.Create(filePath + @"\" + fileName, settings);
+                    wWr = System.Xml.XmlWriter.Create(filePath + @"\" + fileName + ".tmp", settings);
 
                     if (ser == null)
                     {
@@ -359,6 +359,14 @@ namespace GigaTouch.XmlConversion
                     ser.Serialize(wWr, body);
 
                     wWr.Close();
+                    if (System.IO.File.Exists(filePath + @"\" + fileName))
+                    {
+                        ret = SystemUtil.DeleteFile(filePath + @"\" + fileName);
+                    }
+                    if (ret == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        System.IO.File.Move(filePath + @"\" + fileName + ".tmp", filePath + @"\" + fileName);
+                    }
                 }
             }
             catch (Exception ex)

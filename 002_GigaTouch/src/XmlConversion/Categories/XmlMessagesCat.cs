@@ -400,10 +400,10 @@ namespace GigaTouch.XmlConversion.Categories
             status = GigaTouchGlobal.XmlStatus.Saving;
             try
             {
-                //--- Delete old file
+                //--- Old file: replaced once the new one is written (Overwrite)
                 if (File.Exists(filePath + SystemUtil.CharBackSlash + fileName))
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
-                        retCode = SystemUtil.DeleteFile(filePath + SystemUtil.CharBackSlash + fileName);
+                        retCode = GigaTouchGlobal.RetCodes.Ok;
                     else
                         retCode = GigaTouchGlobal.RetCodes.FileExists;
                 //--- Write new file
@@ -411,13 +411,17 @@ namespace GigaTouch.XmlConversion.Categories
                 {
                     // The file is always written as UTF-8, one tab per nesting level, whatever
                     // encoding was detected on load.
-                    writer = new GigaTouch.Editors.XmlRawTextWriter(filePath + SystemUtil.CharBackSlash + fileName, Encoding.UTF8);
+                    writer = new GigaTouch.Editors.XmlRawTextWriter(filePath + SystemUtil.CharBackSlash + fileName + ".tmp", Encoding.UTF8);
                     writer.Formatting = Formatting.Indented;
                     writer.Indentation = 1;
                     writer.IndentChar = '\t';
 
                     ser.Serialize(writer, messages);
                     writer.Close();
+                    if (File.Exists(filePath + SystemUtil.CharBackSlash + fileName))
+                        retCode = SystemUtil.DeleteFile(filePath + SystemUtil.CharBackSlash + fileName);
+                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                        File.Move(filePath + SystemUtil.CharBackSlash + fileName + ".tmp", filePath + SystemUtil.CharBackSlash + fileName);
                 }
             }
             catch (Exception ex)

@@ -310,23 +310,26 @@ namespace GigaTouch.XmlConversion.Categories
             {
                 if (System.IO.File.Exists(filePath + @"\" + fileName))
                 {
-                    // Overwrite deletes the old file first and stops with the delete's return code
-                    // if that fails. Any other mode leaves an existing file untouched and returns
-                    // FileExists.
+                    // Overwrite replaces the old file once the new one is written whole. Any other
+                    // mode leaves an existing file untouched and returns FileExists.
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
-                    { retCodes = SystemUtil.DeleteFile(filePath + @"\" + fileName); }
+                    { retCodes = GigaTouchGlobal.RetCodes.Ok; }
                     else { retCodes = GigaTouchGlobal.RetCodes.FileExists; }
                 }
 
                 if (retCodes == GigaTouchGlobal.RetCodes.Ok)
                 {
                     // Output is always UTF-8, indented with one tab per nesting level.
-                    XmlRawTextWriter xmlWrTxT = new XmlRawTextWriter(filePath + @"\" + fileName, System.Text.Encoding.UTF8);
+                    XmlRawTextWriter xmlWrTxT = new XmlRawTextWriter(filePath + @"\" + fileName + ".tmp", System.Text.Encoding.UTF8);
                     xmlWrTxT.Formatting = Formatting.Indented;
                     xmlWrTxT.Indentation = 1;
                     xmlWrTxT.IndentChar = ('\t');
                     ser.Serialize(xmlWrTxT, this.pictures);
                     xmlWrTxT.Close();
+                    if (System.IO.File.Exists(filePath + @"\" + fileName))
+                    { retCodes = SystemUtil.DeleteFile(filePath + @"\" + fileName); }
+                    if (retCodes == GigaTouchGlobal.RetCodes.Ok)
+                    { System.IO.File.Move(filePath + @"\" + fileName + ".tmp", filePath + @"\" + fileName); }
                 }
             }
             catch (System.Exception ex)

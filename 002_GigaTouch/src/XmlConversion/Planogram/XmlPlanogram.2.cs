@@ -381,13 +381,13 @@ namespace GigaTouch.XmlConversion.Planogram
 
             try
             {
-                // Overwrite deletes the existing file before writing. Any other mode refuses with
-                // FileExists and leaves the file untouched.
+                // Overwrite replaces the existing file once the new one is written whole. Any other
+                // mode refuses with FileExists and leaves the file untouched.
                 if (File.Exists(filePath + @"\" + this.fileName))
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
                     {
-                        tmpResult = GigaTouch.SystemUtil.DeleteFile(filePath + @"\" + this.fileName);
+                        tmpResult = GigaTouchGlobal.RetCodes.Ok;
                     }
                     else
                     {
@@ -397,12 +397,20 @@ namespace GigaTouch.XmlConversion.Planogram
                 if (tmpResult == GigaTouchGlobal.RetCodes.Ok)
                 {
                     // Output is UTF-8, indented with one tab per nesting level.
-                    tw = new GigaTouch.Editors.XmlRawTextWriter(filePath + @"\" + this.fileName, Encoding.UTF8);
+                    tw = new GigaTouch.Editors.XmlRawTextWriter(filePath + @"\" + this.fileName + ".tmp", Encoding.UTF8);
                     tw.Formatting = Formatting.Indented;
                     tw.Indentation = 1;
                     tw.IndentChar = '\t';
                     ser.Serialize(tw, this.planogram);
                     tw.Close();
+                    if (File.Exists(filePath + @"\" + this.fileName))
+                    {
+                        tmpResult = GigaTouch.SystemUtil.DeleteFile(filePath + @"\" + this.fileName);
+                    }
+                    if (tmpResult == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        File.Move(filePath + @"\" + this.fileName + ".tmp", filePath + @"\" + this.fileName);
+                    }
                 }
             }
             catch (Exception ex)

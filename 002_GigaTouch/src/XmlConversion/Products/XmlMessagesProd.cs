@@ -350,13 +350,12 @@ namespace GigaTouch.XmlConversion.Products
             status = GigaTouchGlobal.XmlStatus.Saving;
             try
             {
-                // In Overwrite mode the existing file is deleted before writing. In any other mode
-                // an existing file stops the save with FileExists. A failed delete also stops the
-                // write.
+                // In Overwrite mode the existing file is replaced once the new one is written
+                // whole. In any other mode an existing file stops the save with FileExists.
                 if (File.Exists(filePath + @"\" + fileName))
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
-                        retCode = SystemUtil.DeleteFile(filePath + @"\" + fileName);
+                        retCode = GigaTouchGlobal.RetCodes.Ok;
                     else
                         retCode = GigaTouchGlobal.RetCodes.FileExists;
                 }
@@ -364,7 +363,7 @@ namespace GigaTouch.XmlConversion.Products
                 if (retCode == GigaTouchGlobal.RetCodes.Ok)
                 {
                     // The file is always written as UTF-8, whatever Encoding reported after Load.
-                    GigaTouch.Editors.XmlRawTextWriter codGenwriter = new GigaTouch.Editors.XmlRawTextWriter(filePath + @"\" + fileName, Encoding.UTF8);
+                    GigaTouch.Editors.XmlRawTextWriter codGenwriter = new GigaTouch.Editors.XmlRawTextWriter(filePath + @"\" + fileName + ".tmp", Encoding.UTF8);
                     writer = codGenwriter;
                     codGenwriter.Formatting = Formatting.Indented;
                     // Nesting is indented one tab per level.
@@ -374,6 +373,10 @@ namespace GigaTouch.XmlConversion.Products
                     ser.Serialize(codGenwriter, messages);
 
                     codGenwriter.Close();
+                    if (File.Exists(filePath + @"\" + fileName))
+                        retCode = SystemUtil.DeleteFile(filePath + @"\" + fileName);
+                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                        File.Move(filePath + @"\" + fileName + ".tmp", filePath + @"\" + fileName);
                 }
 
             }

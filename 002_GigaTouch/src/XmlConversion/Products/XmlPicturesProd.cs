@@ -348,14 +348,13 @@ namespace GigaTouch.XmlConversion.Products
 
 			try
 			{
-				// In Overwrite mode the existing file is deleted first, and if that delete fails
-				// nothing is written. Any other mode returns FileExists and leaves the file in
-				// place.
+				// In Overwrite mode the existing file is replaced once the new one is written
+				// whole. Any other mode returns FileExists and leaves the file in place.
 				if (File.Exists(filePath + "\\" + fileName))
 				{
 					if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
 					{
-						ret = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+						ret = GigaTouchGlobal.RetCodes.Ok;
 					}
 					else
 					{
@@ -367,19 +366,27 @@ namespace GigaTouch.XmlConversion.Products
 				{
 					// Always written as UTF-8 with one tab per level, whatever Encoding was read
 					// on load.
-					w = new XmlRawTextWriter(filePath + "\\" + fileName, Encoding.UTF8);
+					w = new XmlRawTextWriter(filePath + "\\" + fileName + ".tmp", Encoding.UTF8);
 					w.Formatting = Formatting.Indented;
 					w.Indentation = 1;
 					w.IndentChar = '\t';
 
 					ser.Serialize(w, pictures);
 					w.Close();
+					if (File.Exists(filePath + "\\" + fileName))
+					{
+						ret = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+					}
+					if (ret == GigaTouchGlobal.RetCodes.Ok)
+					{
+						File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+					}
 				}
 			}
 			catch (Exception __e)
 			{
-				// Closes the writer so the file handle is released. In Overwrite mode the old file
-				// is already deleted by this point.
+				// Closes the writer so the file handle is released. The old file is still in
+				// place.
 				if (w != null)
 				{
 					if (w.WriteState != WriteState.Closed)

@@ -390,8 +390,9 @@ namespace GigaTouch.XmlConversion.Products
         }
 
 		/// <summary>
-		/// In Overwrite mode an existing file is deleted first. Any other mode returns FileExists
-		/// and writes nothing. The output is always UTF-8, whatever Encoding was read at load time.
+		/// In Overwrite mode an existing file is replaced once the new one is written whole. Any
+		/// other mode returns FileExists and writes nothing. The output is always UTF-8, whatever
+		/// Encoding was read at load time.
 		/// </summary>
 		private GigaTouchGlobal.RetCodes Serialize(String filePath, GigaTouchGlobal.SaveMode saveMode)
 		{
@@ -407,7 +408,7 @@ namespace GigaTouch.XmlConversion.Products
 				{
 					if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
 					{
-                        retcod = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                        retcod = GigaTouchGlobal.RetCodes.Ok;
 					}
 					else
 					{
@@ -415,10 +416,9 @@ namespace GigaTouch.XmlConversion.Products
 					}
 				}
 
-                // A failed delete stops the write and its code is returned.
                 if (retcod == GigaTouchGlobal.RetCodes.Ok)
                 {
-                    XmlRawTextWriter xmlWriter2 = xmlWriter = new XmlRawTextWriter(filePath + "\\" + fileName, System.Text.Encoding.UTF8);
+                    XmlRawTextWriter xmlWriter2 = xmlWriter = new XmlRawTextWriter(filePath + "\\" + fileName + ".tmp", System.Text.Encoding.UTF8);
                     xmlWriter2.Formatting   = Formatting.Indented;
                     // One tab per nesting level.
                     xmlWriter2.Indentation  = 1;
@@ -426,6 +426,15 @@ namespace GigaTouch.XmlConversion.Products
 
                     ser.Serialize(xmlWriter2, priceLines);
                     xmlWriter2.Close();
+                    // A failed delete of the old file leaves it in place and its code is returned.
+                    if (File.Exists(filePath + "\\" + fileName))
+                    {
+                        retcod = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                    }
+                    if (retcod == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+                    }
                 }
 
 			}

@@ -320,11 +320,11 @@ namespace GigaTouch.XmlConversion.Products {
          status=GigaTouchGlobal.XmlStatus.Saving;
 
          try {
-            // Overwrite deletes the existing file first, and a failed delete returns its code
-            // without writing; any other mode returns FileExists and leaves the file untouched.
+            // Overwrite replaces the existing file once the new one is written whole; any other
+            // mode returns FileExists and leaves the file untouched.
             if(File.Exists(filePath+@"\"+fileName)) {
                if(saveMode==GigaTouchGlobal.SaveMode.Overwrite)
-                  retCode=SystemUtil.DeleteFile(filePath+@"\"+fileName);
+                  retCode=GigaTouchGlobal.RetCodes.Ok;
                else
                   retCode=GigaTouchGlobal.RetCodes.FileExists;
             }
@@ -333,12 +333,16 @@ namespace GigaTouch.XmlConversion.Products {
                   ser=new XmlSerializer(typeof(XmlProducts_Prices));
                // The file is always written as UTF-8, whatever Encoding reported after the last
                // load.
-               fullLabelsFile=new XmlRawTextWriter(filePath+@"\"+fileName,Encoding.UTF8);
+               fullLabelsFile=new XmlRawTextWriter(filePath+@"\"+fileName+".tmp",Encoding.UTF8);
                fullLabelsFile.Formatting=System.Xml.Formatting.Indented;
                fullLabelsFile.Indentation=1;
                fullLabelsFile.IndentChar='\t';
                ser.Serialize(fullLabelsFile,prices);
                fullLabelsFile.Close();
+               if(File.Exists(filePath+@"\"+fileName))
+                  retCode=SystemUtil.DeleteFile(filePath+@"\"+fileName);
+               if(retCode==GigaTouchGlobal.RetCodes.Ok)
+                  File.Move(filePath+@"\"+fileName+".tmp",filePath+@"\"+fileName);
             }
          }
          catch(Exception e) {

@@ -456,14 +456,13 @@ namespace GigaTouch.XmlConversion.Products
 
             try
             {
-                // With Overwrite, an existing file is deleted first, and a failed delete returns
-                // its code without writing. Any other mode leaves an existing file alone and
-                // returns FileExists.
+                // With Overwrite, an existing file is replaced once the new one is written whole.
+                // Any other mode leaves an existing file alone and returns FileExists.
                 if (File.Exists(filePath + @"\" + fileName))
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
                     {
-                        retVal = SystemUtil.DeleteFile(filePath + @"\" + fileName);
+                        retVal = GigaTouchGlobal.RetCodes.Ok;
                     }
                     else
                     {
@@ -476,13 +475,21 @@ namespace GigaTouch.XmlConversion.Products
                 if (retVal == GigaTouchGlobal.RetCodes.Ok)
                 {
                     //Serializes
-                    xmlWriter               = new XmlRawTextWriter(filePath + "\\" + fileName, System.Text.Encoding.UTF8);
+                    xmlWriter               = new XmlRawTextWriter(filePath + "\\" + fileName + ".tmp", System.Text.Encoding.UTF8);
                     xmlWriter.Formatting    = Formatting.Indented; //Utilizza le ritorno carrello e le tabulazioni riferite agli elementi xml a seconda della gerarchia.
                     xmlWriter.Indentation   = 1; //Numero di caratteri di indentazione, corrisponde alle tabulazioni per ciascun elemento xml.
                     xmlWriter.IndentChar    = '\t'; //Carattere da utilizzare per l'indentazione: tabulazione.
 
                     this.ser.Serialize(xmlWriter, this.products);
                     xmlWriter.Close();
+                    if (File.Exists(filePath + @"\" + fileName))
+                    {
+                        retVal = SystemUtil.DeleteFile(filePath + @"\" + fileName);
+                    }
+                    if (retVal == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        File.Move(filePath + @"\" + fileName + ".tmp", filePath + @"\" + fileName);
+                    }
 
                 }
             }

@@ -280,13 +280,12 @@ namespace GigaTouch.XmlConversion.Promotions
             status = GigaTouchGlobal.XmlStatus.Saving;
             try
             {
-                // With Overwrite, an existing file is deleted first and writing goes ahead only if
-                // that delete returns Ok. Any other mode stops with FileExists and leaves the file
-                // untouched.
+                // With Overwrite, an existing file is replaced once the new one is written whole.
+                // Any other mode stops with FileExists and leaves the file untouched.
                 if (File.Exists(filePath + "\\" + fileName))
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
-                        retCode = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                        retCode = GigaTouchGlobal.RetCodes.Ok;
                     else
                         retCode = GigaTouchGlobal.RetCodes.FileExists;
                 }
@@ -295,7 +294,7 @@ namespace GigaTouch.XmlConversion.Promotions
                 {
                     // The file is always written as UTF-8, whatever the Encoding property reports
                     // from the last load.
-                    xtw = new GigaTouch.Editors.XmlRawTextWriter(filePath + "\\" + fileName, System.Text.Encoding.UTF8);
+                    xtw = new GigaTouch.Editors.XmlRawTextWriter(filePath + "\\" + fileName + ".tmp", System.Text.Encoding.UTF8);
 
                     xtw.Formatting = Formatting.Indented;
                     // Each nesting level is indented by one tab.
@@ -304,6 +303,10 @@ namespace GigaTouch.XmlConversion.Promotions
 
                     ser.Serialize(xtw, timeBands);
                     xtw.Close();
+                    if (File.Exists(filePath + "\\" + fileName))
+                        retCode = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
                 }
             }
             catch (Exception ex)
