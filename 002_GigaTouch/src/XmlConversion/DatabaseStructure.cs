@@ -189,25 +189,29 @@ namespace GigaTouch.XmlConversion
             GigaTouchGlobal.RetCodes retVal = GigaTouchGlobal.RetCodes.Ok;
             try
             {
-                // The folder is created when missing. An existing file is deleted before writing,
-                // and if the delete fails nothing is written.
+                // The folder is created when missing. An existing file is replaced once the new
+                // one is written whole, and if its delete fails it stays in place.
                 if (!SystemUtil.PathExists(filePath))
                     SystemUtil.CreateFolder(filePath, false, true);
-                if (SystemUtil.PathExists(filePath + "\\" + fileName) == true)
-                {
-                    retVal = SystemUtil.DeleteFile(filePath + "\\" + fileName);
-                }
                 if (retVal == GigaTouchGlobal.RetCodes.Ok)
                 {
                     settings.Indent = true;
                     settings.NewLineOnAttributes = false;
                     settings.CloseOutput = true;
-                    writer = XmlWriter.Create(filePath + "\\" + fileName, settings);
+                    writer = XmlWriter.Create(filePath + "\\" + fileName + ".tmp", settings);
                     this.ser.Serialize(writer, body);
                     writer.Close();
+                    if (SystemUtil.PathExists(filePath + "\\" + fileName) == true)
+                    {
+                        retVal = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                    }
                     // Once written, the file's permissions are granted to every user. The outcome
                     // of that call becomes the return value.
-                    retVal = SystemUtil.SetEveryonePermission(filePath + "\\" + fileName);
+                    if (retVal == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        System.IO.File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+                        retVal = SystemUtil.SetEveryonePermission(filePath + "\\" + fileName);
+                    }
                 }
             }
             catch (Exception ex)

@@ -267,23 +267,27 @@ namespace GigaTouch.XmlConversion
                 {
                     SystemUtil.CreateFolder(filePath, false, true);
                 }
-                // Any existing file is deleted before writing. If the delete fails, nothing is
-                // written and its code is returned.
-                if (SystemUtil.PathExists(this.filePath + "\\" + fileName))
-                {
-                    ret = SystemUtil.DeleteFile(this.filePath + "\\" + fileName);
-                }
+                // Any existing file is replaced once the new one is written whole. If its delete
+                // fails, it stays in place and the delete's code is returned.
                 if (ret == GigaTouchGlobal.RetCodes.Ok)
                 {
                     settings.Indent = true;
                     settings.NewLineOnAttributes = false;
                     settings.CloseOutput = true;
-                    xml = XmlWriter.Create(this.filePath + "\\" + fileName, settings);
+                    xml = XmlWriter.Create(this.filePath + "\\" + fileName + ".tmp", settings);
                     ser.Serialize(xml, body);
                     xml.Close();
+                    if (SystemUtil.PathExists(this.filePath + "\\" + fileName))
+                    {
+                        ret = SystemUtil.DeleteFile(this.filePath + "\\" + fileName);
+                    }
                     // The permission result becomes the return value, so a file that was written
                     // can still return a non-Ok code.
-                    ret = SystemUtil.SetEveryonePermission(this.filePath + "\\" + fileName);
+                    if (ret == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        File.Move(this.filePath + "\\" + fileName + ".tmp", this.filePath + "\\" + fileName);
+                        ret = SystemUtil.SetEveryonePermission(this.filePath + "\\" + fileName);
+                    }
                 }
             }
             catch (Exception ex)

@@ -159,13 +159,8 @@ namespace GigaTouch.XmlConversion
                     SystemUtil.CreateFolder(filePath, false, true);
                 }
 
-                // The old file is deleted first. If the delete fails, nothing is written, its code
-                // is returned, and the old file stays in place.
-                if (SystemUtil.PathExists(filePath + "\\" + fileName))
-                {
-                    ret = SystemUtil.DeleteFile(filePath + "\\" + fileName);
-                }
-
+                // The old file is replaced once the new one is written whole. If its delete fails,
+                // its code is returned and the old file stays in place.
                 if (ret == GigaTouchGlobal.RetCodes.Ok)
                 {
                     settings.Indent = true;
@@ -173,13 +168,22 @@ namespace GigaTouch.XmlConversion
                     // With CloseOutput set, sw.Close also releases the file handle.
                     settings.CloseOutput = true;
 
-                    sw = XmlWriter.Create(filePath + "\\" + fileName, settings);
+                    sw = XmlWriter.Create(filePath + "\\" + fileName + ".tmp", settings);
                     ser.Serialize(sw, body);
                     sw.Close();
 
+                    if (SystemUtil.PathExists(filePath + "\\" + fileName))
+                    {
+                        ret = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                    }
+
                     // Permissions are set after the writer is closed, and their result becomes the
                     // return code.
-                    ret = SystemUtil.SetEveryonePermission(filePath + "\\" + fileName);
+                    if (ret == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        System.IO.File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+                        ret = SystemUtil.SetEveryonePermission(filePath + "\\" + fileName);
+                    }
                 }
             }
             catch (Exception E)
