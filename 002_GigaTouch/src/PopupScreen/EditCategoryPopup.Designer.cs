@@ -59,10 +59,8 @@ namespace GigaTouch.PopupScreen
                     }
                     picPicturePreview.Width = (int) (pBoxWidth * zoomFactor);
                     picPicturePreview.Height = (int) (pBoxHeight * zoomFactor);
-                    picPicturePreview.Width = pBoxWidth;
-                    picPicturePreview.Height = pBoxHeight;
-                    picPicturePreview.Left = grpPicturePreview.Width / 2 - pBoxWidth / 2;
-                    picPicturePreview.Top = grpPicturePreview.Height / 2 - pBoxHeight / 2;
+                    picPicturePreview.Left = grpPicturePreview.Width / 2 - picPicturePreview.Width / 2;
+                    picPicturePreview.Top = grpPicturePreview.Height / 2 - picPicturePreview.Height / 2;
                     
 
                     if (SystemUtil.FileExists(pPicFullName))
