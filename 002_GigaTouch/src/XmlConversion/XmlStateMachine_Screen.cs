@@ -1920,11 +1920,11 @@ namespace GigaTouch.XmlConversion
                                     break;
                                 case "XmlStateMachine_Button":
                                     Buttons[bi].ParentContainerContentIndex = i;
-                                    // A button indexes its own nested content. ret ends as the
-                                    // code of the last Button or SubScreenSwitch visited.
+                                    // A button indexes its own nested content; its failure is
+                                    // returned at once.
                                     ret = Buttons[bi].InitIndexes();
                                     if (ret != GigaTouchGlobal.RetCodes.Ok)
-                                        break;
+                                        return ret;
                                     bi++;
                                     break;
                                 case "XmlStateMachine_PictureBox":
