@@ -373,6 +373,8 @@ namespace GigaTouch.XmlConversion.Products {
 				Descriptions2FirstId = pCopy.Descriptions2FirstId;
 				SelectionPicturesFirstId = pCopy.SelectionPicturesFirstId;
 				InfoPicturesFirstId = pCopy.InfoPicturesFirstId;
+				MaxCount = pCopy.MaxCount;
+				SingleInfoIdSpan = pCopy.SingleInfoIdSpan;
 				Init_Common_Products(pCopy.ReadOnly, Products, NamesFirstId, Descriptions1FirstId, Descriptions2FirstId, SelectionPicturesFirstId, InfoPicturesFirstId);
 				prices1FirstId = pCopy.Prices1FirstId;
 				prices2FirstId = pCopy.Prices2FirstId;
