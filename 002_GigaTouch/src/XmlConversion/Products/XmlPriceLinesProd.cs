@@ -301,6 +301,10 @@ namespace GigaTouch.XmlConversion.Products
 
             try
             {
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlProducts_PriceLines));
+                }
                 // An empty filePath skips the directory check, and the existence test then runs on
                 // "\" + fileName.
                 if ((Directory.Exists(Path.GetDirectoryName(filePath))) || (filePath == ""))
@@ -558,8 +562,8 @@ namespace GigaTouch.XmlConversion.Products
 		}
 
         /// <summary>
-        /// Drops the serializer and clears all three flags. ser is only created during setup, so
-        /// saving or loading afterwards needs a new instance.
+        /// Drops the serializer and clears all three flags. The next Open builds the serializer
+        /// again.
         /// </summary>
         public GigaTouchGlobal.RetCodes Close()
         {

@@ -48,7 +48,7 @@ namespace GigaTouch.XmlConversion.Products
 
         /// <summary>
         /// Built once per instance for XmlProducts_Products and reused by Serialize and
-        /// Deserialize. It is null after Close.
+        /// Deserialize. It is null after Close until the next Open.
         /// </summary>
         private XmlSerializer           ser             = null;
 
@@ -326,6 +326,10 @@ namespace GigaTouch.XmlConversion.Products
             
             try
             {
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlProducts_Products));
+                }
                 // Directory.Exists tests the parent of filePath, not filePath itself: for
                 // C:\Gt\Xml it checks C:\Gt. The file is then looked for at filePath + "\" +
                 // fileName.
@@ -627,8 +631,7 @@ namespace GigaTouch.XmlConversion.Products
             int retVal = 0;
 
             status            = GigaTouchGlobal.XmlStatus.Closing;
-            // With the serializer dropped, a later Load or Save on this instance fails inside its
-            // try block. products is kept.
+            // The serializer is dropped here and built again by the next Open. products is kept.
             ser               = null;
 
             if (retVal == 0)
