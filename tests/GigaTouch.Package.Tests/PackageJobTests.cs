@@ -305,6 +305,27 @@ namespace GigaTouch.Package.Tests
             Assert.Equal(28, loaded.SelectionPlay.Count);
         }
 
+        /// <summary>
+        /// A container type whose content holds a label before its button: the button marked
+        /// edited goes back into its own place and the label stays (the button was written at its
+        /// index among the buttons, over the label).
+        /// </summary>
+        [Fact]
+        public void ButtonEditedInAContainerKeepsTheLabelBeforeIt()
+        {
+            XmlStateMachine_Label label = new XmlStateMachine_Label();
+            XmlStateMachine_Button button = new XmlStateMachine_Button(7, 0, 0, 100, 50);
+            XmlStateMachine_ContainerType container = new XmlStateMachine_ContainerType(1, 0, new List<XmlStateMachine_ScreenObject> { label, button });
+            Assert.Same(button, Assert.Single(container.Buttons));
+            StateMachineObjectDefinition edited = new StateMachineObjectDefinition();
+            edited.Item = new StateMachineItemDefinition(7, GigaTouchGlobal.PreviewableScreenObject.Button);
+            edited.Container = new StateMachineItemDefinition(7, GigaTouchGlobal.PreviewableScreenObject.Button);
+
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, container.SetEdited(edited));
+            Assert.Same(label, container.Content[0]);
+            Assert.Same(button, container.Content[1]);
+        }
+
         [Fact]
         public void CheckMMIPassesOnAPackedMMI()
         {
@@ -343,6 +364,48 @@ namespace GigaTouch.Package.Tests
             Assert.Equal(GigaTouchGlobal.TestResultStatus.Errors, result.Status);
             Assert.Contains(result.Details, d => d.Contains("0.2.0"));
             Assert.Null(mmiNode);
+        }
+
+        /// <summary>
+        /// The package check (/CheckPackage, and the repository's fast check) hands on what the
+        /// MMI check found: an unsupported version is reported, not an empty list.
+        /// </summary>
+        [Fact]
+        public void CheckPackageReportsAnUnsupportedVersion()
+        {
+            string mmi = CreateMMI("OldPackage", "0.2.0");
+            RepositoryNode node;
+            List<TestResult> results;
+
+            Assert.Equal(GigaTouchGlobal.RetCodes.FailButTraced, Package.FullCheck(mmi, true, out node, out results));
+            Assert.Contains(results, r => r.Details.Any(d => d.Contains("0.2.0")));
+            Assert.NotEqual(GigaTouchGlobal.RetCodes.Ok, Package.FastCheck(mmi, true, out node, out results));
+            Assert.Contains(results, r => r.Details.Any(d => d.Contains("0.2.0")));
+        }
+
+        /// <summary>
+        /// The review's merge of the direct selection playlist into the machine's Global.xml:
+        /// FirstId 200 with Count 1 replaces picture 200, and only it.
+        /// </summary>
+        [Fact]
+        public void SelectionPlaylistMergeReplacesOnlyItsOwnPictures()
+        {
+            string mmi = Path.Combine(fixture.Work, "MergeMMI_" + Guid.NewGuid().ToString("N"));
+            string machine = Path.Combine(fixture.Work, "MergeMachine_" + Guid.NewGuid().ToString("N"));
+            string globals = "<Globals><Global Name=\"SelectionPlayFirstId\" Default=\"200\"/><Global Name=\"SelectionPlayCount\" Default=\"1\"/></Globals>";
+            Directory.CreateDirectory(mmi);
+            Directory.CreateDirectory(machine);
+            File.WriteAllText(mmi + "\\Global.xml", "<Body>" + globals + "<Pictures MinId=\"1\" MaxId=\"999\"><Picture Id=\"200\" RelativeFileName=\"New.png\"/></Pictures></Body>");
+            File.WriteAllText(machine + "\\Global.xml", "<Body>" + globals + "<Pictures MinId=\"1\" MaxId=\"999\"><Picture Id=\"200\" RelativeFileName=\"Old.png\"/><Picture Id=\"201\" RelativeFileName=\"Other.png\"/></Pictures></Body>");
+            ReviewPanel.ReviewFile mmiGlobal = new ReviewPanel.ReviewFile(1, true, mmi, mmi, "/app/app/Settings", "Global.xml", "Global.xml", ReviewPanel.ReviewManager.ReviewGroupType.PlaylistDirect, "/flash", "/sd", "/hdd", "/usb");
+            ReviewPanel.ReviewFile machineGlobal = new ReviewPanel.ReviewFile(2, true, machine, machine, "/app/app/Settings", "Global.xml", "Global.xml", ReviewPanel.ReviewManager.ReviewGroupType.Unknown, "/flash", "/sd", "/hdd", "/usb");
+
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, Package.MergeGlobalInfo(mmiGlobal, machineGlobal));
+
+            string merged = File.ReadAllText(machine + "\\Global.xml");
+            Assert.Contains("New.png", merged);
+            Assert.DoesNotContain("Old.png", merged);
+            Assert.Contains("Other.png", merged);
         }
 
         /// <summary>

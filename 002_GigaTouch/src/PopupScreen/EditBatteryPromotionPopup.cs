@@ -1162,7 +1162,10 @@ namespace GigaTouch.PopupScreen
                         // replacement.
                         editedPictureFullFileName = fullFileName;
                         FileStream fileStream = new FileStream(editedPictureFullFileName, FileMode.Open, FileAccess.Read);
-                        this.picPicturePreview.Image = Image.FromStream(fileStream);
+                        using (Image loaded = Image.FromStream(fileStream))
+                        {
+                            this.picPicturePreview.Image = new Bitmap(loaded);
+                        }
                         fileStream.Close();
 
                         SystemUtil.GetPictureSizes(editedPictureFullFileName, out width, out height);
@@ -1335,6 +1338,7 @@ namespace GigaTouch.PopupScreen
             {
                 if (!this.initializing)
                 {
+                    this.editedPictureFullFileName = this.toEditPictureFullFileName;
                     this.grpBack.Enabled = true;
                     this.grpMessageEdit.Visible = false;
                     this.grpPictureEdit.Visible = false;
@@ -1500,7 +1504,10 @@ namespace GigaTouch.PopupScreen
                     if (pPicture.FileFoundOnDisk)
                     {
                         FileStream fileStream = new FileStream(pPicture.FullFileName, FileMode.Open, FileAccess.Read);
-                        this.picPicturePreview.Image = Image.FromStream(fileStream);
+                        using (Image loaded = Image.FromStream(fileStream))
+                        {
+                            this.picPicturePreview.Image = new Bitmap(loaded);
+                        }
                         fileStream.Close();
                     }
                     else

@@ -59,17 +59,18 @@ namespace GigaTouch.PopupScreen
                     }
                     picPicturePreview.Width = (int) (pBoxWidth * zoomFactor);
                     picPicturePreview.Height = (int) (pBoxHeight * zoomFactor);
-                    picPicturePreview.Width = pBoxWidth;
-                    picPicturePreview.Height = pBoxHeight;
-                    picPicturePreview.Left = grpPicturePreview.Width / 2 - pBoxWidth / 2;
-                    picPicturePreview.Top = grpPicturePreview.Height / 2 - pBoxHeight / 2;
+                    picPicturePreview.Left = grpPicturePreview.Width / 2 - picPicturePreview.Width / 2;
+                    picPicturePreview.Top = grpPicturePreview.Height / 2 - picPicturePreview.Height / 2;
                     
 
                     if (SystemUtil.FileExists(pPicFullName))
                     {
                         // Carica l'immagine senza restare lockato - riferimento: http://support.microsoft.com/kb/555018/it
                         System.IO.FileStream fs = new System.IO.FileStream(pPicFullName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                        picPicturePreview.Image = System.Drawing.Image.FromStream(fs);
+                        using (System.Drawing.Image loaded = System.Drawing.Image.FromStream(fs))
+                        {
+                            picPicturePreview.Image = new System.Drawing.Bitmap(loaded);
+                        }
                         fs.Close();
                     }
                     else

@@ -93,14 +93,15 @@ namespace GigaTouch.XmlConversion
             status = GigaTouchGlobal.XmlStatus.Created;
         }
         /// <summary>
-        /// Only the book reference is taken over, shared with pCopy. File name, flags and encoding
-        /// keep their field defaults.
+        /// The book reference is taken over, shared with pCopy, and so is the file name. Flags and
+        /// encoding keep their field defaults.
         /// </summary>
         public XmlEMailAddressBook(XmlEMailAddressBook pCopy)
         {
             status = GigaTouchGlobal.XmlStatus.Creating;
             if (pCopy != null)
             {
+                fileName = pCopy.fileName;
                 if (pCopy.Book != null)
                 {
                     book = pCopy.Book;
@@ -339,13 +340,18 @@ namespace GigaTouch.XmlConversion
 
             try
             {
-                // In Overwrite mode the old file is deleted before writing. In any other mode an
-                // existing file stops the save with FileExists, and nothing is written.
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlEMailAddressBook_EMailAddressBook));
+                }
+                // In Overwrite mode the old file is replaced once the new one is written whole. In
+                // any other mode an existing file stops the save with FileExists, and nothing is
+                // written.
                 if (File.Exists(filePath + "\\" + fileName))
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
                     {
-                        ret = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                        ret = GigaTouchGlobal.RetCodes.Ok;
                     }
                     else
                     {
@@ -357,12 +363,20 @@ namespace GigaTouch.XmlConversion
                 {
                     // The file is always written as UTF-8, whatever the Encoding property reports
                     // from the last load.
-                    xml = new XmlRawTextWriter(filePath + "\\" + fileName, Encoding.UTF8);
+                    xml = new XmlRawTextWriter(filePath + "\\" + fileName + ".tmp", Encoding.UTF8);
                     xml.Formatting = Formatting.Indented;
                     xml.Indentation = 1;
                     xml.IndentChar = '\t';
                     ser.Serialize(xml, book);
                     xml.Close();
+                    if (File.Exists(filePath + "\\" + fileName))
+                    {
+                        ret = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                    }
+                    if (ret == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+                    }
                 }
             }
             catch (Exception ex)
@@ -420,6 +434,10 @@ namespace GigaTouch.XmlConversion
 
             try
             {
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlEMailAddressBook_EMailAddressBook));
+                }
                 settings.CloseInput = true;
                 xml = XmlReader.Create(filePath + "\\" + fileName, settings);
                 // If deserialization throws, book stays this fresh empty instance and the content

@@ -103,6 +103,14 @@ namespace GigaTouch.XmlConversion
             if (pCopy != null)
             {
                 body = new XmlGlobal_Body(pCopy.Body);
+                try
+                {
+                    ser = new XmlSerializer(typeof(XmlGlobal_Body));
+                }
+                catch (Exception Ex)
+                {
+                    GigaTouchGlobal.WriteException(Ex);
+                }
                 status = GigaTouchGlobal.XmlStatus.Created;
             }
             else
@@ -390,6 +398,10 @@ namespace GigaTouch.XmlConversion
 
             try
             {
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlGlobal_Body));
+                }
                 // An empty path passes this test. The file is then looked for at "\" + name, which
                 // Windows resolves from the root of the current drive.
                 if (System.IO.Directory.Exists(pFilePath) || (pFilePath == ""))
@@ -473,9 +485,8 @@ namespace GigaTouch.XmlConversion
             return (Serialize(pFilePath, GigaTouchGlobal.SaveMode.Overwrite));
         }
         /// <summary>
-        /// In Overwrite mode an existing file is deleted first. Any other mode returns FileExists
-        /// and writes nothing. Because the delete comes first, a failure while writing leaves no
-        /// file at this path.
+        /// In Overwrite mode an existing file is replaced once the new one is written whole. Any
+        /// other mode returns FileExists and writes nothing.
         /// </summary>
         private GigaTouchGlobal.RetCodes Serialize(string pFilePath, GigaTouchGlobal.SaveMode saveMode)
         {
@@ -491,7 +502,7 @@ namespace GigaTouch.XmlConversion
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
                     {
-                        toRet = SystemUtil.DeleteFile(pFilePath + "\\" + fileName);
+                        toRet = GigaTouchGlobal.RetCodes.Ok;
                     }
                     else
                     {
@@ -507,9 +518,17 @@ namespace GigaTouch.XmlConversion
                     set.Encoding = Encoding.UTF8;
                     // With CloseOutput set, closing the writer also releases the file handle.
                     set.CloseOutput = true;
-                    file = XmlWriter.Create(pFilePath + "\\" + fileName, set);
+                    file = XmlWriter.Create(pFilePath + "\\" + fileName + ".tmp", set);
                     ser.Serialize(file, body);
                     file.Close();
+                    if (System.IO.File.Exists(pFilePath + "\\" + fileName))
+                    {
+                        toRet = SystemUtil.DeleteFile(pFilePath + "\\" + fileName);
+                    }
+                    if (toRet == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        System.IO.File.Move(pFilePath + "\\" + fileName + ".tmp", pFilePath + "\\" + fileName);
+                    }
                 }
             }
             catch (Exception Ex)
@@ -559,7 +578,7 @@ namespace GigaTouch.XmlConversion
         /// </summary>
         private GigaTouchGlobal.RetCodes Deserialize(string pFilePath)
         {
-            XmlReader file;
+            XmlReader file = null;
             XmlReaderSettings set = new XmlReaderSettings();
             GigaTouchGlobal.RetCodes toRet =GigaTouchGlobal.RetCodes.Ok;
             status = GigaTouchGlobal.XmlStatus.Loading;
@@ -568,10 +587,10 @@ namespace GigaTouch.XmlConversion
                 set.CloseInput = true;
                 file = XmlReader.Create(pFilePath +"\\"+fileName, set);
                 
-                // If deserialization throws after this line, body is left as a new empty body, not
-                // the previous content.
-                body = new XmlGlobal_Body();
-                body = (XmlGlobal_Body)ser.Deserialize(file);
+                // If deserialization throws after this line, body keeps its previous content.
+                XmlGlobal_Body loadedBody = new XmlGlobal_Body();
+                loadedBody = (XmlGlobal_Body)ser.Deserialize(file);
+                body = loadedBody;
                 file.Close();
             }
             catch (Exception Ex)
@@ -580,6 +599,10 @@ namespace GigaTouch.XmlConversion
             }
             finally
             {
+                if (file != null)
+                {
+                    file.Close();
+                }
                 file = null;
             }
 
@@ -591,14 +614,15 @@ namespace GigaTouch.XmlConversion
         }
 
         /// <summary>
-        /// Only drops the serializer and sets status to Closed. The opened, loaded and edited flags
-        /// keep their values.
+        /// Drops the serializer, which the next Open builds again, clears the loaded flag and sets
+        /// status to Closed. The opened and edited flags keep their values.
         /// </summary>
         public GigaTouchGlobal.RetCodes Close()
         {
             int toRet = (int)GigaTouchGlobal.RetCodes.Ok;
             status = GigaTouchGlobal.XmlStatus.Closing;
             ser = null;
+            statusLoaded = false;
             if (toRet == (int)GigaTouchGlobal.RetCodes.Ok)
             {
                 status = GigaTouchGlobal.XmlStatus.Closed;

@@ -137,8 +137,7 @@ namespace GigaTouch.XmlConversion
             status = GigaTouchGlobal.XmlStatus.Creating;
             if (pCopy != null)
             {
-                body = new XmlMessagesTS_Body(pCopy.Body);
-                status = GigaTouchGlobal.XmlStatus.Created;
+                Init_MessagesTS(pCopy.fileName, pCopy.Body);
             }
             else
             {
@@ -368,8 +367,9 @@ namespace GigaTouch.XmlConversion
         }
 
         /// <summary>
-        /// Overwrite deletes an existing file first. Any other mode returns FileExists for an
-        /// existing file and writes nothing. On failure status stays Saving.
+        /// Overwrite replaces an existing file once the new one is written whole. Any other mode
+        /// returns FileExists for an existing file and writes nothing. On failure status stays
+        /// Saving.
         /// </summary>
         private GigaTouchGlobal.RetCodes Serialize(string filePath, GigaTouchGlobal.SaveMode saveMode)
         {
@@ -377,14 +377,14 @@ namespace GigaTouch.XmlConversion
             GigaTouchGlobal.RetCodes retVal = GigaTouchGlobal.RetCodes.Ok;
             status = GigaTouchGlobal.XmlStatus.Saving;
             
-            // ELIMINA IL FILE ESISTENTE O GENERA UN ERRORE SE IL FILE DI DESTINAZIONE ESISTE
+            // SOSTITUISCE IL FILE ESISTENTE DOPO LA SCRITTURA O GENERA UN ERRORE SE IL FILE DI DESTINAZIONE ESISTE
             try
             {
-                if (File.Exists(filePath + "\\" + fileName)) // ELIMINAZIONE PREVENTIVA DEL FILE
+                if (File.Exists(filePath + "\\" + fileName))
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
                     {
-                        retVal = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                        retVal = GigaTouchGlobal.RetCodes.Ok;
                     }
                     else
                     {
@@ -396,14 +396,26 @@ namespace GigaTouch.XmlConversion
                 {
                     // The file is always written as UTF-8, whatever encoding was read at load
                     // time.
-                    myXmlTextWriter = new XmlRawTextWriter(filePath + "\\" + fileName, System.Text.Encoding.UTF8);
+                    myXmlTextWriter = new XmlRawTextWriter(filePath + "\\" + fileName + ".tmp", System.Text.Encoding.UTF8);
                     // Writes one tab per nesting level.
                     myXmlTextWriter.Formatting = Formatting.Indented;
                     myXmlTextWriter.Indentation = 1;
                     myXmlTextWriter.IndentChar = '\t';
 
+                    if (ser == null)
+                    {
+                        ser = new XmlSerializer(typeof(XmlMessagesTS_Body));
+                    }
                     ser.Serialize(myXmlTextWriter, this.body);
                     myXmlTextWriter.Close();
+                    if (File.Exists(filePath + "\\" + fileName))
+                    {
+                        retVal = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                    }
+                    if (retVal == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+                    }
                 }
             }
             catch (System.Exception e)
@@ -484,6 +496,10 @@ namespace GigaTouch.XmlConversion
                 // If deserialization throws, body is left as this empty instance and the earlier
                 // content is gone.
                 body = new XmlMessagesTS_Body();
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlMessagesTS_Body));
+                }
                 body = (XmlMessagesTS_Body)ser.Deserialize(myXmlReader);
                 myXmlReader.Close();
 

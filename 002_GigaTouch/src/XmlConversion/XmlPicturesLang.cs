@@ -144,6 +144,8 @@ namespace GigaTouch.XmlConversion
             if (pCopy != null)
             {
                 pictures = pCopy.Pictures;
+                fileName = pCopy.fileName;
+                ser = new XmlSerializer(typeof(XmlLanguages_Pictures));
                 status = GigaTouchGlobal.XmlStatus.Created;
             }
             else
@@ -269,6 +271,8 @@ namespace GigaTouch.XmlConversion
             errorMessages = new List<string>();
             try
             {
+                if (ser == null)
+                    ser = new XmlSerializer(typeof(XmlLanguages_Pictures));
                 // Only the parent of filePath is checked to exist; for example, for C:\A\B only
                 // C:\A is tested.
                 if (Directory.Exists(Path.GetDirectoryName(filePath)) || (filePath == ""))
@@ -383,13 +387,13 @@ namespace GigaTouch.XmlConversion
             status = GigaTouchGlobal.XmlStatus.Saving;
             try
             {
-                // Overwrite deletes the existing file before writing. Any other mode leaves the
-                // file untouched and returns FileExists.
+                // Overwrite replaces the existing file once the new one is written whole. Any
+                // other mode leaves the file untouched and returns FileExists.
                 if (File.Exists(filePath + "\\" + fileName))
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
                     {
-                        ret = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                        ret = GigaTouchGlobal.RetCodes.Ok;
                     }
                     else
                     {
@@ -400,12 +404,20 @@ namespace GigaTouch.XmlConversion
                 {
                     // This always writes UTF-8 with one tab per indent level, whatever Encoding
                     // was read at load time.
-                    sw = new GigaTouch.Editors.XmlRawTextWriter(filePath + "\\" + fileName, Encoding.UTF8);
+                    sw = new GigaTouch.Editors.XmlRawTextWriter(filePath + "\\" + fileName + ".tmp", Encoding.UTF8);
 					sw.Formatting = Formatting.Indented;
                     sw.Indentation = 1;
                     sw.IndentChar = '\t';
 					ser.Serialize(sw, Pictures);
                     sw.Close();
+                    if (File.Exists(filePath + "\\" + fileName))
+                    {
+                        ret = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                    }
+                    if (ret == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+                    }
                 }
             }
             catch (Exception E)
@@ -462,7 +474,7 @@ namespace GigaTouch.XmlConversion
         ///          Altri valori se eccezione.</returns>
         private GigaTouchGlobal.RetCodes Deserialize(string filePath)
         {
-            XmlReader sr;
+            XmlReader sr = null;
             XmlTextReader xr;
             XmlReaderSettings settings = new XmlReaderSettings();
             GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
@@ -504,6 +516,8 @@ namespace GigaTouch.XmlConversion
             }
             finally
             {
+                if (sr != null)
+                    sr.Close();
                 sr = null;
             }
             if (ret == GigaTouchGlobal.RetCodes.Ok)

@@ -126,6 +126,16 @@ namespace GigaTouch.XmlConversion
             if (pCopy != null)
             {
                 playlists = new XmlPlaylists_Playlists(pCopy.Playlists);
+                fileName = pCopy.fileName;
+                //serializzatore/deserializzatore
+                try
+                {
+                    ser = new XmlSerializer(typeof(XmlPlaylists_Playlists));
+                }
+                catch (Exception ex)
+                {
+                    GigaTouchGlobal.WriteException(ex);
+                }
                 status = GigaTouchGlobal.XmlStatus.Created;
             }
             else
@@ -344,6 +354,10 @@ namespace GigaTouch.XmlConversion
             errorMessages = new List<string>();
             try
             {
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlPlaylists_Playlists));
+                }
                 // An empty path skips the directory check, and the file is then looked up as "\"
                 // followed by the name.
                 if (System.IO.Directory.Exists(pFilePath) || (pFilePath == ""))
@@ -452,7 +466,7 @@ namespace GigaTouch.XmlConversion
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
                     {
-                        retCode = SystemUtil.DeleteFile(pFilePath + "\\" + fileName);
+                        retCode = GigaTouchGlobal.RetCodes.Ok;
                     }
                     else
                     {
@@ -466,11 +480,21 @@ namespace GigaTouch.XmlConversion
                     settings.NewLineOnAttributes = false;
                     settings.Encoding = System.Text.Encoding.UTF8;
                     settings.CloseOutput = true;
-                    writer = XmlWriter.Create(pFilePath + "\\" + fileName, settings);
+                    writer = XmlWriter.Create(pFilePath + "\\" + fileName + ".tmp", settings);
                     //serializzazione.
                     ser.Serialize(writer, playlists);
                     //chiusura del file.
                     writer.Close();
+                    // In Overwrite mode the existing file is replaced only once the new one is
+                    // written whole.
+                    if (System.IO.File.Exists(pFilePath + "\\" + fileName))
+                    {
+                        retCode = SystemUtil.DeleteFile(pFilePath + "\\" + fileName);
+                    }
+                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        System.IO.File.Move(pFilePath + "\\" + fileName + ".tmp", pFilePath + "\\" + fileName);
+                    }
                 }
             }
             catch (Exception ex)
@@ -560,12 +584,14 @@ namespace GigaTouch.XmlConversion
         /// </summary>
         public GigaTouchGlobal.RetCodes Close()
         {
-            // Only the serializer is dropped. Playlists, fileName and the opened, loaded and
-            // edited flags keep their values.
+            // The serializer is dropped, and the next Open builds it again. The loaded flag is
+            // cleared, so Save returns Closed until Load runs again. Playlists, fileName and the
+            // opened and edited flags keep their values.
             int retCode = 0;
             status = GigaTouchGlobal.XmlStatus.Closing;
             //elimina la memorizzazione del serializzatore.
             ser = null;
+            statusLoaded = false;
             if (retCode == 0)
             {
                 status = GigaTouchGlobal.XmlStatus.Closed;

@@ -560,6 +560,16 @@ namespace GigaTouch.XmlConversion
                     settings = new XmlSMTPSettings_EMailSettings();
                 }
 
+                fileName = pCopy.fileName;
+                try
+                {
+                    ser = new XmlSerializer(typeof(XmlSMTPSettings_EMailSettings));
+                }
+                catch (System.Exception ex)
+                {
+                    WriteException(ex);
+                }
+
                 // save status
                 status = XmlStatus.Created;
             }
@@ -715,6 +725,10 @@ namespace GigaTouch.XmlConversion
 
             try
             {
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlSMTPSettings_EMailSettings));
+                }
                 // filePath names the folder of the file. The file itself is always built as
                 // filePath + "\" + fileName.
                 if (Directory.Exists(Path.GetDirectoryName(filePath)) || filePath == "")
@@ -818,14 +832,13 @@ namespace GigaTouch.XmlConversion
 
             try
             {
-                // With Overwrite, an existing file is deleted first, and a failed delete stops the
-                // save with its code. Any other mode returns FileExists and leaves the existing
-                // file as it is.
+                // With Overwrite, an existing file is replaced once the new one is written whole.
+                // Any other mode returns FileExists and leaves the existing file as it is.
                 if (File.Exists(filePath + "\\" + fileName))
                 {
                     if (saveMode == SaveMode.Overwrite)
                     {
-                        retCode = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                        retCode = RetCodes.Ok;
                     }
                     else
                     {
@@ -836,12 +849,20 @@ namespace GigaTouch.XmlConversion
                 {
                     // The file is always written as UTF-8, indented with one tab per level,
                     // whatever encoding the loaded file had.
-                    writer = new XmlRawTextWriter(filePath + "\\" + fileName, Encoding.UTF8);
+                    writer = new XmlRawTextWriter(filePath + "\\" + fileName + ".tmp", Encoding.UTF8);
                     writer.Formatting = Formatting.Indented;
                     writer.Indentation = 1;
                     writer.IndentChar = '\t';
                     ser.Serialize(writer, settings);
                     writer.Close();
+                    if (File.Exists(filePath + "\\" + fileName))
+                    {
+                        retCode = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                    }
+                    if (retCode == 0)
+                    {
+                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+                    }
 
                 }
             }
@@ -952,8 +973,8 @@ namespace GigaTouch.XmlConversion
         }
 
         /// <summary>
-        /// Clears the Opened, Loaded and Edited flags and drops the serializer. Settings is kept
-        /// and stays readable.
+        /// Clears the Opened, Loaded and Edited flags and drops the serializer, which the next Open
+        /// builds again. Settings is kept and stays readable.
         /// </summary>
         public RetCodes Close()
         {// Close the XML file, free memory

@@ -172,6 +172,9 @@ namespace GigaTouch.XmlConversion.Categories
                 else
                     messages = new XmlCategories_Messages();
 
+                fileName = pCopy.fileName;
+                ser = new XmlSerializer(typeof(XmlCategories_Messages));
+
                 status = GigaTouchGlobal.XmlStatus.Created;
             }
             else
@@ -296,6 +299,8 @@ namespace GigaTouch.XmlConversion.Categories
 
             try
             {
+                if (ser == null) ser = new XmlSerializer(typeof(XmlCategories_Messages));
+
                 // An empty filePath passes this check, and the file is then looked up as
                 // CharBackSlash followed by fileName. Path errors thrown here are caught and
                 // mapped through WriteException.
@@ -395,10 +400,10 @@ namespace GigaTouch.XmlConversion.Categories
             status = GigaTouchGlobal.XmlStatus.Saving;
             try
             {
-                //--- Delete old file
+                //--- Old file: replaced once the new one is written (Overwrite)
                 if (File.Exists(filePath + SystemUtil.CharBackSlash + fileName))
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
-                        retCode = SystemUtil.DeleteFile(filePath + SystemUtil.CharBackSlash + fileName);
+                        retCode = GigaTouchGlobal.RetCodes.Ok;
                     else
                         retCode = GigaTouchGlobal.RetCodes.FileExists;
                 //--- Write new file
@@ -406,13 +411,17 @@ namespace GigaTouch.XmlConversion.Categories
                 {
                     // The file is always written as UTF-8, one tab per nesting level, whatever
                     // encoding was detected on load.
-                    writer = new GigaTouch.Editors.XmlRawTextWriter(filePath + SystemUtil.CharBackSlash + fileName, Encoding.UTF8);
+                    writer = new GigaTouch.Editors.XmlRawTextWriter(filePath + SystemUtil.CharBackSlash + fileName + ".tmp", Encoding.UTF8);
                     writer.Formatting = Formatting.Indented;
                     writer.Indentation = 1;
                     writer.IndentChar = '\t';
 
                     ser.Serialize(writer, messages);
                     writer.Close();
+                    if (File.Exists(filePath + SystemUtil.CharBackSlash + fileName))
+                        retCode = SystemUtil.DeleteFile(filePath + SystemUtil.CharBackSlash + fileName);
+                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                        File.Move(filePath + SystemUtil.CharBackSlash + fileName + ".tmp", filePath + SystemUtil.CharBackSlash + fileName);
                 }
             }
             catch (Exception ex)
@@ -529,8 +538,7 @@ namespace GigaTouch.XmlConversion.Categories
 
             status = GigaTouchGlobal.XmlStatus.Closing;
 
-            // The serializer is dropped here and Open does not rebuild it, so Load or Save on a
-            // reopened instance ends in the exception path.
+            // The serializer is dropped here; Open rebuilds it before a later Load or Save.
             ser = null;
 
             if (retCode == GigaTouchGlobal.RetCodes.Ok)
@@ -598,6 +606,7 @@ namespace GigaTouch.XmlConversion.Categories
             {
                 if (messages != null)
                     messages.Sort();
+                retCode = GigaTouchGlobal.RetCodes.Ok;
 
             }
             catch (Exception ex)

@@ -116,6 +116,15 @@ namespace GigaTouch.XmlConversion.Categories
                 // The Pictures getter returns the field itself, so this copy and pCopy share one
                 // pictures instance.
                 this.pictures = pCopy.Pictures;
+                this.fileName = pCopy.fileName;
+                try
+                {
+                    ser = new XmlSerializer(typeof(XmlCategories_Pictures));
+                }
+                catch (Exception ex)
+                {
+                    GigaTouchGlobal.WriteException(ex);
+                }
                 status = GigaTouchGlobal.XmlStatus.Created;
             }
             else
@@ -222,6 +231,7 @@ namespace GigaTouch.XmlConversion.Categories
             errorMessages = new List<string>();
             try
             {
+                if (ser == null) { ser = new XmlSerializer(typeof(XmlCategories_Pictures)); }
                 if (System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(filePath)) || filePath == "")
                 {
                     // Name characters are checked before existence, so a bad name reports
@@ -300,23 +310,26 @@ namespace GigaTouch.XmlConversion.Categories
             {
                 if (System.IO.File.Exists(filePath + @"\" + fileName))
                 {
-                    // Overwrite deletes the old file first and stops with the delete's return code
-                    // if that fails. Any other mode leaves an existing file untouched and returns
-                    // FileExists.
+                    // Overwrite replaces the old file once the new one is written whole. Any other
+                    // mode leaves an existing file untouched and returns FileExists.
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
-                    { retCodes = SystemUtil.DeleteFile(filePath + @"\" + fileName); }
+                    { retCodes = GigaTouchGlobal.RetCodes.Ok; }
                     else { retCodes = GigaTouchGlobal.RetCodes.FileExists; }
                 }
 
                 if (retCodes == GigaTouchGlobal.RetCodes.Ok)
                 {
                     // Output is always UTF-8, indented with one tab per nesting level.
-                    XmlRawTextWriter xmlWrTxT = new XmlRawTextWriter(filePath + @"\" + fileName, System.Text.Encoding.UTF8);
+                    XmlRawTextWriter xmlWrTxT = new XmlRawTextWriter(filePath + @"\" + fileName + ".tmp", System.Text.Encoding.UTF8);
                     xmlWrTxT.Formatting = Formatting.Indented;
                     xmlWrTxT.Indentation = 1;
                     xmlWrTxT.IndentChar = ('\t');
                     ser.Serialize(xmlWrTxT, this.pictures);
                     xmlWrTxT.Close();
+                    if (System.IO.File.Exists(filePath + @"\" + fileName))
+                    { retCodes = SystemUtil.DeleteFile(filePath + @"\" + fileName); }
+                    if (retCodes == GigaTouchGlobal.RetCodes.Ok)
+                    { System.IO.File.Move(filePath + @"\" + fileName + ".tmp", filePath + @"\" + fileName); }
                 }
             }
             catch (System.Exception ex)
@@ -400,8 +413,8 @@ namespace GigaTouch.XmlConversion.Categories
             int retCodes = (int)GigaTouchGlobal.RetCodes.Ok;
 
             status = GigaTouchGlobal.XmlStatus.Closing;
-            // The serializer is built only in Init_XmlPicturesCat, so after Close a reopened
-            // instance ends in the exception paths of Deserialize and Serialize.
+            // The serializer is released here and built again by Open when the instance is
+            // reopened.
             ser = null;
             if (retCodes == 0) { status = GigaTouchGlobal.XmlStatus.Closed; statusOpened = false; statusLoaded = false; statusEdited = false; }
             return (GigaTouchGlobal.RetCodes)retCodes;

@@ -148,6 +148,8 @@ namespace GigaTouch.XmlConversion.Planogram
                 {
                     this.planogram = new XmlPlanogram_Planogram();
                 }
+                this.fileName = pCopy.FileName;
+                this.ser = new System.Xml.Serialization.XmlSerializer(typeof(XmlPlanogram_Planogram));
                 this.status = GigaTouchGlobal.XmlStatus.Created;
             }
             else
@@ -277,6 +279,10 @@ namespace GigaTouch.XmlConversion.Planogram
             errorMessages = new List<string>();
             try
             {
+                if (this.ser == null)
+                {
+                    this.ser = new System.Xml.Serialization.XmlSerializer(typeof(XmlPlanogram_Planogram));
+                }
                 // This tests the parent of filePath, while the file itself is looked for at
                 // filePath\fileName.
                 if (System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(filePath)) || filePath == "")
@@ -375,13 +381,13 @@ namespace GigaTouch.XmlConversion.Planogram
 
             try
             {
-                // Overwrite deletes the existing file before writing. Any other mode refuses with
-                // FileExists and leaves the file untouched.
+                // Overwrite replaces the existing file once the new one is written whole. Any other
+                // mode refuses with FileExists and leaves the file untouched.
                 if (File.Exists(filePath + @"\" + this.fileName))
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
                     {
-                        tmpResult = GigaTouch.SystemUtil.DeleteFile(filePath + @"\" + this.fileName);
+                        tmpResult = GigaTouchGlobal.RetCodes.Ok;
                     }
                     else
                     {
@@ -391,12 +397,20 @@ namespace GigaTouch.XmlConversion.Planogram
                 if (tmpResult == GigaTouchGlobal.RetCodes.Ok)
                 {
                     // Output is UTF-8, indented with one tab per nesting level.
-                    tw = new GigaTouch.Editors.XmlRawTextWriter(filePath + @"\" + this.fileName, Encoding.UTF8);
+                    tw = new GigaTouch.Editors.XmlRawTextWriter(filePath + @"\" + this.fileName + ".tmp", Encoding.UTF8);
                     tw.Formatting = Formatting.Indented;
                     tw.Indentation = 1;
                     tw.IndentChar = '\t';
                     ser.Serialize(tw, this.planogram);
                     tw.Close();
+                    if (File.Exists(filePath + @"\" + this.fileName))
+                    {
+                        tmpResult = GigaTouch.SystemUtil.DeleteFile(filePath + @"\" + this.fileName);
+                    }
+                    if (tmpResult == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        File.Move(filePath + @"\" + this.fileName + ".tmp", filePath + @"\" + this.fileName);
+                    }
                 }
             }
             catch (Exception ex)

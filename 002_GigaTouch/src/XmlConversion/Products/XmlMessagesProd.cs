@@ -97,6 +97,15 @@ namespace GigaTouch.XmlConversion.Products
                 else
                     messages = new XmlProducts_Messages();
 
+                fileName = pCopy.fileName;
+                try
+                {   ser = new System.Xml.Serialization.XmlSerializer(typeof(XmlProducts_Messages));
+                }
+                catch (Exception Ex)
+                {
+                    GigaTouchGlobal.WriteException(Ex);
+                }
+
                 status = GigaTouchGlobal.XmlStatus.Created;
                 return;
             }
@@ -244,6 +253,9 @@ namespace GigaTouch.XmlConversion.Products
 
             try
             {
+                if (ser == null)
+                    ser = new System.Xml.Serialization.XmlSerializer(typeof(XmlProducts_Messages));
+
                 if (Directory.Exists(Path.GetDirectoryName(filePath)) || (filePath == ""))
                 {
                     invalidkChar = GTGlobal.StringManager.InvalidCharsInName(fileName);
@@ -338,13 +350,12 @@ namespace GigaTouch.XmlConversion.Products
             status = GigaTouchGlobal.XmlStatus.Saving;
             try
             {
-                // In Overwrite mode the existing file is deleted before writing. In any other mode
-                // an existing file stops the save with FileExists. A failed delete also stops the
-                // write.
+                // In Overwrite mode the existing file is replaced once the new one is written
+                // whole. In any other mode an existing file stops the save with FileExists.
                 if (File.Exists(filePath + @"\" + fileName))
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
-                        retCode = SystemUtil.DeleteFile(filePath + @"\" + fileName);
+                        retCode = GigaTouchGlobal.RetCodes.Ok;
                     else
                         retCode = GigaTouchGlobal.RetCodes.FileExists;
                 }
@@ -352,7 +363,7 @@ namespace GigaTouch.XmlConversion.Products
                 if (retCode == GigaTouchGlobal.RetCodes.Ok)
                 {
                     // The file is always written as UTF-8, whatever Encoding reported after Load.
-                    GigaTouch.Editors.XmlRawTextWriter codGenwriter = new GigaTouch.Editors.XmlRawTextWriter(filePath + @"\" + fileName, Encoding.UTF8);
+                    GigaTouch.Editors.XmlRawTextWriter codGenwriter = new GigaTouch.Editors.XmlRawTextWriter(filePath + @"\" + fileName + ".tmp", Encoding.UTF8);
                     writer = codGenwriter;
                     codGenwriter.Formatting = Formatting.Indented;
                     // Nesting is indented one tab per level.
@@ -362,6 +373,10 @@ namespace GigaTouch.XmlConversion.Products
                     ser.Serialize(codGenwriter, messages);
 
                     codGenwriter.Close();
+                    if (File.Exists(filePath + @"\" + fileName))
+                        retCode = SystemUtil.DeleteFile(filePath + @"\" + fileName);
+                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                        File.Move(filePath + @"\" + fileName + ".tmp", filePath + @"\" + fileName);
                 }
 
             }
@@ -414,7 +429,7 @@ namespace GigaTouch.XmlConversion.Products
 
         private GigaTouchGlobal.RetCodes Deserialize(string filePath)
         {
-            XmlReader reader;
+            XmlReader reader = null;
             XmlTextReader encReader;
             XmlReaderSettings settings1 = new XmlReaderSettings();
             GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Ok;
@@ -459,6 +474,8 @@ namespace GigaTouch.XmlConversion.Products
             }
             finally
             {
+                if (reader != null)
+                    reader.Close();
                 reader = null;
             }
 

@@ -140,6 +140,9 @@ namespace GigaTouch.XmlConversion.Products
                     priceLines = new XmlProducts_PriceLines();
 				}
 
+                fileName = pCopy.fileName;
+                ser = new XmlSerializer(typeof(XmlProducts_PriceLines));
+
                 status = GigaTouchGlobal.XmlStatus.Created;
 			}
 			else
@@ -298,6 +301,10 @@ namespace GigaTouch.XmlConversion.Products
 
             try
             {
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlProducts_PriceLines));
+                }
                 // An empty filePath skips the directory check, and the existence test then runs on
                 // "\" + fileName.
                 if ((Directory.Exists(Path.GetDirectoryName(filePath))) || (filePath == ""))
@@ -387,8 +394,9 @@ namespace GigaTouch.XmlConversion.Products
         }
 
 		/// <summary>
-		/// In Overwrite mode an existing file is deleted first. Any other mode returns FileExists
-		/// and writes nothing. The output is always UTF-8, whatever Encoding was read at load time.
+		/// In Overwrite mode an existing file is replaced once the new one is written whole. Any
+		/// other mode returns FileExists and writes nothing. The output is always UTF-8, whatever
+		/// Encoding was read at load time.
 		/// </summary>
 		private GigaTouchGlobal.RetCodes Serialize(String filePath, GigaTouchGlobal.SaveMode saveMode)
 		{
@@ -404,7 +412,7 @@ namespace GigaTouch.XmlConversion.Products
 				{
 					if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
 					{
-                        retcod = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                        retcod = GigaTouchGlobal.RetCodes.Ok;
 					}
 					else
 					{
@@ -412,10 +420,9 @@ namespace GigaTouch.XmlConversion.Products
 					}
 				}
 
-                // A failed delete stops the write and its code is returned.
                 if (retcod == GigaTouchGlobal.RetCodes.Ok)
                 {
-                    XmlRawTextWriter xmlWriter2 = new XmlRawTextWriter(filePath + "\\" + fileName, System.Text.Encoding.UTF8);
+                    XmlRawTextWriter xmlWriter2 = xmlWriter = new XmlRawTextWriter(filePath + "\\" + fileName + ".tmp", System.Text.Encoding.UTF8);
                     xmlWriter2.Formatting   = Formatting.Indented;
                     // One tab per nesting level.
                     xmlWriter2.Indentation  = 1;
@@ -423,6 +430,15 @@ namespace GigaTouch.XmlConversion.Products
 
                     ser.Serialize(xmlWriter2, priceLines);
                     xmlWriter2.Close();
+                    // A failed delete of the old file leaves it in place and its code is returned.
+                    if (File.Exists(filePath + "\\" + fileName))
+                    {
+                        retcod = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                    }
+                    if (retcod == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+                    }
                 }
 
 			}
@@ -482,8 +498,8 @@ namespace GigaTouch.XmlConversion.Products
 		/// </summary>
 		private GigaTouchGlobal.RetCodes Deserialize(String filePath)
 		{
-            XmlReader xmlReader;
-            XmlTextReader xmlReader2;
+            XmlReader xmlReader = null;
+            XmlTextReader xmlReader2 = null;
 			XmlReaderSettings settings  = new XmlReaderSettings();
             GigaTouchGlobal.RetCodes retcod     = GigaTouchGlobal.RetCodes.Ok;
 
@@ -526,6 +542,14 @@ namespace GigaTouch.XmlConversion.Products
             }
             finally
             {
+                if (xmlReader != null)
+                {
+                    xmlReader.Close();
+                }
+                if (xmlReader2 != null)
+                {
+                    xmlReader2.Close();
+                }
                 xmlReader = null;
             }
 
@@ -538,8 +562,8 @@ namespace GigaTouch.XmlConversion.Products
 		}
 
         /// <summary>
-        /// Drops the serializer and clears all three flags. ser is only created during setup, so
-        /// saving or loading afterwards needs a new instance.
+        /// Drops the serializer and clears all three flags. The next Open builds the serializer
+        /// again.
         /// </summary>
         public GigaTouchGlobal.RetCodes Close()
         {

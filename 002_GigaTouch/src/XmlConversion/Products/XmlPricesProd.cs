@@ -108,6 +108,7 @@ namespace GigaTouch.XmlConversion.Products {
                prices=pCopy.Prices;
             else
                prices=new XmlProducts_Prices();
+            fileName=pCopy.fileName;
             status=GigaTouchGlobal.XmlStatus.Created;
          }
          else
@@ -319,23 +320,29 @@ namespace GigaTouch.XmlConversion.Products {
          status=GigaTouchGlobal.XmlStatus.Saving;
 
          try {
-            // Overwrite deletes the existing file first, and a failed delete returns its code
-            // without writing; any other mode returns FileExists and leaves the file untouched.
+            // Overwrite replaces the existing file once the new one is written whole; any other
+            // mode returns FileExists and leaves the file untouched.
             if(File.Exists(filePath+@"\"+fileName)) {
                if(saveMode==GigaTouchGlobal.SaveMode.Overwrite)
-                  retCode=SystemUtil.DeleteFile(filePath+@"\"+fileName);
+                  retCode=GigaTouchGlobal.RetCodes.Ok;
                else
                   retCode=GigaTouchGlobal.RetCodes.FileExists;
             }
             if(retCode==GigaTouchGlobal.RetCodes.Ok) {
+               if(ser==null)
+                  ser=new XmlSerializer(typeof(XmlProducts_Prices));
                // The file is always written as UTF-8, whatever Encoding reported after the last
                // load.
-               fullLabelsFile=new XmlRawTextWriter(filePath+@"\"+fileName,Encoding.UTF8);
+               fullLabelsFile=new XmlRawTextWriter(filePath+@"\"+fileName+".tmp",Encoding.UTF8);
                fullLabelsFile.Formatting=System.Xml.Formatting.Indented;
                fullLabelsFile.Indentation=1;
                fullLabelsFile.IndentChar='\t';
                ser.Serialize(fullLabelsFile,prices);
                fullLabelsFile.Close();
+               if(File.Exists(filePath+@"\"+fileName))
+                  retCode=SystemUtil.DeleteFile(filePath+@"\"+fileName);
+               if(retCode==GigaTouchGlobal.RetCodes.Ok)
+                  File.Move(filePath+@"\"+fileName+".tmp",filePath+@"\"+fileName);
             }
          }
          catch(Exception e) {
@@ -384,6 +391,8 @@ namespace GigaTouch.XmlConversion.Products {
          status=GigaTouchGlobal.XmlStatus.Loading;
 
          try {
+            if(ser==null)
+               ser=new XmlSerializer(typeof(XmlProducts_Prices));
             settings.CloseInput=true;
             reader=XmlReader.Create(filePath+@"\"+fileName,settings);
             prices=new XmlProducts_Prices();

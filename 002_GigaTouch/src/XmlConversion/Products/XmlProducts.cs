@@ -48,7 +48,7 @@ namespace GigaTouch.XmlConversion.Products
 
         /// <summary>
         /// Built once per instance for XmlProducts_Products and reused by Serialize and
-        /// Deserialize. It is null after Close.
+        /// Deserialize. It is null after Close until the next Open.
         /// </summary>
         private XmlSerializer           ser             = null;
 
@@ -138,6 +138,16 @@ namespace GigaTouch.XmlConversion.Products
                 else
                 {
                     products    = new XmlProducts_Products();
+                }
+
+                fileName    = pCopy.fileName;
+                try
+                {
+                    ser = new XmlSerializer(typeof(XmlProducts_Products));
+                }
+                catch (Exception e)
+                {
+                    GigaTouchGlobal.WriteException(e);
                 }
 
                 status        = GigaTouchGlobal.XmlStatus.Created;
@@ -316,6 +326,10 @@ namespace GigaTouch.XmlConversion.Products
             
             try
             {
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlProducts_Products));
+                }
                 // Directory.Exists tests the parent of filePath, not filePath itself: for
                 // C:\Gt\Xml it checks C:\Gt. The file is then looked for at filePath + "\" +
                 // fileName.
@@ -446,14 +460,13 @@ namespace GigaTouch.XmlConversion.Products
 
             try
             {
-                // With Overwrite, an existing file is deleted first, and a failed delete returns
-                // its code without writing. Any other mode leaves an existing file alone and
-                // returns FileExists.
+                // With Overwrite, an existing file is replaced once the new one is written whole.
+                // Any other mode leaves an existing file alone and returns FileExists.
                 if (File.Exists(filePath + @"\" + fileName))
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
                     {
-                        retVal = SystemUtil.DeleteFile(filePath + @"\" + fileName);
+                        retVal = GigaTouchGlobal.RetCodes.Ok;
                     }
                     else
                     {
@@ -466,13 +479,21 @@ namespace GigaTouch.XmlConversion.Products
                 if (retVal == GigaTouchGlobal.RetCodes.Ok)
                 {
                     //Serializes
-                    xmlWriter               = new XmlRawTextWriter(filePath + "\\" + fileName, System.Text.Encoding.UTF8);
+                    xmlWriter               = new XmlRawTextWriter(filePath + "\\" + fileName + ".tmp", System.Text.Encoding.UTF8);
                     xmlWriter.Formatting    = Formatting.Indented; //Utilizza le ritorno carrello e le tabulazioni riferite agli elementi xml a seconda della gerarchia.
                     xmlWriter.Indentation   = 1; //Numero di caratteri di indentazione, corrisponde alle tabulazioni per ciascun elemento xml.
                     xmlWriter.IndentChar    = '\t'; //Carattere da utilizzare per l'indentazione: tabulazione.
 
                     this.ser.Serialize(xmlWriter, this.products);
                     xmlWriter.Close();
+                    if (File.Exists(filePath + @"\" + fileName))
+                    {
+                        retVal = SystemUtil.DeleteFile(filePath + @"\" + fileName);
+                    }
+                    if (retVal == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        File.Move(filePath + @"\" + fileName + ".tmp", filePath + @"\" + fileName);
+                    }
 
                 }
             }
@@ -582,6 +603,7 @@ namespace GigaTouch.XmlConversion.Products
             }
             catch (Exception e)
             {
+                if (xmlReader != null) { xmlReader.Close(); }
                 retVal = GigaTouchGlobal.WriteException(e);
             }
             finally
@@ -609,8 +631,7 @@ namespace GigaTouch.XmlConversion.Products
             int retVal = 0;
 
             status            = GigaTouchGlobal.XmlStatus.Closing;
-            // With the serializer dropped, a later Load or Save on this instance fails inside its
-            // try block. products is kept.
+            // The serializer is dropped here and built again by the next Open. products is kept.
             ser               = null;
 
             if (retVal == 0)

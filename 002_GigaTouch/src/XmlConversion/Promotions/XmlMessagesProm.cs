@@ -172,6 +172,8 @@ namespace GigaTouch.XmlConversion.Promotions
                     messages = new XmlPromotions_Messages();
                 }
 
+                fileName = pCopy.fileName;
+
                 status = XmlStatus.Created;
             }
             else
@@ -401,8 +403,8 @@ namespace GigaTouch.XmlConversion.Promotions
         }
 
         /// <summary>
-        /// An existing file is deleted in Overwrite mode. Otherwise FileExists is returned and
-        /// nothing is written.
+        /// In Overwrite mode an existing file is replaced once the new one is written whole.
+        /// Otherwise FileExists is returned and nothing is written.
         /// </summary>
         private RetCodes Serialize(string filePath, SaveMode saveMode)
         {
@@ -415,11 +417,13 @@ namespace GigaTouch.XmlConversion.Promotions
 
             try
             {
+                if (ser == null) ser = new XmlSerializer(typeof(XmlPromotions_Messages));
+
                 if (File.Exists(filePath + "\\" + fileName))
                 {
                     if (saveMode == SaveMode.Overwrite)//se il file esiste e ha attivato OVERWRITE
                     {
-                        retValue = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                        retValue = RetCodes.Ok;
                     }
                     else
                     {
@@ -431,13 +435,21 @@ namespace GigaTouch.XmlConversion.Promotions
                 {
                     // Always writes UTF-8 with one tab per indent level, whatever Encoding was
                     // read at load.
-                    writerRawText = new XmlRawTextWriter(filePath + "\\" + fileName, Encoding.UTF8);
+                    writerRawText = new XmlRawTextWriter(filePath + "\\" + fileName + ".tmp", Encoding.UTF8);
                     writerRawText.Formatting = Formatting.Indented;
                     writerRawText.Indentation = 1;
                     writerRawText.IndentChar = '\t';
 
                     ser.Serialize(writerRawText, messages);
                     writerRawText.Close();
+                    if (File.Exists(filePath + "\\" + fileName))
+                    {
+                        retValue = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+                    }
+                    if (retValue == RetCodes.Ok)
+                    {
+                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+                    }
                 }
             }
             catch (Exception exception)
@@ -495,7 +507,7 @@ namespace GigaTouch.XmlConversion.Promotions
 
         private RetCodes Deserialize(string filePath)
         {
-            XmlReader reader;
+            XmlReader reader = null;
             XmlReaderSettings readerSettings = new XmlReaderSettings();
 
             RetCodes retValue = RetCodes.Ok;
@@ -506,6 +518,8 @@ namespace GigaTouch.XmlConversion.Promotions
             try
             {
                 readerSettings.CloseInput = true;
+
+                if (ser == null) ser = new XmlSerializer(typeof(XmlPromotions_Messages));
 
                 reader = XmlReader.Create(filePath + "\\" + fileName, readerSettings);
 
@@ -545,6 +559,7 @@ namespace GigaTouch.XmlConversion.Promotions
             }
             finally
             {
+                if (reader != null) reader.Close();
                 reader = null;
             }
 

@@ -101,15 +101,14 @@ namespace GigaTouch.XmlConversion.Promotions
 		}
 		/// <summary>
 		/// A null source falls back to the default file name and an empty list. A non-null source
-		/// only takes its pictures, through the Pictures setter.
+		/// takes its file name and pictures.
 		/// </summary>
 		public XmlPicturesProm(XmlPicturesProm pCopy)
 		{
 			this.status = GigaTouchGlobal.XmlStatus.Creating;
 			if (pCopy != null)
 			{
-				this.pictures = pCopy.Pictures;
-				this.status = GigaTouchGlobal.XmlStatus.Created;
+				Init_XmlPicturesProm(pCopy.fileName, pCopy.Pictures);
 			}
 			else
 			{
@@ -238,6 +237,10 @@ namespace GigaTouch.XmlConversion.Promotions
 
 			try
 			{
+				if (this.ser == null)
+				{
+					this.ser = new XmlSerializer(typeof(GigaTouch.XmlConversion.Promotions.XmlPromotions_Pictures));
+				}
 				if (Directory.Exists(Path.GetDirectoryName(filePath)) || filePath == "")
 				{
 					invalidChars = GigaTouch.GTGlobal.StringManager.InvalidCharsInName(this.fileName);
@@ -331,13 +334,13 @@ namespace GigaTouch.XmlConversion.Promotions
 
 			try
 			{
-				// Overwrite deletes the old file first; any other mode stops with FileExists and
-				// writes nothing.
+				// Overwrite replaces the old file once the new one is written whole; any other mode
+				// stops with FileExists and writes nothing.
 				if (System.IO.File.Exists(filePath + "\\" + this.fileName))
 				{
 					if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
 					{
-						ret = GigaTouch.SystemUtil.DeleteFile(filePath + "\\" + this.fileName);
+						ret = GigaTouchGlobal.RetCodes.Ok;
 					}
 					else
 					{
@@ -348,18 +351,25 @@ namespace GigaTouch.XmlConversion.Promotions
 				{
 					// Always writes UTF-8, whatever the Encoding property holds. Each level is
 					// indented by one tab.
-					w = new GigaTouch.Editors.XmlRawTextWriter(filePath + "\\" + this.fileName, Encoding.UTF8);
+					w = new GigaTouch.Editors.XmlRawTextWriter(filePath + "\\" + this.fileName + ".tmp", Encoding.UTF8);
 					w.Formatting = Formatting.Indented;
 					w.Indentation = 1;
 					w.IndentChar = '\t';
 					this.ser.Serialize(w, this.pictures);
 					w.Close();
+					if (System.IO.File.Exists(filePath + "\\" + this.fileName))
+					{
+						ret = GigaTouch.SystemUtil.DeleteFile(filePath + "\\" + this.fileName);
+					}
+					if (ret == GigaTouchGlobal.RetCodes.Ok)
+					{
+						System.IO.File.Move(filePath + "\\" + this.fileName + ".tmp", filePath + "\\" + this.fileName);
+					}
 				}
 			}
 			catch (Exception ex)
 			{
-				// Closing here releases the file handle. With Overwrite the old file has already
-				// been deleted at this point.
+				// Closing here releases the file handle. The old file is still in place.
 				if (w != null)
 				{
 					if (w.WriteState != System.Xml.WriteState.Closed)

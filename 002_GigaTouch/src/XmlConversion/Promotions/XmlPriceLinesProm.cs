@@ -143,6 +143,8 @@ namespace GigaTouch.XmlConversion.Promotions
                 else
                     priceLines = new XmlPromotions_PriceLines();
 
+                fileName = pCopy.fileName;
+
                 // stato
                 status = GigaTouchGlobal.XmlStatus.Created;
             }
@@ -395,8 +397,8 @@ namespace GigaTouch.XmlConversion.Promotions
         }
 
         /// <summary>
-        /// With Overwrite an existing file is deleted first; any other mode returns FileExists and
-        /// writes nothing.
+        /// With Overwrite an existing file is replaced once the new one is written whole; any other
+        /// mode returns FileExists and writes nothing.
         /// </summary>
         private GigaTouchGlobal.RetCodes Serialize(string filePath, GigaTouchGlobal.SaveMode saveMode)
         {
@@ -413,15 +415,18 @@ namespace GigaTouch.XmlConversion.Promotions
                 if (System.IO.File.Exists(filePath + @"\" + fileName))
                 {
                     if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
-                        retCode = SystemUtil.DeleteFile(filePath + @"\" + fileName);
+                        retCode = GigaTouchGlobal.RetCodes.Ok;
                     else
                         retCode = GigaTouchGlobal.RetCodes.FileExists;
                 }
 
                 if (retCode == GigaTouchGlobal.RetCodes.Ok)
                 {
+                    if (ser == null)
+                        ser = new XmlSerializer(typeof(XmlPromotions_PriceLines));
+
                     //Creo l'xml nella directory specificata
-                    myXml = new XmlRawTextWriter(filePath + @"\" + fileName, System.Text.Encoding.UTF8);
+                    myXml = new XmlRawTextWriter(filePath + @"\" + fileName + ".tmp", System.Text.Encoding.UTF8);
                     // One tab per nesting level.
                     myXml.Formatting = System.Xml.Formatting.Indented;
                     myXml.Indentation = 1;
@@ -432,6 +437,10 @@ namespace GigaTouch.XmlConversion.Promotions
 
                     //Chiudo l'istanza dell'xml
                     myXml.Close();
+                    if (System.IO.File.Exists(filePath + @"\" + fileName))
+                        retCode = SystemUtil.DeleteFile(filePath + @"\" + fileName);
+                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                        System.IO.File.Move(filePath + @"\" + fileName + ".tmp", filePath + @"\" + fileName);
                 }
             }
             catch (Exception ex)
@@ -480,7 +489,8 @@ namespace GigaTouch.XmlConversion.Promotions
 
         private GigaTouchGlobal.RetCodes Deserialize(string filePath)
         {
-            XmlReader xmlRead;
+            XmlReader xmlRead = null;
+            XmlTextReader encodingReader = null;
             XmlReaderSettings readerSettings = new XmlReaderSettings();
 
             GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Ok;
@@ -492,6 +502,9 @@ namespace GigaTouch.XmlConversion.Promotions
             {
                 readerSettings.CloseInput = true;
 
+                if (ser == null)
+                    ser = new XmlSerializer(typeof(XmlPromotions_PriceLines));
+
                 xmlRead = XmlReader.Create(filePath + @"\" + fileName, readerSettings);
                 // Because the empty list is assigned before deserializing, a read that throws
                 // leaves an empty list rather than the previously loaded data.
@@ -501,7 +514,7 @@ namespace GigaTouch.XmlConversion.Promotions
                 xmlRead.Close();
 
                 //valutare valore di encoding
-                XmlTextReader encodingReader = new XmlTextReader((filePath + @"\" + fileName));
+                encodingReader = new XmlTextReader((filePath + @"\" + fileName));
                 // With no resolver, reading the declaration fetches no external resources.
                 encodingReader.XmlResolver = null;
                 // The first Read returns the XML declaration, whose Value is its text, such as
@@ -525,6 +538,10 @@ namespace GigaTouch.XmlConversion.Promotions
             }
             finally
             {
+                if (xmlRead != null)
+                    xmlRead.Close();
+                if (encodingReader != null)
+                    encodingReader.Close();
                 xmlRead = null;
             }
 

@@ -119,6 +119,15 @@ namespace GigaTouch.XmlConversion.Promotions
 			// show in both.
 			if(pCopy != null)
 			{
+				fileName = pCopy.fileName;
+				try
+				{
+					ser = new XmlSerializer(typeof(XmlPromotions_Prices));
+				}
+				catch(System.Exception ex)
+				{
+					GigaTouchGlobal.WriteException(ex);
+				}
 				if(pCopy.Prices != null)
 				{
 					prices = pCopy.Prices;
@@ -261,6 +270,10 @@ namespace GigaTouch.XmlConversion.Promotions
 			errorMessages = new List<string>();
 			try
 			{
+				if(ser == null)
+				{
+					ser = new XmlSerializer(typeof(XmlPromotions_Prices));
+				}
 				// Costruzione structure di conversione xml
 				if(System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(filePath)) || filePath == "")
 				{
@@ -357,13 +370,13 @@ namespace GigaTouch.XmlConversion.Promotions
 			status = GigaTouchGlobal.XmlStatus.Saving;
 			try
 			{
-				// In Overwrite mode an existing file is deleted first. Any other mode returns
-				// FileExists and writes nothing.
+				// In Overwrite mode an existing file is replaced once the new one is written whole.
+				// Any other mode returns FileExists and writes nothing.
 				if(System.IO.File.Exists(filePath + "\\" + fileName ))
 				{
 					if(saveMode == GigaTouchGlobal.SaveMode.Overwrite)
 					{
-						retVal = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+						retVal = GigaTouchGlobal.RetCodes.Ok;
 					}
 					else
 					{
@@ -374,13 +387,21 @@ namespace GigaTouch.XmlConversion.Promotions
 				if(retVal == GigaTouchGlobal.RetCodes.Ok)
 				{
 					// Output is always UTF-8, indented with one tab per level.
-					_wrt = new XmlRawTextWriter(filePath + "\\" + fileName, System.Text.Encoding.UTF8);
+					_wrt = new XmlRawTextWriter(filePath + "\\" + fileName + ".tmp", System.Text.Encoding.UTF8);
 					_wrt.Formatting = Formatting.Indented;
 					_wrt.Indentation = 1;
 					_wrt.IndentChar = '\t';
 
 					ser.Serialize(_wrt, prices);
 					_wrt.Close();
+					if(System.IO.File.Exists(filePath + "\\" + fileName))
+					{
+						retVal = SystemUtil.DeleteFile(filePath + "\\" + fileName);
+					}
+					if(retVal == GigaTouchGlobal.RetCodes.Ok)
+					{
+						System.IO.File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+					}
 				}
 			}
 			catch(System.Exception ex)
@@ -493,8 +514,7 @@ namespace GigaTouch.XmlConversion.Promotions
 			// Segnalazione inizio manipolazione
 			status = GigaTouchGlobal.XmlStatus.Closing;
 
-			// After Close the serializer is gone, so this instance cannot serialize or deserialize
-			// again.
+			// After Close the serializer is gone until Open creates it again.
 			ser = null;
 
 			if(retVal == 0)
