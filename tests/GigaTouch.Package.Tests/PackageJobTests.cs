@@ -317,6 +317,8 @@ namespace GigaTouch.Package.Tests
             XmlStateMachine_Button button = new XmlStateMachine_Button(7, 0, 0, 100, 50);
             XmlStateMachine_ContainerType container = new XmlStateMachine_ContainerType(1, 0, new List<XmlStateMachine_ScreenObject> { label, button });
             Assert.Same(button, Assert.Single(container.Buttons));
+            // the state machine's load indexes its containers
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, container.InitIndexes());
             StateMachineObjectDefinition edited = new StateMachineObjectDefinition();
             edited.Item = new StateMachineItemDefinition(7, GigaTouchGlobal.PreviewableScreenObject.Button);
             edited.Container = new StateMachineItemDefinition(7, GigaTouchGlobal.PreviewableScreenObject.Button);

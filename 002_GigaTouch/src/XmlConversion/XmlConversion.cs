@@ -807,7 +807,7 @@ namespace GigaTouch.XmlConversion
                             {
                                 if (buttons[i].Id == pObject.Id)
                                 {
-                                    content[GetContentIndexOfButton(i)] = buttons[i];
+                                    content[buttons[i].ParentContainerContentIndex] = buttons[i];
                                     break;
                                 }
                             }
@@ -818,7 +818,7 @@ namespace GigaTouch.XmlConversion
                                     // Any other object is reached through the button that holds
                                     // it, and that button's result becomes this method's result.
                                     retCode = buttons[i].SetEdited(pObject);
-                                    content[GetContentIndexOfButton(i)] = buttons[i];
+                                    content[buttons[i].ParentContainerContentIndex] = buttons[i];
                                     break;
                                 }
                             }
@@ -834,21 +834,6 @@ namespace GigaTouch.XmlConversion
             }
 
             return retCode;
-        }
-
-        private int GetContentIndexOfButton(int pButtonIndex)
-        {
-            int count = 0;
-            for (int j = 0; j < content.Count; j++)
-            {
-                if (content[j].GetType() == typeof(XmlStateMachine_Button))
-                {
-                    if (count == pButtonIndex)
-                        return j;
-                    count++;
-                }
-            }
-            return -1;
         }
 
         /// <summary>

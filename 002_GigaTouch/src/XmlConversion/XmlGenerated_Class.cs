@@ -125,9 +125,9 @@ namespace GigaTouch.XmlConversion
 							{
 								if (buttons[i].Id == pObject.Id)
 								{
-									// buttons[i] is written back to the slot of the i-th button in
-									// Content, in the same order FindAll kept.
-									content[ContentIndexOfButton(i)] = buttons[i];
+									// buttons[i] is written back to its own slot in Content, which
+									// InitIndexes stored on it.
+									content[buttons[i].ParentContainerContentIndex] = buttons[i];
 									break;
 								}
 							}
@@ -138,7 +138,7 @@ namespace GigaTouch.XmlConversion
 								if (buttons[i].Id == pObject.ContainerId)
 								{
 									retValue = buttons[i].SetEdited(pObject);
-									content[ContentIndexOfButton(i)] = buttons[i];
+									content[buttons[i].ParentContainerContentIndex] = buttons[i];
 									break;
 								}
 							}
@@ -154,23 +154,6 @@ namespace GigaTouch.XmlConversion
 			return retValue;
 		}
 
-
-		private int ContentIndexOfButton(int buttonIndex)
-		{
-			int count = 0;
-			for (int j = 0; j < content.Count; j++)
-			{
-				if (content[j] is XmlStateMachine_Button)
-				{
-					if (count == buttonIndex)
-					{
-						return j;
-					}
-					count++;
-				}
-			}
-			return -1;
-		}
 
 		/// <summary>
 		/// Stores each item's position in Content so items can find their slot later. Buttons also
@@ -357,9 +340,9 @@ namespace GigaTouch.XmlConversion
 							{
 								if (buttons[i].Id == pObject.Id)
 								{
-									// The i-th button is written to the slot of the i-th button in
-									// Content, in the cached order.
-									content[ContentIndexOfButton(i)] = buttons[i];
+									// buttons[i] is written back to its own slot in Content, which
+									// InitIndexes stored on it.
+									content[buttons[i].ParentContainerContentIndex] = buttons[i];
 									break;
 								}
 							}
@@ -368,7 +351,7 @@ namespace GigaTouch.XmlConversion
 								if (buttons[i].Id == pObject.ContainerId)
 								{
 									retValue = buttons[i].SetEdited(pObject);
-									content[ContentIndexOfButton(i)] = buttons[i];
+									content[buttons[i].ParentContainerContentIndex] = buttons[i];
 									break;
 								}
 							}
@@ -383,23 +366,6 @@ namespace GigaTouch.XmlConversion
 			return retValue;
 		}
 
-
-		private int ContentIndexOfButton(int buttonIndex)
-		{
-			int count = 0;
-			for (int j = 0; j < content.Count; j++)
-			{
-				if (content[j] is XmlStateMachine_Button)
-				{
-					if (count == buttonIndex)
-					{
-						return j;
-					}
-					count++;
-				}
-			}
-			return -1;
-		}
 
 		/// <summary>
 		/// Records each item's index in Content and lets every button index its own children. The
