@@ -1,5 +1,5 @@
 // Stand-in for the Infragistics Excel document library (Infragistics.Documents.Excel), written from
-// the callers in 002_GigaTouch: a workbook in the old binary format (.xls) or the Office Open XML
+// the callers in GigaTouch: a workbook in the old binary format (.xls) or the Office Open XML
 // format (.xlsx), created empty or loaded from a file, and saved to a file. NPOI holds and writes it.
 
 using System.IO;

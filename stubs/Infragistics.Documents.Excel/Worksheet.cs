@@ -1,5 +1,5 @@
 // Stand-in for the Infragistics Excel document library (Infragistics.Documents.Excel), written from
-// the callers in 002_GigaTouch: worksheets, their columns, rows and cells. Rows and cells are created
+// the callers in GigaTouch: worksheets, their columns, rows and cells. Rows and cells are created
 // in the NPOI sheet only when a value is written, so reading an empty cell gives null.
 
 using System;

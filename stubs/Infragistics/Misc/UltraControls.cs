@@ -1,4 +1,4 @@
-// Stand-in for the Infragistics WinForms suite, written from the callers in 002_GigaTouch:
+// Stand-in for the Infragistics WinForms suite, written from the callers in GigaTouch:
 // the simple controls of Infragistics.Win.Misc, each on its WinForms twin.
 
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the Infragistics WinForms suite, written from the callers in 002_GigaTouch:
+// Stand-in for the Infragistics WinForms suite, written from the callers in GigaTouch:
 // a component that lays the children of its container out in a flow.
 
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the Infragistics WinForms suite, written from the callers in 002_GigaTouch:
+// Stand-in for the Infragistics WinForms suite, written from the callers in GigaTouch:
 // a navigation (breadcrumb) bar over a tree of locations, shown as a tool strip with one
 // split button per location on the path to the selected one.
 

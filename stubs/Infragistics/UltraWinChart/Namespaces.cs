@@ -1,4 +1,4 @@
-// Stand-in for the Infragistics WinForms suite, written from the callers in 002_GigaTouch:
+// Stand-in for the Infragistics WinForms suite, written from the callers in GigaTouch:
 // namespaces the program's files import (using lines) without using any of their types.
 // A namespace exists for the compiler only through a public type, hence these empty markers;
 // dropping those using lines from the program's files would make them unneeded.

@@ -1,4 +1,4 @@
-// Stand-in for the Infragistics WinForms suite, written from the callers in 002_GigaTouch:
+// Stand-in for the Infragistics WinForms suite, written from the callers in GigaTouch:
 // the enumerations of Infragistics.Win.UltraWinDock with the values the program uses.
 
 namespace Infragistics.Win.UltraWinDock

@@ -1,4 +1,4 @@
-// Stand-in for the Infragistics WinForms suite, written from the callers in 002_GigaTouch:
+// Stand-in for the Infragistics WinForms suite, written from the callers in GigaTouch:
 // the dock manager and its panes. The designer code builds the docked windows itself (panels
 // docked on the form); the manager keeps the panes, hides them, and saves and loads the
 // docked areas' sizes as XML.

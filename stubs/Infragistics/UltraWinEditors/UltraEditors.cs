@@ -1,4 +1,4 @@
-// Stand-in for the Infragistics WinForms suite, written from the callers in 002_GigaTouch:
+// Stand-in for the Infragistics WinForms suite, written from the callers in GigaTouch:
 // the editor controls of Infragistics.Win.UltraWinEditors, each on its WinForms twin.
 
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the Infragistics WinForms suite, written from the callers in 002_GigaTouch:
+// Stand-in for the Infragistics WinForms suite, written from the callers in GigaTouch:
 // an explorer bar of groups with items, shown as a tree (a group is a node, its items are its
 // children); a group's header colour and an item's image are applied, the rest kept as data.
 

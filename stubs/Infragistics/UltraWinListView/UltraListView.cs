@@ -1,4 +1,4 @@
-// Stand-in for the Infragistics WinForms suite, written from the callers in 002_GigaTouch:
+// Stand-in for the Infragistics WinForms suite, written from the callers in GigaTouch:
 // a list view on the WinForms ListView: items with keyed sub items, a main column and sub item
 // columns (sorted by their comparers when a header is clicked), groups, per-item images and
 // the activation, double click and tool tip events.

@@ -1,4 +1,4 @@
-// Stand-in for the Infragistics WinForms suite, written from the callers in 002_GigaTouch:
+// Stand-in for the Infragistics WinForms suite, written from the callers in GigaTouch:
 // the tools of the toolbars manager (button, state button, combo box), their shared and
 // instance properties, and the events the manager raises for them.
 

@@ -1,4 +1,4 @@
-// Stand-in for the Infragistics WinForms suite, written from the callers in 002_GigaTouch:
+// Stand-in for the Infragistics WinForms suite, written from the callers in GigaTouch:
 // the toolbars manager and its ribbon. Tools are kept by key; the ribbon is shown on the form
 // it docks in as a strip of tabs (with the application menu first) over a tool strip with the
 // selected tab's groups. Clicks raise ToolClick with the tool, tab clicks

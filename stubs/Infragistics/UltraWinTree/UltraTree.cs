@@ -1,4 +1,4 @@
-// Stand-in for the Infragistics WinForms suite, written from the callers in 002_GigaTouch:
+// Stand-in for the Infragistics WinForms suite, written from the callers in GigaTouch:
 // a tree on the WinForms TreeView, its nodes (keyed TreeNodes), node appearances (colours and
 // images applied to the nodes), selection and expansion events.
 

@@ -1,4 +1,4 @@
-// Stand-in for the Infragistics WinForms suite, written from the callers in 002_GigaTouch:
+// Stand-in for the Infragistics WinForms suite, written from the callers in GigaTouch:
 // Appearance and its kin. They hold what the designers and the code set; what maps onto a
 // WinForms control (colours, image, font, alignment) is applied to the control that owns it,
 // the rest (gradients, borders, alpha) is kept as data.

@@ -1,4 +1,4 @@
-// Stand-in for Microsoft.WindowsAPICodePack.Controls, written from the callers in 002_GigaTouch:
+// Stand-in for Microsoft.WindowsAPICodePack.Controls, written from the callers in GigaTouch:
 // the options, navigation log and event arguments of the ExplorerBrowser control.
 
 using System;

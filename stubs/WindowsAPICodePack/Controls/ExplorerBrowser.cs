@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.WindowsAPICodePack.Controls.WindowsForms.ExplorerBrowser, written from the
-// callers in 002_GigaTouch: a UserControl whose ListView shows the entries of the browsed folder
+// callers in GigaTouch: a UserControl whose ListView shows the entries of the browsed folder
 // (or the drives of the Computer folder), keeps the navigation log and raises the browser's events.
 // Double-clicking a folder opens it; double-clicking a file raises DoubleClick.
 

@@ -1,4 +1,4 @@
-// Stand-in for Microsoft.WindowsAPICodePack.Shell.Interop, written from the callers in 002_GigaTouch.
+// Stand-in for Microsoft.WindowsAPICodePack.Shell.Interop, written from the callers in GigaTouch.
 // The program imports this namespace (ReviewPanel/frmReview.6.cs) but uses none of its types, so the
 // namespace only has to exist.
 

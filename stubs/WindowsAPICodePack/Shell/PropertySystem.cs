@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.WindowsAPICodePack.Shell.PropertySystem, written from the callers in
-// 002_GigaTouch: the one system property the program reads, System.ParsingPath.
+// GigaTouch: the one system property the program reads, System.ParsingPath.
 
 namespace Microsoft.WindowsAPICodePack.Shell.PropertySystem
 {

@@ -1,4 +1,4 @@
-// Stand-in for Microsoft.WindowsAPICodePack.Shell, written from the callers in 002_GigaTouch:
+// Stand-in for Microsoft.WindowsAPICodePack.Shell, written from the callers in GigaTouch:
 // shell items over the file system (files, folders, drives) and the Computer folder, which lists
 // the drives. ExplorerBrowser lists a container's entries through GetChildren.
 

@@ -1,4 +1,4 @@
-// Stand-in for Microsoft.WindowsAPICodePack.Taskbar, written from the callers in 002_GigaTouch.
+// Stand-in for Microsoft.WindowsAPICodePack.Taskbar, written from the callers in GigaTouch.
 // The program shows the progress of a publish or a review on the application's taskbar button.
 // There is no Windows taskbar off Windows, so these calls change nothing.
 
