@@ -630,7 +630,7 @@ namespace GigaTouch.Package
                         if (_targetButton.Content[_objectIndex].ObjectType == GigaTouchGlobal.PreviewableScreenObject.Label &&
                             _targetButton.Content[_objectIndex].Id == pSourceObject.Id)
                         {
-                            _targetButton.Content[_objectIndex] = (XmlStateMachine_ScreenObject)pSourceObject;
+                            _targetButton.Content[_objectIndex] = pSourceObject;
                         }
                     }
                 }

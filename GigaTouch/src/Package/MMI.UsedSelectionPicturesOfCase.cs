@@ -94,7 +94,7 @@ namespace GigaTouch.Package
                                         // A selection user holds the button and its keyboard
                                         // layout with KeyboardType.Selection. It has no screen or
                                         // switch id.
-                                        allPictureNameUsers.Add(new StateMachineObjectDefinition(new StateMachineItemDefinition((int)stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].Id,
+                                        allPictureNameUsers.Add(new StateMachineObjectDefinition(new StateMachineItemDefinition(stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].Id,
                                                                                                                                 GigaTouchGlobal.PreviewableScreenObject.SelectionButton,
                                                                                                                                 stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].ReadSwitch,
                                                                                                                                 stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].ReadCase),
@@ -110,7 +110,7 @@ namespace GigaTouch.Package
                                                                                     GigaTouchGlobal.SelectionState.Dispensing);
 
                                         allUsedPictureNames.Add(tempPicName);
-                                        allPictureNameUsers.Add(new StateMachineObjectDefinition(new StateMachineItemDefinition((int)stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].Id,
+                                        allPictureNameUsers.Add(new StateMachineObjectDefinition(new StateMachineItemDefinition(stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].Id,
                                                                                                                                 GigaTouchGlobal.PreviewableScreenObject.SelectionButton,
                                                                                                                                 stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].ReadSwitch,
                                                                                                                                 stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].ReadCase),
@@ -126,7 +126,7 @@ namespace GigaTouch.Package
                                                                                     GigaTouchGlobal.SelectionState.Disabled);
 
                                         allUsedPictureNames.Add(tempPicName);
-                                        allPictureNameUsers.Add(new StateMachineObjectDefinition(new StateMachineItemDefinition((int)stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].Id,
+                                        allPictureNameUsers.Add(new StateMachineObjectDefinition(new StateMachineItemDefinition(stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].Id,
                                                                                                                                 GigaTouchGlobal.PreviewableScreenObject.SelectionButton,
                                                                                                                                 stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].ReadSwitch,
                                                                                                                                 stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].ReadCase),
@@ -208,10 +208,10 @@ namespace GigaTouch.Package
                                     if (stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].Id != -1)
                                     {
                                         #region Enabled...
-                                        tempPicName = pMMI.GetPictureFullName((int)stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].DispensingMaskPictureId);
+                                        tempPicName = pMMI.GetPictureFullName(stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].DispensingMaskPictureId);
 
                                         allUsedPictureNames.Add(tempPicName);
-                                        allPictureNameUsers.Add(new StateMachineObjectDefinition(new StateMachineItemDefinition((int)stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].Id,
+                                        allPictureNameUsers.Add(new StateMachineObjectDefinition(new StateMachineItemDefinition(stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].Id,
                                                                                                                                 GigaTouchGlobal.PreviewableScreenObject.SelectionButton,
                                                                                                                                 stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].ReadSwitch,
                                                                                                                                 stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].ReadCase),
@@ -219,10 +219,10 @@ namespace GigaTouch.Package
                                                                                                                                    GigaTouchGlobal.KeyboardType.Selection)));
                                         #endregion
                                         #region Disabled...
-                                        tempPicName = pMMI.GetPictureFullName((int)stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].DisabledMaskPictureId);
+                                        tempPicName = pMMI.GetPictureFullName(stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].DisabledMaskPictureId);
 
                                         allUsedPictureNames.Add(tempPicName);
-                                        allPictureNameUsers.Add(new StateMachineObjectDefinition(new StateMachineItemDefinition((int)stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].Id,
+                                        allPictureNameUsers.Add(new StateMachineObjectDefinition(new StateMachineItemDefinition(stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].Id,
                                                                                                                                 GigaTouchGlobal.PreviewableScreenObject.SelectionButton,
                                                                                                                                 stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].ReadSwitch,
                                                                                                                                 stateMachine.Body.SelectionKeyboardTypes.SelectionKeyboardTypes[k].Buttons[r].ReadCase),
@@ -408,7 +408,7 @@ namespace GigaTouch.Package
                             // user.
                             if (stateMachineCase.ProgressBars[k].BackPictureId != -1)
                             {
-                                allUsedPictureIds.Add((int)stateMachineCase.ProgressBars[k].BackPictureId);
+                                allUsedPictureIds.Add(stateMachineCase.ProgressBars[k].BackPictureId);
                                 allPictureIdUsers.Add(new StateMachineObjectDefinition(screenId,
                                                                                        new StateMachineItemDefinition(stateMachineCase.ProgressBars[k].Id,
                                                                                                                       GigaTouchGlobal.PreviewableScreenObject.ProgressBar,
@@ -419,7 +419,7 @@ namespace GigaTouch.Package
                             }
                             if (stateMachineCase.ProgressBars[k].FrontPictureId != -1)
                             {
-                                allUsedPictureIds.Add((int)stateMachineCase.ProgressBars[k].FrontPictureId);
+                                allUsedPictureIds.Add(stateMachineCase.ProgressBars[k].FrontPictureId);
                                 allPictureIdUsers.Add(new StateMachineObjectDefinition(screenId,
                                                                                        new StateMachineItemDefinition(stateMachineCase.ProgressBars[k].Id,
                                                                                                                       GigaTouchGlobal.PreviewableScreenObject.ProgressBar,
