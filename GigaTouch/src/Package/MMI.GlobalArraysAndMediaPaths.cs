@@ -39,7 +39,7 @@ namespace GigaTouch.Package
                     lGeneratedIdsList = new List<int>();
                     do
                     {
-                        lProgr = lLoop + 20;
+                        lProgr = lLoop + BRAND_STEP;
                         // ToString("000") pads to at least three digits, so lLoop 20 gives
                         // "BrandSelectionToPicture020To039".
                         lGlobalName = lGlobalNameHeader + lLoop.ToString("000") + "To" + (lProgr - 1).ToString("000");
@@ -53,13 +53,13 @@ namespace GigaTouch.Package
                             lNewGlobalContent = "";
                             // A new chunk holds 20 "0," entries, trailing comma included, which
                             // makes 40 characters.
-                            lNewGlobalContent = string.Concat(Enumerable.Repeat("0,", 20));
+                            lNewGlobalContent = string.Concat(Enumerable.Repeat("0,", BRAND_STEP));
                             Globals.Globals.Add(new XmlGlobal_Global(lGlobalName, lNewGlobalContent));
                             WriteLog("CheckGlobalArrays added missing variable " + lGlobalName);
                             lGeneratedIdsList.Add(Globals.Globals.Count - 1);
                             pEdited = true;
                         }
-                        lLoop += 20;
+                        lLoop += BRAND_STEP;
                     }
                     while (BrandSelectionToPicture.Count > lProgr);
                     // The do-while stops at the first multiple of 20 that is not below Count, so
@@ -125,7 +125,7 @@ namespace GigaTouch.Package
                     lGeneratedIdsList = new List<int>();
                     do
                     {
-                        lProgr = lLoop + 20;
+                        lProgr = lLoop + DRINK_NAME_STEP;
                         lGlobalName = lGlobalNameHeader + lLoop.ToString("000") + "To" + (lProgr - 1).ToString("000");
                         lFoundId = Globals.Globals.FindIndex(p => p.Name == lGlobalName);
                         if (lFoundId != -1)
@@ -135,13 +135,13 @@ namespace GigaTouch.Package
                         else
                         {
                             lNewGlobalContent = "";
-                            lNewGlobalContent = string.Concat(Enumerable.Repeat("0,", 20));
+                            lNewGlobalContent = string.Concat(Enumerable.Repeat("0,", DRINK_NAME_STEP));
                             Globals.Globals.Add(new XmlGlobal_Global(lGlobalName, lNewGlobalContent));
                             WriteLog("CheckGlobalArrays added missing variable " + lGlobalName);
                             lGeneratedIdsList.Add(Globals.Globals.Count - 1);
                             pEdited = true;
                         }
-                        lLoop += 20;
+                        lLoop += DRINK_NAME_STEP;
                     }
                     while (DrinkNameTextIds.Count > lProgr);
                     if (DrinkNameTextIds.Count != lProgr)

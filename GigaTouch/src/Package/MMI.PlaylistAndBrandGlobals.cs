@@ -1672,15 +1672,15 @@ namespace GigaTouch.Package
             {
                 string retVal = "";
                 int segmentStart = 0;
-                int segmentEnd = segmentStart + 20 - 1;
+                int segmentEnd = segmentStart + BRAND_STEP - 1;
                 string tempString = "";
                 do
                 {
                     tempString = GetGlobals_String("BrandSelectionToPicture" + segmentStart.ToString("000") + "To" + segmentEnd.ToString("000"));
                     if (tempString != "")
                         retVal += (retVal.EndsWith(",") || retVal == "" ? "" : ",") + tempString;
-                    segmentStart += 20;
-                    segmentEnd += 20;
+                    segmentStart += BRAND_STEP;
+                    segmentEnd += BRAND_STEP;
                 }
                 while (tempString != "");
                 return retVal;
@@ -1705,27 +1705,27 @@ namespace GigaTouch.Package
 
                 if (arr is object)
                 {
-                    // Inclusione del limitatore di sicurezza ph<20
+                    // Inclusione del limitatore di sicurezza ph<BRAND_STEP
                     do
                     {
                         if (ph == 0)
                         {
                             byPartStr = "";
                             ii = 0;
-                            jj = ii + 20 - 1;
+                            jj = ii + BRAND_STEP - 1;
                             byPartStr = arr[fd].ToString();
                             ph = 1;
                         }
                         else if (fd < arr.Length)
                         {
-                            if (fd % 20 == 0)
+                            if (fd % BRAND_STEP == 0)
                             {
                                 // Salvataggio segmento
                                 SetGlobals("BrandSelectionToPicture" + ii.ToString("000") + "To" + jj.ToString("000"), byPartStr);
 
                                 byPartStr = arr[fd].ToString();
-                                ii += 20;
-                                jj += 20;
+                                ii += BRAND_STEP;
+                                jj += BRAND_STEP;
                                 ph = 1;
                             }
                             else
@@ -1742,7 +1742,7 @@ namespace GigaTouch.Package
                         }
                         fd += 1;
                     }
-                    while (fd < arr.Length || ph < 20);
+                    while (fd < arr.Length || ph < BRAND_STEP);
 
                     // Salvataggio ultimo segmento
                     if (byPartStr != "")

@@ -102,7 +102,7 @@ namespace GigaTouch.Package
                         {
                             IdsStr = "";
                             StartIndex = 0;
-                            EndIndex = StartIndex + 20 - 1;
+                            EndIndex = StartIndex + DRINK_NAME_STEP - 1;
                             if (value[i] == -1) value[i] = 0;
                             IdsStr = value[i].ToString();
                             Lines = 1;
@@ -115,15 +115,15 @@ namespace GigaTouch.Package
                                 // it under its own key before the counters move on. At i = 20,
                                 // entries 0 to 19 are saved as DrinkNameTextId000To019, and the
                                 // next key becomes DrinkNameTextId020To039.
-                                if ((i % 20) == 0)
+                                if ((i % DRINK_NAME_STEP) == 0)
                                 {
                                     // The "000" format pads the block bounds to three digits. From
                                     // index 1000 onward the bounds print with four digits.
                                     this.SetGlobals("DrinkNameTextId" + StartIndex.ToString("000") + "To" + EndIndex.ToString("000"), IdsStr);
                                     if (value[i] == -1) value[i] = 0;
                                     IdsStr = value[i].ToString();
-                                    StartIndex += 20;
-                                    EndIndex += 20;
+                                    StartIndex += DRINK_NAME_STEP;
+                                    EndIndex += DRINK_NAME_STEP;
                                     Lines = 1;
                                 }
                                 else
@@ -143,7 +143,7 @@ namespace GigaTouch.Package
                         }
                         i++;
                     }
-                    while ((i < value.Count) || (Lines < 20));
+                    while ((i < value.Count) || (Lines < DRINK_NAME_STEP));
                     // The block being built is never written inside the loop, so the last one is
                     // written here. IdsStr is not empty whenever the first pass ran.
                     if (IdsStr != "") this.SetGlobals("DrinkNameTextId" + StartIndex.ToString("000") + "To" + EndIndex.ToString("000"), IdsStr);
