@@ -235,9 +235,7 @@ namespace GigaTouch.Package
         {
             get
             {
-                string retVal = null;
-                retVal = GetGlobals_String("Playlist3Type");
-                return retVal;
+                return GetGlobals_String("Playlist3Type");
             }
 
             set
@@ -294,9 +292,7 @@ namespace GigaTouch.Package
         {
             get
             {
-                string retVal = null;
-                retVal = GetGlobals_String("Playlist3TypeGTReadOnly");
-                return retVal;
+                return GetGlobals_String("Playlist3TypeGTReadOnly");
             }
 
             set
@@ -353,9 +349,7 @@ namespace GigaTouch.Package
         {
             get
             {
-                string retVal = null;
-                retVal = GetGlobals_String("Playlist3Id");
-                return retVal;
+                return GetGlobals_String("Playlist3Id");
             }
 
             set
@@ -419,9 +413,7 @@ namespace GigaTouch.Package
         {
             get
             {
-                string retVal = null;
-                retVal = GetGlobals_String("Playlist3IdGTReadOnly");
-                return retVal;
+                return GetGlobals_String("Playlist3IdGTReadOnly");
             }
 
             set
@@ -478,9 +470,7 @@ namespace GigaTouch.Package
         {
             get
             {
-                string retVal = null;
-                retVal = GetGlobals_String("Playlist3Time");
-                return retVal;
+                return GetGlobals_String("Playlist3Time");
             }
 
             set
@@ -536,9 +526,7 @@ namespace GigaTouch.Package
         {
             get
             {
-                string retVal = null;
-                retVal = GetGlobals_String("Playlist3TimeGTReadOnly");
-                return retVal;
+                return GetGlobals_String("Playlist3TimeGTReadOnly");
             }
 
             set
@@ -595,9 +583,7 @@ namespace GigaTouch.Package
         {
             get
             {
-                string retVal = null;
-                retVal = GetGlobals_String("Playlist3Sound");
-                return retVal;
+                return GetGlobals_String("Playlist3Sound");
             }
 
             set
@@ -652,9 +638,7 @@ namespace GigaTouch.Package
         {
             get
             {
-                string retVal = null;
-                retVal = GetGlobals_String("Playlist3SoundGTReadOnly");
-                return retVal;
+                return GetGlobals_String("Playlist3SoundGTReadOnly");
             }
 
             set
