@@ -334,7 +334,7 @@ namespace GigaTouch.Package
             }
         }
 
-        // Typed object, like its field: a WPF type in its signature would stop MMI_.Load, which
+        // Typed object, like its field: a WPF type in its signature would stop Load, which
         // reads it, from compiling where WPF is missing (Mono).
         public object EmptyPreview
         {
