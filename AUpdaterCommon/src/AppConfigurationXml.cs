@@ -63,12 +63,12 @@ namespace AUpdaterCommon
             set { if (callingAppInfo != null) CallingAppInfo.Name = value;}
         }
 
-        private string aweFakeAppName;
+        private string aUpdaterFakeAppName;
         [XmlAttribute("AUpdaterFakeAppName")]
         public String AUpdaterFakeAppName
         {
-            get { return aweFakeAppName;}
-            set { aweFakeAppName = value; }
+            get { return aUpdaterFakeAppName;}
+            set { aUpdaterFakeAppName = value; }
         }
 
         //---------------- Functionality 
@@ -204,7 +204,7 @@ namespace AUpdaterCommon
                 askDownloadForm = pAskDown;
                 downloadForm = pDown;
                 askInstallForm = pAskInst;
-                aweFakeAppName = pAUpdaterFakeAppName;
+                aUpdaterFakeAppName = pAUpdaterFakeAppName;
                 functionality = pFunctionality;
             }
             catch (Exception ex) {
