@@ -1068,7 +1068,7 @@ namespace AUpdaterCommon
                 iSize = (decimal)(pSize / 1024 / 1024 / 1024);
                 sSizeUnit = "GB";
             }
-            return ((decimal)iSize).ToString("0.00") + sSizeUnit;
+            return iSize.ToString("0.00") + sSizeUnit;
         }
         //get readable MB progress
         public static string GetProgressMB(double pTotal, double pActual)
@@ -1078,7 +1078,7 @@ namespace AUpdaterCommon
             
             iSizeTotal = (decimal)(pTotal / 1024 / 1024);
             iSizeActual = (decimal)(pActual / 1024 / 1024);
-            return ((decimal)(iSizeActual)).ToString("0.00") + " MB / " + ((decimal)iSizeTotal).ToString("0.00") + " MB";
+            return iSizeActual.ToString("0.00") + " MB / " + iSizeTotal.ToString("0.00") + " MB";
         }
 
         //===============================================================

@@ -1828,7 +1828,7 @@ namespace VallaNex
                 Dati = f.Lunghezza();
                 // The 4-byte trailer is excluded. Files of 4 bytes or fewer give 0 instead of
                 // wrapping the unsigned value.
-                Dati = (uint)((Dati > SCrcId.Length) ? (Dati - SCrcId.Length) : 0);
+                Dati = (Dati > SCrcId.Length) ? (Dati - SCrcId.Length) : 0;
                 f.Chiudi();
             }
             else

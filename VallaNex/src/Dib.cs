@@ -99,7 +99,7 @@ namespace VallaNex
                 {
                     // Only acts on a header that currently describes a 24-bit file. The new size
                     // is the 62-byte prefix plus ByteWidth * Height.
-                    bfSize = (uint)(BmpMonoOffset + ByteWidth * Height);
+                    bfSize = BmpMonoOffset + ByteWidth * Height;
                     bfOffBits = BmpMonoOffset;
                 }
             }
@@ -109,7 +109,7 @@ namespace VallaNex
                 if (IsMono())
                 {
                     // Only acts on a header that currently describes a 1-bit file.
-                    bfSize = (uint)(BmpMono24Offset + SizeImage);
+                    bfSize = BmpMono24Offset + SizeImage;
                     bfOffBits = BmpMono24Offset;
                 }
             }
