@@ -108,8 +108,7 @@ namespace VallaNex {
         internal static uint ByteArrayToUInt32(byte[] Dati, uint Offset) {
             // Bytes 78 56 34 12 read back as 0x12345678; the + here acts like | because the
             // shifted bytes never overlap.
-            uint Risultato = ((uint)Dati[Offset] + ((uint)Dati[Offset + 1] << 8) + ((uint)Dati[Offset + 2] << 16) + ((uint)Dati[Offset + 3] << 24));
-            return Risultato;
+            return ((uint)Dati[Offset] + ((uint)Dati[Offset + 1] << 8) + ((uint)Dati[Offset + 2] << 16) + ((uint)Dati[Offset + 3] << 24));
         }
         /// <summary>Byte array to Uint24</summary>
         /// <param name="Dati">Byte array</param>
@@ -117,16 +116,14 @@ namespace VallaNex {
         /// <returns>24bit unsigned integer</returns>
         internal static uint ByteArrayToUInt24(byte[] Dati, uint Offset) {
             // The result is always at most 0xFFFFFF.
-            uint Risultato = ((uint)Dati[Offset] + ((uint)Dati[Offset + 1] << 8) + ((uint)Dati[Offset + 2] << 16));
-            return Risultato;
+            return ((uint)Dati[Offset] + ((uint)Dati[Offset + 1] << 8) + ((uint)Dati[Offset + 2] << 16));
         }
         /// <summary>Byte array to ushort</summary>
         /// <param name="Dati">Byte array</param>
         /// <param name="Offset">Offset</param>
         /// <returns>16bit unsigned integer</returns>
         internal static ushort ByteArrayToUInt16(byte[] Dati, uint Offset) {
-            ushort Risultato = (ushort)((ushort)Dati[Offset] + ((ushort)Dati[Offset + 1] << 8));
-            return Risultato;
+            return (ushort)((ushort)Dati[Offset] + ((ushort)Dati[Offset + 1] << 8));
         }
         /// <summary>32bit byte array to integer (ordine MSB)</summary>
         /// <param name="Dati">byte array</param>
@@ -134,16 +131,14 @@ namespace VallaNex {
         /// <returns>32bit integer</returns>
         internal static uint ByteArrayToUInt32Msb(byte[] Dati, uint Offset) {
             // Bytes 12 34 56 78 read back as 0x12345678.
-            uint Risultato = (((uint)Dati[Offset] << 24) + ((uint)Dati[Offset + 1] << 16) + ((uint)Dati[Offset + 2] << 8) + ((uint)Dati[Offset + 3] << 0));
-            return Risultato;
+            return (((uint)Dati[Offset] << 24) + ((uint)Dati[Offset + 1] << 16) + ((uint)Dati[Offset + 2] << 8) + ((uint)Dati[Offset + 3] << 0));
         }
         /// <summary>16bit byte array to integer (ordine MSB)</summary>
         /// <param name="Dati">byte array</param>
         /// <param name="Offset">offset in Dati</param>
         /// <returns>16bit integer</returns>
         internal static ushort ByteArrayToUInt16Msb(byte[] Dati, uint Offset) {
-            ushort Risultato = (ushort)(((uint)Dati[Offset] << 8) + ((uint)Dati[Offset + 1] << 0));
-            return Risultato;
+            return (ushort)(((uint)Dati[Offset] << 8) + ((uint)Dati[Offset + 1] << 0));
         }
         /// <summary>Converte un array di 4 byte in un dword</summary>
         /// <param name="Dati">base array</param>
