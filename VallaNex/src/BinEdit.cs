@@ -123,9 +123,9 @@ namespace VallaNex
 				// Comando 0 carries its value in Parametro and has no body, so nothing is skipped;
 				// 0xFFFF closes the module.
 				switch(Direttiva.Comando) {
-				case 0:
+				case AnalisiFile.BLODIR_COMANDO_REMOTO:
 					break;
-				case 3:
+				case AnalisiFile.BLODIR_COMANDO_AUSILIARIO:
 					Riuscito = FWFile.Leggi(ref Info, 32);
 					// Directive.Parametro counts the 8 directive bytes already consumed, so only
 					// Parametro - 8 remain in the block. Example: Parametro 40 leaves 32 bytes,
@@ -133,7 +133,7 @@ namespace VallaNex
 					PosizioneCorrente += (uint) (Direttiva.Parametro - 8);
 					Fine = true;
 					break;
-				case 0xFFFF:
+				case AnalisiFile.BLODIR_COMANDO_CHIUSURA:
 					Fine = true;
 					break;
 				default:
@@ -234,9 +234,9 @@ namespace VallaNex
 				}
 				
 				switch(Direttiva.Comando) {
-				case 0:
+				case AnalisiFile.BLODIR_COMANDO_REMOTO:
 					break;
-				case 0xFFFF:
+				case AnalisiFile.BLODIR_COMANDO_CHIUSURA:
 					Finito = true;
 					break;
 				default:
@@ -390,9 +390,9 @@ namespace VallaNex
 				byte[] LaBuffa;
 				ushort Comando = Direttiva.Comando;
 				switch(Comando) {
-				case 0:
+				case AnalisiFile.BLODIR_COMANDO_REMOTO:
 					break;
-				case 0xFFFF:
+				case AnalisiFile.BLODIR_COMANDO_CHIUSURA:
 					LaBuffa = new byte[4];
 					if (!FileWinOrg.Leggi(ref LaBuffa, (uint) LaBuffa.Length))
 					{
@@ -408,7 +408,7 @@ namespace VallaNex
 					}
 					Fine = true;
 					break;
-				case 1:
+				case AnalisiFile.BLODIR_COMANDO_PARAMETRI:
 					// The parameters body is 134 bytes, which matches the Parametro of 142 written
 					// by AddCrc less the 8-byte directive.
 					LaBuffa = new byte[134];
@@ -578,7 +578,7 @@ namespace VallaNex
 			AnalisiFile.SBloccoAusiliario BlockAus;
 			
 			if (AncheAusiliario) {
-				BlockAus = new AnalisiFile.SBloccoAusiliario(new AnalisiFile.SBloccoDirettiva(uint.MaxValue, (ushort) 3, (ushort) 40), new AnalisiFile.SAusiliario(DatiAusiliari));
+				BlockAus = new AnalisiFile.SBloccoAusiliario(new AnalisiFile.SBloccoDirettiva(uint.MaxValue, AnalisiFile.BLODIR_COMANDO_AUSILIARIO, AnalisiFile.SBloccoAusiliario.Length), new AnalisiFile.SAusiliario(DatiAusiliari));
 			} else {
 				BlockAus = new AnalisiFile.SBloccoAusiliario();
 			}
@@ -660,7 +660,7 @@ namespace VallaNex
 							//Inserimento della direttiva dati descrittivi
 							if (VersCompatibile >= 320) {
 								if (AncheBloccoDescrittivo) {
-									AnalisiFile.SBloccoParametri BlockParametri = new AnalisiFile.SBloccoParametri(new AnalisiFile.SBloccoDirettiva(uint.MaxValue, (ushort) 1, (ushort) 142), new AnalisiFile.SParametriInvio(TipoScheda, TipoProgramma, (byte) (AncheModem ? PARAMETRI_MODEM : 0), (byte) (Escluso ? 1 : 0), 0, Descrizione));
+									AnalisiFile.SBloccoParametri BlockParametri = new AnalisiFile.SBloccoParametri(new AnalisiFile.SBloccoDirettiva(uint.MaxValue, AnalisiFile.BLODIR_COMANDO_PARAMETRI, AnalisiFile.SBloccoParametri.Length), new AnalisiFile.SParametriInvio(TipoScheda, TipoProgramma, (byte) (AncheModem ? PARAMETRI_MODEM : 0), (byte) (Escluso ? 1 : 0), 0, Descrizione));
 
 									try {
 										byte[] CampoDati = (byte[]) BlockParametri;
@@ -689,10 +689,10 @@ namespace VallaNex
 									}
 									AnalisiFile.SBloccoCan BlockCan = new AnalisiFile.SBloccoCan();
 									BlockCan.DirParametri.Firma = uint.MaxValue;
-									BlockCan.DirParametri.Comando = 2;
+									BlockCan.DirParametri.Comando = AnalisiFile.BLODIR_COMANDO_CAN;
 									// Parametro 16 is the 8-byte directive plus the two 4-byte
 									// addresses.
-									BlockCan.DirParametri.Parametro = 16;
+									BlockCan.DirParametri.Parametro = AnalisiFile.SBloccoCan.Length;
 									BlockCan.Parametri.IndirizzoPrimario = IndirizzoPrimario;
 									BlockCan.Parametri.IndirizzoSecondario = IndirizzoSecondario;
 									
@@ -874,13 +874,13 @@ namespace VallaNex
 					LaEsisteDirettiva = false;
 				} else {
 					DirRemoto.Firma = uint.MaxValue;
-					DirRemoto.Comando = 0;
+					DirRemoto.Comando = AnalisiFile.BLODIR_COMANDO_REMOTO;
 					DirRemoto.Parametro = (ushort) NumRemoto;
 					LaEsisteDirettiva = true;
 				}
 			} else if (Module.EsisteVecchioRemoto) {
 				DirRemoto.Firma = uint.MaxValue;
-				DirRemoto.Comando = 0;
+				DirRemoto.Comando = AnalisiFile.BLODIR_COMANDO_REMOTO;
 				DirRemoto.Parametro = (ushort) Module.IndirizziSlave[0];
 				LaEsisteDirettiva = true;
 			} else {
@@ -937,12 +937,12 @@ namespace VallaNex
 				}
 				
 				switch(Direttiva.Comando) {
-				case 0:
+				case AnalisiFile.BLODIR_COMANDO_REMOTO:
 					break;
-				case 0xFFFF:
+				case AnalisiFile.BLODIR_COMANDO_CHIUSURA:
 					Fine = true;
 					break;
-				case 1:
+				case AnalisiFile.BLODIR_COMANDO_PARAMETRI:
 					// If both flags are set, Incluso is applied last and wins, leaving the module
 					// included.
 					if (Escluso || Incluso) {

@@ -431,9 +431,9 @@ namespace VallaNex
 		{
 			// Directive command 5 with length 12 marks the tree header; EstraiComandoAlbero checks
 			// signature uint.MaxValue and command 5.
-			AnalisiFile.SBloccoAlbero Blocco = new AnalisiFile.SBloccoAlbero(new AnalisiFile.SBloccoDirettiva(uint.MaxValue, 5, 12), new AnalisiFile.SAlbero(Type, SubType));
+			AnalisiFile.SBloccoAlbero Blocco = new AnalisiFile.SBloccoAlbero(new AnalisiFile.SBloccoDirettiva(uint.MaxValue, AnalisiFile.BLODIR_COMANDO_ALBERO, AnalisiFile.SBloccoAlbero.Length), new AnalisiFile.SAlbero(Type, SubType));
 			byte[] Dati = (byte[])Blocco;
-			return FileDest.Scrivi(Dati, 12);
+			return FileDest.Scrivi(Dati, AnalisiFile.SBloccoAlbero.Length);
 		}
 
 		private static bool AggiungiDestinazioni(FileWin FileDest, string[] Destinazioni, uint NumDestinazioni)
@@ -449,10 +449,10 @@ namespace VallaNex
 				uint LungDati = (LungNome + 1) * 2;
 				byte[] Nome = new byte[LungDati];
 
-				AnalisiFile.SBloccoFile Blocco = new AnalisiFile.SBloccoFile(new AnalisiFile.SBloccoDirettiva(uint.MaxValue, 4, (ushort)(16 + LungDati)), new AnalisiFile.SFile(AnalisiFile.SFile.TipoFile.DirDest, (ushort)LungDati, 0));
+				AnalisiFile.SBloccoFile Blocco = new AnalisiFile.SBloccoFile(new AnalisiFile.SBloccoDirettiva(uint.MaxValue, AnalisiFile.BLODIR_COMANDO_FILE, (ushort)(AnalisiFile.SBloccoFile.Length + LungDati)), new AnalisiFile.SFile(AnalisiFile.SFile.TipoFile.DirDest, (ushort)LungDati, 0));
 				byte[] Intestazione = (byte[])Blocco;
 
-				if (!FileDest.Scrivi(Intestazione, 16))
+				if (!FileDest.Scrivi(Intestazione, AnalisiFile.SBloccoFile.Length))
 				{
 					Esito = false;
 				}
@@ -542,10 +542,10 @@ namespace VallaNex
 
 			// File length is taken as uint, so files of 4 GB or more are recorded with a wrapped
 			// size.
-			AnalisiFile.SBloccoFile Blocco = new AnalisiFile.SBloccoFile(new AnalisiFile.SBloccoDirettiva(uint.MaxValue, 4, (ushort)(16 + LungDati)), new AnalisiFile.SFile(AnalisiFile.SFile.TipoFile.Completo, (ushort)LungDati, Sorgente.Lunghezza()));
+			AnalisiFile.SBloccoFile Blocco = new AnalisiFile.SBloccoFile(new AnalisiFile.SBloccoDirettiva(uint.MaxValue, AnalisiFile.BLODIR_COMANDO_FILE, (ushort)(AnalisiFile.SBloccoFile.Length + LungDati)), new AnalisiFile.SFile(AnalisiFile.SFile.TipoFile.Completo, (ushort)LungDati, Sorgente.Lunghezza()));
 			byte[] Intestazione = (byte[])Blocco;
 
-			if (!FileDest.Scrivi(Intestazione, 16))
+			if (!FileDest.Scrivi(Intestazione, AnalisiFile.SBloccoFile.Length))
 			{
 				Esito = false;
 			}
@@ -584,10 +584,10 @@ namespace VallaNex
 			uint LungDati = (LungNome + 1) * 2;
 			byte[] Nome = new byte[LungDati];
 
-			AnalisiFile.SBloccoFile Blocco = new AnalisiFile.SBloccoFile(new AnalisiFile.SBloccoDirettiva(uint.MaxValue, 4, (ushort)(16 + LungDati)), new AnalisiFile.SFile(AnalisiFile.SFile.TipoFile.Cartella, (ushort)LungDati, 0));
+			AnalisiFile.SBloccoFile Blocco = new AnalisiFile.SBloccoFile(new AnalisiFile.SBloccoDirettiva(uint.MaxValue, AnalisiFile.BLODIR_COMANDO_FILE, (ushort)(AnalisiFile.SBloccoFile.Length + LungDati)), new AnalisiFile.SFile(AnalisiFile.SFile.TipoFile.Cartella, (ushort)LungDati, 0));
 			byte[] Intestazione = (byte[])Blocco;
 
-			if (!FileDest.Scrivi(Intestazione, 16))
+			if (!FileDest.Scrivi(Intestazione, AnalisiFile.SBloccoFile.Length))
 				return false;
 
 			for (uint Car = 0; Car < LungNome; Car++)
@@ -690,7 +690,7 @@ namespace VallaNex
 				return false;
 			if (Direttiva.Firma != uint.MaxValue)
 				return false;
-			if (Direttiva.Comando != 5)
+			if (Direttiva.Comando != AnalisiFile.BLODIR_COMANDO_ALBERO)
 				return false;
 			if (!AnalisiFile.LeggiParametriAlbero(FileOrig, ref Albero))
 				return false;
@@ -718,7 +718,7 @@ namespace VallaNex
 				{
 					Esito = false;
 				}
-				else if (Direttiva.Comando != 4)
+				else if (Direttiva.Comando != AnalisiFile.BLODIR_COMANDO_FILE)
 				{
 					Esito = false;
 				}
@@ -738,7 +738,7 @@ namespace VallaNex
 						{
 							Esito = false;
 						}
-						else if (Parametro != 16 + LungDati)
+						else if (Parametro != AnalisiFile.SBloccoFile.Length + LungDati)
 						{
 							Esito = false;
 						}
@@ -771,7 +771,7 @@ namespace VallaNex
 					else if (ParFile.Tipo == AnalisiFile.SFile.TipoFile.Completo || ParFile.Tipo == AnalisiFile.SFile.TipoFile.Cartella)
 					{
 						// primo file trovato: si torna all'inizio del blocco
-						FileOrig.PosizionaDaCorrente(-16);
+						FileOrig.PosizionaDaCorrente(-AnalisiFile.SBloccoFile.Length);
 						TrovatoPrimoFile = true;
 					}
 					else
@@ -804,7 +804,7 @@ namespace VallaNex
 				return false;
 			if (Direttiva.Firma != uint.MaxValue)
 				return false;
-			if (Direttiva.Comando != 4)
+			if (Direttiva.Comando != AnalisiFile.BLODIR_COMANDO_FILE)
 				return false;
 			if (!AnalisiFile.LeggiParametriFile(FileOrig, ref ParFile))
 				return false;
@@ -816,7 +816,7 @@ namespace VallaNex
 			string NomeFile = "";
 			NumDati = ParFile.LunghezzaFile;
 
-			if (Parametro != 16 + LungDati)
+			if (Parametro != AnalisiFile.SBloccoFile.Length + LungDati)
 				return false;
 			if (!FileOrig.Leggi(ref Nome, LungDati))
 				return false;
