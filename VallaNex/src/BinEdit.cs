@@ -126,7 +126,7 @@ namespace VallaNex
 				case AnalisiFile.BLODIR_COMANDO_REMOTO:
 					break;
 				case AnalisiFile.BLODIR_COMANDO_AUSILIARIO:
-					Riuscito = FWFile.Leggi(ref Info, 32);
+					Riuscito = FWFile.Leggi(ref Info, AnalisiFile.SAusiliario.Length);
 					// Directive.Parametro counts the 8 directive bytes already consumed, so only
 					// Parametro - 8 remain in the block. Example: Parametro 40 leaves 32 bytes,
 					// which is what the 32-byte read takes.
@@ -411,7 +411,7 @@ namespace VallaNex
 				case AnalisiFile.BLODIR_COMANDO_PARAMETRI:
 					// The parameters body is 134 bytes, which matches the Parametro of 142 written
 					// by AddCrc less the 8-byte directive.
-					LaBuffa = new byte[134];
+					LaBuffa = new byte[AnalisiFile.SParametriInvio.Length];
 					if (!FileWinOrg.Leggi(ref LaBuffa, (uint) LaBuffa.Length))
 					{
 						Errore = Error.FileRead;
@@ -421,15 +421,15 @@ namespace VallaNex
 					}
 					AnalisiFile.SParametriInvio Parametri = (AnalisiFile.SParametriInvio) LaBuffa;
 					Parametri.SetDescrizione(NuovaDescrizione);
-					if (!FileWinDest.Scrivi((byte[]) Parametri, 134))
+					if (!FileWinDest.Scrivi((byte[]) Parametri, AnalisiFile.SParametriInvio.Length))
 					{
 						Errore = Error.Write;
 						Fine = true;
 						Riuscito = false;
 						continue;
 					}
-					CrcFile.Calcola((byte[]) Parametri, 134);
-					NumByteCorrente += 134;
+					CrcFile.Calcola((byte[]) Parametri, AnalisiFile.SParametriInvio.Length);
+					NumByteCorrente += AnalisiFile.SParametriInvio.Length;
 					break;
 				default:
 					if (!CopiaBlocco(FileWinOrg, FileWinDest, (uint) (Direttiva.Parametro - 8), CrcFile, out Errore))
@@ -946,7 +946,7 @@ namespace VallaNex
 					// If both flags are set, Incluso is applied last and wins, leaving the module
 					// included.
 					if (Escluso || Incluso) {
-						byte[] ABuffa = new byte[134];
+						byte[] ABuffa = new byte[AnalisiFile.SParametriInvio.Length];
 						if (!FWFileOrg.Leggi(ref ABuffa, (uint) ABuffa.Length))
 						{
 							Errore = Error.FileRead;
@@ -957,15 +957,15 @@ namespace VallaNex
 						AnalisiFile.SParametriInvio Parametri = (AnalisiFile.SParametriInvio) ABuffa;
 						if (Escluso) { Parametri.Escluso = 1; }
 						if (Incluso) { Parametri.Escluso = 0; }
-						if (!FWFileDest.Scrivi((byte[]) Parametri, 134))
+						if (!FWFileDest.Scrivi((byte[]) Parametri, AnalisiFile.SParametriInvio.Length))
 						{
 							Errore = Error.Write;
 							Fine = true;
 							Riuscito = false;
 							continue;
 						}
-						AF.Calcola((byte[]) Parametri, 134);
-						PosizioneCorrente += 134;
+						AF.Calcola((byte[]) Parametri, AnalisiFile.SParametriInvio.Length);
+						PosizioneCorrente += AnalisiFile.SParametriInvio.Length;
 						break;
 					}
 					
