@@ -1764,10 +1764,9 @@ namespace VallaNex
                     }
 
                     // Parametro holds the whole block length: 8 bytes of directive, 8 bytes of
-                    // SFile, then the name. SK_LORLAVIO_ES is 0x10 (16), which equals that fixed
-                    // part, so a 10-byte name must give a Parametro of 26. Any other value means
-                    // the block is malformed.
-                    if (DimensioneNomeFile != (AnalisiFile.SK_LORLAVIO_ES + LunghezzaNomeFile))
+                    // SFile (together SBloccoFile.Length), then the name, so a 10-byte name must
+                    // give a Parametro of 26. Any other value means the block is malformed.
+                    if (DimensioneNomeFile != (SBloccoFile.Length + LunghezzaNomeFile))
                     {
                         Errore = ScanErr.Malformato;
                         Esito = false;
