@@ -4,8 +4,6 @@ using System.Windows.Forms;
 
 using GigaTouch.GigaTouchEventArgs;
 
-using TaskMenu = Microsoft.WindowsAPICodePack.Taskbar.TaskbarManager;
-
 using Infragistics;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;

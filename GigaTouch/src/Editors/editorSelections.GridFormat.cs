@@ -13,7 +13,6 @@ using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTree;
 using Infragistics.Win.UltraWinListView;
-using Network = System.Net;
 using System.IO.Ports;
 
 using GigaTouch;

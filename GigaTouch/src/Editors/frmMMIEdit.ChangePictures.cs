@@ -9,7 +9,6 @@ using GigaTouch.XmlConversion;
 using static GigaTouch.GigaTouchGlobal;
 using System.Windows.Forms;
 using GigaTouch.GTGlobal;
-using eFormType = System.Windows.Forms.Form;
 using GigaTouch.GigaTouchEventArgs;
 using GigaTouch.ReviewPanel;
 
