@@ -229,8 +229,8 @@ namespace GigaTouch.Editors.ScreenPreviewer
                 // The size is always derived from the unzoomed size. Example: 200×20 at zoom 1.5
                 // gives 300×30.
                 zoom = value;
-                this.Height = originalHeight * (double)(double)zoom;
-                this.Width = originalWidth * (double)(double)zoom;
+                this.Height = originalHeight * (double)zoom;
+                this.Width = originalWidth * (double)zoom;
             }
         }
         public StateMachineObjectDefinition ObjectDefinition { get { return thisObjectDefinition; } }
