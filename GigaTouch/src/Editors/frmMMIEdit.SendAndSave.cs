@@ -231,7 +231,7 @@ namespace GigaTouch.Editors
 		public void SendAnimation_Context(object sender, System.EventArgs e)
 		{
 			GigaTouchGlobal.RetCodes retCd = GigaTouchGlobal.RetCodes.Ok;
-			int indSdcd = -1;
+			int indGroup = -1;
 			int indItem = -1;
 			;
 			try
@@ -248,11 +248,11 @@ namespace GigaTouch.Editors
 					{
 						// The element is located in the Animations group of the review package by
 						// its Id. The two indexes returned address its file for the send.
-						retCd = GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFileIndex(ReviewManager.ReviewGroupType.Animations, this.lastContextedElement.Id, out indSdcd, out indItem);
+						retCd = GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFileIndex(ReviewManager.ReviewGroupType.Animations, this.lastContextedElement.Id, out indGroup, out indItem);
 						;
 						if ( retCd == GigaTouchGlobal.RetCodes.Ok )
 						{
-							retCd = baseSendAnimation(indSdcd, indItem);
+							retCd = baseSendAnimation(indGroup, indItem);
 						}
 					}
 				}
@@ -279,7 +279,7 @@ namespace GigaTouch.Editors
 		public void SendAnimation_Toolbar(object sender, System.EventArgs e)
 		{
 			GigaTouchGlobal.RetCodes retCd = GigaTouchGlobal.RetCodes.Ok;
-			int indSdcd = -1;
+			int indGroup = -1;
 			int indItem = -1;
 			;
 			try
@@ -292,11 +292,11 @@ namespace GigaTouch.Editors
 				{
 					if ( this.lastContextedElement != null )
 					{
-						retCd = GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFileIndex(ReviewManager.ReviewGroupType.Animations, this.lastContextedElement.Id, out indSdcd, out indItem);
+						retCd = GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFileIndex(ReviewManager.ReviewGroupType.Animations, this.lastContextedElement.Id, out indGroup, out indItem);
 						;
 						if ( retCd == GigaTouchGlobal.RetCodes.Ok )
 						{
-							retCd = baseSendAnimation(indSdcd, indItem);
+							retCd = baseSendAnimation(indGroup, indItem);
 						}
 					}
 				}
@@ -329,17 +329,17 @@ namespace GigaTouch.Editors
 			string affectedAnimationName = "";
 			GigaTouchGlobal.MediaLocation affectedMediaLocation;
 			affectedMediaLocation = GigaTouchGlobal.MediaLocation.Repository;
-			int indSdcd = -1;
+			int indGroup = -1;
 			int indItem = -1;
 			try
 			{
 				this.aniEditor.GetAffectedItem(out affectedVariationName, out affectedAnimationName, out affectedMediaLocation);
 				// The animation is looked up by the name that the animation editor reports as the
 				// affected item.
-				functionReturnValue = GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFileIndex(ReviewManager.ReviewGroupType.Animations, affectedAnimationName, out indSdcd, out indItem);
+				functionReturnValue = GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFileIndex(ReviewManager.ReviewGroupType.Animations, affectedAnimationName, out indGroup, out indItem);
 				if ( functionReturnValue == GigaTouchGlobal.RetCodes.Ok )
 				{
-					functionReturnValue = baseSendAnimation(indSdcd, indItem);
+					functionReturnValue = baseSendAnimation(indGroup, indItem);
 				}
 			}
 			catch ( System.Exception ex )
@@ -355,7 +355,7 @@ namespace GigaTouch.Editors
 			functionReturnValue = GigaTouchGlobal.RetCodes.Ok;
 			string srcFileName = "";
 			;
-			int indSdcd = -1;
+			int indGroup = -1;
 			int indItem = -1;
 			;
 			try
@@ -371,10 +371,10 @@ namespace GigaTouch.Editors
 					srcFileName = SystemUtil.GetFileName_Ext(animationFullName);
 					// The lookup in the Animations group uses the file name with extension only,
 					// not its folder.
-					functionReturnValue = GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFileIndex(ReviewManager.ReviewGroupType.Animations, srcFileName, out indSdcd, out indItem);
+					functionReturnValue = GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFileIndex(ReviewManager.ReviewGroupType.Animations, srcFileName, out indGroup, out indItem);
 					if ( functionReturnValue == GigaTouchGlobal.RetCodes.Ok )
 					{
-						functionReturnValue = baseSendAnimation(indSdcd, indItem);
+						functionReturnValue = baseSendAnimation(indGroup, indItem);
 					}
 				}
 			}

@@ -9,7 +9,7 @@ namespace GigaTouch.Editors.PropertiesViewer
 {
     public partial class PropertiesViewer : UserControl
     {
-        #region PRIVats
+        #region PRIVATES
 
         private List<PropertyDefinition> objectProperties;
         private StateMachineObjectDefinition objectDefinition;
