@@ -209,103 +209,103 @@ namespace GigaTouch.Editors
 		{
 			get
 			{
-				bool flag = false;
+				bool hasBrand = false;
 
 				if (currentScreen != null)
 				{
-					flag = currentScreen.HasBrand;
+					hasBrand = currentScreen.HasBrand;
 				}
 
 				// Layouts are matched by equality; the scan costs types × instances, e.g. 4 types
 				// and 6 keyboards give at most 24 comparisons.
-				if (!flag && GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.HasBrand && currentScreen.SelectionKeyboards != null)
+				if (!hasBrand && GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.HasBrand && currentScreen.SelectionKeyboards != null)
 				{
-					int num = 0;
-					while (num < GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes.Count)
+					int selectionTypeIndex = 0;
+					while (selectionTypeIndex < GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes.Count)
 					{
-						if (GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes[num].HasBrand)
+						if (GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes[selectionTypeIndex].HasBrand)
 						{
-							int num2 = 0;
-							while (num2 < currentScreen.SelectionKeyboards.Count)
+							int selectionKeyboardIndex = 0;
+							while (selectionKeyboardIndex < currentScreen.SelectionKeyboards.Count)
 							{
-								if (currentScreen.SelectionKeyboards[num2].Layout == GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes[num].Layout)
+								if (currentScreen.SelectionKeyboards[selectionKeyboardIndex].Layout == GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes[selectionTypeIndex].Layout)
 								{
-									flag = true;
+									hasBrand = true;
 									break;
 								}
 
-								num2++;
+								selectionKeyboardIndex++;
 							}
 						}
 
-						if (flag)
+						if (hasBrand)
 						{
 							break;
 						}
 
-						num++;
+						selectionTypeIndex++;
 					}
 				}
 
-				if (!flag && GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.HasBrand && currentScreen.ParameterKeyboards != null)
+				if (!hasBrand && GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.HasBrand && currentScreen.ParameterKeyboards != null)
 				{
-					int num3 = 0;
-					while (num3 < GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes.Count)
+					int parameterTypeIndex = 0;
+					while (parameterTypeIndex < GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes.Count)
 					{
-						if (GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes[num3].HasBrand)
+						if (GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes[parameterTypeIndex].HasBrand)
 						{
-							int num4 = 0;
-							while (num4 < currentScreen.ParameterKeyboards.Count)
+							int parameterKeyboardIndex = 0;
+							while (parameterKeyboardIndex < currentScreen.ParameterKeyboards.Count)
 							{
-								if (currentScreen.ParameterKeyboards[num4].Layout == GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes[num3].Layout)
+								if (currentScreen.ParameterKeyboards[parameterKeyboardIndex].Layout == GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes[parameterTypeIndex].Layout)
 								{
-									flag = true;
+									hasBrand = true;
 									break;
 								}
 
-								num4++;
+								parameterKeyboardIndex++;
 							}
 						}
 
-						if (flag)
+						if (hasBrand)
 						{
 							break;
 						}
 
-						num3++;
+						parameterTypeIndex++;
 					}
 				}
 
-				if (!flag && GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.HasBrand && currentScreen.Containers != null)
+				if (!hasBrand && GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.HasBrand && currentScreen.Containers != null)
 				{
-					int num5 = 0;
-					while (num5 < GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes.Count)
+					int containerTypeIndex = 0;
+					while (containerTypeIndex < GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes.Count)
 					{
-						if (GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes[num5].HasBrand)
+						if (GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes[containerTypeIndex].HasBrand)
 						{
-							int num6 = 0;
-							while (num6 < currentScreen.Containers.Count)
+							int containerIndex = 0;
+							while (containerIndex < currentScreen.Containers.Count)
 							{
-								if (currentScreen.Containers[num6].Layout == GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes[num5].Layout)
+								if (currentScreen.Containers[containerIndex].Layout == GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes[containerTypeIndex].Layout)
 								{
-									flag = true;
+									hasBrand = true;
 									break;
 								}
 
-								num6++;
+								containerIndex++;
 							}
 						}
 
-						if (flag)
+						if (hasBrand)
 						{
 							break;
 						}
 
-						num5++;
+						containerTypeIndex++;
 					}
 				}
 
-				return flag;
+				return hasBrand;
 			}
 		}
 
@@ -316,101 +316,101 @@ namespace GigaTouch.Editors
 		{
 			get
 			{
-				bool flag = false;
+				bool hasCategory = false;
 
 				if (currentScreen != null)
 				{
-					flag = currentScreen.HasCategory;
+					hasCategory = currentScreen.HasCategory;
 				}
 
-				if (!flag && GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.HasCategory && currentScreen.SelectionKeyboards != null)
+				if (!hasCategory && GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.HasCategory && currentScreen.SelectionKeyboards != null)
 				{
-					int num = 0;
-					while (num < GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes.Count)
+					int selectionTypeIndex = 0;
+					while (selectionTypeIndex < GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes.Count)
 					{
-						if (GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes[num].HasCategory)
+						if (GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes[selectionTypeIndex].HasCategory)
 						{
-							int num2 = 0;
-							while (num2 < currentScreen.SelectionKeyboards.Count)
+							int selectionKeyboardIndex = 0;
+							while (selectionKeyboardIndex < currentScreen.SelectionKeyboards.Count)
 							{
-								if (currentScreen.SelectionKeyboards[num2].Layout == GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes[num].Layout)
+								if (currentScreen.SelectionKeyboards[selectionKeyboardIndex].Layout == GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes[selectionTypeIndex].Layout)
 								{
-									flag = true;
+									hasCategory = true;
 									break;
 								}
 
-								num2++;
+								selectionKeyboardIndex++;
 							}
 						}
 
-						if (flag)
+						if (hasCategory)
 						{
 							break;
 						}
 
-						num++;
+						selectionTypeIndex++;
 					}
 				}
 
-				if (!flag && GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.HasCategory && currentScreen.ParameterKeyboards != null)
+				if (!hasCategory && GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.HasCategory && currentScreen.ParameterKeyboards != null)
 				{
-					int num3 = 0;
-					while (num3 < GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes.Count)
+					int parameterTypeIndex = 0;
+					while (parameterTypeIndex < GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes.Count)
 					{
-						if (GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes[num3].HasCategory)
+						if (GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes[parameterTypeIndex].HasCategory)
 						{
-							int num4 = 0;
-							while (num4 < currentScreen.ParameterKeyboards.Count)
+							int parameterKeyboardIndex = 0;
+							while (parameterKeyboardIndex < currentScreen.ParameterKeyboards.Count)
 							{
-								if (currentScreen.ParameterKeyboards[num4].Layout == GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes[num3].Layout)
+								if (currentScreen.ParameterKeyboards[parameterKeyboardIndex].Layout == GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes[parameterTypeIndex].Layout)
 								{
-									flag = true;
+									hasCategory = true;
 									break;
 								}
 
-								num4++;
+								parameterKeyboardIndex++;
 							}
 						}
 
-						if (flag)
+						if (hasCategory)
 						{
 							break;
 						}
 
-						num3++;
+						parameterTypeIndex++;
 					}
 				}
 
-				if (!flag && GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.HasCategory && currentScreen.Containers != null)
+				if (!hasCategory && GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.HasCategory && currentScreen.Containers != null)
 				{
-					int num5 = 0;
-					while (num5 < GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes.Count)
+					int containerTypeIndex = 0;
+					while (containerTypeIndex < GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes.Count)
 					{
-						if (GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes[num5].HasCategory)
+						if (GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes[containerTypeIndex].HasCategory)
 						{
-							int num6 = 0;
-							while (num6 < currentScreen.Containers.Count)
+							int containerIndex = 0;
+							while (containerIndex < currentScreen.Containers.Count)
 							{
-								if (currentScreen.Containers[num6].Layout == GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes[num5].Layout)
+								if (currentScreen.Containers[containerIndex].Layout == GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes[containerTypeIndex].Layout)
 								{
-									flag = true;
+									hasCategory = true;
 									break;
 								}
 
-								num6++;
+								containerIndex++;
 							}
 						}
 
-						if (flag)
+						if (hasCategory)
 						{
 							break;
 						}
 
-						num5++;
+						containerTypeIndex++;
 					}
 				}
 
-				return flag;
+				return hasCategory;
 			}
 		}
 
@@ -422,101 +422,101 @@ namespace GigaTouch.Editors
 		{
 			get
 			{
-				bool flag = false;
+				bool hasBatteryPromo = false;
 
 				if (currentScreen != null)
 				{
-					flag = currentScreen.HasBatteryPromoInPage(currentPage);
+					hasBatteryPromo = currentScreen.HasBatteryPromoInPage(currentPage);
 				}
 
-				if (!flag && GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.HasBatteryPromoInPage(currentPage) && currentScreen.SelectionKeyboards != null)
+				if (!hasBatteryPromo && GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.HasBatteryPromoInPage(currentPage) && currentScreen.SelectionKeyboards != null)
 				{
-					int num = 0;
-					while (num < GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes.Count)
+					int selectionTypeIndex = 0;
+					while (selectionTypeIndex < GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes.Count)
 					{
-						if (GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes[num].HasBatteryPromoInPage(currentPage))
+						if (GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes[selectionTypeIndex].HasBatteryPromoInPage(currentPage))
 						{
-							int num2 = 0;
-							while (num2 < currentScreen.SelectionKeyboards.Count)
+							int selectionKeyboardIndex = 0;
+							while (selectionKeyboardIndex < currentScreen.SelectionKeyboards.Count)
 							{
-								if (currentScreen.SelectionKeyboards[num2].Layout == GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes[num].Layout)
+								if (currentScreen.SelectionKeyboards[selectionKeyboardIndex].Layout == GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes[selectionTypeIndex].Layout)
 								{
-									flag = true;
+									hasBatteryPromo = true;
 									break;
 								}
 
-								num2++;
+								selectionKeyboardIndex++;
 							}
 						}
 
-						if (flag)
+						if (hasBatteryPromo)
 						{
 							break;
 						}
 
-						num++;
+						selectionTypeIndex++;
 					}
 				}
 
-				if (!flag && GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.HasBatteryPromoInPage(currentPage) && currentScreen.ParameterKeyboards != null)
+				if (!hasBatteryPromo && GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.HasBatteryPromoInPage(currentPage) && currentScreen.ParameterKeyboards != null)
 				{
-					int num3 = 0;
-					while (num3 < GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes.Count)
+					int parameterTypeIndex = 0;
+					while (parameterTypeIndex < GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes.Count)
 					{
-						if (GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes[num3].HasBatteryPromoInPage(currentPage))
+						if (GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes[parameterTypeIndex].HasBatteryPromoInPage(currentPage))
 						{
-							int num4 = 0;
-							while (num4 < currentScreen.ParameterKeyboards.Count)
+							int parameterKeyboardIndex = 0;
+							while (parameterKeyboardIndex < currentScreen.ParameterKeyboards.Count)
 							{
-								if (currentScreen.ParameterKeyboards[num4].Layout == GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes[num3].Layout)
+								if (currentScreen.ParameterKeyboards[parameterKeyboardIndex].Layout == GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes[parameterTypeIndex].Layout)
 								{
-									flag = true;
+									hasBatteryPromo = true;
 									break;
 								}
 
-								num4++;
+								parameterKeyboardIndex++;
 							}
 						}
 
-						if (flag)
+						if (hasBatteryPromo)
 						{
 							break;
 						}
 
-						num3++;
+						parameterTypeIndex++;
 					}
 				}
 
-				if (!flag && GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.HasBatteryPromoInPage(currentPage) && currentScreen.Containers != null)
+				if (!hasBatteryPromo && GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.HasBatteryPromoInPage(currentPage) && currentScreen.Containers != null)
 				{
-					int num5 = 0;
-					while (num5 < GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes.Count)
+					int containerTypeIndex = 0;
+					while (containerTypeIndex < GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes.Count)
 					{
-						if (GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes[num5].HasBatteryPromoInPage(currentPage))
+						if (GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes[containerTypeIndex].HasBatteryPromoInPage(currentPage))
 						{
-							int num6 = 0;
-							while (num6 < currentScreen.Containers.Count)
+							int containerIndex = 0;
+							while (containerIndex < currentScreen.Containers.Count)
 							{
-								if (currentScreen.Containers[num6].Layout == GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes[num5].Layout)
+								if (currentScreen.Containers[containerIndex].Layout == GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes[containerTypeIndex].Layout)
 								{
-									flag = true;
+									hasBatteryPromo = true;
 									break;
 								}
 
-								num6++;
+								containerIndex++;
 							}
 						}
 
-						if (flag)
+						if (hasBatteryPromo)
 						{
 							break;
 						}
 
-						num5++;
+						containerTypeIndex++;
 					}
 				}
 
-				return flag;
+				return hasBatteryPromo;
 			}
 		}
 
@@ -527,101 +527,101 @@ namespace GigaTouch.Editors
 		{
 			get
 			{
-				bool flag = false;
+				bool hasCategory = false;
 
 				if (currentScreen != null)
 				{
-					flag = currentScreen.HasCategoryInPage(currentPage);
+					hasCategory = currentScreen.HasCategoryInPage(currentPage);
 				}
 
-				if (!flag && GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.HasCategoryInPage(currentPage) && currentScreen.SelectionKeyboards != null)
+				if (!hasCategory && GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.HasCategoryInPage(currentPage) && currentScreen.SelectionKeyboards != null)
 				{
-					int num = 0;
-					while (num < GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes.Count)
+					int selectionTypeIndex = 0;
+					while (selectionTypeIndex < GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes.Count)
 					{
-						if (GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes[num].HasCategoryInPage(currentPage))
+						if (GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes[selectionTypeIndex].HasCategoryInPage(currentPage))
 						{
-							int num2 = 0;
-							while (num2 < currentScreen.SelectionKeyboards.Count)
+							int selectionKeyboardIndex = 0;
+							while (selectionKeyboardIndex < currentScreen.SelectionKeyboards.Count)
 							{
-								if (currentScreen.SelectionKeyboards[num2].Layout == GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes[num].Layout)
+								if (currentScreen.SelectionKeyboards[selectionKeyboardIndex].Layout == GigaTouchGlobal.CurrentPackage.MMI.SelectionKeyboardTypes.SelectionKeyboardTypes[selectionTypeIndex].Layout)
 								{
-									flag = true;
+									hasCategory = true;
 									break;
 								}
 
-								num2++;
+								selectionKeyboardIndex++;
 							}
 						}
 
-						if (flag)
+						if (hasCategory)
 						{
 							break;
 						}
 
-						num++;
+						selectionTypeIndex++;
 					}
 				}
 
-				if (!flag && GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.HasCategoryInPage(currentPage) && currentScreen.ParameterKeyboards != null)
+				if (!hasCategory && GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.HasCategoryInPage(currentPage) && currentScreen.ParameterKeyboards != null)
 				{
-					int num3 = 0;
-					while (num3 < GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes.Count)
+					int parameterTypeIndex = 0;
+					while (parameterTypeIndex < GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes.Count)
 					{
-						if (GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes[num3].HasCategoryInPage(currentPage))
+						if (GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes[parameterTypeIndex].HasCategoryInPage(currentPage))
 						{
-							int num4 = 0;
-							while (num4 < currentScreen.ParameterKeyboards.Count)
+							int parameterKeyboardIndex = 0;
+							while (parameterKeyboardIndex < currentScreen.ParameterKeyboards.Count)
 							{
-								if (currentScreen.ParameterKeyboards[num4].Layout == GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes[num3].Layout)
+								if (currentScreen.ParameterKeyboards[parameterKeyboardIndex].Layout == GigaTouchGlobal.CurrentPackage.MMI.ParameterKeyboardTypes.ParameterKeyboardTypes[parameterTypeIndex].Layout)
 								{
-									flag = true;
+									hasCategory = true;
 									break;
 								}
 
-								num4++;
+								parameterKeyboardIndex++;
 							}
 						}
 
-						if (flag)
+						if (hasCategory)
 						{
 							break;
 						}
 
-						num3++;
+						parameterTypeIndex++;
 					}
 				}
 
-				if (!flag && GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.HasCategoryInPage(currentPage) && currentScreen.Containers != null)
+				if (!hasCategory && GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.HasCategoryInPage(currentPage) && currentScreen.Containers != null)
 				{
-					int num5 = 0;
-					while (num5 < GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes.Count)
+					int containerTypeIndex = 0;
+					while (containerTypeIndex < GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes.Count)
 					{
-						if (GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes[num5].HasCategoryInPage(currentPage))
+						if (GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes[containerTypeIndex].HasCategoryInPage(currentPage))
 						{
-							int num6 = 0;
-							while (num6 < currentScreen.Containers.Count)
+							int containerIndex = 0;
+							while (containerIndex < currentScreen.Containers.Count)
 							{
-								if (currentScreen.Containers[num6].Layout == GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes[num5].Layout)
+								if (currentScreen.Containers[containerIndex].Layout == GigaTouchGlobal.CurrentPackage.MMI.ContainerTypes.ContainerTypes[containerTypeIndex].Layout)
 								{
-									flag = true;
+									hasCategory = true;
 									break;
 								}
 
-								num6++;
+								containerIndex++;
 							}
 						}
 
-						if (flag)
+						if (hasCategory)
 						{
 							break;
 						}
 
-						num5++;
+						containerTypeIndex++;
 					}
 				}
 
-				return flag;
+				return hasCategory;
 			}
 		}
 
@@ -1482,17 +1482,17 @@ namespace GigaTouch.Editors
 		/// </summary>
 		private void RemoveVariableStripes()
 		{
-			int num = 0;
+			int controlIndex = 0;
 
-			while (num < Controls.Count)
+			while (controlIndex < Controls.Count)
 			{
-				if (Controls[num].GetType().Name == "ScreenVariableStripe")
+				if (Controls[controlIndex].GetType().Name == "ScreenVariableStripe")
 				{
-					Controls.Remove(Controls[num]);
+					Controls.Remove(Controls[controlIndex]);
 				}
 				else
 				{
-					num++;
+					controlIndex++;
 				}
 			}
 		}
@@ -1503,7 +1503,7 @@ namespace GigaTouch.Editors
 		/// </summary>
 		public void Clear()
 		{
-			bool flag = initializing;
+			bool wasInitializing = initializing;
 			initializing = true;
 			screenPreviewer.Unload();
 			screenPreviewer.Clear();
@@ -1514,7 +1514,7 @@ namespace GigaTouch.Editors
 			currentScreen = null;
 			cleared = true;
 
-			initializing = flag;
+			initializing = wasInitializing;
 		}
 
 		private void cmdRefresh_Click(object sender, EventArgs e)
@@ -1894,7 +1894,7 @@ namespace GigaTouch.Editors
 			GigaTouchGlobal.RetCodes result = GigaTouchGlobal.RetCodes.Ok;
 			List<int> selectionKeyBases = null;
 			List<StateMachineObjectDefinition> objectDefinitions = null;
-			int num = 0;
+			int stepCount = 0;
 
 			result = GigaTouch.Package.MMI.GetAllUsedSelectionId(GigaTouchGlobal.CurrentPackage.MMI, currentScreen.Id, out selectionKeyBases, out objectDefinitions);
 			if (result == GigaTouchGlobal.RetCodes.Ok && objectDefinitions != null && selectionKeyBases != null)
@@ -1905,8 +1905,8 @@ namespace GigaTouch.Editors
 					{
 						if (selectionKeyBases[i] % drinkButtonsOffset == selectionId)
 						{
-							num = selectionKeyBases[i] / drinkButtonsOffset;
-							result = screenPreviewer.EditorObjectValueEdited(newTriadId + drinkTriadsOffset * num, oldTriadId + drinkTriadsOffset * num, GigaTouchGlobal.GenericStateMachineObjectAttributes.SelectionTriadId, objectDefinitions[i]);
+							stepCount = selectionKeyBases[i] / drinkButtonsOffset;
+							result = screenPreviewer.EditorObjectValueEdited(newTriadId + drinkTriadsOffset * stepCount, oldTriadId + drinkTriadsOffset * stepCount, GigaTouchGlobal.GenericStateMachineObjectAttributes.SelectionTriadId, objectDefinitions[i]);
 						}
 					}
 				}
@@ -1935,8 +1935,8 @@ namespace GigaTouch.Editors
 			List<int> selectionKeyBases = null;
 			List<StateMachineObjectDefinition> objectDefinitions = null;
 			List<int> newSelectionKeyBases = null;
-			int num = 0;
-			int num3 = -1;
+			int stepCount = 0;
+			int newSelectionKeyBase = -1;
 
 			result = GigaTouch.Package.MMI.GetAllUsedSelectionId(GigaTouchGlobal.CurrentPackage.MMI, currentScreen.Id, out selectionKeyBases, out objectDefinitions);
 			if (result == GigaTouchGlobal.RetCodes.Ok && objectDefinitions != null && selectionKeyBases != null)
@@ -1946,16 +1946,16 @@ namespace GigaTouch.Editors
 				{
 					for (int i = 0; i < newSelectionKeyBases.Count; i++)
 					{
-						num3 = newSelectionKeyBases[i];
+						newSelectionKeyBase = newSelectionKeyBases[i];
 
 						if (drinkButtonsOffset != -1 && drinkTriadsOffset != -1)
 						{
 							for (int j = 0; j < selectionKeyBases.Count; j++)
 							{
-								if (selectionKeyBases[j] % drinkButtonsOffset == num3)
+								if (selectionKeyBases[j] % drinkButtonsOffset == newSelectionKeyBase)
 								{
-									num = selectionKeyBases[j] / drinkButtonsOffset;
-									result = screenPreviewer.EditorObjectValueEdited(-1, oldTriadId + drinkTriadsOffset * num, GigaTouchGlobal.GenericStateMachineObjectAttributes.SelectionTriadId, objectDefinitions[j]);
+									stepCount = selectionKeyBases[j] / drinkButtonsOffset;
+									result = screenPreviewer.EditorObjectValueEdited(-1, oldTriadId + drinkTriadsOffset * stepCount, GigaTouchGlobal.GenericStateMachineObjectAttributes.SelectionTriadId, objectDefinitions[j]);
 								}
 							}
 						}
@@ -1963,7 +1963,7 @@ namespace GigaTouch.Editors
 						{
 							for (int k = 0; k < selectionKeyBases.Count; k++)
 							{
-								if (selectionKeyBases[k] == num3)
+								if (selectionKeyBases[k] == newSelectionKeyBase)
 								{
 									result = screenPreviewer.EditorObjectValueEdited(-1, oldTriadId, GigaTouchGlobal.GenericStateMachineObjectAttributes.SelectionTriadId, objectDefinitions[k]);
 								}
@@ -1990,7 +1990,7 @@ namespace GigaTouch.Editors
 			List<int> indexesFromKeyId_A = null;
 			List<int> indexesFromKeyId_B = null;
 			int selectionKeyBase = -1;
-			bool flag = true;
+			bool notFound = true;
 
 			result = GigaTouch.Package.MMI.GetAllUsedSelectionButtonId(GigaTouchGlobal.CurrentPackage.MMI, currentScreen.Id, out selectionKeyBases, out objectDefinitions);
 			if (result == GigaTouchGlobal.RetCodes.Ok && objectDefinitions != null && selectionKeyBases != null)
@@ -2004,7 +2004,7 @@ namespace GigaTouch.Editors
 					{
 						selectionKeyBase = GigaTouchGlobal.CurrentPackage.MMI.KeySelections.Selections[indexesFromKeyId_A[indexesFromKeyId_A.Count - 1]].KeyId;
 
-						flag = true;
+						notFound = true;
 						for (int i = 0; i < selectionKeyBases.Count; i++)
 						{
 							if (selectionKeyBases[i] == selectionKeyBase)
@@ -2012,11 +2012,11 @@ namespace GigaTouch.Editors
 								result = screenPreviewer.EditorObjectValueEdited(selectionButtonInfo_A, selectionButtonInfo_B, GigaTouchGlobal.GenericStateMachineObjectAttributes.SelectionButton, objectDefinitions[i]);
 								indexesFromKeyId_A.RemoveAt(indexesFromKeyId_A.Count - 1);
 
-								flag = false;
+								notFound = false;
 								break;
 							}
 						}
-						if (flag)
+						if (notFound)
 						{
 							indexesFromKeyId_A.RemoveAt(indexesFromKeyId_A.Count - 1);
 						}
@@ -2026,7 +2026,7 @@ namespace GigaTouch.Editors
 					{
 						selectionKeyBase = GigaTouchGlobal.CurrentPackage.MMI.KeySelections.Selections[indexesFromKeyId_B[indexesFromKeyId_B.Count - 1]].KeyId;
 
-						flag = true;
+						notFound = true;
 						for (int j = 0; j < selectionKeyBases.Count; j++)
 						{
 							if (selectionKeyBases[j] == selectionKeyBase)
@@ -2034,11 +2034,11 @@ namespace GigaTouch.Editors
 								result = screenPreviewer.EditorObjectValueEdited(selectionButtonInfo_B, selectionButtonInfo_A, GigaTouchGlobal.GenericStateMachineObjectAttributes.SelectionButton, objectDefinitions[j]);
 								indexesFromKeyId_B.RemoveAt(indexesFromKeyId_B.Count - 1);
 
-								flag = false;
+								notFound = false;
 								break;
 							}
 						}
-						if (flag)
+						if (notFound)
 						{
 							indexesFromKeyId_B.RemoveAt(indexesFromKeyId_B.Count - 1);
 						}
@@ -2984,41 +2984,41 @@ namespace GigaTouch.Editors
 		private decimal GetAutoZoomFactor(decimal realWidth, decimal realHeight, decimal targetWidth, decimal targetHeight)
 		{
 			decimal result = new decimal(10, 0, 0, false, 1);
-			int num = 5;
-			int num2 = 0;
-			decimal num3 = -1m;
-			decimal num4 = -1m;
+			int incrementStep = 5;
+			int myStep = 0;
+			decimal zoomX = -1m;
+			decimal zoomY = -1m;
 
 			if (realWidth != 0m && realHeight != 0m)
 			{
-				num2 = 0;
-				// Each pass takes another 5 px off the target. On the first pass num2 is 0, so
-				// num3 * realWidth equals targetWidth and the "greater than" condition normally
-				// fails. The loop therefore usually ends after one pass with num3 = targetWidth /
+				myStep = 0;
+				// Each pass takes another 5 px off the target. On the first pass myStep is 0, so
+				// zoomX * realWidth equals targetWidth and the "greater than" condition normally
+				// fails. The loop therefore usually ends after one pass with zoomX = targetWidth /
 				// realWidth.
 				do
 				{
-					num3 = (targetWidth - num2) / realWidth;
-					num2 += num;
+					zoomX = (targetWidth - myStep) / realWidth;
+					myStep += incrementStep;
 				}
-				while (num3 * realWidth > targetWidth && num3 * realHeight > targetHeight);
+				while (zoomX * realWidth > targetWidth && zoomX * realHeight > targetHeight);
 
-				num2 = 0;
+				myStep = 0;
 				do
 				{
-					num4 = (targetHeight - num2) / realHeight;
-					num2 += num;
+					zoomY = (targetHeight - myStep) / realHeight;
+					myStep += incrementStep;
 				}
-				while (num4 * realWidth > targetWidth && num4 * realHeight > targetHeight);
+				while (zoomY * realWidth > targetWidth && zoomY * realHeight > targetHeight);
 
 				// Keeping the smaller ratio keeps both dimensions inside the target area.
-				if (Math.Abs(num3) > Math.Abs(num4))
+				if (Math.Abs(zoomX) > Math.Abs(zoomY))
 				{
-					result = num4;
+					result = zoomY;
 				}
 				else
 				{
-					result = num3;
+					result = zoomX;
 				}
 			}
 
@@ -3257,53 +3257,53 @@ namespace GigaTouch.Editors
 		/// </summary>
 		private void SelectCustomZoom(decimal zoomValue)
 		{
-			string text = ((int)(zoomValue * 100)).ToString();
-			string text2 = LocalizationManager.GetString("Custom");
+			string percent = ((int)(zoomValue * 100)).ToString();
+			string description = LocalizationManager.GetString("Custom");
 
-			switch (text)
+			switch (percent)
 			{
 				case "10":
-					text2 = "10%";
+					description = "10%";
 					break;
 				case "20":
-					text2 = "20%";
+					description = "20%";
 					break;
 				case "25":
-					text2 = "25%";
+					description = "25%";
 					break;
 				case "50":
-					text2 = "50%";
+					description = "50%";
 					break;
 				case "75":
-					text2 = "75%";
+					description = "75%";
 					break;
 				case "100":
-					text2 = "100%";
+					description = "100%";
 					break;
 				case "125":
-					text2 = "125%";
+					description = "125%";
 					break;
 				case "150":
-					text2 = "150%";
+					description = "150%";
 					break;
 				case "200":
-					text2 = "200%";
+					description = "200%";
 					break;
 				case "400":
-					text2 = "400%";
+					description = "400%";
 					break;
 				case "600":
-					text2 = "600%";
+					description = "600%";
 					break;
 				default:
-					text2 = LocalizationManager.GetString("Custom");
+					description = LocalizationManager.GetString("Custom");
 					lastCustomZoom = zoomValue;
 					break;
 			}
 
 			for (int i = 0; i < cmbZoom.Rows.Count; i++)
 			{
-				if (cmbZoom.Rows[i].Cells["Description"].Value != DBNull.Value && (string)cmbZoom.Rows[i].Cells["Description"].Value == text2)
+				if (cmbZoom.Rows[i].Cells["Description"].Value != DBNull.Value && (string)cmbZoom.Rows[i].Cells["Description"].Value == description)
 				{
 					cmbZoom.Rows[i].Selected = true;
 					UpdateZoomFactor();
