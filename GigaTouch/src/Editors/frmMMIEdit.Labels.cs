@@ -341,7 +341,7 @@ namespace GigaTouch.Editors
             XmlConversion.XmlCommon_MessageText messageText = null;
             string id = "";
             string languageName = "";
-            string id0 = "";
+            string highlightedOptionKey = "";
             string oldMessage = "";
             int messageTextId = -1;
             bool readOnly = false;
@@ -382,7 +382,7 @@ namespace GigaTouch.Editors
                                         if (languages.Languages[m].Active)
                                         {
                                             flags.Add(GigaTouchGlobal.CurrentPackage.GetLanguagePressedFlag(languages.Languages[m].Id));
-                                            id0 = id;
+                                            highlightedOptionKey = id;
                                             languageName = GigaTouchGlobal.CurrentPackage.GetLanguageName(languages.Languages[m].Id);
                                         }
                                         else
@@ -414,7 +414,7 @@ namespace GigaTouch.Editors
                                 }
                                 // messageList starts null and is filled by the popup. messages is
                                 // passed by ref and comes back holding the user's edited texts.
-                                retCode = GigaTouch.GTGlobal.PopupManager.ShowPropertyPopup(ParentForm, GigaTouch.Localization.LocalizationManager.GetString("cmdName_LabelEditMessage") + " " + messageTextId, GigaTouch.Localization.LocalizationManager.GetString("OriginalMessage") + " (Id=" + messageTextId.ToString() + ", " + GigaTouch.Localization.LocalizationManager.GetString("Language") + "=" + languageName + "):" + Environment.NewLine + oldMessage, false, id0, null, flags, ref messageList, ref messages);
+                                retCode = GigaTouch.GTGlobal.PopupManager.ShowPropertyPopup(ParentForm, GigaTouch.Localization.LocalizationManager.GetString("cmdName_LabelEditMessage") + " " + messageTextId, GigaTouch.Localization.LocalizationManager.GetString("OriginalMessage") + " (Id=" + messageTextId.ToString() + ", " + GigaTouch.Localization.LocalizationManager.GetString("Language") + "=" + languageName + "):" + Environment.NewLine + oldMessage, false, highlightedOptionKey, null, flags, ref messageList, ref messages);
                                 if (retCode == GigaTouchGlobal.RetCodes.Ok)
                                 {
                                     message.Edited = true;
@@ -524,7 +524,7 @@ namespace GigaTouch.Editors
             List<List<BannerMessage>> muliMessages = null;
             List<List<DoubleStringAndBool>> messageList = null;
             XmlConversion.XmlCommon_MessageText messageText = null;
-            List<string> id0 = null;
+            List<string> highlightedOptionKeys = null;
             string id = "";
             string languageName = "";
             GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Ok;
@@ -548,7 +548,7 @@ namespace GigaTouch.Editors
                             {
                                 muliMessages = new List<List<BannerMessage>>();
                                 flagsList = new List<List<Image>>();
-                                id0 = new List<string>();
+                                highlightedOptionKeys = new List<string>();
                                 oldMessages = new List<string>();
                                 firstId = new List<int>();
                                 // The count is inclusive, last - first + 1. Equal first and last
@@ -579,13 +579,13 @@ namespace GigaTouch.Editors
                                                     break;
                                                 }
                                                 id = "msg_" + m.ToString();
-                                                // Each active language adds one id0 and one
+                                                // Each active language adds one highlighted key and one
                                                 // old-message entry per banner. languageName ends up
                                                 // as the last active language seen.
                                                 if (languages.Languages[m].Active)
                                                 {
                                                     flags.Add(GigaTouchGlobal.CurrentPackage.GetLanguagePressedFlag(languages.Languages[m].Id));
-                                                    id0.Add(id);
+                                                    highlightedOptionKeys.Add(id);
                                                     languageName = GigaTouchGlobal.CurrentPackage.GetLanguageName(languages.Languages[m].Id);
                                                     oldMessages.Add(messageText.Text);
                                                 }
@@ -605,7 +605,7 @@ namespace GigaTouch.Editors
                                 }
                                 // muliMessages is passed by ref and comes back holding the edited
                                 // texts, one list per banner.
-                                retCode = GigaTouch.GTGlobal.PopupManager.ShowPropertyPopup(ParentForm, GigaTouch.Localization.LocalizationManager.GetString("cmdName_LabelEditMessage"), GigaTouch.Localization.LocalizationManager.GetString("UseSliderToShowBannerMessages"), firstId, oldMessages, languageName, false, id0, null, flagsList, ref messageList, ref muliMessages);
+                                retCode = GigaTouch.GTGlobal.PopupManager.ShowPropertyPopup(ParentForm, GigaTouch.Localization.LocalizationManager.GetString("cmdName_LabelEditMessage"), GigaTouch.Localization.LocalizationManager.GetString("UseSliderToShowBannerMessages"), firstId, oldMessages, languageName, false, highlightedOptionKeys, null, flagsList, ref messageList, ref muliMessages);
                                 if (retCode == GigaTouchGlobal.RetCodes.Ok)
                                 {
                                     // Offset b indexes muliMessages; firstId maps it back to the
