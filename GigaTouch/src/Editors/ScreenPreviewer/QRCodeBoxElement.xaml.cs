@@ -365,7 +365,7 @@ namespace GigaTouch.Editors.ScreenPreviewer {
 
         /// <param name="pPosX">X position on screen</param>
         /// <param name="pPosY">Y position on screen</param>
-        /// <param name="pQRCodeYRLTemplateId">QRCode Url Template ID</param>
+        /// <param name="pQRCodeURLTemplateId">QRCode Url Template ID</param>
         /// <param name="pSizeX">Box width</param>
         /// <param name="pSizeY">Box height</param>
         /// <param name="pEnabled">Set to true if visible</param>
@@ -374,7 +374,7 @@ namespace GigaTouch.Editors.ScreenPreviewer {
         /// <param name="pZoom">Zoom (if any)</param>
         /// <param name="pThisObjectDefinition">State machine object this PreviewObject is bound to</param>
         /// <param name="pFrameSize">Thickness of the margin frame</param>
-        public QRCodeBoxElement(int pPosX, int pPosY, int pQRCodeYRLTemplateId, 
+        public QRCodeBoxElement(int pPosX, int pPosY, int pQRCodeURLTemplateId, 
                                 int pSizeX, int pSizeY, bool pEnabled, 
                                 System.Windows.Media.Stretch pStretchMode, 
                                 System.Drawing.Color pBackcolor,
@@ -395,7 +395,7 @@ namespace GigaTouch.Editors.ScreenPreviewer {
             // size on a later RefreshSizes call, such as the one SizeChanged triggers after
             // layout.
             Zoom = pZoom;
-            qrCodeURLTemplate = pQRCodeYRLTemplateId;
+            qrCodeURLTemplate = pQRCodeURLTemplateId;
             StretchMode = pStretchMode;
             // If this turns the control off, IsEnabledChanged passes the state down to the
             // picture.
