@@ -146,7 +146,7 @@ namespace GigaTouch.Editors
 		{
 			get { return shownPlaylistType; }
 		}
-		public int ShownlLanguageId
+		public int ShownLanguageId
 		{
 			get { return shownLanguageId; }
 			set { shownLanguageId = value; }

@@ -835,7 +835,7 @@ namespace GigaTouch.Editors
 			}
 		}	
 
-		public void cmdReloaDefaultdDockConfig_ContextMenu(object sender, EventArgs e)
+		public void cmdReloadDefaultDockConfig_ContextMenu(object sender, EventArgs e)
 		{
 			try
 			{
