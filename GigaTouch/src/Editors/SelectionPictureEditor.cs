@@ -211,14 +211,14 @@ namespace GigaTouch.Editors
             {
                 // cambio figura
                 this.ultraToolTipManager1.SetUltraToolTip(this.cmdChange,
-                    new UltraToolTipInfo((System.String)LocalizationManager.GetString("Description_cmdName_ChangeSelectionPicture"),
-                        Infragistics.Win.ToolTipImage.Info, (System.String)LocalizationManager.GetString("cmdName_ChangeSelectionPicture"),
+                    new UltraToolTipInfo(LocalizationManager.GetString("Description_cmdName_ChangeSelectionPicture"),
+                        Infragistics.Win.ToolTipImage.Info, LocalizationManager.GetString("cmdName_ChangeSelectionPicture"),
                         Infragistics.Win.DefaultableBoolean.True));
 
                 // invio figura a dispenser
                 this.ultraToolTipManager1.SetUltraToolTip(this.cmdSend,
-                    new UltraToolTipInfo((System.String)LocalizationManager.GetString("Description_cmdName_SendSelectionPicture"),
-                        Infragistics.Win.ToolTipImage.Info, (System.String)LocalizationManager.GetString("cmdName_SendSelectionPicture"),
+                    new UltraToolTipInfo(LocalizationManager.GetString("Description_cmdName_SendSelectionPicture"),
+                        Infragistics.Win.ToolTipImage.Info, LocalizationManager.GetString("cmdName_SendSelectionPicture"),
                         Infragistics.Win.DefaultableBoolean.True));
                 
             }

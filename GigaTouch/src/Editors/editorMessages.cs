@@ -137,7 +137,7 @@ namespace GigaTouch.Editors
     public GigaTouchGlobal.RetCodes MessagesToDataTable(GigaTouch.XmlConversion.XmlCommon_Messages pMessagesFromMMI,
                                                         GigaTouch.XmlConversion.XmlLanguages_Languages pLanguages, out DataTable dt)
     {
-      return MessagesToDataTable(pMessagesFromMMI, (GigaTouch.XmlConversion.XmlCommon_Languages)pLanguages, false, out dt);
+      return MessagesToDataTable(pMessagesFromMMI, pLanguages, false, out dt);
     }
 
     public GigaTouchGlobal.RetCodes MessagesToDataTable(GigaTouch.XmlConversion.XmlCommon_Messages pMessagesFromMMI, out DataTable dt)
@@ -246,7 +246,7 @@ namespace GigaTouch.Editors
             {
               row = dt.NewRow();
               row[columnName_Group] = messageFromMMI.MessageGroup;
-              row[columnName_Id] = (int)messageFromMMI.Id;
+              row[columnName_Id] = messageFromMMI.Id;
               row[columnName_Edited] = false;
               // Under the super-permission condition every row is stored as editable, whatever the
               // message's own ReadOnly flag says.

@@ -111,7 +111,7 @@ namespace GigaTouch.Editors
                                     // EmptyDirectStep. Because the child pass below requires ret
                                     // to be Ok, no more language steps are removed for this row or
                                     // for any row visited after it.
-                                    if (!(bool)grid.Rows[l].Cells[columnName_ConnectionLocked].Value.Equals(true))
+                                    if (!grid.Rows[l].Cells[columnName_ConnectionLocked].Value.Equals(true))
                                     {
                                         grid.Rows[l].Cells[columnName_DispensingDirect].Value = false;
                                         grid.Rows[l].Cells[columnName_DispensingRotation].Value = true;
@@ -125,7 +125,7 @@ namespace GigaTouch.Editors
                                 // Language steps are removed only under rotation rows whose
                                 // language steps are not locked. CanRemoveRow decides row by row.
                                 if (ret == RetCodes.Ok && (bool)grid.Rows[l].Cells[columnName_DispensingRotation].Value == true
-                                    && !(bool)grid.Rows[l].Cells[columnName_LanguageStepsLocked].Value.Equals(true))
+                                    && !grid.Rows[l].Cells[columnName_LanguageStepsLocked].Value.Equals(true))
                                 {
                                     if (grid.Rows[l].ChildBands != null)
                                     {

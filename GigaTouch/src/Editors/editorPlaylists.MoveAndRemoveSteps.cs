@@ -216,7 +216,7 @@ namespace GigaTouch.Editors
 												connectionLocked = (bool)(lStepRow["columnName_ConnectionLocked"]);
 											}
 											languageStepsLocked = (bool)(lStepRow["columnName_LanguageStepsLocked"]);
-											lRetCode = RowToContent(((DataRow)lStepRow), out lContentId, out lContentType, out lContentFileName, out lContentText, out lContentLocation, out lContentTextColor, out lContentTextSize, out lContentTextFont, out lContentTextBold, out lContentTextItalic, out lContentTextUnderlined);
+											lRetCode = RowToContent(lStepRow, out lContentId, out lContentType, out lContentFileName, out lContentText, out lContentLocation, out lContentTextColor, out lContentTextSize, out lContentTextFont, out lContentTextBold, out lContentTextItalic, out lContentTextUnderlined);
 										}
 										else
 										{
@@ -232,7 +232,7 @@ namespace GigaTouch.Editors
 											_ = (int)(lStepRow["columnName_LanguageLanguageId"]);
 											_ = (bool)(lStepRow["columnName_LanguageContentIdLocked"]);
 											contentLocked = (bool)(lStepRow["columnName_LanguageContentLocked"]);
-											lRetCode = RowToContent(((DataRow)lStepRow), out lContentId, out lContentType, out lContentFileName, out lContentText, out lContentLocation, out lContentTextColor, out lContentTextSize, out lContentTextFont, out lContentTextBold, out lContentTextItalic, out lContentTextUnderlined);
+											lRetCode = RowToContent(lStepRow, out lContentId, out lContentType, out lContentFileName, out lContentText, out lContentLocation, out lContentTextColor, out lContentTextSize, out lContentTextFont, out lContentTextBold, out lContentTextItalic, out lContentTextUnderlined);
 										}
 									}
 									if (lRetCode == GigaTouchGlobal.RetCodes.Ok)
@@ -259,7 +259,7 @@ namespace GigaTouch.Editors
 											{
 												nconnectionLocked = (bool)(nstepRow["columnName_ConnectionLocked"]);
 											}
-											lRetCode = RowToContent(((DataRow)nstepRow), out nContentId, out nContentType, out nContentFileName, out nContentText, out nContentLocation, out nContentTextColor, out nContentTextSize, out nContentTextFont, out nContentTextBold, out nContentTextItalic, out nContentTextUnderlined);
+											lRetCode = RowToContent(nstepRow, out nContentId, out nContentType, out nContentFileName, out nContentText, out nContentLocation, out nContentTextColor, out nContentTextSize, out nContentTextFont, out nContentTextBold, out nContentTextItalic, out nContentTextUnderlined);
 										}
 										else
 										{
@@ -277,7 +277,7 @@ namespace GigaTouch.Editors
 											minLanguageId = (int)(nstepRow["columnName_LanguageLanguageId"]);
 											_ = (bool)(nstepRow["columnName_LanguageContentIdLocked"]);
 											ncontentLocked = (bool)(nstepRow["columnName_LanguageContentLocked"]);
-											lRetCode = RowToContent(((DataRow)nstepRow), out nContentId, out nContentType, out nContentFileName, out nContentText, out nContentLocation, out nContentTextColor, out nContentTextSize, out nContentTextFont, out nContentTextBold, out nContentTextItalic, out nContentTextUnderlined);
+											lRetCode = RowToContent(nstepRow, out nContentId, out nContentType, out nContentFileName, out nContentText, out nContentLocation, out nContentTextColor, out nContentTextSize, out nContentTextFont, out nContentTextBold, out nContentTextItalic, out nContentTextUnderlined);
 										}
 									}
 									if (lRetCode == GigaTouchGlobal.RetCodes.Ok)
@@ -466,7 +466,7 @@ namespace GigaTouch.Editors
 						}
 						else
 						{
-							lRetCode = DataSetToPlaylist(((editorPlaylists.PlaylistType)(shownPlaylistType)));
+							lRetCode = DataSetToPlaylist(shownPlaylistType);
 						}
 					}
 					if (lRetCode == GigaTouchGlobal.RetCodes.Ok)
@@ -634,7 +634,7 @@ namespace GigaTouch.Editors
                                     }
                                     else
                                     {
-                                        lRetCode = DataSetToPlaylist(((editorPlaylists.PlaylistType)(shownPlaylistType)));
+                                        lRetCode = DataSetToPlaylist(shownPlaylistType);
                                     }
                                 }
                                 if (lRetCode == GigaTouchGlobal.RetCodes.Ok)
@@ -761,7 +761,7 @@ namespace GigaTouch.Editors
                     }
                     if (lRetCode == GigaTouchGlobal.RetCodes.Ok)
                     {
-                        lRetCode = GigaTouchGlobal.CurrentPackage.MMI.RemovePlaylistMedia(((editorPlaylists.PlaylistType)(pPlaylistType)), lContentId, out lDirectoryList, out lDirectoryListCanDelete, out lMediaFileList, out lMediaFileListCanDelete);
+                        lRetCode = GigaTouchGlobal.CurrentPackage.MMI.RemovePlaylistMedia(pPlaylistType, lContentId, out lDirectoryList, out lDirectoryListCanDelete, out lMediaFileList, out lMediaFileListCanDelete);
                     }
                     if (lRetCode == GigaTouchGlobal.RetCodes.Ok)
                     {
@@ -770,12 +770,12 @@ namespace GigaTouch.Editors
                         if (lDirectoryList != null && lDirectoryListCanDelete != null && lDirectoryList.Count == 1 && lDirectoryListCanDelete.Count == 1)
                         {
                             lIsDelete = true;
-                            lDeleteFromDisk = (bool)(lDirectoryListCanDelete[0]);
+                            lDeleteFromDisk = lDirectoryListCanDelete[0];
                         }
                         if (lMediaFileList != null && lMediaFileListCanDelete != null && lMediaFileList.Count == 1 && lMediaFileListCanDelete.Count == 1)
                         {
                             lIsDelete = true;
-                            lDeleteFromDisk = (bool)(lMediaFileListCanDelete[0]);
+                            lDeleteFromDisk = lMediaFileListCanDelete[0];
                         }
                     }
                     // Only top-level steps of non-Direct playlists are removed from the package
@@ -783,7 +783,7 @@ namespace GigaTouch.Editors
                     // step 1 is index 0.
                     if (lRetCode == GigaTouchGlobal.RetCodes.Ok && pPlaylistType != PlaylistType.Direct && lRow.Band.Index == 0)
                     {
-                        GigaTouchGlobal.CurrentPackage.MMI.GetPlaylist(((editorPlaylists.PlaylistType)(pPlaylistType))).RemoveStep(lSelectedStepId - 1);
+                        GigaTouchGlobal.CurrentPackage.MMI.GetPlaylist(pPlaylistType).RemoveStep(lSelectedStepId - 1);
                     }
                     if (lRetCode == GigaTouchGlobal.RetCodes.Ok)
                     {
@@ -828,17 +828,17 @@ namespace GigaTouch.Editors
                             // Anything else is queued and deleted when the package is saved.
                             if (lDeleteDirectory)
                             {
-                                lRetCode = SystemUtil.DeleteFile((string)lFullName);
+                                lRetCode = SystemUtil.DeleteFile(lFullName);
                             }
                             else
                             {
-                                GigaTouchGlobal.CurrentPackage.FilesToDeleteOnSave.Add((string)lFullName);
+                                GigaTouchGlobal.CurrentPackage.FilesToDeleteOnSave.Add(lFullName);
                             }
                         }
                     }
                     // The grid is rebuilt from the package playlist whenever the row exists, even
                     // after a failure or a cancel, so it shows what the package holds.
-                    PlaylistToToDataSet(GigaTouchGlobal.CurrentPackage.MMI.GetPlaylist(((editorPlaylists.PlaylistType)(pPlaylistType))), out lDs);
+                    PlaylistToToDataSet(GigaTouchGlobal.CurrentPackage.MMI.GetPlaylist(pPlaylistType), out lDs);
                     lGrid.DataSource = lDs;
                     lGrid.DataBind();
                 }
@@ -855,7 +855,7 @@ namespace GigaTouch.Editors
                     }
                     else
                     {
-                        lRetCode = DataSetToPlaylist(((editorPlaylists.PlaylistType)(pPlaylistType)));
+                        lRetCode = DataSetToPlaylist(pPlaylistType);
                     }
                     if (lRetCode == GigaTouchGlobal.RetCodes.Ok)
                     {
@@ -863,7 +863,7 @@ namespace GigaTouch.Editors
                     }
                     if (lRetCode == GigaTouchGlobal.RetCodes.Ok)
                     {
-                        SetPlaylistEdited(((editorPlaylists.PlaylistType)(pPlaylistType)), true, true, true);
+                        SetPlaylistEdited(pPlaylistType, true, true, true);
                     }
                     if (lRetCode == GigaTouchGlobal.RetCodes.Ok)
                     {

@@ -720,7 +720,7 @@ namespace GigaTouch.Editors
 
         public virtual editorGeneric GetEditorFromTabKey(string tabKey)
         {
-            return (editorGeneric)null;
+            return null;
         }
 
         public virtual void PreviewObject_ValueEdited(object sender, PreviewObjectValueChangedEventArgs e)

@@ -44,7 +44,7 @@ namespace GigaTouch.Editors
 					case GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown:
 						break;
 					default:
-						retVal = GTGlobal.PopupManager.ShowMessagePopup((Form)this, LocalizationManager.GetString("cmdName_AnimationBoxChange"), errorMessages, true);
+						retVal = GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_AnimationBoxChange"), errorMessages, true);
 						retVal = GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
 						// Cleared after showing so the next failing command does not show these
 						// messages again.
@@ -208,7 +208,7 @@ namespace GigaTouch.Editors
 					case GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown:
 						break;
 					default:
-						retVal = GTGlobal.PopupManager.ShowMessagePopup((Form)this, LocalizationManager.GetString("cmdName_AnimationBoxChange"), errorMessages, true);
+						retVal = GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_AnimationBoxChange"), errorMessages, true);
 						retVal = GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
 						errorMessages = null;
 						break;
@@ -315,7 +315,7 @@ namespace GigaTouch.Editors
 					case GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown:
 						break;
 					default:
-						retVal = GTGlobal.PopupManager.ShowMessagePopup((Form)this, LocalizationManager.GetString("cmdName_AnimationBoxPlay"), errorMessages, true);
+						retVal = GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_AnimationBoxPlay"), errorMessages, true);
 						retVal = GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
 						errorMessages = null;
 						break;
@@ -339,7 +339,7 @@ namespace GigaTouch.Editors
 					case GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown:
 						break;
 					default:
-						retVal = GTGlobal.PopupManager.ShowMessagePopup((Form)this, LocalizationManager.GetString("cmdName_AnimationBoxPlay"), errorMessages, true);
+						retVal = GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_AnimationBoxPlay"), errorMessages, true);
 						retVal = GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
 						errorMessages = null;
 						break;
@@ -419,7 +419,7 @@ namespace GigaTouch.Editors
 					case GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown:
 						break;
 					default:
-						retVal = GTGlobal.PopupManager.ShowMessagePopup((Form)this, LocalizationManager.GetString("cmdName_AnimationBoxPause"), errorMessages, true);
+						retVal = GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_AnimationBoxPause"), errorMessages, true);
 						retVal = GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
 						errorMessages = null;
 						break;
@@ -443,7 +443,7 @@ namespace GigaTouch.Editors
 					case GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown:
 						break;
 					default:
-						retVal = GTGlobal.PopupManager.ShowMessagePopup((Form)this, LocalizationManager.GetString("cmdName_AnimationBoxPause"), errorMessages, true);
+						retVal = GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_AnimationBoxPause"), errorMessages, true);
 						retVal = GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
 						errorMessages = null;
 						break;
@@ -523,7 +523,7 @@ namespace GigaTouch.Editors
 					case GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown:
 						break;
 					default:
-						retVal = GTGlobal.PopupManager.ShowMessagePopup((Form)this, LocalizationManager.GetString("cmdName_AnimationBoxStop"), errorMessages, true);
+						retVal = GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_AnimationBoxStop"), errorMessages, true);
 						retVal = GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
 						errorMessages = null;
 						break;
@@ -547,7 +547,7 @@ namespace GigaTouch.Editors
 					case GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown:
 						break;
 					default:
-						retVal = GTGlobal.PopupManager.ShowMessagePopup((Form)this, LocalizationManager.GetString("cmdName_AnimationBoxStop"), errorMessages, true);
+						retVal = GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_AnimationBoxStop"), errorMessages, true);
 						retVal = GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
 						errorMessages = null;
 						break;
@@ -633,7 +633,7 @@ namespace GigaTouch.Editors
 					case GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown:
 						break;
 					default:
-						retVal = GTGlobal.PopupManager.ShowMessagePopup((Form)this, LocalizationManager.GetString("cmdName_ScreenPrint"), errorMessages, true);
+						retVal = GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_ScreenPrint"), errorMessages, true);
 						retVal = GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
 						errorMessages = null;
 						break;
@@ -657,7 +657,7 @@ namespace GigaTouch.Editors
 					case GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown:
 						break;
 					default:
-						retVal = GTGlobal.PopupManager.ShowMessagePopup((Form)this, LocalizationManager.GetString("cmdName_ScreenPrint"), errorMessages, true);
+						retVal = GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_ScreenPrint"), errorMessages, true);
 						retVal = GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
 						errorMessages = null;
 						break;
@@ -743,7 +743,7 @@ namespace GigaTouch.Editors
 					case GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown:
 						break;
 					default:
-						retVal = GTGlobal.PopupManager.ShowMessagePopup((Form)this, LocalizationManager.GetString("cmdName_ScreenRefresh"), errorMessages, true);
+						retVal = GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_ScreenRefresh"), errorMessages, true);
 						retVal = GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
 						errorMessages = null;
 						break;
@@ -767,7 +767,7 @@ namespace GigaTouch.Editors
 					case GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown:
 						break;
 					default:
-						retVal = GTGlobal.PopupManager.ShowMessagePopup((Form)this, LocalizationManager.GetString("cmdName_ScreenRefresh"), errorMessages, true);
+						retVal = GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_ScreenRefresh"), errorMessages, true);
 						retVal = GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
 						errorMessages = null;
 						break;
@@ -823,7 +823,7 @@ namespace GigaTouch.Editors
 					case GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown:
 						break;
 					default:
-						retVal = GTGlobal.PopupManager.ShowMessagePopup((Form)this, LocalizationManager.GetString("cmdName_ReloadDefaultDockConfig"), errorMessages, true);
+						retVal = GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_ReloadDefaultDockConfig"), errorMessages, true);
 						retVal = GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
 						errorMessages = null;
 						break;
@@ -847,7 +847,7 @@ namespace GigaTouch.Editors
 					case GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown:
 						break;
 					default:
-						retVal = GTGlobal.PopupManager.ShowMessagePopup((Form)this, LocalizationManager.GetString("cmdName_ReloadDefaultDockConfig"), errorMessages, true);
+						retVal = GTGlobal.PopupManager.ShowMessagePopup(this, LocalizationManager.GetString("cmdName_ReloadDefaultDockConfig"), errorMessages, true);
 						retVal = GigaTouchGlobal.RetCodes.FailButMessageAlreadyShown;
 						errorMessages = null;
 						break;

@@ -218,11 +218,11 @@ namespace GigaTouch.Editors
                                 // The text is stored only for the package's default language. The
                                 // screen editor and messages editor are given the same language
                                 // id, so all three stay on one language.
-                                res = GigaTouchGlobal.CurrentPackage.SaveText((int)e.EditedId, (string)e.NewValue, GigaTouchGlobal.CurrentPackage.DefaultLanguageId);
+                                res = GigaTouchGlobal.CurrentPackage.SaveText(e.EditedId, (string)e.NewValue, GigaTouchGlobal.CurrentPackage.DefaultLanguageId);
                                 if (res != RetCodes.Ok) break;
                                 res = this.scrList.ReloadPreviews();
                                 if (res == RetCodes.Ok && this.scrEditor != null)
-                                    res = this.scrEditor.UpdateMessage((int)e.EditedId, (string)e.NewValue, (string)e.OldValue, CurrentPackage.DefaultLanguageId);
+                                    res = this.scrEditor.UpdateMessage(e.EditedId, (string)e.NewValue, (string)e.OldValue, CurrentPackage.DefaultLanguageId);
                                 if (res != RetCodes.Ok) break;
 
                                 // Sub-editors are matched by exact runtime type, so the editor
@@ -230,33 +230,33 @@ namespace GigaTouch.Editors
                                 // other loaded editor is updated.
                                 if (sender.GetType() != typeof(editorSelections) && this.selEditor != null)
                                 {
-                                    res = this.selEditor.UpdateSelectionName((int)e.EditedId, (string)e.NewValue);
+                                    res = this.selEditor.UpdateSelectionName(e.EditedId, (string)e.NewValue);
                                 }
                                 if (sender.GetType() != typeof(editorBatteryPromos) && this.bprEditor != null)
                                 {
-                                    res = this.bprEditor.ReloadTexts((int)e.EditedId);
+                                    res = this.bprEditor.ReloadTexts(e.EditedId);
                                 }
                                 if (sender.GetType() != typeof(editorMessages) && this.msgEditor != null)
                                 {
-                                    res = this.msgEditor.UpdateRow((int)e.EditedId, CurrentPackage.DefaultLanguageId, (string)e.NewValue);
+                                    res = this.msgEditor.UpdateRow(e.EditedId, CurrentPackage.DefaultLanguageId, (string)e.NewValue);
                                 }
                                 break;
 
                             case GigaTouchGlobal.GenericStateMachineObjectAttributes.SelectionNameId:
                                 // The model is changed first. The previews are reloaded only after
                                 // it accepts the new name id.
-                                res = GigaTouchGlobal.CurrentPackage.MMI.SetSelectionNameId((int)e.EditedId, (int)e.NewValue);
+                                res = GigaTouchGlobal.CurrentPackage.MMI.SetSelectionNameId(e.EditedId, (int)e.NewValue);
                                 if (res != RetCodes.Ok) break;
                                 res = this.scrList.ReloadPreviews();
                                 if (res != RetCodes.Ok || this.scrEditor == null) break;
-                                res = this.scrEditor.UpdateSelectionNameId((int)e.EditedId, (int)e.NewValue, (int)e.OldValue);
+                                res = this.scrEditor.UpdateSelectionNameId(e.EditedId, (int)e.NewValue, (int)e.OldValue);
 
                                 break;
 
                             case GigaTouchGlobal.GenericStateMachineObjectAttributes.Picture:
                                 res = this.scrList.ReloadPreviews();
                                 if (res != RetCodes.Ok || this.scrEditor == null) break;
-                                this.scrEditor.UpdatePicture((int)e.EditedId, (string)e.NewValue, (string)e.OldValue);
+                                this.scrEditor.UpdatePicture(e.EditedId, (string)e.NewValue, (string)e.OldValue);
                                 break;
                             case GigaTouchGlobal.GenericStateMachineObjectAttributes.SelectionDescription:
                                 // Null and DBNull both count as an empty description, so the model
@@ -271,15 +271,15 @@ namespace GigaTouch.Editors
                                 else
                                     oldDescription = "";
 
-                                res = GigaTouchGlobal.CurrentPackage.MMI.SetSelectionDescription((int)e.EditedId, newDescription);
+                                res = GigaTouchGlobal.CurrentPackage.MMI.SetSelectionDescription(e.EditedId, newDescription);
                                 if (res != RetCodes.Ok) break;
                                 // Only the selection buttons in the screen list are reloaded for
                                 // this change, not the whole list.
                                 res = this.scrList.ReloadPreviews(PreviewableScreenObject.SelectionButton);
                                 if (res == RetCodes.Ok && this.scrEditor != null)
-                                    res = this.scrEditor.UpdateSelectionDescription((int)e.EditedId, newDescription, oldDescription);
+                                    res = this.scrEditor.UpdateSelectionDescription(e.EditedId, newDescription, oldDescription);
                                 if (res != RetCodes.Ok || sender.GetType().Name == "SelectionsEditor" || this.selEditor == null) break;
-                                res = this.selEditor.UpdateSelectionDescription((int)e.EditedId, newDescription);
+                                res = this.selEditor.UpdateSelectionDescription(e.EditedId, newDescription);
                                 break;
 
                             case GigaTouchGlobal.GenericStateMachineObjectAttributes.SelectionTriadId:
@@ -287,7 +287,7 @@ namespace GigaTouch.Editors
                                 if (res != RetCodes.Ok || this.scrEditor == null) break;
                                 // The keyboard offsets for the drink button id and the triad id
                                 // come from the current MMI, so the preview matches the package.
-                                this.scrEditor.UpdateSelectionTriadId((int)e.NewValue, (int)e.OldValue, (int)e.EditedId, GigaTouchGlobal.CurrentPackage.MMI.DrinkButtonIdKeyboardOffset, GigaTouchGlobal.CurrentPackage.MMI.DrinkTriadIdKeyboardOffset);
+                                this.scrEditor.UpdateSelectionTriadId((int)e.NewValue, (int)e.OldValue, e.EditedId, GigaTouchGlobal.CurrentPackage.MMI.DrinkButtonIdKeyboardOffset, GigaTouchGlobal.CurrentPackage.MMI.DrinkTriadIdKeyboardOffset);
                                 break;
 
                             case GigaTouchGlobal.GenericStateMachineObjectAttributes.SelectionButton:
@@ -314,7 +314,7 @@ namespace GigaTouch.Editors
                             case GigaTouchGlobal.GenericStateMachineObjectAttributes.Animation:
                                 res = this.scrList.ReloadPreviews(PreviewableScreenObject.AnimationBox);
                                 if (res != RetCodes.Ok || this.scrEditor == null) break;
-                                this.scrEditor.UpdateAnimation((int)e.EditedId, (string)e.NewValue, (string)e.OldValue);
+                                this.scrEditor.UpdateAnimation(e.EditedId, (string)e.NewValue, (string)e.OldValue);
                                 break;
 
                             case GigaTouchGlobal.GenericStateMachineObjectAttributes.Font:

@@ -194,14 +194,14 @@ namespace GigaTouch.Editors
 						{
 							// The cast picks the overload that takes a List<ReviewFile>; a bare
 							// null would match more than one overload.
-							iRetCode = GigaTouchGlobal.reviewPanelManager.ShowReviewPopup(this, GigaTouch.ReviewPanel.ReviewManager.ReviewOperation.Export, (List<ReviewFile>)null);
+							iRetCode = GigaTouchGlobal.reviewPanelManager.ShowReviewPopup(this, GigaTouch.ReviewPanel.ReviewManager.ReviewOperation.Export, null);
 							break;
 						}
 					// Any command string not listed above exports all edited content, the same as
 					// cmdName_SendAllEdited.
 					default:
 						{
-							iRetCode = GigaTouchGlobal.reviewPanelManager.ShowReviewPopup(this, GigaTouch.ReviewPanel.ReviewManager.ReviewOperation.Export, (List<ReviewFile>)null);
+							iRetCode = GigaTouchGlobal.reviewPanelManager.ShowReviewPopup(this, GigaTouch.ReviewPanel.ReviewManager.ReviewOperation.Export, null);
 							break;
 						}
 				}

@@ -2410,13 +2410,13 @@ namespace GigaTouch.Editors
                     #region Menu
                     
                     case "cmdName_SendAllEdited":
-                        retCode = GigaTouchGlobal.reviewPanelManager.ShowReviewPopup(this, ReviewManager.ReviewOperation.Export, (List<ReviewFile>)null);
+                        retCode = GigaTouchGlobal.reviewPanelManager.ShowReviewPopup(this, ReviewManager.ReviewOperation.Export, null);
                         break;
 
                     #endregion
 
                     default:
-                        retCode = GigaTouchGlobal.reviewPanelManager.ShowReviewPopup(this, ReviewManager.ReviewOperation.Export, (List<ReviewFile>)null);
+                        retCode = GigaTouchGlobal.reviewPanelManager.ShowReviewPopup(this, ReviewManager.ReviewOperation.Export, null);
                         break;
                 }
                 
@@ -2499,7 +2499,7 @@ namespace GigaTouch.Editors
                     groups = new List<ReviewManager.ReviewGroupType>();
                     for (int i = 0; i < GigaTouchGlobal.CurrentPackage.ReviewPackage.VisibleGroups.Count; i++)
                         groups.Add(GigaTouchGlobal.CurrentPackage.ReviewPackage.VisibleGroups[i].Type);
-                    retCode = GigaTouchGlobal.reviewPanelManager.ShowReviewPopup(this, ReviewManager.ReviewOperation.Export, groups, (List<ReviewFile>)null);   
+                    retCode = GigaTouchGlobal.reviewPanelManager.ShowReviewPopup(this, ReviewManager.ReviewOperation.Export, groups, null);   
                 }
             }
             catch (Exception ex)

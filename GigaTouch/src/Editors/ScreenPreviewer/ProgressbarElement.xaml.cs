@@ -294,9 +294,9 @@ namespace GigaTouch.Editors.ScreenPreviewer
             this.ForeColor = pForecolor;
             this.IsObjectSelected = false;
 
-            selectedBorder.BorderBrush = (Brush)GigaTouchGlobal.SelectedBrush;
-            mouseOverBorder.BorderBrush = (Brush)GigaTouchGlobal.MouseOverBrush;
-            dragOverBorder.BorderBrush = (Brush)GigaTouchGlobal.DragOverBrush;
+            selectedBorder.BorderBrush = GigaTouchGlobal.SelectedBrush;
+            mouseOverBorder.BorderBrush = GigaTouchGlobal.MouseOverBrush;
+            dragOverBorder.BorderBrush = GigaTouchGlobal.DragOverBrush;
 
             // Hides the template part named PART_GlowRect when the template has one. Otherwise
             // nothing changes.

@@ -1071,7 +1071,7 @@ namespace GigaTouch.Editors.ScreenPreviewer {
 							retCode = UpdateAnimation(e.NewValue, e.SpecificEditedProperty, e.ApplyOnlyToObj ? e.EditedObject : null, pContentCanvas);
 							break;
 						case GigaTouchGlobal.GenericStateMachineObjectAttributes.Text:
-							retCode = UpdateText((string)e.NewValue, (string)e.OldValue, (int)e.PropertyId, e.SpecificEditedProperty, pContentCanvas);
+							retCode = UpdateText((string)e.NewValue, (string)e.OldValue, e.PropertyId, e.SpecificEditedProperty, pContentCanvas);
 							break;
 						case GigaTouchGlobal.GenericStateMachineObjectAttributes.RssText:
 							retCode = UpdateRssText((string)e.NewValue, e.SpecificEditedProperty, pContentCanvas);
