@@ -11,7 +11,7 @@ internal partial class BrowserOfPackages : UserControl
 	private void InitColumnVisualization()
 	{
 		int num = 0;
-		this.grdPackages.DisplayLayout.Override.DefaultRowHeight = 20;
+		this.grdPackages.DisplayLayout.Override.DefaultRowHeight = rowSize_small;
 		this.grdPackages.DisplayLayout.Override.RowSizing = RowSizing.Fixed;
 		this.grdPackages.DisplayLayout.Override.AllowRowLayoutLabelSizing = RowLayoutSizing.None;
 		this.grdPackages.DisplayLayout.Override.AllowRowLayoutCellSizing = RowLayoutSizing.None;
@@ -45,8 +45,8 @@ internal partial class BrowserOfPackages : UserControl
 				// WeightX shares out the extra width in proportion. Icon 2 against ShownName 18
 				// means the name gets nine times as much of any extra width as the icon.
 				ugb.Columns["Icon"].RowLayoutColumnInfo.WeightX = 2f;
-				ugb.Columns["Icon"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(68, 20);
-				ugb.Columns["Icon"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(68, 36);
+				ugb.Columns["Icon"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
+				ugb.Columns["Icon"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_large, rowSize_medium);
 				// Increment only after the column or pair at the current X is placed. Moving an
 				// increment shifts every later column one place right.
 				num++;
@@ -62,8 +62,8 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["ShownName"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["ShownName"].RowLayoutColumnInfo.SpanY = 1;
 				ugb.Columns["ShownName"].RowLayoutColumnInfo.WeightX = 18f;
-				ugb.Columns["ShownName"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(600, 20);
-				ugb.Columns["ShownName"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(600, 36);
+				ugb.Columns["ShownName"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_huge, rowSize_small);
+				ugb.Columns["ShownName"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_huge, rowSize_medium);
 				ugb.Columns["Description"].Hidden = true;
 				ugb.Columns["Description"].CellAppearance.FontData.Italic = DefaultableBoolean.True;
 				ugb.Columns["Description"].CellAppearance.FontData.Bold = DefaultableBoolean.False;
@@ -76,8 +76,8 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["Description"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["Description"].RowLayoutColumnInfo.SpanY = 1;
 				ugb.Columns["Description"].RowLayoutColumnInfo.WeightX = 18f;
-				ugb.Columns["Description"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(600, 20);
-				ugb.Columns["Description"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(600, 20);
+				ugb.Columns["Description"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_huge, rowSize_small);
+				ugb.Columns["Description"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_huge, rowSize_small);
 				num++;
 				ugb.Columns["OriginalName"].Hidden = true;
 				ugb.Columns["OriginalDescription"].Hidden = true;
@@ -96,8 +96,8 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["MMISubNode"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["MMISubNode"].RowLayoutColumnInfo.SpanY = 1;
 				ugb.Columns["MMISubNode"].RowLayoutColumnInfo.WeightX = 1f;
-				ugb.Columns["MMISubNode"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(68, 20);
-				ugb.Columns["MMISubNode"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(68, 36);
+				ugb.Columns["MMISubNode"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
+				ugb.Columns["MMISubNode"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_large, rowSize_medium);
 				ugb.Columns["MMISubNodeTitle"].Hidden = true;
 				ugb.Columns["MMISubNodeTitle"].CellAppearance.FontData.SizeInPoints = 6f;
 				ugb.Columns["MMISubNodeTitle"].CellAppearance.TextHAlign = HAlign.Center;
@@ -107,8 +107,8 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["MMISubNodeTitle"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["MMISubNodeTitle"].RowLayoutColumnInfo.SpanY = 1;
 				ugb.Columns["MMISubNodeTitle"].RowLayoutColumnInfo.WeightX = 1f;
-				ugb.Columns["MMISubNodeTitle"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(68, 20);
-				ugb.Columns["MMISubNodeTitle"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(68, 20);
+				ugb.Columns["MMISubNodeTitle"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
+				ugb.Columns["MMISubNodeTitle"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
 				num++;
 				ugb.Columns["PlaylistSubNode"].Hidden = true;
 				ugb.Columns["PlaylistSubNode"].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Image;
@@ -119,8 +119,8 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["PlaylistSubNode"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["PlaylistSubNode"].RowLayoutColumnInfo.SpanY = 1;
 				ugb.Columns["PlaylistSubNode"].RowLayoutColumnInfo.WeightX = 1f;
-				ugb.Columns["PlaylistSubNode"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(68, 20);
-				ugb.Columns["PlaylistSubNode"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(68, 36);
+				ugb.Columns["PlaylistSubNode"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
+				ugb.Columns["PlaylistSubNode"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_large, rowSize_medium);
 				ugb.Columns["PlaylistSubNodeTitle"].Hidden = true;
 				ugb.Columns["PlaylistSubNodeTitle"].CellAppearance.FontData.SizeInPoints = 6f;
 				ugb.Columns["PlaylistSubNodeTitle"].CellAppearance.TextHAlign = HAlign.Center;
@@ -130,8 +130,8 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["PlaylistSubNodeTitle"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["PlaylistSubNodeTitle"].RowLayoutColumnInfo.SpanY = 1;
 				ugb.Columns["PlaylistSubNodeTitle"].RowLayoutColumnInfo.WeightX = 1f;
-				ugb.Columns["PlaylistSubNodeTitle"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(68, 20);
-				ugb.Columns["PlaylistSubNodeTitle"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(68, 20);
+				ugb.Columns["PlaylistSubNodeTitle"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
+				ugb.Columns["PlaylistSubNodeTitle"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
 				num++;
 				ugb.Columns["SetupSubNode"].Hidden = true;
 				ugb.Columns["SetupSubNode"].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Image;
@@ -142,8 +142,8 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["SetupSubNode"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["SetupSubNode"].RowLayoutColumnInfo.SpanY = 1;
 				ugb.Columns["SetupSubNode"].RowLayoutColumnInfo.WeightX = 1f;
-				ugb.Columns["SetupSubNode"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(68, 20);
-				ugb.Columns["SetupSubNode"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(68, 36);
+				ugb.Columns["SetupSubNode"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
+				ugb.Columns["SetupSubNode"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_large, rowSize_medium);
 				ugb.Columns["SetupSubNodeTitle"].Hidden = true;
 				ugb.Columns["SetupSubNodeTitle"].CellAppearance.FontData.SizeInPoints = 6f;
 				ugb.Columns["SetupSubNodeTitle"].CellAppearance.TextHAlign = HAlign.Center;
@@ -153,8 +153,8 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["SetupSubNodeTitle"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["SetupSubNodeTitle"].RowLayoutColumnInfo.SpanY = 1;
 				ugb.Columns["SetupSubNodeTitle"].RowLayoutColumnInfo.WeightX = 1f;
-				ugb.Columns["SetupSubNodeTitle"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(68, 20);
-				ugb.Columns["SetupSubNodeTitle"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(68, 20);
+				ugb.Columns["SetupSubNodeTitle"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
+				ugb.Columns["SetupSubNodeTitle"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
 				num++;
 				ugb.Columns["DatabaseSubNode"].Hidden = true;
 				ugb.Columns["DatabaseSubNode"].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Image;
@@ -165,8 +165,8 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["DatabaseSubNode"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["DatabaseSubNode"].RowLayoutColumnInfo.SpanY = 1;
 				ugb.Columns["DatabaseSubNode"].RowLayoutColumnInfo.WeightX = 1f;
-				ugb.Columns["DatabaseSubNode"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(68, 20);
-				ugb.Columns["DatabaseSubNode"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(68, 36);
+				ugb.Columns["DatabaseSubNode"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
+				ugb.Columns["DatabaseSubNode"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_large, rowSize_medium);
 				ugb.Columns["DatabaseSubNodeTitle"].Hidden = true;
 				ugb.Columns["DatabaseSubNodeTitle"].CellAppearance.FontData.SizeInPoints = 6f;
 				ugb.Columns["DatabaseSubNodeTitle"].CellAppearance.TextHAlign = HAlign.Center;
@@ -176,8 +176,8 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["DatabaseSubNodeTitle"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["DatabaseSubNodeTitle"].RowLayoutColumnInfo.SpanY = 1;
 				ugb.Columns["DatabaseSubNodeTitle"].RowLayoutColumnInfo.WeightX = 1f;
-				ugb.Columns["DatabaseSubNodeTitle"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(68, 20);
-				ugb.Columns["DatabaseSubNodeTitle"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(68, 20);
+				ugb.Columns["DatabaseSubNodeTitle"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
+				ugb.Columns["DatabaseSubNodeTitle"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
 				num++;
 				ugb.Columns["PlanogramSubNode"].Hidden = true;
 				ugb.Columns["PlanogramSubNode"].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Image;
@@ -188,8 +188,8 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["PlanogramSubNode"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["PlanogramSubNode"].RowLayoutColumnInfo.SpanY = 1;
 				ugb.Columns["PlanogramSubNode"].RowLayoutColumnInfo.WeightX = 1f;
-				ugb.Columns["PlanogramSubNode"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(68, 20);
-				ugb.Columns["PlanogramSubNode"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(68, 36);
+				ugb.Columns["PlanogramSubNode"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
+				ugb.Columns["PlanogramSubNode"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_large, rowSize_medium);
 				ugb.Columns["PlanogramSubNodeTitle"].Hidden = true;
 				ugb.Columns["PlanogramSubNodeTitle"].CellAppearance.FontData.SizeInPoints = 6f;
 				ugb.Columns["PlanogramSubNodeTitle"].CellAppearance.TextHAlign = HAlign.Center;
@@ -199,8 +199,8 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["PlanogramSubNodeTitle"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["PlanogramSubNodeTitle"].RowLayoutColumnInfo.SpanY = 1;
 				ugb.Columns["PlanogramSubNodeTitle"].RowLayoutColumnInfo.WeightX = 1f;
-				ugb.Columns["PlanogramSubNodeTitle"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(68, 20);
-				ugb.Columns["PlanogramSubNodeTitle"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(68, 20);
+				ugb.Columns["PlanogramSubNodeTitle"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
+				ugb.Columns["PlanogramSubNodeTitle"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
 				num++;
 				// Empty covers both rows at the last X, and its weight of 18 takes up the width
 				// left over after the visible columns.
@@ -210,8 +210,8 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["Empty"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["Empty"].RowLayoutColumnInfo.SpanY = 2;
 				ugb.Columns["Empty"].RowLayoutColumnInfo.WeightX = 18f;
-				ugb.Columns["Empty"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(600, 20);
-				ugb.Columns["Empty"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(600, 36);
+				ugb.Columns["Empty"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_huge, rowSize_small);
+				ugb.Columns["Empty"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_huge, rowSize_medium);
 			}
 		}
 		// Apply the per-row layout once the column layout exists, so every row starts out drawn as

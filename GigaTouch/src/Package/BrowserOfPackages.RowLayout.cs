@@ -232,7 +232,7 @@ namespace GigaTouch.Package
                             pRow.Cells[BrowserOfPackages.columnName_DatabaseSubNodeTitle].Column.Hidden = true;
                             pRow.Cells[BrowserOfPackages.columnName_PlanogramSubNodeTitle].Column.Hidden = true;
                             pRow.Cells[BrowserOfPackages.columnName_Empty].Column.Hidden = true;
-                            pRow.Height = 20;
+                            pRow.Height = rowSize_small;
                         }
                         else
                         {
@@ -256,7 +256,7 @@ namespace GigaTouch.Package
                                     pRow.Cells[BrowserOfPackages.columnName_SetupSubNodeTitle].Column.Hidden = true;
                                     pRow.Cells[BrowserOfPackages.columnName_DatabaseSubNodeTitle].Column.Hidden = !pRowIsSelected;
                                     pRow.Cells[BrowserOfPackages.columnName_PlanogramSubNodeTitle].Column.Hidden = true;
-                                    pRow.Height = pRowIsSelected ? 68 : 20;
+                                    pRow.Height = pRowIsSelected ? rowSize_large : rowSize_small;
                                     break;
                                 case GigaTouchGlobal.ArchiveObject.Folder:
                                     pRow.Cells[BrowserOfPackages.columnName_MMISubNode].Column.Hidden = true;
@@ -269,7 +269,7 @@ namespace GigaTouch.Package
                                     pRow.Cells[BrowserOfPackages.columnName_SetupSubNodeTitle].Column.Hidden = true;
                                     pRow.Cells[BrowserOfPackages.columnName_DatabaseSubNodeTitle].Column.Hidden = true;
                                     pRow.Cells[BrowserOfPackages.columnName_PlanogramSubNodeTitle].Column.Hidden = true;
-                                    pRow.Height = pRowIsSelected ? 36 : 20;
+                                    pRow.Height = pRowIsSelected ? rowSize_medium : rowSize_small;
                                     break;
                                 case GigaTouchGlobal.ArchiveObject.Package:
                                     pRow.Cells[BrowserOfPackages.columnName_MMISubNode].Column.Hidden = false;
@@ -282,7 +282,7 @@ namespace GigaTouch.Package
                                     pRow.Cells[BrowserOfPackages.columnName_SetupSubNodeTitle].Column.Hidden = !pRowIsSelected;
                                     pRow.Cells[BrowserOfPackages.columnName_DatabaseSubNodeTitle].Column.Hidden = !pRowIsSelected;
                                     pRow.Cells[BrowserOfPackages.columnName_PlanogramSubNodeTitle].Column.Hidden = !pRowIsSelected;
-                                    pRow.Height = pRowIsSelected ? 68 : 20;
+                                    pRow.Height = pRowIsSelected ? rowSize_large : rowSize_small;
                                     break;
                                 default:
                                     break;
