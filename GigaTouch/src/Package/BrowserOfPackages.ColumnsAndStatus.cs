@@ -10,7 +10,7 @@ internal partial class BrowserOfPackages : UserControl
 {
 	private void InitColumnVisualization()
 	{
-		int num = 0;
+		int layoutColumn = 0;
 		this.grdPackages.DisplayLayout.Override.DefaultRowHeight = rowSize_small;
 		this.grdPackages.DisplayLayout.Override.RowSizing = RowSizing.Fixed;
 		this.grdPackages.DisplayLayout.Override.AllowRowLayoutLabelSizing = RowLayoutSizing.None;
@@ -21,10 +21,10 @@ internal partial class BrowserOfPackages : UserControl
 		{
 			foreach (Infragistics.Win.UltraWinGrid.UltraGridBand ugb in this.grdPackages.DisplayLayout.Bands)
 			{
-				// num is the next free layout column and is reset for each band, so every band
+				// layoutColumn is the next free layout column and is reset for each band, so every band
 				// starts at X 0. With the code as written, X runs 0 Icon, 1 name/description, 2 to
 				// 6 the five sub-node pairs, and 7 Empty.
-				num = 0;
+				layoutColumn = 0;
 				// GroupLayout places each cell by OriginX/OriginY. Row 0 is the top line and row 1
 				// the bottom line of every grid row, so a column pair at the same X stacks top
 				// over bottom.
@@ -36,7 +36,7 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["Icon"].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Image;
 				ugb.Columns["Icon"].CellAppearance.ImageHAlign = HAlign.Center;
 				ugb.Columns["Icon"].CellAppearance.ImageVAlign = VAlign.Middle;
-				ugb.Columns["Icon"].RowLayoutColumnInfo.OriginX = num;
+				ugb.Columns["Icon"].RowLayoutColumnInfo.OriginX = layoutColumn;
 				ugb.Columns["Icon"].RowLayoutColumnInfo.OriginY = 0;
 				ugb.Columns["Icon"].RowLayoutColumnInfo.SpanX = 1;
 				// SpanY 2 lets the icon cover both layout rows, to the left of the name and
@@ -49,7 +49,7 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["Icon"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_large, rowSize_medium);
 				// Increment only after the column or pair at the current X is placed. Moving an
 				// increment shifts every later column one place right.
-				num++;
+				layoutColumn++;
 				ugb.Columns["AbsolutePath"].Hidden = true;
 				ugb.Columns["RelativePath"].Hidden = true;
 				ugb.Columns["RepositoryNode"].Hidden = true;
@@ -57,7 +57,7 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["ShownName"].Hidden = false;
 				ugb.Columns["ShownName"].CellAppearance.TextHAlign = HAlign.Left;
 				ugb.Columns["ShownName"].CellAppearance.TextVAlign = VAlign.Middle;
-				ugb.Columns["ShownName"].RowLayoutColumnInfo.OriginX = num;
+				ugb.Columns["ShownName"].RowLayoutColumnInfo.OriginX = layoutColumn;
 				ugb.Columns["ShownName"].RowLayoutColumnInfo.OriginY = 0;
 				ugb.Columns["ShownName"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["ShownName"].RowLayoutColumnInfo.SpanY = 1;
@@ -69,16 +69,16 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["Description"].CellAppearance.FontData.Bold = DefaultableBoolean.False;
 				ugb.Columns["Description"].CellAppearance.TextHAlign = HAlign.Left;
 				ugb.Columns["Description"].CellAppearance.TextVAlign = VAlign.Top;
-				// Description shares X with ShownName on row 1, so num is not incremented between
+				// Description shares X with ShownName on row 1, so layoutColumn is not incremented between
 				// them.
-				ugb.Columns["Description"].RowLayoutColumnInfo.OriginX = num;
+				ugb.Columns["Description"].RowLayoutColumnInfo.OriginX = layoutColumn;
 				ugb.Columns["Description"].RowLayoutColumnInfo.OriginY = 1;
 				ugb.Columns["Description"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["Description"].RowLayoutColumnInfo.SpanY = 1;
 				ugb.Columns["Description"].RowLayoutColumnInfo.WeightX = 18f;
 				ugb.Columns["Description"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_huge, rowSize_small);
 				ugb.Columns["Description"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_huge, rowSize_small);
-				num++;
+				layoutColumn++;
 				ugb.Columns["OriginalName"].Hidden = true;
 				ugb.Columns["OriginalDescription"].Hidden = true;
 				ugb.Columns["Type"].Hidden = true;
@@ -91,7 +91,7 @@ internal partial class BrowserOfPackages : UserControl
 				// Only the MMI column gets a fixed cell image here; the other sub-node columns get
 				// none in this method.
 				ugb.Columns["MMISubNode"].CellAppearance.Image = RepositoryNode.GetMMIIcon_Standard(false);
-				ugb.Columns["MMISubNode"].RowLayoutColumnInfo.OriginX = num;
+				ugb.Columns["MMISubNode"].RowLayoutColumnInfo.OriginX = layoutColumn;
 				ugb.Columns["MMISubNode"].RowLayoutColumnInfo.OriginY = 0;
 				ugb.Columns["MMISubNode"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["MMISubNode"].RowLayoutColumnInfo.SpanY = 1;
@@ -102,19 +102,19 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["MMISubNodeTitle"].CellAppearance.FontData.SizeInPoints = 6f;
 				ugb.Columns["MMISubNodeTitle"].CellAppearance.TextHAlign = HAlign.Center;
 				ugb.Columns["MMISubNodeTitle"].CellAppearance.TextVAlign = VAlign.Top;
-				ugb.Columns["MMISubNodeTitle"].RowLayoutColumnInfo.OriginX = num;
+				ugb.Columns["MMISubNodeTitle"].RowLayoutColumnInfo.OriginX = layoutColumn;
 				ugb.Columns["MMISubNodeTitle"].RowLayoutColumnInfo.OriginY = 1;
 				ugb.Columns["MMISubNodeTitle"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["MMISubNodeTitle"].RowLayoutColumnInfo.SpanY = 1;
 				ugb.Columns["MMISubNodeTitle"].RowLayoutColumnInfo.WeightX = 1f;
 				ugb.Columns["MMISubNodeTitle"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
 				ugb.Columns["MMISubNodeTitle"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
-				num++;
+				layoutColumn++;
 				ugb.Columns["PlaylistSubNode"].Hidden = true;
 				ugb.Columns["PlaylistSubNode"].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Image;
 				ugb.Columns["PlaylistSubNode"].CellAppearance.ImageHAlign = HAlign.Center;
 				ugb.Columns["PlaylistSubNode"].CellAppearance.ImageVAlign = VAlign.Bottom;
-				ugb.Columns["PlaylistSubNode"].RowLayoutColumnInfo.OriginX = num;
+				ugb.Columns["PlaylistSubNode"].RowLayoutColumnInfo.OriginX = layoutColumn;
 				ugb.Columns["PlaylistSubNode"].RowLayoutColumnInfo.OriginY = 0;
 				ugb.Columns["PlaylistSubNode"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["PlaylistSubNode"].RowLayoutColumnInfo.SpanY = 1;
@@ -125,19 +125,19 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["PlaylistSubNodeTitle"].CellAppearance.FontData.SizeInPoints = 6f;
 				ugb.Columns["PlaylistSubNodeTitle"].CellAppearance.TextHAlign = HAlign.Center;
 				ugb.Columns["PlaylistSubNodeTitle"].CellAppearance.TextVAlign = VAlign.Top;
-				ugb.Columns["PlaylistSubNodeTitle"].RowLayoutColumnInfo.OriginX = num;
+				ugb.Columns["PlaylistSubNodeTitle"].RowLayoutColumnInfo.OriginX = layoutColumn;
 				ugb.Columns["PlaylistSubNodeTitle"].RowLayoutColumnInfo.OriginY = 1;
 				ugb.Columns["PlaylistSubNodeTitle"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["PlaylistSubNodeTitle"].RowLayoutColumnInfo.SpanY = 1;
 				ugb.Columns["PlaylistSubNodeTitle"].RowLayoutColumnInfo.WeightX = 1f;
 				ugb.Columns["PlaylistSubNodeTitle"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
 				ugb.Columns["PlaylistSubNodeTitle"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
-				num++;
+				layoutColumn++;
 				ugb.Columns["SetupSubNode"].Hidden = true;
 				ugb.Columns["SetupSubNode"].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Image;
 				ugb.Columns["SetupSubNode"].CellAppearance.ImageHAlign = HAlign.Center;
 				ugb.Columns["SetupSubNode"].CellAppearance.ImageVAlign = VAlign.Bottom;
-				ugb.Columns["SetupSubNode"].RowLayoutColumnInfo.OriginX = num;
+				ugb.Columns["SetupSubNode"].RowLayoutColumnInfo.OriginX = layoutColumn;
 				ugb.Columns["SetupSubNode"].RowLayoutColumnInfo.OriginY = 0;
 				ugb.Columns["SetupSubNode"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["SetupSubNode"].RowLayoutColumnInfo.SpanY = 1;
@@ -148,19 +148,19 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["SetupSubNodeTitle"].CellAppearance.FontData.SizeInPoints = 6f;
 				ugb.Columns["SetupSubNodeTitle"].CellAppearance.TextHAlign = HAlign.Center;
 				ugb.Columns["SetupSubNodeTitle"].CellAppearance.TextVAlign = VAlign.Top;
-				ugb.Columns["SetupSubNodeTitle"].RowLayoutColumnInfo.OriginX = num;
+				ugb.Columns["SetupSubNodeTitle"].RowLayoutColumnInfo.OriginX = layoutColumn;
 				ugb.Columns["SetupSubNodeTitle"].RowLayoutColumnInfo.OriginY = 1;
 				ugb.Columns["SetupSubNodeTitle"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["SetupSubNodeTitle"].RowLayoutColumnInfo.SpanY = 1;
 				ugb.Columns["SetupSubNodeTitle"].RowLayoutColumnInfo.WeightX = 1f;
 				ugb.Columns["SetupSubNodeTitle"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
 				ugb.Columns["SetupSubNodeTitle"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
-				num++;
+				layoutColumn++;
 				ugb.Columns["DatabaseSubNode"].Hidden = true;
 				ugb.Columns["DatabaseSubNode"].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Image;
 				ugb.Columns["DatabaseSubNode"].CellAppearance.ImageHAlign = HAlign.Center;
 				ugb.Columns["DatabaseSubNode"].CellAppearance.ImageVAlign = VAlign.Bottom;
-				ugb.Columns["DatabaseSubNode"].RowLayoutColumnInfo.OriginX = num;
+				ugb.Columns["DatabaseSubNode"].RowLayoutColumnInfo.OriginX = layoutColumn;
 				ugb.Columns["DatabaseSubNode"].RowLayoutColumnInfo.OriginY = 0;
 				ugb.Columns["DatabaseSubNode"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["DatabaseSubNode"].RowLayoutColumnInfo.SpanY = 1;
@@ -171,19 +171,19 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["DatabaseSubNodeTitle"].CellAppearance.FontData.SizeInPoints = 6f;
 				ugb.Columns["DatabaseSubNodeTitle"].CellAppearance.TextHAlign = HAlign.Center;
 				ugb.Columns["DatabaseSubNodeTitle"].CellAppearance.TextVAlign = VAlign.Top;
-				ugb.Columns["DatabaseSubNodeTitle"].RowLayoutColumnInfo.OriginX = num;
+				ugb.Columns["DatabaseSubNodeTitle"].RowLayoutColumnInfo.OriginX = layoutColumn;
 				ugb.Columns["DatabaseSubNodeTitle"].RowLayoutColumnInfo.OriginY = 1;
 				ugb.Columns["DatabaseSubNodeTitle"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["DatabaseSubNodeTitle"].RowLayoutColumnInfo.SpanY = 1;
 				ugb.Columns["DatabaseSubNodeTitle"].RowLayoutColumnInfo.WeightX = 1f;
 				ugb.Columns["DatabaseSubNodeTitle"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
 				ugb.Columns["DatabaseSubNodeTitle"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
-				num++;
+				layoutColumn++;
 				ugb.Columns["PlanogramSubNode"].Hidden = true;
 				ugb.Columns["PlanogramSubNode"].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Image;
 				ugb.Columns["PlanogramSubNode"].CellAppearance.ImageHAlign = HAlign.Center;
 				ugb.Columns["PlanogramSubNode"].CellAppearance.ImageVAlign = VAlign.Bottom;
-				ugb.Columns["PlanogramSubNode"].RowLayoutColumnInfo.OriginX = num;
+				ugb.Columns["PlanogramSubNode"].RowLayoutColumnInfo.OriginX = layoutColumn;
 				ugb.Columns["PlanogramSubNode"].RowLayoutColumnInfo.OriginY = 0;
 				ugb.Columns["PlanogramSubNode"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["PlanogramSubNode"].RowLayoutColumnInfo.SpanY = 1;
@@ -194,18 +194,18 @@ internal partial class BrowserOfPackages : UserControl
 				ugb.Columns["PlanogramSubNodeTitle"].CellAppearance.FontData.SizeInPoints = 6f;
 				ugb.Columns["PlanogramSubNodeTitle"].CellAppearance.TextHAlign = HAlign.Center;
 				ugb.Columns["PlanogramSubNodeTitle"].CellAppearance.TextVAlign = VAlign.Top;
-				ugb.Columns["PlanogramSubNodeTitle"].RowLayoutColumnInfo.OriginX = num;
+				ugb.Columns["PlanogramSubNodeTitle"].RowLayoutColumnInfo.OriginX = layoutColumn;
 				ugb.Columns["PlanogramSubNodeTitle"].RowLayoutColumnInfo.OriginY = 1;
 				ugb.Columns["PlanogramSubNodeTitle"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["PlanogramSubNodeTitle"].RowLayoutColumnInfo.SpanY = 1;
 				ugb.Columns["PlanogramSubNodeTitle"].RowLayoutColumnInfo.WeightX = 1f;
 				ugb.Columns["PlanogramSubNodeTitle"].RowLayoutColumnInfo.MinimumCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
 				ugb.Columns["PlanogramSubNodeTitle"].RowLayoutColumnInfo.PreferredCellSize = new System.Drawing.Size(columnSize_large, rowSize_small);
-				num++;
+				layoutColumn++;
 				// Empty covers both rows at the last X, and its weight of 18 takes up the width
 				// left over after the visible columns.
 				ugb.Columns["Empty"].Hidden = false;
-				ugb.Columns["Empty"].RowLayoutColumnInfo.OriginX = num;
+				ugb.Columns["Empty"].RowLayoutColumnInfo.OriginX = layoutColumn;
 				ugb.Columns["Empty"].RowLayoutColumnInfo.OriginY = 0;
 				ugb.Columns["Empty"].RowLayoutColumnInfo.SpanX = 1;
 				ugb.Columns["Empty"].RowLayoutColumnInfo.SpanY = 2;
