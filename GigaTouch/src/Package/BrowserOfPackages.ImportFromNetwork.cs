@@ -71,8 +71,8 @@ namespace GigaTouch.Package
             List<string> XMLStructureIn = null;
             List<string> DatabaseXMLStructureIn = null;
             List<string> MessagesIn = null; List<int> iEnumeratorMessagesIn = null;
-            List<string> sSoltoListIn = null;
-            string sSoltoFilePathIn = "";
+            List<string> folderContentIn = null;
+            string flashPathIn = "";
             XmlConversion.XmlCommon_Pictures Products_softkey_picturesIn = null;
             XmlConversion.XmlCommon_Pictures ProductsSelection_picturesIn = null;
             XmlConversion.XmlCommon_Pictures Categories_softkey_picturesIn = null;
@@ -80,7 +80,7 @@ namespace GigaTouch.Package
             ReviewPanel.ReviewPackage packageIn = null;
 
             List<ReviewPanel.ReviewManager.ReviewGroupType> importedGroups = null;
-            string newStatePictureName = "";
+            string stateMachineNameIn = "";
             string sdCardPathIn = "";
             string hddPathIn = "";
             string usbPathIn = "";
@@ -284,12 +284,12 @@ namespace GigaTouch.Package
                                                         // containing "StateMachineTemplate.xml" goes into
                                                         // the structure list. Any other name containing the
                                                         // base name of "StateMachine.xml" becomes
-                                                        // newStatePictureName, and the last such file wins.
+                                                        // stateMachineNameIn, and the last such file wins.
                                                         // Files without that base name are not added here at
                                                         // all.
                                                         if (MMIStructureIn.Body.Modules.Modules[i].Content[j].Name.Contains(SystemUtil.GetFileName_noExt("StateMachine.xml")))
                                                             if (!MMIStructureIn.Body.Modules.Modules[i].Content[j].Name.Contains("StateMachineTemplate.xml"))
-                                                                newStatePictureName = MMIStructureIn.Body.Modules.Modules[i].Content[j].Name;
+                                                                stateMachineNameIn = MMIStructureIn.Body.Modules.Modules[i].Content[j].Name;
                                                             else
                                                                 XMLStructureIn.Add(MMIStructureIn.Body.Modules.Modules[i].Content[j].Name);
                                                     }
@@ -298,12 +298,12 @@ namespace GigaTouch.Package
                                                         // A folder entry lists a remote folder under the
                                                         // module's Linux destination and appends the whole
                                                         // listing. A failed listing ends the scan.
-                                                        retCode = GigaTouchGlobal.GetTouchFolderContent(MMIStructureIn.Body.Modules.Modules[i].Destination_Linux + "/" + MMIStructureIn.Body.Modules.Modules[i].Content[j].Name, out sSoltoListIn);
+                                                        retCode = GigaTouchGlobal.GetTouchFolderContent(MMIStructureIn.Body.Modules.Modules[i].Destination_Linux + "/" + MMIStructureIn.Body.Modules.Modules[i].Content[j].Name, out folderContentIn);
                                                         if (retCode == GigaTouchGlobal.RetCodes.Ok)
                                                         {
                                                             if (XMLStructureIn == null)
                                                                 XMLStructureIn = new List<string>();
-                                                            XMLStructureIn.AddRange(sSoltoListIn);
+                                                            XMLStructureIn.AddRange(folderContentIn);
                                                         }
                                                     }
                                                 }
@@ -707,7 +707,7 @@ namespace GigaTouch.Package
 
                             if (retCode == GigaTouchGlobal.RetCodes.Ok)
                             {
-                                sSoltoFilePathIn = XmlGlobalIn.GetGlobals_String("FlashPath");
+                                flashPathIn = XmlGlobalIn.GetGlobals_String("FlashPath");
                                 sdCardPathIn = XmlGlobalIn.GetGlobals_String("SDCardPath");
                                 hddPathIn = XmlGlobalIn.GetGlobals_String("HddPath");
                                 usbPathIn = XmlGlobalIn.GetGlobals_String("UsbPath");
@@ -744,7 +744,7 @@ namespace GigaTouch.Package
                     // Global.xml block above ran its constructor. The null lists and false flags
                     // passed on mark groups the machine does not have.
                     if (retCode == GigaTouchGlobal.RetCodes.Ok)
-                        retCode = Package.LoadPackageReview(remote_folder, remote_folder, temp_destination, true, true, true, true, newStatePictureName, FontsIn, XmlCommon_PicturesIn, XmlCommon_AnimationsIn, isFileBrowser, SelectionsPathIn, iEnumeratorSelectionsPathIn, isRSS, GTGlobal.ConversionManager.PlaylistManagementModeFromString(XmlGlobalIn.GetGlobals_String("PlaylistManagementMode")), hasBrandLogo, hasPlaylist, playlistFolderIn, PlaylistIn, iEnumeratorPlaylistIn, mediaFolderIn, MediaIn, iEnumeratorMediaIn, hotspotsFolderIn, HotspotsIn, iEnumeratorHotspotsIn, messagesFolderIn, MessagesIn, iEnumeratorMessagesIn, XMLStructureIn, SMTPSettingsIn, QtLibrariesIn, iEnumeratorQtLibrariesIn, AnimationFunctionIn, PlaylistBackgroundsIn, PlaylistSettingsIn, DatabaseXMLStructureIn, hasProducts, Products_softkey_picturesIn, ProductsSelection_picturesIn, ProductSettingsIn, hasCategories, Categories_softkey_picturesIn, CategorySettingsIn, hasPromotions, Promotions_softkey_picturesIn, PromotionSettingsIn, hasPlanograms, PlanogramInfoIn, sSoltoFilePathIn, sdCardPathIn, hddPathIn, usbPathIn, out packageIn);
+                        retCode = Package.LoadPackageReview(remote_folder, remote_folder, temp_destination, true, true, true, true, stateMachineNameIn, FontsIn, XmlCommon_PicturesIn, XmlCommon_AnimationsIn, isFileBrowser, SelectionsPathIn, iEnumeratorSelectionsPathIn, isRSS, GTGlobal.ConversionManager.PlaylistManagementModeFromString(XmlGlobalIn.GetGlobals_String("PlaylistManagementMode")), hasBrandLogo, hasPlaylist, playlistFolderIn, PlaylistIn, iEnumeratorPlaylistIn, mediaFolderIn, MediaIn, iEnumeratorMediaIn, hotspotsFolderIn, HotspotsIn, iEnumeratorHotspotsIn, messagesFolderIn, MessagesIn, iEnumeratorMessagesIn, XMLStructureIn, SMTPSettingsIn, QtLibrariesIn, iEnumeratorQtLibrariesIn, AnimationFunctionIn, PlaylistBackgroundsIn, PlaylistSettingsIn, DatabaseXMLStructureIn, hasProducts, Products_softkey_picturesIn, ProductsSelection_picturesIn, ProductSettingsIn, hasCategories, Categories_softkey_picturesIn, CategorySettingsIn, hasPromotions, Promotions_softkey_picturesIn, PromotionSettingsIn, hasPlanograms, PlanogramInfoIn, flashPathIn, sdCardPathIn, hddPathIn, usbPathIn, out packageIn);
 
                     if ((retCode == GigaTouchGlobal.RetCodes.Ok) && (packageIn != null))
                     {
