@@ -125,7 +125,7 @@ namespace GigaTouch.Package
                     {
                         // A sub-item counts as hot when the pointer is over either its icon column
                         // or its title column; the two act as one target.
-                        pRow.Cells[BrowserOfPackages.columnName_MMISubNode].Value = RepositoryNode.GetMMIIcon_Selected(localRowNode.HasMMI, ((String)pHotTrackedCellKey == BrowserOfPackages.columnName_MMISubNode) || ((String)pHotTrackedCellKey == BrowserOfPackages.columnName_MMISubNodeTitle));
+                        pRow.Cells[BrowserOfPackages.columnName_MMISubNode].Value = RepositoryNode.GetMMIIcon_Selected(localRowNode.HasMMI, (pHotTrackedCellKey == BrowserOfPackages.columnName_MMISubNode) || (pHotTrackedCellKey == BrowserOfPackages.columnName_MMISubNodeTitle));
                         // The same colour goes into Appearance, ActiveAppearance and
                         // SelectedAppearance, so the title keeps it when the grid draws the row as
                         // active or selected. The colour depends only on whether the node has the
@@ -137,13 +137,13 @@ namespace GigaTouch.Package
                         // hovering over a missing item leaves its title plain.
                         pRow.Cells[BrowserOfPackages.columnName_MMISubNodeTitle].Appearance.FontData.Bold = (localRowNode.HasMMI && ((pHotTrackedCellKey == BrowserOfPackages.columnName_MMISubNode) || (pHotTrackedCellKey == BrowserOfPackages.columnName_MMISubNodeTitle))) ? DefaultableBoolean.True : DefaultableBoolean.False;
 
-                        pRow.Cells[BrowserOfPackages.columnName_PlaylistSubNode].Value = RepositoryNode.GetPlaylistIcon_Selected(localRowNode.HasPlaylist, ((String)pHotTrackedCellKey == BrowserOfPackages.columnName_PlaylistSubNode) || ((String)pHotTrackedCellKey == BrowserOfPackages.columnName_PlaylistSubNodeTitle));
+                        pRow.Cells[BrowserOfPackages.columnName_PlaylistSubNode].Value = RepositoryNode.GetPlaylistIcon_Selected(localRowNode.HasPlaylist, (pHotTrackedCellKey == BrowserOfPackages.columnName_PlaylistSubNode) || (pHotTrackedCellKey == BrowserOfPackages.columnName_PlaylistSubNodeTitle));
                         pRow.Cells[BrowserOfPackages.columnName_PlaylistSubNodeTitle].Appearance.ForeColor = localRowNode.HasPlaylist ? GigaTouchGlobal.colorFore_Standard_Selected : GigaTouchGlobal.colorFore_None_DisabledSelected;
                         pRow.Cells[BrowserOfPackages.columnName_PlaylistSubNodeTitle].ActiveAppearance.ForeColor = localRowNode.HasPlaylist ? GigaTouchGlobal.colorFore_Standard_Selected : GigaTouchGlobal.colorFore_None_DisabledSelected;
                         pRow.Cells[BrowserOfPackages.columnName_PlaylistSubNodeTitle].SelectedAppearance.ForeColor = localRowNode.HasPlaylist ? GigaTouchGlobal.colorFore_Standard_Selected : GigaTouchGlobal.colorFore_None_DisabledSelected;
                         pRow.Cells[BrowserOfPackages.columnName_PlaylistSubNodeTitle].Appearance.FontData.Bold = (localRowNode.HasPlaylist && ((pHotTrackedCellKey == BrowserOfPackages.columnName_PlaylistSubNode) || (pHotTrackedCellKey == BrowserOfPackages.columnName_PlaylistSubNodeTitle))) ? DefaultableBoolean.True : DefaultableBoolean.False;
 
-                        pRow.Cells[BrowserOfPackages.columnName_SetupSubNode].Value = RepositoryNode.GetSetupIcon_Selected(localRowNode.HasSetup, ((String)pHotTrackedCellKey == BrowserOfPackages.columnName_SetupSubNode) || ((String)pHotTrackedCellKey == BrowserOfPackages.columnName_SetupSubNodeTitle));
+                        pRow.Cells[BrowserOfPackages.columnName_SetupSubNode].Value = RepositoryNode.GetSetupIcon_Selected(localRowNode.HasSetup, (pHotTrackedCellKey == BrowserOfPackages.columnName_SetupSubNode) || (pHotTrackedCellKey == BrowserOfPackages.columnName_SetupSubNodeTitle));
                         pRow.Cells[BrowserOfPackages.columnName_SetupSubNodeTitle].Appearance.ForeColor = localRowNode.HasSetup ? GigaTouchGlobal.colorFore_Standard_Selected : GigaTouchGlobal.colorFore_None_DisabledSelected;
                         pRow.Cells[BrowserOfPackages.columnName_SetupSubNodeTitle].ActiveAppearance.ForeColor = localRowNode.HasSetup ? GigaTouchGlobal.colorFore_Standard_Selected : GigaTouchGlobal.colorFore_None_DisabledSelected;
                         pRow.Cells[BrowserOfPackages.columnName_SetupSubNodeTitle].SelectedAppearance.ForeColor = localRowNode.HasSetup ? GigaTouchGlobal.colorFore_Standard_Selected : GigaTouchGlobal.colorFore_None_DisabledSelected;
@@ -157,25 +157,25 @@ namespace GigaTouch.Package
                         {
                             if (localRowNode.Type == GigaTouchGlobal.ArchiveObject.Package)
                             {
-                                pRow.Cells[BrowserOfPackages.columnName_DatabaseSubNode].Value = RepositoryNode.GetDatabaseIcon_Selected(localRowNode.HasDatabase, ((String)pHotTrackedCellKey == BrowserOfPackages.columnName_DatabaseSubNode) || ((String)pHotTrackedCellKey == BrowserOfPackages.columnName_DatabaseSubNodeTitle), pDatabaseGTLastEdited.CompareTo(localRowNode.NodeDatabase.LastEditTime) == 0, localRowNode.DatabaseStatus);
+                                pRow.Cells[BrowserOfPackages.columnName_DatabaseSubNode].Value = RepositoryNode.GetDatabaseIcon_Selected(localRowNode.HasDatabase, (pHotTrackedCellKey == BrowserOfPackages.columnName_DatabaseSubNode) || (pHotTrackedCellKey == BrowserOfPackages.columnName_DatabaseSubNodeTitle), pDatabaseGTLastEdited.CompareTo(localRowNode.NodeDatabase.LastEditTime) == 0, localRowNode.DatabaseStatus);
                             }
                             else
                             {
-                                pRow.Cells[BrowserOfPackages.columnName_DatabaseSubNode].Value = RepositoryNode.GetDatabaseIcon_Selected(localRowNode.HasDatabase, ((String)pHotTrackedCellKey == BrowserOfPackages.columnName_DatabaseSubNode) || ((String)pHotTrackedCellKey == BrowserOfPackages.columnName_DatabaseSubNodeTitle), true, localRowNode.DatabaseStatus);
+                                pRow.Cells[BrowserOfPackages.columnName_DatabaseSubNode].Value = RepositoryNode.GetDatabaseIcon_Selected(localRowNode.HasDatabase, (pHotTrackedCellKey == BrowserOfPackages.columnName_DatabaseSubNode) || (pHotTrackedCellKey == BrowserOfPackages.columnName_DatabaseSubNodeTitle), true, localRowNode.DatabaseStatus);
                             }
                         }
                         else
                         {
                             // Without a database, the icon is requested as up to date and
                             // Available, so the node's DatabaseStatus is not read.
-                            pRow.Cells[BrowserOfPackages.columnName_DatabaseSubNode].Value = RepositoryNode.GetDatabaseIcon_Selected(localRowNode.HasDatabase, ((String)pHotTrackedCellKey == BrowserOfPackages.columnName_DatabaseSubNode) || ((String)pHotTrackedCellKey == BrowserOfPackages.columnName_DatabaseSubNodeTitle), true, GigaTouchGlobal.DatabaseElementStatus.Available);
+                            pRow.Cells[BrowserOfPackages.columnName_DatabaseSubNode].Value = RepositoryNode.GetDatabaseIcon_Selected(localRowNode.HasDatabase, (pHotTrackedCellKey == BrowserOfPackages.columnName_DatabaseSubNode) || (pHotTrackedCellKey == BrowserOfPackages.columnName_DatabaseSubNodeTitle), true, GigaTouchGlobal.DatabaseElementStatus.Available);
                         }
                         pRow.Cells[BrowserOfPackages.columnName_DatabaseSubNodeTitle].Appearance.ForeColor = localRowNode.HasDatabase ? GigaTouchGlobal.colorFore_Standard_Selected : GigaTouchGlobal.colorFore_None_DisabledSelected;
                         pRow.Cells[BrowserOfPackages.columnName_DatabaseSubNodeTitle].ActiveAppearance.ForeColor = localRowNode.HasDatabase ? GigaTouchGlobal.colorFore_Standard_Selected : GigaTouchGlobal.colorFore_None_DisabledSelected;
                         pRow.Cells[BrowserOfPackages.columnName_DatabaseSubNodeTitle].SelectedAppearance.ForeColor = localRowNode.HasDatabase ? GigaTouchGlobal.colorFore_Standard_Selected : GigaTouchGlobal.colorFore_None_DisabledSelected;
                         pRow.Cells[BrowserOfPackages.columnName_DatabaseSubNodeTitle].Appearance.FontData.Bold = (localRowNode.HasDatabase && ((pHotTrackedCellKey == BrowserOfPackages.columnName_DatabaseSubNode) || (pHotTrackedCellKey == BrowserOfPackages.columnName_DatabaseSubNodeTitle))) ? DefaultableBoolean.True : DefaultableBoolean.False;
 
-                        pRow.Cells[BrowserOfPackages.columnName_PlanogramSubNode].Value = RepositoryNode.GetPlanogramIcon_Selected(localRowNode.HasPlanogram, ((String)pHotTrackedCellKey == BrowserOfPackages.columnName_PlanogramSubNode) || ((String)pHotTrackedCellKey == BrowserOfPackages.columnName_PlanogramSubNodeTitle));
+                        pRow.Cells[BrowserOfPackages.columnName_PlanogramSubNode].Value = RepositoryNode.GetPlanogramIcon_Selected(localRowNode.HasPlanogram, (pHotTrackedCellKey == BrowserOfPackages.columnName_PlanogramSubNode) || (pHotTrackedCellKey == BrowserOfPackages.columnName_PlanogramSubNodeTitle));
                         pRow.Cells[BrowserOfPackages.columnName_PlanogramSubNodeTitle].Appearance.ForeColor = localRowNode.HasPlanogram ? GigaTouchGlobal.colorFore_Standard_Selected : GigaTouchGlobal.colorFore_None_DisabledSelected;
                         pRow.Cells[BrowserOfPackages.columnName_PlanogramSubNodeTitle].ActiveAppearance.ForeColor = localRowNode.HasPlanogram ? GigaTouchGlobal.colorFore_Standard_Selected : GigaTouchGlobal.colorFore_None_DisabledSelected;
                         pRow.Cells[BrowserOfPackages.columnName_PlanogramSubNodeTitle].SelectedAppearance.ForeColor = localRowNode.HasPlanogram ? GigaTouchGlobal.colorFore_Standard_Selected : GigaTouchGlobal.colorFore_None_DisabledSelected;

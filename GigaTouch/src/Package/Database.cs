@@ -477,7 +477,7 @@ namespace GigaTouch.Package
             int lMarker = 0;
             if (HasPlanograms)
             {
-                for (int i = 0; i < (int)planogramsXml.Count; i++)
+                for (int i = 0; i < planogramsXml.Count; i++)
                 {
                     // The first planogram whose file name, without extension, ends with pCodePart
                     // wins, so list order decides between several matches. A code of "00" matches
@@ -532,7 +532,7 @@ namespace GigaTouch.Package
             FlexibleVersion pVersion = GigaTouchGlobal.DefaultValue_Version;
             if (HasPlanograms)
             {
-                for (int i = 0; i < (int)planogramsXml.Count; i++)
+                for (int i = 0; i < planogramsXml.Count; i++)
                 {
                     // Same matching rule as PlanogramInitMarker. With no match, or no planograms,
                     // the default version is returned.
@@ -585,7 +585,7 @@ namespace GigaTouch.Package
             string pMachineType = "FF";
             if (HasPlanograms)
             {
-                for (int i = 0; i < (int)planogramsXml.Count; i++)
+                for (int i = 0; i < planogramsXml.Count; i++)
                 {
                     // Same matching rule as PlanogramInitMarker. With no match the machine type
                     // stays "FF".
