@@ -25,7 +25,7 @@ namespace GigaTouch.Package
 		private PackageStatus status = PackageStatus.Unknown;
 		private LanguageValues languageValues = null;	// Tabella delle lingue
 		private DataTable languageTable = null;			// Tabella delle lingue
-		private List<string> definedFontNames = null;	// Elenco dei font definiti in package.glob - vedi gestione #1238
+		private List<string> definedFontNames = null;	// Elenco dei font definiti in package.glob
 		private bool statusEdited = false;
 		private List<string> errorMessages;
 		private List<string> filesToDeleteOnSave;
@@ -552,13 +552,11 @@ namespace GigaTouch.Package
 			}
 		}
 		
-		// Gestione #1238
 		[XmlIgnore]
 		public List<string> DefinedFontNames
 		{
 			get { return definedFontNames; }
 		}
-		// Fine Gestione #1238
 
 		string baseRepositoryPath = "";
 		string baseUnpackedPath = "";
