@@ -338,11 +338,11 @@ internal partial class BrowserOfPackages : UserControl
 	{
 		if (this.grdPackages.Rows != null)
 		{
-			foreach (UltraGridRow pRow in ((System.Collections.IEnumerable)this.grdPackages.Rows))
+			foreach (UltraGridRow row in this.grdPackages.Rows)
 			{
 				// Each top-level row is laid out with pRecursive true, and the grid is refreshed
 				// once after the loop instead of once per row.
-				this.SetRowLayout(pRow, pRowIsSelected, true, pDatabaseGTLastEdited);
+				this.SetRowLayout(row, pRowIsSelected, true, pDatabaseGTLastEdited);
 			}
 		}
 		this.grdPackages.Refresh();
@@ -352,11 +352,11 @@ internal partial class BrowserOfPackages : UserControl
 	{
 		if (pBand != null)
 		{
-			foreach (UltraGridRow pRow in ((System.Collections.IEnumerable)pBand.Rows))
+			foreach (UltraGridRow row in pBand.Rows)
 			{
 				// The rows of the given child band are laid out recursively. A null band still
 				// triggers the refresh.
-				this.SetRowLayout(pRow, pRowIsSelected, true, pDatabaseGTLastEdited);
+				this.SetRowLayout(row, pRowIsSelected, true, pDatabaseGTLastEdited);
 			}
 		}
 		this.grdPackages.Refresh();
