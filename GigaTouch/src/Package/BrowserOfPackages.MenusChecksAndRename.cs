@@ -789,7 +789,7 @@ namespace GigaTouch.Package
             string packPath = "";
 
             //BuildKey will need this strings
-            string field1 = "";
+            string renamedNodeKey = "";
 			string key = "";
 
             //RepositoryNodes for moving nodes that exist and change relative path
@@ -963,10 +963,10 @@ namespace GigaTouch.Package
 
 								if (retCode == GigaTouchGlobal.RetCodes.Ok)
 								{
-									field1 = BuildKey(pSourceNode.AbsolutePath, targetName, pSourceNode.Type);
+									renamedNodeKey = BuildKey(pSourceNode.AbsolutePath, targetName, pSourceNode.Type);
 		                            	
 									//we allow different cases
-									retCode = GetRow(field1, out pRow);
+									retCode = GetRow(renamedNodeKey, out pRow);
 
 									if (retCode == GigaTouchGlobal.RetCodes.Ok && pRow != null)
 									{
