@@ -3,8 +3,8 @@ namespace GigaTouch.ReviewPanel
     partial class frmReview
     {
         /// <summary>
-        /// Required designer variable. InitializeComponent (frmReview_Core.cs) adds no component
-        /// to it, so it stays null and Dispose skips it.
+        /// Required designer variable. InitializeComponent (frmReview.InitializeComponent.cs) adds
+        /// no component to it, so it stays null and Dispose skips it.
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
