@@ -59,7 +59,7 @@ namespace GigaTouch.PopupScreen
             /// </summary>
             private bool initializing;
             // Picture
-            private enum CategorytionPictureInfo
+            private enum CantoCategoryPictureInfo
             {
                 None = 0,
                 Main_nu = 1,
@@ -72,7 +72,7 @@ namespace GigaTouch.PopupScreen
             /// belongs to. None, the default, matches no case there, so no edited flag is set and
             /// no button is refreshed.
             /// </summary>
-            private CategorytionPictureInfo currentPictureInfo;
+            private CantoCategoryPictureInfo currentPictureInfo;
             private bool initialEnabled;
             private bool currentEnabled;
             private bool enabledEdited;
@@ -1454,9 +1454,9 @@ namespace GigaTouch.PopupScreen
 
             long oldBytesOnDisk = 0;
             long newBytesOnDisk = 0;
-            decimal extDecipal;
-            extDecipal = 0;
-            string extText = "B";
+            decimal newSizeOnDisk;
+            newSizeOnDisk = 0;
+            string newSizeOnDiskUnit = "B";
 
             bool fileNameExists = false;
 
@@ -1511,7 +1511,7 @@ namespace GigaTouch.PopupScreen
                     fileNameExists = false;
                     if (retCode == GigaTouchGlobal.RetCodes.Ok)
                     {
-                        SystemUtil.LoadFileSize(fullFileName, out fileNameExists, out newBytesOnDisk, out extDecipal, out extText);
+                        SystemUtil.LoadFileSize(fullFileName, out fileNameExists, out newBytesOnDisk, out newSizeOnDisk, out newSizeOnDiskUnit);
                         // A missing file stops here with PictureNotFound, which the generic
                         // message at the end reports.
                         if (!fileNameExists) retCode = GigaTouchGlobal.RetCodes.PictureNotFound;
@@ -1719,7 +1719,7 @@ namespace GigaTouch.PopupScreen
                         // record modify
                         switch (currentPictureInfo)
                         {
-                            case CategorytionPictureInfo.Main_nu:
+                            case CantoCategoryPictureInfo.Main_nu:
                                 // Main and disabled flags are indexed by the shared picture
                                 // offset, the brand flag by the brand offset.
                                 pictureFileEdited[currentPictureOffset] = true;
@@ -1728,12 +1728,12 @@ namespace GigaTouch.PopupScreen
                                 cmdPicture.Appearance.Image = Resources.NoPicture;
                                 atLeastAPictureEdited = true;
                                 break;
-                            case CategorytionPictureInfo.Main_dis:
+                            case CantoCategoryPictureInfo.Main_dis:
                                 disabledPictureFileEdited[currentPictureOffset] = true;
                                 cmdDisabledPicture.Appearance.Image = Resources.NoPicture;
                                 atLeastADisabledPictureEdited = true;
                                 break;
-                            case CategorytionPictureInfo.Brand:
+                            case CantoCategoryPictureInfo.Brand:
                                 brandFileEdited[currentBrandOffset] = true;
                                 cmdBrand.Appearance.Image = Resources.NoPicture;
                                 atLeastABrandEdited = true;
@@ -1767,13 +1767,13 @@ namespace GigaTouch.PopupScreen
 
                         switch (currentPictureInfo)
                         {
-                            case CategorytionPictureInfo.Main_nu:
+                            case CantoCategoryPictureInfo.Main_nu:
                                 cmdPicture.Appearance.Image = currentPicture.Thumb;
                                 break; 
-                            case CategorytionPictureInfo.Main_dis:
+                            case CantoCategoryPictureInfo.Main_dis:
                                 cmdDisabledPicture.Appearance.Image = currentPicture.Thumb;
                                 break;
-                            case CategorytionPictureInfo.Brand:
+                            case CantoCategoryPictureInfo.Brand:
                                 cmdBrand.Appearance.Image = currentPicture.Thumb;
                                 break;
                         }
@@ -1781,7 +1781,7 @@ namespace GigaTouch.PopupScreen
                         picPicturePreview.Image = Resources.NoPicture;
 
                         // hard force combo update
-                        if (currentPictureInfo == CategorytionPictureInfo.Brand)
+                        if (currentPictureInfo == CantoCategoryPictureInfo.Brand)
                         {
                             // The combo is rebuilt and the row selected again. Edited flags and
                             // names survive the rebuild because they are filled only on the first
@@ -1845,7 +1845,7 @@ namespace GigaTouch.PopupScreen
                     pBoxWidth =  BoxSize_Width_nu;
                     pBoxHeight = BoxSize_Height_nu;
 
-                    currentPictureInfo = CategorytionPictureInfo.Main_nu;
+                    currentPictureInfo = CantoCategoryPictureInfo.Main_nu;
                     picture = pictures.Pictures[currentPictureOffset];
 
                     if (CreateAndFormatPicturePreview(picture) == GigaTouchGlobal.RetCodes.Ok)
@@ -1884,7 +1884,7 @@ namespace GigaTouch.PopupScreen
                     pBoxWidth = BoxSize_Width_dis;
                     pBoxHeight = BoxSize_Height_dis;
 
-                    currentPictureInfo = CategorytionPictureInfo.Main_dis;
+                    currentPictureInfo = CantoCategoryPictureInfo.Main_dis;
                     picture = disabledPictures.Pictures[currentPictureOffset];
 
                     if (CreateAndFormatPicturePreview(picture) == GigaTouchGlobal.RetCodes.Ok)
@@ -1919,7 +1919,7 @@ namespace GigaTouch.PopupScreen
                     pBoxWidth = BoxSize_Width_brand;
                     pBoxHeight = BoxSize_Height_brand;
 
-                    currentPictureInfo = CategorytionPictureInfo.Brand;
+                    currentPictureInfo = CantoCategoryPictureInfo.Brand;
                     // The brand uses its own offset, which must lie between 0 and brandNum - 1.
                     picture = brands.Pictures[currentBrandOffset];
 
