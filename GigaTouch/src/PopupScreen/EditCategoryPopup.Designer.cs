@@ -92,7 +92,7 @@ namespace GigaTouch.PopupScreen
         {
             int selection_id = -1;
             string selection_name = "";
-            int defintionID = -1;
+            int definitionIndex = -1;
             string fileName = "";
 
             if (editedPicture != null)
@@ -106,12 +106,12 @@ namespace GigaTouch.PopupScreen
 
                         if (selection_id > 0)
                         {
-                            defintionID = editedPicture.GetDefinitionIndex(selection_id);
+                            definitionIndex = editedPicture.GetDefinitionIndex(selection_id);
 
-                            if (defintionID != -1)
+                            if (definitionIndex != -1)
                             {
                                 // Rimuove l'immagine per la lingua
-                                editedPicture.LanguagePictures.RemoveAt(defintionID);
+                                editedPicture.LanguagePictures.RemoveAt(definitionIndex);
                             }
                             else
                             {
@@ -119,11 +119,11 @@ namespace GigaTouch.PopupScreen
                                 fileName = SystemUtil.AddToFileName(editedPicture.Name_ext, "_" + selection_name);
                                 SystemUtil.CopyFile(editedPicture.Path_Unpacked, editedPicture.Path_Win, fileName, editedPicture.Name_ext, true); // Sovrascrive
                                 editedPicture.AddLanguagePictureDefinition(selection_id, editedPicture.Path_Unpacked + "\\" + fileName);
-                                defintionID = editedPicture.GetDefinitionIndex(selection_id);
-                                if (defintionID != -1)
+                                definitionIndex = editedPicture.GetDefinitionIndex(selection_id);
+                                if (definitionIndex != -1)
                                 {
-                            editedPicture.LanguagePictures[defintionID].LoadSizes();
-                            editedPicture.LanguagePictures[defintionID].LoadThumb(true);
+                            editedPicture.LanguagePictures[definitionIndex].LoadSizes();
+                            editedPicture.LanguagePictures[definitionIndex].LoadThumb(true);
                         }
                             }
 
@@ -142,7 +142,7 @@ namespace GigaTouch.PopupScreen
 
         private void cmbPictureLanguage_ValueChanged(object sender, EventArgs e)
         {
-            int defintionID = -1;
+            int definitionIndex = -1;
 
             if (cmbPictureLanguage.ActiveRow != null && cmbPictureLanguage.ActiveRow.Cells[columnName_Id].Value != DBNull.Value)
             {
@@ -164,16 +164,16 @@ namespace GigaTouch.PopupScreen
             }
             if (selectedLanguage > 0)
             {
-                defintionID = currentPicture.GetDefinitionIndex(selectedLanguage);
+                definitionIndex = currentPicture.GetDefinitionIndex(selectedLanguage);
             }
             else
             {
-                defintionID = -1;
+                definitionIndex = -1;
             }
 
 
 
-            if (defintionID == -1)
+            if (definitionIndex == -1)
             {
                 picFullName = currentPicture.FullFileName;
                 picWidth = currentPicture.Width;
@@ -197,11 +197,11 @@ namespace GigaTouch.PopupScreen
             }
             else
             {
-                picFullName = currentPicture.LanguagePictures[defintionID].FullFileName;
-                picWidth = currentPicture.LanguagePictures[defintionID].Width;
-                picHeight = currentPicture.LanguagePictures[defintionID].Height;
-                picSize = currentPicture.LanguagePictures[defintionID].BytesOnDisk;
-                picLocation = currentPicture.LanguagePictures[defintionID].DataLocation;
+                picFullName = currentPicture.LanguagePictures[definitionIndex].FullFileName;
+                picWidth = currentPicture.LanguagePictures[definitionIndex].Width;
+                picHeight = currentPicture.LanguagePictures[definitionIndex].Height;
+                picSize = currentPicture.LanguagePictures[definitionIndex].BytesOnDisk;
+                picLocation = currentPicture.LanguagePictures[definitionIndex].DataLocation;
 
                 lblLanguage.Text = language_isSpecific;
                 cmdLanguageAction.Text = language_cmdSetSpecific;

@@ -722,11 +722,11 @@ namespace GigaTouch.PopupScreen {
 		}
 		private int GetMessageHeight(string pMessage) {
 			int rowCount = GetRowCount(pMessage);
-			int lenghtyRowCount = GetLengthyRowCount(pMessage);
+			int lengthyRowCount = GetLengthyRowCount(pMessage);
 			// The base height is standardPnlWidth (50). It gets one heightStep for each row, one
 			// more for each row still too long, and one spare. Three rows with one of them too
 			// long give 50 + 5 * 15 = 125.
-			return standardPnlWidth + ((rowCount + lenghtyRowCount + 1) * heightStep);
+			return standardPnlWidth + ((rowCount + lengthyRowCount + 1) * heightStep);
 		}
 		private int GetTotalRowCount(string pMessage) {
 			string[] delimiters = new string[] { Environment.NewLine };

@@ -403,7 +403,7 @@ namespace GigaTouch.ReviewPanel
             RetCodes retcode = RetCodes.Ok;
             List<TestResult> TestResults = null;
             ReviewFile tmpFileToSend = null;
-            long originalSize = 0, tranferedSize = 0;
+            long originalSize = 0, transferredSize = 0;
             int Retry = 0;
             List<string> linuxFolderContent = null;
             List<string> filesToRenameInSend = null;
@@ -756,10 +756,10 @@ namespace GigaTouch.ReviewPanel
                                             else
                                             {
                                                 this.ReviewTransferStatusChange(this, new ReviewTransferStatusChangesEventArgs(ReviewManager.TransferStatus.CheckingTransfer));
-                                                retcode = this.sshComm.CheckFileSize(tmpFileToSend, out tranferedSize, ref originalSize);
+                                                retcode = this.sshComm.CheckFileSize(tmpFileToSend, out transferredSize, ref originalSize);
                                                 if (retcode != RetCodes.Ok)
                                                 {
-                                                    GigaTouchGlobal.WriteLog("SendItem: transfer " + (Program.NetworkConfig.Retries - Retry).ToString() + " of file " + tmpFileToSend.Name_Original + " failed because file size of original file (" + originalSize.ToString() + ") and transfered file (" + tranferedSize.ToString() + ") differs");
+                                                    GigaTouchGlobal.WriteLog("SendItem: transfer " + (Program.NetworkConfig.Retries - Retry).ToString() + " of file " + tmpFileToSend.Name_Original + " failed because file size of original file (" + originalSize.ToString() + ") and transfered file (" + transferredSize.ToString() + ") differs");
                                                 }
                                                 if (retcode == RetCodes.ConnectionProblem)
                                                     break;
@@ -851,7 +851,7 @@ namespace GigaTouch.ReviewPanel
                                     // The loop body always runs at least once.
                                     do
                                     {
-                                        retcode = this.sshComm.CheckFileSize(transferFile_CleanPlaylist, out tranferedSize, ref originalSize);
+                                        retcode = this.sshComm.CheckFileSize(transferFile_CleanPlaylist, out transferredSize, ref originalSize);
                                         Retry--;
                                     } while (retcode != RetCodes.Ok && Retry > 0);
                                     if (Program.UserConfig.SuperLog_NetCommDetails)
@@ -1316,7 +1316,7 @@ namespace GigaTouch.ReviewPanel
             // FF is the starting value and is treated as no machine type read.
             string packageMachineType = "FF", remoteMachineType = "FF";
             string packageMachineVersionLabel = "", remoteMachineVersionLabel = "";
-            bool packageMachineHasVersionLabel = false, remoteHasMachinecVersionLabel = false;
+            bool packageMachineHasVersionLabel = false, remoteHasMachineVersionLabel = false;
             PlaylistManagementMode packagePlaylistManagementMode = PlaylistManagementMode.Classic, remotePlaylistManagementMode = PlaylistManagementMode.Classic;
             List<string> compatibilityErrors = null;
             this.sendMethod = MMIItemsSendMethod.OnlyPlaylistsWithTemporaryNames;
@@ -1338,7 +1338,7 @@ namespace GigaTouch.ReviewPanel
                 }
                 if (retcode == RetCodes.Ok)
                 {
-                    retcode = GigaTouchGlobal.ForceGlobalsInfoRead(TemporaryGlobalPath, out remoteMMIVersion, out remoteMachineType, out remoteMachineVersion, out remoteSendMethodVersion, out remotePlaylistManagementMode, out remoteMachineVersionLabel, out remoteHasMachinecVersionLabel);
+                    retcode = GigaTouchGlobal.ForceGlobalsInfoRead(TemporaryGlobalPath, out remoteMMIVersion, out remoteMachineType, out remoteMachineVersion, out remoteSendMethodVersion, out remotePlaylistManagementMode, out remoteMachineVersionLabel, out remoteHasMachineVersionLabel);
                 }
                 if (!pRemoteOnly && this.package != null)
                 {
@@ -1437,7 +1437,7 @@ namespace GigaTouch.ReviewPanel
                             // with no package label is accepted.
                             if (packageMachineHasVersionLabel)
                             {
-                                if (remoteHasMachinecVersionLabel)
+                                if (remoteHasMachineVersionLabel)
                                 {
                                     if (packageMachineVersionLabel != remoteMachineVersionLabel)
                                     {

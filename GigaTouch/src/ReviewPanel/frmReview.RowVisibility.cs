@@ -26,7 +26,7 @@ namespace GigaTouch.ReviewPanel
         /// If construction fails, the exception is logged and null is returned. If a later setting
         /// fails, the partly set up editor is returned, so callers must cope with both.
         /// </summary>
-        private UltraCheckEditor PrepareCheckEditor(bool pTrheeState)
+        private UltraCheckEditor PrepareCheckEditor(bool pThreeState)
         {
             UltraCheckEditor vCheckEditor = null;
 
@@ -36,7 +36,7 @@ namespace GigaTouch.ReviewPanel
                 vCheckEditor.CheckAlign = ContentAlignment.MiddleRight;
                 // With three states enabled, the Indeterminate state shows chkEverything;
                 // otherwise only the checked and unchecked images are used.
-                vCheckEditor.ThreeState = pTrheeState;
+                vCheckEditor.ThreeState = pThreeState;
                 // Style is assigned twice, and the CheckBox value assigned afterwards is the one
                 // that stays in effect.
                 vCheckEditor.Style = EditCheckStyle.Button;
