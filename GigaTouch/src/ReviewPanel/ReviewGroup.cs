@@ -496,22 +496,22 @@ namespace GigaTouch.ReviewPanel
         /// </summary>
         public ReviewGroup(int pId, ReviewManager.ReviewGroupType pType, MMIModuleSubtype pModuleSubType, bool pVisible, ReviewFiles pFiles)
         {
-            List<MMIModuleSubtype> list = new List<MMIModuleSubtype>();
-            List<int> list2 = new List<int>();
-            list.Add(pModuleSubType);
-            list2.Add(0);
-            this.Init_ReviewGroup(pId, pType, list, list2, pVisible, pFiles);
+            List<MMIModuleSubtype> moduleSubTypes = new List<MMIModuleSubtype>();
+            List<int> moduleCounters = new List<int>();
+            moduleSubTypes.Add(pModuleSubType);
+            moduleCounters.Add(0);
+            this.Init_ReviewGroup(pId, pType, moduleSubTypes, moduleCounters, pVisible, pFiles);
         }
         /// <summary>
         /// Like the overload above, but with an explicit counter for the one subtype.
         /// </summary>
         public ReviewGroup(int pId, ReviewManager.ReviewGroupType pType, MMIModuleSubtype pModuleSubType, bool pVisible, int pModuleCounter, ReviewFiles pFiles)
         {
-            List<MMIModuleSubtype> list = new List<MMIModuleSubtype>();
-            List<int> list2 = new List<int>();
-            list.Add(pModuleSubType);
-            list2.Add(pModuleCounter);
-            this.Init_ReviewGroup(pId, pType, list, list2, pVisible, pFiles);
+            List<MMIModuleSubtype> moduleSubTypes = new List<MMIModuleSubtype>();
+            List<int> moduleCounters = new List<int>();
+            moduleSubTypes.Add(pModuleSubType);
+            moduleCounters.Add(pModuleCounter);
+            this.Init_ReviewGroup(pId, pType, moduleSubTypes, moduleCounters, pVisible, pFiles);
         }
         /// <summary>
         /// One zero counter is created per subtype so the two lists line up by index. A null
@@ -519,15 +519,15 @@ namespace GigaTouch.ReviewPanel
         /// </summary>
         public ReviewGroup(int pId, ReviewManager.ReviewGroupType pType, List<MMIModuleSubtype> pModuleSubTypes, bool pVisible, ReviewFiles pFiles)
         {
-            List<int> list = new List<int>();
+            List<int> moduleCounters = new List<int>();
             if (pModuleSubTypes != null)
             {
                 for (int i = 0; i < pModuleSubTypes.Count; i++)
                 {
-                    list.Add(0);
+                    moduleCounters.Add(0);
                 }
             }
-            this.Init_ReviewGroup(pId, pType, pModuleSubTypes, list, pVisible, pFiles);
+            this.Init_ReviewGroup(pId, pType, pModuleSubTypes, moduleCounters, pVisible, pFiles);
         }
         /// <summary>
         /// Both lists are taken as given, and nothing checks that they have the same length.
@@ -656,67 +656,67 @@ namespace GigaTouch.ReviewPanel
         {
             MMIDataLocation result = MMIDataLocation.Unknown;
             
-            int num = 0;
-            int num2 = 0;
-            int num3 = 0;
-            int num4 = 0;
-            int num5 = 0;
+            int flashMemoryCount = 0;
+            int sdCardCount = 0;
+            int hddCount = 0;
+            int usbStickCount = 0;
+            int otherCount = 0;
             if (this.files != null)
             {
                 for (int i = 0; i < this.files.Count; i++)
                 {
                     if (this.files[i].FileLocationIntoMMI == MMIDataLocation.FlashMemory)
                     {
-                        num++;
+                        flashMemoryCount++;
                     }
                     else if (this.files[i].FileLocationIntoMMI == MMIDataLocation.SDCard)
                     {
-                        num2++;
+                        sdCardCount++;
                     }
                     else if (this.files[i].FileLocationIntoMMI == MMIDataLocation.Hdd)
                     {
-                        num3++;
+                        hddCount++;
                     }
                     else if (this.files[i].FileLocationIntoMMI == MMIDataLocation.UsbStick)
                     {
-                        num4++;
+                        usbStickCount++;
                     }
                     else
                     {
-                        num5++;
+                        otherCount++;
                     }
                 }
             }
             // Each test needs a strict win over all four other counts, so at most one of these
             // branches can match and their order does not change the result.
-            if (num > num2 &&
-                num > num3 &&
-                num > num4 &&
-                num > num5)
+            if (flashMemoryCount > sdCardCount &&
+                flashMemoryCount > hddCount &&
+                flashMemoryCount > usbStickCount &&
+                flashMemoryCount > otherCount)
             {
                 result = MMIDataLocation.FlashMemory;
                 return result;
             }
-            if (num2 > num &&
-                num2 > num3 &&
-                num2 > num4 &&
-                num2 > num5)
+            if (sdCardCount > flashMemoryCount &&
+                sdCardCount > hddCount &&
+                sdCardCount > usbStickCount &&
+                sdCardCount > otherCount)
             {
                 result = MMIDataLocation.SDCard;
                 return result;
             }
-            if (num3 > num2 &&
-                num3 > num &&
-                num3 > num4 &&
-                num3 > num5)
+            if (hddCount > sdCardCount &&
+                hddCount > flashMemoryCount &&
+                hddCount > usbStickCount &&
+                hddCount > otherCount)
             {
                 result = MMIDataLocation.Hdd;
                 return result;
             }
-            if (num4 > num2 &&
-                num4 > num3 &&
-                num4 > num &&
-                num4 > num5)
+            if (usbStickCount > sdCardCount &&
+                usbStickCount > hddCount &&
+                usbStickCount > flashMemoryCount &&
+                usbStickCount > otherCount)
             {
                 result = MMIDataLocation.UsbStick;
                 return result;
@@ -730,18 +730,18 @@ namespace GigaTouch.ReviewPanel
         /// </summary>
         public long GetBytesOnDiskForLocation(MMIDataLocation pLocation)
         {
-            long num = 0L;
+            long bytesOnDisk = 0L;
             if (this.files != null)
             {
                 for (int i = 0; i < this.files.Count; i++)
                 {
                     if (this.files[i].FileLocationIntoMMI == pLocation)
                     {
-                        num += this.files[i].BytesOnDisk;
+                        bytesOnDisk += this.files[i].BytesOnDisk;
                     }
                 }
             }
-            return num;
+            return bytesOnDisk;
         }
         /// <summary>
         /// Matches on FullName_Win_Original with string ==, which is ordinal and case-sensitive, so
@@ -751,12 +751,12 @@ namespace GigaTouch.ReviewPanel
         public int GetFileIndex(string pFullFileName)
         {
             RetCodes result = RetCodes.Ok;
-            int num = -1;
+            int index = -1;
             try
             {
                 if (this.files != null)
                 {
-                    num = this.files.FindIndex(delegate (ReviewFile pFile)
+                    index = this.files.FindIndex(delegate (ReviewFile pFile)
                     {
                         return pFile.FullName_Win_Original == pFullFileName;
                     });
@@ -769,10 +769,10 @@ namespace GigaTouch.ReviewPanel
             
             if (result != RetCodes.Ok)
             {
-                num = -1;
-                return num;
+                index = -1;
+                return index;
             }
-            return num;
+            return index;
         }
         /// <summary>
         /// Replaces Files rather than appending to it. Each picture is followed directly by its
