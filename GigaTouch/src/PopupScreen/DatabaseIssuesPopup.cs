@@ -314,7 +314,7 @@ namespace GigaTouch.PopupScreen
                     if (!chkShowInactives.Checked && (int)aIssue > 40 ||
                         chkShowInactives.Checked)
                     {
-                        if ((int)aResAction != 0)
+                        if (aResAction != GigaTouchGlobal.DatabaseElementSolution.DoNothing)
                         {
                             AtLeastAnAction = true;
                         }
