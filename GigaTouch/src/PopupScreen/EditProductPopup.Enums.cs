@@ -31,7 +31,6 @@ using System.Drawing.Drawing2D;
 using WinFormsIntegration = System.Windows.Forms.Integration;
 
 
-using ViewControl = System.Windows.Window;
 using Point = System.Drawing.Point;
 using ContentAlignment = System.Drawing.ContentAlignment;
 using HorizontalAlignment = System.Windows.Forms.HorizontalAlignment;
