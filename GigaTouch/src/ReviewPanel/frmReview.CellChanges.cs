@@ -588,7 +588,7 @@ namespace GigaTouch.ReviewPanel
                                 // The machine row counts the groups taking part: a group dropping
                                 // to Unchecked removes one, a group leaving Unchecked adds one, and
                                 // a change between Checked and Indeterminate leaves the count.
-                                pCell.Row.ParentRow.ParentRow.Cells[columnName_ItemsCount_Selected].Value = (int)pCell.Row.ParentRow.ParentRow.Cells[columnName_ItemsCount_Selected].Value + ((int)newState == 0 ? -1 : ((CheckState)pCell.Row.ParentRow.Cells[columnName_Selected].Value == CheckState.Unchecked ? 1 : 0));
+                                pCell.Row.ParentRow.ParentRow.Cells[columnName_ItemsCount_Selected].Value = (int)pCell.Row.ParentRow.ParentRow.Cells[columnName_ItemsCount_Selected].Value + (newState == CheckState.Unchecked ? -1 : ((CheckState)pCell.Row.ParentRow.Cells[columnName_Selected].Value == CheckState.Unchecked ? 1 : 0));
                                 if ((int)pCell.Row.ParentRow.ParentRow.Cells[columnName_ItemsCount_Selected].Value == 0)
                                 {
                                     this.cmdPositive.Enabled = false;
