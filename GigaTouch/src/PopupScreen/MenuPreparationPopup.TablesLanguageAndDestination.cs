@@ -493,7 +493,7 @@ namespace GigaTouch.PopupScreen
         /// </summary>
         public bool CheckIfComplete()
         {
-            bool flag = true;
+            bool isComplete = true;
 
             lblNumber_Project.Appearance.ForeColor = Color.SeaGreen;
 
@@ -501,7 +501,7 @@ namespace GigaTouch.PopupScreen
             if (!SystemUtil.FileExists(txtValue_Cpu.Text))
             {
                 lblNumber_Cpu.Appearance.ForeColor = Color.Firebrick;
-                flag = false;
+                isComplete = false;
             }
             else
                 lblNumber_Cpu.Appearance.ForeColor = Color.SeaGreen;
@@ -510,7 +510,7 @@ namespace GigaTouch.PopupScreen
             if (!SystemUtil.FileExists(txtFile_Menu.Text))
             {
                 lblNumber_Menu.Appearance.ForeColor = Color.Firebrick;
-                flag = false;
+                isComplete = false;
             }
             else
                 lblNumber_Menu.Appearance.ForeColor = Color.SeaGreen;
@@ -523,7 +523,7 @@ namespace GigaTouch.PopupScreen
                 if (!SystemUtil.PathExists(project.ProjectRootPath.TrimEnd('\\') + "\\" + project.MMIs[mmiIndex].BasePath))
                 {
                     lblNumber_MMI.Appearance.ForeColor = Color.Firebrick;
-                    flag = false;
+                    isComplete = false;
                 }
                 else
                     lblNumber_MMI.Appearance.ForeColor = Color.SeaGreen;
@@ -537,18 +537,18 @@ namespace GigaTouch.PopupScreen
                 if (!SystemUtil.PathExists(project.ProjectRootPath.TrimEnd('\\') + "\\" + project.MessageFilesPath) && !SystemUtil.PathExists(project.MessageFilesPath))
                 {
                     lblNumber_Tables.Appearance.ForeColor = Color.Firebrick;
-                    flag = false;
+                    isComplete = false;
                 }
                 else
                     lblNumber_Tables.Appearance.ForeColor = Color.SeaGreen;
             }
 
             // Check Language
-            if (flag && grpLanguage.Enabled && projectLanguages != null)
+            if (isComplete && grpLanguage.Enabled && projectLanguages != null)
             {
                 // Language is checked only when all earlier checks passed, so otherwise its marker
                 // keeps its previous colour. At least one Active row turns the check back to true.
-                flag = false;
+                isComplete = false;
                 lblNumber_Language.Appearance.ForeColor = Color.Firebrick;
 
                 for (int indexRow = 0; indexRow < cmbValue_Language.Rows.Count; indexRow++)
@@ -556,7 +556,7 @@ namespace GigaTouch.PopupScreen
                     if (((bool)cmbValue_Language.Rows[indexRow].Cells["Active"].Value) == true)
                     {
                         lblNumber_Language.Appearance.ForeColor = Color.SeaGreen;
-                        flag = true;
+                        isComplete = true;
                     }
                 }
             }
@@ -571,7 +571,7 @@ namespace GigaTouch.PopupScreen
                     if (!SystemUtil.PathExists(txtValue_Destination.Text))
                     {
                         lblNumber_Destination.Appearance.ForeColor = Color.Firebrick;
-                        flag = false;
+                        isComplete = false;
                     }
                     else
                         lblNumber_Destination.Appearance.ForeColor = Color.SeaGreen;
@@ -583,7 +583,7 @@ namespace GigaTouch.PopupScreen
                     if (!SystemUtil.PathExists(SystemUtil.GetFilePath(txtValue_Destination.Text)) || SystemUtil.GetFileExtension(txtValue_Destination.Text) == "")
                     {
                         lblNumber_Destination.Appearance.ForeColor = Color.Firebrick;
-                        flag = false;
+                        isComplete = false;
                     }
                     else
                         lblNumber_Destination.Appearance.ForeColor = Color.SeaGreen;
@@ -591,9 +591,9 @@ namespace GigaTouch.PopupScreen
             }
 
             if (EnablePopupCommand != null)
-                EnablePopupCommand(this, new EnablePopupCommandEventArgs(EnablePopupCommandEventArgs.PopupCommandType.Positive, flag));
+                EnablePopupCommand(this, new EnablePopupCommandEventArgs(EnablePopupCommandEventArgs.PopupCommandType.Positive, isComplete));
 
-            return flag;
+            return isComplete;
         }
 
         #region << Compressed Strings >>
