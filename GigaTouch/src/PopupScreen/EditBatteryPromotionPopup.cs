@@ -1076,7 +1076,7 @@ namespace GigaTouch.PopupScreen
                     if (retCode == GigaTouchGlobal.RetCodes.Ok)
                     {
                         //vado a verificare se il file disponibile richiede ancora lo spazio correr
-                        sizeOld = (long)this.picture.BytesOnDisk;
+                        sizeOld = this.picture.BytesOnDisk;
                         dataLocation = this.picture.DataLocation;
 
                         // The free-memory check runs only when the picture's medium has a
@@ -1475,8 +1475,8 @@ namespace GigaTouch.PopupScreen
                         // so the ratio is a whole number. At the designer panel size of 459 x 437,
                         // both container sizes used here fit, so the first branch applies and the
                         // ratio is 1.
-                        ratio_x = (decimal)(this.grpPicturePreview.Width / pPicture.Width);
-                        ratio_y = (decimal)(this.grpPicturePreview.Height / pPicture.Height);
+                        ratio_x = this.grpPicturePreview.Width / pPicture.Width;
+                        ratio_y = this.grpPicturePreview.Height / pPicture.Height;
                         if (ratio_x < ratio_y)
                         {
                             ratio = ratio_x;

@@ -2001,8 +2001,8 @@ namespace GigaTouch.PopupScreen
                         // This branch is taken only when the box does not fit inside the preview
                         // panel. The factor is taken from the stored picture's width and height,
                         // but it is applied below to the box size, not to the picture.
-                        diffX = (decimal)(grpPicturePreview.Width / pPicture.Width);
-                        diffY = (decimal)(grpPicturePreview.Height / pPicture.Height);
+                        diffX = grpPicturePreview.Width / pPicture.Width;
+                        diffY = grpPicturePreview.Height / pPicture.Height;
                         if (diffX < diffY)
                         {
                             minDiff = diffX;

@@ -106,7 +106,7 @@ namespace GigaTouch.PopupScreen
                     if (retCode == RetCodes.Ok && !isDatabaseGT)
                     {
                         newDataLocation = picLocation;
-                        currentFileSize = (long)picSize;
+                        currentFileSize = picSize;
                         if ((newDataLocation == MMIDataLocation.SDCard && CurrentPackage.SDCardSize > 0) ||
                             (newDataLocation == MMIDataLocation.FlashMemory && CurrentPackage.FlashSize > 0))
                         {
@@ -116,8 +116,8 @@ namespace GigaTouch.PopupScreen
                                 // must stay at least 100 bytes. For example, free 5000, current
                                 // 1000 and selected 5950 leave 50, which is below 100, so the
                                 // result is FileTooLarge.
-                                if ((newDataLocation == MMIDataLocation.SDCard && ((long)CurrentPackage.ReviewPackage.GetFreeSizeSD(CurrentPackage.SDCardSize) + currentFileSize - selectedFileSize < (long)100)) ||
-                                    (newDataLocation == MMIDataLocation.FlashMemory && ((long)CurrentPackage.ReviewPackage.GetFreeSizeFlash(CurrentPackage.FlashSize) + currentFileSize - selectedFileSize < (long)100)))
+                                if ((newDataLocation == MMIDataLocation.SDCard && (CurrentPackage.ReviewPackage.GetFreeSizeSD(CurrentPackage.SDCardSize) + currentFileSize - selectedFileSize < 100)) ||
+                                    (newDataLocation == MMIDataLocation.FlashMemory && (CurrentPackage.ReviewPackage.GetFreeSizeFlash(CurrentPackage.FlashSize) + currentFileSize - selectedFileSize < 100)))
                                 {
                                     retCode = RetCodes.FileTooLarge;
                                     customMessage    = new List<string>();
@@ -126,12 +126,12 @@ namespace GigaTouch.PopupScreen
 
                                     if (newDataLocation == MMIDataLocation.SDCard)
                                     {
-                                        customMessage.Add(LocalizationManager.GetString("NewContentSize") + " " + selectedFileSize + " Bytes > " + LocalizationManager.GetString("FreeMemorySize") + " " + ((long)CurrentPackage.ReviewPackage.GetFreeSizeSD(CurrentPackage.SDCardSize) + currentFileSize).ToString() + " Bytes");
+                                        customMessage.Add(LocalizationManager.GetString("NewContentSize") + " " + selectedFileSize + " Bytes > " + LocalizationManager.GetString("FreeMemorySize") + " " + (CurrentPackage.ReviewPackage.GetFreeSizeSD(CurrentPackage.SDCardSize) + currentFileSize).ToString() + " Bytes");
                                     }
 
                                     if (newDataLocation == MMIDataLocation.FlashMemory)
                                     {
-                                        customMessage.Add(LocalizationManager.GetString("NewContentSize") + " " + selectedFileSize + " Bytes > " + LocalizationManager.GetString("FreeMemorySize") + " " + ((long)CurrentPackage.ReviewPackage.GetFreeSizeFlash(CurrentPackage.FlashSize) + currentFileSize).ToString() + " Bytes");
+                                        customMessage.Add(LocalizationManager.GetString("NewContentSize") + " " + selectedFileSize + " Bytes > " + LocalizationManager.GetString("FreeMemorySize") + " " + (CurrentPackage.ReviewPackage.GetFreeSizeFlash(CurrentPackage.FlashSize) + currentFileSize).ToString() + " Bytes");
                                     }
 
                                     GTGlobal.PopupManager.ShowMessagePopup(ParentForm, "", customMessage, true);
@@ -282,12 +282,12 @@ namespace GigaTouch.PopupScreen
                         {
                             if (newDataLocation == MMIDataLocation.SDCard)
                             {
-                                customMessage.Add(LocalizationManager.GetString("NewContentSize") + " " + selectedFileSize + " Bytes > " + LocalizationManager.GetString("FreeMemorySize") + " " + ((long)CurrentPackage.ReviewPackage.GetFreeSizeSD(CurrentPackage.SDCardSize) + currentFileSize).ToString() + " Bytes");
+                                customMessage.Add(LocalizationManager.GetString("NewContentSize") + " " + selectedFileSize + " Bytes > " + LocalizationManager.GetString("FreeMemorySize") + " " + (CurrentPackage.ReviewPackage.GetFreeSizeSD(CurrentPackage.SDCardSize) + currentFileSize).ToString() + " Bytes");
                             }
 
                             if (newDataLocation == MMIDataLocation.FlashMemory)
                             {
-                                customMessage.Add(LocalizationManager.GetString("NewContentSize") + " " + selectedFileSize + " Bytes > " + LocalizationManager.GetString("FreeMemorySize") + " " + ((long)CurrentPackage.ReviewPackage.GetFreeSizeFlash(CurrentPackage.FlashSize) + currentFileSize).ToString() + " Bytes");
+                                customMessage.Add(LocalizationManager.GetString("NewContentSize") + " " + selectedFileSize + " Bytes > " + LocalizationManager.GetString("FreeMemorySize") + " " + (CurrentPackage.ReviewPackage.GetFreeSizeFlash(CurrentPackage.FlashSize) + currentFileSize).ToString() + " Bytes");
                             }
                         }
 

@@ -54,15 +54,15 @@ namespace GigaTouch.PopupScreen
             cmdCancelPictureEdit.Text = LocalizationManager.GetString("cmdName_Cancel");
 
             // Button tool tips
-            this.ultraToolTipManager1.SetUltraToolTip((Control)this.cmdGenerateName, new Infragistics.Win.UltraWinToolTip.UltraToolTipInfo(LocalizationManager.GetString("GenerateLabel").Replace("{0}", ((short)14).ToString()), Infragistics.Win.ToolTipImage.Info, "", Infragistics.Win.DefaultableBoolean.True));
+            this.ultraToolTipManager1.SetUltraToolTip(this.cmdGenerateName, new Infragistics.Win.UltraWinToolTip.UltraToolTipInfo(LocalizationManager.GetString("GenerateLabel").Replace("{0}", ((short)14).ToString()), Infragistics.Win.ToolTipImage.Info, "", Infragistics.Win.DefaultableBoolean.True));
             // Concatenation happens before Replace, so a "{0}" in either localized string becomes
             // 6. The length must stay in step with txtCode.MaxLength in InitColors.
-            this.ultraToolTipManager1.SetUltraToolTip((Control)this.txtCode, new Infragistics.Win.UltraWinToolTip.UltraToolTipInfo((LocalizationManager.GetString("MaxChars") + " (" + LocalizationManager.GetString("AlphanumericOnly") + ")").Replace("{0}", ((short)6).ToString()), Infragistics.Win.ToolTipImage.Info, "", Infragistics.Win.DefaultableBoolean.True));
-            this.ultraToolTipManager1.SetUltraToolTip((Control)this.cmdName, new Infragistics.Win.UltraWinToolTip.UltraToolTipInfo((LocalizationManager.GetString("MaxChars") + " (ASCII)").Replace("{0}", ((short)14).ToString()), Infragistics.Win.ToolTipImage.Info, "", Infragistics.Win.DefaultableBoolean.True));
+            this.ultraToolTipManager1.SetUltraToolTip(this.txtCode, new Infragistics.Win.UltraWinToolTip.UltraToolTipInfo((LocalizationManager.GetString("MaxChars") + " (" + LocalizationManager.GetString("AlphanumericOnly") + ")").Replace("{0}", ((short)6).ToString()), Infragistics.Win.ToolTipImage.Info, "", Infragistics.Win.DefaultableBoolean.True));
+            this.ultraToolTipManager1.SetUltraToolTip(this.cmdName, new Infragistics.Win.UltraWinToolTip.UltraToolTipInfo((LocalizationManager.GetString("MaxChars") + " (ASCII)").Replace("{0}", ((short)14).ToString()), Infragistics.Win.ToolTipImage.Info, "", Infragistics.Win.DefaultableBoolean.True));
             // Both description tooltips advertise 28 characters. Keep them equal if either limit
             // changes.
-            this.ultraToolTipManager1.SetUltraToolTip((Control)this.cmdDescription1, new Infragistics.Win.UltraWinToolTip.UltraToolTipInfo(LocalizationManager.GetString("MaxChars").Replace("{0}", ((short)28).ToString()), Infragistics.Win.ToolTipImage.Info, "", Infragistics.Win.DefaultableBoolean.True));
-            this.ultraToolTipManager1.SetUltraToolTip((Control)this.cmdDescription2, new Infragistics.Win.UltraWinToolTip.UltraToolTipInfo(LocalizationManager.GetString("MaxChars").Replace("{0}", ((short)28).ToString()), Infragistics.Win.ToolTipImage.Info, "", Infragistics.Win.DefaultableBoolean.True));
+            this.ultraToolTipManager1.SetUltraToolTip(this.cmdDescription1, new Infragistics.Win.UltraWinToolTip.UltraToolTipInfo(LocalizationManager.GetString("MaxChars").Replace("{0}", ((short)28).ToString()), Infragistics.Win.ToolTipImage.Info, "", Infragistics.Win.DefaultableBoolean.True));
+            this.ultraToolTipManager1.SetUltraToolTip(this.cmdDescription2, new Infragistics.Win.UltraWinToolTip.UltraToolTipInfo(LocalizationManager.GetString("MaxChars").Replace("{0}", ((short)28).ToString()), Infragistics.Win.ToolTipImage.Info, "", Infragistics.Win.DefaultableBoolean.True));
 
             // LeaveField messages
             validCodeMessage = LocalizationManager.GetString("ValidProductCode");

@@ -745,7 +745,7 @@ namespace GigaTouch.PopupScreen
         {
             UltraTreeNode node = location.Tag as UltraTreeNode;
 
-            PopulateChildFolders(node as UltraTreeNode, location);
+            PopulateChildFolders(node, location);
         }
 
         /// <summary>
@@ -764,7 +764,7 @@ namespace GigaTouch.PopupScreen
             }
             location = this.navigationBarFolders.FromFullPath(nodeName);
 
-            PopulateChildFolders(node as UltraTreeNode, location);
+            PopulateChildFolders(node, location);
         }
 
         /// <summary>

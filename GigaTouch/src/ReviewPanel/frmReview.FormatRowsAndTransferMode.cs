@@ -193,7 +193,7 @@ namespace GigaTouch.ReviewPanel
 					if ((bool)pRow.Cells[columnName_Hidden].Value)
 					{
 						// An alpha level of 128 out of 255 draws the row at about half opacity.
-						pRow.Appearance.AlphaLevel = (short)128;
+						pRow.Appearance.AlphaLevel = 128;
 					}
 
 					switch ((GigaTouchGlobal.RetCodes)pRow.Cells[columnName_TransferResult].Value)
