@@ -96,11 +96,11 @@ namespace GigaTouch
                 }
 
                 // Ritorna informazioni per il picker del tipo di durata memorizzata
-                if (((String)cell.Column.Key == "columnName_DurationType") ||
-                    ((String)cell.Column.Key == "columnName_DurationTypeText") ||                    
-                    ((String)cell.Column.Key == "columnName_Sound") ||
-                    ((String)cell.Column.Key == "columnName_DispensingRotation") ||
-                    ((String)cell.Column.Key == "columnName_DispensingDirect"))
+                if ((cell.Column.Key == "columnName_DurationType") ||
+                    (cell.Column.Key == "columnName_DurationTypeText") ||                    
+                    (cell.Column.Key == "columnName_Sound") ||
+                    (cell.Column.Key == "columnName_DispensingRotation") ||
+                    (cell.Column.Key == "columnName_DispensingDirect"))
                 {
                     // Unlike the cmd columns, the Tag is used as it stands and is not passed
                     // through LocalizationManager.
@@ -115,7 +115,7 @@ namespace GigaTouch
                 }
 
                 // Gestisce la stampa dello stato del database elaborandolo 
-                if ((String)cell.Column.Key == "DatabaseSubNode" && 
+                if (cell.Column.Key == "DatabaseSubNode" && 
                     ((RepositoryNode)(cell.Row.Cells["RepositoryNode"].Value)).NodeDatabase != null)
                 {
                     // Cleared so the two checks below can build a comma-joined list: a localized
@@ -150,7 +150,7 @@ namespace GigaTouch
                 }
 
                 // Gestisce la stampa dello stato della posizione elaborandolo 
-                if ((String)cell.Column.Key == "StatusPicture" &&
+                if (cell.Column.Key == "StatusPicture" &&
                     (GigaTouchGlobal.DatabaseElementStatus)(cell.Row.Cells["Status"].Value) != GigaTouchGlobal.DatabaseElementStatus.Available)
                 {
                     toolTipInfo.ToolTipTitle = LocalizationManager.GetString("Status") + ": " +

@@ -254,7 +254,7 @@ namespace GigaTouch.Localization
                 // itself, and it returns null rather than throwing for a name found nowhere. The
                 // catch only handles thrown failures: it retries in English, then returns the name
                 // itself.
-                strRet = (string)resManager.GetString(strName, actualCulture);
+                strRet = resManager.GetString(strName, actualCulture);
             }
             catch (Exception ex)
             {
@@ -262,7 +262,7 @@ namespace GigaTouch.Localization
                 GigaTouchGlobal.WriteException(ex);
                 try
                 {
-                    strRet = (string)resManager.GetString(strName, defaultCulture);
+                    strRet = resManager.GetString(strName, defaultCulture);
                 }
                 catch (Exception ex1)
                 {
@@ -283,7 +283,7 @@ namespace GigaTouch.Localization
                 // Looks the name up in the given language without changing the active one. An
                 // unknown id means the invariant culture, and a failure returns "" with no English
                 // retry.
-                strRet = (string)resManager.GetString(strName, new CultureInfo(LocalizationManager.GetCultureNameFromLanguageId(language)));
+                strRet = resManager.GetString(strName, new CultureInfo(LocalizationManager.GetCultureNameFromLanguageId(language)));
             }
             catch (Exception ex)
             {

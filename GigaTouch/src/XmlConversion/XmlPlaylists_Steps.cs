@@ -76,7 +76,7 @@ namespace GigaTouch.XmlConversion
 		[XmlAttribute("Sound")]
 		public string ContentSoundString
 		{
-			set { contentSound = (bool)(GTGlobal.ConversionManager.MediaSoundFromString( value )); }
+			set { contentSound = GTGlobal.ConversionManager.MediaSoundFromString( value ); }
 			get { return GTGlobal.ConversionManager.MediaSoundToString( contentSound ); }
 		}
 

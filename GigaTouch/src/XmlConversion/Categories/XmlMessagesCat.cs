@@ -23,7 +23,7 @@ namespace GigaTouch.XmlConversion.Categories
         /// The setter never keeps the given reference; it always builds a new
         /// XmlCategories_Messages from it, cast to XmlCommon_Messages.
         /// </summary>
-        public XmlCategories_Messages Messages { get => messages; set => messages = new XmlCategories_Messages((XmlCommon_Messages)value); }
+        public XmlCategories_Messages Messages { get => messages; set => messages = new XmlCategories_Messages(value); }
         
         #endregion
 

@@ -35,7 +35,7 @@ namespace GigaTouch.XmlConversion.Products
         /// The setter stores a new XmlProducts_Messages built from the value, not the value
         /// instance itself.
         /// </summary>
-        public XmlProducts_Messages Messages { get { return messages; } set { messages = new XmlProducts_Messages((XmlCommon_Messages)value); } }
+        public XmlProducts_Messages Messages { get { return messages; } set { messages = new XmlProducts_Messages(value); } }
         public Encoding Encoding { get { return encoding; } }
         /// <summary>
         /// With no catalogue, reads return 10000 and writes are ignored.
