@@ -40,15 +40,12 @@ namespace GigaTouch.XmlConversion.Products
 		public XmlProducts_Pictures InfoPictures(int pMin, int pSpan)
 		{
 			// The end passed is the last index of the span: pMin 10 with pSpan 5 gives 10 to 14.
-			XmlProducts_Pictures info = new XmlProducts_Pictures(pictures.GetItems(pMin, (pMin + pSpan - 1)));
-			return info;
+			return new XmlProducts_Pictures(pictures.GetItems(pMin, (pMin + pSpan - 1)));
 		}
 
 		public XmlProducts_Pictures SelectionPictures(int pMin, int pSpan)
 		{
-			XmlProducts_Pictures selection = new XmlProducts_Pictures(pictures.GetItems(pMin, (pMin + pSpan - 1)));
-
-			return selection;
+			return new XmlProducts_Pictures(pictures.GetItems(pMin, (pMin + pSpan - 1)));
 		}
 
 		public GigaTouchGlobal.XmlStatus Status
