@@ -639,7 +639,7 @@ namespace GigaTouch.XmlConversion
 
             // Status advances to CheckedSyntax only on success. Otherwise it stays at
             // CheckingSyntax.
-            if (retCode == 0)
+            if (retCode == RetCodes.Ok)
             {
                 status = XmlStatus.CheckedSyntax;
             }
@@ -683,7 +683,7 @@ namespace GigaTouch.XmlConversion
 
             // Status advances to CheckedSchema only on success. Otherwise it stays at
             // CheckingSchema.
-            if (retCode == 0)
+            if (retCode == RetCodes.Ok)
             {
                 status = XmlStatus.CheckedSchema;
             }
@@ -763,7 +763,7 @@ namespace GigaTouch.XmlConversion
             }
 
             // statusOpened is set only here, and Load refuses to run without it.
-            if (retCode == 0)
+            if (retCode == RetCodes.Ok)
             {
                 status = XmlStatus.Opened;
                 statusOpened = true;
@@ -807,7 +807,7 @@ namespace GigaTouch.XmlConversion
 
             // The edited flag is cleared only on a successful write. Any failure leaves it set, so
             // a later Save tries again.
-            if (retCode == 0)
+            if (retCode == RetCodes.Ok)
             {
                 statusEdited = false;
             }
@@ -845,7 +845,7 @@ namespace GigaTouch.XmlConversion
                         retCode = RetCodes.FileExists;
                     }
                 }
-                if (retCode == 0)
+                if (retCode == RetCodes.Ok)
                 {
                     // The file is always written as UTF-8, indented with one tab per level,
                     // whatever encoding the loaded file had.
@@ -859,7 +859,7 @@ namespace GigaTouch.XmlConversion
                     {
                         retCode = SystemUtil.DeleteFile(filePath + "\\" + fileName);
                     }
-                    if (retCode == 0)
+                    if (retCode == RetCodes.Ok)
                     {
                         File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
                     }
@@ -886,7 +886,7 @@ namespace GigaTouch.XmlConversion
 
             // Status becomes Ready only on success. A failure leaves it at Saving, a state
             // SetReady does not accept.
-            if (retCode == 0)
+            if (retCode == RetCodes.Ok)
             {
                 status = XmlStatus.Ready;
             }
@@ -907,7 +907,7 @@ namespace GigaTouch.XmlConversion
                 retCode = RetCodes.Closed;
             }
 
-            if (retCode == 0)
+            if (retCode == RetCodes.Ok)
             {
                 statusLoaded = true;
             }
@@ -965,7 +965,7 @@ namespace GigaTouch.XmlConversion
                 reader = null;
             }
 
-            if (retCode == 0)
+            if (retCode == RetCodes.Ok)
             {
                 status = XmlStatus.Loaded;
             }

@@ -212,7 +212,7 @@ namespace GigaTouch.XmlConversion.Categories
             status = GigaTouchGlobal.XmlStatus.CheckingLogic;
             errorMessages = new List<string>();
 
-            if (retCodes == 0) { status = GigaTouchGlobal.XmlStatus.Ready; }
+            if (retCodes == (int)GigaTouchGlobal.RetCodes.Ok) { status = GigaTouchGlobal.XmlStatus.Ready; }
             return (GigaTouchGlobal.RetCodes)retCodes;
         }
 
@@ -416,7 +416,7 @@ namespace GigaTouch.XmlConversion.Categories
             // The serializer is released here and built again by Open when the instance is
             // reopened.
             ser = null;
-            if (retCodes == 0) { status = GigaTouchGlobal.XmlStatus.Closed; statusOpened = false; statusLoaded = false; statusEdited = false; }
+            if (retCodes == (int)GigaTouchGlobal.RetCodes.Ok) { status = GigaTouchGlobal.XmlStatus.Closed; statusOpened = false; statusLoaded = false; statusEdited = false; }
             return (GigaTouchGlobal.RetCodes)retCodes;
         }
 

@@ -350,7 +350,7 @@ namespace GigaTouch.XmlConversion.Promotions
 
 			// The edited flag is cleared only on the zero code. SaveUnnecessary, Closed and write
 			// errors leave it as it was.
-			if(retVal == 0)
+			if(retVal == GigaTouchGlobal.RetCodes.Ok)
 			{
 				statusEdited = false;
 			}
