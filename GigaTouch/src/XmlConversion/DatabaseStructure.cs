@@ -63,7 +63,7 @@ namespace GigaTouch.XmlConversion
         /// </summary>
         public DatabaseStructure()
         {
-            Init_MmiStructure(null);
+            Init_DatabaseStructure(null);
         }
         /// <summary>
         /// Creates a new instance
@@ -71,13 +71,13 @@ namespace GigaTouch.XmlConversion
         /// <param name="pBody">The XML content</param>
         public DatabaseStructure(XmlDatabaseStructure_Body pBody)
         {
-            Init_MmiStructure(pBody);
+            Init_DatabaseStructure(pBody);
         }
         /// <summary>
         /// Initializes message
         /// </summary>
         /// <param name="pBody"></param>
-        private void Init_MmiStructure(XmlDatabaseStructure_Body pBody)
+        private void Init_DatabaseStructure(XmlDatabaseStructure_Body pBody)
         {
             if (pBody != null)
             {
@@ -107,12 +107,12 @@ namespace GigaTouch.XmlConversion
             // Only the body is taken from pCopy. filePath stays empty.
             if (pCopy != null)
             {
-                Init_MmiStructure(null);
+                Init_DatabaseStructure(null);
                 body = new XmlDatabaseStructure_Body(pCopy.Body);
             }
             else
             {
-                Init_MmiStructure(null);
+                Init_DatabaseStructure(null);
             }
 
         }
@@ -270,7 +270,7 @@ namespace GigaTouch.XmlConversion
         public GigaTouchGlobal.RetCodes Close()
         {
             int retVal = 0;
-            // Drops the serializer. Only Init_MmiStructure creates one.
+            // Drops the serializer. Only Init_DatabaseStructure creates one.
             ser = null;
             return (GigaTouchGlobal.RetCodes)retVal;
         }

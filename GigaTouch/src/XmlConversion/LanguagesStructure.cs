@@ -40,13 +40,13 @@ namespace GigaTouch.XmlConversion
         #region MmiStructure_Body Costructors
         public XmlLanguageStructure_Body()
         {
-            Init_MmiStructure_Body(string.Empty, null);
+            Init_LanguageStructure_Body(string.Empty, null);
         }
         public XmlLanguageStructure_Body(string pSourceBinFullName, XmlCommon_Modules pModules)
         {
-            Init_MmiStructure_Body(pSourceBinFullName, pModules);
+            Init_LanguageStructure_Body(pSourceBinFullName, pModules);
         }
-        private void Init_MmiStructure_Body(string pSourceBinFullName, XmlCommon_Modules pModules)
+        private void Init_LanguageStructure_Body(string pSourceBinFullName, XmlCommon_Modules pModules)
         {
             sourceBinFullName = pSourceBinFullName;
             modules = new XmlCommon_Modules(pModules);
@@ -64,7 +64,7 @@ namespace GigaTouch.XmlConversion
             }
             else
             {
-                Init_MmiStructure_Body(string.Empty, null);
+                Init_LanguageStructure_Body(string.Empty, null);
             }
         }
         #endregion
@@ -158,7 +158,7 @@ namespace GigaTouch.XmlConversion
                 body.SourceBinFullName = value;
             }
         }
-        private void Init_MmiStructure(XmlLanguageStructure_Body pBody)
+        private void Init_LanguagesStructure(XmlLanguageStructure_Body pBody)
         {
             // The body passed in is copied, not shared.
             if (pBody != null)
@@ -185,11 +185,11 @@ namespace GigaTouch.XmlConversion
         #region XmlMmiConfiguration Costructors
         public LanguagesStructure()
         {
-            Init_MmiStructure(null);
+            Init_LanguagesStructure(null);
         }
         public LanguagesStructure(XmlLanguageStructure_Body pBody)
         {
-            Init_MmiStructure(pBody);
+            Init_LanguagesStructure(pBody);
         }
 
         public LanguagesStructure(LanguagesStructure pCopy)
@@ -197,11 +197,11 @@ namespace GigaTouch.XmlConversion
             // Only the body is copied, and FilePath keeps its empty default.
             if (pCopy != null)
             {
-                Init_MmiStructure(pCopy.Body);
+                Init_LanguagesStructure(pCopy.Body);
             }
             else
             {
-                Init_MmiStructure(null);
+                Init_LanguagesStructure(null);
             }
         }
         #endregion

@@ -46,7 +46,7 @@ namespace GigaTouch.XmlConversion
         /// </summary>
         public XmlDatabaseStructure_Body()
         {
-            Init_MmiStructure_Body("", null);
+            Init_DatabaseStructure_Body("", null);
         }
         /// <summary>
         /// Creates a new instance
@@ -55,9 +55,9 @@ namespace GigaTouch.XmlConversion
         /// <param name="pModules">List of modules</param>
         public XmlDatabaseStructure_Body(String pSourceBinFullName, XmlCommon_Modules pModules)
         {
-            Init_MmiStructure_Body(pSourceBinFullName, pModules);
+            Init_DatabaseStructure_Body(pSourceBinFullName, pModules);
         }
-        private void Init_MmiStructure_Body(String pSourceBinFullName, XmlCommon_Modules pModules)
+        private void Init_DatabaseStructure_Body(String pSourceBinFullName, XmlCommon_Modules pModules)
         {
             sourceBinFullName = pSourceBinFullName;
             // A new module list object is always created, so Modules is not null after any
@@ -77,7 +77,7 @@ namespace GigaTouch.XmlConversion
             }
             else
             {
-                Init_MmiStructure_Body("", null);
+                Init_DatabaseStructure_Body("", null);
             }
         }
         #endregion
