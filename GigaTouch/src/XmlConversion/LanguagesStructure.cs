@@ -12,7 +12,7 @@ using GigaTouch.Editors;
 
 namespace GigaTouch.XmlConversion
 {
-    #region XmlMmiStructure_Body
+    #region XmlLanguageStructure_Body
     [XmlRoot("Body")]
     public class XmlLanguageStructure_Body
     {
@@ -37,7 +37,7 @@ namespace GigaTouch.XmlConversion
             // is not the one assigned.
             set { modules = new XmlCommon_Modules(value); }
         }
-        #region MmiStructure_Body Costructors
+        #region XmlLanguageStructure_Body Costructors
         public XmlLanguageStructure_Body()
         {
             Init_LanguageStructure_Body(string.Empty, null);
@@ -105,7 +105,7 @@ namespace GigaTouch.XmlConversion
         #endregion
     }
     #endregion
-    #region XmlMmiStructure_File
+    #region LanguagesStructure
     /// <summary>
     /// Manages LanguagesStructure.xml inside FilePath. The file name is fixed and only the folder
     /// changes.
@@ -182,7 +182,7 @@ namespace GigaTouch.XmlConversion
                 return;
             }
         }
-        #region XmlMmiConfiguration Costructors
+        #region LanguagesStructure Costructors
         public LanguagesStructure()
         {
             Init_LanguagesStructure(null);

@@ -52,7 +52,7 @@ namespace GigaTouch.XmlConversion
         }
         #endregion
 
-        #region XmlMmiConfiguration Costructors
+        #region XmlEMailAddressBook Costructors
         public XmlEMailAddressBook()
         {
             Init_XmlEMailAddressBook("EMailAddressBook.xml", null);
