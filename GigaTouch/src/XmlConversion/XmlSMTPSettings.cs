@@ -121,7 +121,7 @@ namespace GigaTouch.XmlConversion
         public XmlSMTPSettings_SMTPSettings()
         {// Constructor for default settings
             // init
-            Init_XmlEmailAddressSettings_SenderAddresses(  "", 465,
+            Init_XmlSMTPSettings_SMTPSettings(  "", 465,
                                                         "AuthPlain", "SslConnection",
                                                         "", "",
                                                         35000);
@@ -132,10 +132,10 @@ namespace GigaTouch.XmlConversion
                                              string pName, string pPassword,
                                              int pTimeout)
         {
-            Init_XmlEmailAddressSettings_SenderAddresses(pAddress, pPort, pAuth, pSecurity, pName, pPassword, pTimeout);
+            Init_XmlSMTPSettings_SMTPSettings(pAddress, pPort, pAuth, pSecurity, pName, pPassword, pTimeout);
         }
 
-        private void Init_XmlEmailAddressSettings_SenderAddresses( string pAddress, int pPort,
+        private void Init_XmlSMTPSettings_SMTPSettings( string pAddress, int pPort,
                                                                     string pAuth, string pSecurity,
                                                                     string pName, string pPassword,
                                                                     int pTimeout)
@@ -156,14 +156,14 @@ namespace GigaTouch.XmlConversion
         {// copy constructor
             if (pCopy == null)
             {
-                Init_XmlEmailAddressSettings_SenderAddresses(   "", 465,
+                Init_XmlSMTPSettings_SMTPSettings(   "", 465,
                                                                 "AuthPlain", "SslConnection",
                                                                 "", "",
                                                                 35000);
             }
             else
             {
-                Init_XmlEmailAddressSettings_SenderAddresses(   pCopy.ServerAddress, pCopy.ServerPort,
+                Init_XmlSMTPSettings_SMTPSettings(   pCopy.ServerAddress, pCopy.ServerPort,
                                                                 pCopy.AuthType, pCopy.SecurityType,
                                                                 pCopy.ServerUsername, pCopy.ServerPassword,
                                                                 pCopy.ServerConnectionTimeout);
@@ -262,7 +262,7 @@ namespace GigaTouch.XmlConversion
         public XmlSMTPSettings_EMailQueueSettings()
         {// Constructor for default settings
             // init
-            Init_XmlEmailAddressSettings_RecipientAddresses(    20,
+            Init_XmlSMTPSettings_EMailQueueSettings(    20,
                                                                 3,
                                                                 50,
                                                                 "");
@@ -270,10 +270,10 @@ namespace GigaTouch.XmlConversion
 
         public XmlSMTPSettings_EMailQueueSettings(int pLength, int pRetries, int Timeout, string pPath)
         {
-            Init_XmlEmailAddressSettings_RecipientAddresses(pLength, pRetries, Timeout, pPath);
+            Init_XmlSMTPSettings_EMailQueueSettings(pLength, pRetries, Timeout, pPath);
         }
 
-        private void Init_XmlEmailAddressSettings_RecipientAddresses(int pLength, int pRetries, int pTimeout, string pPath)
+        private void Init_XmlSMTPSettings_EMailQueueSettings(int pLength, int pRetries, int pTimeout, string pPath)
         {// init
             queueMaxLength = pLength;
             maxRetry = pRetries;
@@ -288,14 +288,14 @@ namespace GigaTouch.XmlConversion
         {// copy constructor
             if (pCopy == null)
             {
-                Init_XmlEmailAddressSettings_RecipientAddresses(    20,
+                Init_XmlSMTPSettings_EMailQueueSettings(    20,
                                                                     3,
                                                                     50,
                                                                     "");
             }
             else
             {
-                Init_XmlEmailAddressSettings_RecipientAddresses(pCopy.QueueMaxLength, pCopy.MaxRetry, pCopy.RetryTimeout, pCopy.AttachmentFilePath);
+                Init_XmlSMTPSettings_EMailQueueSettings(pCopy.QueueMaxLength, pCopy.MaxRetry, pCopy.RetryTimeout, pCopy.AttachmentFilePath);
             }
         }
 
@@ -350,19 +350,19 @@ namespace GigaTouch.XmlConversion
 
         public XmlSMTPSettings_EMailSettings()
         {
-            Init_XmlSMTPSettings_SMTPSettings(null, null);
+            Init_XmlSMTPSettings_EMailSettings(null, null);
         }
 
         public XmlSMTPSettings_EMailSettings(XmlSMTPSettings_SMTPSettings pSMTP, XmlSMTPSettings_EMailQueueSettings pQueue)
         {
-            Init_XmlSMTPSettings_SMTPSettings(pSMTP, pQueue);
+            Init_XmlSMTPSettings_EMailSettings(pSMTP, pQueue);
         }
 
         /// <summary>
         /// After this call both children are non-null. A null argument is replaced by a default
         /// object; a non-null one is kept by reference, not copied.
         /// </summary>
-        private void Init_XmlSMTPSettings_SMTPSettings(XmlSMTPSettings_SMTPSettings pSMTP, XmlSMTPSettings_EMailQueueSettings pQueue)
+        private void Init_XmlSMTPSettings_EMailSettings(XmlSMTPSettings_SMTPSettings pSMTP, XmlSMTPSettings_EMailQueueSettings pQueue)
         {
             if (pSMTP == null)
             {
@@ -409,7 +409,7 @@ namespace GigaTouch.XmlConversion
             }
             else
             {
-                Init_XmlSMTPSettings_SMTPSettings(null, null);
+                Init_XmlSMTPSettings_EMailSettings(null, null);
             }
         }
 

@@ -61,15 +61,15 @@ namespace GigaTouch.XmlConversion
         /// </summary>
         public XmlSMTPSettings_Address()
         {
-            Init_XmlEmailAddressSettings_Address(-1, "", "", "", "");
+            Init_XmlSMTPSettings_Address(-1, "", "", "", "");
         }
 
         public XmlSMTPSettings_Address(int pId, string pName, string pSurname, string pEMail, string pGroupId)
         {
-            Init_XmlEmailAddressSettings_Address(pId, pName, pSurname, pEMail, pGroupId);
+            Init_XmlSMTPSettings_Address(pId, pName, pSurname, pEMail, pGroupId);
         }
 
-        private void Init_XmlEmailAddressSettings_Address(int pId, string pName, string pSurname, string pEMail, string pGroupId)
+        private void Init_XmlSMTPSettings_Address(int pId, string pName, string pSurname, string pEMail, string pGroupId)
         {
             id = pId;
             name = pName;
@@ -83,11 +83,11 @@ namespace GigaTouch.XmlConversion
         {
             if (pCopy != null)
             {
-                Init_XmlEmailAddressSettings_Address(pCopy.Id, pCopy.Name, pCopy.Surname, pCopy.EMail, pCopy.GroupId);
+                Init_XmlSMTPSettings_Address(pCopy.Id, pCopy.Name, pCopy.Surname, pCopy.EMail, pCopy.GroupId);
             }
             else
             {
-                Init_XmlEmailAddressSettings_Address(-1, "", "", "", "");
+                Init_XmlSMTPSettings_Address(-1, "", "", "", "");
             }
         }
 
