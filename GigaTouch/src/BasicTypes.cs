@@ -442,16 +442,16 @@ namespace GigaTouch {
         }
 
         public MenuDefinition() {
-            Init_QuadriString("", "", null, null);
+            Init_MenuDefinition("", "", null, null);
         }
         public MenuDefinition(string pFileName, string pTitle, List<string> pIdKeys, List<string> pVisibilityFlags) {
-            Init_QuadriString(pFileName, pTitle, pIdKeys, pVisibilityFlags);
+            Init_MenuDefinition(pFileName, pTitle, pIdKeys, pVisibilityFlags);
         }
         /// <summary>
         /// Both lists are stored by reference, so the caller's lists and this definition share
         /// changes.
         /// </summary>
-        private void Init_QuadriString(string pFileName, string pTitle, List<string> pIdKeys, List<string> pVisibilityFlags) {
+        private void Init_MenuDefinition(string pFileName, string pTitle, List<string> pIdKeys, List<string> pVisibilityFlags) {
             this.fileName = pFileName;
             this.idKeys = pIdKeys;
             this.title = pTitle;
