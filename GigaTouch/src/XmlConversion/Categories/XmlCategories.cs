@@ -653,7 +653,7 @@ namespace GigaTouch.XmlConversion.Categories
         /// <returns>XmlCommon_Category</returns>
         public XmlCommon_Category GetCategory(int pId)
         {
-            return this.Categories.Categories.Find(prod => prod.Id == pId);
+            return this.Categories.Categories.Find(category => category.Id == pId);
         }
 
         /// <summary>
@@ -664,7 +664,7 @@ namespace GigaTouch.XmlConversion.Categories
         public XmlCommon_Category GetCategory(string pCode)
         {
             // Lookup is by the CodeGT value, not by numeric Id.
-            return this.Categories.Categories.Find(prod => prod.CodeGT == pCode);
+            return this.Categories.Categories.Find(category => category.CodeGT == pCode);
         }
     }
 }

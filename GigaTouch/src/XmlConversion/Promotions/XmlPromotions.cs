@@ -711,7 +711,7 @@ namespace GigaTouch.XmlConversion.Promotions
         /// </summary>
         public XmlPromotions_Promotion GetPromotion(int pId)
         {
-            return this.Promotions.Promotions.Find(prod => prod.Id == pId);
+            return this.Promotions.Promotions.Find(promotion => promotion.Id == pId);
         }
 
         /// <summary>
@@ -719,7 +719,7 @@ namespace GigaTouch.XmlConversion.Promotions
         /// </summary>
         public int GetPromotionIndex(int pId)
         {
-            return this.Promotions.Promotions.FindIndex(prod => prod.Id == pId);
+            return this.Promotions.Promotions.FindIndex(promotion => promotion.Id == pId);
         }
 
         /// <summary>
@@ -727,12 +727,12 @@ namespace GigaTouch.XmlConversion.Promotions
         /// </summary>
         public XmlPromotions_Promotion GetPromotion(string pCode)
         {
-            return this.Promotions.Promotions.Find(prod => prod.Code == pCode);
+            return this.Promotions.Promotions.Find(promotion => promotion.Code == pCode);
         }
 
         public int GetPromotionIndex(string pCode)
         {
-            return this.Promotions.Promotions.FindIndex(prod => prod.Code == pCode);
+            return this.Promotions.Promotions.FindIndex(promotion => promotion.Code == pCode);
         }
 
         #endregion MethodsForGeneral
