@@ -52,7 +52,7 @@ namespace GigaTouch.XmlConversion.Products
 		/// </summary>
 		public XmlCommon_PriceLine GetPriceLine(int pId)
 		{
-			return this.PriceLines.Find(msg => msg.Id == pId);
+			return this.PriceLines.Find(priceLine => priceLine.Id == pId);
 		}
 
 		public GigaTouchGlobal.RetCodes SetPriceLine(XmlCommon_PriceLine pPriceLine)

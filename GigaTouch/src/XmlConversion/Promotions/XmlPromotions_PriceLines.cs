@@ -39,7 +39,7 @@ namespace GigaTouch.XmlConversion.Promotions
 		public XmlCommon_PriceLine GetPriceLine(int pId)
 		{
 			// Returns the first line with this id, or null if none matches.
-			return (this.PriceLines.Find(msg => msg.Id == pId));
+			return (this.PriceLines.Find(priceLine => priceLine.Id == pId));
 		}
 		/// <summary>
 		/// Only replaces an existing id and stores a new object built from the argument. An unknown

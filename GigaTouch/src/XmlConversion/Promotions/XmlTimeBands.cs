@@ -505,7 +505,7 @@ namespace GigaTouch.XmlConversion.Promotions
         public XmlCommon_Price GetPrice(int pId)
         {
             // Returns null when no price has the id.
-            return Prices.Find(msg => msg.Id == pId);
+            return Prices.Find(price => price.Id == pId);
         }
 
         public GigaTouchGlobal.RetCodes SetPrice(XmlCommon_Price pPrice)
