@@ -18,7 +18,7 @@ namespace GigaTouch.XmlConversion
     {
         private GigaTouchGlobal.XmlStatus status = GigaTouchGlobal.XmlStatus.Closed;
         private string fileName = "";
-        private XmlLanguages_Languages products;
+        private XmlLanguages_Languages languages;
         private System.Xml.Serialization.XmlSerializer ser;
         /// <summary>
         /// Stays Encoding.Default until Load finds an encoding in the file's XML declaration.
@@ -31,7 +31,7 @@ namespace GigaTouch.XmlConversion
         /// Replacing the list here does not change IsEdited; callers must use SetEdited so that
         /// Save writes it.
         /// </summary>
-        public XmlLanguages_Languages Languages { get { return products; } set { products = value; } }
+        public XmlLanguages_Languages Languages { get { return languages; } set { languages = value; } }
         public GigaTouchGlobal.XmlStatus Status { get { return status; } }
         public Encoding Encoding { get { return encoding; } }
         public bool IsEdited  { get { return statusEdited; } }
@@ -61,11 +61,11 @@ namespace GigaTouch.XmlConversion
             fileName = pFileName;
             if (pLanguages != null)
             {
-                products = pLanguages;
+                languages = pLanguages;
             }
             else
             {
-                products = new XmlLanguages_Languages();
+                languages = new XmlLanguages_Languages();
             }
             try
             {
@@ -88,11 +88,11 @@ namespace GigaTouch.XmlConversion
             {
                 if (pCopy.Languages != null)
                 {
-                    products = pCopy.Languages;
+                    languages = pCopy.Languages;
                 }
                 else
                 {
-                    products = new XmlLanguages_Languages();
+                    languages = new XmlLanguages_Languages();
                 }
                 try
                 {
@@ -125,9 +125,9 @@ namespace GigaTouch.XmlConversion
         public string ToString(int tabLevel)
         {
             string s = "";
-            if (products != null)
+            if (languages != null)
             {
-                s += products.ToString(tabLevel + 1);
+                s += languages.ToString(tabLevel + 1);
             }
             return s;
         }
@@ -421,8 +421,8 @@ namespace GigaTouch.XmlConversion
                 reader = XmlReader.Create(filePath + "\\" + this.fileName, settings);
                 // If deserialization then throws, the earlier data has already been replaced by
                 // this empty list.
-                products = new XmlLanguages_Languages();
-                products = (XmlLanguages_Languages)ser.Deserialize(reader);
+                languages = new XmlLanguages_Languages();
+                languages = (XmlLanguages_Languages)ser.Deserialize(reader);
                 reader.Close();
                 
                 XmlTextReader elem = new XmlTextReader(filePath + "\\" + this.fileName);
@@ -551,9 +551,9 @@ namespace GigaTouch.XmlConversion
             GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Fail;
             try
             {
-                if ((this.products != null) && (this.products.Languages != null))
+                if ((this.languages != null) && (this.languages.Languages != null))
                 {
-                    this.products.Languages.Sort();
+                    this.languages.Languages.Sort();
                 }
                 retCode = GigaTouchGlobal.RetCodes.Ok;
             }
