@@ -679,7 +679,7 @@ namespace GigaTouch.Package
             /// </summary>
             public BinStructure_Modules()
             {
-                Init_MmiStructure_Modules(null);
+                Init_BinStructure_Modules(null);
             }
             /// <summary>
             /// Constructor
@@ -687,14 +687,14 @@ namespace GigaTouch.Package
             /// <param name="pModule"></param>
             public BinStructure_Modules(List<BinStructure_Module> pModules)
             {
-                Init_MmiStructure_Modules(pModules);
+                Init_BinStructure_Modules(pModules);
             }
 
             /// <summary>
             /// Init_header
             /// </summary>
             /// <param name="pModule"></param>
-            private void Init_MmiStructure_Modules(List<BinStructure_Module> pModules)
+            private void Init_BinStructure_Modules(List<BinStructure_Module> pModules)
             {
                 if (pModules != null)
                 {
@@ -722,7 +722,7 @@ namespace GigaTouch.Package
                 }
                 else
                 {
-                    Init_MmiStructure_Modules(null);
+                    Init_BinStructure_Modules(null);
                 }
             }
 
@@ -903,7 +903,7 @@ namespace GigaTouch.Package
             /// </summary>
             public BinStructure_Body()
             {
-                Init_MmiStructure_Body("", "", null);
+                Init_BinStructure_Body("", "", null);
             }
             /// <summary>
             /// Constructor
@@ -911,14 +911,14 @@ namespace GigaTouch.Package
             /// <param name="pModule"></param>
             public BinStructure_Body(string pSourceBinFullName, string pSafeBoxName, BinStructure_Modules pModules)
             {
-                Init_MmiStructure_Body(pSourceBinFullName, pSafeBoxName, pModules);
+                Init_BinStructure_Body(pSourceBinFullName, pSafeBoxName, pModules);
             }
 
             /// <summary>
             /// Init_Body
             /// </summary>
             /// <param name="pModule"></param>
-            private void Init_MmiStructure_Body(string pSourceBinFullName, string pSafeBoxName, BinStructure_Modules pModules)
+            private void Init_BinStructure_Body(string pSourceBinFullName, string pSafeBoxName, BinStructure_Modules pModules)
             {
                 sourceBinFullName = pSourceBinFullName;
                 safeBoxName = pSafeBoxName;
@@ -942,7 +942,7 @@ namespace GigaTouch.Package
                 }
                 else
                 {
-                    Init_MmiStructure_Body("", "", null);
+                    Init_BinStructure_Body("", "", null);
                 }
             }
 

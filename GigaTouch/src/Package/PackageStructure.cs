@@ -330,15 +330,15 @@ namespace GigaTouch.Package
 
         public PackageStructure_Modules()
         {
-            Init_MmiStructure_Modules(null);
+            Init_PackageStructure_Modules(null);
         }
 
         public PackageStructure_Modules(List<PackageStructure_Module> pModules)
         {
-            Init_MmiStructure_Modules(pModules);
+            Init_PackageStructure_Modules(pModules);
         }
 
-        private void Init_MmiStructure_Modules(List<PackageStructure_Module> pModules)
+        private void Init_PackageStructure_Modules(List<PackageStructure_Module> pModules)
         {
             if (pModules != null)
             {
@@ -360,7 +360,7 @@ namespace GigaTouch.Package
             }
             else
             {
-                Init_MmiStructure_Modules(null);
+                Init_PackageStructure_Modules(null);
             }
         }
 
@@ -485,16 +485,16 @@ namespace GigaTouch.Package
 
         public PackageStructure_Body()
         {
-            Init_MmiStructure_Body("", "", null);
+            Init_PackageStructure_Body("", "", null);
         }
 
         public PackageStructure_Body(string pSourceBinFullName, string pSafeBoxName, 
 			PackageStructure_Modules pModules)
         {
-            Init_MmiStructure_Body(pSourceBinFullName, pSafeBoxName, pModules);
+            Init_PackageStructure_Body(pSourceBinFullName, pSafeBoxName, pModules);
         }
 
-        private void Init_MmiStructure_Body(string pSourceBinFullName, string pSafeBoxName,
+        private void Init_PackageStructure_Body(string pSourceBinFullName, string pSafeBoxName,
 			PackageStructure_Modules pModules)
         {
             sourceBinFullName = pSourceBinFullName;
@@ -519,7 +519,7 @@ namespace GigaTouch.Package
             }
             else
             {
-                Init_MmiStructure_Body("", "", null);
+                Init_PackageStructure_Body("", "", null);
             }
         }
 
