@@ -30,7 +30,7 @@ using Infragistics.Documents.Excel;
 
 
 
-using Global = GigaTouch.Localization.LocalizationManager;
+using LocalizationManager = GigaTouch.Localization.LocalizationManager;
 
 
 namespace GigaTouch.GTGlobal
@@ -90,7 +90,7 @@ namespace GigaTouch.GTGlobal
             dr = dt.NewRow();
             // For xls this is the localized text of key "FileDescription_XLS" followed by "
             // [.XLS]".
-            dr[columnName_FileFormatDescription] = Global.GetString(prefix + t.ToString().ToUpperInvariant()) + " [." + t.ToString().ToUpperInvariant() + "]";
+            dr[columnName_FileFormatDescription] = LocalizationManager.GetString(prefix + t.ToString().ToUpperInvariant()) + " [." + t.ToString().ToUpperInvariant() + "]";
             // Stored lower case and without a dot, e.g. "xls".
             dr[columnName_FileFormatExtension] = t.ToString();
             dt.Rows.Add(dr);
