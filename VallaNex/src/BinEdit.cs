@@ -123,17 +123,17 @@ namespace VallaNex
 				// Comando 0 carries its value in Parametro and has no body, so nothing is skipped;
 				// 0xFFFF closes the module.
 				switch(Direttiva.Comando) {
-				case 0:
+				case AnalisiFile.BLODIR_COMANDO_REMOTO:
 					break;
-				case 3:
-					Riuscito = FWFile.Leggi(ref Info, 32);
+				case AnalisiFile.BLODIR_COMANDO_AUSILIARIO:
+					Riuscito = FWFile.Leggi(ref Info, AnalisiFile.SAusiliario.Length);
 					// Directive.Parametro counts the 8 directive bytes already consumed, so only
 					// Parametro - 8 remain in the block. Example: Parametro 40 leaves 32 bytes,
 					// which is what the 32-byte read takes.
 					PosizioneCorrente += (uint) (Direttiva.Parametro - 8);
 					Fine = true;
 					break;
-				case 0xFFFF:
+				case AnalisiFile.BLODIR_COMANDO_CHIUSURA:
 					Fine = true;
 					break;
 				default:
@@ -234,9 +234,9 @@ namespace VallaNex
 				}
 				
 				switch(Direttiva.Comando) {
-				case 0:
+				case AnalisiFile.BLODIR_COMANDO_REMOTO:
 					break;
-				case 0xFFFF:
+				case AnalisiFile.BLODIR_COMANDO_CHIUSURA:
 					Finito = true;
 					break;
 				default:
@@ -390,9 +390,9 @@ namespace VallaNex
 				byte[] LaBuffa;
 				ushort Comando = Direttiva.Comando;
 				switch(Comando) {
-				case 0:
+				case AnalisiFile.BLODIR_COMANDO_REMOTO:
 					break;
-				case 0xFFFF:
+				case AnalisiFile.BLODIR_COMANDO_CHIUSURA:
 					LaBuffa = new byte[4];
 					if (!FileWinOrg.Leggi(ref LaBuffa, (uint) LaBuffa.Length))
 					{
@@ -408,10 +408,10 @@ namespace VallaNex
 					}
 					Fine = true;
 					break;
-				case 1:
+				case AnalisiFile.BLODIR_COMANDO_PARAMETRI:
 					// The parameters body is 134 bytes, which matches the Parametro of 142 written
 					// by AddCrc less the 8-byte directive.
-					LaBuffa = new byte[134];
+					LaBuffa = new byte[AnalisiFile.SParametriInvio.Length];
 					if (!FileWinOrg.Leggi(ref LaBuffa, (uint) LaBuffa.Length))
 					{
 						Errore = Error.FileRead;
@@ -421,15 +421,15 @@ namespace VallaNex
 					}
 					AnalisiFile.SParametriInvio Parametri = (AnalisiFile.SParametriInvio) LaBuffa;
 					Parametri.SetDescrizione(NuovaDescrizione);
-					if (!FileWinDest.Scrivi((byte[]) Parametri, 134))
+					if (!FileWinDest.Scrivi((byte[]) Parametri, AnalisiFile.SParametriInvio.Length))
 					{
 						Errore = Error.Write;
 						Fine = true;
 						Riuscito = false;
 						continue;
 					}
-					CrcFile.Calcola((byte[]) Parametri, 134);
-					NumByteCorrente += 134;
+					CrcFile.Calcola((byte[]) Parametri, AnalisiFile.SParametriInvio.Length);
+					NumByteCorrente += AnalisiFile.SParametriInvio.Length;
 					break;
 				default:
 					if (!CopiaBlocco(FileWinOrg, FileWinDest, (uint) (Direttiva.Parametro - 8), CrcFile, out Errore))
@@ -578,7 +578,7 @@ namespace VallaNex
 			AnalisiFile.SBloccoAusiliario BlockAus;
 			
 			if (AncheAusiliario) {
-				BlockAus = new AnalisiFile.SBloccoAusiliario(new AnalisiFile.SBloccoDirettiva(uint.MaxValue, (ushort) 3, (ushort) 40), new AnalisiFile.SAusiliario(DatiAusiliari));
+				BlockAus = new AnalisiFile.SBloccoAusiliario(new AnalisiFile.SBloccoDirettiva(uint.MaxValue, AnalisiFile.BLODIR_COMANDO_AUSILIARIO, AnalisiFile.SBloccoAusiliario.Length), new AnalisiFile.SAusiliario(DatiAusiliari));
 			} else {
 				BlockAus = new AnalisiFile.SBloccoAusiliario();
 			}
@@ -660,7 +660,7 @@ namespace VallaNex
 							//Inserimento della direttiva dati descrittivi
 							if (VersCompatibile >= 320) {
 								if (AncheBloccoDescrittivo) {
-									AnalisiFile.SBloccoParametri BlockParametri = new AnalisiFile.SBloccoParametri(new AnalisiFile.SBloccoDirettiva(uint.MaxValue, (ushort) 1, (ushort) 142), new AnalisiFile.SParametriInvio(TipoScheda, TipoProgramma, (byte) (AncheModem ? PARAMETRI_MODEM : 0), (byte) (Escluso ? 1 : 0), 0, Descrizione));
+									AnalisiFile.SBloccoParametri BlockParametri = new AnalisiFile.SBloccoParametri(new AnalisiFile.SBloccoDirettiva(uint.MaxValue, AnalisiFile.BLODIR_COMANDO_PARAMETRI, AnalisiFile.SBloccoParametri.Length), new AnalisiFile.SParametriInvio(TipoScheda, TipoProgramma, (byte) (AncheModem ? PARAMETRI_MODEM : 0), (byte) (Escluso ? 1 : 0), 0, Descrizione));
 
 									try {
 										byte[] CampoDati = (byte[]) BlockParametri;
@@ -689,10 +689,10 @@ namespace VallaNex
 									}
 									AnalisiFile.SBloccoCan BlockCan = new AnalisiFile.SBloccoCan();
 									BlockCan.DirParametri.Firma = uint.MaxValue;
-									BlockCan.DirParametri.Comando = 2;
+									BlockCan.DirParametri.Comando = AnalisiFile.BLODIR_COMANDO_CAN;
 									// Parametro 16 is the 8-byte directive plus the two 4-byte
 									// addresses.
-									BlockCan.DirParametri.Parametro = 16;
+									BlockCan.DirParametri.Parametro = AnalisiFile.SBloccoCan.Length;
 									BlockCan.Parametri.IndirizzoPrimario = IndirizzoPrimario;
 									BlockCan.Parametri.IndirizzoSecondario = IndirizzoSecondario;
 									
@@ -874,13 +874,13 @@ namespace VallaNex
 					LaEsisteDirettiva = false;
 				} else {
 					DirRemoto.Firma = uint.MaxValue;
-					DirRemoto.Comando = 0;
+					DirRemoto.Comando = AnalisiFile.BLODIR_COMANDO_REMOTO;
 					DirRemoto.Parametro = (ushort) NumRemoto;
 					LaEsisteDirettiva = true;
 				}
 			} else if (Module.EsisteVecchioRemoto) {
 				DirRemoto.Firma = uint.MaxValue;
-				DirRemoto.Comando = 0;
+				DirRemoto.Comando = AnalisiFile.BLODIR_COMANDO_REMOTO;
 				DirRemoto.Parametro = (ushort) Module.IndirizziSlave[0];
 				LaEsisteDirettiva = true;
 			} else {
@@ -937,16 +937,16 @@ namespace VallaNex
 				}
 				
 				switch(Direttiva.Comando) {
-				case 0:
+				case AnalisiFile.BLODIR_COMANDO_REMOTO:
 					break;
-				case 0xFFFF:
+				case AnalisiFile.BLODIR_COMANDO_CHIUSURA:
 					Fine = true;
 					break;
-				case 1:
+				case AnalisiFile.BLODIR_COMANDO_PARAMETRI:
 					// If both flags are set, Incluso is applied last and wins, leaving the module
 					// included.
 					if (Escluso || Incluso) {
-						byte[] ABuffa = new byte[134];
+						byte[] ABuffa = new byte[AnalisiFile.SParametriInvio.Length];
 						if (!FWFileOrg.Leggi(ref ABuffa, (uint) ABuffa.Length))
 						{
 							Errore = Error.FileRead;
@@ -957,15 +957,15 @@ namespace VallaNex
 						AnalisiFile.SParametriInvio Parametri = (AnalisiFile.SParametriInvio) ABuffa;
 						if (Escluso) { Parametri.Escluso = 1; }
 						if (Incluso) { Parametri.Escluso = 0; }
-						if (!FWFileDest.Scrivi((byte[]) Parametri, 134))
+						if (!FWFileDest.Scrivi((byte[]) Parametri, AnalisiFile.SParametriInvio.Length))
 						{
 							Errore = Error.Write;
 							Fine = true;
 							Riuscito = false;
 							continue;
 						}
-						AF.Calcola((byte[]) Parametri, 134);
-						PosizioneCorrente += 134;
+						AF.Calcola((byte[]) Parametri, AnalisiFile.SParametriInvio.Length);
+						PosizioneCorrente += AnalisiFile.SParametriInvio.Length;
 						break;
 					}
 					

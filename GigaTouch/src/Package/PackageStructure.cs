@@ -1,565 +1,641 @@
-using GigaTouch.GTGlobal;
-using System.Collections.Generic;
-using System.Xml.Serialization;
+/************************************************************
+ * Description: This class describes the structure of
+ * .bin files. Is used to store specific info during the packaging
+ * process, and read when opening the package.
+ **************************************************************/
+
 using System;
+using System.Xml.Serialization;
+using System.IO;
 using VallaNex;
-using GigaTouch.Package;
-using GigaTouch.XmlConversion;
 
 namespace GigaTouch.Package
 {
-    /// <summary>
-    /// One module entry of a package, serialized as XML attributes. Type and SubType are written
-    /// through their string properties.
-    /// </summary>
-    public class PackageStructure_Module
-    {
-        private int index = -1;
+    public class PackageStructure
+    {		
+        // Private attributes        
+		    string filePath = "";                   // Location of the file
+		    private PackageStructure_Body body;                     // This is what will be serialized
+        private string readableFileName = "BinStructure.xml";
+        private string encryptedFileName = "BinStruct.xml";
+        private XmlSerializer ser;                // Serializer Object
 
-        private string description = "";
-        private string destination_Win = "";
-        private string destination_Linux = "";
-        private ModuleType type = ModuleType.Unknown;
-        private VallaNexEnums.MMIModuleSubtype subType;
-        private int indexInSafeBox = -1;
-        private string code = "FF";
-
-        private bool selected;
-
-        [XmlAttribute("Index")]
-        public int Index
-        {
-            get { return index; }
-            set { index = value; }
-        }
-
-        [XmlAttribute("Description")]
-        public string Description
-        {
-            get { return description; }
-            set { description = value; }
-        }
-
-        [XmlAttribute("WindowsDestination")]
-        public string Destination_Win
-        {
-            // Null is mapped to an empty string in both directions, so XML output and ToString get
-            // "" instead of null.
-            get { return (destination_Win == null ? "" : destination_Win); }
-            set { destination_Win = (value == null ? "" : value); }
-        }
-
-        [XmlAttribute("LinuxDestination")]
-        public string Destination_Linux
-        {
-            get { return (destination_Linux == null ? "" : destination_Linux); }
-            set { destination_Linux = (value == null ? "" : value); }
-        }
-
-        [XmlAttribute("Type")]
-        public string TypeString
-        {
-            // Writes the enum name, which the setter reads back to the same value for every listed
-            // type.
-            get { return (Type.ToString()); }
-            set
-            {
-                ModuleType e_ModuleType = ModuleType.Unknown;
-                // Matching is case-sensitive and nothing is trimmed, unlike SubTypeString; another
-                // name of a listed type (ToString may write "MTypeMMI" for Mmi) gives that type, and
-                // any other text becomes Unknown.
-                switch (value.ToString())
-                {
-                    case "Unknown":             e_ModuleType = ModuleType.Unknown;break;
-                    case "Boot":                e_ModuleType = ModuleType.Boot;break;
-                    case "Data":                e_ModuleType = ModuleType.Data;break;
-                    case "EvaDts":              e_ModuleType = ModuleType.EvaDts;break;
-                    case "Expansion":           e_ModuleType = ModuleType.Expansion;break;
-                    case "Mmi":                 e_ModuleType = ModuleType.Mmi;break;
-                    case "NewProgram":          e_ModuleType = ModuleType.NewProgram;break;
-                    case "Program":             e_ModuleType = ModuleType.Program;break;
-                    case "Reserved":            e_ModuleType = ModuleType.Reserved;break;
-                    case "Setup":               e_ModuleType = ModuleType.Setup;break;
-                    case "Statistics":          e_ModuleType = ModuleType.Statistics;break;
-                    default:                    e_ModuleType = Enum.IsDefined(typeof(ModuleType), value) && (ModuleType)Enum.Parse(typeof(ModuleType), value) <= ModuleType.Unknown ? (ModuleType)Enum.Parse(typeof(ModuleType), value) : ModuleType.Unknown;break;
-                }
-                Type = e_ModuleType;
-            }
-        }
-
-        [XmlIgnore]
-        public ModuleType Type
-        {
-            get { return type; }
-            set { type = value; }
-        }
-
-        [XmlAttribute("SubType")]
-        public string SubTypeString
-        {
-            get { return (SubType.ToString()); }
-            // Matching is case-sensitive and only spaces are trimmed, not tabs or line breaks; any
-            // other text becomes Unknown instead of failing the XML read.
-            set { 
-                VallaNexEnums.MMIModuleSubtype e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.Unknown;
-                switch (value.ToString().TrimStart(' ').TrimEnd(' '))
-                {
-                    case "Unknown": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.Unknown; break;
-                    case "MMIStructure": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.MMIStructure; break;
-                    case "AnimationsArchive": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.AnimationsArchive; break;
-                    case "PicturesArchive": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.PicturesArchive; break;
-                    case "SelectionsArchive": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.SelectionsArchive; break;
-                    case "FontsArchive": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.FontsArchive; break;
-                    case "Program": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.Program; break;
-                    case "StartupPictures": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.StartupPictures; break;
-                    case "UserInterfaceStructure": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.UserInterfaceStructure; break;
-                    case "LayoutUIInfo": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.LayoutUIInfo; break;
-                    case "MessagesArchive": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.MessagesArchive; break;
-                    case "ProgramModule": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.ProgramModule; break;
-                    case "ApplicationModule": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.ApplicationModule; break;
-                    case "FontsModule": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.FontsModule; break;
-                    // Some names read from XML differ from the enum names that the getter writes
-                    // back: "MotherboardModule" becomes CPUModule and "PeripheralsModule" becomes
-                    // MachineBoardModule.
-                    case "MotherboardModule": case "CPUModule": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.CPUModule; break;
-                    case "PeripheralsModule": case "MachineBoardModule": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.MachineBoardModule; break;
-                    // "SdCardModule" and "FileSystemDataModule" are stored as the Free and Free1
-                    // values.
-                    case "SdCardModule": case "Free": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.Free; break;
-                    case "FileSystemDataModule": case "Free1": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.Free1; break;
-                    case "PlaylistArchive": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.PlaylistArchive; break;
-                    case "PlaylistSettings": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.PlaylistSettings; break;
-                    case "LanguagesStructure": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.LanguagesStructure; break;
-                    case "LanguagesArchive": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.LanguagesArchive; break;
-                    case "DatabaseStructure": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.DatabaseStructure; break;
-                    case "ProductsInfoArchive": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.ProductsInfoArchive; break;
-                    case "ProductsSelectionArchive": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.ProductsSelectionArchive; break;
-                    case "ProductsSettings": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.ProductsSettings; break;
-                    case "CategoriesArchive": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.CategoriesArchive; break;
-                    case "CategoriesSettings": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.CategoriesSettings; break;
-                    case "PromotionsArchive": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.PromotionsArchive; break;
-                    case "PromotionsSettings": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.PromotionsSettings; break;
-                    case "PlanogramsArchive": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.PlanogramsArchive; break;
-                    case "SMTPSettings": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.SMTPSettings; break;
-                    case "QtOSLibraries": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.QtOSLibraries; break;
-                    // Both spellings map to QtOSLibraries, so either form in a file is read as the
-                    // same subtype.
-                    case "QtAndOSLibraries": e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.QtOSLibraries; break;
-                    default:
-                        e_MMIModuleSubtype = VallaNexEnums.MMIModuleSubtype.Unknown;break;
-                }
-                SubType = e_MMIModuleSubtype;
-            }
-        }
-
-        [XmlIgnore]
-        public VallaNexEnums.MMIModuleSubtype SubType
-        {
-            get { return subType; }
-            set { subType = value; }
-        }
-
-        [XmlAttribute("IndexInSafeBox")]
-        public int IndexInSafeBox
-        {
-            get { return indexInSafeBox; }
-            set { indexInSafeBox = value; }
-        }
-
-        [XmlAttribute("Code")]
-        public string Code
-        {
-            get { return code; }
-            set { code = value; }
-        }
-
-        /// <summary>
-        /// Written to XML as an attribute but not included in ToString.
-        /// </summary>
-        [XmlAttribute("Selected")]
-        public bool Selected
-        {
-            get { return selected; }
-            set { selected = value; }
-        }
-
-        /// <summary>
-        /// Derived from Type and SubType on every read and not written to XML.
-        /// </summary>
-        [System.Xml.Serialization.XmlIgnore()]
-        public bool IsMediaModule
-        {
-            get { return (GigaTouchGlobal.IsMediaModule(Type, SubType)); }
-        }
-
-        /// <summary>
-        /// Defaults: index and index in the safe box are -1, type and subtype are Unknown, code is
-        /// "FF", and the module is not selected.
-        /// </summary>
-        public PackageStructure_Module()
-        {
-            Init_PackageStructure_Module(
-                -1, "", "", "", ModuleType.Unknown,
-                VallaNexEnums.MMIModuleSubtype.Unknown, -1, "FF", false);
-        }
-
-        public PackageStructure_Module(int pId, string pDescription, string pDestination_Win, string pDestination_Linux,
-			ModuleType pType, VallaNexEnums.MMIModuleSubtype pSubType, int pIndexInSafeBox, string pCode, bool pSelected)
-        {
-            Init_PackageStructure_Module(pId, pDescription, pDestination_Win, pDestination_Linux,
-				pType, pSubType, pIndexInSafeBox, pCode, pSelected);
-        }
-
-        /// <summary>
-        /// Assigns the fields directly, so the null-to-empty mapping of the destination properties
-        /// is not applied here.
-        /// </summary>
-        private void Init_PackageStructure_Module(int pId, string pDescription, string pDestination_Win, string pDestination_Linux,
-			ModuleType pType, VallaNexEnums.MMIModuleSubtype pSubType, int pIndexInSafeBox, string pCode, bool pSelected)
-        {
-            index = pId;
-
-            description = pDescription;
-            destination_Win = pDestination_Win;
-            destination_Linux = pDestination_Linux;
-            type = pType;
-            subType = pSubType;
-            indexInSafeBox = pIndexInSafeBox;
-            Code = pCode;
-
-            selected = pSelected;
-        }
-
-        /// <summary>
-        /// Copies every field, including Selected; a null source gives the defaults used by the
-        /// parameterless constructor.
-        /// </summary>
-        public PackageStructure_Module(PackageStructure_Module pCopy)
-        {
-            if (pCopy != null)
-            {
-                index = pCopy.Index;
-                description = pCopy.Description;
-                destination_Win = pCopy.Destination_Win;
-                destination_Linux = pCopy.Destination_Linux;
-                type = pCopy.Type;
-                subType = pCopy.SubType;
-                indexInSafeBox = pCopy.IndexInSafeBox;
-                code = pCopy.Code;
-                selected = pCopy.Selected;
-            }
-            else
-            {
-                Init_PackageStructure_Module(
-                    -1, "", "", "", ModuleType.Unknown,
-                    VallaNexEnums.MMIModuleSubtype.Unknown, -1, "FF", false);
-            }
-        }
-
-        /// <summary>
-        /// Index, both destinations and the subtype come from the common module; description, type,
-        /// index in the safe box, code and selection come from the arguments. A null common module
-        /// gives the same defaults as the parameterless constructor, and the other arguments are
-        /// then not used.
-        /// </summary>
-        public PackageStructure_Module(XmlCommon_Module pStructure_Module, string pDescription, ModuleType pType, int pIndexInSafeBox, string pCode, bool pSelected)
-        {
-            if (pStructure_Module != null)
-            {
-                index = pStructure_Module.Index;
-                description = pDescription;
-                destination_Win = pStructure_Module.Destination_Win;
-                destination_Linux = pStructure_Module.Destination_Linux;
-                type = pType;
-                subType = pStructure_Module.SubType;
-                indexInSafeBox = pIndexInSafeBox;
-                code = pCode;
-
-                selected = pSelected;
-            }
-            else
-            {
-                Init_PackageStructure_Module(
-                    -1, "", "", "", ModuleType.Unknown,
-                    VallaNexEnums.MMIModuleSubtype.Unknown, -1, "FF", false);
-            }
-        }
-
-        public override string ToString()
-        {
-            return (ToString(0));
-        }
-
-        /// <summary>
-        /// Starts with a line break, so each module in a list is printed on its own line, indented
-        /// by AddTab(tabLevel).
-        /// </summary>
-        public string ToString(int tabLevel)
-        {
-            return (Environment.NewLine + GigaTouch.GTGlobal.StringManager.AddTab(tabLevel) +
-				"Module: Index=" + index.ToString() + "\t" +
-				"  Description=" + description + 
-				" Destination(WIN)=" + destination_Win.ToString() + 
-				" Destination(LINUX)=" + destination_Linux.ToString() + 
-				" Type=" + TypeString + 
-				" SubType=" + SubTypeString + 
-				" IndexInSafeBox=" + indexInSafeBox.ToString() +
-				" Code=" + code);
-        }
-    }
-
-    /// <summary>
-    /// Ordered list of the modules in a package, serialized as repeated elements without a wrapper.
-    /// </summary>
-    public class PackageStructure_Modules
-    {
-        private List<PackageStructure_Module> modules;
-
-        /// <summary>
-        /// Because the attribute sits on a list, the serializer writes each module as its own
-        /// "Modules" element, with no extra wrapper element around them.
-        /// </summary>
-        [XmlElement("Modules")]
-        public List<PackageStructure_Module> Modules
-        {
-            get { return modules; }
-            // The setter stores a new list, so adding to or removing from the caller's list later
-            // does not affect this one; the module objects themselves are still shared.
-            set { modules = new List<PackageStructure_Module>(value); }
-        }
-
-        public PackageStructure_Modules()
-        {
-            Init_MmiStructure_Modules(null);
-        }
-
-        public PackageStructure_Modules(List<PackageStructure_Module> pModules)
-        {
-            Init_MmiStructure_Modules(pModules);
-        }
-
-        private void Init_MmiStructure_Modules(List<PackageStructure_Module> pModules)
-        {
-            if (pModules != null)
-            {
-                modules = new List<PackageStructure_Module>(pModules);
-            }
-            else
-            {
-                modules = new List<PackageStructure_Module>();
-            }
-        }
-
-        public PackageStructure_Modules(PackageStructure_Modules pCopy)
-        {
-            if (pCopy != null)
-            {
-                // Only the list is new: both objects share the same module instances, so changing
-                // Selected on a module here also changes it in pCopy.
-                modules = new List<PackageStructure_Module>(pCopy.Modules);
-            }
-            else
-            {
-                Init_MmiStructure_Modules(null);
-            }
-        }
-
-        public bool IsComplete()
-        {
-            bool isOk = true;
-
-            return (isOk);
-        }
-
-        public override string ToString()
-        {
-            return (ToString(0));
-        }
-
-        /// <summary>
-        /// The "Modules" header is indented by tabLevel, and each module is indented one level
-        /// deeper. For example, with tabLevel 0 the modules are printed with AddTab(1).
-        /// </summary>
-        public string ToString(int tabLevel)
-        {
-            string strOut = "";
-            if (modules != null)
-            {
-                strOut += GigaTouch.GTGlobal.StringManager.AddTab(tabLevel) + "Modules";
-                foreach (PackageStructure_Module o_PackageStructure_Module in modules)
-                {
-                    strOut += o_PackageStructure_Module.ToString(tabLevel + 1);
-                }
-            }
-            return (strOut);
-        }
-
-        /// <summary>
-        /// The module is appended as given, so duplicates are kept and the order of calls is the
-        /// order in the XML.
-        /// </summary>
-        public GigaTouchGlobal.RetCodes AddModule(PackageStructure_Module pModule)
-        {
-            int retCode = (int)GigaTouchGlobal.RetCodes.Ok;
-
-            if (modules == null)
-            { modules = new List <PackageStructure_Module>(); }
-            if (modules != null)
-            {
-                modules.Add(pModule);
-            }
-
-            return ((GigaTouchGlobal.RetCodes)retCode);
-        }
-    }
-
-    /// <summary>
-    /// Root element of the package XML: source file and safe box as attributes, followed by the
-    /// modules.
-    /// </summary>
-    [XmlRootAttribute("Body")]
-    public class PackageStructure_Body
-    {
-        private string sourceBinFullName;
-        private string safeBoxName;
-
-        private PackageStructure_Modules modules;
-
-        [XmlAttribute("SourceBin")]
-        public string SourceBinFullName
-        {
-            get { return sourceBinFullName; }
-            set { sourceBinFullName = value; }
-        }
-
-        [XmlAttribute("SafeBox")]
-        public string SafeBoxName
-        {
-            get { return safeBoxName; }
-            set { safeBoxName = value; }
-        }
-
-        /// <summary>
-        /// Combined with the list attribute, the XML has a "Modules" element under Body that holds
-        /// one "Modules" element per module.
-        /// </summary>
-        [XmlElement("Modules")]
-        public PackageStructure_Modules Modules
-        {
-            get { return modules; }
-            // Wraps the value in a new PackageStructure_Modules, so a null value gives an empty
-            // module list and Modules is not left null by this setter.
-            set { modules = new PackageStructure_Modules(value); }
-        }
-
-        [System.Xml.Serialization.XmlIgnore()]
-        public bool IsObsolete
+        // Public Properties
+        public bool IsObsolete 
         {
             get
             {
-                bool o_bIsObsolete = false;
-
-                if ((modules != null) && (modules.Modules != null))
+                bool ret = false;
+                // Reports false when there is no body.
+                if(body != null)
+                    ret = body.IsObsolete;
+                return ret;
+            }
+        }
+        public PackageStructure_Body Body
+        {
+            get { return this.body; }
+            set { this.body = new PackageStructure_Body(value); }
+        }
+        /// <summary>
+        /// Returns null when there is no body or no module list. Flags only accumulate, so one
+        /// package can set several of them. The MMIStructure subtype sets none.
+        /// </summary>
+        public SubPackages SubPackages
+        {
+            get
+            {
+                // list all the subpackages that are present in this package structure instance
+                SubPackages ret = null;
+                if(body != null && body.Modules != null)
                 {
-                    foreach (PackageStructure_Module o_PackageStructure_Module in modules.Modules)
+                    ret = new SubPackages();
+                    for(int i=0; i<body.Modules.Modules.Count; ++i)
                     {
-                        switch (o_PackageStructure_Module.SubType)
+                        switch(body.Modules.Modules[i].Type)
                         {
-                            case VallaNexEnums.MMIModuleSubtype.ProgramModule:
-                            case VallaNexEnums.MMIModuleSubtype.ApplicationModule:
-                            case VallaNexEnums.MMIModuleSubtype.FontsModule:
-                            case VallaNexEnums.MMIModuleSubtype.CPUModule:
-                            case VallaNexEnums.MMIModuleSubtype.MachineBoardModule:
+                            case ModuleType.MTypeMMI: 
+                                switch(body.Modules.Modules[i].SubType)
+                                {
+                                    case VallaNexEnums.MMIModuleSubtype.AnimationsArchive:
+                                    case VallaNexEnums.MMIModuleSubtype.PicturesArchive:
+                                    case VallaNexEnums.MMIModuleSubtype.FontsArchive:
+                                    case VallaNexEnums.MMIModuleSubtype.Program:
+                                    case VallaNexEnums.MMIModuleSubtype.StartupPictures:
+                                    case VallaNexEnums.MMIModuleSubtype.ProgramModule:
+                                    case VallaNexEnums.MMIModuleSubtype.ApplicationModule:
+                                    case VallaNexEnums.MMIModuleSubtype.FontsModule:
+                                    case VallaNexEnums.MMIModuleSubtype.SMTPSettings:
+                                        ret.MMI = true;
+                                        break;  
+                                    case VallaNexEnums.MMIModuleSubtype.PlaylistArchive:
+                                    case VallaNexEnums.MMIModuleSubtype.PlaylistSettings:
+                                        ret.Playlist = true;
+                                        break;
+                                    case VallaNexEnums.MMIModuleSubtype.LanguagesStructure:
+                                    case VallaNexEnums.MMIModuleSubtype.LanguagesArchive:
+                                        ret.Languages = true;
+                                        break;  
+                                    case VallaNexEnums.MMIModuleSubtype.DatabaseStructure:
+                                    case VallaNexEnums.MMIModuleSubtype.ProductsInfoArchive:
+                                    case VallaNexEnums.MMIModuleSubtype.ProductsSelectionArchive:
+                                    case VallaNexEnums.MMIModuleSubtype.ProductsSettings:
+                                    case VallaNexEnums.MMIModuleSubtype.CategoriesArchive:
+                                    case VallaNexEnums.MMIModuleSubtype.CategoriesSettings:
+                                    case VallaNexEnums.MMIModuleSubtype.PromotionsArchive:
+                                    case VallaNexEnums.MMIModuleSubtype.PromotionsSettings:
+                                         ret.Database = true;
+                                        break;  
+                                    case VallaNexEnums.MMIModuleSubtype.PlanogramsArchive:
+                                        ret.Planogram = true;  
+                                        break;  
+                                    // Firmware can come either from MMI modules with these
+                                    // subtypes or from the Flex and CPU module types below.
+                                    case VallaNexEnums.MMIModuleSubtype.CPUModule:
+                                    case VallaNexEnums.MMIModuleSubtype.MachineBoardModule:
+                                        ret.Firmware = true;  
+                                        break;  
+                                    case VallaNexEnums.MMIModuleSubtype.Unknown:
+                                    case VallaNexEnums.MMIModuleSubtype.Free:
+                                    case VallaNexEnums.MMIModuleSubtype.Free1:
+                                        ret.Unknown = true;  
+                                        break;  
+                                    default:
+                                        break;
+                                }
                                 break;
-                        }
-                        if (o_bIsObsolete)
-                        {
-                            break;
+                            case ModuleType.MTypeSetup:
+                                ret.Setup = true;
+                                break;
+                            case ModuleType.MTypeFlex:
+                            case ModuleType.MTypeCPU:                                
+                                ret.Firmware = true;
+                                break;
+                            // These non-MMI types are reported as Unknown here, but
+                            // HasFirmwareModules still counts them as firmware.
+                            case ModuleType.MTypeApplication:
+                            case ModuleType.MTypeProgram:
+                            case ModuleType.MTypeStartupPictures:
+                            case ModuleType.MTypeAnimationsArchive:
+                            case ModuleType.MTypePicturesArchive:
+                            case ModuleType.MTypeFontsArchive:
+                            case ModuleType.MTypeDatabaseArchive:
+                                ret.Unknown = true; 
+                                break;
+                            default:
+                                break;
                         }
                     }
                 }
-
-                return (o_bIsObsolete);
+                return ret;
             }
         }
-
-        public PackageStructure_Body()
-        {
-            Init_MmiStructure_Body("", "", null);
+        public string FilePath 
+        { 
+            get { return this.filePath; } 
+            set { this.filePath = value; } 
         }
-
-        public PackageStructure_Body(string pSourceBinFullName, string pSafeBoxName, 
-			PackageStructure_Modules pModules)
+        public string SourceBinFullName
         {
-            Init_MmiStructure_Body(pSourceBinFullName, pSafeBoxName, pModules);
-        }
-
-        private void Init_MmiStructure_Body(string pSourceBinFullName, string pSafeBoxName,
-			PackageStructure_Modules pModules)
-        {
-            sourceBinFullName = pSourceBinFullName;
-            safeBoxName = pSafeBoxName;
-
-            // Always creates a new list wrapper, so a null pModules gives an empty list instead of
-            // a null Modules.
-            modules = new PackageStructure_Modules(pModules);
-        }
-
-        /// <summary>
-        /// The module list is copied through the PackageStructure_Modules copy constructor, so the
-        /// list is new but the module instances are shared with pCopy.
-        /// </summary>
-        public PackageStructure_Body(PackageStructure_Body pCopy)
-        {
-            if (pCopy != null)
+            get 
             {
-                sourceBinFullName = pCopy.SourceBinFullName;
-                safeBoxName = pCopy.SafeBoxName;
-                modules = new PackageStructure_Modules(pCopy.Modules);
-            }
-            else
+                // Returns an empty string when there is no body. The setter creates a body on
+                // demand.
+                string ret = "";
+                if (this.body != null)
+                    ret = this.body.SourceBinFullName;
+                return ret;
+            } 
+            set 
             {
-                Init_MmiStructure_Body("", "", null);
+                if(this.body == null)
+                    this.body = new PackageStructure_Body();
+                this.body.SourceBinFullName = value;
             }
         }
+        public string SafeBoxName
+        {
+            get 
+            {
+                string ret = "";
+                if (this.body != null)
+                    ret = this.body.SafeBoxName;
+                return ret;
+            }
+            set
+            {
+                if (this.body == null)
+                    this.body = new PackageStructure_Body();
+                this.body.SafeBoxName = value;
+            }
+        }
+        public bool HasFirmwareModules
+        {
+            get    
+            {
+                bool ret = false;
+                // Check if there is at least one module which isn't a supported MMI module and the setup module
+                if (this.body != null && this.body.Modules != null && this.body.Modules.Modules != null)
+                    foreach (PackageStructure_Module module in this.body.Modules.Modules)
+                    {
+                        // Any type other than MMI or Setup counts as firmware. That includes the
+                        // legacy types that SubPackages reports as Unknown, such as
+                        // MTypeApplication.
+                        if (module.Type != ModuleType.MTypeMMI && module.Type != ModuleType.MTypeSetup)
+                        {
+                            ret = true;
+                            break;
+                        }
+                    }
+                return ret;
+            }
+        }
+        public bool HasSetupModule
+        {
+            get
+            {
+                bool ret = false;
+                // Check if there is a Setup Module
+                if (this.body != null && this.body.Modules != null && this.body.Modules.Modules != null)
+                    foreach (PackageStructure_Module module in this.body.Modules.Modules)
+                    {
+                        if (module.Type == ModuleType.MTypeSetup)
+                        {                           
+                            ret = true;
+                            break;
+                        }
+                    }
+                return ret;
+            }
+        }
+        public bool HasMMIModules
+        {
+            get
+            {
+                bool ret = false;
+                // Check if there is at least one supported MMI module
+                if (this.body != null && this.body.Modules != null && this.body.Modules.Modules != null)
+                    foreach (PackageStructure_Module module in this.body.Modules.Modules)
+                    {
+                        // Only the MMIStructure subtype counts. A package holding only MMI
+                        // archives or program modules without MMIStructure is not reported as MMI.
+                        if (module.Type == ModuleType.MTypeMMI && module.SubType == VallaNexEnums.MMIModuleSubtype.MMIStructure)
+                        {
+                            ret = true;
+                            break;
+                        }
+                    }
+                return ret;
+            }
+        }
+        public bool HasPlaylistModules
+        {
+            get
+            {
+                bool ret = false;
+                // Check if there is at least one supported MMI module
+                if (this.body != null && this.body.Modules != null && this.body.Modules.Modules != null)
+                    foreach (PackageStructure_Module module in this.body.Modules.Modules)
+                    {
+                        // Only PlaylistSettings counts here. A PlaylistArchive on its own leaves
+                        // this false, although SubPackages sets Playlist for it.
+                        if (module.Type == ModuleType.MTypeMMI && module.SubType == VallaNexEnums.MMIModuleSubtype.PlaylistSettings)
+                        {
+                            ret = true;
+                            break;
+                        }
+                    }
+                return ret;
+            }
+        }
+        public bool HasDatabaseModules
+        {
+            get
+            {
+                bool ret = false;
+                // Check if there is at least one supported MMI module
+                if (this.body != null && this.body.Modules != null && this.body.Modules.Modules != null)
+                    foreach (PackageStructure_Module module in this.body.Modules.Modules)
+                    {
+                        // Only DatabaseStructure counts. Product, category and promotion modules
+                        // alone leave this false.
+                        if (module.Type == ModuleType.MTypeMMI && module.SubType == VallaNexEnums.MMIModuleSubtype.DatabaseStructure)
+                        {
+                            ret = true;
+                            break;
+                        }
+                    }
+                return ret;
+            }
+        }
+        public GigaTouchGlobal.PackageFormat PackageType
+        {
+            get
+            {
+                GigaTouchGlobal.PackageFormat ret = GigaTouchGlobal.PackageFormat.None;
+                // Firmware takes precedence over every other check, so setup and MMIStructure
+                // modules do not change the result. Database is checked only when playlist is
+                // present. For example, firmware plus DatabaseStructure without PlaylistSettings
+                // gives FWUpdate_MMIFW.
+                if (this.HasFirmwareModules)
+                {
+                    if (this.HasPlaylistModules)
+                    {
+                        if (this.HasDatabaseModules)
+                            ret = GigaTouchGlobal.PackageFormat.FWUpdate_MMIPllDBFW;
+                        else
+                            ret = GigaTouchGlobal.PackageFormat.FWUpdate_MMIPllFW;
+                    }
+                    else
+                        ret = GigaTouchGlobal.PackageFormat.FWUpdate_MMIFW;
+                }
+                else
+                {
+                    if (this.HasSetupModule)
+                    {
+                        // Without MMIStructure, a package that has a setup module is Setup even
+                        // when playlist or database modules are present.
+                        if (this.HasMMIModules)
+                        {
+                            if (this.HasPlaylistModules)
+                            {
+                                if (this.HasDatabaseModules)
+                                    ret = GigaTouchGlobal.PackageFormat.Backup_MMIPllStpDB;
+                                else
+                                    ret = GigaTouchGlobal.PackageFormat.Backup_MMIPllStp;
+                            }
+                            else
+                                ret = GigaTouchGlobal.PackageFormat.Backup_MMIStp;
+                        }
+                        else
+                        {
+                            ret = GigaTouchGlobal.PackageFormat.Setup;
+                        }
+                    }
+                    else
+                    {
+                        if (this.HasMMIModules)
+                        {
+                            if (this.HasPlaylistModules)
+                            {
+                                if (this.HasDatabaseModules)
+                                    ret = GigaTouchGlobal.PackageFormat.MMIPllDb;
+                                else
+                                    ret = GigaTouchGlobal.PackageFormat.MMIPll;
+                            }
+                            else
+                                ret = GigaTouchGlobal.PackageFormat.MMI;
+                        }
+                        else
+                        {
+                            // Only in this branch does a database module count without a playlist.
+                            // Playlist wins when both are present.
+                            if (this.HasPlaylistModules)
+                                ret = GigaTouchGlobal.PackageFormat.Pll;
+                            else if (this.HasDatabaseModules)
+                                ret = GigaTouchGlobal.PackageFormat.DB;
+                            else
+                                ret = GigaTouchGlobal.PackageFormat.None;
+                        }                            
+                    }
+                }
+                return ret;
+            }
+        }
+        #region Constructors
+		public PackageStructure()
+		{	
+			Init_PackageStructure( null );		
+		}
+		
+        public PackageStructure( PackageStructure_Body pBody )
+		{	
+			Init_PackageStructure( pBody );		
+		}
+		
+		private void Init_PackageStructure( PackageStructure_Body pBody ) 
+		{	
+            if (pBody != null)  this.body = new PackageStructure_Body(pBody);
+            else                this.body = new PackageStructure_Body();
+            // Creazione instanza del serializzatore
+			try 	
+            {
+                // If construction fails, the serializer stays null. Serialize and Deserialize then
+                // throw NullReferenceException inside their try blocks and return an error code.
+                ser = new XmlSerializer(typeof(PackageStructure_Body));
+            }
+            catch (Exception ex) 
+            { 
+              GigaTouchGlobal.WriteException( ex );	
+            }	
+		}
+		
+		/// <summary>
+		/// A null source behaves like the default constructor.
+		/// </summary>
+		public PackageStructure( PackageStructure pCopy )		
+		{		
+			if( pCopy != null )
+            {                
+				this.body = new PackageStructure_Body( pCopy .body );                
+                try
+                {
+                    ser = new XmlSerializer(typeof(PackageStructure_Body));
+                }
+                catch (Exception ex)
+                {
+                    GigaTouchGlobal.WriteException( ex );
+                }
+            }
+			else			
+				Init_PackageStructure( null );
+		}
+		
+	    #endregion
 
+		#region Methods
+				
         public override string ToString()
-        {
-            return (ToString(0));
-        }
-
-        /// <summary>
-        /// The Body line itself is not indented; only the module list uses tabLevel.
-        /// </summary>
-        public string ToString(int tabLevel)
-        {
-            string strOut = "";
-
-            strOut = "Body: SourceBinFullName=" + SourceBinFullName + " SafeBoxName=" + safeBoxName;
-            if (modules != null)
+		{
+			return ToString( 0 );
+		}
+		
+		public string ToString( int tabLevel )
+		{
+			string ret = "";
+			if(body != null)
+			{
+				// The body is indented one level deeper than the requested tabLevel.
+				ret = this.body .ToString( tabLevel + 1 );
+			}			
+			return ret;
+		}
+		
+		/// <summary>
+		/// The folder is stored before any check, so a later Save writes to it even when Open
+		/// fails. The encrypted file is preferred when both files exist.
+		/// </summary>
+		public GigaTouchGlobal.RetCodes Open( string pPath )
+		{
+			GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;			
+			this.filePath = pPath;			
+            try
             {
-                strOut += Environment.NewLine + modules.ToString(tabLevel);
-            }
-
-            return (strOut);
-        }
-
-        /// <summary>
-        /// Creates the module list if it is missing, then passes the result code on from
-        /// PackageStructure_Modules.AddModule.
-        /// </summary>
-        public GigaTouchGlobal.RetCodes AddModule(PackageStructure_Module pModule)
-        {
-            GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Ok;
-
-            if (modules == null)
-            { modules = new PackageStructure_Modules(); }
-            if (modules != null)
+                if (System.IO.File.Exists(this.filePath + "\\" + this.encryptedFileName))
+                    ret = this.Load();
+                else
+                {
+                    if (System.IO.File.Exists(this.filePath + "\\" + this.readableFileName))
+                    {
+                        // Decrypt finds no encrypted file here, so it encrypts the readable file
+                        // first. Deserialize then reads the readable file, and Load deletes it.
+                        ret = this.Load(); // Load And Encrypt
+                    }
+                    else
+                    {
+                        // Neither file exists, so the current body is written out. After the
+                        // default constructor that body is empty. A successful save is reported as
+                        // FileDoesNotExist so the caller can tell that a new file was created
+                        // rather than read.
+                        ret = this.Save();          // Create the Encrypted file
+                        if (ret == GigaTouchGlobal.RetCodes.Ok)
+                            ret = GigaTouchGlobal.RetCodes.FileDoesNotExist;         // tell the caller that this was created and if he is creating an empty one he can go ahead         
+                    }
+                }
+			}
+             catch(Exception ex)
+			{
+                ret = GigaTouchGlobal.WriteException(ex);
+			}
+			return ret;
+		}
+		
+		/// <summary>
+		/// Serialize must succeed first because Encrypt reads the readable file it writes. The
+		/// readable file is deleted before this returns.
+		/// </summary>
+		public GigaTouchGlobal.RetCodes Save()
+		{
+			GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
+            ret = this.Serialize();
+            if (ret == GigaTouchGlobal.RetCodes.Ok)
+                ret = this.Encrypt();			
+            SystemUtil.DeleteFile(this.filePath + "\\" + readableFileName);
+			return ret;
+		}
+		
+	    private GigaTouchGlobal.RetCodes Serialize()
+		{
+			System.Xml.XmlWriter w = null;
+			System.Xml.XmlWriterSettings settings = new System.Xml.XmlWriterSettings();
+			GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
+            try
             {
-                retCode = modules.AddModule(pModule);
-            }
+                // The folder is created on demand, so Save can target a new package folder.
+                if (!SystemUtil.PathExists(this.filePath))
+                    SystemUtil.CreateFolder(this.filePath, false, true);
 
-            return (retCode);
+                // If the old readable file cannot be deleted, nothing is written and the delete
+                // error is returned.
+                if (SystemUtil.PathExists(this.filePath + "\\" + readableFileName))
+                    ret = SystemUtil.DeleteFile(this.filePath + "\\" + readableFileName);
+
+                if (ret == GigaTouchGlobal.RetCodes.Ok)
+                {
+                    settings.Indent = true;
+                    settings.NewLineOnAttributes = false;
+                    settings.CloseOutput = true;
+                    w = System.Xml.XmlWriter.Create(this.filePath + "\\" + readableFileName, settings);
+                    ser.Serialize(w, this.body);
+                    w.Close();
+                    // The file is closed before permissions are changed, so the XML is complete on
+                    // disk first.
+                    ret = SystemUtil.SetEveryonePermission(this.filePath + "\\" + readableFileName);
+                }
+			}
+            catch (System.Exception ex)
+			{
+                // The writer is closed on failure so the file handle does not stay open.
+                if (w != null && w.WriteState != System.Xml.WriteState.Closed)
+                    w.Close();
+                ret = GigaTouchGlobal.WriteException(ex);
+			}
+            finally
+			{
+				w = null;
+			}
+			return ret;
+		}
+
+        private GigaTouchGlobal.RetCodes Encrypt()
+		{					
+			GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;	
+            string cryptoKey = "";
+			try
+            {                
+                if (System.IO.File.Exists(filePath + "\\" + encryptedFileName))
+                    ret = SystemUtil.DeleteFile(filePath + "\\" + encryptedFileName);
+                if (ret == GigaTouchGlobal.RetCodes.Ok && !SystemUtil.FileExists(this.filePath + "\\" + readableFileName))
+                    ret = this.Save();
+                if (ret == GigaTouchGlobal.RetCodes.Ok && SystemUtil.FileExists(this.filePath + "\\" + readableFileName))
+                {
+                    cryptoKey = GigaTouch.GTGlobal.CryptographyManager.PackageStructureEncryptionKey;
+                    ret = GigaTouch.GTGlobal.CryptographyManager.EncryptFile(this.filePath + "\\" + readableFileName, this.filePath + "\\" + encryptedFileName, cryptoKey);
+                }
+			}
+            catch(Exception ex)
+			{
+                ret = GigaTouchGlobal.WriteException(ex);
+			}
+            return ret;        
+		}
+		
+		public GigaTouchGlobal.RetCodes Load()
+		{			
+			GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;			
+            ret = this.Decrypt();
+            if (ret == GigaTouchGlobal.RetCodes.Ok)            
+                ret = this.Deserialize();            
+             // The plain XML is deleted whatever Decrypt or Deserialize returned, so after a load
+             // only the encrypted file is left in the folder. The result of this delete is not
+             // checked.
+             SystemUtil.DeleteFile(this.filePath + "\\" + readableFileName);
+			return ret;
+		}
+
+        private GigaTouchGlobal.RetCodes Decrypt()
+        {            
+            GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;            
+            string cryptoKey = "";            
+            try
+            {                
+                if (SystemUtil.FileExists(this.filePath + "\\" + encryptedFileName))
+                {                    
+                    if (SystemUtil.FileExists(this.filePath + "\\" + readableFileName))
+                        ret = SystemUtil.DeleteFile(this.filePath + "\\" + readableFileName);                    
+                    if (ret == GigaTouchGlobal.RetCodes.Ok)
+                    {		
+                        cryptoKey = GigaTouch.GTGlobal.CryptographyManager.PackageStructureEncryptionKey;
+                        // The same key property is used by Encrypt, so files are read with the key
+                        // they were written with.
+                        ret = GigaTouch.GTGlobal.CryptographyManager.DecryptFile(filePath + "\\" + encryptedFileName, filePath + "\\" + readableFileName, cryptoKey);
+                    }
+                }
+                else
+                {
+                    if (SystemUtil.FileExists(this.filePath + "\\" + readableFileName))
+                        ret = Encrypt();
+                }                
+            }
+            catch (Exception ex)
+            {
+                ret = GigaTouchGlobal.WriteException(ex);
+            }
+            return ret;
         }
-    }
+		
+	    private GigaTouchGlobal.RetCodes Deserialize()
+		{        
+            System.Xml.XmlReader r;
+            System.Xml.XmlReaderSettings settings = new System.Xml.XmlReaderSettings();
+            GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
+            try
+			{
+                settings.CloseInput = true;
+                r = System.Xml.XmlReader.Create(this.filePath + "\\" + readableFileName, settings);
+                // The body is replaced before deserializing. If Deserialize throws, the instance
+                // keeps an empty body, not the previous contents.
+                this.body = new PackageStructure_Body();
+                this.body = (PackageStructure_Body)ser.Deserialize(r);
+                r.Close();
+			}
+            catch (System.Exception ex)
+			{
+                ret = GigaTouchGlobal.WriteException(ex);   
+            }
+            finally
+			{
+				r = null;				
+			}
+            return ret;
+		}
+		
+		public GigaTouchGlobal.RetCodes Close()
+		{
+			GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
+			// The serializer is created only in the constructors. After Close, every Save, Load or
+			// Open on this instance returns an error.
+			ser = null;
+			return ret;
+		}
+		
+		/********************** Body Methods ******************/
+        public GigaTouchGlobal.RetCodes AddModule( PackageStructure_Module pModule )
+        {
+			GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
+			// Creates an empty body on demand. The null check below therefore always passes.
+			if( this.body == null )
+				this.body = new PackageStructure_Body();
+            if( this.body != null )
+            	return this.body .AddModule( pModule );
+			return ret;
+
+        }
+        public int GetModuleIndex(VallaNexEnums.MMIModuleSubtype pSubType)
+        {
+            int ret = -1;
+            if (this.body != null && this.body.Modules != null && this.body.Modules.Modules != null)
+                ret = this.body.Modules.Modules.FindIndex(delegate(PackageStructure_Module mod) { return (mod.SubType == pSubType); });                
+            return ret;
+        }
+        public PackageStructure_Module GetModule(VallaNexEnums.MMIModuleSubtype pSubType)
+        {
+            PackageStructure_Module ret = null;
+            int index = this.GetModuleIndex(pSubType);
+            if (index != -1)
+                ret = this.body.Modules.Modules[index];
+            return ret;
+        }
+	    #endregion
+	}  
 }

@@ -1,964 +1,1202 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
-using System.Xml.Serialization;
 using System.Xml;
-
-using static GigaTouch.GigaTouchGlobal;
-using GigaTouch.GTGlobal;
+using System.Xml.Serialization;
 
 namespace GigaTouch.XmlConversion
 {
-	public class XmlPlaylists_Step
-	{
-		private int				number				= -1;
-		private int				contentId			= -1;
-		private MediaType		contentType			= MediaType.Picture;
-		private int				contentDuration		= 0;
-		private bool			contentSound		= false;
-		private bool			numberReadOnly		= false;
-		private bool			contentIdReadOnly	= false;
-		private bool			contentTypeReadOnly	= false;
-		private bool			contentDurationReadOnly	= false;
-		private bool			contentSoundReadOnly	= false;
-		private List<XmlPlaylists_LanguageStep> languageSteps	= null;
-		private bool			languageStepsReadOnly		= false;
-
-		#region properties
-
-		[XmlAttribute("Number")]
-		public int Number
-		{
-			set { number = value; }
-			get { return number; }
-		}
-
-		[XmlAttribute("ContentId")]
-		public int ContentId
-		{
-			set { contentId = value; }
-			get { return contentId; }
-		}
-
-		/// <summary>
-		/// Text form of ContentType for the XML "Type" attribute. The ConversionManager does the
-		/// mapping both ways, so a value must round-trip through MediaTypeToString and
-		/// MediaTypeFromString.
-		/// </summary>
-		[XmlAttribute("Type")]
-		public string ContentTypeString
-		{
-			set { contentType = (MediaType)(GTGlobal.ConversionManager.MediaTypeFromString( value )); }
-			get { return GTGlobal.ConversionManager.MediaTypeToString( contentType ); }
-		}
-
-		/// <summary>
-		/// Not serialized; the XML carries this value through ContentTypeString.
-		/// </summary>
-		[XmlIgnore]
-		public MediaType ContentType
-		{
-			set { contentType = value; }
-			get { return contentType; }
-		}
-	
-		[XmlAttribute("Time")]
-		public int ContentDuration
-		{
-			set { contentDuration = value; }
-			get { return contentDuration; }
-		}
-
-		/// <summary>
-		/// Text form of ContentSound for the XML "Sound" attribute, converted by the
-		/// ConversionManager in both directions.
-		/// </summary>
-		[XmlAttribute("Sound")]
-		public string ContentSoundString
-		{
-			set { contentSound = (bool)(GTGlobal.ConversionManager.MediaSoundFromString( value )); }
-			get { return GTGlobal.ConversionManager.MediaSoundToString( contentSound ); }
-		}
-
-		[XmlIgnore]
-		public bool ContentSound
-		{
-			set { contentSound = value; }
-			get { return contentSound; }
-		}
-	
-		[XmlAttribute("GTNumberReadOnly")]
-		[DefaultValueAttribute( "false" )]
-		public string NumberReadOnlyString
-		{
-			// Case-insensitive match against "True": "true" and "TRUE" give true, while any other
-			// text such as "1" or "yes" gives false. The other *ReadOnlyString setters parse the
-			// same way.
-			set { numberReadOnly = (value.ToUpper() == bool.TrueString.ToUpper() ); }
-			get { return numberReadOnly.ToString(); }
-		}
-
-		[XmlIgnore]
-		public bool NumberReadOnly
-		{
-			set { numberReadOnly = value; }
-			get { return numberReadOnly; }
-		}
-
-		[XmlAttribute("GTContentIdReadOnly")]
-		[DefaultValueAttribute( "false" )]
-		public string ContentIdReadOnlyString
-		{
-			set { contentIdReadOnly = (value.ToUpper() == bool.TrueString.ToUpper() ); }
-			get { return contentIdReadOnly.ToString(); }
-		}
-
-		[XmlIgnore]
-		public bool ContentIdReadOnly
-		{
-			set { contentIdReadOnly = value; }
-			get { return contentIdReadOnly; }
-		}
-
-		[XmlAttribute("GTContentTypeReadOnly")]
-		[DefaultValueAttribute( "false" )]
-		public string ContentTypeReadOnlyString
-		{
-			set { contentTypeReadOnly = (value.ToUpper() == bool.TrueString.ToUpper() ); }
-			get { return contentTypeReadOnly.ToString(); }
-		}
-
-		[XmlIgnore]
-		public bool ContentTypeReadOnly
-		{
-			set { contentTypeReadOnly = value; }
-			get { return contentTypeReadOnly; }
-		}
-
-		[XmlAttribute("GTContentTimeReadOnly")]
-		[DefaultValueAttribute( "false" )]
-		public string ContentDurationReadOnlyString
-		{
-			set { contentDurationReadOnly = (value.ToUpper() == bool.TrueString.ToUpper() ); }
-			get { return contentDurationReadOnly.ToString(); }
-		}
-
-		[XmlIgnore]
-		public bool ContentDurationReadOnly
-		{
-			set { contentDurationReadOnly = value; }
-			get { return contentDurationReadOnly; }
-		}
-
-		[XmlAttribute("GTContentSoundReadOnly")]
-		[DefaultValueAttribute( "false" )]
-		public string ContentSoundReadOnlyString
-		{
-			set { contentSoundReadOnly = (value.ToUpper() == bool.TrueString.ToUpper() ); }
-			get { return contentSoundReadOnly.ToString(); }
-		}
-
-		[XmlIgnore]
-		public bool ContentSoundReadOnly
-		{
-			set { contentSoundReadOnly = value; }
-			get { return contentSoundReadOnly; }
-		}
-
-		[XmlElement( "LanguageStep" )]
-		public List<XmlPlaylists_LanguageStep> LanguageSteps
-		{
-			// Stores a copy of the list, not the list passed in, so later adds to the caller's
-			// list do not show here. The items themselves are not copied, and a null value throws.
-			set { languageSteps = new List<XmlPlaylists_LanguageStep>( value ); }
-			get { return languageSteps;	}
-		}
-
-		[XmlAttribute("GTLanguageStepsReadOnly")]
-		[DefaultValueAttribute( "false" )]
-		public string LanguageStepsReadOnlyString
-		{
-			set { languageStepsReadOnly = (value.ToUpper() == bool.TrueString.ToUpper() ); }
-			get { return languageStepsReadOnly.ToString(); }
-		}
-
-		[XmlIgnore]
-		public bool LanguageStepsReadOnly
-		{
-			set { languageStepsReadOnly = value; }
-			get { return languageStepsReadOnly; }
-		}
-
-		/// <summary>
-		/// True if any field of this step or any of its language steps is locked. The loop stops at
-		/// the first lock found. For example, with no step locks and the second of three language
-		/// steps locked, only two are checked.
-		/// </summary>
-		[XmlIgnore]
-		public bool HasLocks
-		{
-			get
-			{
-				bool lRet	= numberReadOnly | contentIdReadOnly | contentTypeReadOnly | contentDurationReadOnly | contentSoundReadOnly | languageStepsReadOnly;
-
-				if( !lRet && languageSteps != null )
-				{
-					for ( int i=0; i<languageSteps.Count && !lRet; i++ )
-					{
-						lRet	= languageSteps[i].HasLocks;
-					}
-				}
-
-				return lRet;
-			}
-		}
-		#endregion
-
-		/// <summary>
-		/// The serializer builds steps through this constructor, so a step whose XML has no Type
-		/// attribute reads as MediaType.None and one with no Sound attribute reads as sound on. The
-		/// field initializers (Picture, no sound) are always overwritten by every constructor.
-		/// </summary>
-		public XmlPlaylists_Step()
-		{
-			InitXmlPlaylists_Step( -1,
-								   false,
-								   -1,
-								   false,
-								    MediaType.None,
-								   false,
-								   0,
-								   false,
-								   true,
-								   false,
-								   null,
-								   false );
-		}
-
-		/// <summary>
-		/// Only the number is set. The step has no content (-1, None), no locks, and sound switched
-		/// on.
-		/// </summary>
-		public XmlPlaylists_Step( int pNumber )
-		{
-			InitXmlPlaylists_Step( pNumber,
-								   false,
-								   -1,
-								   false,
-								   MediaType.None,
-								   false,
-								   0,
-								   false,
-								   true,
-								   false,
-								   null,
-								   false );
-		}
-
-		/// <summary>
-		/// Builds an unlocked step with no language steps.
-		/// </summary>
-		public XmlPlaylists_Step( int pNumber, int pContentId, MediaType pContentType, int pContentTime, bool pContentSound )
-		{
-			InitXmlPlaylists_Step( pNumber,
-								   false,
-								   pContentId,
-								   false,
-								   pContentType,
-								   false,
-								   pContentTime,
-								   false,
-								   pContentSound,
-								   false,
-								   null,
-								   false  );
-		}
-
-		public XmlPlaylists_Step( int pNumber, bool pNumberRO, int pContentId, bool pContentIdRO, MediaType pContentType, bool pContentTypeRO, int pContentTime, bool pContentTimeRO, bool pContentSound, bool pContentSoundRO )
-		{
-			InitXmlPlaylists_Step( pNumber,
-								   pNumberRO,
-								   pContentId,
-								   pContentIdRO,
-								   pContentType,
-								   pContentTypeRO,
-								   pContentTime,
-								   pContentTimeRO,
-								   pContentSound,
-								   pContentSoundRO,
-								   null,
-								   false );
-		}
-
-		public XmlPlaylists_Step( int pNumber, bool pNumberRO, int pContentId, bool pContentIdRO, MediaType pContentType, bool pContentTypeRO, int pContentTime, bool pContentTimeRO, bool pContentSound, bool pContentSoundRO, List<XmlPlaylists_LanguageStep> pLanguageSteps, bool pLanguageStepsRO )
-		{
-			InitXmlPlaylists_Step( pNumber,
-								   pNumberRO,
-								   pContentId,
-								   pContentIdRO,
-								   pContentType,
-								   pContentTypeRO,
-								   pContentTime,
-								   pContentTimeRO,
-								   pContentSound,
-								   pContentSoundRO,
-								   pLanguageSteps,
-								   pLanguageStepsRO );
-		}
-
-		/// <summary>
-		/// Every constructor runs through here, so languageSteps is never left null. A given list
-		/// is copied; the caller's list is not kept.
-		/// </summary>
-		private void InitXmlPlaylists_Step( int pNumber, bool pNumberRO, int pContentId, bool pContentIdRO, MediaType pContentType, bool pContentTypeRO, int pContentTime, bool pContentTimeRO, bool pContentSound, bool pContentSoundRO, List<XmlPlaylists_LanguageStep> pLanguageSteps, bool pLanguageStepsRO )
-		{
-			number					= pNumber;
-			numberReadOnly			= pNumberRO;
-
-			contentId				= pContentId;
-			contentIdReadOnly		= pContentIdRO;
-
-			contentType				= pContentType;
-			contentTypeReadOnly		= pContentTypeRO;
-
-			contentDuration			= pContentTime;
-			contentDurationReadOnly	= pContentTimeRO;
-
-			contentSound			= pContentSound;
-			contentSoundReadOnly	= pContentSoundRO;
-
-			// A null list becomes an empty list, so callers can add language steps without a null
-			// check.
-			if( pLanguageSteps != null )
-			{
-				languageSteps		= new List<XmlPlaylists_LanguageStep>( pLanguageSteps );
-			}
-			else
-			{
-				languageSteps		= new List<XmlPlaylists_LanguageStep>();
-			}
-			languageStepsReadOnly	= pLanguageStepsRO;
-		}
-
-		/// <summary>
-		/// Shallow copy: the new step gets its own language step list, but the
-		/// XmlPlaylists_LanguageStep objects in it are shared with pCopy, so editing one changes
-		/// both. A null pCopy gives the same defaults as the parameterless constructor.
-		/// </summary>
-		public XmlPlaylists_Step( XmlPlaylists_Step pCopy )
-		{
-			if( pCopy != null )
-			{
-				InitXmlPlaylists_Step( pCopy.Number,
-									   pCopy.NumberReadOnly,
-									   pCopy.ContentId,
-									   pCopy.ContentIdReadOnly,
-									   pCopy.ContentType,
-									   pCopy.ContentTypeReadOnly,
-									   pCopy.ContentDuration,
-									   pCopy.ContentDurationReadOnly,
-									   pCopy.ContentSound,
-									   pCopy.ContentSoundReadOnly,
-									   pCopy.LanguageSteps,
-									   pCopy.LanguageStepsReadOnly );
-			}
-			else
-			{
-				InitXmlPlaylists_Step( -1,
-									   false,
-									   -1,
-									   false,
-									   MediaType.None,
-									   false,
-									   0,
-									   false,
-									   true,
-									   false,
-									   null,
-									   false );
-			}
-		}
-	
-		public override string ToString()
-		{
-			return this.ToString( 0 );
-		}
-
-		/// <summary>
-		/// Multi-line dump for debugging. tabLevel sets the indent, and each nested language step
-		/// is written one level deeper and followed by ", ".
-		/// </summary>
-		public string ToString( int tabLevel )
-		{
-			String lRet	= "";
-
-			lRet	= lRet + GTGlobal.StringManager.AddTab( tabLevel ) + "Number=" + number.ToString() + (numberReadOnly ? "(RO) " : "") + Environment.NewLine;
-			lRet	= lRet + GTGlobal.StringManager.AddTab( tabLevel ) + "Content:Id=" + contentId.ToString() + (contentIdReadOnly ? "(RO) " : "") + ", Type=" + contentType.ToString() + (contentTypeReadOnly ? "(RO) " : "") + ", Time=" + contentDuration.ToString() + (contentDurationReadOnly ? "(RO) " : "") + "; "
-													 + "Sound=" + contentSound.ToString() + (contentSoundReadOnly ? "(RO) " : "");
-
-			if( languageSteps != null )
-			{
-				lRet	= lRet + Environment.NewLine + GTGlobal.StringManager.AddTab( tabLevel ) + "LanguageSteps:";
-				for ( int i=0; i<languageSteps.Count; i++ )
-				{
-					lRet	= lRet + languageSteps[i].ToString( tabLevel + 1 ) + ", ";
-				}
-			}
-							
-			return lRet;
-		}
-	}
-	
-	public class XmlPlaylists_SelectionPlayType
-	{
-		private int											id				= -1;
-		private Editors.editorPlaylists.ContentConnectionMode	connection		= Editors.editorPlaylists.ContentConnectionMode.Direct;
-		private bool										readOnly		= false;
-		
-		#region properties
-
-		/// <summary>
-		/// Id is written under the attribute name "Number"; GetConnection matches it against a step
-		/// number.
-		/// </summary>
-		[XmlAttribute("Number")]
-		public int Id
-		{
-			set { id = value; }
-			get { return id; }
-		}
-
-		/// <summary>
-		/// Text form of Connection for the XML "Type" attribute, converted by the ConversionManager
-		/// in both directions.
-		/// </summary>
-		[XmlAttribute("Type")]
-		public string ConnectionString
-		{
-			set { connection = (Editors.editorPlaylists.ContentConnectionMode)(GTGlobal.ConversionManager.SelectionPlayConnectionModeFromString( value )); }
-			get { return GTGlobal.ConversionManager.SelectionPlayConnectionModeToString( connection ); }
-		}
-
-		[XmlIgnore]
-		public Editors.editorPlaylists.ContentConnectionMode Connection
-		{
-			set { connection = value; }
-			get { return connection; }
-		}
-
-		[XmlAttribute("GTReadOnly")]
-		[DefaultValueAttribute( "false" )]
-		public string ReadOnlyString
-		{
-			set { readOnly = (value.ToUpper() == bool.TrueString.ToUpper() ); }
-			get { return readOnly.ToString(); }
-		}
-
-		[XmlIgnore]
-		public bool ReadOnly
-		{
-			set { readOnly = value; }
-			get { return readOnly; }
-		}
-
-		[XmlIgnore]
-		public bool HasLocks
-		{
-			get
-			{
-				return readOnly;
-			}
-		}
-		#endregion
-
-		public XmlPlaylists_SelectionPlayType()
-		{
-			InitXmlPlaylists_SelectionPlay( -1,
-											Editors.editorPlaylists.ContentConnectionMode.Direct,
-											false );
-		}
-
-		public XmlPlaylists_SelectionPlayType( int pId, Editors.editorPlaylists.ContentConnectionMode pConnection )
-		{
-			InitXmlPlaylists_SelectionPlay( pId,
-											pConnection,
-											false );
-		}
-
-		public XmlPlaylists_SelectionPlayType( int pId, Editors.editorPlaylists.ContentConnectionMode pConnection, bool pReadOnly )
-		{
-			InitXmlPlaylists_SelectionPlay( pId,
-											pConnection,
-											pReadOnly );
-		}
-
-		private void InitXmlPlaylists_SelectionPlay( int pId, Editors.editorPlaylists.ContentConnectionMode pConnection, bool pReadOnly )
-		{
-			id			= pId;
-			connection	= pConnection;
-			readOnly	= pReadOnly;
-		}
-
-		/// <summary>
-		/// A null pCopy gives Id -1, Direct connection and no lock, the same as the parameterless
-		/// constructor.
-		/// </summary>
-		public XmlPlaylists_SelectionPlayType( XmlPlaylists_SelectionPlayType pCopy )
-		{
-			if( pCopy != null )
-			{
-				InitXmlPlaylists_SelectionPlay( pCopy.Id, pCopy.Connection, pCopy.ReadOnly );
-			}
-			else
-			{
-				InitXmlPlaylists_SelectionPlay( -1, Editors.editorPlaylists.ContentConnectionMode.Direct, false );
-			}
-		}
-	
-		public override string ToString()
-		{
-			return this.ToString( 0 );
-		}
-
-		public string ToString( int tabLevel )
-		{
-			String lRet	= "";
-
-			lRet	+= readOnly ? "(RO) " : "";
-			lRet	= lRet + GTGlobal.StringManager.AddTab( tabLevel ) + "Id=" + id.ToString() + ", Connection=" + connection.ToString();
-
-			return lRet;
-		}
-	}
-
-	public class XmlPlaylists_BaseSteps
-	{
-		private List<XmlPlaylists_Step>	steps					= null;
-		/// <summary>
-		/// Length is stored on its own and is not kept in step with Steps. Only the constructor
-		/// that takes pIdMin/pIdMax sets it from the list count, so use Count for the number of
-		/// steps actually held.
-		/// </summary>
-		private int						length					= 0;
-		private int						maxLength				= 0;
-		private int						idMin					= -1;
-		private int						idMax					= -1;
-		private int						languageStepContentOffset = 0;
-		private bool					readOnly				= false;
-
-		#region properties
-
-		[XmlElement( "Step" )]
-		public List<XmlPlaylists_Step> Steps
-		{
-			// Keeps a copy of the given list; the step objects are shared with the caller. Length
-			// is not updated here.
-			set { steps = new List<XmlPlaylists_Step>( value ); }
-			get { return steps; }
-		}
-
-		[XmlAttribute("Length")]
-		public int Length
-		{
-			set { length = value; }
-			get { return length; }
-		}
-
-		[XmlAttribute("MaxLength")]
-		public int MaxLength
-		{
-			set { maxLength = value; }
-			get { return maxLength; }
-		}
-
-		[XmlAttribute("IdMin")]
-		public int IdMin
-		{
-			set { idMin = value; }
-			get { return idMin; }
-		}
-
-		[XmlAttribute("IdMax")]
-		public int IdMax
-		{
-			set { idMax = value; }
-			get { return idMax; }
-		}
-
-		[XmlAttribute("LanguageStepContentOffset")]
-		public int LanguageStepContentOffset
-		{
-			set { languageStepContentOffset = value; }
-			get { return languageStepContentOffset; }
-		}
-
-		/// <summary>
-		/// The Types, Ids, Times and Sounds lists are rebuilt on every read, one entry per step and
-		/// in step order. Changing them does not change the steps.
-		/// </summary>
-		[XmlIgnore]
-		public List<MediaType> Types
-		{
-			get
-			{
-				List<MediaType>	lRet	= new List<MediaType>();
-				if( steps != null )
-				{
-					for( int i=0; i<steps.Count; i++ )
-					{
-						lRet.Add( steps[i].ContentType );
-					}
-				}
-
-				return lRet;
-			}
-		}
-
-		[XmlIgnore]
-		public List<int> Ids
-		{
-			get
-			{
-				List<int>	lRet	= new List<int>();
-				if( steps != null )
-				{
-					for( int i=0; i<steps.Count; i++ )
-					{
-						lRet.Add( steps[i].ContentId );
-					}
-				}
-
-				return lRet;
-			}
-		}
-
-		[XmlIgnore]
-		public List<int> Times
-		{
-			get
-			{
-				List<int>	lRet	= new List<int>();
-				if( steps != null )
-				{
-					for( int i=0; i<steps.Count; i++ )
-					{
-						lRet.Add( steps[i].ContentDuration );
-					}
-				}
-
-				return lRet;
-			}
-		}
-
-		[XmlIgnore]
-		public List<bool> Sounds
-		{
-			get
-			{
-				List<bool>	lRet	= new List<bool>();
-				if( steps != null )
-				{
-					for( int i=0; i<steps.Count; i++ )
-					{
-						lRet.Add( steps[i].ContentSound );
-					}
-				}
-
-				return lRet;
-			}
-		}
-
-		[XmlIgnore]
-		public int Count
-		{
-			get
-			{
-				// Counts the steps actually held, which can differ from Length.
-				return Steps.Count;
-			}
-		}
-
-		[XmlAttribute("GTReadOnly")]
-		[DefaultValueAttribute( "false" )]
-		public string ReadOnlyString
-		{
-			set { readOnly = (value.ToUpper() == bool.TrueString.ToUpper() ); }
-			get { return readOnly.ToString(); }
-		}
-
-		[XmlIgnore]
-		public bool ReadOnly
-		{
-			set { readOnly = value; }
-			get { return readOnly; }
-		}
-
-		/// <summary>
-		/// True if the whole block is locked or any step reports a lock, including locks inside a
-		/// step's language steps. The search stops at the first hit.
-		/// </summary>
-		[XmlIgnore]
-		public bool HasLocks
-		{
-			get
-			{
-				bool lRet	= readOnly;
-
-				if( !lRet && steps != null )
-				{
-					for ( int i=0; i<steps.Count && !lRet; i++ )
-					{
-						lRet	= steps[i].HasLocks;
-					}
-				}
-
-				return lRet;
-			}
-		}
-		#endregion
-
-		public XmlPlaylists_BaseSteps()
-		{
-			// MaxLength defaults to 32 in every constructor that is not given a value.
-			InitXmlPlaylists_BaseSteps( 0,
-										32,
-										-1,
-										-1,
-										0,
-										null,
-										false );
-		}
-
-		public XmlPlaylists_BaseSteps( int pIdMin, int pIdMax, int pLanguageStepContentOffset, List<XmlPlaylists_Step> pSteps )
-		{
-			if( pSteps != null )
-			{
-				// Length is taken from the list's count at construction time.
-				InitXmlPlaylists_BaseSteps( pSteps.Count,
-											32,
-											pIdMin,
-											pIdMax,
-											pLanguageStepContentOffset,
-											pSteps,
-											false );
-			}
-			else
-			{
-				InitXmlPlaylists_BaseSteps( 0,
-											32,
-											pIdMin,
-											pIdMax,
-											pLanguageStepContentOffset,
-											null,
-											false );
-			}
-		}
-
-		public XmlPlaylists_BaseSteps( int pLength, int pMaxLength, int pIdMin, int pIdMax, int pLanguageStepContentOffset, List<XmlPlaylists_Step> pSteps )
-		{
-			InitXmlPlaylists_BaseSteps( pLength,
-										pMaxLength,
-										pIdMin,
-										pIdMax,
-										pLanguageStepContentOffset,
-										pSteps,
-										false );
-		}
-
-		public XmlPlaylists_BaseSteps( int pLength, int pMaxLength, int pIdMin, int pIdMax, int pLanguageStepContentOffset, List<XmlPlaylists_Step> pSteps, bool pReadOnly )
-		{
-			InitXmlPlaylists_BaseSteps( pLength,
-										pMaxLength,
-										pIdMin,
-										pIdMax,
-										pLanguageStepContentOffset,
-										pSteps,
-										pReadOnly );
-		}
-
-		private void InitXmlPlaylists_BaseSteps( int pLength, int pMaxLength, int pIdMin, int pIdMax, int pLanguageStepContentOffset, List<XmlPlaylists_Step> pSteps, bool pReadOnly )
-		{
-			length					= pLength;
-			maxLength				= pMaxLength;
-			idMin					= pIdMin;
-			idMax					= pIdMax;
-			languageStepContentOffset = pLanguageStepContentOffset;
-			readOnly				= pReadOnly;
-
-			if( pSteps != null )
-			{
-				steps				= new List<XmlPlaylists_Step>( pSteps );
-			}
-			else
-			{
-				steps				= new List<XmlPlaylists_Step>();
-			}
-		}
-
-		/// <summary>
-		/// Shallow copy: the step list is new, but the XmlPlaylists_Step objects are shared with
-		/// pCopy. Copy the steps themselves if the two must be edited separately.
-		/// </summary>
-		public XmlPlaylists_BaseSteps( XmlPlaylists_BaseSteps pCopy )
-		{
-			if( pCopy != null )
-			{
-				InitXmlPlaylists_BaseSteps( pCopy.Length,
-											pCopy.MaxLength,
-											pCopy.IdMin,
-											pCopy.IdMax,
-											pCopy.LanguageStepContentOffset,
-											pCopy.Steps,
-											pCopy.ReadOnly );
-			}
-			else
-			{
-				InitXmlPlaylists_BaseSteps( 0,
-											32,
-											-1,
-											-1,
-											0,
-											null,
-											false );
-			}
-		}
-	
-		public override string ToString()
-		{
-			return this.ToString( 0 );
-		}
-
-		/// <summary>
-		/// Writes the header line, then each step one indent level deeper.
-		/// </summary>
-		public string ToString( int tabLevel )
-		{
-			String lRet	= "";
-
-			lRet	= lRet + GTGlobal.StringManager.AddTab( tabLevel ) + (readOnly ? "(RO) " : "") + "Length=" + length.ToString() + ", MaxLength=" + maxLength.ToString() + ", IdMin=" + idMin.ToString() + ", IdMax=" + idMax.ToString() + ", LanguageStepContentOffset=" + languageStepContentOffset.ToString() + Environment.NewLine;
-
-			if( steps != null )
-			{
-				lRet	= lRet + GTGlobal.StringManager.AddTab( tabLevel ) + "Steps";
-				foreach ( XmlPlaylists_Step step in steps )
-				{
-					lRet	+= step.ToString( tabLevel + 1 );
-				}
-			}
-
-			return lRet;
-		}
-	}
-
-	public class XmlPlaylists_SelectionPlayTypes
-	{
-		private List<XmlPlaylists_SelectionPlayType>	types		= null;
-		
-		#region properties
-
-		[XmlElement( "SelectionPlayType" )]
-		public List<XmlPlaylists_SelectionPlayType> Types
-		{
-			set { types = new List<XmlPlaylists_SelectionPlayType>( value ); }
-			get { return types; }
-		}
-
-		/// <summary>
-		/// The collection has no lock of its own; it reports true only when some entry is
-		/// read-only.
-		/// </summary>
-		[XmlIgnore]
-		public bool HasLocks
-		{
-			get
-			{
-				bool lRet	= false;
-
-				if( !lRet && types != null )
-				{
-					for( int i=0; i<types.Count && !lRet; i++ )
-					{
-						lRet	= types[i].HasLocks;
-					}
-				}
-
-				return lRet;
-			}
-		}
-		#endregion
-
-		public XmlPlaylists_SelectionPlayTypes()
-		{
-			InitXmlPlaylists_SelectionPlayTypes( null );
-		}
-
-		public XmlPlaylists_SelectionPlayTypes( List<XmlPlaylists_SelectionPlayType> pTypes )
-		{
-			InitXmlPlaylists_SelectionPlayTypes( pTypes );
-		}
-
-		private void InitXmlPlaylists_SelectionPlayTypes( List<XmlPlaylists_SelectionPlayType> pTypes )
-		{
-			if( pTypes != null )
-			{
-				types		= new List<XmlPlaylists_SelectionPlayType>( pTypes );
-			}
-			else
-			{
-				types		= new List<XmlPlaylists_SelectionPlayType>();
-			}
-		}
-
-		/// <summary>
-		/// Copies the list of entries; the entries themselves are shared with pCopy.
-		/// </summary>
-		public XmlPlaylists_SelectionPlayTypes( XmlPlaylists_SelectionPlayTypes pCopy )
-		{
-			if( pCopy != null )
-			{
-				types		= new List<XmlPlaylists_SelectionPlayType>( pCopy.Types );
-			}
-			else
-			{
-				InitXmlPlaylists_SelectionPlayTypes( null );
-			}
-		}
-	
-		public override string ToString()
-		{
-			return this.ToString( 0 );
-		}
-
-		public string ToString( int tabLevel )
-		{
-			String lRet	= "";
-
-			if( types != null )
-			{
-				lRet	= lRet + GTGlobal.StringManager.AddTab( tabLevel ) + "SelectionPlayTypes";
-				foreach ( XmlPlaylists_SelectionPlayType type in types )
-				{
-					lRet	+= type.ToString( tabLevel + 1 );
-				}
-			}
-
-			return lRet;
-		}
-
-		/// <summary>
-		/// Looks up the entry whose Id equals the step number. It returns the first match when Ids
-		/// repeat, and null when none matches.
-		/// </summary>
-		public XmlPlaylists_SelectionPlayType GetConnection( int pStepNumber )
-		{
-			XmlPlaylists_SelectionPlayType lRet	= null;
-
-			if( types != null )
-			{
-				lRet	= types.Find( delegate( XmlPlaylists_SelectionPlayType t ) { return t.Id == pStepNumber; } );
-			}
-
-			return lRet;
-		}
-	}
+    /// <summary>
+    /// Wraps the playlists root together with its XmlSerializer, a status value and the opened,
+    /// loaded and edited flags. Open must succeed before Load, and Load must succeed before Save,
+    /// SetReady and SetEdited take effect.
+    /// </summary>
+    public class XmlPlaylists
+    {
+        private string fileName = "";
+        private XmlPlaylists_Playlists playlists = null;
+        private GigaTouchGlobal.XmlStatus status = GigaTouchGlobal.XmlStatus.Closed;
+        //xml serializer
+        private XmlSerializer ser = null;
+        private Boolean statusOpened = false;
+        private Boolean statusLoaded = false;
+        private Boolean statusEdited = false;
+
+        public XmlPlaylists_Playlists Playlists
+        {
+            get { return playlists; }
+            // The setter stores a new XmlPlaylists_Playlists built from value. The getter returns
+            // that new object, not the one passed in.
+            set { playlists = new XmlPlaylists_Playlists(value); }
+        }
+
+        /// <summary>
+        /// lo stato dell'xml.
+        /// </summary>
+        public GigaTouchGlobal.XmlStatus Status
+        {
+            get
+            {
+                return status;
+            }
+            set
+            {
+                // Setting Status from outside also marks the object as loaded, which enables Save,
+                // SetReady and SetEdited without calling Load.
+                status = value;
+                statusLoaded = true;
+            }
+        }
+
+        /// <summary>
+        /// indica se si sono effettuate modifiche dall'ultimo caricamento o salvataggio
+        /// </summary>
+        public Boolean IsEdited
+        {
+            get { return statusEdited; }
+        }
+
+        /// <summary>
+        /// verifica se esistono dei lock, controlla sin dove arriva la gerarchia dell'xml. per alcuni nodi mancano i gestori di lock,
+        /// quindi questo metodo è incompleto.
+        /// </summary>
+        [XmlIgnore]
+        public Boolean HasLocks
+        {
+            get
+            {
+                Boolean hasLocks = false;
+                if (!hasLocks)
+                {
+                    // With playlists null this reports no locks.
+                    if (playlists != null)
+                    {
+                        hasLocks = playlists.HasLocks;
+                    }
+                }
+                return hasLocks;
+            }
+        }
+
+        public XmlPlaylists()
+        {
+            InitPlaylists(null);
+        }
+
+        /// <summary>
+        /// crea l'oggetto a partire dalle playlists passate
+        /// </summary>
+        public XmlPlaylists(XmlPlaylists_Playlists pPlaylists)
+        {
+            InitPlaylists(pPlaylists);
+        }
+
+        /// <summary>
+        /// If constructing the serializer throws, the error is logged and ser stays null. Status
+        /// still ends at Created.
+        /// </summary>
+        private void InitPlaylists(XmlPlaylists_Playlists pPlaylists)
+        {
+            status = GigaTouchGlobal.XmlStatus.Creating;
+            if (pPlaylists != null)
+            {
+                playlists = new XmlPlaylists_Playlists(pPlaylists);
+            }
+            else
+            {
+                playlists = new XmlPlaylists_Playlists();
+            }
+            //serializzatore/deserializzatore
+            try
+            {
+                ser = new XmlSerializer(typeof(XmlPlaylists_Playlists));
+            }
+            catch (Exception ex)
+            {
+                GigaTouchGlobal.WriteException(ex);
+            }
+            status = GigaTouchGlobal.XmlStatus.Created;
+        }
+
+        /// <summary>
+        /// crea l'oggetto pCopia
+        /// </summary>
+        public XmlPlaylists(XmlPlaylists pCopy)
+        {
+            status = GigaTouchGlobal.XmlStatus.Creating;
+            if (pCopy != null)
+            {
+                playlists = new XmlPlaylists_Playlists(pCopy.Playlists);
+                fileName = pCopy.fileName;
+                //serializzatore/deserializzatore
+                try
+                {
+                    ser = new XmlSerializer(typeof(XmlPlaylists_Playlists));
+                }
+                catch (Exception ex)
+                {
+                    GigaTouchGlobal.WriteException(ex);
+                }
+                status = GigaTouchGlobal.XmlStatus.Created;
+            }
+            else
+            {
+                InitPlaylists(null);
+            }
+        }
+
+
+
+        /// <summary>
+        /// passa la lista del contenuto in formato stringa
+        /// </summary>
+        public override string ToString()
+        {
+            return ToString(0);
+        }
+
+        /// <summary>
+        /// passa la lista del contenuto in formato stringa
+        /// </summary>
+        public string ToString(int tabLevel)
+        {
+            string message = "";
+            if (playlists != null)
+            {
+                message += playlists.ToString(tabLevel + 1);
+            }
+            return message;
+        }
+
+
+        public GigaTouchGlobal.RetCodes IsValidSyntax(string filePath, SyntaxChecker xmlChecker, out List<string> errorMessages)
+        {
+            GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Ok;
+            SyntaxChecker.SyntaxRetCodes retCode_SyntaxChecker = SyntaxChecker.SyntaxRetCodes.Ok;
+            status = GigaTouchGlobal.XmlStatus.CheckingSyntax;
+            errorMessages = new List<string>();
+            //verifica della sintassi.
+            xmlChecker.XmlFile = SystemUtil.GetFileName_noExt(fileName);
+            xmlChecker.XmlPath = filePath;
+            retCode_SyntaxChecker = xmlChecker.CheckXmlSyntax(out errorMessages);
+            switch (retCode_SyntaxChecker)
+            {
+                case SyntaxChecker.SyntaxRetCodes.Ok:
+                    retCode = GigaTouchGlobal.RetCodes.Ok;
+                    break;
+                case SyntaxChecker.SyntaxRetCodes.Exception:
+                    retCode = GigaTouchGlobal.RetCodes.Exception;
+                    break;
+                case SyntaxChecker.SyntaxRetCodes.SyntaxCheckFailed:
+                    retCode = GigaTouchGlobal.RetCodes.SyntaxCheckFailed;
+                    break;
+                // A checker code that is not listed leaves retCode at Ok.
+                default:
+                    break;
+            }
+            // On any failure status stays at CheckingSyntax, which SetReady does not accept.
+            if (retCode == GigaTouchGlobal.RetCodes.Ok)
+            {
+                status = GigaTouchGlobal.XmlStatus.CheckedSyntax;
+            }
+            return retCode;
+        }
+
+        public GigaTouchGlobal.RetCodes IsValidSchema(string filePath, SchemaChecker xsdChecker, out List<string> errorMessages)
+        {
+            SchemaChecker.SchemaRetCodes retCode_SchemaChecker = SchemaChecker.SchemaRetCodes.Ok;
+            GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Ok;
+            status = GigaTouchGlobal.XmlStatus.CheckingSchema;
+            errorMessages = new List<string>();
+            xsdChecker.XmlFile = SystemUtil.GetFileName_noExt(fileName);
+            xsdChecker.XmlPath = filePath;
+            // The schema is named after the file name without extension and is looked up under
+            // ResourceFilesPath\XsdSchemas. For example, "Playlists.xml" is checked against the
+            // "Playlists" schema in that folder.
+            retCode_SchemaChecker = xsdChecker.CheckXmlOnSchema(SystemUtil.GetFileName_noExt(fileName), GigaTouch.GTGlobal.PathManager.ResourceFilesPath + "\\XsdSchemas", out errorMessages);
+            switch (retCode_SchemaChecker)
+            {
+                case SchemaChecker.SchemaRetCodes.Ok:
+                    retCode = GigaTouchGlobal.RetCodes.Ok;
+                    break;
+                case SchemaChecker.SchemaRetCodes.Exception:
+                    retCode = GigaTouchGlobal.RetCodes.Exception;
+                    break;
+                case SchemaChecker.SchemaRetCodes.SchemaCheckFailed:
+                    retCode = GigaTouchGlobal.RetCodes.SchemaCheckFailed;
+                    break;
+                case SchemaChecker.SchemaRetCodes.SchemaFileNotFound:
+                    retCode = GigaTouchGlobal.RetCodes.SchemaFileNotFound;
+                    break;
+            }
+            if (retCode == GigaTouchGlobal.RetCodes.Ok)
+            {
+                status = GigaTouchGlobal.XmlStatus.CheckedSchema;
+            }
+            return retCode;
+        }
+
+        public GigaTouchGlobal.RetCodes IsValidLogic(out List<string> errorMessages)
+        {
+            GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Ok;
+            status = GigaTouchGlobal.XmlStatus.CheckingLogic;
+            errorMessages = new List<string>();
+            List<int> _intList_Pictures = null;
+            List<int> _intList_Animations = null;
+            string _message_Picture = "";
+            string _message_Animation = "";
+            status = GigaTouchGlobal.XmlStatus.CheckingLogic;
+            errorMessages = new List<string>();
+            //verifica unicità degli id img/video nella selezione diretta.
+            if (playlists != null)
+            {
+                if (playlists.Playlists != null)
+                {
+                    // A new id list is built for each playlist, so the same id in two different
+                    // playlists is not a duplicate. Each repeat is listed again. For example,
+                    // picture ids 3, 5, 3, 3 in Standby give "Standby <DuplicatePictureID>: 3, 3".
+                    // All playlists share one message, and its prefix names the playlist where the
+                    // first duplicate was found.
+                    for (int p = 0; p < playlists.Playlists.Count; p++)
+                    {
+                        if ((playlists.Playlists[p].Pictures != null) && (playlists.Playlists[p].Pictures.Pictures != null))
+                        {
+                            _intList_Pictures = new List<int>();
+                            foreach (XmlPlaylists_Picture _picture in playlists.Playlists[p].Pictures.Pictures)
+                            {
+                                if (_intList_Pictures.Contains(_picture.Id) == false)
+                                {
+                                    _intList_Pictures.Add(_picture.Id);
+                                }
+                                else
+                                {
+                                    retCode = GigaTouchGlobal.RetCodes.LogicCheckFailed;
+                                    if (_message_Picture == "")
+                                    {
+                                        _message_Picture =
+                                            playlists.Playlists[p].PlaylistType.ToString() +
+                                            " " + GigaTouch.Localization.LocalizationManager.GetString("DuplicatePictureID") + ": ";
+                                    }
+                                    else
+                                    {
+                                        _message_Picture += ", ";
+                                    }
+                                    _message_Picture += _picture.Id;
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            if (_message_Picture != "")
+            {
+                errorMessages.Add(_message_Picture);
+            }
+            //verifica unicità degli id delle animazioni.
+            if (playlists != null)
+            {
+                if (playlists.Playlists != null)
+                {
+                    for (int p = 0; p < playlists.Playlists.Count; p++)
+                    {
+
+                        if ((playlists.Playlists[p].Animations != null) && (playlists.Playlists[p].Animations.Animations != null))
+                        {
+                            _intList_Animations = new List<int>();
+                            foreach (XmlPlaylists_Animation _animation in playlists.Playlists[p].Animations.Animations)
+                            {
+                                if (_intList_Animations.Contains(_animation.Id) == false)
+                                {
+                                    _intList_Animations.Add(_animation.Id);
+                                }
+                                else
+                                {
+                                    retCode = GigaTouchGlobal.RetCodes.LogicCheckFailed;
+                                    if (_message_Animation == "")
+                                    {
+                                        _message_Animation =
+                                            playlists.Playlists[p].PlaylistType.ToString() +
+                                            " " + GigaTouch.Localization.LocalizationManager.GetString("DuplicateAnimationID") + ": ";
+                                    }
+                                    else
+                                    {
+                                        _message_Animation += ", ";
+                                    }
+                                    _message_Animation += _animation.Id;
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            if (_message_Animation != "")
+            {
+                errorMessages.Add(_message_Animation);
+            }
+            // Passing the logic check moves status straight to Ready rather than CheckedLogic.
+            if (retCode == GigaTouchGlobal.RetCodes.Ok)
+            {
+                status = GigaTouchGlobal.XmlStatus.Ready;
+            }
+            return retCode;
+        }
+
+        /// <summary>
+        /// verifica l'apertura del file.
+        /// </summary>
+        public GigaTouchGlobal.RetCodes Open(string pFilePath, string pFileName, out List<string> errorMessages)
+        {
+            GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Ok;
+            string _message = "";
+            status = GigaTouchGlobal.XmlStatus.Opening;
+            // fileName is stored before any check, so it keeps the new name even when opening
+            // fails.
+            fileName = pFileName;
+            errorMessages = new List<string>();
+            try
+            {
+                if (ser == null)
+                {
+                    ser = new XmlSerializer(typeof(XmlPlaylists_Playlists));
+                }
+                // An empty path skips the directory check, and the file is then looked up as "\"
+                // followed by the name.
+                if (System.IO.Directory.Exists(pFilePath) || (pFilePath == ""))
+                {
+                    //controlla se ci sono caratteri non accettabili nel nome del file.
+                    _message = GigaTouch.GTGlobal.StringManager.InvalidCharsInName(fileName);
+                    if (_message != "")
+                    {
+                        errorMessages.Add("Apertura file con i parametri globali: (" + pFilePath + "\\" + fileName + ") caratteri non accettabili individuati: " + _message);
+                        retCode = GigaTouchGlobal.RetCodes.FileNameInvalid;
+                    }
+                    else
+                    {
+                        if (!System.IO.File.Exists(pFilePath + "\\" + fileName))
+                        {
+                            retCode = GigaTouchGlobal.RetCodes.FileDoesNotExist;
+                        }
+                    }
+                }
+                else
+                {
+                    retCode = GigaTouchGlobal.RetCodes.PathDoesNotExist;
+                }
+            }
+            catch (Exception ex)
+            {
+                retCode = GigaTouchGlobal.WriteException(ex);
+            }
+            if (retCode == GigaTouchGlobal.RetCodes.Ok)
+            {
+                status = GigaTouchGlobal.XmlStatus.Opened;
+                statusOpened = true;
+            }
+            else
+            {
+                // Super users also get the full path. Everyone gets the problem and solution lines
+                // for the return code.
+                if (Program.SuperUser)
+                {
+                    errorMessages.Add(pFilePath + "\\" + fileName);
+                }
+                errorMessages.Add(GigaTouchGlobal.DefaultString_Problem + ": " + GigaTouchGlobal.RetCodesToString(retCode));
+                errorMessages.Add(GigaTouchGlobal.DefaultString_Solution + ": " + GigaTouchGlobal.RetCodesToSolution(retCode));
+            }
+            return retCode;
+        }
+
+        /// <summary>
+        /// salva il file convertendo l'oggetto in formato xml.
+        /// </summary>
+        public GigaTouchGlobal.RetCodes Save(string pFilePath, GigaTouchGlobal.SaveMode saveMode, Boolean forceIfNotEdited = false)
+        {
+            GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Ok;
+            // Saving needs a successful Load or a Status assignment first. Unchanged content
+            // returns SaveUnnecessary unless forceIfNotEdited is true. The file name comes from
+            // the last Open, and pFilePath is only the folder.
+            if (statusLoaded)
+            {
+                if (statusEdited || forceIfNotEdited)
+                {
+                    //ordinamento.
+                    Sort();
+                    //serializzazione.
+                    retCode = Serialize(pFilePath, saveMode);
+                }
+                else
+                {
+                    retCode = GigaTouchGlobal.RetCodes.SaveUnnecessary;
+                }
+            }
+            else
+            {
+                retCode = GigaTouchGlobal.RetCodes.Closed;
+            }
+            if (retCode == GigaTouchGlobal.RetCodes.Ok)
+            {
+                // The edited flag is cleared only when the file was written, so a failed save
+                // still reports pending edits.
+                statusEdited = false;
+            }
+            return retCode;
+        }
+
+        /// <summary>
+        /// scrive il file xml sul percorso impostato.
+        /// </summary>
+        private GigaTouchGlobal.RetCodes Serialize(string pFilePath)
+        {
+            return Serialize(pFilePath, GigaTouchGlobal.SaveMode.Overwrite);
+        }
+
+        /// <summary>
+        /// scrive il file xml sul percorso impostato.
+        /// </summary>
+        private GigaTouchGlobal.RetCodes Serialize(string pFilePath, GigaTouchGlobal.SaveMode saveMode)
+        {
+            // Output is indented UTF-8. CloseOutput makes writer.Close also close the file stream.
+            XmlWriter writer = null;
+            XmlWriterSettings settings = new XmlWriterSettings();
+            GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Ok;
+            status = GigaTouchGlobal.XmlStatus.Saving;
+            try
+            {
+                //apertura del file.
+                if (System.IO.File.Exists(pFilePath + "\\" + fileName))
+                {
+                    if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
+                    {
+                        retCode = GigaTouchGlobal.RetCodes.Ok;
+                    }
+                    else
+                    {
+                        retCode = GigaTouchGlobal.RetCodes.FileExists;
+                    }
+                }
+                if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                {
+                    //preparazione xml header.
+                    settings.Indent = true;
+                    settings.NewLineOnAttributes = false;
+                    settings.Encoding = System.Text.Encoding.UTF8;
+                    settings.CloseOutput = true;
+                    writer = XmlWriter.Create(pFilePath + "\\" + fileName + ".tmp", settings);
+                    //serializzazione.
+                    ser.Serialize(writer, playlists);
+                    //chiusura del file.
+                    writer.Close();
+                    // In Overwrite mode the existing file is replaced only once the new one is
+                    // written whole.
+                    if (System.IO.File.Exists(pFilePath + "\\" + fileName))
+                    {
+                        retCode = SystemUtil.DeleteFile(pFilePath + "\\" + fileName);
+                    }
+                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        System.IO.File.Move(pFilePath + "\\" + fileName + ".tmp", pFilePath + "\\" + fileName);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // The writer is closed here only if it is still open, so the output file is
+                // released after a failed serialization. On failure status stays at Saving.
+                if ((writer != null) &&
+                    (writer.WriteState != WriteState.Closed))
+                {
+                    writer.Close();
+                }
+                retCode = GigaTouchGlobal.WriteException(ex);
+            }
+            finally
+            {
+                //elimina la memorizzazione del writer.
+                writer = null;
+            }
+            if (retCode == GigaTouchGlobal.RetCodes.Ok)
+            {
+                status = GigaTouchGlobal.XmlStatus.Ready;
+            }
+            return retCode;
+        }
+
+        /// <summary>
+        /// caricamento del file.
+        /// </summary>
+        public GigaTouchGlobal.RetCodes Load(string pFilePath)
+        {
+            GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Ok;
+            // Only a successful Open sets statusOpened, and it also sets the fileName that
+            // Deserialize appends to pFilePath.
+            if (statusOpened)
+            {
+                retCode = Deserialize(pFilePath);
+            }
+            else
+            {
+                retCode = GigaTouchGlobal.RetCodes.Closed;
+            }
+            if (retCode == GigaTouchGlobal.RetCodes.Ok)
+            {
+                statusLoaded = true;
+            }
+            return retCode;
+        }
+
+        /// <summary>
+        /// carica il file xml e passa alla conversione da xml a oggetto.
+        /// </summary>
+        private GigaTouchGlobal.RetCodes Deserialize(string pFilePath)
+        {
+            XmlReader reader = null;
+            XmlReaderSettings settings = new XmlReaderSettings();
+            GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Ok;
+            status = GigaTouchGlobal.XmlStatus.Loading;
+            try
+            {
+                //lettura del file.
+                settings.CloseInput = true;
+                // CloseInput makes reader.Close also release the file.
+                reader = XmlReader.Create(pFilePath + "\\" + fileName, settings);
+                // If ser.Deserialize throws, playlists keeps this fresh empty object. A failed
+                // load therefore drops the previous content instead of keeping it.
+                playlists = new XmlPlaylists_Playlists();
+                playlists = (XmlPlaylists_Playlists)ser.Deserialize(reader);
+                reader.Close();
+            }
+            catch (Exception ex)
+            {
+                retCode = GigaTouchGlobal.WriteException(ex);
+            }
+            finally
+            {
+                reader = null;
+            }
+            if (retCode == GigaTouchGlobal.RetCodes.Ok)
+            {
+                status = GigaTouchGlobal.XmlStatus.Loaded;
+            }
+            return retCode;
+        }
+
+        /// <summary>
+        /// chiude il file memorizzato sul disco.
+        /// </summary>
+        public GigaTouchGlobal.RetCodes Close()
+        {
+            // The serializer is dropped, and the next Open builds it again. The loaded flag is
+            // cleared, so Save returns Closed until Load runs again. Playlists, fileName and the
+            // opened and edited flags keep their values.
+            int retCode = 0;
+            status = GigaTouchGlobal.XmlStatus.Closing;
+            //elimina la memorizzazione del serializzatore.
+            ser = null;
+            statusLoaded = false;
+            if (retCode == 0)
+            {
+                status = GigaTouchGlobal.XmlStatus.Closed;
+            }
+            return (GigaTouchGlobal.RetCodes)retCode;
+        }
+
+        /// <summary>
+        /// imposta lo stato dell'xml a ready se è stato caricato e verificato.
+        /// </summary>
+        public GigaTouchGlobal.RetCodes SetReady()
+        {
+            GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Fail;
+            if (statusLoaded)
+            {
+                // Only Loaded, CheckedLogic and Ready can become Ready. Every other state returns
+                // Fail and keeps its status. Before a load the result is always Fail.
+                switch (status)
+                {
+                    case GigaTouchGlobal.XmlStatus.Loaded:
+                    case GigaTouchGlobal.XmlStatus.CheckedLogic:
+                    case GigaTouchGlobal.XmlStatus.Ready:
+                        retCode = GigaTouchGlobal.RetCodes.Ok;
+                        status = GigaTouchGlobal.XmlStatus.Ready;
+                        break;
+                    case GigaTouchGlobal.XmlStatus.Created:
+                    case GigaTouchGlobal.XmlStatus.CheckedName:
+                    case GigaTouchGlobal.XmlStatus.Unpacked:
+                    case GigaTouchGlobal.XmlStatus.CheckedVersion:
+                    case GigaTouchGlobal.XmlStatus.CheckedStructure:
+                    case GigaTouchGlobal.XmlStatus.Opened:
+                    case GigaTouchGlobal.XmlStatus.CheckedSyntax:
+                    case GigaTouchGlobal.XmlStatus.CheckedSchema:
+                    case GigaTouchGlobal.XmlStatus.Closed:
+                    case GigaTouchGlobal.XmlStatus.Packed:
+                    case GigaTouchGlobal.XmlStatus.Creating:
+                    case GigaTouchGlobal.XmlStatus.CheckingName:
+                    case GigaTouchGlobal.XmlStatus.Unpacking:
+                    case GigaTouchGlobal.XmlStatus.CheckingVersion:
+                    case GigaTouchGlobal.XmlStatus.CheckingStructure:
+                    case GigaTouchGlobal.XmlStatus.Opening:
+                    case GigaTouchGlobal.XmlStatus.CheckingSyntax:
+                    case GigaTouchGlobal.XmlStatus.CheckingSchema:
+                    case GigaTouchGlobal.XmlStatus.Loading:
+                    case GigaTouchGlobal.XmlStatus.CheckingLogic:
+                    case GigaTouchGlobal.XmlStatus.Closing:
+                    case GigaTouchGlobal.XmlStatus.Saving:
+                        break;
+                }
+            }
+            return retCode;
+        }
+
+        /// <summary>
+        /// imposta lo stato edited (usato per indicare se l'xml è stato modificato).
+        /// </summary>
+        public GigaTouchGlobal.RetCodes SetEdited(Boolean pStateToSet)
+        {
+            GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Fail;
+            if (statusLoaded)
+            {
+                // Before a load this returns Fail and the flag is left as it was.
+                statusEdited = pStateToSet;
+                retCode = GigaTouchGlobal.RetCodes.Ok;
+            }
+            return retCode;
+        }
+
+        public GigaTouchGlobal.RetCodes Sort()
+        {
+            return GigaTouchGlobal.RetCodes.Fail;
+        }
+
+        public GigaTouchGlobal.RetCodes SetPlaylistEdited(Editors.editorPlaylists.PlaylistType pType, Boolean pValue)
+        {
+            GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Ok;
+            int playlistIndex = -1;
+            try
+            {
+                playlistIndex = GetPlaylistIndex(pType);
+                if (playlistIndex >= 0)
+                {
+                    // Dispensing finds an index but matches neither branch, so no flag changes and
+                    // Ok is still returned. A playlist that is not found also returns Ok.
+                    if ((pType == Editors.editorPlaylists.PlaylistType.Standby) ||
+                        (pType == Editors.editorPlaylists.PlaylistType.Disabled) ||
+                        (pType == Editors.editorPlaylists.PlaylistType.Rotation))
+                    {
+                        playlists.Playlists[playlistIndex].StepsEdited = pValue;
+                    }
+                    else if (pType == Editors.editorPlaylists.PlaylistType.Direct)
+                    {
+                        playlists.Playlists[playlistIndex].SelectionStepsEdited = pValue;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                retCode = GigaTouchGlobal.WriteException(ex);
+            }
+            return retCode;
+        }
+
+        //restituisce il valore di modified della playlist, serve a valorizzare la palette (tab).
+        public Boolean GetPlaylistEdited(Editors.editorPlaylists.PlaylistType pType)
+        {
+            Boolean retVal = false;
+            int playlistIndex = -1;
+            try
+            {
+                playlistIndex = GetPlaylistIndex(pType);
+                if (playlistIndex >= 0)
+                {
+                    // Direct reads SelectionStepsEdited and Standby, Disabled and Rotation read
+                    // StepsEdited. Dispensing, a missing playlist or an exception give false.
+                    if ((pType == Editors.editorPlaylists.PlaylistType.Standby) ||
+                        (pType == Editors.editorPlaylists.PlaylistType.Disabled) ||
+                        (pType == Editors.editorPlaylists.PlaylistType.Rotation))
+                    {
+                        retVal = playlists.Playlists[playlistIndex].StepsEdited;
+                    }
+                    else if (pType == Editors.editorPlaylists.PlaylistType.Direct)
+                    {
+                        retVal = playlists.Playlists[playlistIndex].SelectionStepsEdited;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GigaTouchGlobal.WriteException(ex);
+            }
+            return retVal;
+        }
+
+        public int GetPlaylistIndex(Editors.editorPlaylists.PlaylistType pType)
+        {
+            int index = -1;
+            if (Playlists != null)
+            {
+                if (Playlists.Playlists != null)
+                {
+                    // Standby, Disabled and Dispensing each look up their own playlist. Every
+                    // other type, including Direct and Rotation, resolves to the Dispensing
+                    // playlist. Direct and Rotation share that playlist and are told apart by
+                    // SelectionSteps versus Steps. The result is -1 when the list is null or
+                    // nothing matches.
+                    if ((pType == Editors.editorPlaylists.PlaylistType.Standby) ||
+                        (pType == Editors.editorPlaylists.PlaylistType.Disabled) ||
+                        (pType == Editors.editorPlaylists.PlaylistType.Dispensing))
+                    {
+                        index = Playlists.Playlists.FindIndex(play => play.PlaylistType == pType);
+                    }
+                    else
+                    {
+                        index = Playlists.Playlists.FindIndex(play => play.PlaylistType == Editors.editorPlaylists.PlaylistType.Dispensing);
+                    }
+                }
+            }
+            return index;
+        }
+
+        public XmlPlaylists_Playlist GetPlaylist(Editors.editorPlaylists.PlaylistType pType)
+        {
+            // Null when GetPlaylistIndex finds no playlist for the type.
+            int _index = GetPlaylistIndex(pType);
+            if (_index >= 0)
+            {
+                return Playlists.Playlists[_index];
+            }
+            return null;
+        }
+
+        public int GetPlaylistScreenId(Editors.editorPlaylists.PlaylistType pType)
+        {
+            int retVal = -1;
+            int _index = GetPlaylistIndex(pType);
+            if (_index >= 0)
+            {
+                retVal = Playlists.Playlists[_index].ScreenId;
+            }
+            return retVal;
+        }
+
+        public int GetPlaylistPictureBoxId(Editors.editorPlaylists.PlaylistType pType)
+        {
+            int retVal = -1;
+            int _index = GetPlaylistIndex(pType);
+            if (_index >= 0)
+            {
+                retVal = Playlists.Playlists[_index].PictureBoxId;
+            }
+            return retVal;
+        }
+
+        public int GetPlaylistAnimationBoxId(Editors.editorPlaylists.PlaylistType pType)
+        {
+            int retVal = -1;
+            int _index = GetPlaylistIndex(pType);
+            if (_index >= 0)
+            {
+                retVal = Playlists.Playlists[_index].AnimationBoxId;
+            }
+            return retVal;
+        }
+
+        public int GetPlaylistIdMin(Editors.editorPlaylists.PlaylistType pType)
+        {
+            int retVal = -1;
+            int _index = GetPlaylistIndex(pType);
+            if (_index >= 0)
+            {
+                // Direct reads the range from SelectionSteps and every other type reads it from
+                // Steps. -1 means the playlist was not found.
+                if (pType == Editors.editorPlaylists.PlaylistType.Direct)
+                {
+                    retVal = Playlists.Playlists[_index].SelectionSteps.IdMin;
+                }
+                else
+                {
+                    retVal = Playlists.Playlists[_index].Steps.IdMin;
+                }
+            }
+            return retVal;
+        }
+
+        public int GetPlaylistIdMax(Editors.editorPlaylists.PlaylistType pType)
+        {
+            int retVal = -1;
+            int _index = GetPlaylistIndex(pType);
+            if (_index >= 0)
+            {
+                if (pType == Editors.editorPlaylists.PlaylistType.Direct)
+                {
+                    retVal = Playlists.Playlists[_index].SelectionSteps.IdMax;
+                }
+                else
+                {
+                    retVal = Playlists.Playlists[_index].Steps.IdMax;
+                }
+            }
+            return retVal;
+        }
+        
+        public int GetPlaylistLanguageStepContentOffset(Editors.editorPlaylists.PlaylistType pType)
+        {
+            // Unlike the other lookups, a missing playlist gives 0 here instead of -1.
+            int retVal = 0;
+            int _index = GetPlaylistIndex(pType);
+            if (_index >= 0)
+            {
+                if (pType == Editors.editorPlaylists.PlaylistType.Direct)
+                {
+                    retVal = Playlists.Playlists[_index].SelectionSteps.LanguageStepContentOffset;
+                }
+                else
+                {
+                    retVal = Playlists.Playlists[_index].Steps.LanguageStepContentOffset;
+                }
+            }
+            return retVal;
+        }
+
+        public int GetPlaylistTimeLimit(Editors.editorPlaylists.PlaylistType pType)
+        {
+            int retVal = -1;
+            int _index = GetPlaylistIndex(pType);
+            if (_index >= 0)
+            {
+                retVal = Playlists.Playlists[_index].TimeLimit;
+            }
+            return retVal;
+        }
+
+        /// <summary>
+        /// restituisce il path repository.
+        /// </summary>
+        public string GetPlaylistPath_Repository(Editors.editorPlaylists.PlaylistType pType)
+        {
+            string retVal = "";
+            int _index = GetPlaylistIndex(pType);
+            if (_index >= 0)
+            {
+                // Leading backslashes are removed. For example, "\\pics\\a" becomes "pics\\a". A
+                // missing playlist gives "".
+                retVal = Playlists.Playlists[_index].Path_Win.TrimStart(new char[] { '\\' });
+            }
+            return retVal;
+        }
+
+        /// <summary>
+        /// resituisce il path unpacked.
+        /// </summary>
+        public string GetPlaylistPath_Unpacked(Editors.editorPlaylists.PlaylistType pType)
+        {
+            string retVal = "";
+            int _index = GetPlaylistIndex(pType);
+            if (_index >= 0)
+            {
+                retVal = Playlists.Playlists[_index].Path_Win.TrimStart(new char[] { '\\' });
+            }
+            return retVal;
+        }
+
+        /// <summary>
+        /// resituisce il path linux.
+        /// </summary>
+        public string GetPlaylistPath_Linux(Editors.editorPlaylists.PlaylistType pType)
+        {
+            string retVal = "";
+            int _index = GetPlaylistIndex(pType);
+            if (_index >= 0)
+            {
+                retVal = Playlists.Playlists[_index].Path_Linux;
+            }
+            return retVal;
+        }
+
+        public Boolean GetPlaylistStepsReadOnly(Editors.editorPlaylists.PlaylistType pType)
+        {
+            Boolean retVal = false;
+            // With super permissions active and not ignored by the user config, steps are always
+            // reported as editable, whatever the playlist says. A missing playlist also gives
+            // false.
+            if (!Program.UserConfig.IgnoreSuperPermissions && Program.SuperDalteno && GigaTouchGlobal.CurrentPackage.MMI.IsDalteno)
+            {
+                retVal = false;
+            }
+            else
+            {
+                int _index = GetPlaylistIndex(pType);
+                if (_index >= 0)
+                {
+                    retVal = Playlists.Playlists[_index].Steps.ReadOnly;
+                }
+            }
+            return retVal;
+        }
+
+        public Boolean GetPlaylistSelectionStepsReadOnly(Editors.editorPlaylists.PlaylistType pType)
+        {
+            Boolean retVal = false;
+            // Same super-permission override as GetPlaylistStepsReadOnly, applied to the selection
+            // steps.
+            if (!Program.UserConfig.IgnoreSuperPermissions && Program.SuperDalteno && GigaTouchGlobal.CurrentPackage.MMI.IsDalteno)
+            {
+                retVal = false;
+            }
+            else
+            {
+                int _index = GetPlaylistIndex(pType);
+                if (_index >= 0)
+                {
+                    retVal = Playlists.Playlists[_index].SelectionSteps.ReadOnly;
+                }
+            }
+            return retVal;
+        }
+
+        /// <summary>
+        /// elimina tutti i duplicati degli xxx names nella playlist indicata.
+        /// </summary>
+        public List<string> GetUniqueFileDefinitionNames(Editors.editorPlaylists.PlaylistType pPlaylistType)
+        {
+            List<string> structureDefinitionNames = new List<string>();
+            List<string> fullNames = new List<string>();
+            List<int> imageIds = new List<int>();
+            List<long> fileSizes = new List<long>();
+            // Null means the lookup failed. An empty list means it worked but found no files in
+            // range. Each of these wrappers runs the full GetUniqueFiles scan.
+            if (GetUniqueFiles(pPlaylistType, out structureDefinitionNames, out fullNames, out imageIds, out fileSizes) != GigaTouchGlobal.RetCodes.Ok)
+            {
+                structureDefinitionNames = null;
+            }
+            return structureDefinitionNames;
+        }
+
+        /// <summary>
+        /// elimina tutti i duplicati dei fullnames nella playlist indicata.
+        /// </summary>
+        public List<string> GetUniqueFileFullnames(Editors.editorPlaylists.PlaylistType pPlaylistType)
+        {
+            List<string> structureDefinitionNames = new List<string>();
+            List<string> fullNames = new List<string>();
+            List<int> imageIds = new List<int>();
+            List<long> fileSizes = new List<long>();
+            if (GetUniqueFiles(pPlaylistType, out structureDefinitionNames, out fullNames, out imageIds, out fileSizes) != GigaTouchGlobal.RetCodes.Ok)
+            {
+                fullNames = null;
+            }
+            return fullNames;
+        }
+
+        /// <summary>
+        /// elimina tutti i duplicati degli image ids nella playlist indicata.
+        /// </summary>
+        public List<int> GetUniqueFileIds(Editors.editorPlaylists.PlaylistType pPlaylistType)
+        {
+            List<string> structureDefinitionNames = new List<string>();
+            List<string> fullNames = new List<string>();
+            List<int> imageIds = new List<int>();
+            List<long> fileSizes = new List<long>();
+            if (GetUniqueFiles(pPlaylistType, out structureDefinitionNames, out fullNames, out imageIds, out fileSizes) != GigaTouchGlobal.RetCodes.Ok)
+            {
+                imageIds = null;
+            }
+            return imageIds;
+        }
+
+        /// <summary>
+        /// elimina tutti i duplicati delle dimensioni del file nella playlist indicata.
+        /// </summary>
+        public List<long> GetUniqueFileSizes(Editors.editorPlaylists.PlaylistType pPlaylistType)
+        {
+            List<string> structureDefinitionNames = new List<string>();
+            List<string> fullNames = new List<string>();
+            List<int> imageIds = new List<int>();
+            List<long> fileSizes = new List<long>();
+            if (GetUniqueFiles(pPlaylistType, out structureDefinitionNames, out fullNames, out imageIds, out fileSizes) != GigaTouchGlobal.RetCodes.Ok)
+            {
+                fileSizes = null;
+            }
+            return fileSizes;
+        }
+
+        /// <summary>
+        /// restituisce elementi univoci (senza duplicati).
+        /// </summary>
+        public GigaTouchGlobal.RetCodes GetUniqueFiles(Editors.editorPlaylists.PlaylistType pPlaylistType, out List<string> pFullNames, out List<int> pIds)
+        {
+            List<string> _structureDefinitionNames = new List<string>();
+            List<long> _fileSizes = new List<long>();
+            pFullNames = new List<string>();
+            pIds = new List<int>();
+            return GetUniqueFiles(pPlaylistType, out _structureDefinitionNames, out pFullNames, out pIds, out _fileSizes);
+        }
+
+        /// <summary>
+        /// restituisce elementi univoci (senza duplicati).
+        /// </summary>
+        public GigaTouchGlobal.RetCodes GetUniqueFiles(Editors.editorPlaylists.PlaylistType pPlaylistType, out List<string> pDefinitionNames, out List<string> pFullNames, out List<int> pIds, out List<long> pSizes)
+        {
+            GigaTouchGlobal.RetCodes retCode = GigaTouchGlobal.RetCodes.Ok;
+            List<string> _definitionNames = new List<string>();
+            List<string> _fullNames = new List<string>();
+            List<int> _imageIds = new List<int>();
+            List<long> _fileSizes = new List<long>();
+            int _playlistIndex = -1;
+            Boolean _isDirect = false;
+            pDefinitionNames = new List<string>();
+            pFullNames = new List<string>();
+            pIds = new List<int>();
+            pSizes = new List<long>();
+            try
+            {
+                switch (pPlaylistType)
+                {
+                    case Editors.editorPlaylists.PlaylistType.Standby:
+                        _playlistIndex = GetPlaylistIndex(pPlaylistType);
+                        _isDirect = false;
+                        break;
+                    case Editors.editorPlaylists.PlaylistType.Disabled:
+                        _playlistIndex = GetPlaylistIndex(pPlaylistType);
+                        _isDirect = false;
+                        break;
+                    case Editors.editorPlaylists.PlaylistType.Direct:
+                        _playlistIndex = GetPlaylistIndex(Editors.editorPlaylists.PlaylistType.Dispensing);
+                        _isDirect = true;
+                        break;
+                    case Editors.editorPlaylists.PlaylistType.Rotation:
+                        _playlistIndex = GetPlaylistIndex(Editors.editorPlaylists.PlaylistType.Dispensing);
+                        _isDirect = false;
+                        break;
+                }
+                // A type outside the four switch cases, or a playlist that was not found, leaves
+                // _playlistIndex at -1. The list access then throws, and the catch turns that into
+                // the return code.
+                if (_isDirect)
+                {
+                    retCode = playlists.Playlists[_playlistIndex].GetUniquePicturesFiles(playlists.Playlists[_playlistIndex].SelectionSteps.IdMin, playlists.Playlists[_playlistIndex].SelectionSteps.IdMax, out _definitionNames, out _fullNames, out _imageIds, out _fileSizes);
+                }
+                else
+                {
+                    retCode = playlists.Playlists[_playlistIndex].GetUniquePicturesFiles(playlists.Playlists[_playlistIndex].Steps.IdMin, playlists.Playlists[_playlistIndex].Steps.IdMax, out _definitionNames, out _fullNames, out _imageIds, out _fileSizes);
+                }
+                // Only results from an Ok call are appended, and a null list from the playlist is
+                // skipped.
+                if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                {
+                    if (_definitionNames != null)
+                    {
+                        pDefinitionNames.AddRange(_definitionNames);
+                    }
+                    if (_fullNames != null)
+                    {
+                        pFullNames.AddRange(_fullNames);
+                    }
+                    if (_imageIds != null)
+                    {
+                        pIds.AddRange(_imageIds);
+                    }
+                    if (_fileSizes != null)
+                    {
+                        pSizes.AddRange(_fileSizes);
+                    }
+                }
+
+                //vale anche per le animazioni.
+                if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                {
+                    if (_isDirect)
+                    {
+                        retCode = playlists.Playlists[_playlistIndex].GetUniqueAnimationsFiles(playlists.Playlists[_playlistIndex].SelectionSteps.IdMin, playlists.Playlists[_playlistIndex].SelectionSteps.IdMax, out _definitionNames, out _fullNames, out _imageIds, out _fileSizes);
+                    }
+                    else
+                    {
+                        retCode = playlists.Playlists[_playlistIndex].GetUniqueAnimationsFiles(playlists.Playlists[_playlistIndex].Steps.IdMin, playlists.Playlists[_playlistIndex].Steps.IdMax, out _definitionNames, out _fullNames, out _imageIds, out _fileSizes);
+                    }
+                }
+                if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                {
+                    if (_definitionNames != null)
+                    {
+                        pDefinitionNames.AddRange(_definitionNames);
+                    }
+                    if (_fullNames != null)
+                    {
+                        pFullNames.AddRange(_fullNames);
+                    }
+                    if (_imageIds != null)
+                    {
+                        pIds.AddRange(_imageIds);
+                    }
+                    if (_fileSizes != null)
+                    {
+                        pSizes.AddRange(_fileSizes);
+                    }
+                }
+
+                //rimuove tutti i files al di fuori dell'intervallo di step delle playlists rispettive.
+                //serve anche per eliminare il pieno schermo in caso sia stato definito.
+                for (int _index = 0; _index < pIds.Count; _index++)
+                {
+                    if (_isDirect)
+                    {
+                        if ((pIds[_index] < playlists.Playlists[_playlistIndex].SelectionSteps.IdMin) ||
+                        (pIds[_index] > playlists.Playlists[_playlistIndex].SelectionSteps.IdMax))
+                        {
+                            pIds.RemoveAt(_index);
+                            pDefinitionNames.RemoveAt(_index);
+                            pFullNames.RemoveAt(_index);
+                            pSizes.RemoveAt(_index);
+                            _index--;
+                        }
+                    }
+                    else
+                    {
+                        if ((pIds[_index] < playlists.Playlists[_playlistIndex].Steps.IdMin) ||
+                        (pIds[_index] > playlists.Playlists[_playlistIndex].Steps.IdMax))
+                        {
+                            pIds.RemoveAt(_index);
+                            pDefinitionNames.RemoveAt(_index);
+                            pFullNames.RemoveAt(_index);
+                            pSizes.RemoveAt(_index);
+                            _index--;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                retCode = GigaTouchGlobal.WriteException(ex);
+            }
+            return retCode;
+        }
+
+        public GigaTouchGlobal.RetCodes AddPlaylistStep(Editors.editorPlaylists.PlaylistType pPlaylistType, out int pItemIndex)
+        {
+            GigaTouchGlobal.RetCodes retVal = GigaTouchGlobal.RetCodes.Ok;
+            int plIndex = -1;
+            pItemIndex = -1;
+            try
+            {
+                // Direct is rejected because it edits SelectionSteps, not Steps. A missing
+                // playlist returns Ok with pItemIndex left at -1.
+                if (pPlaylistType != Editors.editorPlaylists.PlaylistType.Direct)
+                {
+                    plIndex = GetPlaylistIndex(pPlaylistType);
+                    if (plIndex >= 0)
+                    {
+                        // The new step gets the current step count as its index, so steps numbered
+                        // 0..n-1 stay numbered by position.
+                        pItemIndex = playlists.Playlists[plIndex].Steps.Count;
+                        playlists.Playlists[plIndex].Steps.Steps.Add(new XmlPlaylists_Step(pItemIndex));
+                    }
+                }
+                else
+                {
+                    retVal = GigaTouchGlobal.RetCodes.CannotAddPlaylistStep;
+                }
+            }
+            catch (Exception ex)
+            {
+                retVal = GigaTouchGlobal.WriteException(ex);
+            }
+            return retVal;
+        }
+    }
 }

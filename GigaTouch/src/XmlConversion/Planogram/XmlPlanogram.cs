@@ -1,334 +1,622 @@
 using System;
+using System.Collections.Generic;
+using System.Text;
+
+using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
-using System.Collections.Generic;
-using System.ComponentModel;
-using GigaTouch;
-using GigaTouch.GTGlobal;
 
+using GigaTouch.GTGlobal;
 
 namespace GigaTouch.XmlConversion.Planogram
 {
     /// <summary>
-    /// XmlPlanogram_Position class.
-    /// 
-    /// This class holds the description of one position on planogram.
+    /// Wraps one planogram file and tracks where it stands: Open, then Load, then edits flagged
+    /// with SetEdited, then Save. Each step checks the flag set by the one before it.
     /// </summary>
-    public class XmlPlanogram_Position
+    public class XmlPlanogram
     {
-        private int     id              = -1; //Parameter compulsory of configured type: 1-99.
-        private string  productCode     = "000000";
+        private String fileName = "";
 
-        private bool    readOnly        = false;
+        private XmlPlanogram_Planogram planogram;
+        XmlSerializer ser;
 
-
-        /* GETTERS AND SETTERS ****************************************************************************/
-        [XmlAttribute(AttributeName = "Id")]
-        public int Id
-        {
-            get { return id; }
-            set { id = value; }
-        }
-
-        [XmlAttribute(AttributeName = "ProductCode")]
-        public string ProductCode
-        {
-            get { return productCode; }
-            set { productCode = value; }
-        }
-
-        /// <summary>
-        /// bool.ToString writes "True" or "False". Neither equals the "false" default string, so
-        /// XmlSerializer always writes the attribute.
-        /// </summary>
-        [XmlAttribute(AttributeName = "GTReadOnly")]
-        [DefaultValue("false")]
-        public string ReadOnlyString
-        {
-            get { return readOnly.ToString(); }
-            // Accepts "true" in any letter case, and any other text gives false. When the
-            // attribute is absent this setter is not called and readOnly stays false.
-            set { readOnly = (value.ToUpper() == "true".ToUpper()); }
-        }
-
-        [XmlIgnore]
-        public Boolean ReadOnly
-        {
-            get { return readOnly; }
-            set { readOnly = value; }
-        }
-        /* **************************************************************************************************/
-
-
-        /* CONSTRUCTORS AND OTHER METHODS *****************************************************************/
-        public XmlPlanogram_Position() { Init_Planogram_Position(-1, "000000", false); }
-        public XmlPlanogram_Position(int pIndex) { Init_Planogram_Position(pIndex, "000000", false); }
-        public XmlPlanogram_Position(int pIndex, string pProductCode, Boolean pObsolete) { Init_Planogram_Position(pIndex, pProductCode, false); }
-        private void Init_Planogram_Position(int pIndex, string pProductCode, Boolean pGTReadOnly)
-        {
-            id          = pIndex;
-            productCode = pProductCode;
-            readOnly    = pGTReadOnly;
-        }
-
-        /// <summary>
-        /// Copies the three values, so the copy is independent of pCopy. A null pCopy gives the
-        /// parameterless defaults.
-        /// </summary>
-        public XmlPlanogram_Position(XmlPlanogram_Position pCopy)
-        {
-            if (pCopy != null)
-            {
-                id          = pCopy.Id;
-                productCode = pCopy.ProductCode;
-                readOnly    = pCopy.ReadOnly;
-            }
-            else
-            {
-                Init_Planogram_Position(-1, "000000", false);
-            }
-        }
-
+        GigaTouchGlobal.XmlStatus status = GigaTouchGlobal.XmlStatus.Closed;
+        Boolean statusOpened = false;   // true -> xml file opened
+        Boolean statusLoaded = false;   // true -> Deserialization and properly closed.
+        Boolean statusEdited = false;   // true -> when changed the content without saving with the method 'Save'
         
         /// <summary>
-        /// Returns a string describing the XmlPlanogram_Position instance.
+        /// Stays Default until a loaded file's XML declaration names an encoding. Writing always
+        /// uses UTF-8, whatever this holds.
         /// </summary>
-        /// <returns>String describing the XmlPlanogram_Position instance.</returns>
-        public override string ToString()
+        Encoding encoding = System.Text.Encoding.Default;
+
+
+        public String FileName
         {
-            return ToString(0);        
-        }
-
-        /// <summary>
-        /// Returns a string describing the XmlPlanogram_Position instance.
-        /// </summary>
-        /// <param name="tabLevel">Indentation level to use in the returned string description.</param>
-        /// <returns>String describing the XmlPlanogram_Position instance.</returns>
-        public string ToString(int tabLevel)
-        {
-            string retValue = "";
-
-            // Produces a single line that begins with a line break. For example, Id 5, code 000123
-            // and read-only give the AddTab indent, then "Product:", a tab, and "Id=5
-            // ProductCode=000123 GTReadOnly".
-            retValue = Environment.NewLine 
-                     + GigaTouch.GTGlobal.StringManager.AddTab(tabLevel) + "Product:" + "\t"
-                     + "Id=" + id.ToString();
-
-            retValue = retValue + " ProductCode="         + productCode;
-            if (readOnly) { retValue = retValue + " GTReadOnly"; }
-
-            return retValue;
-        }
-        /* /////////////////////////////////////////////////////////////////////////////////////////////// */
-    }
-
-
-    /// <summary>
-    /// XmlPlanogram_Planogram class.
-    /// 
-    /// This class holds the description of the planogram.
-    /// </summary>
-    [XmlRoot(ElementName = "Planogram")]
-    public class XmlPlanogram_Planogram
-    {
-        /* MEMBERS *************************************************************************************/
-        //Attribute index
-        private GigaTouch.GTGlobal.FlexibleVersion  structureVersion    = GigaTouchGlobal.DefaultValue_Version;    //Attribute index 2. Type Version x.x
-        private string                              machineType         = "FF";                                     //Attribute index 3. Type String(2).
-        private int                                 id                  = -1;                                       //Attribute index 4. Type Int
-        private string                              description         = "";                                       //Attribute index 5. Type String.
-        private int                                 initMarker          = 0;                                        //Attribute index 5. Type Int.
-        private Boolean                             readOnly            = false;
-
-        //Element index
-        private List<XmlPlanogram_Position>         positions           = null;                                      //From 10 to 69. Search by type.
-
-
-
-
-        /* GETTERS AND SETTERS *************************************/
-        //Attribute index
-        [XmlAttribute(AttributeName = "StructureVersion")]
-        public string StructureVersionString
-        {
-            get { return structureVersion.ToString(); }
-            // Each time the attribute is read, a new FlexibleVersion is built from its text. The
-            // text form is what gets written back.
-            set { structureVersion = new FlexibleVersion(value); }
-        }
-        [XmlIgnore]
-        public FlexibleVersion StructureVersion
-        {
-            get { return structureVersion; }
-            set { structureVersion = value; }
-        }
-
-
-        [XmlAttribute(AttributeName = "MachineType")]
-        public string MachineType
-        {
-            get { return machineType; }
-            set { machineType = value; }
-        }
-
-
-        [XmlAttribute(AttributeName = "Id")]
-        public int Id
-        {
-            get { return id; }
-            set { id = value; }
-        }
-
-
-        [XmlAttribute(AttributeName = "Description")]
-        public string Description
-        {
-            get { return description; }
-            set { description = value; }
-        }
-
-
-        [XmlAttribute(AttributeName = "initMarker")]
-        public int InitMarker
-        {
-            get { return initMarker; }
-            set { initMarker = value; }
-        }
-
-
-        [XmlAttribute(AttributeName = "GTReadOnly")]
-        [DefaultValue("false")]
-        public string ReadOnlyString
-        {
-            get { return readOnly.ToString(); }
-            set { readOnly = (value.ToUpper() == "true".ToUpper()); }
-        }
-
-        [XmlIgnore]
-        public Boolean ReadOnly
-        {
-            get { return readOnly; }
-            set { readOnly = value; }
-        }
-
-
-
-
-        //Element index
-        [XmlElement(ElementName = "Position")]
-        public List<XmlPlanogram_Position> Positions
-        {
-            get { return positions; }
-            // A null from XmlSerializer or a caller becomes an empty list, so this setter never
-            // leaves positions null. Each Position element is read into the list the getter
-            // returns.
-            set { if (value != null) { positions = value; } else { positions = new List<XmlPlanogram_Position>(); } }
-        }
-
-        /* *******************************************************/
-
-        /* CONSTRUCTORS AND OTHER METHODS **************************/
-        public XmlPlanogram_Planogram() { Init_Planogram_Planogram(GigaTouchGlobal.DefaultValue_Version, "FF", -1, "", false, null); }
-
-        public XmlPlanogram_Planogram(FlexibleVersion pStructureVersion, string pMachineType, 
-                                      int pId, string pDescription) 
-        { Init_Planogram_Planogram(pStructureVersion, pMachineType, pId, pDescription, false, null); }
-
-        public XmlPlanogram_Planogram(FlexibleVersion pStructureVersion, string pMachineType,
-                                      int pId, string pDescription, Boolean pReadOnly) 
-        { Init_Planogram_Planogram(pStructureVersion, pMachineType, pId, pDescription, pReadOnly, null); }
-
-        public XmlPlanogram_Planogram(FlexibleVersion pStructureVersion, string pMachineType,
-                                      int pId, string pDescription, List<XmlPlanogram_Position> pPositions) 
-        { Init_Planogram_Planogram(pStructureVersion, pMachineType, pId, pDescription, false, pPositions); }
-
-        public XmlPlanogram_Planogram(FlexibleVersion pStructureVersion, string pMachineType,
-                                      int pId, string pDescription, Boolean pReadOnly, List<XmlPlanogram_Position> pPositions) 
-        { Init_Planogram_Planogram(pStructureVersion, pMachineType, pId, pDescription, pReadOnly, pPositions); }
-
-        /// <summary>
-        /// Every constructor ends here. A null pPositions gives an empty list, so positions is
-        /// never null after construction. A list that is passed in is used as is, not copied.
-        /// </summary>
-        private void Init_Planogram_Planogram(FlexibleVersion pStructureVersion, string pMachineType,
-                                              int pId, string pDescription,
-                                              Boolean pReadOnly, List<XmlPlanogram_Position> pPositions)
-        {
-            this.structureVersion   = pStructureVersion;
-            this.machineType        = pMachineType;
-            this.Id                 = pId;
-            this.description        = pDescription;
-            this.readOnly           = pReadOnly;
-            if (pPositions != null) { this.positions = pPositions; } else { this.positions = new List<XmlPlanogram_Position>(); }
-        }
-
-        /// <summary>
-        /// This is a shallow copy: the version object and the positions list are shared with pCopy,
-        /// so adding or changing positions in one shows in the other.
-        /// </summary>
-        public XmlPlanogram_Planogram(XmlPlanogram_Planogram pCopy)
-        {
-            if (pCopy != null)
+            get
             {
-                this.structureVersion   = pCopy.StructureVersion;
-                this.machineType        = pCopy.MachineType;
-                this.Id                 = pCopy.Id;
-                this.description        = pCopy.Description;
-                this.initMarker         = pCopy.InitMarker;
-                this.readOnly           = pCopy.ReadOnly;
-                if (pCopy.Positions != null) { this.positions = pCopy.Positions; } else { this.positions = new List<XmlPlanogram_Position>(); }
+                return this.fileName;
+            }
+            set
+            {
+                this.fileName = value;
+            }
+        }
+
+        public String NumericName
+        {
+            get
+            {
+                return SystemUtil.GetFileName_Num(this.fileName);
+            }
+        }
+
+        public XmlPlanogram_Planogram Planogram
+        {
+            get
+            {
+                return this.planogram;
+            }
+            set
+            {
+                this.planogram = value;
+            }
+        }
+
+        public GigaTouchGlobal.XmlStatus Status
+        {
+            get
+            {
+                return this.status;
+            }
+        }
+
+        public Encoding Encoding
+        {
+            get
+            {
+                return this.encoding;
+            }
+        }
+
+        public Boolean IsEdited
+        {
+            get
+            {
+                return this.statusEdited;
+            }
+        }
+        #region constructors
+        public XmlPlanogram()
+        {
+            Init_XmlPlanogram("Planogram00.xml", null);
+        }
+
+        public XmlPlanogram(String pFileName)
+        {
+            Init_XmlPlanogram(pFileName, null);
+        }
+
+        public XmlPlanogram(XmlPlanogram_Planogram pPlanogram)
+        {
+            Init_XmlPlanogram("Planogram00.xml", pPlanogram);
+        }
+
+        /// <summary>
+        /// The status moves from Creating to Created. If building the serializer throws, the error
+        /// is only logged, ser stays null and the status still becomes Created.
+        /// </summary>
+        private void Init_XmlPlanogram(String pFileName, XmlPlanogram_Planogram pPlanogram)
+        {
+            this.status = GigaTouchGlobal.XmlStatus.Creating;
+            this.fileName = pFileName;
+            if (pPlanogram != null)
+            {
+                this.planogram = pPlanogram;
             }
             else
             {
-                Init_Planogram_Planogram( GigaTouchGlobal.DefaultValue_Version, "FF",
-                                          -1, "",
-                                          false, null);
+                this.planogram = new XmlPlanogram_Planogram();
+            }
+            try
+            {
+                this.ser = new System.Xml.Serialization.XmlSerializer(typeof(XmlPlanogram_Planogram));
+            }
+            catch (Exception ex)
+            {
+                GigaTouchGlobal.WriteException(ex);
+            }
+            this.status = GigaTouchGlobal.XmlStatus.Created;
+        }
+
+        /// <summary>
+        /// The new wrapper takes the same planogram object as pCopy, so edits made through either
+        /// one show in both. A null pCopy falls back to the default file name.
+        /// </summary>
+        public XmlPlanogram(XmlPlanogram pCopy)
+        {
+            this.status = GigaTouchGlobal.XmlStatus.Creating;
+            if (pCopy != null)
+            {
+                if (pCopy.Planogram != null)
+                {
+                    this.planogram = pCopy.Planogram;
+                }
+                else
+                {
+                    this.planogram = new XmlPlanogram_Planogram();
+                }
+                this.fileName = pCopy.FileName;
+                this.ser = new System.Xml.Serialization.XmlSerializer(typeof(XmlPlanogram_Planogram));
+                this.status = GigaTouchGlobal.XmlStatus.Created;
+            }
+            else
+            {
+                Init_XmlPlanogram("Planogram00.xml", null);
             }
         }
-
-        public override string ToString()
+        #endregion
+        #region utilities
+        public override String ToString()
         {
-            return ToString(0);        
+            return this.ToString(0);
+        }
+        public String ToString(int tabLevel)
+        {
+            String tmpResult = "";
+
+            if (this.planogram != null)
+            {
+                tmpResult += this.planogram.ToString(tabLevel + 1);
+            }
+            return (tmpResult);
+        }
+        #endregion
+        #region check methods
+        /// <summary>
+        /// The checker is given the file name without its extension plus the folder. errorMessages
+        /// is replaced by the checker's own list.
+        /// </summary>
+        public GigaTouchGlobal.RetCodes IsValidSyntax(String filePath, SyntaxChecker xmlChecker, out List<String> errorMessages)
+        {
+            GigaTouchGlobal.RetCodes tmpResult = GigaTouchGlobal.RetCodes.Ok;
+            SyntaxChecker.SyntaxRetCodes tmpSyntaxResult = SyntaxChecker.SyntaxRetCodes.Ok;
+
+            this.status = GigaTouchGlobal.XmlStatus.CheckingSyntax;
+
+            errorMessages = new List<string>();
+            xmlChecker.XmlFile = SystemUtil.GetFileName_noExt(this.fileName);
+            xmlChecker.XmlPath = filePath;
+            tmpSyntaxResult = xmlChecker.CheckXmlSyntax(out errorMessages);
+            switch (tmpSyntaxResult)
+            {
+                case SyntaxChecker.SyntaxRetCodes.Ok:
+                    tmpResult = GigaTouchGlobal.RetCodes.Ok;
+                    break;
+                case SyntaxChecker.SyntaxRetCodes.Exception:
+                    tmpResult = GigaTouchGlobal.RetCodes.Exception;
+                    break;
+                case SyntaxChecker.SyntaxRetCodes.SyntaxCheckFailed:
+                    tmpResult = GigaTouchGlobal.RetCodes.SyntaxCheckFailed;
+                    break;
+            }
+            // The status becomes CheckedSyntax only on Ok. On any other result it stays
+            // CheckingSyntax.
+            if (tmpResult == GigaTouchGlobal.RetCodes.Ok)
+            {
+                this.status = GigaTouchGlobal.XmlStatus.CheckedSyntax;
+            }
+            return (tmpResult);
         }
 
-        public string ToString(int tabLevel)
+        public GigaTouchGlobal.RetCodes IsValidSchema(String filePath, SchemaChecker xsdChecker, out List<String> errorMessages)
         {
-            string retValue = "";
+            SchemaChecker.SchemaRetCodes tmpSchemaResult = SchemaChecker.SchemaRetCodes.Ok;
+            GigaTouchGlobal.RetCodes tmpResult = GigaTouchGlobal.RetCodes.Ok;
 
-            retValue = "Planogram: " + "StructureVersion="      + this.structureVersion.ToString()
-                                     + " MachineType="          + this.machineType
-                                     + " Id="                   + this.id.ToString()
-                                     + " Description="          + this.description;
+            this.status = GigaTouchGlobal.XmlStatus.CheckingSchema;
 
-                // Each position's text already starts with a line break, and another is added
-                // here, so entries are separated by a blank line. tabLevel indents only the
-                // positions, not this header.
-                if (positions != null)
+            errorMessages = new List<string>();
+            xsdChecker.XmlFile = SystemUtil.GetFileName_noExt(this.fileName);
+            xsdChecker.XmlPath = filePath;
+            // Every planogram file (Planogram00.xml, Planogram01.xml...) is checked against the one
+            // planogram schema in the XsdSchemas folder under the resource path.
+            tmpSchemaResult = xsdChecker.CheckXmlOnSchema(SystemUtil.GetFileName_noExt(PathManager.DefaultXsd_Planogram), GigaTouch.GTGlobal.PathManager.ResourceFilesPath + @"\XsdSchemas", out errorMessages);
+            switch (tmpSchemaResult)
+            {
+                case SchemaChecker.SchemaRetCodes.Ok:
+                    tmpResult = GigaTouchGlobal.RetCodes.Ok;
+                    break;
+                case SchemaChecker.SchemaRetCodes.Exception:
+                    tmpResult = GigaTouchGlobal.RetCodes.Exception;
+                    break;
+                case SchemaChecker.SchemaRetCodes.SchemaCheckFailed:
+                    tmpResult = GigaTouchGlobal.RetCodes.SchemaCheckFailed;
+                    break;
+                case SchemaChecker.SchemaRetCodes.SchemaFileNotFound:
+                    tmpResult = GigaTouchGlobal.RetCodes.SchemaFileNotFound;
+                    break;
+            }
+            // Only Ok advances the status to CheckedSchema. Failures leave it at CheckingSchema.
+            if (tmpResult == GigaTouchGlobal.RetCodes.Ok)
+            {
+                this.status = GigaTouchGlobal.XmlStatus.CheckedSchema;
+            }
+            return (tmpResult);
+        }
+
+        public GigaTouchGlobal.RetCodes IsValidLogic(out List<String> errorMessages)
+        {
+            Int32 tmpResult = 0;
+
+            this.status = GigaTouchGlobal.XmlStatus.CheckingLogic;
+
+            errorMessages = new List<string>();
+
+            if (tmpResult == 0)
+            {
+                this.status = GigaTouchGlobal.XmlStatus.Ready;
+            }
+            return ((GigaTouchGlobal.RetCodes)tmpResult);
+        }
+        #endregion
+
+        #region management methods
+        /// <summary>
+        /// The file name is stored even when opening fails. Loading later reads filePath\pFileName,
+        /// so both must stay in step with what Open checked.
+        /// </summary>
+        public GigaTouchGlobal.RetCodes Open(String filePath, String pFileName, out List<String> errorMessages)
+        {
+            GigaTouchGlobal.RetCodes tmpResult = GigaTouchGlobal.RetCodes.Ok;
+            String invalidChars = "";
+
+            this.status = GigaTouchGlobal.XmlStatus.Opening;
+
+            this.fileName = pFileName;
+            errorMessages = new List<string>();
+            try
+            {
+                if (this.ser == null)
                 {
-                    for (int i = 0; i < this.positions.Count; i++)
+                    this.ser = new System.Xml.Serialization.XmlSerializer(typeof(XmlPlanogram_Planogram));
+                }
+                // This tests the parent of filePath, while the file itself is looked for at
+                // filePath\fileName.
+                if (System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(filePath)) || filePath == "")
+                {
+                    // Bad characters are reported before existence is tested, so a bad name never
+                    // reaches File.Exists.
+                    invalidChars = GTGlobal.StringManager.InvalidCharsInName(this.fileName);
+
+                    if (invalidChars != "")
                     {
-                        retValue = retValue + Environment.NewLine + this.positions[i].ToString(tabLevel + 1);
+                        errorMessages.Add("Apertura file con l'elenco dei messaggi: (" + filePath + @"\" + this.fileName + ") caratteri non accettabili individuati: " + invalidChars);
+                        tmpResult = GigaTouchGlobal.RetCodes.FileNameInvalid;
+                    }
+                    else if (!File.Exists(filePath + @"\" + this.fileName))
+                    {
+                        tmpResult = GigaTouchGlobal.RetCodes.FileDoesNotExist;
                     }
                 }
+                else
+                {
 
-            return retValue;
+                    tmpResult = GigaTouchGlobal.RetCodes.PathDoesNotExist;
+                }
+            }
+            catch (Exception ex)
+            {
+                tmpResult = GigaTouchGlobal.WriteException(ex);
+            }
+            // Only a successful open sets statusOpened, which Load requires.
+            if (tmpResult == GigaTouchGlobal.RetCodes.Ok)
+            {
+                this.status = GigaTouchGlobal.XmlStatus.Opened;
+                this.statusOpened = true;
+            }
+            else
+            {
+                // The full path is shown only to super users. Every failure gets a problem line
+                // and a solution line.
+                if (Program.SuperUser)
+                {
+                    errorMessages.Add(filePath + @"\" + this.fileName);
+                }
+                errorMessages.Add(GigaTouchGlobal.DefaultString_Problem + ": " + GigaTouchGlobal.RetCodesToString(tmpResult));
+                errorMessages.Add(GigaTouchGlobal.DefaultString_Solution + ": " + GigaTouchGlobal.RetCodesToSolution(tmpResult));
+            }
+            return (tmpResult);
         }
-        /* ***********************************************************/
 
-        /* SEARCHING METHODS ***************************************/
-        public int GetPositionIndex(int pId)
+        /// <summary>
+        /// forceIfNotEdited skips both the loaded and the edited checks. Without it, an unloaded
+        /// file gives Closed and an unchanged one gives SaveUnnecessary.
+        /// </summary>
+        public GigaTouchGlobal.RetCodes Save(String filePath, GigaTouchGlobal.SaveMode saveMode, Boolean forceIfNotEdited = false)
         {
-            // Returns the index of the first position with that Id, or -1 when there is none.
-            return positions.FindIndex(pos => pos.Id == pId);
+            GigaTouchGlobal.RetCodes tmpResult = GigaTouchGlobal.RetCodes.Ok;
+
+            if (this.statusLoaded | forceIfNotEdited)
+            {
+                if (this.statusEdited | forceIfNotEdited)
+                {
+                    // Sorting first means the file is always written with positions in ascending
+                    // Id order.
+                    this.Sort();
+                    tmpResult = this.Serialize(filePath, saveMode);
+                }
+                else
+                {
+                    tmpResult = GigaTouchGlobal.RetCodes.SaveUnnecessary;
+                }
+            }
+            else
+            {
+                tmpResult = GigaTouchGlobal.RetCodes.Closed;
+            }
+            // The edited flag is cleared only when the write succeeded, so a failed save can be
+            // retried.
+            if (tmpResult == GigaTouchGlobal.RetCodes.Ok)
+            {
+                this.statusEdited = false;
+            }
+            return (tmpResult);
         }
 
-        public XmlPlanogram_Position GetPosition(int pId)
+        private GigaTouchGlobal.RetCodes Serialize(String filePath)
         {
-            // Returns null when no position has that Id. With duplicate Ids, only the first is
-            // returned.
-            return positions.Find(pos => pos.Id == pId);
+            return this.Serialize(filePath, GigaTouchGlobal.SaveMode.Overwrite);
         }
-        /* *********************************************************/
+
+        private GigaTouchGlobal.RetCodes Serialize(String filePath, GigaTouchGlobal.SaveMode saveMode)
+        {
+            GigaTouch.Editors.XmlRawTextWriter tw = null;
+            XmlWriterSettings tmpSettings = new XmlWriterSettings();
+            GigaTouchGlobal.RetCodes tmpResult = GigaTouchGlobal.RetCodes.Ok;
+
+            this.status = GigaTouchGlobal.XmlStatus.Saving;
+
+            try
+            {
+                // Overwrite replaces the existing file once the new one is written whole. Any other
+                // mode refuses with FileExists and leaves the file untouched.
+                if (File.Exists(filePath + @"\" + this.fileName))
+                {
+                    if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
+                    {
+                        tmpResult = GigaTouchGlobal.RetCodes.Ok;
+                    }
+                    else
+                    {
+                        tmpResult = GigaTouchGlobal.RetCodes.FileExists;
+                    }
+                }
+                if (tmpResult == GigaTouchGlobal.RetCodes.Ok)
+                {
+                    // Output is UTF-8, indented with one tab per nesting level.
+                    tw = new GigaTouch.Editors.XmlRawTextWriter(filePath + @"\" + this.fileName + ".tmp", Encoding.UTF8);
+                    tw.Formatting = Formatting.Indented;
+                    tw.Indentation = 1;
+                    tw.IndentChar = '\t';
+                    ser.Serialize(tw, this.planogram);
+                    tw.Close();
+                    if (File.Exists(filePath + @"\" + this.fileName))
+                    {
+                        tmpResult = GigaTouch.SystemUtil.DeleteFile(filePath + @"\" + this.fileName);
+                    }
+                    if (tmpResult == GigaTouchGlobal.RetCodes.Ok)
+                    {
+                        File.Move(filePath + @"\" + this.fileName + ".tmp", filePath + @"\" + this.fileName);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // Closes the writer on failure so the file handle is released. The status stays at
+                // Saving.
+                if (tw != null)
+                {
+                    if (tw.WriteState != WriteState.Closed)
+                    {
+                        tw.Close();
+                    }
+                }
+                tmpResult = GigaTouchGlobal.WriteException(ex);
+            }
+            finally
+            {
+                tw = null;
+            }
+
+            if (tmpResult == GigaTouchGlobal.RetCodes.Ok)
+            {
+                this.status = GigaTouchGlobal.XmlStatus.Ready;
+            }
+            return tmpResult;
+        }
+        /// <summary>
+        /// Works only after a successful Open. statusLoaded, which Save, SetReady and SetEdited
+        /// depend on, is set only when deserializing succeeds.
+        /// </summary>
+        public GigaTouchGlobal.RetCodes Load(String filePath)
+        {
+            GigaTouchGlobal.RetCodes tmpResult = GigaTouchGlobal.RetCodes.Ok;
+            
+            if (this.statusOpened)
+            {
+                tmpResult = this.Deserialize(filePath);
+            }
+            else
+            {
+                tmpResult = GigaTouchGlobal.RetCodes.Closed;
+            }
+
+            if (tmpResult == GigaTouchGlobal.RetCodes.Ok)
+            {
+                this.statusLoaded = true;
+            }
+            return (tmpResult);
+        }
+
+
+        private GigaTouchGlobal.RetCodes Deserialize(String filePath)
+        {
+            XmlReader tsx = null;
+            XmlReaderSettings tmpSettings = new XmlReaderSettings();
+            XmlTextReader tmpXmlReader;
+            GigaTouchGlobal.RetCodes tmpResult = GigaTouchGlobal.RetCodes.Ok;
+
+            this.status = GigaTouchGlobal.XmlStatus.Loading;
+
+            try
+            {
+                tmpSettings.CloseInput = true;
+                tsx = XmlReader.Create(filePath + @"\" + this.fileName, tmpSettings);
+
+                // If deserialization throws, the planogram is left as this fresh empty object
+                // rather than the earlier content.
+                this.planogram = new XmlPlanogram_Planogram();
+                this.planogram = (XmlPlanogram_Planogram)(ser.Deserialize(tsx));
+
+                //	close file to save memory
+                tsx.Close();
+
+                // The file is read a second time only to inspect its XML declaration for the
+                // encoding.
+                tmpXmlReader = new XmlTextReader(filePath + @"\" + this.fileName);
+                // No resolver, so reading the declaration never fetches external resources.
+                tmpXmlReader.XmlResolver = null;
+                // The first node is the declaration. Its Value holds the text after "xml", for
+                // example version="1.0" encoding="UTF-8".
+                tmpXmlReader.Read(); // read the XML Statement
+                // The match ignores case. A declaration without encoding= leaves the encoding as
+                // it was.
+                if (tmpXmlReader.Value.ToLower().Contains("encoding="))
+                {
+                    if (tmpXmlReader.Value.ToLower().Contains("utf-8"))
+                    {
+                        this.encoding = System.Text.Encoding.UTF8;
+                    }
+                    else
+                    {
+                        this.encoding = System.Text.Encoding.Default;
+                    }
+                }
+                tmpXmlReader.Close();
+            }
+            catch (Exception ex)
+            {
+                tmpResult = GigaTouchGlobal.WriteException(ex);
+            }
+            finally
+            {
+                tsx = null;
+            }
+
+            if (tmpResult == GigaTouchGlobal.RetCodes.Ok)
+            {
+                this.status = GigaTouchGlobal.XmlStatus.Loaded;
+            }
+
+            return (tmpResult);
+        }
+
+        /// <summary>
+        /// The serializer is dropped and all flags are cleared, so Load and Save return Closed
+        /// until the file is opened again.
+        /// </summary>
+        public GigaTouchGlobal.RetCodes Close()
+        {
+            Int32 tmpResult = 0;
+
+            this.status = GigaTouchGlobal.XmlStatus.Closing;
+
+            this.ser = null;
+
+            if (tmpResult == 0)
+            {
+                this.status = GigaTouchGlobal.XmlStatus.Closed;
+                this.statusOpened = false;
+                this.statusLoaded = false;
+                this.statusEdited = false;
+            }
+            return ((GigaTouchGlobal.RetCodes)tmpResult);
+        }
+
+        /// <summary>
+        /// Only a loaded file in state Loaded, CheckedLogic or Ready becomes Ready. Any other case
+        /// returns Fail and leaves the status unchanged.
+        /// </summary>
+        public GigaTouchGlobal.RetCodes SetReady()
+        {
+            GigaTouchGlobal.RetCodes tmpResult = GigaTouchGlobal.RetCodes.Fail;
+
+            if (this.statusLoaded)
+            {
+                switch (this.status)
+                {
+                    case GigaTouchGlobal.XmlStatus.Loaded:
+                    case GigaTouchGlobal.XmlStatus.CheckedLogic:
+                    case GigaTouchGlobal.XmlStatus.Ready:
+                        tmpResult = GigaTouchGlobal.RetCodes.Ok;
+                        this.status = GigaTouchGlobal.XmlStatus.Ready;
+                        break;
+                }
+            }
+
+            return (tmpResult);
+        }
+
+        /// <summary>
+        /// Ignored with Fail until a load has succeeded. Save only writes when this flag is true or
+        /// when forced.
+        /// </summary>
+        public GigaTouchGlobal.RetCodes SetEdited(Boolean pStateToSet)
+        {
+            GigaTouchGlobal.RetCodes tmpResult = GigaTouchGlobal.RetCodes.Fail;
+
+            if (this.statusLoaded)
+            {
+                this.statusEdited = pStateToSet;
+                tmpResult = GigaTouchGlobal.RetCodes.Ok;
+            }
+
+            return (tmpResult);
+        }
+
+        public GigaTouchGlobal.RetCodes Sort()
+        {
+            GigaTouchGlobal.RetCodes tmpResult = GigaTouchGlobal.RetCodes.Fail;
+
+            try
+            {
+                if (this.planogram != null)
+                {
+                    if (this.planogram.Positions != null)
+                    {
+                        // Ascending by Id. List.Sort is not stable, so positions sharing an Id may
+                        // come out in any order.
+                        this.planogram.Positions.Sort(delegate(XmlPlanogram_Position a, XmlPlanogram_Position b)
+                        {
+                            if (a.Id < b.Id)
+                                return -1;
+                            else if (a.Id == b.Id)
+                                return 0;
+                            else
+                                return 1;
+                        });
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                tmpResult = GigaTouchGlobal.WriteException(ex);
+            }
+            return (tmpResult);
+        }
+        #endregion
     }
 }
