@@ -533,7 +533,7 @@ namespace GigaTouch
 
         #region "Screen objects"
         /// <summary>
-        /// Part of a menu node loaded last (GTMenuManager). No value is named by the program yet.
+        /// Part of a menu node loaded last (ProjectMenuItem). No value is named by the program yet.
         /// </summary>
         public enum MenuNodePart
         {
