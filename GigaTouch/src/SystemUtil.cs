@@ -1252,12 +1252,13 @@ namespace GigaTouch
                 try
                 {
                     // With pOverwrite false, an existing target is left in place and File.Move
-                    // throws. The catch returns the logged code.
+                    // throws. The catch returns the logged code. With pOverwrite true, a target
+                    // that can't be deleted returns DeleteFile's code and nothing is moved.
                     if (System.IO.File.Exists(pPath + @"\" + pDestinationName))
                     {
                         if (pOverwrite)
                         {
-                            DeleteFile(pPath + @"\" + pDestinationName);
+                            RetVal = DeleteFile(pPath + @"\" + pDestinationName);
                             WaitForDeletation(pPath + @"\" + pDestinationName);
                         }
                     }
