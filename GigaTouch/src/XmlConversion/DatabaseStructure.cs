@@ -201,15 +201,11 @@ namespace GigaTouch.XmlConversion
                     writer = XmlWriter.Create(filePath + "\\" + fileName + ".tmp", settings);
                     this.ser.Serialize(writer, body);
                     writer.Close();
-                    if (SystemUtil.PathExists(filePath + "\\" + fileName) == true)
-                    {
-                        retVal = SystemUtil.DeleteFile(filePath + "\\" + fileName);
-                    }
+                    retVal = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
                     // Once written, the file's permissions are granted to every user. The outcome
                     // of that call becomes the return value.
                     if (retVal == GigaTouchGlobal.RetCodes.Ok)
                     {
-                        System.IO.File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
                         retVal = SystemUtil.SetEveryonePermission(filePath + "\\" + fileName);
                     }
                 }

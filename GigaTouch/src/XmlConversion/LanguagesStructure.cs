@@ -277,15 +277,11 @@ namespace GigaTouch.XmlConversion
                     xml = XmlWriter.Create(this.filePath + "\\" + fileName + ".tmp", settings);
                     ser.Serialize(xml, body);
                     xml.Close();
-                    if (SystemUtil.PathExists(this.filePath + "\\" + fileName))
-                    {
-                        ret = SystemUtil.DeleteFile(this.filePath + "\\" + fileName);
-                    }
+                    ret = SystemUtil.RenameFile(this.filePath, fileName, fileName + ".tmp", true);
                     // The permission result becomes the return value, so a file that was written
                     // can still return a non-Ok code.
                     if (ret == GigaTouchGlobal.RetCodes.Ok)
                     {
-                        File.Move(this.filePath + "\\" + fileName + ".tmp", this.filePath + "\\" + fileName);
                         ret = SystemUtil.SetEveryonePermission(this.filePath + "\\" + fileName);
                     }
                 }

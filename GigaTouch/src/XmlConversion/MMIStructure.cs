@@ -172,16 +172,11 @@ namespace GigaTouch.XmlConversion
                     ser.Serialize(sw, body);
                     sw.Close();
 
-                    if (SystemUtil.PathExists(filePath + "\\" + fileName))
-                    {
-                        ret = SystemUtil.DeleteFile(filePath + "\\" + fileName);
-                    }
-
+                    ret = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
                     // Permissions are set after the writer is closed, and their result becomes the
                     // return code.
                     if (ret == GigaTouchGlobal.RetCodes.Ok)
                     {
-                        System.IO.File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
                         ret = SystemUtil.SetEveryonePermission(filePath + "\\" + fileName);
                     }
                 }

@@ -369,14 +369,7 @@ namespace GigaTouch.XmlConversion
                     xml.IndentChar = '\t';
                     ser.Serialize(xml, book);
                     xml.Close();
-                    if (File.Exists(filePath + "\\" + fileName))
-                    {
-                        ret = SystemUtil.DeleteFile(filePath + "\\" + fileName);
-                    }
-                    if (ret == GigaTouchGlobal.RetCodes.Ok)
-                    {
-                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
-                    }
+                    ret = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
                 }
             }
             catch (Exception ex)

@@ -521,14 +521,7 @@ namespace GigaTouch.XmlConversion
                     file = XmlWriter.Create(pFilePath + "\\" + fileName + ".tmp", set);
                     ser.Serialize(file, body);
                     file.Close();
-                    if (System.IO.File.Exists(pFilePath + "\\" + fileName))
-                    {
-                        toRet = SystemUtil.DeleteFile(pFilePath + "\\" + fileName);
-                    }
-                    if (toRet == GigaTouchGlobal.RetCodes.Ok)
-                    {
-                        System.IO.File.Move(pFilePath + "\\" + fileName + ".tmp", pFilePath + "\\" + fileName);
-                    }
+                    toRet = SystemUtil.RenameFile(pFilePath, fileName, fileName + ".tmp", true);
                 }
             }
             catch (Exception Ex)

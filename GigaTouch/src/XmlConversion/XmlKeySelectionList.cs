@@ -366,10 +366,7 @@ namespace GigaTouch.XmlConversion
 
                     ser.Serialize(srcXml, body);
                     srcXml.Close();
-                    if (File.Exists(filePath + "\\" + fileName))
-                        retCode = SystemUtil.DeleteFile(filePath + "\\" + fileName);
-                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
-                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+                    retCode = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
                 }
             }
             catch (Exception ex)

@@ -351,14 +351,7 @@ namespace GigaTouch.XmlConversion
                     writerAdvX.IndentChar = '\t';
                     ser.Serialize(writerAdvX, Languages);
                     writerAdvX.Close();
-                    if (File.Exists(filePath + "\\" + this.fileName))
-                    {
-                        retCode = SystemUtil.DeleteFile(filePath + "\\" + this.fileName);
-                    }
-                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
-                    {
-                        File.Move(filePath + "\\" + this.fileName + ".tmp", filePath + "\\" + this.fileName);
-                    }
+                    retCode = SystemUtil.RenameFile(filePath, this.fileName, this.fileName + ".tmp", true);
                 }
             }
             catch (Exception ex)

@@ -533,14 +533,7 @@ namespace GigaTouch.XmlConversion
 					writer.IndentChar = '\t';
 					ser.Serialize(writer, this.messages);
 					writer.Close();
-					if (File.Exists(filePath + "\\" + fileName))
-					{
-						rVal = SystemUtil.DeleteFile(filePath + "\\" + fileName);
-					}
-					if (rVal == RetCodes.Ok)
-					{
-						File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
-					}
+					rVal = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
 				}
 			}
 			catch (Exception ex)

@@ -408,14 +408,7 @@ namespace GigaTouch.XmlConversion
                     }
                     ser.Serialize(myXmlTextWriter, this.body);
                     myXmlTextWriter.Close();
-                    if (File.Exists(filePath + "\\" + fileName))
-                    {
-                        retVal = SystemUtil.DeleteFile(filePath + "\\" + fileName);
-                    }
-                    if (retVal == GigaTouchGlobal.RetCodes.Ok)
-                    {
-                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
-                    }
+                    retVal = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
                 }
             }
             catch (System.Exception e)

@@ -424,10 +424,7 @@ namespace GigaTouch.XmlConversion
                         this.ser = new XmlSerializer(typeof(XmlMessagesVM_Body));
                     this.ser.Serialize(writer, body);
                     writer.Close();
-                    if (File.Exists(filePath + @"\" + fileName))
-                        retVal = SystemUtil.DeleteFile(filePath + @"\" + fileName);
-                    if (retVal == GigaTouchGlobal.RetCodes.Ok)
-                        File.Move(filePath + @"\" + fileName + ".tmp", filePath + @"\" + fileName);
+                    retVal = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
                 }
             }
             catch (Exception ex)

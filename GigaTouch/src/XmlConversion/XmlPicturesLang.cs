@@ -410,14 +410,7 @@ namespace GigaTouch.XmlConversion
                     sw.IndentChar = '\t';
 					ser.Serialize(sw, Pictures);
                     sw.Close();
-                    if (File.Exists(filePath + "\\" + fileName))
-                    {
-                        ret = SystemUtil.DeleteFile(filePath + "\\" + fileName);
-                    }
-                    if (ret == GigaTouchGlobal.RetCodes.Ok)
-                    {
-                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
-                    }
+                    ret = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
                 }
             }
             catch (Exception E)

@@ -487,14 +487,7 @@ namespace GigaTouch.XmlConversion
                     writer.Close();
                     // In Overwrite mode the existing file is replaced only once the new one is
                     // written whole.
-                    if (System.IO.File.Exists(pFilePath + "\\" + fileName))
-                    {
-                        retCode = SystemUtil.DeleteFile(pFilePath + "\\" + fileName);
-                    }
-                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
-                    {
-                        System.IO.File.Move(pFilePath + "\\" + fileName + ".tmp", pFilePath + "\\" + fileName);
-                    }
+                    retCode = SystemUtil.RenameFile(pFilePath, fileName, fileName + ".tmp", true);
                 }
             }
             catch (Exception ex)

@@ -855,14 +855,7 @@ namespace GigaTouch.XmlConversion
                     writer.IndentChar = '\t';
                     ser.Serialize(writer, settings);
                     writer.Close();
-                    if (File.Exists(filePath + "\\" + fileName))
-                    {
-                        retCode = SystemUtil.DeleteFile(filePath + "\\" + fileName);
-                    }
-                    if (retCode == RetCodes.Ok)
-                    {
-                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
-                    }
+                    retCode = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
 
                 }
             }

@@ -359,14 +359,7 @@ namespace GigaTouch.XmlConversion
                     ser.Serialize(wWr, body);
 
                     wWr.Close();
-                    if (System.IO.File.Exists(filePath + @"\" + fileName))
-                    {
-                        ret = SystemUtil.DeleteFile(filePath + @"\" + fileName);
-                    }
-                    if (ret == GigaTouchGlobal.RetCodes.Ok)
-                    {
-                        System.IO.File.Move(filePath + @"\" + fileName + ".tmp", filePath + @"\" + fileName);
-                    }
+                    ret = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
                 }
             }
             catch (Exception ex)

@@ -682,9 +682,7 @@ namespace GigaTouch.XmlConversion
                     wr.Close();
                     if (replaceExisting)
                     {
-                        returnValue = SystemUtil.DeleteFile(filePath + @"\" + fileName);
-                        if (returnValue == GigaTouchGlobal.RetCodes.Ok)
-                            System.IO.File.Move(filePath + @"\" + fileName + ".tmp", filePath + @"\" + fileName);
+                        returnValue = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
                     }
                 }
             }

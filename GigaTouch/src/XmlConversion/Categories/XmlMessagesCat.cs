@@ -418,10 +418,7 @@ namespace GigaTouch.XmlConversion.Categories
 
                     ser.Serialize(writer, messages);
                     writer.Close();
-                    if (File.Exists(filePath + SystemUtil.CharBackSlash + fileName))
-                        retCode = SystemUtil.DeleteFile(filePath + SystemUtil.CharBackSlash + fileName);
-                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
-                        File.Move(filePath + SystemUtil.CharBackSlash + fileName + ".tmp", filePath + SystemUtil.CharBackSlash + fileName);
+                    retCode = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
                 }
             }
             catch (Exception ex)

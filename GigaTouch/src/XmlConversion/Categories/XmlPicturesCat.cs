@@ -326,10 +326,7 @@ namespace GigaTouch.XmlConversion.Categories
                     xmlWrTxT.IndentChar = ('\t');
                     ser.Serialize(xmlWrTxT, this.pictures);
                     xmlWrTxT.Close();
-                    if (System.IO.File.Exists(filePath + @"\" + fileName))
-                    { retCodes = SystemUtil.DeleteFile(filePath + @"\" + fileName); }
-                    if (retCodes == GigaTouchGlobal.RetCodes.Ok)
-                    { System.IO.File.Move(filePath + @"\" + fileName + ".tmp", filePath + @"\" + fileName); }
+                    retCodes = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
                 }
             }
             catch (System.Exception ex)

@@ -403,14 +403,7 @@ namespace GigaTouch.XmlConversion.Planogram
                     tw.IndentChar = '\t';
                     ser.Serialize(tw, this.planogram);
                     tw.Close();
-                    if (File.Exists(filePath + @"\" + this.fileName))
-                    {
-                        tmpResult = GigaTouch.SystemUtil.DeleteFile(filePath + @"\" + this.fileName);
-                    }
-                    if (tmpResult == GigaTouchGlobal.RetCodes.Ok)
-                    {
-                        File.Move(filePath + @"\" + this.fileName + ".tmp", filePath + @"\" + this.fileName);
-                    }
+                    tmpResult = GigaTouch.SystemUtil.RenameFile(filePath, this.fileName, this.fileName + ".tmp", true);
                 }
             }
             catch (Exception ex)

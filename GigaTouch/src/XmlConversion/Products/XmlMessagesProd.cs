@@ -373,10 +373,7 @@ namespace GigaTouch.XmlConversion.Products
                     ser.Serialize(codGenwriter, messages);
 
                     codGenwriter.Close();
-                    if (File.Exists(filePath + @"\" + fileName))
-                        retCode = SystemUtil.DeleteFile(filePath + @"\" + fileName);
-                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
-                        File.Move(filePath + @"\" + fileName + ".tmp", filePath + @"\" + fileName);
+                    retCode = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
                 }
 
             }

@@ -370,14 +370,7 @@ namespace GigaTouch.XmlConversion.Products
 
 					ser.Serialize(w, pictures);
 					w.Close();
-					if (File.Exists(filePath + "\\" + fileName))
-					{
-						ret = SystemUtil.DeleteFile(filePath + "\\" + fileName);
-					}
-					if (ret == GigaTouchGlobal.RetCodes.Ok)
-					{
-						File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
-					}
+					ret = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
 				}
 			}
 			catch (Exception __e)

@@ -431,14 +431,7 @@ namespace GigaTouch.XmlConversion.Products
                     ser.Serialize(xmlWriter2, priceLines);
                     xmlWriter2.Close();
                     // A failed delete of the old file leaves it in place and its code is returned.
-                    if (File.Exists(filePath + "\\" + fileName))
-                    {
-                        retcod = SystemUtil.DeleteFile(filePath + "\\" + fileName);
-                    }
-                    if (retcod == GigaTouchGlobal.RetCodes.Ok)
-                    {
-                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
-                    }
+                    retcod = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
                 }
 
 			}

@@ -339,10 +339,7 @@ namespace GigaTouch.XmlConversion.Products {
                fullLabelsFile.IndentChar='\t';
                ser.Serialize(fullLabelsFile,prices);
                fullLabelsFile.Close();
-               if(File.Exists(filePath+@"\"+fileName))
-                  retCode=SystemUtil.DeleteFile(filePath+@"\"+fileName);
-               if(retCode==GigaTouchGlobal.RetCodes.Ok)
-                  File.Move(filePath+@"\"+fileName+".tmp",filePath+@"\"+fileName);
+               retCode=SystemUtil.RenameFile(filePath,fileName,fileName+".tmp",true);
             }
          }
          catch(Exception e) {

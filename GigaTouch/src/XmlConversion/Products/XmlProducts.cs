@@ -486,14 +486,7 @@ namespace GigaTouch.XmlConversion.Products
 
                     this.ser.Serialize(xmlWriter, this.products);
                     xmlWriter.Close();
-                    if (File.Exists(filePath + @"\" + fileName))
-                    {
-                        retVal = SystemUtil.DeleteFile(filePath + @"\" + fileName);
-                    }
-                    if (retVal == GigaTouchGlobal.RetCodes.Ok)
-                    {
-                        File.Move(filePath + @"\" + fileName + ".tmp", filePath + @"\" + fileName);
-                    }
+                    retVal = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
 
                 }
             }

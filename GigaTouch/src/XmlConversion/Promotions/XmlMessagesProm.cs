@@ -442,14 +442,7 @@ namespace GigaTouch.XmlConversion.Promotions
 
                     ser.Serialize(writerRawText, messages);
                     writerRawText.Close();
-                    if (File.Exists(filePath + "\\" + fileName))
-                    {
-                        retValue = SystemUtil.DeleteFile(filePath + "\\" + fileName);
-                    }
-                    if (retValue == RetCodes.Ok)
-                    {
-                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
-                    }
+                    retValue = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
                 }
             }
             catch (Exception exception)

@@ -357,14 +357,7 @@ namespace GigaTouch.XmlConversion.Promotions
 					w.IndentChar = '\t';
 					this.ser.Serialize(w, this.pictures);
 					w.Close();
-					if (System.IO.File.Exists(filePath + "\\" + this.fileName))
-					{
-						ret = GigaTouch.SystemUtil.DeleteFile(filePath + "\\" + this.fileName);
-					}
-					if (ret == GigaTouchGlobal.RetCodes.Ok)
-					{
-						System.IO.File.Move(filePath + "\\" + this.fileName + ".tmp", filePath + "\\" + this.fileName);
-					}
+					ret = GigaTouch.SystemUtil.RenameFile(filePath, this.fileName, this.fileName + ".tmp", true);
 				}
 			}
 			catch (Exception ex)

@@ -437,10 +437,7 @@ namespace GigaTouch.XmlConversion.Promotions
 
                     //Chiudo l'istanza dell'xml
                     myXml.Close();
-                    if (System.IO.File.Exists(filePath + @"\" + fileName))
-                        retCode = SystemUtil.DeleteFile(filePath + @"\" + fileName);
-                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
-                        System.IO.File.Move(filePath + @"\" + fileName + ".tmp", filePath + @"\" + fileName);
+                    retCode = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
                 }
             }
             catch (Exception ex)

@@ -394,14 +394,7 @@ namespace GigaTouch.XmlConversion.Promotions
 
 					ser.Serialize(_wrt, prices);
 					_wrt.Close();
-					if(System.IO.File.Exists(filePath + "\\" + fileName))
-					{
-						retVal = SystemUtil.DeleteFile(filePath + "\\" + fileName);
-					}
-					if(retVal == GigaTouchGlobal.RetCodes.Ok)
-					{
-						System.IO.File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
-					}
+					retVal = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
 				}
 			}
 			catch(System.Exception ex)

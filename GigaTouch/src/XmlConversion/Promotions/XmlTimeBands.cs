@@ -303,10 +303,7 @@ namespace GigaTouch.XmlConversion.Promotions
 
                     ser.Serialize(xtw, timeBands);
                     xtw.Close();
-                    if (File.Exists(filePath + "\\" + fileName))
-                        retCode = SystemUtil.DeleteFile(filePath + "\\" + fileName);
-                    if (retCode == GigaTouchGlobal.RetCodes.Ok)
-                        File.Move(filePath + "\\" + fileName + ".tmp", filePath + "\\" + fileName);
+                    retCode = SystemUtil.RenameFile(filePath, fileName, fileName + ".tmp", true);
                 }
             }
             catch (Exception ex)
