@@ -170,7 +170,7 @@ namespace AUpdater
       {
         if (!SystemUtil.PathExists(SystemUtil.GetFolderPath(fullFileName)))
         {
-          SystemUtil.CreateFolder(SystemUtil.GetFolderPath(fullFileName), false, true);
+          SystemUtil.CreateFolder(SystemUtil.GetFolderPath(fullFileName), false);
         }
 
         if (SystemUtil.PathExists(fullFileName))
@@ -193,8 +193,6 @@ namespace AUpdater
           writer = XmlWriter.Create(fullFileName, xmlSettings);
           ser.Serialize(writer, config);
           writer.Close();
-
-          lRetVal = SystemUtil.SetEveryonePermission(fullFileName);
         }
       }
       catch (Exception exc)
