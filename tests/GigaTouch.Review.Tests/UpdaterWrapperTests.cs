@@ -32,6 +32,28 @@ namespace GigaTouch.Review.Tests
             return text;
         }
 
+        /// <summary>
+        /// Runs UpdaterCheck from pFolder with the user and temporary folders under pRoot; its exit
+        /// code is the check's RetCodes.
+        /// </summary>
+        private static GigaTouchGlobal.RetCodes Check(string pFolder, string pRoot)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("mono", "--debug \"" + Path.Combine(pFolder, "GigaTouch.Review.Tests.exe") + "\"") { UseShellExecute = false, WorkingDirectory = pFolder };
+            info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            info.EnvironmentVariables["HOME"] = Path.Combine(pRoot, "home");
+            info.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(pRoot, "home", ".config");
+            info.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(pRoot, "home", ".local", "share");
+            info.EnvironmentVariables["TMPDIR"] = Path.Combine(pRoot, "tmp");
+            using (Process check = Process.Start(info))
+            {
+                bool ended = check.WaitForExit(120000);
+                if (!ended)
+                    check.Kill();
+                Assert.True(ended, "the check did not end");
+                return (GigaTouchGlobal.RetCodes)check.ExitCode;
+            }
+        }
+
         [Fact]
         public void LookForAppDownloads_WithoutNewerVersion_ReportsNoNewVersionAvailable()
         {
@@ -47,23 +69,34 @@ namespace GigaTouch.Review.Tests
                 + " RemoteRedirectionaryFile=\"" + server.RedirectionaryUrl + "\" FtpUser=\"" + UpdateServerFixture.FtpUser + "\" FtpPassword=\"" + UpdateServerFixture.FtpPassword + "\""
                 + " FailedUpdatesCounter=\"0\" FailedUpdatesString=\"\" />");
 
-            ProcessStartInfo info = new ProcessStartInfo("mono", "--debug \"" + Path.Combine(folder, "GigaTouch.Review.Tests.exe") + "\"") { UseShellExecute = false, WorkingDirectory = folder };
-            info.EnvironmentVariables["MONO_IOMAP"] = "all";
-            info.EnvironmentVariables["HOME"] = Path.Combine(root, "home");
-            info.EnvironmentVariables["XDG_CONFIG_HOME"] = config;
-            info.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(root, "home", ".local", "share");
-            info.EnvironmentVariables["TMPDIR"] = Path.Combine(root, "tmp");
             try
             {
-                using (Process check = Process.Start(info))
-                {
-                    bool ended = check.WaitForExit(120000);
-                    if (!ended)
-                        check.Kill();
-                    Assert.True(ended, "the check did not end");
-                    // the server's folder holds no package of the program
-                    Assert.True(GigaTouchGlobal.RetCodes.NoNewVersionAvailable == (GigaTouchGlobal.RetCodes)check.ExitCode, (GigaTouchGlobal.RetCodes)check.ExitCode + ", logs:" + Logs(config));
-                }
+                GigaTouchGlobal.RetCodes ret = Check(folder, root);
+                // the server's folder holds no package of the program
+                Assert.True(GigaTouchGlobal.RetCodes.NoNewVersionAvailable == ret, ret + ", logs:" + Logs(config));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void LookForAppDownloads_WithoutTheUpdater_ReportsFileDoesNotExist()
+        {
+            string root = "/tmp/gtu_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            // the program's folder without AUpdater.exe
+            string folder = Path.Combine(root, "bin");
+            Directory.CreateDirectory(folder);
+            Directory.CreateDirectory(Path.Combine(root, "tmp"));
+            foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
+            {
+                if (Path.GetFileName(file) != "AUpdater.exe")
+                    File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            }
+            try
+            {
+                Assert.Equal(GigaTouchGlobal.RetCodes.FileDoesNotExist, Check(folder, root));
             }
             finally
             {

@@ -340,10 +340,10 @@ namespace GigaTouch.AUpdater
                             }
                         }
                     }
-                }
-                else
-                {
-                    ret = GigaTouchGlobal.RetCodes.FileDoesNotExist;
+                    else
+                    {
+                        ret = GigaTouchGlobal.RetCodes.FileDoesNotExist;
+                    }
                 }
             }
             catch (System.Exception ex)
@@ -610,10 +610,10 @@ namespace GigaTouch.AUpdater
                             }
                         }
                     }
-                }
-                else
-                {
-                    ret = GigaTouchGlobal.RetCodes.FileDoesNotExist;
+                    else
+                    {
+                        ret = GigaTouchGlobal.RetCodes.FileDoesNotExist;
+                    }
                 }
             }
             catch (System.Exception ex)
@@ -762,10 +762,10 @@ namespace GigaTouch.AUpdater
                             }
                         }
                     }
-                }
-                else
-                {
-                    ret = GigaTouchGlobal.RetCodes.FileDoesNotExist;
+                    else
+                    {
+                        ret = GigaTouchGlobal.RetCodes.FileDoesNotExist;
+                    }
                 }
             }
             catch (System.Exception ex)
