@@ -18,7 +18,7 @@ namespace AUpdaterCommon
         //auto updater properties
         private static string aUpdaterAppName = "";
         private static string aUpdaterAppPath = "";
-        private static FlexibleVersion aUpdaterAppVersion = DefaultValue_Version;
+        private static FlexibleVersion aUpdaterAppVersion = new FlexibleVersion();
         private static string aUpdaterComputerSignature = "";
         //web services constants
         public const string DefaultValue_VersionString = "0.0.0";
