@@ -24,11 +24,11 @@ namespace GigaTouch.Editors {
 
                 switch (e.KeyCode) {
                     case Keys.Left:
-                        this.SelectionStart = GetNextEditableIndex();
+                        this.SelectionStart = GetPreviousEditableIndex();
                         this.SelectionLength = 1;
                         break;
                     case Keys.Right:
-                        this.SelectionStart = GetPreviousEditableIndex();
+                        this.SelectionStart = GetNextEditableIndex();
                         this.SelectionLength = 1;
                         break;
                     case Keys.Home:

@@ -1,0 +1,37 @@
+using System;
+using System.ComponentModel;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace GigaTouch.Editors.Tests
+{
+    /// <summary>
+    /// The text editor of format strings: the arrow keys move the selection to the editable
+    /// character on their side, stepping over the '%' that starts a format.
+    /// </summary>
+    public class FormattedTextEditorTests
+    {
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        [Fact]
+        public void ArrowKeysMoveToTheEditableCharacterOnTheirSide()
+        {
+            Type type = typeof(frmMain).Assembly.GetType("GigaTouch.Editors.CFormattedUltraTextEditor");
+            PropertyInfo selectionStart = type.GetProperty("SelectionStart");
+            using (Control editor = (Control)Activator.CreateInstance(type, true))
+            {
+                type.GetMethod("Init").Invoke(editor, new object[] { "a%db" });
+                type.GetMethod("OnBeforeEnterEditMode", Private).Invoke(editor, new object[] { new CancelEventArgs() });
+                MethodInfo keyDown = type.GetMethod("OnKeyDown", Private);
+
+                selectionStart.SetValue(editor, 2);
+                keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Left) });
+                Assert.Equal(0, selectionStart.GetValue(editor));
+
+                keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Right) });
+                Assert.Equal(2, selectionStart.GetValue(editor));
+            }
+        }
+    }
+}
