@@ -204,7 +204,7 @@ namespace GigaTouch.Editors
                 // Battery promo list. The group toggle keeps the same icon and handler order as
                 // the message group.
                 commands.Add("cmdName_BatteryPromoGroup", new CommandStructure("cmdName_BatteryPromoGroup", GigaTouchGlobal.Icon_chkBatteryPromosGrouped, GigaTouchGlobal.Icon_chkBatteryPromosUngrouped, true, false, new EventHandler(cmdUngroupBatteryPromos_ContextMenu), new EventHandler(cmdUngroupBatteryPromos_Toolbar), new EventHandler(cmdGroupBatteryPromos_ContextMenu), new EventHandler(cmdGroupBatteryPromos_Toolbar)));                
-                commands.Add("cmdName_BatteryPromoChangeBatteryPromo", new CommandStructure("cmdName_BatteryPromoChangeBatteryPromo", GigaTouchGlobal.Icon_cmdChangeBatteryPromoPicture, true, new EventHandler(BatteryPromoChangeBatteryPromo_Context), new EventHandler(cmdChangeButtonBatteryPromo_Toolbar)));
+                commands.Add("cmdName_BatteryPromoChangeBatteryPromo", new CommandStructure("cmdName_BatteryPromoChangeBatteryPromo", GigaTouchGlobal.Icon_cmdChangeBatteryPromoPicture, true, new EventHandler(BatteryPromoChangeBatteryPromo_Context), new EventHandler(BatteryPromoChangeBatteryPromo_Context)));
                 commands.Add("cmdName_BatteryPromoSendBatteryPromo", new CommandStructure("cmdName_BatteryPromoSendBatteryPromo", GigaTouchGlobal.Icon_cmdSendBatteryPromoPicture, true, new EventHandler(SendBatteryPromo_Context), new EventHandler(SendBatteryPromo_Toolbar)));
 
                 // The group and filter toggles for images and animations follow the same order:

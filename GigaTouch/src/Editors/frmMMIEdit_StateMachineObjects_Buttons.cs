@@ -1124,15 +1124,15 @@ namespace GigaTouch.Editors
         }
 
         /// <summary>
-        /// Unlike the context-menu variant, this calls ChangeBatteryPromo with no target object. It
-        /// is also the only toolbar entry point here whose name lacks "Object".
+        /// Battery promotion change for the selected object. It is the only toolbar entry point
+        /// here whose name lacks "Object".
         /// </summary>
         public GigaTouchGlobal.RetCodes ChangeButtonBatteryPromoFromToolbar()
         {
             GigaTouchGlobal.RetCodes result = GigaTouchGlobal.RetCodes.Fail;
             try
             {
-                result = ChangeBatteryPromo();
+                result = ChangeBatteryPromo(lastSelectedObject);
             }
             catch (Exception ex)
             {
