@@ -180,9 +180,9 @@ namespace GigaTouch.Editors.ScreenPreviewer
         public int ProgressValue
         {
             get { return originalValue; }
-            // Only the stored value is clamped here. The bar shows it when
-            // RefreshProgressbarAppearance runs. Example: with limits 0..100, setting 150 stores
-            // 100.
+            // The value is clamped to the bar's limits and given to the bar, from which
+            // RefreshProgressbarAppearance takes it. Example: with limits 0..100, setting 150
+            // stores 100.
             set
             {
                 originalValue = value;
@@ -190,6 +190,7 @@ namespace GigaTouch.Editors.ScreenPreviewer
                     originalValue = (int)baseProgressbar.Minimum;
                 if (baseProgressbar.Maximum < originalValue)
                     originalValue = (int)baseProgressbar.Maximum;
+                baseProgressbar.Value = originalValue;
             }
         }
         public int ProgressMinValue
