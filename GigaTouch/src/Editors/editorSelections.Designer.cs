@@ -67,8 +67,8 @@ namespace GigaTouch.Editors
             // 
             // grpDetails.ClientArea
             // 
-            this.grpDetails.ClientArea.Controls.Add(this.splitMemory);
             this.grpDetails.ClientArea.Controls.Add(this.pnlPreviews);
+            this.grpDetails.ClientArea.Controls.Add(this.splitMemory);
             this.grpDetails.ClientArea.Controls.Add(this.grpMemory);
             this.grpDetails.Dock = System.Windows.Forms.DockStyle.Right;
             this.grpDetails.Location = new System.Drawing.Point(600, 0);
