@@ -29,7 +29,7 @@ namespace GigaTouch.Editors
 				{
 					case ("cmdName_SliderSendFront"):
 						{
-							iRetCode = this.SendPicture_Object(lastSelectedObject, "BackImageId");
+							iRetCode = this.SendPicture_Object(lastSelectedObject, "FrontImageId");
 							break;
 						}
 					case ("cmdName_SliderSendCursor"):
@@ -39,7 +39,7 @@ namespace GigaTouch.Editors
 						}
 					case ("cmdName_SliderSendBack"):
 						{
-							iRetCode = this.SendPicture_Object(lastSelectedObject, "FrontImageId");
+							iRetCode = this.SendPicture_Object(lastSelectedObject, "BackImageId");
 							break;
 						}
 					case ("cmdName_ProgressbarSendFront"):
