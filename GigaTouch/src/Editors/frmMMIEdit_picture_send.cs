@@ -282,8 +282,8 @@ namespace GigaTouch.Editors
         }
 
         /// <summary>
-        /// Resolves in the same way as SendSelectionPicture_EditorToolbar: the state comes from the
-        /// picture id, and the file comes from the selection-picture review group.
+        /// Reads the affected picture as SendSelectionPicture_EditorToolbar does, but sends the
+        /// brand, as the other brand senders do, not the selection picture.
         /// </summary>
         public GigaTouchGlobal.RetCodes SendSelectionBrand_EditorToolbar()
         {
@@ -312,16 +312,10 @@ namespace GigaTouch.Editors
                         selection = GigaTouchGlobal.SelectionState.Disabled;
                 }
 
-                //get file index
-                if (triadId != -1)
-                {
-                    ret = GigaTouchGlobal.CurrentPackage.ReviewPackage.GetFileIndex(GigaTouch.ReviewPanel.ReviewManager.ReviewGroupType.SelectionPictures, triadId, selection, out grpIndex, out fileIndex);
-                }
-
-                //send file
+                //send brand
                 if (ret == GigaTouchGlobal.RetCodes.Ok)
                 {
-                    this.baseSendSelectionPicture(grpIndex, fileIndex);
+                    ret = this.baseSendBrand();
                 }
             }
             catch (System.Exception ex)
