@@ -1114,10 +1114,10 @@ namespace GigaTouch.Package
                 retVal = WriteException(ex);
             }
 
+            // Outside the try, so it runs on success and on the exception path as well.
+            EndWaiting();
             if (retVal != RetCodes.Ok)
             {
-                // The waiting state is ended here only on failure.
-                EndWaiting();
                 if (errorMessages == null)
                 {
                     errorMessages = new List<string>();
