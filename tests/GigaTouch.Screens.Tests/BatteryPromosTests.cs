@@ -15,17 +15,42 @@ namespace GigaTouch.Screens.Tests
     [Collection("Program")]
     public class BatteryPromosTests
     {
+        private const string Globals =
+            "<Global Name=\"PromoButtonNum\" Default=\"3\"/><Global Name=\"PromoButtonIds\" Default=\"10,11,12\"/>" +
+            "<Global Name=\"PromoButtonEnabled\" Default=\"1,1,1\"/><Global Name=\"PromoButtonPictureOffset\" Default=\"0,1,2\"/>" +
+            "<Global Name=\"PromoButtonLabelOffset\" Default=\"0,1,2\"/>";
+
+        /// <summary>
+        /// A package has battery promos when a screen shows a promo, whether or not one shows a
+        /// category.
+        /// </summary>
+        [Theory]
+        [InlineData("::Category", false)]
+        [InlineData("::Promo", true)]
+        public void BatteryPromosComeFromAPromoScreen(string pTextId, bool pExpected)
+        {
+            string work = Path.Combine(Path.GetTempPath(), "Promos_" + Guid.NewGuid().ToString("N"));
+            string mmi = MessagesSheetTests.CreatePackage(work, null, Globals, "<Body><Screens><Screen Id=\"1\"><Label TextId=\"" + pTextId + "\"/></Screen></Screens></Body>");
+            try
+            {
+                MessagesSheetTests.OpenPackage(mmi);
+                Assert.Equal(pExpected, GigaTouchGlobal.CurrentPackage.MMI.HasBatteryPromos);
+            }
+            finally
+            {
+                GigaTouchGlobal.CurrentPackage = null;
+                Directory.Delete(mmi.Replace('\\', '/'), true);
+                Directory.Delete(work, true);
+            }
+        }
+
         [Fact]
         public void SaveWritesEachRowToItsOwnButtonWhileTheGridIsSorted()
         {
             string work = Path.Combine(Path.GetTempPath(), "Promos_" + Guid.NewGuid().ToString("N"));
             // Three promo buttons (ids 10, 11 and 12, all enabled) and a screen whose label shows
-            // a category, which gives the package its battery promos.
-            string mmi = MessagesSheetTests.CreatePackage(work, null,
-                "<Global Name=\"PromoButtonNum\" Default=\"3\"/><Global Name=\"PromoButtonIds\" Default=\"10,11,12\"/>" +
-                "<Global Name=\"PromoButtonEnabled\" Default=\"1,1,1\"/><Global Name=\"PromoButtonPictureOffset\" Default=\"0,1,2\"/>" +
-                "<Global Name=\"PromoButtonLabelOffset\" Default=\"0,1,2\"/>",
-                "<Body><Screens><Screen Id=\"1\"><Label TextId=\"::Category\"/></Screen></Screens></Body>");
+            // a promo, which gives the package its battery promos.
+            string mmi = MessagesSheetTests.CreatePackage(work, null, Globals, "<Body><Screens><Screen Id=\"1\"><Label TextId=\"::Promo\"/></Screen></Screens></Body>");
             Form form = new Form();
             try
             {

@@ -872,7 +872,7 @@ namespace GigaTouch.Package
                 bool b = false;
                 if (this.StateMachineXml != null)
                 {
-                    b = this.StateMachineXml.HasCategory;
+                    b = this.StateMachineXml.HasBatteryPromo;
                 }
                 // This requires a structure version of at least xPathMMIVersion and a
                 // PromoButtonNum that is not negative.

@@ -138,6 +138,21 @@ namespace GigaTouch.XmlConversion
             }
         }
 
+        private bool hasBatteryPromo = false;
+        [XmlIgnore]
+        public bool HasBatteryPromo
+        {
+            get
+            {
+                hasBatteryPromo = false;
+                if (screens != null && screens.HasBatteryPromo) hasBatteryPromo = true;
+                if (!hasBatteryPromo && selectionKeyboardTypes != null && selectionKeyboardTypes.HasBatteryPromo) hasBatteryPromo = true;
+                if (!hasBatteryPromo && parameterKeyboardTypes != null && parameterKeyboardTypes.HasBatteryPromo) hasBatteryPromo = true;
+                if (!hasBatteryPromo && containerTypes != null && containerTypes.HasBatteryPromo) hasBatteryPromo = true;
+                return hasBatteryPromo;
+            }
+        }
+
         private bool hasDateTime = false;
         [XmlIgnore]
         public bool HasDateTime
@@ -343,6 +358,20 @@ namespace GigaTouch.XmlConversion
                     if (body != null && body.HasCategory) hasCategory = GigaTouchGlobal.UnknowableBool.True;
                 }
                 return GTGlobal.ConversionManager.UnknowableBoolToBool(hasCategory);
+            }
+        }
+
+        GigaTouchGlobal.UnknowableBool hasBatteryPromo = GigaTouchGlobal.UnknowableBool.Unchecked;
+        public bool HasBatteryPromo
+        {
+            get
+            {
+                if (hasBatteryPromo == GigaTouchGlobal.UnknowableBool.Unchecked)
+                {
+                    hasBatteryPromo = GigaTouchGlobal.UnknowableBool.False;
+                    if (body != null && body.HasBatteryPromo) hasBatteryPromo = GigaTouchGlobal.UnknowableBool.True;
+                }
+                return GTGlobal.ConversionManager.UnknowableBoolToBool(hasBatteryPromo);
             }
         }
 

@@ -961,6 +961,7 @@ namespace GigaTouch.XmlConversion
         private bool hasRssLabel = false;
         private bool hasBrand = false;
         private bool hasCategory = false;
+        private bool hasBatteryPromo = false;
         private bool hasDateTime = false;
         #endregion
 
@@ -1037,6 +1038,27 @@ namespace GigaTouch.XmlConversion
                     }
                 }
                 return hasCategory;
+            }
+        }
+
+        [XmlIgnore]
+        public bool HasBatteryPromo
+        {
+            get
+            {
+                hasBatteryPromo = false;
+                if (screens != null)
+                {
+                    foreach (XmlStateMachine_Screen screen in screens)
+                    {
+                        if (screen.HasBatteryPromo)
+                        {
+                            hasBatteryPromo = true;
+                            break;
+                        }
+                    }
+                }
+                return hasBatteryPromo;
             }
         }
 
