@@ -411,6 +411,27 @@ namespace GigaTouch.Package.Tests
         }
 
         /// <summary>
+        /// A playlist whose picture has no file in the playlist's folder, which also holds a
+        /// file no playlist uses: the undefined files are the picture's, not the unused one.
+        /// </summary>
+        [Fact]
+        public void UndefinedPlaylistFilesAreTheMissingOnes()
+        {
+            string folder = Path.Combine(fixture.Work, "Playlists_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(folder + "\\Playlists.xml", "<Playlists><Playlist Type=\"Standby\" Path=\"\"><Pictures><Picture Id=\"1\" RelativeFileName=\"Missing.png\"/></Pictures></Playlist></Playlists>");
+            File.WriteAllBytes(folder + "\\Unused.png", new byte[] { 0x89, 0x50, 0x4E, 0x47 });
+            XmlPlaylists playlists = new XmlPlaylists();
+            List<string> messages;
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, playlists.Open(folder, "Playlists.xml", out messages));
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, playlists.Load(folder));
+            MMI mmi = new MMI(folder, folder);
+            mmi.PlaylistsXml = playlists;
+
+            Assert.Equal(new List<string> { "Missing.png" }, mmi.GetUndefinedPlaylistsFiles(folder, folder));
+        }
+
+        /// <summary>
         /// A .bin whose bytes were changed after packing fails its CRC: BinToFolder reports that
         /// no module could be extracted and leaves no content behind.
         /// </summary>

@@ -562,7 +562,7 @@ namespace GigaTouch.Package
 			{
 				for ( int i = 0; i < playlistsXml.Playlists.Playlists.Count; i++)
 				{
-					retList.AddRange (playlistsXml.Playlists.Playlists[i].GetUnusedPlaylistsFiles(pRepositoryPath, pUnpackedPath));
+					retList.AddRange (playlistsXml.Playlists.Playlists[i].GetUnusedPlaylistsFileDefinitions());
 				}
 			}
 			return retList;
