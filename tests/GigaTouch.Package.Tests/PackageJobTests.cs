@@ -306,6 +306,33 @@ namespace GigaTouch.Package.Tests
         }
 
         /// <summary>
+        /// A package in the repository, its MMI edited and saved as the editors save it
+        /// (Overwrite, over the package's existing folder): the save writes the edit.
+        /// </summary>
+        [Fact]
+        public void OverwriteSaveWritesTheEditOfAPackage()
+        {
+            string mmi = CreateMMI("Save", "0.12.0");
+            File.WriteAllText(mmi + "\\" + PathManager.Settings + "\\Global.xml", "<Body><Globals><Global Name=\"MMIStructureVersion\" Default=\"0.12.0\"/><Global Name=\"MachineType\" Default=\"1A\"/>"
+                + "<Global Name=\"DefaultLanguageId\" Default=\"0\"/></Globals></Body>");
+            string folder = PathManager.RepositoryPath + "\\" + Path.GetFileName(mmi);
+            string erme;
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PackUnpack.FolderToBin(mmi, folder + "\\" + Path.GetFileName(mmi) + "_SettingsMMI.bin", MMISubPackages(), GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme));
+            Package package = new Package(folder, PathManager.RepositoryPath, TemporaryFilesManager.TempPath.TrimEnd('\\'));
+            List<string> messages;
+            bool solved, globalsEdited, flash, sd, hdd, usb;
+            SubPackages mmiOnly = new SubPackages(false);
+            mmiOnly.MMI = true;
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, package.Open(mmiOnly, true, out messages, out solved, out globalsEdited, out flash, out sd, out hdd, out usb));
+            package.MMI.SetGlobals("DefaultLanguageId", 1);
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, package.SetEdited(GigaTouchGlobal.PackageContentType.GlobalVariable));
+            package.ReviewPackage.EditedSubPackages.MMI = true;
+
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, package.Save(GigaTouchGlobal.SaveMode.Overwrite, false, false, out messages));
+            Assert.Contains("\"DefaultLanguageId\" Default=\"1\"", File.ReadAllText(package.MMI.UnpackedPath + "\\" + PathManager.Settings + "\\Global.xml"));
+        }
+
+        /// <summary>
         /// A container type whose content holds a label before its button: the button marked
         /// edited goes back into its own place and the label stays (the button was written at its
         /// index among the buttons, over the label).

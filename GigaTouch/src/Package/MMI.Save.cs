@@ -1125,9 +1125,9 @@ namespace GigaTouch.Package
             {
                 if (Directory.Exists(this.RepositoryPath))
                 {
-                    // With Overwrite, an existing repository folder makes the save return
+                    // With Create, an existing repository folder makes the save return
                     // FolderExists before anything is written.
-                    if (saveMode == GigaTouchGlobal.SaveMode.Overwrite)
+                    if (saveMode == GigaTouchGlobal.SaveMode.Create)
                     {
                         retCode = GigaTouchGlobal.RetCodes.FolderExists;
                     }
