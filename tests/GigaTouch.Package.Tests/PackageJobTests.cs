@@ -135,6 +135,30 @@ namespace GigaTouch.Package.Tests
         }
 
         /// <summary>
+        /// Packed with the Default data choice, the MMI leaves its media modules out: its .bin
+        /// holds each of its other modules once, and unpacks to their files and no picture.
+        /// </summary>
+        [Fact]
+        public void DefaultPackLeavesTheMediaOut()
+        {
+            string mmi = CreateMMI("Default", "0.12.0");
+            Dictionary<string, byte[]> before = Content(mmi);
+            string bin = Path.Combine(fixture.Work, Path.GetFileName(mmi) + "_bin", "MMI.bin");
+            string back = Path.Combine(fixture.Work, Path.GetFileName(mmi) + "_back");
+            string erme;
+
+            Assert.True(PackUnpack.FolderToBin(mmi, bin, MMISubPackages(), GigaTouchGlobal.ManagedDataTypes.Default, out erme) == GigaTouchGlobal.RetCodes.Ok, erme);
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PackUnpack.BinToFolder(bin, back, GigaTouchGlobal.ManagedModuleTypes.AllModules, MMISubPackages(), GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme));
+
+            Dictionary<string, byte[]> after = Content(back);
+            Assert.Equal(before.Keys.Where(k => !k.Contains("Pictures") && !k.Contains("Splash")).OrderBy(k => k), after.Keys.OrderBy(k => k));
+            uint count;
+            VallaNex.AnalisiFile.ProgDescr[] modules;
+            Assert.Equal(VallaNex.Error.NoError, VallaNex.BinEditor.LoadModuleDir(bin, true, out count, out modules));
+            Assert.Equal((int)count, modules.Take((int)count).Select(m => Convert.ToBase64String(m.Descrizione)).Distinct().Count());
+        }
+
+        /// <summary>
         /// Packages with MMI, database and planogram. One is packed whole (/PackPackage) with the
         /// database modules made by the packer, then again from the DatabaseStructure.xml the
         /// first pack wrote (the module list went beside the first .bin); of the other only the

@@ -2318,7 +2318,7 @@ namespace GigaTouch.Package
                                     retCode = GigaTouchGlobal.RetCodes.FolderToBin_ModuleCreation;
                                 }
                             }
-                            if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                            if ((retCode == GigaTouchGlobal.RetCodes.Ok) & prepare)
                             {
                                 if (File.Exists(srcModuleFolder.TrimEnd('\\') + "\\" + currentModName) && internalCode == VallaNex.Error.NoError)
                                 {
