@@ -202,8 +202,8 @@ namespace GigaTouch.PopupScreen
         private void optOrder_ValueChanged(object sender, EventArgs e)
         {
             // Reverse only means something once a sort field is chosen. SelectedOrder ignores it
-            // for None.
-            chkReverse.Enabled = (optOrder.CheckedIndex != 0);
+            // for None. The box sits on its own panel, which the designer starts disabled.
+            grpReverse.Enabled = (optOrder.CheckedIndex != 0);
         }
 
         #endregion

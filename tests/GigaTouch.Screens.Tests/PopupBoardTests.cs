@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GigaTouch.GTGlobal;
+using GigaTouch.Package;
+using GigaTouch.PopupScreen;
+using Infragistics.Win.UltraWinEditors;
+using Xunit;
+
+namespace GigaTouch.Screens.Tests
+{
+    /// <summary>
+    /// Panels the popup hosts on its board, as the user works them: the element-order panel's
+    /// Reverse box once a sort field is chosen; an exclusive options list where another row is
+    /// ticked; the packages browser whose Ok add failed and is tried again.
+    /// </summary>
+    [Collection("Program")]
+    public class PopupBoardTests
+    {
+        /// <summary>The radio button of the option set's item pIndex, as the user sees it.</summary>
+        private static RadioButton OptionButton(UltraOptionSet pSet, int pIndex)
+        {
+            return pSet.Controls.OfType<RadioButton>().First(b => (int)b.Tag == pIndex);
+        }
+
+        [Fact]
+        public void ReverseBoxOfTheElementOrderPanelIsUsableOnceASortFieldIsChosen()
+        {
+            using (frmPopup popup = new frmPopup())
+            {
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, popup.Init());
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, popup.ShowDatabaseElementOrderPopup(GigaTouchGlobal.DatabaseElementOrder.None));
+                popup.Show();
+                ProgramFixture.Pump();
+                DatabaseElementOrderPopup order = ProgramFixture.Find<DatabaseElementOrderPopup>(popup);
+                UltraCheckEditor reverse = (UltraCheckEditor)ProgramFixture.GetMember(order, "chkReverse");
+                Assert.False(reverse.Enabled);
+
+                RadioButton name = OptionButton((UltraOptionSet)ProgramFixture.GetMember(order, "optOrder"), 2);
+                ProgramFixture.Click(name, new Point(5, name.Height / 2));
+                Assert.True(reverse.Enabled, "Reverse stays unusable with Name chosen");
+                ProgramFixture.Click(reverse, new Point(reverse.Width / 2, reverse.Height / 2));
+                Assert.Equal(GigaTouchGlobal.DatabaseElementOrder.Name_Reverse, order.SelectedOrder);
+            }
+        }
+    }
+}
