@@ -47,5 +47,40 @@ namespace GigaTouch.Screens.Tests
                 Assert.Equal(GigaTouchGlobal.DatabaseElementOrder.Name_Reverse, order.SelectedOrder);
             }
         }
+
+        [Fact]
+        public void RowTickedInAnExclusiveOptionsListIsTheOnlyOneTicked()
+        {
+            List<DoubleStringAndBool> options = new List<DoubleStringAndBool>
+            {
+                new DoubleStringAndBool("A", "First", true),
+                new DoubleStringAndBool("B", "Second", false),
+                new DoubleStringAndBool("C", "Third", false),
+            };
+            List<BannerMessage> texts = null;
+            EventHandler user = null;
+            user = (sender, e) =>
+            {
+                frmPopup popup = Application.OpenForms.OfType<frmPopup>().FirstOrDefault(f => f.Visible);
+                if (popup == null)
+                    return;
+                Application.Idle -= user;
+                OptionCheckRow second = (OptionCheckRow)ProgramFixture.Find<OptionsPopup>(popup).Controls["chkItem1"];
+                UltraCheckEditor box = (UltraCheckEditor)ProgramFixture.GetMember(second, "chkTemplate");
+                ProgramFixture.Click(box, new Point(box.Width / 2, box.Height / 2));
+                ((Button)ProgramFixture.GetMember(popup, "cmdPositive")).PerformClick();
+            };
+            Application.Idle += user;
+            try
+            {
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PopupManager.ShowPropertyPopup(null, "Options", "", true, "", null, null, ref options, ref texts));
+            }
+            finally
+            {
+                Application.Idle -= user;
+            }
+
+            Assert.Equal(new[] { "B" }, options.Where(o => o.BoolValue).Select(o => o.FirstString));
+        }
     }
 }

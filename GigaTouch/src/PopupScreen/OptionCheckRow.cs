@@ -46,11 +46,13 @@ namespace GigaTouch.PopupScreen
       {
         return this.chkTemplate.Checked;
       }
-      // Setting Value raises OptionCheckedChanged unless this row is already inside its own
-      // CheckedChanged handler.
+      // Setting Value raises no OptionCheckedChanged, so the exclusive-mode handler that sets
+      // every row is not re-entered by the rows it changes.
       set
       {
+        checking = true;
         this.chkTemplate.Checked = value;
+        checking = false;
       }
     }
 
