@@ -82,5 +82,57 @@ namespace GigaTouch.Screens.Tests
 
             Assert.Equal(new[] { "B" }, options.Where(o => o.BoolValue).Select(o => o.FirstString));
         }
+
+        /// <summary>
+        /// A name too long for the repository makes the add of Enter (Ok) fail, its message is
+        /// closed with Ok and the browser stays; the name shortened, Enter adds the package and
+        /// returns it.
+        /// </summary>
+        [Fact]
+        public void PackagesBrowserWhoseAddFailedAddsTheNameOfTheNextOk()
+        {
+            frmMain main = RepositoryBrowserTests.OpenMain();
+            List<string> shown = new List<string>();
+            EventHandler user = (sender, e) =>
+            {
+                foreach (frmPopup popup in Application.OpenForms.OfType<frmPopup>().Where(f => f.Visible && f.Tag as string != "answered").ToList())
+                {
+                    popup.Tag = "answered";
+                    PackagesBrowserPopup browser = ProgramFixture.Find<PackagesBrowserPopup>(popup);
+                    shown.Add(browser == null ? "message" : "browser");
+                    if (browser == null)
+                    {
+                        ((Button)ProgramFixture.GetMember(popup, "cmdPositive")).PerformClick();
+                        continue;
+                    }
+                    if (shown.Count > 1)
+                        ((Control)ProgramFixture.GetMember(browser, "txtMMINameValue")).Text = "SavedCopy";
+                    // The user's Enter, which the popup previews as its Ok.
+                    typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(popup, new object[] { new KeyEventArgs(Keys.Return) });
+                    // The failed add keeps the browser open: it is answered once more.
+                    if (shown.Count == 2)
+                        popup.Tag = null;
+                }
+            };
+            DialogResult result;
+            DataSet packages;
+            RepositoryNode node;
+            try
+            {
+                DataSet collection = ((DataSet)ProgramFixture.GetMember(ProgramFixture.GetMember(frmMain.fCollection, "grdMMIs"), "Source")).Copy();
+                Application.Idle += user;
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PopupManager.ShowPackagesBrowser(main, "", PathManager.RepositoryPath, new string('x', 270), collection, true, out result, out packages, out node));
+            }
+            finally
+            {
+                Application.Idle -= user;
+                RepositoryBrowserTests.CloseMain(main);
+            }
+
+            Assert.Equal(new[] { "browser", "message", "browser" }, shown);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal("SavedCopy", node.Name);
+            Assert.Contains(packages.Tables.Cast<DataTable>().SelectMany(t => t.Rows.Cast<DataRow>()), r => r.ItemArray.Contains("SavedCopy"));
+        }
     }
 }

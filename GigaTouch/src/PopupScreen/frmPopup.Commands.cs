@@ -138,7 +138,7 @@ namespace GigaTouch.PopupScreen
     /// <summary>
     /// Closes every hosted editor and nulls its field, so at most one is ever live. With
     /// saveResults set, each editor's values are copied to the result fields first. Returns true
-    /// when the dialog must stay open.
+    /// when the dialog must stay open; the editor that asked for it then stays live too.
     /// </summary>
     private bool CloseEditorsAndSaveResults(bool saveResults)
     {
@@ -256,8 +256,8 @@ namespace GigaTouch.PopupScreen
         if (saveResults)
         {
           // A failed AddMMIRow makes this return true: the caller keeps the dialog open,
-          // resultDataSet is not taken and the board keeps its controls. resultNode is copied
-          // either way.
+          // resultDataSet is not taken and the board keeps its controls, with the browser left
+          // open for another try. resultNode is copied either way.
           keepOpen = pabPop.AddMMIRow() != GigaTouchGlobal.RetCodes.Ok;
           resultNode = pabPop.ResultNode;
         }
@@ -267,9 +267,9 @@ namespace GigaTouch.PopupScreen
           {
             resultDataSet = pabPop.ResultDataSet;
           }
+          pabPop.Close();
+          pabPop = null;
         }
-        pabPop.Close();
-        pabPop = null;
       }
       if (pscPop != null)
       {
