@@ -138,6 +138,27 @@ namespace GigaTouch.Review.Tests
             Assert.False(File.Exists(machine.Local(PathManager.App_Linux + "/MMIUpdateInProgress")));
         }
 
+        /// <summary>
+        /// An import from a machine that is not being updated, whose SD card holds a Playlist1
+        /// folder: the package unpacked for the import (its unpacked base, as the import from a
+        /// machine sets it) gets that folder too.
+        /// </summary>
+        [Fact]
+        public void Receive_FromAMachineWithPlaylist1_GivesTheUnpackedPackageThatFolder()
+        {
+            Directory.CreateDirectory(machine.Local(PathManager.SD_Linux + "/Playlist1"));
+            PackageWithPictures(new Dictionary<string, byte[]>());
+            List<ReviewManager.TransferStatus> statuses = new List<ReviewManager.TransferStatus>();
+
+            ReviewTransferWorker receiver = Worker(null);
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, Run(receiver, receiver.Receive, statuses));
+            receiver.Disconnect();
+            Directory.Delete(machine.Local(PathManager.SD_Linux + "/Playlist1"));
+
+            Assert.True(Directory.Exists(Path.Combine(work, "Unpacked") + "\\" + PathManager.App + "\\Playlist1"));
+            Assert.False(File.Exists(machine.Local(PathManager.App_Linux + "/MMIUpdateInProgress")));
+        }
+
         [Fact]
         public void Send_StopsBeforeSendingWhenTheMachineDoesNotTakeThePackage()
         {

@@ -962,6 +962,7 @@ namespace GigaTouch.ReviewPanel
             long original = 0, transfered = 0;
             int Retry = 0;
             bool playlist1Exists = false;
+            RetCodes playlist1Retcode = RetCodes.Ok;
 
             try
             {
@@ -1044,15 +1045,18 @@ namespace GigaTouch.ReviewPanel
                         }
                     }
                     // When Playlist1 exists on the panel's SD path, a matching folder is created
-                    // in the unpacked package.
-                    if (retcode == RetCodes.Ok)
+                    // in the unpacked package. Its own code is kept apart, so FileDoesNotExist
+                    // (neither flag file found) still reaches the claim below.
+                    if (retcode == RetCodes.Ok || retcode == RetCodes.FileDoesNotExist)
                     {
-                        retcode = this.sshComm.FolderExists(PathManager.SD_Linux.TrimEnd('/') + "/Playlist1", out playlist1Exists);
-                        if (retcode == RetCodes.Ok)
+                        playlist1Retcode = this.sshComm.FolderExists(PathManager.SD_Linux.TrimEnd('/') + "/Playlist1", out playlist1Exists);
+                        if (playlist1Retcode == RetCodes.Ok)
                         {
                             if (playlist1Exists)
-                                retcode = SystemUtil.CreateFolder(this.package.BaseUnpackedPath.TrimEnd('\\') + "\\" + PathManager.App.TrimEnd('/') + "/Playlist1", false);
+                                playlist1Retcode = SystemUtil.CreateFolder(this.package.BaseUnpackedPath.TrimEnd('\\') + "\\" + PathManager.App.TrimEnd('/') + "/Playlist1", false);
                         }
+                        if (playlist1Retcode != RetCodes.Ok)
+                            retcode = playlist1Retcode;
                     }
                     // Claims the panel only when neither flag file was found.
                     if (retcode == RetCodes.FileDoesNotExist)
