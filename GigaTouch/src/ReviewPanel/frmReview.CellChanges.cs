@@ -79,6 +79,9 @@ namespace GigaTouch.ReviewPanel
                     reviewFileReference = new List<ReviewFileReference>();
                     for (int indRowMMI = 0; indRowMMI < this.grdReview.Rows.Count; indRowMMI++)
                     {
+                        // Reset for each machine, so a machine's Transfering reflects only its
+                        // own items.
+                        mmiHasSelectedItems = false;
                         if (this.grdReview.Rows[indRowMMI].ChildBands != null)
                         {
                             for (int indBandGroup = 0; indBandGroup < this.grdReview.Rows[indRowMMI].ChildBands.Count; indBandGroup++)
