@@ -545,12 +545,12 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>
-        /// A product added from a template product whose code doesn't hold the template's id
-        /// (code "ESPRSO", id 0, the template in the list) gets a code of its own: the search for a
-        /// free code tried the template's code again and again, without end.
+        /// A product or a promotion added from a template whose code doesn't hold the template's id
+        /// (code "ESPRSO" or "PROMO", id 0, the template in the list) gets a code of its own: the
+        /// search for a free code tried the template's code again and again, without end.
         /// </summary>
         [Fact]
-        public void ProductAddedFromATemplateWhoseCodeHoldsNoIdGetsAFreeCode()
+        public void ProductOrPromotionAddedFromATemplateWhoseCodeHoldsNoIdGetsAFreeCode()
         {
             GigaTouch.XmlConversion.XmlCommon_Product template = new GigaTouch.XmlConversion.XmlCommon_Product(0, "ESPRSO", "0000000000000", DateTime.Now, DateTime.Now, false, false);
             GigaTouch.XmlConversion.XmlCommon_Products products = new GigaTouch.XmlConversion.XmlCommon_Products(false, new List<GigaTouch.XmlConversion.XmlCommon_Product> { template }, 0, 500, 1000, 0, 500);
@@ -561,6 +561,16 @@ namespace GigaTouch.Screens.Tests
             Assert.Equal(GigaTouchGlobal.RetCodes.Ok, create.Result);
             Assert.NotEqual("ESPRSO", code);
             Assert.Equal(1, products.GetProduct(code).Id);
+
+            GigaTouch.XmlConversion.Promotions.XmlPromotions_Promotion promotion = new GigaTouch.XmlConversion.Promotions.XmlPromotions_Promotion(0, "PROMO", true, true, DateTime.Now, DateTime.Now, DateTime.Now, DateTime.Now, 0, -1, -1, null);
+            GigaTouch.XmlConversion.Promotions.XmlPromotions_Promotions promotions = new GigaTouch.XmlConversion.Promotions.XmlPromotions_Promotions();
+            promotions.Promotions.Add(promotion);
+            create = System.Threading.Tasks.Task.Run(() => { string newCode; GigaTouchGlobal.RetCodes ret = promotions.CreatePromotion(1, promotions.DefaultPromotion, out newCode); code = newCode; return ret; });
+
+            Assert.True(create.Wait(10000), "the search for a free promotion code didn't end");
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, create.Result);
+            Assert.NotEqual("PROMO", code);
+            Assert.Equal(1, promotions.GetPromotion(code).Id);
         }
 
         /// <summary>

@@ -1196,8 +1196,13 @@ namespace GigaTouch.XmlConversion.Promotions
                         // Every occurrence of the default promotion's Id text in its code is
                         // replaced by the candidate number, pId plus counter. Example: default Id
                         // 0, code "PROMO0" and pId 12 give "PROMO12". If the Id text is absent,
-                        // the code comes through unchanged.
+                        // the code comes through unchanged on the first pass, and from the second
+                        // on the candidate number is appended to it.
                         pNewCode = pDefaultPromotion.Code.Replace(pDefaultPromotion.Id.ToString(), (pId + counter).ToString());
+                        if (counter > 0 && !pDefaultPromotion.Code.Contains(pDefaultPromotion.Id.ToString()))
+                        {
+                            pNewCode += (pId + counter).ToString();
+                        }
 
                         // Codes are held to six characters. The number is always kept, and the
                         // rest of the code is cut to make room for it.
