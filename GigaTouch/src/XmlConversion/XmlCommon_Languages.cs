@@ -16,8 +16,8 @@ namespace GigaTouch.XmlConversion
     {
         #region Private variables
         /// <summary>
-        /// readOnly is only set through ReadOnlyString or ReadOnly. Both constructors leave it
-        /// false.
+        /// readOnly is only set through ReadOnlyString or ReadOnly, and taken over by the copy
+        /// constructor. The other two constructors leave it false.
         /// </summary>
         private bool readOnly = false;
         private List<XmlCommon_Language> languages;
@@ -26,10 +26,12 @@ namespace GigaTouch.XmlConversion
 
         #region Public properties
         /// <summary>
-        /// Deserializes the GTReadOnly attribute from Xml.
+        /// Deserializes the GTReadOnly attribute from Xml. It is written only for a read-only list:
+        /// the default matches the "False" the getter gives.
         /// </summary>
         [XmlAttribute("GTReadOnly")]
-        internal string ReadOnlyString
+        [DefaultValue("False")]
+        public string ReadOnlyString
         {
             get { return readOnly.ToString(); }
             // Both sides are upper-cased, so "true", "True" and "TRUE" all give true. Any other
@@ -125,7 +127,10 @@ namespace GigaTouch.XmlConversion
         {
             // A new list is built, but it holds the same XmlCommon_Language instances as pCopy.
             if (pCopy != null)
+            {
                 languages = new List<XmlCommon_Language>(pCopy.Languages);
+                readOnly = pCopy.readOnly;
+            }
             else
                 Init_Global_Languages(null);
         }
