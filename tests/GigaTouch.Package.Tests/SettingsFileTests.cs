@@ -46,5 +46,27 @@ namespace GigaTouch.Package.Tests
             Assert.Contains("GTReadOnly=\"True\"", File.ReadAllText(Path.Combine(folder, "Languages.xml")));
             Assert.Contains("GTReadOnly=\"True\"", File.ReadAllText(Path.Combine(folder, "Global.xml")));
         }
+
+        /// <summary>
+        /// The mail server's settings read back as saved: they were not written, and read back
+        /// as the defaults.
+        /// </summary>
+        [Fact]
+        public void MailServerSettingsReadBackAsSaved()
+        {
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, fixture.InitResult);
+            string folder = Path.Combine(fixture.Work, "MailServer");
+            Directory.CreateDirectory(folder);
+            XmlSMTPSettings_SMTPSettings server = new XmlSMTPSettings_SMTPSettings("smtp.example.com", 587, "AuthLogin", "TlsConnection", "vending", "secret", 20000);
+            List<string> messages;
+
+            XmlSMTPSettings saved = new XmlSMTPSettings(new XmlSMTPSettings_EMailSettings(server, null));
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, saved.Save(folder, GigaTouchGlobal.SaveMode.Overwrite, true));
+            XmlSMTPSettings read = new XmlSMTPSettings();
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, read.Open(folder, "SMTPSettings.xml", out messages));
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, read.Load(folder));
+
+            Assert.Equal(server.ToString(), read.Settings.SMTPSettings.ToString());
+        }
     }
 }

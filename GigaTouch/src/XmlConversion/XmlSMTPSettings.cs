@@ -13,15 +13,17 @@ using static GigaTouch.GigaTouchGlobal;
 namespace GigaTouch.XmlConversion
 {
     /// <summary>
-    /// Connection settings of the mail server. Every value keeps the default from its field
-    /// initializer until a constructor replaces it.
+    /// Connection settings of the mail server, written as attributes of the SMTPSettings element.
+    /// Every value keeps the default from its field initializer until a constructor, or an
+    /// attribute of the loaded file, replaces it.
     /// </summary>
     public class XmlSMTPSettings_SMTPSettings
     {
         #region Get/Set
         //string ServerAddress
         string serverAddress = "";
-        private string ServerAddress
+        [XmlAttribute("ServerAddress")]
+        public string ServerAddress
         {
             get
             {
@@ -34,7 +36,8 @@ namespace GigaTouch.XmlConversion
         }
         //int ServerPort
         int serverPort = 465;
-        private int ServerPort
+        [XmlAttribute("ServerPort")]
+        public int ServerPort
         {
             get
             {
@@ -47,7 +50,8 @@ namespace GigaTouch.XmlConversion
         }
         //string AuthType
         string authType = "AuthPlain";
-        private string AuthType
+        [XmlAttribute("AuthType")]
+        public string AuthType
         {
             get
             {
@@ -60,7 +64,8 @@ namespace GigaTouch.XmlConversion
         }
         //string SecurityType
         string securityType = "SslConnection";
-        private string SecurityType
+        [XmlAttribute("SecurityType")]
+        public string SecurityType
         {
             get
             {
@@ -73,7 +78,8 @@ namespace GigaTouch.XmlConversion
         }
         //string ServerUsername
         string serverUsername = "";
-        private string ServerUsername
+        [XmlAttribute("ServerUsername")]
+        public string ServerUsername
         {
             get
             {
@@ -86,7 +92,8 @@ namespace GigaTouch.XmlConversion
         }
         //string ServerPassword
         string serverPassword = "";
-        private string ServerPassword
+        [XmlAttribute("ServerPassword")]
+        public string ServerPassword
         {
             get
             {
@@ -99,7 +106,8 @@ namespace GigaTouch.XmlConversion
         }
         //int ServerConnectionTimeout
         int serverConnectionTimeout = 35000;
-        private int ServerConnectionTimeout
+        [XmlAttribute("ServerConnectionTimeout")]
+        public int ServerConnectionTimeout
         {
             get
             {
