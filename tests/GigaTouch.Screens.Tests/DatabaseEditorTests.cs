@@ -483,7 +483,8 @@ namespace GigaTouch.Screens.Tests
         /// A package's database gets two new promotions; the user removes the first and saves
         /// (Yes to the removal question): the second takes the first's id, and its name, picture
         /// and price go with it to the new id (the save moved their keys in the product stores and
-        /// left them under the old id).
+        /// left them under the old id). The promotions keep the package's limit (MaxCount 50; the
+        /// save wrote the default 200).
         /// </summary>
         [Fact]
         public void PromotionRenumberedBySaveKeepsItsNamePictureAndPrice()
@@ -532,6 +533,7 @@ namespace GigaTouch.Screens.Tests
                 Assert.Equal(name, database.GetText(1 + promotions.NamesFirstId));
                 Assert.Equal(picture, database.GetPictureDefinition(1 + promotions.PicturesFirstId)?.Name_ext);
                 Assert.NotNull(database.GetPrice(1 + promotions.Prices1FirstId));
+                Assert.Equal(50, promotions.MaxCount);
                 RibbonButton(main, frmMain.fDatabaseEditor, "cmdName_Close").PerformClick();
                 ProgramFixture.Pump();
             }

@@ -845,14 +845,15 @@ namespace GigaTouch.XmlConversion.Promotions
         /// </summary>
         public XmlPromotions_Promotions(XmlPromotions_Promotions pCopy)
         {
-            // MaxCount, SingleInfoIdSpan and InitMarker are not taken from pCopy; they keep their
-            // field initializer values. A null pCopy gives the same values as the parameterless
-            // constructor.
+            // A null pCopy gives the same values as the parameterless constructor.
             if (pCopy != null)
             {
                 this.structureVersion = pCopy.StructureVersion;
                 this.machineType = pCopy.MachineType;
                 this.readOnly = pCopy.ReadOnly;
+                this.maxCount = pCopy.MaxCount;
+                this.singleInfoIdSpan = pCopy.SingleInfoIdSpan;
+                this.initMarker = pCopy.InitMarker;
 
                 if (pCopy.Promotions != null)
                 {
