@@ -583,7 +583,7 @@ namespace GigaTouch.XmlConversion
             }
             else
             {
-                Init_XmlSMTPSettings("Languages.xml", null);
+                Init_XmlSMTPSettings("SMTPSettings.xml", null);
             }
         }
         #endregion
