@@ -547,12 +547,13 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>
-        /// A product or a promotion added from a template whose code doesn't hold the template's id
-        /// (code "ESPRSO" or "PROMO", id 0, the template in the list) gets a code of its own: the
-        /// search for a free code tried the template's code again and again, without end.
+        /// A product, promotion or category added from a template whose code doesn't hold the
+        /// template's id (code "ESPRSO", "PROMO" or "SNACKS", id 0, the template in the list) gets a
+        /// code of its own: the search for a free code tried the template's code again and again,
+        /// without end.
         /// </summary>
         [Fact]
-        public void ProductOrPromotionAddedFromATemplateWhoseCodeHoldsNoIdGetsAFreeCode()
+        public void ProductPromotionOrCategoryAddedFromATemplateWhoseCodeHoldsNoIdGetsAFreeCode()
         {
             GigaTouch.XmlConversion.XmlCommon_Product template = new GigaTouch.XmlConversion.XmlCommon_Product(0, "ESPRSO", "0000000000000", DateTime.Now, DateTime.Now, false, false);
             GigaTouch.XmlConversion.XmlCommon_Products products = new GigaTouch.XmlConversion.XmlCommon_Products(false, new List<GigaTouch.XmlConversion.XmlCommon_Product> { template }, 0, 500, 1000, 0, 500);
@@ -573,6 +574,15 @@ namespace GigaTouch.Screens.Tests
             Assert.Equal(GigaTouchGlobal.RetCodes.Ok, create.Result);
             Assert.NotEqual("PROMO", code);
             Assert.Equal(1, promotions.GetPromotion(code).Id);
+
+            GigaTouch.XmlConversion.XmlCommon_Category category = new GigaTouch.XmlConversion.XmlCommon_Category(0, "SNACKS", "SNACKS", "SNACKS", DateTime.Now, DateTime.Now, false);
+            GigaTouch.XmlConversion.XmlCommon_Categories categories = new GigaTouch.XmlConversion.XmlCommon_Categories(new List<GigaTouch.XmlConversion.XmlCommon_Category> { category }, 1500, 1000);
+            create = System.Threading.Tasks.Task.Run(() => { string newCode; GigaTouchGlobal.RetCodes ret = categories.CreateCategory(1, category, out newCode); code = newCode; return ret; });
+
+            Assert.True(create.Wait(10000), "the search for a free category code didn't end");
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, create.Result);
+            Assert.NotEqual("SNACKS", code);
+            Assert.Equal(1, categories.GetCategory(code).Id);
         }
 
         /// <summary>

@@ -538,8 +538,11 @@ namespace GigaTouch.XmlConversion
                     do
                     {
                         // Every occurrence of the default category's Id in its codes becomes pId +
-                        // i. For example, default Id 0, code "C0" and pId 12 give "C12".
+                        // i. For example, default Id 0, code "C0" and pId 12 give "C12". A CodeGT
+                        // without the Id gets pId + i appended from the second pass on.
                         reCodeGT = pDefaultCategory.CodeGT.Replace(pDefaultCategory.Id.ToString(), (pId + i).ToString());
+                        if (i > 0 && !pDefaultCategory.CodeGT.Contains(pDefaultCategory.Id.ToString()))
+                            reCodeGT += (pId + i).ToString();
                         reCodeVM = pDefaultCategory.CodeVM.Replace(pDefaultCategory.Id.ToString(), (pId + i).ToString());
                         reCodeSSD = pDefaultCategory.CodeNW.Replace(pDefaultCategory.Id.ToString(), (pId + i).ToString());
 
