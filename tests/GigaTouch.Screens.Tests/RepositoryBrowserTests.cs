@@ -204,6 +204,52 @@ namespace GigaTouch.Screens.Tests
             }
         }
 
+        /// <summary>
+        /// A folder dragged in the browser and dropped on another folder: the drop gets what the
+        /// drag of its row hands over (the folder's path, marked as dragged from the repository),
+        /// and the folder moves under the target, on disk and in the map.
+        /// </summary>
+        [Fact]
+        public void DropOfADraggedFolderOnAnotherMovesItUnderTheTarget()
+        {
+            frmMain main = OpenMain();
+            EventHandler user = (s, e) =>
+            {
+                foreach (Form popup in Application.OpenForms.OfType<Form>().Where(f => f.Modal).ToList())
+                    popup.Close();
+            };
+            try
+            {
+                UltraGrid grid = ProgramFixture.Find<UltraGrid>(frmMain.fCollection);
+                RepositoryNode target = (RepositoryNode)AddFolder(main, grid).Cells["RepositoryNode"].Value;
+                grid.CancelEdit();
+                RepositoryNode dragged = (RepositoryNode)AddFolder(main, grid).Cells["RepositoryNode"].Value;
+                grid.CancelEdit();
+                string name = dragged.Name;
+
+                // The state the drag of the row leaves for the drop, and the row under the cursor.
+                object browser = ProgramFixture.GetMember(frmMain.fCollection, "grdMMIs");
+                ProgramFixture.SetMember(browser, "formOperation", GigaTouchGlobal.FormOperation.Drag);
+                ProgramFixture.SetMember(browser, "dragOrigin", GigaTouchGlobal.DragOrigin.publicOrigin);
+                DataObject data = new DataObject(DataFormats.FileDrop, new[] { GigaTouchGlobal.LockDraggedItem(dragged.AbsolutePath + "\\" + name) });
+                DragEventArgs drop = new DragEventArgs(data, 1, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
+                Application.Idle += user;
+                browser.GetType().GetMethod("grdPackages_DragEnter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(browser, new object[] { grid, drop });
+                ProgramFixture.SetMember(browser, "dragTargetNode", target);
+                browser.GetType().GetMethod("grdPackages_DragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(browser, new object[] { grid, drop });
+
+                string repository = GigaTouch.GTGlobal.PathManager.RepositoryPath;
+                Assert.True(Directory.Exists(Path.Combine(repository, target.Name, name)));
+                Assert.False(Directory.Exists(Path.Combine(repository, name)));
+                Assert.Contains("Name=\"" + name + "\" RelativePath=\"" + target.Name + "\"", File.ReadAllText(Path.Combine(repository, "RepositoryMap2.xml")));
+            }
+            finally
+            {
+                Application.Idle -= user;
+                CloseMain(main);
+            }
+        }
+
         [Fact]
         public void CollectionBackupIsRestoredOverTheChangedRepository()
         {

@@ -497,7 +497,7 @@ namespace GigaTouch.Package
 						if (Directory.Exists(SystemUtil.GetFolderPath(GigaTouchGlobal.UnlockDraggedItem(arrFilePath[0]))) == false)
 							allow = false;
 
-						name = Path.GetFileName(arrFilePath[0]);
+						name = Path.GetFileName(GigaTouchGlobal.UnlockDraggedItem(arrFilePath[0]));
 						path = SystemUtil.GetFolderPath(GigaTouchGlobal.UnlockDraggedItem(arrFilePath[0]));
 						// The type comes from the extension alone: "Line1.bin" gives Package,
 						// anything else gives Folder.
