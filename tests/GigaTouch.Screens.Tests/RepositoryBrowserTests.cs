@@ -207,7 +207,7 @@ namespace GigaTouch.Screens.Tests
         /// <summary>
         /// A folder dragged in the browser and dropped on another folder: the drop gets what the
         /// drag of its row hands over (the folder's path, marked as dragged from the repository),
-        /// and the folder moves under the target, on disk and in the map.
+        /// and the folder moves under the target with its description, on disk and in the map.
         /// </summary>
         [Fact]
         public void DropOfADraggedFolderOnAnotherMovesItUnderTheTarget()
@@ -226,6 +226,7 @@ namespace GigaTouch.Screens.Tests
                 RepositoryNode dragged = (RepositoryNode)AddFolder(main, grid).Cells["RepositoryNode"].Value;
                 grid.CancelEdit();
                 string name = dragged.Name;
+                dragged.Description = "Moved";
 
                 // The state the drag of the row leaves for the drop, and the row under the cursor.
                 object browser = ProgramFixture.GetMember(frmMain.fCollection, "grdMMIs");
@@ -241,7 +242,7 @@ namespace GigaTouch.Screens.Tests
                 string repository = GigaTouch.GTGlobal.PathManager.RepositoryPath;
                 Assert.True(Directory.Exists(Path.Combine(repository, target.Name, name)));
                 Assert.False(Directory.Exists(Path.Combine(repository, name)));
-                Assert.Contains("Name=\"" + name + "\" RelativePath=\"" + target.Name + "\"", File.ReadAllText(Path.Combine(repository, "RepositoryMap2.xml")));
+                Assert.Contains("Name=\"" + name + "\" RelativePath=\"" + target.Name + "\" Description=\"Moved\"", File.ReadAllText(Path.Combine(repository, "RepositoryMap2.xml")));
             }
             finally
             {

@@ -562,6 +562,10 @@ namespace GigaTouch.Package
 									else
 										draggedNode = new RepositoryNode(type, SystemUtil.GetFolderPath(path), name.EndsWith("bin") ? SystemUtil.GetFileName_noExt(name) : name);
 								}
+								// A folder dragged from this grid keeps the node of its row, so the move
+								// keeps its description and creation time.
+								else if (dragOrigin == GigaTouchGlobal.DragOrigin.publicOrigin && GetRow(BuildKey(path, name, type), out row) == GigaTouchGlobal.RetCodes.Ok)
+									draggedNode = (RepositoryNode)row.Cells[columnName_RepositoryNode].Value;
 								else
 									draggedNode = new RepositoryNode(type, path, name.EndsWith("bin") ? SystemUtil.GetFileName_noExt(name) : name);
 							}
