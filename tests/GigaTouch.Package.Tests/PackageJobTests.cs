@@ -135,6 +135,30 @@ namespace GigaTouch.Package.Tests
         }
 
         /// <summary>
+        /// Packed with the Default data choice, the MMI leaves its media modules out: its .bin
+        /// holds each of its other modules once, and unpacks to their files and no picture.
+        /// </summary>
+        [Fact]
+        public void DefaultPackLeavesTheMediaOut()
+        {
+            string mmi = CreateMMI("Default", "0.12.0");
+            Dictionary<string, byte[]> before = Content(mmi);
+            string bin = Path.Combine(fixture.Work, Path.GetFileName(mmi) + "_bin", "MMI.bin");
+            string back = Path.Combine(fixture.Work, Path.GetFileName(mmi) + "_back");
+            string erme;
+
+            Assert.True(PackUnpack.FolderToBin(mmi, bin, MMISubPackages(), GigaTouchGlobal.ManagedDataTypes.Default, out erme) == GigaTouchGlobal.RetCodes.Ok, erme);
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PackUnpack.BinToFolder(bin, back, GigaTouchGlobal.ManagedModuleTypes.AllModules, MMISubPackages(), GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme));
+
+            Dictionary<string, byte[]> after = Content(back);
+            Assert.Equal(before.Keys.Where(k => !k.Contains("Pictures") && !k.Contains("Splash")).OrderBy(k => k), after.Keys.OrderBy(k => k));
+            uint count;
+            VallaNex.AnalisiFile.ProgDescr[] modules;
+            Assert.Equal(VallaNex.Error.NoError, VallaNex.BinEditor.LoadModuleDir(bin, true, out count, out modules));
+            Assert.Equal((int)count, modules.Take((int)count).Select(m => Convert.ToBase64String(m.Descrizione)).Distinct().Count());
+        }
+
+        /// <summary>
         /// Packages with MMI, database and planogram. One is packed whole (/PackPackage) with the
         /// database modules made by the packer, then again from the DatabaseStructure.xml the
         /// first pack wrote (the module list went beside the first .bin); of the other only the
@@ -306,6 +330,33 @@ namespace GigaTouch.Package.Tests
         }
 
         /// <summary>
+        /// A package in the repository, its MMI edited and saved as the editors save it
+        /// (Overwrite, over the package's existing folder): the save writes the edit.
+        /// </summary>
+        [Fact]
+        public void OverwriteSaveWritesTheEditOfAPackage()
+        {
+            string mmi = CreateMMI("Save", "0.12.0");
+            File.WriteAllText(mmi + "\\" + PathManager.Settings + "\\Global.xml", "<Body><Globals><Global Name=\"MMIStructureVersion\" Default=\"0.12.0\"/><Global Name=\"MachineType\" Default=\"1A\"/>"
+                + "<Global Name=\"DefaultLanguageId\" Default=\"0\"/></Globals></Body>");
+            string folder = PathManager.RepositoryPath + "\\" + Path.GetFileName(mmi);
+            string erme;
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, PackUnpack.FolderToBin(mmi, folder + "\\" + Path.GetFileName(mmi) + "_SettingsMMI.bin", MMISubPackages(), GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme));
+            Package package = new Package(folder, PathManager.RepositoryPath, TemporaryFilesManager.TempPath.TrimEnd('\\'));
+            List<string> messages;
+            bool solved, globalsEdited, flash, sd, hdd, usb;
+            SubPackages mmiOnly = new SubPackages(false);
+            mmiOnly.MMI = true;
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, package.Open(mmiOnly, true, out messages, out solved, out globalsEdited, out flash, out sd, out hdd, out usb));
+            package.MMI.SetGlobals("DefaultLanguageId", 1);
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, package.SetEdited(GigaTouchGlobal.PackageContentType.GlobalVariable));
+            package.ReviewPackage.EditedSubPackages.MMI = true;
+
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, package.Save(GigaTouchGlobal.SaveMode.Overwrite, false, false, out messages));
+            Assert.Contains("\"DefaultLanguageId\" Default=\"1\"", File.ReadAllText(package.MMI.UnpackedPath + "\\" + PathManager.Settings + "\\Global.xml"));
+        }
+
+        /// <summary>
         /// A container type whose content holds a label before its button: the button marked
         /// edited goes back into its own place and the label stays (the button was written at its
         /// index among the buttons, over the label).
@@ -408,6 +459,27 @@ namespace GigaTouch.Package.Tests
             Assert.Contains("New.png", merged);
             Assert.DoesNotContain("Old.png", merged);
             Assert.Contains("Other.png", merged);
+        }
+
+        /// <summary>
+        /// A playlist whose picture has no file in the playlist's folder, which also holds a
+        /// file no playlist uses: the undefined files are the picture's, not the unused one.
+        /// </summary>
+        [Fact]
+        public void UndefinedPlaylistFilesAreTheMissingOnes()
+        {
+            string folder = Path.Combine(fixture.Work, "Playlists_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(folder + "\\Playlists.xml", "<Playlists><Playlist Type=\"Standby\" Path=\"\"><Pictures><Picture Id=\"1\" RelativeFileName=\"Missing.png\"/></Pictures></Playlist></Playlists>");
+            File.WriteAllBytes(folder + "\\Unused.png", new byte[] { 0x89, 0x50, 0x4E, 0x47 });
+            XmlPlaylists playlists = new XmlPlaylists();
+            List<string> messages;
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, playlists.Open(folder, "Playlists.xml", out messages));
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, playlists.Load(folder));
+            MMI mmi = new MMI(folder, folder);
+            mmi.PlaylistsXml = playlists;
+
+            Assert.Equal(new List<string> { "Missing.png" }, mmi.GetUndefinedPlaylistsFiles(folder, folder));
         }
 
         /// <summary>

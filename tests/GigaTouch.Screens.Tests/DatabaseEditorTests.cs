@@ -483,7 +483,8 @@ namespace GigaTouch.Screens.Tests
         /// A package's database gets two new promotions; the user removes the first and saves
         /// (Yes to the removal question): the second takes the first's id, and its name, picture
         /// and price go with it to the new id (the save moved their keys in the product stores and
-        /// left them under the old id).
+        /// left them under the old id). The promotions keep the package's limit (MaxCount 50; the
+        /// save wrote the default 200).
         /// </summary>
         [Fact]
         public void PromotionRenumberedBySaveKeepsItsNamePictureAndPrice()
@@ -532,6 +533,7 @@ namespace GigaTouch.Screens.Tests
                 Assert.Equal(name, database.GetText(1 + promotions.NamesFirstId));
                 Assert.Equal(picture, database.GetPictureDefinition(1 + promotions.PicturesFirstId)?.Name_ext);
                 Assert.NotNull(database.GetPrice(1 + promotions.Prices1FirstId));
+                Assert.Equal(50, promotions.MaxCount);
                 RibbonButton(main, frmMain.fDatabaseEditor, "cmdName_Close").PerformClick();
                 ProgramFixture.Pump();
             }
@@ -545,12 +547,13 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>
-        /// A product added from a template product whose code doesn't hold the template's id
-        /// (code "ESPRSO", id 0, the template in the list) gets a code of its own: the search for a
-        /// free code tried the template's code again and again, without end.
+        /// A product, promotion or category added from a template whose code doesn't hold the
+        /// template's id (code "ESPRSO", "PROMO" or "SNACKS", id 0, the template in the list) gets a
+        /// code of its own: the search for a free code tried the template's code again and again,
+        /// without end.
         /// </summary>
         [Fact]
-        public void ProductAddedFromATemplateWhoseCodeHoldsNoIdGetsAFreeCode()
+        public void ProductPromotionOrCategoryAddedFromATemplateWhoseCodeHoldsNoIdGetsAFreeCode()
         {
             GigaTouch.XmlConversion.XmlCommon_Product template = new GigaTouch.XmlConversion.XmlCommon_Product(0, "ESPRSO", "0000000000000", DateTime.Now, DateTime.Now, false, false);
             GigaTouch.XmlConversion.XmlCommon_Products products = new GigaTouch.XmlConversion.XmlCommon_Products(false, new List<GigaTouch.XmlConversion.XmlCommon_Product> { template }, 0, 500, 1000, 0, 500);
@@ -561,6 +564,25 @@ namespace GigaTouch.Screens.Tests
             Assert.Equal(GigaTouchGlobal.RetCodes.Ok, create.Result);
             Assert.NotEqual("ESPRSO", code);
             Assert.Equal(1, products.GetProduct(code).Id);
+
+            GigaTouch.XmlConversion.Promotions.XmlPromotions_Promotion promotion = new GigaTouch.XmlConversion.Promotions.XmlPromotions_Promotion(0, "PROMO", true, true, DateTime.Now, DateTime.Now, DateTime.Now, DateTime.Now, 0, -1, -1, null);
+            GigaTouch.XmlConversion.Promotions.XmlPromotions_Promotions promotions = new GigaTouch.XmlConversion.Promotions.XmlPromotions_Promotions();
+            promotions.Promotions.Add(promotion);
+            create = System.Threading.Tasks.Task.Run(() => { string newCode; GigaTouchGlobal.RetCodes ret = promotions.CreatePromotion(1, promotions.DefaultPromotion, out newCode); code = newCode; return ret; });
+
+            Assert.True(create.Wait(10000), "the search for a free promotion code didn't end");
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, create.Result);
+            Assert.NotEqual("PROMO", code);
+            Assert.Equal(1, promotions.GetPromotion(code).Id);
+
+            GigaTouch.XmlConversion.XmlCommon_Category category = new GigaTouch.XmlConversion.XmlCommon_Category(0, "SNACKS", "SNACKS", "SNACKS", DateTime.Now, DateTime.Now, false);
+            GigaTouch.XmlConversion.XmlCommon_Categories categories = new GigaTouch.XmlConversion.XmlCommon_Categories(new List<GigaTouch.XmlConversion.XmlCommon_Category> { category }, 1500, 1000);
+            create = System.Threading.Tasks.Task.Run(() => { string newCode; GigaTouchGlobal.RetCodes ret = categories.CreateCategory(1, category, out newCode); code = newCode; return ret; });
+
+            Assert.True(create.Wait(10000), "the search for a free category code didn't end");
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, create.Result);
+            Assert.NotEqual("SNACKS", code);
+            Assert.Equal(1, categories.GetCategory(code).Id);
         }
 
         /// <summary>

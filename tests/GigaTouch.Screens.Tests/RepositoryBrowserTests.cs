@@ -204,6 +204,53 @@ namespace GigaTouch.Screens.Tests
             }
         }
 
+        /// <summary>
+        /// A folder dragged in the browser and dropped on another folder: the drop gets what the
+        /// drag of its row hands over (the folder's path, marked as dragged from the repository),
+        /// and the folder moves under the target with its description, on disk and in the map.
+        /// </summary>
+        [Fact]
+        public void DropOfADraggedFolderOnAnotherMovesItUnderTheTarget()
+        {
+            frmMain main = OpenMain();
+            EventHandler user = (s, e) =>
+            {
+                foreach (Form popup in Application.OpenForms.OfType<Form>().Where(f => f.Modal).ToList())
+                    popup.Close();
+            };
+            try
+            {
+                UltraGrid grid = ProgramFixture.Find<UltraGrid>(frmMain.fCollection);
+                RepositoryNode target = (RepositoryNode)AddFolder(main, grid).Cells["RepositoryNode"].Value;
+                grid.CancelEdit();
+                RepositoryNode dragged = (RepositoryNode)AddFolder(main, grid).Cells["RepositoryNode"].Value;
+                grid.CancelEdit();
+                string name = dragged.Name;
+                dragged.Description = "Moved";
+
+                // The state the drag of the row leaves for the drop, and the row under the cursor.
+                object browser = ProgramFixture.GetMember(frmMain.fCollection, "grdMMIs");
+                ProgramFixture.SetMember(browser, "formOperation", GigaTouchGlobal.FormOperation.Drag);
+                ProgramFixture.SetMember(browser, "dragOrigin", GigaTouchGlobal.DragOrigin.publicOrigin);
+                DataObject data = new DataObject(DataFormats.FileDrop, new[] { GigaTouchGlobal.LockDraggedItem(dragged.AbsolutePath + "\\" + name) });
+                DragEventArgs drop = new DragEventArgs(data, 1, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
+                Application.Idle += user;
+                browser.GetType().GetMethod("grdPackages_DragEnter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(browser, new object[] { grid, drop });
+                ProgramFixture.SetMember(browser, "dragTargetNode", target);
+                browser.GetType().GetMethod("grdPackages_DragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(browser, new object[] { grid, drop });
+
+                string repository = GigaTouch.GTGlobal.PathManager.RepositoryPath;
+                Assert.True(Directory.Exists(Path.Combine(repository, target.Name, name)));
+                Assert.False(Directory.Exists(Path.Combine(repository, name)));
+                Assert.Contains("Name=\"" + name + "\" RelativePath=\"" + target.Name + "\" Description=\"Moved\"", File.ReadAllText(Path.Combine(repository, "RepositoryMap2.xml")));
+            }
+            finally
+            {
+                Application.Idle -= user;
+                CloseMain(main);
+            }
+        }
+
         [Fact]
         public void CollectionBackupIsRestoredOverTheChangedRepository()
         {
@@ -297,7 +344,7 @@ namespace GigaTouch.Screens.Tests
                 { PathManager.ProductSelectionPictures + "\\tea.png", "selection" },
                 { PathManager.ProductInfoPictures + "\\tea_info.png", "info" },
                 { PathManager.Categories + "\\Categories.xml", "<Categories StructureVersion=\"0.1.0\" MachineType=\"1A\" NamesFirstId=\"15000\" PicturesFirstId=\"15000\"><Category Id=\"0\" CodeNW=\"000000\" CodeGT=\"000000\" CodeVM=\"000000\"/></Categories>" },
-                { PathManager.Promotions + "\\Promotions.xml", "<Promotions StructureVersion=\"0.1.0\" MachineType=\"1A\" NamesFirstId=\"20000\" PicturesFirstId=\"20000\"" + string.Concat(Enumerable.Range(1, 12).Select(i => " Prices" + i + "FirstId=\"" + (21000 + i * 50) + "\"")) + string.Concat(Enumerable.Range(1, 5).Select(i => " PriceLines" + i + "FirstId=\"" + (22000 + i * 50) + "\"")) + "><Promotion Id=\"0\" Code=\"000000\"/></Promotions>" },
+                { PathManager.Promotions + "\\Promotions.xml", "<Promotions StructureVersion=\"0.1.0\" MachineType=\"1A\" MaxCount=\"50\" NamesFirstId=\"20000\" PicturesFirstId=\"20000\"" + string.Concat(Enumerable.Range(1, 12).Select(i => " Prices" + i + "FirstId=\"" + (21000 + i * 50) + "\"")) + string.Concat(Enumerable.Range(1, 5).Select(i => " PriceLines" + i + "FirstId=\"" + (22000 + i * 50) + "\"")) + "><Promotion Id=\"0\" Code=\"000000\"/></Promotions>" },
                 { PathManager.Promotions + "\\MessagesProm.xml", "<Messages MinId=\"20000\" MaxId=\"20999\"><Message Id=\"20000\"><MessageText LanguageId=\"0\" Text=\"Promotion\"/></Message></Messages>" },
                 { PathManager.Promotions + "\\PicturesProm.xml", "<Pictures MinId=\"20000\" MaxId=\"20999\"><Picture Id=\"20000\" RelativeFileName=\"/app/app/Promotions/PromotionPictures/Promo_000.png\"/></Pictures>" },
                 { PathManager.Promotions + "\\PricesProm.xml", "<Prices MinId=\"21000\" MaxId=\"21999\">" + string.Concat(Enumerable.Range(1, 12).Select(i => "<Price Id=\"" + (21000 + i * 50) + "\" Value=\"0\"/>")) + "</Prices>" },

@@ -497,7 +497,7 @@ namespace GigaTouch.Package
 						if (Directory.Exists(SystemUtil.GetFolderPath(GigaTouchGlobal.UnlockDraggedItem(arrFilePath[0]))) == false)
 							allow = false;
 
-						name = Path.GetFileName(arrFilePath[0]);
+						name = Path.GetFileName(GigaTouchGlobal.UnlockDraggedItem(arrFilePath[0]));
 						path = SystemUtil.GetFolderPath(GigaTouchGlobal.UnlockDraggedItem(arrFilePath[0]));
 						// The type comes from the extension alone: "Line1.bin" gives Package,
 						// anything else gives Folder.
@@ -562,6 +562,10 @@ namespace GigaTouch.Package
 									else
 										draggedNode = new RepositoryNode(type, SystemUtil.GetFolderPath(path), name.EndsWith("bin") ? SystemUtil.GetFileName_noExt(name) : name);
 								}
+								// A folder dragged from this grid keeps the node of its row, so the move
+								// keeps its description and creation time.
+								else if (dragOrigin == GigaTouchGlobal.DragOrigin.publicOrigin && GetRow(BuildKey(path, name, type), out row) == GigaTouchGlobal.RetCodes.Ok)
+									draggedNode = (RepositoryNode)row.Cells[columnName_RepositoryNode].Value;
 								else
 									draggedNode = new RepositoryNode(type, path, name.EndsWith("bin") ? SystemUtil.GetFileName_noExt(name) : name);
 							}
