@@ -282,35 +282,21 @@ namespace GigaTouch.Editors
         }
 
         /// <summary>
-        /// Reads the affected picture as SendSelectionPicture_EditorToolbar does, but sends the
-        /// brand, as the other brand senders do, not the selection picture.
+        /// Sends the brand, as the other brand senders do, once the selections editor has an
+        /// affected picture.
         /// </summary>
         public GigaTouchGlobal.RetCodes SendSelectionBrand_EditorToolbar()
         {
             GigaTouchGlobal.RetCodes ret = GigaTouchGlobal.RetCodes.Ok;
             string language, pictureId;
             GigaTouchGlobal.MediaLocation fileLocation;
-            GigaTouchGlobal.SelectionState selection = GigaTouchGlobal.SelectionState.Enabled;
-            int triadId = -1, grpIndex = -1, fileIndex = -1;
             int width = -1, height = -1;
             bool filler = false;
 
             try
             {
                 //get selection picture attributes
-                triadId = selEditor.GetAffectedTriadId();
                 ret = selEditor.GetAffectedPicture(out language, out pictureId, out fileLocation, out filler, out width, out height);
-
-                //build selection state
-                if (ret == GigaTouchGlobal.RetCodes.Ok)
-                {
-                    if (pictureId.Contains("Enabled"))
-                        selection = GigaTouchGlobal.SelectionState.Enabled;
-                    else if (pictureId.Contains("Dispensing"))
-                        selection = GigaTouchGlobal.SelectionState.Dispensing;
-                    else
-                        selection = GigaTouchGlobal.SelectionState.Disabled;
-                }
 
                 //send brand
                 if (ret == GigaTouchGlobal.RetCodes.Ok)
