@@ -33,5 +33,29 @@ namespace GigaTouch.Editors.Tests
                 Assert.Equal(2, selectionStart.GetValue(editor));
             }
         }
+
+        [Fact]
+        public void TypedKeysStoreTheirCharacterAndControlKeysNothing()
+        {
+            Type type = typeof(frmMain).Assembly.GetType("GigaTouch.Editors.CFormattedUltraTextEditor");
+            PropertyInfo selectionStart = type.GetProperty("SelectionStart");
+            using (Control editor = (Control)Activator.CreateInstance(type, true))
+            {
+                type.GetMethod("Init").Invoke(editor, new object[] { "a%db" });
+                type.GetMethod("OnBeforeEnterEditMode", Private).Invoke(editor, new object[] { new CancelEventArgs() });
+                MethodInfo keyDown = type.GetMethod("OnKeyDown", Private);
+                MethodInfo keyPress = type.GetMethod("OnKeyPress", Private);
+
+                foreach (var key in new[] { Tuple.Create(Keys.X, 'x'), Tuple.Create(Keys.Enter, '\r'), Tuple.Create(Keys.Back, '\b') })
+                {
+                    selectionStart.SetValue(editor, 3);
+                    KeyEventArgs down = new KeyEventArgs(key.Item1);
+                    keyDown.Invoke(editor, new object[] { down });
+                    if (!down.SuppressKeyPress)
+                        keyPress.Invoke(editor, new object[] { new KeyPressEventArgs(key.Item2) });
+                }
+                Assert.Equal("a%dx", editor.Text);
+            }
+        }
     }
 }

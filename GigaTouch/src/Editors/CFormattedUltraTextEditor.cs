@@ -18,7 +18,6 @@ namespace GigaTouch.Editors {
         }
 
         protected override void OnKeyDown(KeyEventArgs e) {
-            bool toBeChanged = false;
             try {
                 e.SuppressKeyPress = true;
 
@@ -52,14 +51,23 @@ namespace GigaTouch.Editors {
                             this.SelectionLength = 1;
                         }
                         else {
-                            toBeChanged = true;
+                            e.SuppressKeyPress = false; // il carattere arriva con OnKeyPress
                         }
                         break;
                 }
+            }
+            catch (Exception ex) {
+                GigaTouchGlobal.WriteException(ex);
+            }
+        }
 
-                if (toBeChanged) {
+        protected override void OnKeyPress(KeyPressEventArgs e) {
+            try {
+                e.Handled = true;
+
+                if (!char.IsControl(e.KeyChar)) {
                     this.Text = (this.SelectionStart > 0 ? backupText.Substring(0, this.SelectionStart) : "") +
-                                        ((char)e.KeyValue).ToString() +
+                                        e.KeyChar.ToString() +
                                    backupText.Substring(this.SelectionStart + 1);
 
                     backupText = this.Text;
