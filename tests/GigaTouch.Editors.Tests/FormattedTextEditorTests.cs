@@ -8,7 +8,7 @@ namespace GigaTouch.Editors.Tests
 {
     /// <summary>
     /// The text editor of format strings: the arrow keys move the selection to the editable
-    /// character on their side, stepping over the '%' that starts a format.
+    /// character on their side, stepping over a format specifier ('%', width, precision and type).
     /// </summary>
     public class FormattedTextEditorTests
     {
@@ -25,12 +25,18 @@ namespace GigaTouch.Editors.Tests
                 type.GetMethod("OnBeforeEnterEditMode", Private).Invoke(editor, new object[] { new CancelEventArgs() });
                 MethodInfo keyDown = type.GetMethod("OnKeyDown", Private);
 
-                selectionStart.SetValue(editor, 2);
+                selectionStart.SetValue(editor, 3);
                 keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Left) });
                 Assert.Equal(0, selectionStart.GetValue(editor));
 
                 keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Right) });
-                Assert.Equal(2, selectionStart.GetValue(editor));
+                Assert.Equal(3, selectionStart.GetValue(editor));
+
+                type.GetMethod("Init").Invoke(editor, new object[] { "a%5.2fb" });
+                type.GetMethod("OnBeforeEnterEditMode", Private).Invoke(editor, new object[] { new CancelEventArgs() });
+                selectionStart.SetValue(editor, 0);
+                keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Right) });
+                Assert.Equal(6, selectionStart.GetValue(editor));
             }
         }
 

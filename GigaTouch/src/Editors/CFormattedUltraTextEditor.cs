@@ -137,11 +137,11 @@ namespace GigaTouch.Editors {
                 for (int i = 0; i < this.Text.Length; i++) {
                     if (formatting) {
                         if (IsFormatTerminationChar(this.Text[i])) {
-                            editabilityMask.Add(true);
+                            editabilityMask.Add(false);
                             formatting = false;
                         }
                         else {
-                            editabilityMask.Add(true);
+                            editabilityMask.Add(false);
                         }
                     }
                     else {
