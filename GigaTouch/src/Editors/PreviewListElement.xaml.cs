@@ -190,16 +190,16 @@ namespace GigaTouch.Editors
                   }
                   else
                       retCode = GigaTouchGlobal.RetCodes.NoScreens;
-
-                  // The wait indicator is closed here only when BeginWaiting reported
-                  // bPendindWaiting as false.
-                  if (bPendindWaiting == false)
-                      GigaTouchGlobal.EndWaiting();
               }
               catch (Exception ex)
               {
                   retCode = GigaTouchGlobal.WriteException(ex);
               }
+
+              // Outside the try, so the wait indicator is closed even after an exception, but
+              // only when BeginWaiting reported bPendindWaiting as false.
+              if (bPendindWaiting == false)
+                  GigaTouchGlobal.EndWaiting();
 
               // This is outside the try, so the panel is shown again even after an exception or an
               // early break.
