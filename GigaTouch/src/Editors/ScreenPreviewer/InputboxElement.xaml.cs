@@ -301,14 +301,12 @@ namespace GigaTouch.Editors.ScreenPreviewer
                             {
                                 value = pMinValue;
                             }
-                            // Integer division drops the last decimalDigits digits rather than
-                            // inserting a separator: 12345 with 2 decimal digits shows 123, and
-                            // with 0 digits the value is divided by 1.
-                            value = value / (long)Math.Pow(10, decimalDigits);
-
+                            // The last decimalDigits digits are the decimals, shown after the
+                            // separator: 12345 with 2 decimal digits shows 123.45, and with 0
+                            // digits the value is shown whole.
                             // The number is formatted with the application's localization culture,
                             // not the thread culture.
-                            valueString = value.ToString("G", LocalizationManager.ActualCulture);
+                            valueString = (value / (decimal)Math.Pow(10, decimalDigits)).ToString("F" + decimalDigits, LocalizationManager.ActualCulture);
                             if (passwordChar)
                             {
                                 // The mask has one asterisk per formatted character, so it still
