@@ -180,9 +180,9 @@ namespace GigaTouch.Editors.ScreenPreviewer
         public int ProgressValue
         {
             get { return originalValue; }
-            // The value is clamped to the bar's limits and given to the bar, from which
-            // RefreshProgressbarAppearance takes it. Example: with limits 0..100, setting 150
-            // stores 100.
+            // The value is clamped to the bar's limits and given to the bar; originalValue stays
+            // the configured value that RefreshProgressbarAppearance shows again. Example: with
+            // limits 0..100, setting 150 stores 100.
             set
             {
                 originalValue = value;
@@ -351,9 +351,8 @@ namespace GigaTouch.Editors.ScreenPreviewer
                 else
                 { //indeterminate
                     baseProgressbar.IsIndeterminate = true;
-                    // Indeterminate mode keeps the bar's current value in originalValue and then
-                    // fills the bar to Maximum, so the animation runs across the full width.
-                    originalValue = (int)baseProgressbar.Value;
+                    // Indeterminate mode fills the bar to Maximum, so the animation runs across
+                    // the full width; originalValue keeps the configured value.
                     baseProgressbar.Value = baseProgressbar.Maximum;
                 }
             }
@@ -362,7 +361,6 @@ namespace GigaTouch.Editors.ScreenPreviewer
                 baseProgressbar.IsIndeterminate = false;
 
                 //Valore e indeterminate
-                originalValue = (int)baseProgressbar.Value;
                 // The bar is filled to Maximum before the brushes change and is then returned to
                 // originalValue.
                 baseProgressbar.Value = baseProgressbar.Maximum;
