@@ -766,8 +766,8 @@ namespace GigaTouch.Editors
                     {
                         if (animationElement.IsReady)
                         {
-                            // Here StretchDuration is 10 × the duration field, so 25 gives 250.
-                            animationElement.StretchDuration = (double)(numAniFPS.Value * 10);
+                            // StretchDuration is 100 × the duration field, as in Play and Pause, so 25 gives 2500.
+                            animationElement.StretchDuration = (double)(numAniFPS.Value * 100);
                         }
                     }
                 }
