@@ -54,7 +54,7 @@ namespace GigaTouch.Editors
 						}
 					case ("cmdName_SelectionSendAllPictures"):
 						{
-							iRetCode = GigaTouchGlobal.reviewPanelManager.ShowReviewPopup(this, GigaTouch.ReviewPanel.ReviewManager.ReviewOperation.Export, GigaTouch.ReviewPanel.ReviewManager.ReviewGroupType.SelectionSettings);
+							iRetCode = GigaTouchGlobal.reviewPanelManager.ShowReviewPopup(this, GigaTouch.ReviewPanel.ReviewManager.ReviewOperation.Export, GigaTouch.ReviewPanel.ReviewManager.ReviewGroupType.SelectionPictures);
 							break;
 						}
 					case ("cmdName_SelectionSendPicture"):
