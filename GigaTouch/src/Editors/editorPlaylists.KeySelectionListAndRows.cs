@@ -26,13 +26,15 @@ namespace GigaTouch.Editors
         /// This writes the Direct playlist grid back into the current package. It can first switch
         /// empty direct steps to rotation, then rebuild the steps, the selection settings and the
         /// media. It queues unused old files for deletion and refreshes the review group and the
-        /// edited flags. It returns Ok, the first failing code that was not overwritten, or the
-        /// code from WriteException.
+        /// edited flags. It returns Ok, the first failing code that was not overwritten, the code
+        /// of the removals (EmptyDirectStep for a connection-locked empty direct step) when the
+        /// rest succeeded, or the code from WriteException.
         /// </summary>
         GigaTouchGlobal.RetCodes DataSetToKeySelectionList(
             bool pRemoveEmpties)
         {
             RetCodes ret = RetCodes.Ok;
+            RetCodes removesRet = RetCodes.Ok;
             // The playlist type is fixed to Direct, and every package call below uses it.
             PlaylistType type = PlaylistType.Direct;
             ReviewPanel.ReviewManager.ReviewGroupType reviewType = ReviewPanel.ReviewManager.ReviewGroupType.Unknown;
@@ -156,6 +158,9 @@ namespace GigaTouch.Editors
                             }
 
                             #endregion
+
+                            // The removals' code is kept, as ret is reused by the rebuild below.
+                            removesRet = ret;
 
                             #endregion
                         }
@@ -617,6 +622,9 @@ namespace GigaTouch.Editors
                                     GigaTouchGlobal.CurrentPackage.SetEdited(GigaTouchGlobal.PackageContentType.PlaylistFile, PlaylistType.Direct);
                             }
                         }
+
+                        if (ret.Equals(RetCodes.Ok))
+                            ret = removesRet;
                     }
 
                 }
