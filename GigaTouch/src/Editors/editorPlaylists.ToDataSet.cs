@@ -502,7 +502,7 @@ namespace GigaTouch.Editors
 									drLanguageStep[columnName_LanguageContentDefinitionName] = "";
 									drLanguageStep[columnName_LanguageContentCached] = false;
 									drLanguageStep[columnName_LanguageContentLocation] = GigaTouchGlobal.MediaLocation.Repository;
-									rc = pPlaylistToLoad.GetContentOfStep(i, pPlaylistToLoad.SelectionSteps.Steps[i].LanguageSteps[j].LanguageId, true, out index, out contentID, out contentType);
+									rc = pPlaylistToLoad.GetContentOfStep(pSelectionsToLoad.Selections[i].BaseSelectionId, pPlaylistToLoad.SelectionSteps.Steps[i].LanguageSteps[j].LanguageId, true, out index, out contentID, out contentType);
 									if ((rc == 0) && (contentID != -1) && (contentType != GigaTouchGlobal.MediaType.None))
 									{
 										switch (contentType)
