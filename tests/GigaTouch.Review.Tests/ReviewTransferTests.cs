@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using AUpdater.Tests;
 using GigaTouch.GigaTouchEventArgs;
@@ -203,6 +205,55 @@ namespace GigaTouch.Review.Tests
             for (int i = 0; i < 50 && Connections() > before; i++)
                 Thread.Sleep(100);
             Assert.Equal(before, Connections());
+        }
+
+        /// <summary>
+        /// Archive → Import → NetworkMachine (the browser's import from a machine) of a machine
+        /// whose DatabaseStructure.xml lists a products settings module with its files, and no
+        /// categories: the user confirms the connection, and the review of the import offers the
+        /// products' settings group and no categories' group; the user cancels it there.
+        /// </summary>
+        [Fact]
+        public void ImportFromMachine_WithAProductsSettingsModule_OffersTheProductsGroup()
+        {
+            machine.PutFile(PathManager.App_Linux + "/Settings/MMIStructure.xml", "<Body/>");
+            GigaTouch.XmlConversion.DatabaseStructure structure = new GigaTouch.XmlConversion.DatabaseStructure();
+            Assert.Equal(GigaTouchGlobal.RetCodes.FileDoesNotExist, structure.Open(work));
+            structure.AddModule(new GigaTouch.XmlConversion.XmlCommon_Module(0, PathManager.Products, PathManager.App_Linux + "/Products", VallaNexEnums.MMIModuleSubtype.ProductsSettings, new List<GigaTouch.XmlConversion.XmlCommon_Content> { new GigaTouch.XmlConversion.XmlCommon_Content("Products.xml", GigaTouchGlobal.Structure_ContentType.File) }));
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, structure.Save());
+            machine.PutFile(PathManager.App_Linux + "/Settings/DatabaseStructure.xml", File.ReadAllText(Path.Combine(work, "DatabaseStructure.xml")));
+
+            List<ReviewManager.ReviewGroupType> offered = new List<ReviewManager.ReviewGroupType>();
+            EventHandler user = (s, e) =>
+            {
+                foreach (System.Windows.Forms.Form form in new List<System.Windows.Forms.Form>(System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>()))
+                    if (form.Visible && form is GigaTouch.PopupScreen.frmPopup popup)
+                        ((System.Windows.Forms.Button)typeof(GigaTouch.PopupScreen.frmPopup).GetField("cmdPositive", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(popup)).PerformClick();
+                    else if (form.Visible && form is frmReview review && offered.Count == 0)
+                    {
+                        offered.AddRange(GigaTouchGlobal.CurrentPackage.ReviewPackage.VisibleGroups.Select(g => g.Type));
+                        review.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+                    }
+            };
+            Type browserType = typeof(GigaTouchGlobal).Assembly.GetType("GigaTouch.Package.BrowserOfPackages");
+            using (System.Windows.Forms.Form owner = new System.Windows.Forms.Form())
+            using (System.Windows.Forms.Control browser = (System.Windows.Forms.Control)Activator.CreateInstance(browserType))
+            {
+                owner.Show();
+                browserType.GetField("ownerForMessages", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(browser, owner);
+                System.Windows.Forms.Application.Idle += user;
+                try
+                {
+                    Assert.Equal(GigaTouchGlobal.RetCodes.OperationCancelled, browserType.GetMethod("ImportPackageFromNetwork", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(browser, new object[] { null }));
+                }
+                finally
+                {
+                    System.Windows.Forms.Application.Idle -= user;
+                }
+            }
+
+            Assert.Contains(ReviewManager.ReviewGroupType.ProductSettings, offered);
+            Assert.DoesNotContain(ReviewManager.ReviewGroupType.CategorySettings, offered);
         }
 
         /// <summary>

@@ -532,7 +532,7 @@ namespace GigaTouch.Package
                                                 ProductSettingsIn = new List<string>();
                                             if (DatabaseStructureIn.Body.Modules.Modules[i].Content != null)
                                             {
-                                                hasCategories = true;
+                                                hasProducts = true;
                                                 for (int j = 0; j < DatabaseStructureIn.Body.Modules.Modules[i].Content.Count; j++)
                                                     ProductSettingsIn.Add(DatabaseStructureIn.Body.Modules.Modules[i].Content[j].Name);
                                             }
