@@ -412,6 +412,48 @@ namespace GigaTouch.Screens.Tests
         }
 
         /// <summary>
+        /// The ribbon's Sync with packages of an earlier version outside the collection (the list
+        /// the start reads from the old MMI list): the user is asked whether to add them, answers
+        /// Yes, and the package is imported into the auto-import folder, with its result shown.
+        /// </summary>
+        [Fact]
+        public void SyncWithPackagesOutsideTheCollectionImportsThemOnYes()
+        {
+            string work = Path.Combine(Path.GetTempPath(), "Old_" + Guid.NewGuid().ToString("N"));
+            string bin = CreateDatabasePackage(work);
+            List<string> popups = new List<string>();
+            frmMain main = OpenMain();
+            EventHandler user = (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.OfType<GigaTouch.PopupScreen.frmPopup>().Where(f => f.Visible && f.Tag as string != "answered").ToList())
+                {
+                    form.Tag = "answered";
+                    popups.Add(ProgramFixture.Find<GigaTouch.PopupScreen.QuestionPopup>(form) != null ? "Question" : "Other");
+                    ((Button)ProgramFixture.GetMember(form, "cmdPositive")).PerformClick();
+                }
+            };
+            try
+            {
+                ProgramFixture.SetMember(null, "OutOfRepositoryMMIs", new List<string> { bin });
+                Application.Idle += user;
+                RibbonButton(main, main.MyToolBarManager, "cmdName_Sync").PerformClick();
+                ProgramFixture.Pump();
+
+                Assert.Equal(new[] { "Question", "Other" }, popups);
+                Assert.Null(ProgramFixture.GetMember(null, "OutOfRepositoryMMIs"));
+                RepositoryNode node = GigaTouchGlobal.CurrentRepositoryMap.Nodes.Single(n => n.Type == GigaTouchGlobal.ArchiveObject.Package && n.RelativePath == PathManager.AutoImportedMMIsFolder);
+                Assert.True(File.Exists((PathManager.RepositoryPath + "\\" + PathManager.AutoImportedMMIsFolder + "\\" + node.Name + "\\" + PathManager.Products + "\\Products.xml").Replace('\\', '/')));
+            }
+            finally
+            {
+                Application.Idle -= user;
+                ProgramFixture.SetMember(null, "OutOfRepositoryMMIs", null);
+                CloseMain(main);
+                Directory.Delete(work.Replace('\\', '/'), true);
+            }
+        }
+
+        /// <summary>
         /// A package whose repository folder holds its .bin (&lt;name&gt;\&lt;name&gt;.bin, a layout
         /// the export reads) is exported to a folder, and the user cancels the choice of the
         /// destination: the package keeps its .bin.

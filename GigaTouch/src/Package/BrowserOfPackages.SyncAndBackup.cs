@@ -15,8 +15,9 @@ namespace GigaTouch.Package
 		#region "SYNC"
 
 		/// <summary>
-		/// Rebuilds the collection map from the folders under the repository path and reloads the
-		/// grid. In silent mode no wait screen is shown.
+		/// Offers to import the packages outside the collection first, then rebuilds the collection
+		/// map from the folders under the repository path and reloads the grid. In silent mode no
+		/// wait screen is shown.
 		/// </summary>
 		public GigaTouchGlobal.RetCodes SyncRepository(List<string> outOfRepositoryMMIs, bool pSilently)
 		{
@@ -29,6 +30,8 @@ namespace GigaTouch.Package
 			try {
 				// Messages are reset on each run, so they describe only this sync.
 				errorMessages = new List<string>();
+
+				retCode = SyncNonRepository(outOfRepositoryMMIs, out tmpTestResults);
 
 				if (retCode == GigaTouchGlobal.RetCodes.Ok) {
 					if (!pSilently) {
@@ -243,7 +246,7 @@ namespace GigaTouch.Package
                                 tmpMMIName = SystemUtil.GetFileName_noExt(outOfRepositoryMMIs[i]);
                                 // The name goes in by reference, so the result label below uses
                                 // the name as the import left it.
-                                retCode = ImportPackageFromUnpackedTemp(outOfRepositoryMMIs[i], GigaTouch.GTGlobal.ImportExportManager.ImportExportFormat.bin, GigaTouch.GTGlobal.PathManager.RepositoryPath + @"\" + GigaTouch.GTGlobal.PathManager.AutoImportedMMIsFolder, true, false, ref tmpMMIName);
+                                retCode = ImportPackageFromUnpackedTemp(outOfRepositoryMMIs[i], GigaTouch.GTGlobal.ImportExportManager.ImportExportFormat.bin, GigaTouch.GTGlobal.PathManager.RepositoryPath + @"\" + GigaTouch.GTGlobal.PathManager.AutoImportedMMIsFolder + @"\" + tmpMMIName, true, false, ref tmpMMIName);
 
                                 // A failed import is recorded and the loop goes on with the next
                                 // package; one bad package does not stop the rest.
