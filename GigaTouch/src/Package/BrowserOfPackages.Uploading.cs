@@ -229,9 +229,9 @@ namespace GigaTouch.Package
 
 				if (sRet == RetCodes.Ok)
 				{
-					// None means no destination dialog was shown, because the caller supplied the
-					// target.
-					if (dlgRes == DialogResult.OK || dlgRes == DialogResult.None)
+					// None, or Yes from an accepted upgrade question, means no destination dialog
+					// was shown, because the caller supplied the target.
+					if (dlgRes == DialogResult.OK || dlgRes == DialogResult.None || dlgRes == DialogResult.Yes)
 					{
 						if (pTargetName.EndsWith(".bin"))
 							pTargetName = SystemUtil.GetFileName_noExt(pTargetName);
