@@ -483,6 +483,27 @@ namespace GigaTouch.Package.Tests
         }
 
         /// <summary>
+        /// A selection mask replaced in the work folder: the triad picture named by the mask's
+        /// number and state takes the new folder, and only it.
+        /// </summary>
+        [Fact]
+        public void SelectionMaskPathFollowsThePictureName()
+        {
+            string folder = Path.Combine(fixture.Work, "Masks_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder + "\\" + PathManager.SelectionPictures);
+            foreach (string picture in new string[] { "1Enabled.png", "1Disabled.png" })
+            {
+                File.WriteAllBytes(folder + "\\" + PathManager.SelectionPictures + "\\" + picture, new byte[] { 0x89, 0x50, 0x4E, 0x47 });
+            }
+            MMI mmi = new MMI(folder, folder);
+            SelectionTriadFromFileSystem triad = Assert.Single(mmi.SelectionTriadsFromFileSystem);
+
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, mmi.UpdateSelectionMaskPath("1Disabled.png", fixture.Work));
+            Assert.Equal(fixture.Work, triad.DisabledPicture.Path);
+            Assert.NotEqual(fixture.Work, triad.EnabledPicture.Path);
+        }
+
+        /// <summary>
         /// A .bin whose bytes were changed after packing fails its CRC: BinToFolder reports that
         /// no module could be extracted and leaves no content behind.
         /// </summary>

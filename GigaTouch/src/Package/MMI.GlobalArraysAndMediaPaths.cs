@@ -828,6 +828,8 @@ namespace GigaTouch.Package
 
             try
             {
+                lSelectionNumber = SelectionItemFromFileSystem.GetNumericFromSelectionPictureName(pTargetPictureName);
+                lSelectionState = SelectionItemFromFileSystem.GetStateFromSelectionPictureName(pTargetPictureName);
                 if (selectionTriadsFromFileSystem != null)
                 {
                     for (int i = 0; i < selectionTriadsFromFileSystem.Count; i++)
