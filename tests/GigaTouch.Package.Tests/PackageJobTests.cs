@@ -504,6 +504,21 @@ namespace GigaTouch.Package.Tests
         }
 
         /// <summary>
+        /// A screen element's boolean expression (SolveXPaths): "not[...]" negates its bracketed
+        /// operand only, also when another operand follows it.
+        /// </summary>
+        [Fact]
+        public void NegationInAnExpressionCoversOnlyItsOperand()
+        {
+            MMI mmi = new MMI(fixture.Work, fixture.Work);
+            System.Reflection.MethodInfo solve = typeof(MMI).GetMethod("SolveXPath_Bool", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+
+            Assert.True((bool)solve.Invoke(mmi, new object[] { "not[false]" }));
+            Assert.False((bool)solve.Invoke(mmi, new object[] { "not[false]&false" }));
+            Assert.True((bool)solve.Invoke(mmi, new object[] { "not[true]|true" }));
+        }
+
+        /// <summary>
         /// A .bin whose bytes were changed after packing fails its CRC: BinToFolder reports that
         /// no module could be extracted and leaves no content behind.
         /// </summary>

@@ -323,10 +323,11 @@ namespace GigaTouch.Package
             char[] chArray = null;
             if (!GigaTouchGlobal.IsBoolean(pExpression))
             {
-                // "not[...]" negates the whole expression. The prefix is removed, the ']' that
-                // closes it is found by counting nested brackets and removed, and the result is
-                // inverted at the very end. So "not[a]&b" is evaluated as not (a and b), not as
-                // (not a) and b.
+                // "not[...]" negates its bracketed operand. The prefix is removed and the ']' that
+                // closes it is found by counting nested brackets. When the bracket ends the
+                // expression, it is removed and the result is inverted at the very end. When an
+                // '&' or '|' operand follows, the operand is solved and negated at once and its
+                // value takes its place, so "not[a]&b" is evaluated as (not a) and b.
                 if (pExpression.StartsWith("not["))
                 {
                     invertResult = true;
@@ -342,7 +343,15 @@ namespace GigaTouch.Package
                         {
                             if (i1 == 0)
                             {
-                                pExpression = pExpression.Substring(0, i) + (i < pExpression.Length ? pExpression.Substring(i + 1) : "");
+                                if (pExpression.IndexOfAny(new char[] { '&', '|' }, i) > -1)
+                                {
+                                    invertResult = false;
+                                    pExpression = (!SolveXPath_Bool(pExpression.Substring(0, i))).ToString() + pExpression.Substring(i + 1);
+                                }
+                                else
+                                {
+                                    pExpression = pExpression.Substring(0, i) + (i < pExpression.Length ? pExpression.Substring(i + 1) : "");
+                                }
                                 break;
                             }
                             else
