@@ -132,8 +132,7 @@ namespace GigaTouch.PopupScreen
                             break;
 
                         // This set is built from Force (Ignore), Retry (Retry) and the negative
-                        // button, which returns Cancel under the Cancel caption. Callers must
-                        // therefore test for Cancel, not Abort.
+                        // button, which returns Abort under the Abort caption.
                         case GigaTouchGlobal.PopupButtons.AbortRetryIgnore:
                             this.cmdForce.Visible = true;
                             this.cmdPositive.Visible = false;
@@ -151,13 +150,12 @@ namespace GigaTouch.PopupScreen
                             cmdRetry.DialogResult = DialogResult.Retry;
                             cmdRetry.Text = cmdName_Retry;
                             this.ultraToolTipManager1.SetUltraToolTip(this.cmdRetry, new UltraToolTipInfo(cmdName_Retry, ToolTipImage.Info, "", DefaultableBoolean.True));
-                            cmdNegative.DialogResult = DialogResult.Cancel;
-                            cmdNegative.Text = cmdName_Cancel;
-                            this.ultraToolTipManager1.SetUltraToolTip(this.cmdNegative, new UltraToolTipInfo(cmdName_Cancel, ToolTipImage.Info, "", DefaultableBoolean.True));
+                            cmdNegative.DialogResult = DialogResult.Abort;
+                            cmdNegative.Text = cmdName_Abort;
+                            this.ultraToolTipManager1.SetUltraToolTip(this.cmdNegative, new UltraToolTipInfo(cmdName_Abort, ToolTipImage.Info, "", DefaultableBoolean.True));
                             break;
 
-                        // Here the negative button returns Cancel under the Cancel caption, the
-                        // same as the AbortRetryIgnore set above.
+                        // Here the negative button returns Cancel under the Cancel caption.
                         case GigaTouchGlobal.PopupButtons.RetryCancel:
                             this.cmdForce.Visible = false;
                             this.cmdPositive.Visible = false;
