@@ -257,6 +257,25 @@ namespace GigaTouch.Review.Tests
         }
 
         /// <summary>
+        /// The review content of a folder on the machine: its files by name, then those of its
+        /// subfolders, each with its own folder.
+        /// </summary>
+        [Fact]
+        public void TouchFolderContent_ListsTheFolderAndItsSubfolders()
+        {
+            string folder = PathManager.App_Linux + "/Listed";
+            machine.PutFile(folder + "/Logo.png", "a");
+            machine.PutFile(folder + "/Sub/Intro.png", "b");
+            GigaTouch.SshComm.SshComm comm = new GigaTouch.SshComm.SshComm();
+
+            List<ReviewFile> content;
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, comm.GetTouchFolderContent(work, work, folder, true, ReviewManager.ReviewGroupType.Pictures, out content));
+            Directory.Delete(machine.Local(folder), true);
+
+            Assert.Equal(new[] { folder + "/Logo.png", folder + "/Sub/Intro.png" }, content.ConvertAll(file => file.FullName_Linux_Original));
+        }
+
+        /// <summary>
         /// The program's established connections to the machine.
         /// </summary>
         private int Connections()

@@ -1203,9 +1203,9 @@ namespace GigaTouch.SshComm
 
                 if (ret == GigaTouchGlobal.RetCodes.Ok)
                 {
-                    // The exit status of the pipeline is that of grep, which exits 1 when no line
-                    // matches. An empty result is therefore reported as ConnectionProblem.
-                    using (SshCommand client = sshClient.CreateCommand("find / | grep " + ShellQuote(pLinuxPath)))
+                    // The folder's names, one a line. A failing ls, a missing folder for
+                    // example, is reported as ConnectionProblem.
+                    using (SshCommand client = sshClient.CreateCommand("ls " + ShellQuote(pLinuxPath)))
                     {
                         client.CommandTimeout = commandTimeout;
                         client.Execute();
