@@ -12,7 +12,8 @@ namespace GigaTouch.Review.Tests
 {
     /// <summary>
     /// The review panel's selection (frmReview): a file or a group ticked in the grid, as the
-    /// grid's CellChange reaches the form, updates its group row and the machine row above it.
+    /// grid's CellChange reaches the form, updates its group row and the machine row above it;
+    /// and the rows of the selected files while they are sent.
     /// </summary>
     [Collection("Program")]
     public class ReviewSelectionTests : IDisposable
@@ -98,6 +99,37 @@ namespace GigaTouch.Review.Tests
                 Assert.Equal(CheckState.Indeterminate, State(machine));
                 Click(form, animations.Cells[Selected], CheckState.Checked);
                 Assert.Equal(CheckState.Checked, State(machine));
+            }
+        }
+
+        /// <summary>
+        /// The next file starts while the row of the previous one is still open: that row is
+        /// closed with the previous file's own result, not with the new file's.
+        /// </summary>
+        [Fact]
+        public void NextFileStartingBeforeThePreviousEnded_ClosesItsRowWithItsOwnResult()
+        {
+            PackageWithTwoGroups();
+            ReviewFiles pictures = GigaTouchGlobal.CurrentPackage.ReviewPackage.Groups[0].Files;
+            using (frmReview form = new frmReview())
+            {
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, form.Init());
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, form.LoadInfo(ReviewManager.ReviewOperation.Export, null));
+                EventHandler<GigaTouchEventArgs.ReviewEventArgs> export = (s, e) => { };
+                typeof(frmReview).GetEvent("RequestReviewExport", BindingFlags.NonPublic | BindingFlags.Instance).GetAddMethod(true).Invoke(form, new object[] { export });
+                typeof(frmReview).GetMethod("DoAction", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, form.SetTransferMode(GigaTouchGlobal.TransferLocation.Computer, "", GigaTouchGlobal.TransferLocation.VendingMachine, ""));
+                UltraGrid grid = (UltraGrid)typeof(frmReview).GetField("grdReview", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                UltraGridRow group = grid.Rows[0].ChildBands[0].Rows[0];
+
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, form.TransferStarted_Item(pictures[0]));
+                pictures[0].TransferResult = GigaTouchGlobal.RetCodes.Ok;
+                pictures[1].TransferResult = GigaTouchGlobal.RetCodes.Unknown;
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, form.TransferStarted_Item(pictures[1]));
+
+                Assert.Equal(GigaTouchGlobal.RetCodes.Ok, (GigaTouchGlobal.RetCodes)Convert.ToInt32(group.ChildBands[0].Rows[0].Cells["columnName_TransferResult"].Value));
+                Assert.Equal(1, group.Cells["columnName_ItemsCount_Ok"].Value);
+                Assert.Equal(0, group.Cells["columnName_ItemsCount_Error"].Value);
             }
         }
 

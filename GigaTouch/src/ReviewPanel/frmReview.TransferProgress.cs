@@ -170,17 +170,17 @@ namespace GigaTouch.ReviewPanel
                     if (pItem != null)
                     {
                         // A start for a file other than the one at the last-used indices first
-                        // closes that previous row, so its counts and the panel and group totals
-                        // are finished before the indices move on. TransferTerminated_Item acts
-                        // only on a row still marked Processing, so a row that is already closed
-                        // is not counted twice.
+                        // closes that previous row with that file's own result, so its counts and
+                        // the panel and group totals are finished before the indices move on.
+                        // TransferTerminated_Item acts only on a row still marked Processing, so
+                        // a row that is already closed is not counted twice.
                         if (lastUsedGroupRowIndex != -1 &&
                             lastUsedItemRowIndex != -1 &&
                             (String)grdReview.Rows[lastUsedMMIRowIndex].
                             ChildBands[0].Rows[lastUsedGroupRowIndex].ChildBands[0].
                             Rows[lastUsedItemRowIndex].Cells[columnName_Name].Value != pItem.Name_Shown)
                         {
-                            ret = TransferTerminated_Item(pItem);
+                            ret = TransferTerminated_Item(lastUsedItem);
                         }
 
                         if (ret == GigaTouchGlobal.RetCodes.Ok)
@@ -195,6 +195,7 @@ namespace GigaTouch.ReviewPanel
                                 out lastUsedMMIRowIndex,
                                 out lastUsedGroupRowIndex,
                                 out lastUsedItemRowIndex);
+                            lastUsedItem = pItem;
                         }
 
                         if (ret == GigaTouchGlobal.RetCodes.Ok &&

@@ -119,6 +119,11 @@ namespace GigaTouch.ReviewPanel
         /// </summary>
         int lastUsedMMIRowIndex = -1, lastUsedGroupRowIndex = -1, lastUsedItemRowIndex = -1;
 
+        /// <summary>
+        /// The file of the row at the last-used indices.
+        /// </summary>
+        ReviewFile lastUsedItem = null;
+
         bool allowClosure = false;
 
         bool initializing = false;
