@@ -8,22 +8,30 @@ namespace GigaTouch.Editors.Tests
 {
     /// <summary>
     /// The text editor of format strings: the arrow keys move the selection to the editable
-    /// character on their side, stepping over a format specifier ('%', width, precision and type).
+    /// character on their side, stepping over a format specifier ('%', width, precision and type);
+    /// a typed key stores its character there, and a control key nothing.
     /// </summary>
     public class FormattedTextEditorTests
     {
         private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
 
+        private static readonly Type EditorType = typeof(frmMain).Assembly.GetType("GigaTouch.Editors.CFormattedUltraTextEditor");
+
+        /// <summary>Gives pEditor pText, as Init does, and enters its edit mode, which marks what is editable.</summary>
+        private static void Start(Control pEditor, string pText)
+        {
+            EditorType.GetMethod("Init").Invoke(pEditor, new object[] { pText });
+            EditorType.GetMethod("OnBeforeEnterEditMode", Private).Invoke(pEditor, new object[] { new CancelEventArgs() });
+        }
+
         [Fact]
         public void ArrowKeysMoveToTheEditableCharacterOnTheirSide()
         {
-            Type type = typeof(frmMain).Assembly.GetType("GigaTouch.Editors.CFormattedUltraTextEditor");
-            PropertyInfo selectionStart = type.GetProperty("SelectionStart");
-            using (Control editor = (Control)Activator.CreateInstance(type, true))
+            PropertyInfo selectionStart = EditorType.GetProperty("SelectionStart");
+            using (Control editor = (Control)Activator.CreateInstance(EditorType, true))
             {
-                type.GetMethod("Init").Invoke(editor, new object[] { "a%db" });
-                type.GetMethod("OnBeforeEnterEditMode", Private).Invoke(editor, new object[] { new CancelEventArgs() });
-                MethodInfo keyDown = type.GetMethod("OnKeyDown", Private);
+                Start(editor, "a%db");
+                MethodInfo keyDown = EditorType.GetMethod("OnKeyDown", Private);
 
                 selectionStart.SetValue(editor, 3);
                 keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Left) });
@@ -32,8 +40,7 @@ namespace GigaTouch.Editors.Tests
                 keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Right) });
                 Assert.Equal(3, selectionStart.GetValue(editor));
 
-                type.GetMethod("Init").Invoke(editor, new object[] { "a%5.2fb" });
-                type.GetMethod("OnBeforeEnterEditMode", Private).Invoke(editor, new object[] { new CancelEventArgs() });
+                Start(editor, "a%5.2fb");
                 selectionStart.SetValue(editor, 0);
                 keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Right) });
                 Assert.Equal(6, selectionStart.GetValue(editor));
@@ -43,14 +50,12 @@ namespace GigaTouch.Editors.Tests
         [Fact]
         public void TypedKeysStoreTheirCharacterAndControlKeysNothing()
         {
-            Type type = typeof(frmMain).Assembly.GetType("GigaTouch.Editors.CFormattedUltraTextEditor");
-            PropertyInfo selectionStart = type.GetProperty("SelectionStart");
-            using (Control editor = (Control)Activator.CreateInstance(type, true))
+            PropertyInfo selectionStart = EditorType.GetProperty("SelectionStart");
+            using (Control editor = (Control)Activator.CreateInstance(EditorType, true))
             {
-                type.GetMethod("Init").Invoke(editor, new object[] { "a%db" });
-                type.GetMethod("OnBeforeEnterEditMode", Private).Invoke(editor, new object[] { new CancelEventArgs() });
-                MethodInfo keyDown = type.GetMethod("OnKeyDown", Private);
-                MethodInfo keyPress = type.GetMethod("OnKeyPress", Private);
+                Start(editor, "a%db");
+                MethodInfo keyDown = EditorType.GetMethod("OnKeyDown", Private);
+                MethodInfo keyPress = EditorType.GetMethod("OnKeyPress", Private);
 
                 foreach (var key in new[] { Tuple.Create(Keys.X, 'x'), Tuple.Create(Keys.Enter, '\r'), Tuple.Create(Keys.Back, '\b') })
                 {

@@ -41,13 +41,8 @@ namespace GigaTouch.Screens.Tests
         private static string TypeInTheSecondConnection(string pColumn, string pText)
         {
             bool typed = false;
-            EventHandler user = null;
-            user = (sender, e) =>
+            EventHandler user = ProgramFixture.OnPopup(popup =>
             {
-                frmPopup popup = Application.OpenForms.OfType<frmPopup>().FirstOrDefault(f => f.Visible);
-                if (popup == null)
-                    return;
-                Application.Idle -= user;
                 UltraGrid grid = ProgramFixture.Find<UltraGrid>(popup);
                 Rectangle cell = grid.Rows[1].Cells[pColumn].GetUIElement().Rect;
                 ProgramFixture.Click(grid, new Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
@@ -59,7 +54,7 @@ namespace GigaTouch.Screens.Tests
                 }
                 Control ok = (Control)ProgramFixture.GetMember(popup, "cmdPositive");
                 ProgramFixture.Click(ok, new Point(ok.Width / 2, ok.Height / 2));
-            };
+            });
             Application.Idle += user;
             DialogResult result;
             try

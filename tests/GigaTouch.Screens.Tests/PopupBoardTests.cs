@@ -58,18 +58,13 @@ namespace GigaTouch.Screens.Tests
                 new DoubleStringAndBool("C", "Third", false),
             };
             List<BannerMessage> texts = null;
-            EventHandler user = null;
-            user = (sender, e) =>
+            EventHandler user = ProgramFixture.OnPopup(popup =>
             {
-                frmPopup popup = Application.OpenForms.OfType<frmPopup>().FirstOrDefault(f => f.Visible);
-                if (popup == null)
-                    return;
-                Application.Idle -= user;
                 OptionCheckRow second = (OptionCheckRow)ProgramFixture.Find<OptionsPopup>(popup).Controls["chkItem1"];
                 UltraCheckEditor box = (UltraCheckEditor)ProgramFixture.GetMember(second, "chkTemplate");
                 ProgramFixture.Click(box, new Point(box.Width / 2, box.Height / 2));
                 ((Button)ProgramFixture.GetMember(popup, "cmdPositive")).PerformClick();
-            };
+            });
             Application.Idle += user;
             try
             {

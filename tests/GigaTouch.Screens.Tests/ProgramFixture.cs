@@ -1,8 +1,10 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using GigaTouch.PopupScreen;
 using Xunit;
 
 namespace GigaTouch.Screens.Tests
@@ -87,6 +89,24 @@ namespace GigaTouch.Screens.Tests
                 Application.RaiseIdle(EventArgs.Empty);
                 Thread.Sleep(20);
             }
+        }
+
+        /// <summary>
+        /// An Application.Idle handler that runs pUser once, on the first pass that finds a popup
+        /// showing, and then unhooks itself. The caller hooks it, and unhooks it when done.
+        /// </summary>
+        public static EventHandler OnPopup(Action<frmPopup> pUser)
+        {
+            EventHandler user = null;
+            user = (sender, e) =>
+            {
+                frmPopup popup = Application.OpenForms.OfType<frmPopup>().FirstOrDefault(f => f.Visible);
+                if (popup == null)
+                    return;
+                Application.Idle -= user;
+                pUser(popup);
+            };
+            return user;
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace GigaTouch.Screens.Tests
     /// <summary>
     /// A short question's negative button, as the user clicks it: beside Yes, No shows on the
     /// popup and answers No (the repository browser's remove question, for one); beside Retry and
-    /// Force, Abort answers Abort.
+    /// Ignore, Abort answers Abort.
     /// </summary>
     [Collection("Program")]
     public class QuestionPopupTests
@@ -44,17 +44,12 @@ namespace GigaTouch.Screens.Tests
         /// <summary>Asks pMessage and clicks the popup's negative button once pSeen has looked at it.</summary>
         private static DialogResult ClickNegative(string pMessage, GigaTouchGlobal.PopupButtons pButtons, Action<frmPopup, Control> pSeen)
         {
-            EventHandler user = null;
-            user = (sender, e) =>
+            EventHandler user = ProgramFixture.OnPopup(popup =>
             {
-                frmPopup popup = Application.OpenForms.OfType<frmPopup>().FirstOrDefault(f => f.Visible);
-                if (popup == null)
-                    return;
-                Application.Idle -= user;
                 Control negative = (Control)ProgramFixture.GetMember(popup, "cmdNegative");
                 pSeen(popup, negative);
                 ProgramFixture.Click(negative, new Point(negative.Width / 2, negative.Height / 2));
-            };
+            });
             Application.Idle += user;
             DialogResult result;
             try
