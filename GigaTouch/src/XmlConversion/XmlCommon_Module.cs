@@ -145,6 +145,12 @@ namespace GigaTouch.XmlConversion
                     case "SMTPSettings":
                         subType = MMIModuleSubtype.SMTPSettings;
                         break;
+                    case "LanguagesStructure":
+                        subType = MMIModuleSubtype.LanguagesStructure;
+                        break;
+                    case "LanguagesArchive":
+                        subType = MMIModuleSubtype.LanguagesArchive;
+                        break;
                     default:
                         subType = MMIModuleSubtype.Unknown;
                         break;
