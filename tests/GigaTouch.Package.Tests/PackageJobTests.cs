@@ -241,6 +241,31 @@ namespace GigaTouch.Package.Tests
         }
 
         /// <summary>
+        /// Repository save of a package with languages (Package.Pack hands its languages
+        /// structure on): the languages module that the structure lists without content gets its
+        /// content, and LanguagesStructure.xml is saved with it.
+        /// </summary>
+        [Fact]
+        public void LanguagesModuleGivenContentByTheRebuildIsSavedInTheLanguagesStructure()
+        {
+            string package = CreateMMI("Languages", "0.12.0");
+            PackageStructure binStructure = new PackageStructure();
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, binStructure.Open(package));
+            binStructure.AddModule(new PackageStructure_Module(-1, "LanguagesStructure", PathManager.Settings, "", VallaNex.ModuleType.MMIModule, VallaNexEnums.MMIModuleSubtype.LanguagesStructure, -1, "1A", false));
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, binStructure.Save());
+            LanguagesStructure languages = new LanguagesStructure();
+            Assert.Equal(GigaTouchGlobal.RetCodes.FileDoesNotExist, languages.Open(package + "\\" + PathManager.Settings));
+            languages.AddModule(new XmlCommon_Module(1, PathManager.Settings, "/app/app/Settings/", VallaNexEnums.MMIModuleSubtype.LanguagesStructure, null));
+            string erme;
+            GigaTouchGlobal.RetCodes modules = PackUnpack.FolderToModules(package, package + "_repository", false, GigaTouchGlobal.ManagedModuleTypes.AllModules, new SubPackages(true), GigaTouchGlobal.ManagedDataTypes.SettingsOnly, null, null, languages, false, out erme);
+            Assert.True(modules == GigaTouchGlobal.RetCodes.Ok, modules + " " + erme);
+
+            LanguagesStructure saved = new LanguagesStructure();
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, saved.Open(package + "\\" + PathManager.Settings));
+            Assert.Contains(saved.Body.Modules.Modules, m => m.SubType == VallaNexEnums.MMIModuleSubtype.LanguagesStructure && m.Content.Count == 1);
+        }
+
+        /// <summary>
         /// The logic check of a .bin (/CheckMMI /l): the .bin prepared into a folder passes the
         /// syntax check, and the logic check finds the one picture listed in Global.xml that the
         /// package doesn't hold.

@@ -530,6 +530,13 @@ namespace GigaTouch.Package
                 }
                 if (retCode == GigaTouchGlobal.RetCodes.Ok)
                 {
+                    if (saveLanguageStructure)
+                    {
+                        retCode = pLanguagesStructure.Save();
+                    }
+                }
+                if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                {
                     // The MMI structure changed, so its own module file is rebuilt from the saved
                     // MMIStructure.xml. The selection flag comes from the first entry of the list,
                     // or from IsObsolete.
