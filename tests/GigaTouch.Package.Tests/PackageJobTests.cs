@@ -578,6 +578,7 @@ namespace GigaTouch.Package.Tests
 
             Assert.Equal(GigaTouchGlobal.RetCodes.NoSourceFolder, PackUnpack.FolderToBin(none, none + ".bin", MMISubPackages(), GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme));
             Assert.False(File.Exists(none + ".bin"));
+            Assert.Equal(GigaTouchGlobal.RetCodes.NoSourceFolder, PackUnpack.ModulesToBin(none, none + "_export.bin", false, true, GigaTouchGlobal.PackageFormat.MMIPllDb, out erme));
             Assert.Equal(GigaTouchGlobal.RetCodes.NoSourceMMIBinFile, PackUnpack.BinToFolder(none + ".bin", none, GigaTouchGlobal.ManagedModuleTypes.AllModules, MMISubPackages(), GigaTouchGlobal.ManagedDataTypes.SettingsAndMedia, out erme));
             Assert.False(Directory.Exists(none));
             Assert.Equal(GigaTouchGlobal.RetCodes.PathDoesNotExist, GigaTouchGlobal.GetTargetPackageToWorkWith(none, out basePath, ref format));

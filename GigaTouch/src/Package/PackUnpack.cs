@@ -1461,10 +1461,13 @@ namespace GigaTouch.Package
                 }
                 #endregion
                 #region modules content
-                binStructure = new PackageStructure();
-                retCode = binStructure.Open(pSourceFull);
-                // When Open fails for a reason other than a missing file, generation is skipped
-                // and retCode keeps that failure, which stops the loop below.
+                if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                {
+                    binStructure = new PackageStructure();
+                    retCode = binStructure.Open(pSourceFull);
+                }
+                // When a check above or Open fails for a reason other than a missing file,
+                // generation is skipped and retCode keeps that failure, which stops the loop below.
                 if (retCode == GigaTouchGlobal.RetCodes.Ok || retCode == GigaTouchGlobal.RetCodes.FileDoesNotExist)
                 {
                     // Global settings are read only when BinStruct.xml opened. Products settings
