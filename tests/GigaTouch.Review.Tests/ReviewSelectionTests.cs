@@ -83,6 +83,9 @@ namespace GigaTouch.Review.Tests
                 UltraGridRow animations = machine.ChildBands[0].Rows[1];
                 Assert.Equal(CheckState.Checked, State(machine));
 
+                // a value that fails the cast is logged, and the clicks after it are still handled
+                Click(form, pictures.ChildBands[0].Rows[0].Cells[Selected], DBNull.Value);
+
                 // a picture unticked: its group is partly selected, and every group still takes part
                 Click(form, pictures.ChildBands[0].Rows[0].Cells[Selected], false);
                 Assert.Equal(CheckState.Indeterminate, State(pictures));

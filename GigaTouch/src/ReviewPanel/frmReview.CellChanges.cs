@@ -637,6 +637,9 @@ namespace GigaTouch.ReviewPanel
             catch (Exception err)
             {
                 retCode = GigaTouchGlobal.WriteException(err);
+                // An exception can only come after the guard was raised above, so it is lowered
+                // here too; otherwise every later cell change and action would do nothing.
+                this.initializing = false;
             }
 
             return retCode;
