@@ -265,14 +265,14 @@ namespace GigaTouch.Editors.ScreenPreviewer
 		public int SizeX
 		{
 			get { return (int)Width; }
-			// Also resets the original size. Opening media later overwrites it with the natural
-			// size of the clip.
-			set { Width = value; originalWidth = value; }
+			// Also resets the original size and the definition size that zoom applies to. Opening
+			// media later overwrites the original size with the natural size of the clip.
+			set { Width = value; originalWidth = value; definitionSizeX = value; }
 		}
 		public int SizeY
 		{
 			get { return (int)Height; }
-			set { Height = value; originalHeight = value; }
+			set { Height = value; originalHeight = value; definitionSizeY = value; }
 		}
 
 		public bool Enabled
@@ -1048,8 +1048,8 @@ namespace GigaTouch.Editors.ScreenPreviewer
 			// below, including the -1 sentinel, count as 1. Example: SizeX 200, zoom 1.5 and DpiX
 			// 1.25 give a width of 375. With ApplyZoomToAnimationBox off, the box keeps its size
 			// but the video is still zoomed.
-			Height = SizeY * (applyZoomToAnimationBox ? (double)(zoom > 0 ? zoom : 1) : 1) * GigaTouch.GTGlobal.ImageManager.DpiYFactor;
-			Width = SizeX * (applyZoomToAnimationBox ? (double)(zoom > 0 ? zoom : 1) : 1) * GigaTouch.GTGlobal.ImageManager.DpiXFactor;
+			Height = definitionSizeY * (applyZoomToAnimationBox ? (double)(zoom > 0 ? zoom : 1) : 1) * GigaTouch.GTGlobal.ImageManager.DpiYFactor;
+			Width = definitionSizeX * (applyZoomToAnimationBox ? (double)(zoom > 0 ? zoom : 1) : 1) * GigaTouch.GTGlobal.ImageManager.DpiXFactor;
 			if (baseVideo.Source != null)
 			{
 				baseVideo.Height = originalHeight * (double)(zoom > 0 ? zoom : 1) * GigaTouch.GTGlobal.ImageManager.DpiYFactor;
