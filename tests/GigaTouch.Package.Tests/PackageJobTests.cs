@@ -196,15 +196,24 @@ namespace GigaTouch.Package.Tests
         }
 
         /// <summary>
-        /// Import of a package .bin with a database into the repository (BrowserOfPackages): the
-        /// .bin is unpacked, then its modules are rebuilt into the repository folder, the
-        /// database structure module from the database structure.
+        /// Import of a package .bin with a database and languages into the repository
+        /// (BrowserOfPackages): the .bin is unpacked, then its modules are rebuilt into the
+        /// repository folder, the database structure module from the database structure and the
+        /// languages structure module from the languages structure.
         /// </summary>
         [Fact]
         public void ImportedPackageWithADatabaseGetsItsModules()
         {
             string package = CreateMMI("Import", "0.12.0");
             AddDatabase(package);
+            PackageStructure binStructure = new PackageStructure();
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, binStructure.Open(package));
+            binStructure.AddModule(new PackageStructure_Module(-1, "LanguagesStructure", PathManager.Settings, "", VallaNex.ModuleType.MMIModule, VallaNexEnums.MMIModuleSubtype.LanguagesStructure, -1, "1A", false));
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, binStructure.Save());
+            LanguagesStructure languages = new LanguagesStructure();
+            languages.FilePath = package + "\\" + PathManager.Settings;
+            languages.AddModule(new XmlCommon_Module(1, PathManager.Settings, "/app/app/Settings/", VallaNexEnums.MMIModuleSubtype.LanguagesStructure, new List<XmlCommon_Content> { new XmlCommon_Content("LanguagesStructure.xml", GigaTouchGlobal.Structure_ContentType.File) }));
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, languages.Save());
             File.WriteAllText(package + "\\" + PathManager.Products + "\\Products.xml", "<Products StructureVersion=\"0.1.0\"/>");
             string bin = Path.Combine(fixture.Work, Guid.NewGuid().ToString("N"), "Package.bin");
             string erme;

@@ -190,6 +190,20 @@ namespace GigaTouch.Package
                         }
                     }
                 }
+                if (retCode == GigaTouchGlobal.RetCodes.Ok)
+                {
+                    // Languages modules are needed whatever sub-packages are chosen (see IsNeeded),
+                    // so the languages structure is opened always, as in FolderToBin.
+                    if (pLanguagesStructure == null)
+                    {
+                        pLanguagesStructure = new LanguagesStructure();
+                        retCode = pLanguagesStructure.Open(pSourceFull.TrimEnd('\\') + "\\" + PathManager.Settings);
+                        if (retCode == GigaTouchGlobal.RetCodes.FileDoesNotExist)
+                        {
+                            retCode = GigaTouchGlobal.RetCodes.Ok;
+                        }
+                    }
+                }
                 #endregion
                 if (retCode == GigaTouchGlobal.RetCodes.Ok)
                 {
