@@ -106,7 +106,8 @@ namespace GigaTouch.Package
         /// has to be created or a non-media MMI module file is missing, so a fresh or incomplete
         /// target is rebuilt in full. bGlobalsOnly limits MMI-group rebuilds to
         /// UserInterfaceStructure. A null MMI or database structure is opened from
-        /// pSourceFull\Settings when the chosen sub-packages need it.
+        /// pSourceFull\Settings when the chosen sub-packages need it, a null languages structure
+        /// always.
         /// </summary>
         public static GigaTouchGlobal.RetCodes FolderToModules(string pSourceFull, string pTargetFull, bool pCheckModuleNecessity, GigaTouchGlobal.ManagedModuleTypes pModulesToCreate, SubPackages pSubPackagesToCreate, GigaTouchGlobal.ManagedDataTypes pDataToCreate, MMIStructure pMMIStructure, DatabaseStructure pDatabaseStructure, LanguagesStructure pLanguagesStructure, bool bGlobalsOnly, out string errorString)
         {
