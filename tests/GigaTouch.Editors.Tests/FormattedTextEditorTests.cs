@@ -16,6 +16,8 @@ namespace GigaTouch.Editors.Tests
         private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
 
         private static readonly Type EditorType = typeof(frmMain).Assembly.GetType("GigaTouch.Editors.CFormattedUltraTextEditor");
+        private static readonly PropertyInfo SelectionStart = EditorType.GetProperty("SelectionStart");
+        private static readonly MethodInfo KeyDown = EditorType.GetMethod("OnKeyDown", Private);
 
         /// <summary>Gives pEditor pText, as Init does, and enters its edit mode, which marks what is editable.</summary>
         private static void Start(Control pEditor, string pText)
@@ -27,41 +29,37 @@ namespace GigaTouch.Editors.Tests
         [Fact]
         public void ArrowKeysMoveToTheEditableCharacterOnTheirSide()
         {
-            PropertyInfo selectionStart = EditorType.GetProperty("SelectionStart");
             using (Control editor = (Control)Activator.CreateInstance(EditorType, true))
             {
                 Start(editor, "a%db");
-                MethodInfo keyDown = EditorType.GetMethod("OnKeyDown", Private);
 
-                selectionStart.SetValue(editor, 3);
-                keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Left) });
-                Assert.Equal(0, selectionStart.GetValue(editor));
+                SelectionStart.SetValue(editor, 3);
+                KeyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Left) });
+                Assert.Equal(0, SelectionStart.GetValue(editor));
 
-                keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Right) });
-                Assert.Equal(3, selectionStart.GetValue(editor));
+                KeyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Right) });
+                Assert.Equal(3, SelectionStart.GetValue(editor));
 
                 Start(editor, "a%5.2fb");
-                selectionStart.SetValue(editor, 0);
-                keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Right) });
-                Assert.Equal(6, selectionStart.GetValue(editor));
+                SelectionStart.SetValue(editor, 0);
+                KeyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Right) });
+                Assert.Equal(6, SelectionStart.GetValue(editor));
             }
         }
 
         [Fact]
         public void TypedKeysStoreTheirCharacterAndControlKeysNothing()
         {
-            PropertyInfo selectionStart = EditorType.GetProperty("SelectionStart");
             using (Control editor = (Control)Activator.CreateInstance(EditorType, true))
             {
                 Start(editor, "a%db");
-                MethodInfo keyDown = EditorType.GetMethod("OnKeyDown", Private);
                 MethodInfo keyPress = EditorType.GetMethod("OnKeyPress", Private);
 
                 foreach (var key in new[] { Tuple.Create(Keys.X, 'x'), Tuple.Create(Keys.Enter, '\r'), Tuple.Create(Keys.Back, '\b') })
                 {
-                    selectionStart.SetValue(editor, 3);
+                    SelectionStart.SetValue(editor, 3);
                     KeyEventArgs down = new KeyEventArgs(key.Item1);
-                    keyDown.Invoke(editor, new object[] { down });
+                    KeyDown.Invoke(editor, new object[] { down });
                     if (!down.SuppressKeyPress)
                         keyPress.Invoke(editor, new object[] { new KeyPressEventArgs(key.Item2) });
                 }

@@ -88,6 +88,18 @@ namespace GigaTouch.Package.Tests
             File.WriteAllBytes(pPackage + "\\" + PathManager.ProductInfoPictures + "\\Product1.png", new byte[] { 0x89, 0x50, 0x4E, 0x47, 4, 5 });
         }
 
+        /// <summary>
+        /// Adds the languages structure module to the package's module list. The package's
+        /// languages structure is the caller's.
+        /// </summary>
+        private static void AddLanguagesModule(string pPackage)
+        {
+            PackageStructure binStructure = new PackageStructure();
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, binStructure.Open(pPackage));
+            binStructure.AddModule(new PackageStructure_Module(-1, "LanguagesStructure", PathManager.Settings, "", VallaNex.ModuleType.MMIModule, VallaNexEnums.MMIModuleSubtype.LanguagesStructure, -1, "1A", false));
+            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, binStructure.Save());
+        }
+
         private static SubPackages MMISubPackages()
         {
             SubPackages subPackages = new SubPackages(false);
@@ -206,10 +218,7 @@ namespace GigaTouch.Package.Tests
         {
             string package = CreateMMI("Import", "0.12.0");
             AddDatabase(package);
-            PackageStructure binStructure = new PackageStructure();
-            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, binStructure.Open(package));
-            binStructure.AddModule(new PackageStructure_Module(-1, "LanguagesStructure", PathManager.Settings, "", VallaNex.ModuleType.MMIModule, VallaNexEnums.MMIModuleSubtype.LanguagesStructure, -1, "1A", false));
-            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, binStructure.Save());
+            AddLanguagesModule(package);
             LanguagesStructure languages = new LanguagesStructure();
             languages.FilePath = package + "\\" + PathManager.Settings;
             languages.AddModule(new XmlCommon_Module(1, PathManager.Settings, "/app/app/Settings/", VallaNexEnums.MMIModuleSubtype.LanguagesStructure, new List<XmlCommon_Content> { new XmlCommon_Content("LanguagesStructure.xml", GigaTouchGlobal.Structure_ContentType.File) }));
@@ -258,10 +267,7 @@ namespace GigaTouch.Package.Tests
         public void LanguagesModuleGivenContentByTheRebuildIsSavedInTheLanguagesStructure()
         {
             string package = CreateMMI("Languages", "0.12.0");
-            PackageStructure binStructure = new PackageStructure();
-            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, binStructure.Open(package));
-            binStructure.AddModule(new PackageStructure_Module(-1, "LanguagesStructure", PathManager.Settings, "", VallaNex.ModuleType.MMIModule, VallaNexEnums.MMIModuleSubtype.LanguagesStructure, -1, "1A", false));
-            Assert.Equal(GigaTouchGlobal.RetCodes.Ok, binStructure.Save());
+            AddLanguagesModule(package);
             LanguagesStructure languages = new LanguagesStructure();
             Assert.Equal(GigaTouchGlobal.RetCodes.FileDoesNotExist, languages.Open(package + "\\" + PathManager.Settings));
             languages.AddModule(new XmlCommon_Module(1, PathManager.Settings, "/app/app/Settings/", VallaNexEnums.MMIModuleSubtype.LanguagesStructure, null));
